@@ -1,0 +1,9 @@
+namespace Infragistics;
+
+/// <summary>
+/// Forces layout of every child.
+/// </summary>
+public interface ICPViewCore
+{
+	void ForceFullLayoutOfChildren();
+}

@@ -1,0 +1,53 @@
+using Infragistics.Documents.Core.Xml;
+using Infragistics.Documents.OfficeOpenXml.Core;
+using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
+using Infragistics.Documents.OfficeOpenXml.Core.Xml;
+
+namespace Infragistics.Documents.OfficeOpenXml.Word.PartManagers
+{
+    /// <summary>
+    /// Styles part of a Word package, with a fixed name, content type and relationship types.
+    /// </summary>
+    internal abstract class StylesPartManager : XmlPartManagerBase
+    {
+        public const string ContentTypeValue = "application/vnd.openxmlformats-officedocument.wordprocessingml.styles+xml";
+        public const string DefaultPartName = "/word/styles.xml";
+        public const string RelationshipTypeValueTransitional = "http://schemas.openxmlformats.org/officeDocument/2006/relationships/styles";
+        public const string RelationshipTypeValueStrict = "http://purl.oclc.org/ooxml/officeDocument/relationships/styles";
+
+        public sealed override string ContentType
+        {
+            get { return ContentTypeValue; }
+        }
+
+        /// <summary>
+        /// Only Word gets a part name. Any other application gets null.
+        /// </summary>
+        public sealed override string GetPartName(OfficeApplication application)
+        {
+            if (application == OfficeApplication.Word)
+                return DefaultPartName;
+
+            return null;
+        }
+
+        /// <summary>
+        /// Any conformance value other than strict falls back to the transitional type.
+        /// </summary>
+        public sealed override string GetRelationshipType(ST_ConformanceClass conformance)
+        {
+            switch (conformance)
+            {
+                case ST_ConformanceClass.transitional: return RelationshipTypeValueTransitional;
+                case ST_ConformanceClass.strict: return RelationshipTypeValueStrict;
+            }
+
+            return RelationshipTypeValueTransitional;
+        }
+
+        public override bool IsNumbered
+        {
+            get { return false; }
+        }
+    }
+}

@@ -1,0 +1,107 @@
+using System;
+using System.Data.SQLite;
+
+using Infragistics.ReportPlus.DataLayer.Engine.Expressions;
+
+namespace Infragistics.ReportPlus.DataLayer.Engine
+{
+    /// <summary>
+    /// Takes epoch seconds and a time-zone id and returns epoch seconds as a whole number; any
+    /// other argument types yield NULL.
+    /// </summary>
+    [SQLiteFunction(Name = "APPLYTIMEZONE", Arguments = 2, FuncType = FunctionType.Scalar, FuncFlags = SQLiteFunctionFlags.Deterministic)]
+    public class ApplyTimeZoneFunction : SQLiteFunction
+    {
+        public override object Invoke(object[] args)
+        {
+            if (args.Length != 2)
+                return null;
+            
+            var value = args[0];
+
+            var str = args[1];
+
+            if (value == null || str == null)
+                return null;
+
+            double value1;
+            if (value is long)
+            {
+                var v = (long)value;
+                value1 = (double)v;
+            } else if(value is int)
+            {
+                var v = (int)value;
+                value1 = (double)v;
+            }
+            else if (value is double)
+            {
+                var v = (double)value;
+                value1 = (double)v;
+            }
+            else
+            {
+                return null;
+            }
+            var timeZone = str as string;
+            if (timeZone == null)
+                return null;
+            return ApplyTimeZone(value1, timeZone);
+        }
+
+        internal static long ApplyTimeZone(double v, string timeZoneId)
+        {
+            // Fractional input seconds are kept through AddSeconds, but the result is floored to
+            // whole seconds.
+            return SqliteDatasetStorage.DateTimeValueSecondsResolution(NativeDataLayerUtility.ApplyTimeZone(SqliteDatasetStorage.date1970.AddSeconds(v), timeZoneId));
+        }
+    }
+
+    /// <summary>
+    /// Gets translated month name of abreviated value from expression month_name();
+    /// </summary>
+    /// <returns>The month name of the given date</returns>
+    [SQLiteFunction(Name = "MONTHNAME", Arguments = -1, FuncType = FunctionType.Scalar, FuncFlags = SQLiteFunctionFlags.Deterministic)]
+    public class MonthNameFunction : SQLiteFunction
+    {
+        public override object Invoke(object[] args)
+        {
+            if (args.Length == 0)
+                return null;
+            var value = Convert.ToDouble(args[0]);
+            string locale = null;
+            if (args.Length > 1)
+                locale = args[1] as string;
+            return MonthName(value, locale);
+        }
+
+        internal static string MonthName(double v, string locale)
+        {
+            return NativeExprUtility.GetMonthname(SqliteDatasetStorage.date1970.AddSeconds(v), locale);
+        }
+    }
+
+    /// <summary>
+    /// Gets translated month short name of the given date.
+    /// </summary>
+    /// <returns>The short name of the given date</returns>
+    [SQLiteFunction(Name = "MONTHSHORTNAME", Arguments = -1, FuncType = FunctionType.Scalar, FuncFlags = SQLiteFunctionFlags.Deterministic)]
+    public class MonthShortNameFunction : SQLiteFunction
+    {
+        public override object Invoke(object[] args)
+        {
+            if (args.Length == 0)
+                return null;
+            var value = Convert.ToDouble(args[0]);
+            string locale = null;
+            if (args.Length > 1)
+                locale = args[1] as string;
+            return MonthShortName(value, locale);
+        }
+
+        internal static string MonthShortName(double v, string locale)
+        {
+            return NativeExprUtility.GetMonthshortname(SqliteDatasetStorage.date1970.AddSeconds(v), locale);
+        }
+    }
+}

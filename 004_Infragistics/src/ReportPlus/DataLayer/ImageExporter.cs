@@ -1,0 +1,3 @@
+using SkiaSharp;
+using System.IO;
+namespace Infragistics.ReportPlus.DataLayer{public class ImageExporter{public static void ExportDashboard(RPExportDashboardObject dashboardData,string outputPath){if(File.Exists(outputPath)){File.Delete(outputPath);}using(var outputStream=new FileStream(outputPath,FileMode.CreateNew,FileAccess.ReadWrite)){if(dashboardData.Captures.Count>0){using(var image=SKImage.FromBitmap((SKBitmap)((RPExportDataObject)dashboardData.Captures[0]).Capture)){byte[] data=image.Encode(SKEncodedImageFormat.Png,100).ToArray();outputStream.Write(data,0,data.Length);return;}}throw new System.Exception("No captures were found");}}}}

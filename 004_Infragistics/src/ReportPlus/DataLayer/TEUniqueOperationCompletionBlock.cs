@@ -1,0 +1,10 @@
+namespace Infragistics.ReportPlus.DataLayer
+{
+    using System;
+
+    /// <summary>
+    /// 
+    /// </summary>
+    [DontTranslateAttribute]
+    public delegate void TEUniqueOperationCompletionBlock(Boolean success, Object resultOrError);
+}

@@ -1,0 +1,73 @@
+using ComplexNumber = Infragistics.Documents.Excel.CalcEngine.UltraCalcFunctionComplex.ComplexNumber;
+namespace Infragistics.Documents.Excel.CalcEngine
+{
+	/// <summary>
+	/// Returns e^z as text; a large real part overflows to infinity and gives #NUM!.
+	/// </summary>
+	internal class UltraCalcFunctionImExp : BuiltInFunctionBase
+	{
+		#region Methods
+
+			#region Overrides
+
+        protected override ExcelCalcValue Evaluate(ExcelCalcNumberStack numberStack, int argumentCount)
+		{
+			ExcelCalcValue value = numberStack.Pop();
+
+			if (value.IsError)
+				return value;
+
+			string complexNumberString = value.ToString();
+
+			ComplexNumber complexNumber = new ComplexNumber(numberStack.Culture, complexNumberString);
+
+			if (!complexNumber.IsValid)
+				return new ExcelCalcValue(new ExcelCalcErrorValue(ExcelCalcErrorCode.Num));
+
+			ComplexNumber result = complexNumber.Exponential();
+			if (!result.IsValid)
+				return new ExcelCalcValue(new ExcelCalcErrorValue(ExcelCalcErrorCode.Num));
+
+			return new ExcelCalcValue(result.ToString());
+		}
+
+		public override string Name
+		{ 
+			get
+			{
+				return "imexp";
+			}
+		}
+
+		public override int MinArgs
+		{ 
+			get
+			{
+				return 1;
+			}
+		}
+
+		public override int MaxArgs
+		{ 
+			get
+			{
+				return 1;
+			}
+		}
+
+        #region DoesParameterAllowIntermediateResultArray
+
+		protected internal override bool DoesParameterAllowIntermediateResultArray(int parameterIndex, bool isCreatedFromRegionReference)
+		{
+            // Return the opposite of whether it was from a reference since ranges
+            // are not allowed to be passed into this function.
+			return !isCreatedFromRegionReference;
+		}
+
+        #endregion //DoesParameterAllowIntermediateResultArray
+
+        #endregion // Overrides
+
+        #endregion // Methods
+	}
+}

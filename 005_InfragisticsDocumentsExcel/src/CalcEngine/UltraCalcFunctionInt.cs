@@ -1,0 +1,37 @@
+namespace Infragistics.Documents.Excel.CalcEngine
+{
+    /// <summary>
+    /// Spreadsheet INT: rounds down toward negative infinity, so -2.5 gives -3.
+    /// </summary>
+    internal class UltraCalcFunctionInt : BuiltInFunctionBase
+    {
+        protected override ExcelCalcValue Evaluate(ExcelCalcNumberStack numberStack, int argumentCount)
+        {
+            decimal value = numberStack.Pop().ToDecimal();
+            
+            // Floor is taken on decimal, then the result is cast to int, so values outside the int
+            // range do not fit.
+            return new ExcelCalcValue((int) decimal.Floor(value));
+        }
+
+        public override string Name
+        {
+            get { return "int"; }
+        }
+
+        public override int MinArgs
+        {
+            get { return 1; }
+        }
+
+        public override int MaxArgs
+        {
+            get { return 1; }
+        }
+
+        protected internal override bool DoesParameterAllowIntermediateResultArray(int parameterIndex, bool isCreatedFromRegionReference)
+        {
+            return true;
+        }
+    }
+}

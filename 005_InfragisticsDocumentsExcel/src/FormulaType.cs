@@ -1,0 +1,24 @@
+namespace Infragistics.Documents.Excel
+{
+	/// <summary>
+	/// Stored as a byte with implicit values. Per the note below, new types go at the end so
+	/// existing values keep their numbers.
+	/// </summary>
+	internal enum FormulaType : byte
+	{
+		Formula,
+		ArrayFormula,
+		SharedFormula,
+		NamedReferenceFormula,
+		ExternalNamedReferenceFormula,
+		ListDataValidationFormula,
+
+		// Subsequent formula types should be added at the end of the enum.
+		NonListDataValidationFormula,
+		
+		/// <summary>
+		/// Formula type of ConditionalFormat
+		/// </summary>
+		ConditionalFormatFormula,
+	}
+}

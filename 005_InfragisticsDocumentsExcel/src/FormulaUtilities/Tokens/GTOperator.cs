@@ -1,0 +1,52 @@
+using Infragistics.Documents.Excel.Serialization;
+
+namespace Infragistics.Documents.Excel.FormulaUtilities.Tokens
+{
+    /// <summary>
+    /// Greater-Than Binary Operator. Represents the <see cref="Token.GT"/> token.
+    /// </summary>
+    internal class GTOperator : BinaryOperatorToken
+    {
+        /// <summary>
+        /// Shared instances, one for the Value class and one for the Array class. The same object
+        /// appears in many formulas.
+        /// </summary>
+        public static readonly GTOperator Instance = new GTOperator( TokenClass.Value );
+        public static readonly GTOperator InstanceArrayClass = new GTOperator( TokenClass.Array );
+
+        private GTOperator( TokenClass tokenClass )
+            : base( tokenClass )
+        {
+        }
+        
+        public override int Precedence
+        {
+            get
+            {
+                // The same precedence as the other comparison operators.
+                return 8;
+            }
+        }
+
+        public override Token Token
+        {
+            get
+            {
+                return Token.GT;
+            }
+        }
+
+        /// <summary>
+        /// The setter ignores writes, so a shared instance keeps its token class.
+        /// </summary>
+        public override TokenClass TokenClass
+        {
+            set { }
+        }
+
+        public override string ToString( FormulaContext context, GetFormulaStringInfo getFormulaStringInfo )
+        {
+            return ">";
+        }
+    }
+}

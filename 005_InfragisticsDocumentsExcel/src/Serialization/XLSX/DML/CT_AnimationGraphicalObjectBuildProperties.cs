@@ -1,0 +1,66 @@
+using System;
+
+using Infragistics.Documents.OfficeOpenXml.Core;
+using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
+
+namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
+{
+	// Заметки: свойства построения анимации графического объекта
+	// Документы: ISO/IEC 29500-1:2008
+	// Описание: Свойства построения анимации графического объекта
+	//  Имя элемента: bldGraphic
+	//  Пространство имен: http://purl.oclc.org/ooxml/drawingml/main
+	// Определение информации Namespace:
+	//  Имя типа: Infragistics.Documents.Excel.Serialization.XLSX.DML.CT_AnimationGraphicalObjectBuildProperties
+	//  Полное имя типа: Infragistics.Documents.Excel.Serialization.XLSX.DML.CT_AnimationGraphicalObjectBuildProperties
+	//  Пространство имен: Infragistics.Documents.Excel.Serialization.XLSX.DML
+	// Поле Item в классе CT_AnimationGraphicalObjectBuildProperties содержит выбранный элемент
+	// MaxOccurs: 1 MinOccurs: 1
+	internal class CT_AnimationGraphicalObjectBuildProperties : ISupportSetProperty
+	{
+		#region Информация о базовом типе
+
+		/// <summary>
+		/// Untyped, so any build element object can be stored here.
+		/// </summary>
+		object itemField;
+
+		public object Item
+		{
+			get
+			{
+				return this.itemField;
+			}
+			set
+			{
+				this.itemField = value;
+			}
+		}
+		#endregion
+
+		#region ToString
+
+		/// <summary>
+		/// Возвращает строковое представление текущего объекта.
+		/// </summary>
+		/// <returns>Строковое представление текущего элемента.</returns>
+		public override string ToString()
+		{
+			Type type = this.GetType();
+			return type != null ? type.Name : base.ToString();
+		}
+
+		#endregion // ToString
+
+		#region ISupportSetproperty members
+
+		/// <summary>
+		/// Ignores every id, so Item changes only through direct assignment.
+		/// </summary>
+		void ISupportSetProperty.SetProperty(ElementPropertyIds propId, object value)
+		{
+		}
+
+		#endregion
+	}
+}

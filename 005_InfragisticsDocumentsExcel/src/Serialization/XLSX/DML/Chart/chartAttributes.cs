@@ -1,0 +1,62 @@
+namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
+{
+	
+	/// <summary>
+	/// Attribute constants for Chart
+	/// </summary>
+	internal class ChartAttributes
+{
+	/// <summary>
+	/// These are the attribute names as they appear in the XML. Short names such as b, l, r and t
+	/// must match the file exactly.
+	/// </summary>
+	internal const string alignWithMargins = "alignWithMargins";
+
+	internal const string b = "b";
+
+	internal const string blackAndWhite = "blackAndWhite";
+
+	internal const string copies = "copies";
+
+	internal const string differentFirst = "differentFirst";
+
+	internal const string differentOddEven = "differentOddEven";
+
+	internal const string draft = "draft";
+
+	internal const string firstPageNumber = "firstPageNumber";
+
+	internal const string footer = "footer";
+
+	internal const string formatCode = "formatCode";
+
+	internal const string header = "header";
+
+	internal const string horizontalDpi = "horizontalDpi";
+
+	internal const string idx = "idx";
+
+	internal const string l = "l";
+
+	internal const string orientation = "orientation";
+
+	internal const string paperSize = "paperSize";
+
+	internal const string r = "r";
+
+	internal const string sourceLinked = "sourceLinked";
+
+	internal const string t = "t";
+
+	internal const string uri = "uri";
+
+	internal const string useFirstPageNumber = "useFirstPageNumber";
+
+	internal const string val = "val";
+
+	internal const string verticalDpi = "verticalDpi";
+
+
+
+}
+}

@@ -1,0 +1,73 @@
+using System; 
+using Infragistics.Documents.Excel;
+using Infragistics.Documents.Excel.Serialization;
+
+
+using Infragistics.Documents.OfficeOpenXml.Excel;
+using Infragistics.Documents.OfficeOpenXml.Core;
+using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
+using Infragistics.Documents.Excel.Serialization.Excel2007;
+using Infragistics.Documents.Excel.Serialization.XLSX.CommonSML;
+using Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart;
+using Infragistics.Documents.Excel.Serialization.XLSX.DML.Main;
+using Infragistics.Documents.Excel.Serialization.XLSX.SML.Main;
+
+namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart2012
+{ 
+	/// <summary>
+	/// Complex Type for CT_FilteredAreaSer
+	/// </summary>
+	internal class CT_FilteredAreaSer : ISupportSetProperty
+	{        
+
+		private CT_AreaSer serField;
+		/// <summary>
+		/// Gets and sets the value for the Ser property
+		/// </summary>
+		
+		public CT_AreaSer Ser 
+		{
+			get
+			{
+                return this.serField;
+			}
+			set
+			{
+                this.serField = value;
+			}
+		}		
+
+		/// <summary>
+		/// Used to set an object on a property defined by the ElementPropertyId enum.
+		/// </summary>
+		/// <param name = "propId">The id of the property defined by the ElementPropertyId property</param>
+		/// <param name = "value">The value to set</param>
+		public void SetProperty(ElementPropertyIds propId, Object value)
+		{
+			// Ids other than Ser are ignored without error.
+			switch (propId)
+			{
+				case ElementPropertyIds.Ser:
+				// A series of a different chart type becomes null through the as cast, so only
+				// area series are kept.
+				this.Ser = value as CT_AreaSer;
+				
+				break;	
+			}
+		}					
+		
+		/// <summary>
+		/// Returns a String that represents the current CT_FilteredAreaSer object.
+		/// </summary>
+		/// <returns>A String that represents the current CT_FilteredAreaSer object.</returns>
+		public override string ToString()
+		{					
+			Type type = this.GetType();
+			if (type != null)
+				return type.Name;
+			else
+				return base.ToString();
+		}
+		
+	}
+}

@@ -1,0 +1,58 @@
+using System;
+using Infragistics.Documents.Reports.Graphics;
+using Infragistics.Documents.Reports.Report.Flow;
+using Infragistics.Documents.Reports.Report.Grid;
+using Infragistics.Documents.Reports.Report.List;
+using Infragistics.Documents.Reports.Report.QuickList;
+using Infragistics.Documents.Reports.Report.QuickTable;
+using Infragistics.Documents.Reports.Report.QuickText;
+using Infragistics.Documents.Reports.Report.Table;
+using Infragistics.Documents.Reports.Report.Text;
+using Infragistics.Documents.Reports.Report.Tree;
+
+namespace Infragistics.Documents.Reports.Report.Band
+{
+    /// <summary>
+    /// Band header. It has the same content set as the footer and divider.
+    /// </summary>
+    public interface IBandHeader
+    {
+        /// <summary>
+        /// Repeat is a plain flag whose effect across pages is decided by the implementation.
+        /// </summary>
+        Boolean Repeat { get; set; }
+        /// <summary>
+        /// Layout picks horizontal or vertical arrangement of the header's children.
+        /// </summary>
+        Layout Layout { get; set; }
+        ContentAlignment Alignment { get; set; }
+        Height Height { get; set; }
+        Borders Borders { get; set; }
+        Margins Margins { get; set; }
+        Paddings Paddings { get; set; }
+        Background Background { get; set; }
+        IQuickText AddQuickText(String text);
+        IQuickImage AddQuickImage(Image image);
+        IQuickList AddQuickList();
+        IQuickTable AddQuickTable();
+        IText AddText();
+        IImage AddImage(Image image);
+        IMetafile AddMetafile(Metafile metafile);
+        IRule AddRule();
+        IGap AddGap();
+        IGroup AddGroup();
+        IBand AddBand();
+        ITable AddTable();
+        IGrid AddGrid();
+        IFlow AddFlow();
+        IList AddList();
+        ITree AddTree();
+        ISite AddSite();
+        ICanvas AddCanvas();
+        IRotator AddRotator();
+        /// <summary>
+        /// The returned container can later be passed to AddCondition on a band, flow or cell.
+        /// </summary>
+        IContainer AddContainer(String name);
+    }
+}

@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+
+#if GRID || RELEASE
+
+namespace Infragistics.Documents.Reports.Report.Grid
+{
+    internal class GridCellCollection : List<GridCell>
+    {
+    }
+}
+
+#endif

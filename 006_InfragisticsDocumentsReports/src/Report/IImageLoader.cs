@@ -1,0 +1,10 @@
+namespace Infragistics.Documents.Reports.Report {
+    using Graphics;
+
+    /// <summary>
+    /// Lets the application control how image paths are loaded.
+    /// </summary>
+    public interface IImageLoader {
+        Image Load(string path);
+    }
+}

@@ -1,0 +1,10 @@
+namespace Infragistics.Documents.Reports.Report {
+    using Graphics;
+
+    /// <summary>
+    /// Lets the application control how metafile paths are loaded.
+    /// </summary>
+    public interface IMetafileLoader {
+        Metafile Load(string path);
+    }
+}

@@ -1,0 +1,106 @@
+using System;
+namespace Infragistics.Documents.Reports.Report {
+
+	/// <summary>
+	/// Height given as a percentage of the remaining composition height, optionally clamped by a
+	/// constraint. Values above 100 are accepted.
+	/// </summary>
+	public class RelativeHeight : Height {
+
+		private float _value;
+		private Constraint _constraint;
+
+		#region Constructor
+
+		public
+
+		RelativeHeight (
+
+			float			value
+		)
+
+		{
+			// Negative percentages are rejected; zero is allowed.
+			if (value < 0f)
+			{
+				throw new ArgumentOutOfRangeException ("value", "[0.0, ...]");
+			}
+
+			_value = value;
+		}
+
+		public
+
+		RelativeHeight (
+
+			float			value,
+			float			min,
+			float			max
+		)
+
+		{
+			if (value < 0f)
+			{
+				throw new ArgumentOutOfRangeException ("value", "[0.0, ...]");
+			}
+
+			_value = value;
+			// Min and max are passed on without checks here, so their validation rests on
+			// Constraint.
+			_constraint = new Constraint (min, max);
+		}
+
+		#endregion // Constructor
+
+		#region HeightType
+
+		internal override HeightType Type
+		{
+			get	{
+
+				return HeightType.Relative;
+			}
+		}
+
+		#endregion // HeightType
+
+		#region Constraint
+
+		public Constraint Constraint
+
+		{
+			get	{
+		
+				return _constraint;
+			}
+			set	{
+		
+				_constraint = value;
+			}
+		}
+
+		#endregion // Constraint
+
+		#region Value
+
+		public float Value
+
+		{
+			get	{
+		
+				return _value;
+			}
+			set	{
+
+				if (value < 0f)
+				{
+					throw new ArgumentOutOfRangeException (null, "[0.0, ...]");
+				}
+
+				_value = value;
+			}
+		}
+
+		#endregion // Value
+	}
+}

@@ -1,0 +1,83 @@
+using System.Collections.Generic;
+using Infragistics.Documents.Reports.Graphics;
+using Infragistics.Documents.Reports.Report.Band;
+using Infragistics.Documents.Reports.Report.Condition;
+using Infragistics.Documents.Reports.Report.Flow;
+using Infragistics.Documents.Reports.Report.Rotator;
+using Infragistics.Documents.Reports.Report.Stretcher;
+using Infragistics.Documents.Reports.Report.Grid;
+using Infragistics.Documents.Reports.Report.List;
+using Infragistics.Documents.Reports.Report.Site;
+using Infragistics.Documents.Reports.Report.Table;
+using Infragistics.Documents.Reports.Report.Container;
+using Infragistics.Documents.Reports.Report.Shapes;
+using Infragistics.Documents.Reports.Report.Text;
+using Infragistics.Documents.Reports.Report.Tree;
+using Infragistics.Documents.Reports.Report.Canvas;
+using Infragistics.Documents.Reports.Report.Calendar;
+using Infragistics.Documents.Reports.Report.TOC;
+using Infragistics.Documents.Reports.Report.Index;
+
+namespace Infragistics.Documents.Reports.Report.Section
+{
+	/// <summary>
+	/// Decoration surface with absolute placement. Every Add method takes left and top, and each
+	/// has an overload with an extra angle. Unlike ISection, it has no content methods that take no
+	/// position.
+	/// </summary>
+	public interface IDecoration
+	{
+		bool Rear
+		{
+			get;
+			set;
+		}
+
+		IShapes Shapes
+		{
+			get;
+		}
+
+		/// <summary>
+		/// MasterRange is settable on its own, apart from the ranges that AddRange creates.
+		/// </summary>
+		MasterRange MasterRange
+		{
+			get;
+			set;
+		}
+
+		/// <summary>
+		/// AddRange comes in two forms: no arguments, or start and end. IRange exposes both bounds
+		/// with setters, so a range from the parameterless form can be filled in afterwards.
+		/// </summary>
+		IRange AddRange();
+		IRange AddRange( int start, int end );
+		IText AddText( float left, float top );
+		IText AddText( float left, float top, float angle );
+		IImage AddImage( Image image, float left, float top );
+		IImage AddImage( Image image, float left, float top, float angle );
+		IMetafile AddMetafile( Metafile metafile, float left, float top );
+		IMetafile AddMetafile( Metafile metafile, float left, float top, float angle );
+		IRule AddRule( float left, float top );
+		IRule AddRule( float left, float top, float angle );
+		IGroup AddGroup( float left, float top );
+		IGroup AddGroup( float left, float top, float angle );
+		IBand AddBand( float left, float top );
+		IBand AddBand( float left, float top, float angle );
+		ITable AddTable( float left, float top );
+		ITable AddTable( float left, float top, float angle );
+		IGrid AddGrid( float left, float top );
+		IGrid AddGrid( float left, float top, float angle );
+		IFlow AddFlow( float left, float top );
+		IFlow AddFlow( float left, float top, float angle );
+		IList AddList( float left, float top );
+		IList AddList( float left, float top, float angle );
+		ITree AddTree( float left, float top );
+		ITree AddTree( float left, float top, float angle );
+		ISite AddSite( float left, float top );
+		ISite AddSite( float left, float top, float angle );
+		ICanvas AddCanvas( float left, float top );
+		ICanvas AddCanvas( float left, float top, float angle );
+	}
+}

@@ -1,0 +1,64 @@
+using System;
+
+using Infragistics.Documents.Reports.Graphics;
+using Infragistics.Documents.Reports.Report.Projection;
+
+
+namespace Infragistics.Documents.Reports.Report.Table
+{
+	/// <summary>
+	/// Header row; Repeat marks it to be shown again on each page when set.
+	/// </summary>
+	internal class TableHeader : TableRow, ITableHeader
+	{
+		private bool _repeat;
+
+		public TableHeader(Report report, Table table) : base(report, table)
+		{
+		}
+
+
+		public bool Repeat
+		{
+			get
+			{
+				return _repeat;
+			}
+			set
+			{
+				_repeat = value;
+			}
+		}
+
+		/// <summary>
+		/// Uses the header cell pattern from the table's pattern, if the table has one.
+		/// </summary>
+		protected override void ApplyPattern(ITableCell cell)
+		{
+			if (_table.Pattern != null)
+			{
+				_table.Pattern.Header.Cell.Apply(cell);
+			}
+		}
+
+		public override void Process(Visitor visitor)
+		{
+			visitor.Process(this);
+
+			foreach (TableCell cell in _cells)
+			{
+				cell.Process(visitor);
+			}
+
+			visitor.Exit(this);
+		}
+
+		public override ElementType Type
+		{
+			get
+			{
+				return ElementType.TableHeader;
+			}
+		}
+	}
+}

@@ -1,0 +1,78 @@
+namespace Infragistics
+{
+	/// <summary>
+	/// Member read from a Google account, whose emails and names are lists; only the first entry of
+	/// each is used.
+	/// </summary>
+	public class GoogleTeamMember : CloudTeamMember
+	{
+        #region Fields
+
+        private string _email;
+		private string _name;
+		#endregion
+
+		#region Methods
+
+		public GoogleTeamMember() 
+		{
+		}
+
+		public GoogleTeamMember(CPJSONObject json) : base(json)
+		{
+		}
+
+		#endregion
+
+		#region Properties
+		
+		/// <summary>
+		/// Takes "value" from the first entry of "emailAddresses" and caches it; while no address
+		/// is found, the lookup repeats on every read.
+		/// </summary>
+		public override string Email
+		{
+			get
+			{
+				if (_email == null)
+				{
+					CPList emails = (CPList) ResolveListForKey("emailAddresses");
+					if (emails != null && emails.Count > 0)
+					{
+						CPJSONObject email = CPJSONObject.CreateFromJSONObject(emails[0]);
+						_email = (string) email.ResolveStringForKey("value");
+					}
+				}
+				return _email;
+			}
+		}
+
+		public override string Identifier
+		{
+			get { return (string) ResolveStringForKey("resourceName"); }
+		}
+
+		/// <summary>
+		/// Takes "displayName" from the first entry of "names" and caches it; the local names say
+		/// email but hold name entries.
+		/// </summary>
+		public override string Name
+		{
+			get
+			{
+				if (_name == null)
+				{
+					CPList emails = (CPList) ResolveListForKey("names");
+					if (emails != null && emails.Count > 0)
+					{
+						CPJSONObject email = CPJSONObject.CreateFromJSONObject(emails[0]);
+						_name = (string) email.ResolveStringForKey("displayName");
+					}
+				}
+
+				return _name;
+			}
+		}
+		#endregion
+	}
+}
