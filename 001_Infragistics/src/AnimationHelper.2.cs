@@ -19,4 +19,5 @@ public enum AnimationType
     EaseOut,
     EaseOutBack,
     Linear,
+    SlingShot,
 }

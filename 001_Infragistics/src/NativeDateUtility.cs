@@ -27,6 +27,9 @@ namespace Infragistics
     public static DateTime CreateDateForMonth(int month, int day, int year, int hour, int minute) =>
       new DateTime(year, month, day, hour, minute, 0);
 
+    public static DateTime CreateUtcDateForMonth(int month, int day, int year) =>
+      CreateUtcDateForMonth(month, day, year, 0, 0);
+
     public static DateTime CreateUtcDateForMonth(int month, int day, int year, int hour, int minute) =>
       new DateTime(year, month, day, hour, minute, 0, DateTimeKind.Utc);
 
@@ -118,6 +121,9 @@ namespace Infragistics
     /// last day. Jan 30 2023 plus 1 month and 1 day gives Feb 28 then Mar 1; adding the day first
     /// would give Jan 31 then Feb 28. Kind is kept.
     /// </summary>
+    public static DateTime AddToUTCDate(DateTime date, int years, int months, int days) =>
+      AddToUTCDate(date, years, months, days, 0, 0, 0);
+
     public static DateTime AddToUTCDate(DateTime date, int years, int months, int days, int hours, int minutes, int seconds)
     {
       DateTime withYears = date.AddYears(years);
@@ -339,6 +345,24 @@ namespace Infragistics
     /// time and is subtracted to reach UTC: 10:00 at +3600 gives 09:00Z. Any out-of-range part
     /// yields null instead of throwing.
     /// </summary>
+    /// <summary>
+    /// Midnight UTC on the first day of the month.
+    /// </summary>
+    public static DateTime? CreateUTCDateForYear(int year, int month) =>
+      CreateUTCDateForYear(year, month, 1, 0, 0, 0, 0.0, 0);
+
+    public static DateTime? CreateUTCDateForYear(int year, int month, int day, int hour, int minute, int second, int millisecond)
+    {
+      try
+      {
+        return new DateTime(year, month, day, hour, minute, second, millisecond, DateTimeKind.Utc);
+      }
+      catch (Exception)
+      {
+        return null;
+      }
+    }
+
     public static DateTime? CreateUTCDateForYear(int year, int month, int day, int hour, int minute, int second, double fraction, int offsetSeconds)
     {
       try

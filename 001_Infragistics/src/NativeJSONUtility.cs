@@ -2,6 +2,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
+using Infragistics.ReportPlus.DataLayer;
 
 namespace Infragistics
 {

@@ -5,9 +5,7 @@ using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using Infragistics.Documents.Core;
-using Infragistics.Documents.Core.FutureFunctions;
-using Infragistics.Documents.Core.Resources;
-using ThrowHelper = Infragistics.Documents.Core.ThrowHelper;
+using MsoCrypto = Infragistics.Documents.Core.MsoCrypto;
 
 namespace Infragistics.Documents.Excel
 {

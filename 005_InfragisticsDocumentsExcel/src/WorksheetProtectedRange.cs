@@ -9,8 +9,6 @@ using System.Security.Cryptography.X509Certificates;
 using System.Security.Principal;
 using System.Text;
 using Infragistics.Documents.Core;
-using Infragistics.Documents.Core.FutureFunctions;
-using Infragistics.Documents.Core.Resources;
 
 
 using ThrowHelper = Infragistics.Documents.Core.ThrowHelper;

@@ -282,7 +282,7 @@ namespace Infragistics
                 ulong startPosition = 0;
                 // The session request itself is passed as originalrequest, so cancelling it stops
                 // every later part.
-                UploadContinue(uploadFileId, requestWrapper, localFilePath, sessionId, startPosition, partSize, fileSize, uploadedParts, r, progress, success, errorHandler);
+                UploadContinue(uploadFileId, requestWrapper, localFilePath, sessionId, startPosition, partSize, fileSize, uploadedParts, (Request)r, progress, success, errorHandler);
             }, delegate (RequestBase r, CloudError error) {
                 if (errorHandler != null)
                 {
@@ -362,7 +362,7 @@ namespace Infragistics
                 CancelFileUpload(sessionId);
             });
             // Only this part's bytes are read into memory, never the whole file.
-            byte[] data = NativeFileUtility.ReadFile(localFilePath, (long)startPosition, (long)chunkSize);
+            byte[] data = (byte[])NativeFileUtility.ReadFile(localFilePath, (long)startPosition, (long)chunkSize);
             if (data == null)
             {
                 Error("Null file data", errorHandler);
@@ -452,7 +452,7 @@ namespace Infragistics
                 string sessionId = response.ResolveStringForKey("id");
                 ulong partSize = response.ResolveULongForKey("part_size");
                 ulong startPosition = 0;
-                UploadContinue(uploadFileId, requestWrapper, localFilePath, sessionId, startPosition, partSize, fileSize, uploadedParts, r, progress, success, errorHandler);
+                UploadContinue(uploadFileId, requestWrapper, localFilePath, sessionId, startPosition, partSize, fileSize, uploadedParts, (Request)r, progress, success, errorHandler);
             }, delegate (RequestBase r, CloudError error) {
                 if (errorHandler != null)
                 {
@@ -573,7 +573,7 @@ namespace Infragistics
             }
 			string path = file.PathIdentifier;
 			string itemId = BoxFile.ExtractItemId(path);
-            string parentPath = ((CloudFile)file).ParentPathIdentifier;
+            string parentPath = file.ParentPathIdentifier;
             string parentId = BoxFile.ExtractItemId(parentPath);
             if (CPStringUtility.IsNullOrEmpty(path) || CPStringUtility.IsNullOrEmpty(parentPath) || (path == parentPath) || (itemId == "0") || (parentId == "0")) {
                 successHandler(null);

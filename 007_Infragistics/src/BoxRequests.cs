@@ -335,7 +335,7 @@ namespace Infragistics {
     {
         private Stream _contentStream;
         private long _contentLength;        
-        public BoxUploadFileRequest(TokenState token, RequestSuccessBlock success, RequestErrorBlock error, SessionRequestProgressUpdateBlock progress) : base("Box_UploadFile", token, success, error, progress)
+        public BoxUploadFileRequest(TokenState token, RequestSuccessBlock success, RequestErrorBlock error, SessionRequestProgressUpdateBlock progress) : base("Box_UploadFile", token, success, error, progress, null)
         {
 
         }

@@ -678,7 +678,7 @@ namespace Infragistics
         public long ArchivedOn
         {
             get => (long) ResolveLongForKey(ArchivedOnKey);
-            set => SetLongProperty(ArchivedOnKey, value);
+            set => SetLongProperty(ArchivedOnKey, value, null);
         }
 
         #endregion

@@ -1,4 +1,3 @@
-using Core.NetStandard;
 
 namespace Infragistics
 {

@@ -86,7 +86,7 @@ namespace Infragistics
                 CPJSONObject payload = DecodeIdTokenData();
                 if (payload == null)
                 {
-                    Error(new CloudError("Cannot get user information since id_token is missing or invalid"));
+                    Error(new CloudError("Cannot get user information since id_token is missing or invalid", null));
                     return;
                 }
                 // The user id comes from the token's "sub" claim. The email may be null if the

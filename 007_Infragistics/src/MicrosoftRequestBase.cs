@@ -159,7 +159,7 @@ namespace Infragistics
 
         protected CloudError ResolveNeedsOAuthorizeCloudError()
         {
-            return new CloudError(AuthorizationRequiredErrorMessage)
+            return new CloudError(AuthorizationRequiredErrorMessage, null)
             {
                 ErrorCode = 403,
                 ErrorType = CloudErrorType.NeedsOAuthorize

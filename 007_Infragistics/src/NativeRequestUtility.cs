@@ -176,6 +176,25 @@ namespace Infragistics
 			}
 		}
 
+		/// <summary>
+		/// When set, for example to "http://127.0.0.1:5000", every request goes to this base
+		/// instead, with the original host as the first path segment:
+		/// "https://api.box.com/2.0/users/me" becomes "http://127.0.0.1:5000/api.box.com/2.0/users/me".
+		/// Null, the default, sends requests to the URLs as the code names them.
+		/// </summary>
+		public static string BaseURLOverride { get; set; }
+
+		public static string ResolveRequestURL(string url)
+		{
+			string baseURL = BaseURLOverride;
+			if (baseURL == null || url == null || url.StartsWith(baseURL, StringComparison.OrdinalIgnoreCase))
+				return url;
+			Uri uri;
+			if (!Uri.TryCreate(url, UriKind.Absolute, out uri) || (uri.Scheme != Uri.UriSchemeHttp && uri.Scheme != Uri.UriSchemeHttps))
+				return url;
+			return baseURL.TrimEnd('/') + "/" + uri.Authority + uri.PathAndQuery;
+		}
+
 		public void ResetCredentialsCache() {
 		}
 
@@ -191,7 +210,7 @@ namespace Infragistics
 			
 			try
 			{
-				request = WebRequest.Create(url);
+				request = WebRequest.Create(ResolveRequestURL(url));
 
 				var httpRequest = request as HttpWebRequest;
 				if (httpRequest != null)

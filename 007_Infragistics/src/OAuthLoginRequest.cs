@@ -1,4 +1,3 @@
-using Core;
 using System;
 using System.Threading.Tasks;
 using System.Diagnostics;
@@ -132,7 +131,7 @@ namespace Infragistics
             string state = provider.GetState();
             if (state == null)
             {
-                state = Convert.ToHexString(RandomNumberGenerator.GetBytes(32));
+                state = Convert.ToHexString(System.Security.Cryptography.RandomNumberGenerator.GetBytes(32));
             }
             // Stored so that ProcessOAuthCallback can reject a redirect whose state differs.
             _expectedState = state;

@@ -1,4 +1,3 @@
-using Core;
 
 namespace Infragistics
 {
@@ -141,7 +140,7 @@ namespace Infragistics
         {
             // Only errors not already classified are changed, so a 401/403 sends the user back to
             // sign in.
-            if (error.ErrorType == CloudErrorType.None && 
+            if (error.ErrorType == CloudErrorType.NoType && 
                 (error.ErrorCode == 401 /*authorization error*/ || error.ErrorCode == 403/*forbidden*/)
                )
             {

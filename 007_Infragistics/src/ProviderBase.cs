@@ -1,4 +1,3 @@
-using Infragistics.Core.NetStandard;
 using System;
 using System.Collections.Generic;
 

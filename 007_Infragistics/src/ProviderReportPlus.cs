@@ -1,4 +1,3 @@
-using Infragistics.Core.NetStandard;
 
 namespace Infragistics
 {

@@ -106,16 +106,16 @@ namespace Infragistics
                 CPJSONObject jsonObj = CPJSONObject.CreateFromJSONObject(links[i]);
                 CPJSONObject details = jsonObj.ResolveJSONForKey("linkDetails");
 
-                CPList invitations = details.ResolveListForKey("Invitations");
+                CPList linkInvitations = details.ResolveListForKey("Invitations");
                 bool isEditLink = details.ResolveBoolForKey("IsEditLink");
                 string link = details.ResolveStringForKey("Url");
                 string shareId = details.ResolveStringForKey("ShareId");
                 int linkKind = details.ResolveIntegerForKey("LinkKind");
 
-                for (int j = 0; j < invitations.Count; j++)
+                for (int j = 0; j < linkInvitations.Count; j++)
                 {
 
-                    CPJSONObject Invite = CPJSONObject.CreateFromJSONObject(invitations[j]);
+                    CPJSONObject Invite = CPJSONObject.CreateFromJSONObject(linkInvitations[j]);
                     CPJSONObject invitee = Invite.ResolveJSONForKey("invitee");
 
                     if (invitee != null && !CPStringUtility.IsNullOrEmpty(shareId))

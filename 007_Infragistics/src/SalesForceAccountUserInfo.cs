@@ -1,7 +1,6 @@
 using System;
 
 using Infragistics;
-using Infragistics.Core.NetStandard;
 
 namespace Infragistics
 {

@@ -1,5 +1,4 @@
 using System;
-using Requests.NetStandard;
 namespace Infragistics
 {
 	/// <summary>

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
-using Infragistics.Documents.Excel;
 
 namespace Infragistics.Documents.Core
 {

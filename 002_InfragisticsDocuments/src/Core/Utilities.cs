@@ -604,7 +604,7 @@ namespace Infragistics.Documents.Core
 
 		#region StreamToArray
 
-		public static byte[] StreamToArray(Stream stream)
+		public static byte[] StreamToArray(this Stream stream)
 		{
 			if (stream.CanSeek)
 			{

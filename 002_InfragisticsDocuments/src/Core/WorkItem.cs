@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Reflection;
 using System.Reflection.Emit;
 
@@ -99,6 +99,15 @@ namespace Infragistics.Documents.Core
 				workItem.Execute(scheduler);
 
 			return false;
+		}
+
+		/// <summary>
+		/// A new work item that does nothing; each call gives its own instance, since work items
+		/// are chained.
+		/// </summary>
+		public static WorkItem Empty
+		{
+			get { return FromResult<object>(null); }
 		}
 
 		public static WorkItem<T> FromResult<T>(T result)

@@ -3,7 +3,6 @@ namespace Infragistics.Documents.Reports.Graphics
     using System;
     using System.Drawing;
     using System.Drawing.Drawing2D;
-    using Infragistics.Documents.Reports.Graphics.Render;
 
     /// <summary>
     /// Represents a gradient <see cref="Brush"/> that interpolates colors along a line.

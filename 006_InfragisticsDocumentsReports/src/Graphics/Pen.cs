@@ -1,7 +1,6 @@
 namespace Infragistics.Documents.Reports.Graphics
 {
     using System;
-    using Infragistics.Documents.Reports.Graphics.Render;
 
     /// <summary>
     /// Defines an object used to draw lines and curves. 

@@ -1,7 +1,6 @@
 namespace Infragistics.Documents.Reports.Graphics
 {
     using System;
-    using Infragistics.Documents.Reports.Graphics.Render;
     
     /// <summary>
     /// Represents a <see cref="Brush"/> that uses a solid color as its source.

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
-using Infragistics.Documents.Reports.Base;
 
 namespace Infragistics.Documents.Reports.Graphics
 {

@@ -51,6 +51,7 @@ namespace Infragistics.Documents.Reports.HTML
 			}
 		}
 
+		[System.Runtime.CompilerServices.OverloadResolutionPriority(1)]
 		public string GetAttribute(string name, string defaultValue)
 		{
 			Attribute attribute = _attributes.GetItem(name);

@@ -1,4 +1,3 @@
-using Infragistics.Documents.Reports.Coordinates;
 using Infragistics.Documents.Reports.Graphics;
 
 namespace Infragistics.Documents.Reports.Report

@@ -1,6 +1,5 @@
 using System;
 
-using Infragistics.Documents.Reports.Coordinates;
 using Infragistics.Documents.Reports.Graphics;
 
 namespace Infragistics.Documents.Reports.Report

@@ -1,5 +1,4 @@
 using System;
-using Infragistics.Documents.Reports.Report.Style;
 
 namespace Infragistics.Documents.Reports.Report
 {

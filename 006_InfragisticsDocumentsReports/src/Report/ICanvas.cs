@@ -1,5 +1,5 @@
 namespace Infragistics.Documents.Reports.Report {
-    using Report.Shapes;
+    using Infragistics.Documents.Reports.Report.Shapes;
     using Graphics;
 
     /// <summary>

@@ -1,16 +1,16 @@
 namespace Infragistics.Documents.Reports.Report {
     using Graphics;
-    using Report.Shapes;
-    using Report.Text;
-    using Report.QuickText;
-    using Report.QuickList;
-    using Report.QuickTable;
-    using Report.Tree;
-    using Report.Band;
-    using Report.Table;
-    using Report.Grid;
-    using Report.Flow;
-    using Report.List;
+    using Infragistics.Documents.Reports.Report.Shapes;
+    using Infragistics.Documents.Reports.Report.Text;
+    using Infragistics.Documents.Reports.Report.QuickText;
+    using Infragistics.Documents.Reports.Report.QuickList;
+    using Infragistics.Documents.Reports.Report.QuickTable;
+    using Infragistics.Documents.Reports.Report.Tree;
+    using Infragistics.Documents.Reports.Report.Band;
+    using Infragistics.Documents.Reports.Report.Table;
+    using Infragistics.Documents.Reports.Report.Grid;
+    using Infragistics.Documents.Reports.Report.Flow;
+    using Infragistics.Documents.Reports.Report.List;
     using TOC;
     using Index;
 
@@ -31,12 +31,12 @@ namespace Infragistics.Documents.Reports.Report {
         Paddings Paddings { get; set; }
         Background Background { get; set; }
         IQuickText AddQuickText(string text);
-        IQuickImage AddQuickImage(Image image);
+        IQuickImage AddQuickImage(Infragistics.Documents.Reports.Graphics.Image image);
         IQuickList AddQuickList();
         IQuickTable AddQuickTable();
         IText AddText();
-        IImage AddImage(Image image);
-        IMetafile AddMetafile(Metafile metafile);
+        IImage AddImage(Infragistics.Documents.Reports.Graphics.Image image);
+        IMetafile AddMetafile(Infragistics.Documents.Reports.Graphics.Metafile metafile);
         IRule AddRule();
         IGap AddGap();
         IGroup AddGroup();

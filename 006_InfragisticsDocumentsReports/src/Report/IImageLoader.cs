@@ -5,6 +5,6 @@ namespace Infragistics.Documents.Reports.Report {
     /// Lets the application control how image paths are loaded.
     /// </summary>
     public interface IImageLoader {
-        Image Load(string path);
+        Infragistics.Documents.Reports.Graphics.Image Load(string path);
     }
 }

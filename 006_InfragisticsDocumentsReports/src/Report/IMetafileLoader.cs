@@ -5,6 +5,6 @@ namespace Infragistics.Documents.Reports.Report {
     /// Lets the application control how metafile paths are loaded.
     /// </summary>
     public interface IMetafileLoader {
-        Metafile Load(string path);
+        Infragistics.Documents.Reports.Graphics.Metafile Load(string path);
     }
 }

@@ -1,4 +1,6 @@
 namespace Infragistics.Documents.Reports.Report {
+	using Image = Infragistics.Documents.Reports.Graphics.Image;
+	using Metafile = Infragistics.Documents.Reports.Graphics.Metafile;
     using System.Collections.Generic;
     using Graphics;
     using Shapes;
@@ -27,10 +29,10 @@ namespace Infragistics.Documents.Reports.Report {
         /// </summary>
         IText AddText(float left, float top);
         IText AddText(float left, float top, float angle);
-        IImage AddImage(Graphics.Image image, float left, float top);
-        IImage AddImage(Graphics.Image image, float left, float top, float angle);
-        IMetafile AddMetafile(Graphics.Metafile metafile, float left, float top);
-        IMetafile AddMetafile(Graphics.Metafile metafile, float left, float top, float angle);
+        IImage AddImage(Infragistics.Documents.Reports.Graphics.Image image, float left, float top);
+        IImage AddImage(Infragistics.Documents.Reports.Graphics.Image image, float left, float top, float angle);
+        IMetafile AddMetafile(Infragistics.Documents.Reports.Graphics.Metafile metafile, float left, float top);
+        IMetafile AddMetafile(Infragistics.Documents.Reports.Graphics.Metafile metafile, float left, float top, float angle);
         IRule AddRule(float left, float top);
         IRule AddRule(float left, float top, float angle);
         IGroup AddGroup(float left, float top);

@@ -3,7 +3,7 @@ namespace Infragistics.Documents.Reports.Report {
     using QuickList;
     using QuickTable;
     using Text;
-    using Report.Shapes;
+    using Infragistics.Documents.Reports.Report.Shapes;
     using Band;
     using Table;
     using Grid;
@@ -28,12 +28,12 @@ namespace Infragistics.Documents.Reports.Report {
         /// </summary>
         bool Backward { get; set; }
         IQuickText AddQuickText(string text);
-        IQuickImage AddQuickImage(Image image);
+        IQuickImage AddQuickImage(Infragistics.Documents.Reports.Graphics.Image image);
         IQuickList AddQuickList();
         IQuickTable AddQuickTable();
         IText AddText();
-        IImage AddImage(Image image);
-        IMetafile AddMetafile(Metafile metafile);
+        IImage AddImage(Infragistics.Documents.Reports.Graphics.Image image);
+        IMetafile AddMetafile(Infragistics.Documents.Reports.Graphics.Metafile metafile);
         IRule AddRule();
         IGap AddGap();
         IGroup AddGroup();

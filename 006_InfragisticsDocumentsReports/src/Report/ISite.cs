@@ -30,10 +30,10 @@ namespace Infragistics.Documents.Reports.Report
         /// </summary>
         IText AddText(float left, float top);
         IText AddText(float left, float top, float angle);
-        IImage AddImage(Image image, float left, float top);
-        IImage AddImage(Image image, float left, float top, float angle);
-        IMetafile AddMetafile(Metafile metafile, float left, float top);
-        IMetafile AddMetafile(Metafile metafile, float left, float top, float angle);
+        IImage AddImage(Infragistics.Documents.Reports.Graphics.Image image, float left, float top);
+        IImage AddImage(Infragistics.Documents.Reports.Graphics.Image image, float left, float top, float angle);
+        IMetafile AddMetafile(Infragistics.Documents.Reports.Graphics.Metafile metafile, float left, float top);
+        IMetafile AddMetafile(Infragistics.Documents.Reports.Graphics.Metafile metafile, float left, float top, float angle);
         IRule AddRule(float left, float top);
         IRule AddRule(float left, float top, float angle);
         IGroup AddGroup(float left, float top);

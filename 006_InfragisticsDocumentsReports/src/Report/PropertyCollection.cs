@@ -24,6 +24,7 @@ namespace Infragistics.Documents.Reports.Report {
 			return defaultValue;
 		}
 
+		[System.Runtime.CompilerServices.OverloadResolutionPriority(1)]
 		public string GetValue(string key, string defaultValue) {
 			return (string)GetValue(key, (object)defaultValue);
 		}

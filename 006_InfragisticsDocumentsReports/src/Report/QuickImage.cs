@@ -3,7 +3,6 @@ using System;
 using Infragistics.Documents.Reports.Graphics;
 using Infragistics.Documents.Reports.Report.Projection;
 using Infragistics.Documents.Reports.Report.Projection.Image;
-using Infragistics.Documents.Reports.Report.Style;
 using Infragistics.Documents.Reports.Utils;
 
 namespace Infragistics.Documents.Reports.Report

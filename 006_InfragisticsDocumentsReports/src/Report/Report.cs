@@ -79,7 +79,7 @@ namespace Infragistics.Documents.Reports.Report
         private List<Infragistics.Documents.Reports.Graphics.Font> _fonts;
         private List<Brush> _brushes;
         private List<Pen> _pens;
-        private List<Image> _images;
+        private List<Infragistics.Documents.Reports.Graphics.Image> _images;
         private List<Text.Style> _styles;
         private List<Text.Hyperlink> _hyperlinks;
 
@@ -107,7 +107,7 @@ namespace Infragistics.Documents.Reports.Report
             _fonts = new List<Infragistics.Documents.Reports.Graphics.Font>();
             _brushes = new List<Brush>();
             _pens = new List<Pen>();
-            _images = new List<Image>();
+            _images = new List<Infragistics.Documents.Reports.Graphics.Image>();
             _styles = new List<Text.Style>();
             _hyperlinks = new List<Text.Hyperlink>();
         }
@@ -360,7 +360,7 @@ namespace Infragistics.Documents.Reports.Report
         #endregion //ImageIndexes
 
         #region Images
-        internal List<Image> Images
+        internal List<Infragistics.Documents.Reports.Graphics.Image> Images
         {
             get
             {

@@ -6,7 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Security;
 using System.Security.Cryptography;
-using Infragistics.Documents.Report.Text;
+using Infragistics.Documents.Reports.Report.Text;
 using Infragistics.Documents.Reports.Graphics;
 
 namespace Infragistics.Documents.Reports.Utils

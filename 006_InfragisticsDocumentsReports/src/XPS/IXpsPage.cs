@@ -16,6 +16,6 @@ namespace Infragistics.Documents.Reports.XPS
 		/// <summary>
 		/// The thumbnail image is stored with the page as its preview.
 		/// </summary>
-		void AttachThumbnail(Image image);
+		void AttachThumbnail(Infragistics.Documents.Reports.Graphics.Image image);
 	}
 }

@@ -36,7 +36,7 @@ namespace Infragistics.Documents.Reports.XPS
 		XpsPageCollection							_pages;
 		Bookmark									_bookmarks;
 		AttachmentCollection						_attachments;
-		Graphics.Image								_thumbnail;
+		Infragistics.Documents.Reports.Graphics.Image								_thumbnail;
 		private FileBuffer							_fb;
 
 		#endregion
@@ -153,7 +153,7 @@ namespace Infragistics.Documents.Reports.XPS
 			_attachments.Add( new Attachment( name, mimeType, stream ) );
 		}
 
-		public void AttachThumbnail( Graphics.Image image )
+		public void AttachThumbnail( Infragistics.Documents.Reports.Graphics.Image image )
 		{
 			_thumbnail = image;
 		}
@@ -771,7 +771,7 @@ namespace Infragistics.Documents.Reports.XPS
 			return fontData;
 		}
 
-		internal Image GetImage( Graphics.Image image, Graphics.Color transparentColor )
+		internal Infragistics.Documents.Reports.Graphics.Image GetImage( Infragistics.Documents.Reports.Graphics.Image image, Graphics.Color transparentColor )
 		{
 			var hashKey = new Image.HashKey( image, transparentColor );
 

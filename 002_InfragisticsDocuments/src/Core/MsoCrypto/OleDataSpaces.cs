@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Security.Cryptography;
 using System.Text;
-using Infragistics.Documents.Core.StructuredStorage;
 
 namespace Infragistics.Documents.Core.MsoCrypto
 {

@@ -38,7 +38,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Core
 
 		public override string ToString()
 		{
-			return ToString( ST_ConformanceClass.Transitional );
+			return ToString( ST_ConformanceClass.transitional );
 		}
 
 		#endregion // Overrides
@@ -53,7 +53,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Core
 		{
 			if ( _isDecimal )
 			{
-				System.Diagnostics.Debug.Assert( conformance == ST_ConformanceClass.Transitional );
+				System.Diagnostics.Debug.Assert( conformance == ST_ConformanceClass.transitional );
 				// Uses the current culture, so the decimal separator depends on the machine
 				// locale.
 				return ( (double)_value ).ToString();

@@ -44,7 +44,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Core
 		/// </summary>
 		public override string ToString()
 		{
-			return ToString( ST_ConformanceClass.Strict );
+			return ToString( ST_ConformanceClass.strict );
 		}	
 		#endregion // Overrides
 

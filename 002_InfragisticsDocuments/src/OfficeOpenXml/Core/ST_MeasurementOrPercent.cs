@@ -55,7 +55,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Core
 
 		public override string ToString()
 		{
-			return ToString(ST_ConformanceClass.@default);
+			return ToString(ST_ConformanceClass.transitional);
 		}
 
 		// The conformance class only affects the decimal or percent form. The universal measure

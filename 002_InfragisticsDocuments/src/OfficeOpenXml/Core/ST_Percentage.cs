@@ -39,7 +39,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Core
 
 		public override string ToString()
 		{
-			return ToString(ST_ConformanceClass.@default);
+			return ToString(ST_ConformanceClass.transitional);
 		}
 
 		/// <summary>

@@ -43,7 +43,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Core
 
 		public override string ToString()
 		{
-			return ToString(ST_ConformanceClass.@default);
+			return ToString(ST_ConformanceClass.transitional);
 		}
 
 		public string ToString(ST_ConformanceClass conformance)

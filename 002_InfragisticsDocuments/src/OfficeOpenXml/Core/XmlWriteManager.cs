@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Text;
 using System.Xml;
-using Infragistics.Documents.OfficeOpenXml.Core.Charts;
 using Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
 

@@ -4,7 +4,6 @@ using System.Text;
 using System.Xml.Serialization;
 using Infragistics.Documents.OfficeOpenXml.Core;
 using Infragistics.Documents.Core;
-using Infragistics.Documents.Core.Xml2;
 
 namespace Infragistics.Documents.OfficeOpenXml.Word
 {

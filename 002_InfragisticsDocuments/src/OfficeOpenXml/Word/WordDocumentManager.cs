@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using Infragistics.Documents.Core;
 using Infragistics.Documents.Core.Packaging;
-using Infragistics.Documents.Core.Xml2;
 using Infragistics.Documents.OfficeOpenXml.Core;
 using Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;

@@ -599,12 +599,12 @@ namespace Infragistics.ReportPlus.DashboardModel
         /// </summary>
         public static CPMKFormattingType ReadMKFormattingType(string value)
         {
-            if ("Auto" == value) return CPMKFormattingType.AUTO;  
+            if ("Auto" == value) return CPMKFormattingType.Auto;  
             if ("T" == value) return CPMKFormattingType.T;
             if ("B" == value) return CPMKFormattingType.B;
             if ("M" == value) return CPMKFormattingType.M;
             if ("K" == value) return CPMKFormattingType.K;
-            return CPMKFormattingType.NULL;
+            return CPMKFormattingType.None;
         }
 
         /// <summary>

@@ -184,12 +184,12 @@ public partial class DashboardModelUtils {
 
 		// An explicit default aggregation wins. Otherwise numbers are summed and everything else
 		// is counted.
-		if (field.DefaultAggregation != DashboardAggregationType.Default) {
+		if (field.DefaultAggregation != DashboardAggregationType.Auto) {
 			valueFieldSummarization.AggregationType = field.DefaultAggregation;
 		} else if (field.FieldType == DashboardDataType.Number) {
 			valueFieldSummarization.AggregationType = DashboardAggregationType.Sum;
 		} else {
-			valueFieldSummarization.AggregationType = DashboardAggregationType.Count;
+			valueFieldSummarization.AggregationType = DashboardAggregationType.CountRows;
 		}
 
 		if (field.FieldType == DashboardDataType.Number) {

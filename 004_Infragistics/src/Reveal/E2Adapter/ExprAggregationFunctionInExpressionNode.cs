@@ -1,12 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Infragistics.ReportPlus.DataLayer.Api.Dataset;
-using Infragistics.ReportPlus.DataLayer.Api.Datasource;
-using Infragistics.ReportPlus.DataLayer.Engine.PredefinedQueries.DistinctValues;
-using Infragistics.ReportPlus.DataLayer.Engine.Fields;
 using Infragistics.ReportPlus.DataLayer.Engine.Expressions;
 using Infragistics.ReportPlus.DashboardModel;
-using Infragistics.ReportPlus.DataLayer.Engine.Typing;
 
 namespace Infragistics.Reveal.E2Adapter
 {

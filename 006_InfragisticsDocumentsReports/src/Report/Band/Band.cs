@@ -1,23 +1,18 @@
 using System;
 using Infragistics.Documents.Reports.Graphics;
-using Infragistics.Documents.Reports.Util;
-using Infragistics.Documents.Reports.Report.Content;
 using Infragistics.Documents.Reports.Report.Flow;
 using Infragistics.Documents.Reports.Report.Grid;
 using Infragistics.Documents.Reports.Report.Index;
 using Infragistics.Documents.Reports.Report.List;
-using Infragistics.Documents.Reports.Report.Margin;
-using Infragistics.Documents.Reports.Report.Padding;
 using Infragistics.Documents.Reports.Report.Projection;
 using Infragistics.Documents.Reports.Report.QuickList;
 using Infragistics.Documents.Reports.Report.QuickTable;
 using Infragistics.Documents.Reports.Report.QuickText;
-using Infragistics.Documents.Reports.Report.Size;
 using Infragistics.Documents.Reports.Report.Table;
 using Infragistics.Documents.Reports.Report.Text;
 using Infragistics.Documents.Reports.Report.TOC;
 using Infragistics.Documents.Reports.Report.Tree;
-using Infragistics.Documents.Reports.Report.Alignment;
+using Infragistics.Documents.Reports.Report;
 
 namespace Infragistics.Documents.Reports.Report.Band
 {

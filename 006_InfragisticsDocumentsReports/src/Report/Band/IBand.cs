@@ -14,6 +14,8 @@ using Infragistics.Documents.Reports.Report.Tree;
 
 namespace Infragistics.Documents.Reports.Report.Band
 {
+	using Image = Infragistics.Documents.Reports.Graphics.Image;
+	using Metafile = Infragistics.Documents.Reports.Graphics.Metafile;
     /// <summary>
     /// Stacking container with a header, footer and divider. Unlike ISite, its Add methods take no
     /// position, so children follow one after another.

@@ -13,6 +13,8 @@ using Infragistics.Documents.Reports.Report.Band;
 
 namespace Infragistics.Documents.Reports.Report.Band
 {
+	using Image = Infragistics.Documents.Reports.Graphics.Image;
+	using Metafile = Infragistics.Documents.Reports.Graphics.Metafile;
     /// <summary>
     /// Band divider. Unlike the band itself, it offers no Chain, Condition, Stretcher, Dummy,
     /// PageBreak, TOC or Index.

@@ -12,6 +12,8 @@ using Infragistics.Documents.Reports.Report.Tree;
 
 namespace Infragistics.Documents.Reports.Report.Band
 {
+	using Image = Infragistics.Documents.Reports.Graphics.Image;
+	using Metafile = Infragistics.Documents.Reports.Graphics.Metafile;
     /// <summary>
     /// Band footer. It has the same content set as the header and divider, with no page-break,
     /// condition, TOC or index members.

@@ -12,6 +12,8 @@ using Infragistics.Documents.Reports.Report.Tree;
 
 namespace Infragistics.Documents.Reports.Report.Band
 {
+	using Image = Infragistics.Documents.Reports.Graphics.Image;
+	using Metafile = Infragistics.Documents.Reports.Graphics.Metafile;
     /// <summary>
     /// Band header. It has the same content set as the footer and divider.
     /// </summary>

@@ -14,6 +14,8 @@ using Infragistics.Documents.Reports.Report.Tree;
 
 namespace Infragistics.Documents.Reports.Report.Flow
 {
+	using Image = Infragistics.Documents.Reports.Graphics.Image;
+	using Metafile = Infragistics.Documents.Reports.Graphics.Metafile;
     /// <summary>
     /// Multi-column flow. Columns come from AddColumn, and AddColumnBreak and AddRowBreak mark
     /// explicit break points in the content stream.

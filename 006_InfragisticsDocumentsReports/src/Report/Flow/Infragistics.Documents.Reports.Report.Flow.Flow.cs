@@ -1,6 +1,5 @@
 namespace Infragistics.Documents.Reports.Report.Flow
 {
-    using Infragistics.Documents.Reports.Base;
     using Infragistics.Documents.Reports.Graphics;
     using Infragistics.Documents.Reports.Report.Band;
     using Infragistics.Documents.Reports.Report.Flow;
@@ -35,7 +34,7 @@ namespace Infragistics.Documents.Reports.Report.Flow
 
         public ICanvas AddCanvas()
         {
-            Infragistics.Documents.Reports.Report.Flow.Canvas canvas = new Infragistics.Documents.Reports.Report.Flow.Canvas(this._report);
+            Infragistics.Documents.Reports.Report.Canvas canvas = new Infragistics.Documents.Reports.Report.Canvas(this._report);
             this._content.Add(canvas);
             canvas.InitializeParent(this);
             return canvas;
@@ -43,7 +42,7 @@ namespace Infragistics.Documents.Reports.Report.Flow
 
         public IChain AddChain()
         {
-            Infragistics.Documents.Reports.Report.Flow.Chain chain = new Infragistics.Documents.Reports.Report.Flow.Chain(this._report);
+            Infragistics.Documents.Reports.Report.Chain chain = new Infragistics.Documents.Reports.Report.Chain(this._report);
             this._content.Add(chain);
             chain.InitializeParent(this);
             return chain;
@@ -81,7 +80,7 @@ namespace Infragistics.Documents.Reports.Report.Flow
             {
                 throw new ArgumentNullException("container");
             }
-            Infragistics.Documents.Reports.Report.Flow.Container container2 = (Infragistics.Documents.Reports.Report.Flow.Container) container;
+            Infragistics.Documents.Reports.Report.Container container2 = (Infragistics.Documents.Reports.Report.Container) container;
             Condition element = new Condition(this._report, container2, fit);
             container2.Conditions.Add(element);
             this._content.Add(element);
@@ -94,7 +93,7 @@ namespace Infragistics.Documents.Reports.Report.Flow
             {
                 throw new ArgumentNullException("name");
             }
-            Infragistics.Documents.Reports.Report.Flow.Container container = new Infragistics.Documents.Reports.Report.Flow.Container(this._report, name);
+            Infragistics.Documents.Reports.Report.Container container = new Infragistics.Documents.Reports.Report.Container(this._report, name);
             this._content.Add(container);
             container.InitializeParent(this);
             return container;
@@ -131,19 +130,19 @@ namespace Infragistics.Documents.Reports.Report.Flow
 
         public IGroup AddGroup()
         {
-            Infragistics.Documents.Reports.Report.Flow.Group group = new Infragistics.Documents.Reports.Report.Flow.Group(this._report);
+            Infragistics.Documents.Reports.Report.Group group = new Infragistics.Documents.Reports.Report.Group(this._report);
             this._content.Add(group);
             group.InitializeParent(this);
             return group;
         }
 
-        public Infragistics.Documents.Reports.Report.Flow.IImage AddImage(Infragistics.Documents.Reports.Graphics.Image image)
+        public Infragistics.Documents.Reports.Report.IImage AddImage(Infragistics.Documents.Reports.Graphics.Image image)
         {
             if (image == null)
             {
                 throw new ArgumentNullException("image");
             }
-            Infragistics.Documents.Reports.Report.Flow.Image e = new Infragistics.Documents.Reports.Report.Flow.Image(this._report, image);
+            Infragistics.Documents.Reports.Report.Image e = new Infragistics.Documents.Reports.Report.Image(this._report, image);
             this._content.Add(e);
             e.InitializeParent(this);
             return e;
@@ -172,13 +171,13 @@ namespace Infragistics.Documents.Reports.Report.Flow
             return list;
         }
 
-        public Infragistics.Documents.Reports.Report.Flow.IMetafile AddMetafile(Infragistics.Documents.Reports.Graphics.Metafile metafile)
+        public Infragistics.Documents.Reports.Report.IMetafile AddMetafile(Infragistics.Documents.Reports.Graphics.Metafile metafile)
         {
             if (metafile == null)
             {
                 throw new ArgumentNullException("metafile");
             }
-            Infragistics.Documents.Reports.Report.Flow.Metafile metafile2 = new Infragistics.Documents.Reports.Report.Flow.Metafile(this._report, metafile);
+            Infragistics.Documents.Reports.Report.Metafile metafile2 = new Infragistics.Documents.Reports.Report.Metafile(this._report, metafile);
             this._content.Add(metafile2);
             return metafile2;
         }
@@ -189,9 +188,9 @@ namespace Infragistics.Documents.Reports.Report.Flow
             this._content.Add(pageBreak);
         }
 
-        public Infragistics.Documents.Reports.Report.Flow.IRotator AddRotator()
+        public Infragistics.Documents.Reports.Report.IRotator AddRotator()
         {
-            Infragistics.Documents.Reports.Report.Flow.Rotator rotator = new Infragistics.Documents.Reports.Report.Flow.Rotator(this._report);
+            Infragistics.Documents.Reports.Report.Rotator rotator = new Infragistics.Documents.Reports.Report.Rotator(this._report);
             this._content.Add(rotator);
             rotator.InitializeParent(this);
             return rotator;
@@ -215,13 +214,13 @@ namespace Infragistics.Documents.Reports.Report.Flow
             return text2;
         }
 
-        public Infragistics.Documents.Reports.Report.Flow.IQuickImage AddQuickImage(Infragistics.Documents.Reports.Graphics.Image image)
+        public Infragistics.Documents.Reports.Report.IQuickImage AddQuickImage(Infragistics.Documents.Reports.Graphics.Image image)
         {
             if (image == null)
             {
                 throw new ArgumentNullException("image");
             }
-            Infragistics.Documents.Reports.Report.Flow.QuickImage image2 = new Infragistics.Documents.Reports.Report.Flow.QuickImage(this._report, image);
+            Infragistics.Documents.Reports.Report.QuickImage image2 = new Infragistics.Documents.Reports.Report.QuickImage(this._report, image);
             this._content.Add(image2);
             image2.InitializeParent(this);
             return image2;
@@ -243,22 +242,22 @@ namespace Infragistics.Documents.Reports.Report.Flow
             return table;
         }
 
-        public Infragistics.Documents.Reports.Report.Flow.IRule AddRule()
+        public Infragistics.Documents.Reports.Report.IRule AddRule()
         {
             Rule rule = new Rule(this._report);
             this._content.Add(rule);
             return rule;
         }
 
-        public Infragistics.Documents.Reports.Report.Flow.ISite AddSite()
+        public Infragistics.Documents.Reports.Report.ISite AddSite()
         {
-            Infragistics.Documents.Reports.Report.Flow.Site site = new Infragistics.Documents.Reports.Report.Flow.Site(this._report);
+            Infragistics.Documents.Reports.Report.Site site = new Infragistics.Documents.Reports.Report.Site(this._report);
             this._content.Add(site);
             site.InitializeParent(this);
             return site;
         }
 
-        public Infragistics.Documents.Reports.Report.Flow.IStretcher AddStretcher()
+        public Infragistics.Documents.Reports.Report.IStretcher AddStretcher()
         {
             Stretcher stretcher = new Stretcher(this._report);
             this._content.Add(stretcher);

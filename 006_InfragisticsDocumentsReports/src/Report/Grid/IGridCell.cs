@@ -14,6 +14,8 @@ using Infragistics.Documents.Reports.Report.Tree;
 
 namespace Infragistics.Documents.Reports.Report.Grid
 {
+	using Image = Infragistics.Documents.Reports.Graphics.Image;
+	using Metafile = Infragistics.Documents.Reports.Graphics.Metafile;
     /// <summary>
     /// Grid cell. ColSpan and RowSpan let it cover more than one column or row.
     /// </summary>

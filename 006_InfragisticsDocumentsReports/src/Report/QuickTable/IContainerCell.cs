@@ -13,6 +13,8 @@ using Infragistics.Documents.Reports.Report.Tree;
 
 namespace Infragistics.Documents.Reports.Report.QuickTable
 {
+	using Image = Infragistics.Documents.Reports.Graphics.Image;
+	using Metafile = Infragistics.Documents.Reports.Graphics.Metafile;
     /// <summary>
     /// Quick-table cell that holds rich content. ColSpan lets it cover several columns, and there
     /// is no RowSpan.

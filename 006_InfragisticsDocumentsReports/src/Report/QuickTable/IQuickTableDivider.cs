@@ -2,6 +2,7 @@ using Infragistics.Documents.Reports.Graphics;
 
 namespace Infragistics.Documents.Reports.Report.QuickTable
 {
+	using Image = Infragistics.Documents.Reports.Graphics.Image;
     /// <summary>
     /// AddCell overloads choose the cell kind: container, text or image.
     /// </summary>

@@ -2,6 +2,7 @@ using Infragistics.Documents.Reports.Graphics;
 
 namespace Infragistics.Documents.Reports.Report.QuickTable
 {
+	using Image = Infragistics.Documents.Reports.Graphics.Image;
     /// <summary>
     /// Row of a quick table; the AddCell overloads choose container, text or image cells.
     /// </summary>

@@ -91,7 +91,7 @@ namespace Infragistics.Documents.Reports.Report.QuickTable
             return cell;
         }
 
-        public IImageCell AddCell(Image image)
+        public IImageCell AddCell(Infragistics.Documents.Reports.Graphics.Image image)
         {
             if (image == null)
             {

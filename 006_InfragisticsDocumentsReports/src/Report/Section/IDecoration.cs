@@ -1,25 +1,26 @@
 using System.Collections.Generic;
 using Infragistics.Documents.Reports.Graphics;
 using Infragistics.Documents.Reports.Report.Band;
-using Infragistics.Documents.Reports.Report.Condition;
+using Infragistics.Documents.Reports.Report;
 using Infragistics.Documents.Reports.Report.Flow;
-using Infragistics.Documents.Reports.Report.Rotator;
-using Infragistics.Documents.Reports.Report.Stretcher;
+using Infragistics.Documents.Reports.Report;
+using Infragistics.Documents.Reports.Report;
 using Infragistics.Documents.Reports.Report.Grid;
 using Infragistics.Documents.Reports.Report.List;
-using Infragistics.Documents.Reports.Report.Site;
+using Infragistics.Documents.Reports.Report;
 using Infragistics.Documents.Reports.Report.Table;
-using Infragistics.Documents.Reports.Report.Container;
+using Infragistics.Documents.Reports.Report;
 using Infragistics.Documents.Reports.Report.Shapes;
 using Infragistics.Documents.Reports.Report.Text;
 using Infragistics.Documents.Reports.Report.Tree;
-using Infragistics.Documents.Reports.Report.Canvas;
-using Infragistics.Documents.Reports.Report.Calendar;
+using Infragistics.Documents.Reports.Report;
 using Infragistics.Documents.Reports.Report.TOC;
 using Infragistics.Documents.Reports.Report.Index;
 
 namespace Infragistics.Documents.Reports.Report.Section
 {
+	using Image = Infragistics.Documents.Reports.Graphics.Image;
+	using Metafile = Infragistics.Documents.Reports.Graphics.Metafile;
 	/// <summary>
 	/// Decoration surface with absolute placement. Every Add method takes left and top, and each
 	/// has an overload with an extra angle. Unlike ISection, it has no content methods that take no

@@ -6,24 +6,25 @@ using Infragistics.Documents.Reports.Report.Grid;
 using Infragistics.Documents.Reports.Report.List;
 using Infragistics.Documents.Reports.Report.QuickList;
 using Infragistics.Documents.Reports.Report.QuickTable;
-using Infragistics.Documents.Reports.Report.Site;
-using Infragistics.Documents.Reports.Report.Stretcher;
+using Infragistics.Documents.Reports.Report;
+using Infragistics.Documents.Reports.Report;
 using Infragistics.Documents.Reports.Report.Table;
-using Infragistics.Documents.Reports.Report.Container;
-using Infragistics.Documents.Reports.Report.Condition;
+using Infragistics.Documents.Reports.Report;
+using Infragistics.Documents.Reports.Report;
 using Infragistics.Documents.Reports.Report.QuickText;
-using Infragistics.Documents.Reports.Report.Rotator;
+using Infragistics.Documents.Reports.Report;
 using Infragistics.Documents.Reports.Report.Segment;
 using Infragistics.Documents.Reports.Report.Text;
 using Infragistics.Documents.Reports.Report.Tree;
-using Infragistics.Documents.Reports.Report.Chain;
-using Infragistics.Documents.Reports.Report.Canvas;
-using Infragistics.Documents.Reports.Report.Calendar;
+using Infragistics.Documents.Reports.Report;
+using Infragistics.Documents.Reports.Report;
 using Infragistics.Documents.Reports.Report.TOC;
 using Infragistics.Documents.Reports.Report.Index;
 
 namespace Infragistics.Documents.Reports.Report.Section
 {
+	using Image = Infragistics.Documents.Reports.Graphics.Image;
+	using Metafile = Infragistics.Documents.Reports.Graphics.Metafile;
 	/// <summary>
 	/// Section builder with page-level settings and two kinds of content. AddHeader, AddFooter,
 	/// AddStationery, AddDecoration and AddPage return surfaces where items are placed by

@@ -2,20 +2,21 @@ using System.Collections.Generic;
 using Infragistics.Documents.Reports.Report.Shapes;
 using Infragistics.Documents.Reports.Graphics;
 using Infragistics.Documents.Reports.Report.Band;
-using Infragistics.Documents.Reports.Report.Container;
+using Infragistics.Documents.Reports.Report;
 using Infragistics.Documents.Reports.Report.Flow;
 using Infragistics.Documents.Reports.Report.Grid;
 using Infragistics.Documents.Reports.Report.List;
-using Infragistics.Documents.Reports.Report.Stretcher;
-using Infragistics.Documents.Reports.Report.Site;
+using Infragistics.Documents.Reports.Report;
+using Infragistics.Documents.Reports.Report;
 using Infragistics.Documents.Reports.Report.Table;
 using Infragistics.Documents.Reports.Report.Text;
 using Infragistics.Documents.Reports.Report.Tree;
-using Infragistics.Documents.Reports.Report.Canvas;
-using Infragistics.Documents.Reports.Report.Calendar;
+using Infragistics.Documents.Reports.Report;
 
 namespace Infragistics.Documents.Reports.Report.Section
 {
+	using Image = Infragistics.Documents.Reports.Graphics.Image;
+	using Metafile = Infragistics.Documents.Reports.Graphics.Metafile;
 	/// <summary>
 	/// Header surface placed by coordinates. Every Add takes left and top and has an overload with
 	/// an extra angle. Height is a plain float here, while segment headers use the Height type.

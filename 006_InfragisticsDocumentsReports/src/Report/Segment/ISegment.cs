@@ -2,28 +2,29 @@ using System;
 using System.Collections.Generic;
 using Infragistics.Documents.Reports.Graphics;
 using Infragistics.Documents.Reports.Report.Band;
-using Infragistics.Documents.Reports.Report.Condition;
+using Infragistics.Documents.Reports.Report;
 using Infragistics.Documents.Reports.Report.Flow;
 using Infragistics.Documents.Reports.Report.Grid;
 using Infragistics.Documents.Reports.Report.List;
 using Infragistics.Documents.Reports.Report.QuickList;
 using Infragistics.Documents.Reports.Report.QuickTable;
-using Infragistics.Documents.Reports.Report.Site;
-using Infragistics.Documents.Reports.Report.Stretcher;
+using Infragistics.Documents.Reports.Report;
+using Infragistics.Documents.Reports.Report;
 using Infragistics.Documents.Reports.Report.Table;
-using Infragistics.Documents.Reports.Report.Container;
+using Infragistics.Documents.Reports.Report;
 using Infragistics.Documents.Reports.Report.QuickText;
-using Infragistics.Documents.Reports.Report.Rotator;
+using Infragistics.Documents.Reports.Report;
 using Infragistics.Documents.Reports.Report.Text;
 using Infragistics.Documents.Reports.Report.Tree;
-using Infragistics.Documents.Reports.Report.Chain;
-using Infragistics.Documents.Reports.Report.Canvas;
-using Infragistics.Documents.Reports.Report.Calendar;
+using Infragistics.Documents.Reports.Report;
+using Infragistics.Documents.Reports.Report;
 using Infragistics.Documents.Reports.Report.TOC;
 using Infragistics.Documents.Reports.Report.Index;
 
 namespace Infragistics.Documents.Reports.Report.Segment
 {
+	using Image = Infragistics.Documents.Reports.Graphics.Image;
+	using Metafile = Infragistics.Documents.Reports.Graphics.Metafile;
 	/// <summary>
 	/// A nestable block: AddSegment returns another ISegment. ISection and ISegment can both create
 	/// segments, so Parent is typed as object and needs a cast.

@@ -1,24 +1,25 @@
 using System.Collections.Generic;
 using Infragistics.Documents.Reports.Graphics;
 using Infragistics.Documents.Reports.Report.Band;
-using Infragistics.Documents.Reports.Report.Container;
+using Infragistics.Documents.Reports.Report;
 using Infragistics.Documents.Reports.Report.Flow;
 using Infragistics.Documents.Reports.Report.Grid;
 using Infragistics.Documents.Reports.Report.List;
 using Infragistics.Documents.Reports.Report.QuickList;
 using Infragistics.Documents.Reports.Report.QuickTable;
-using Infragistics.Documents.Reports.Report.Site;
-using Infragistics.Documents.Reports.Report.Stretcher;
+using Infragistics.Documents.Reports.Report;
+using Infragistics.Documents.Reports.Report;
 using Infragistics.Documents.Reports.Report.Table;
 using Infragistics.Documents.Reports.Report.QuickText;
-using Infragistics.Documents.Reports.Report.Rotator;
+using Infragistics.Documents.Reports.Report;
 using Infragistics.Documents.Reports.Report.Text;
 using Infragistics.Documents.Reports.Report.Tree;
-using Infragistics.Documents.Reports.Report.Canvas;
-using Infragistics.Documents.Reports.Report.Calendar;
+using Infragistics.Documents.Reports.Report;
 
 namespace Infragistics.Documents.Reports.Report.Segment
 {
+	using Image = Infragistics.Documents.Reports.Graphics.Image;
+	using Metafile = Infragistics.Documents.Reports.Graphics.Metafile;
 	/// <summary>
 	/// Segment header whose content flows without coordinates, unlike ISectionHeader. Height uses
 	/// the Height type, not float. It has no AddSegment, AddChain, AddCondition, AddStretcher,

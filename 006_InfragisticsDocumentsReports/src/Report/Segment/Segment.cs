@@ -5,7 +5,6 @@ using Infragistics.Documents.Reports.Report.Flow;
 using Infragistics.Documents.Reports.Report.Grid;
 using Infragistics.Documents.Reports.Report.Index;
 using Infragistics.Documents.Reports.Report.Projection;
-using Infragistics.Documents.Reports.Report.PureStructure;
 using Infragistics.Documents.Reports.Report.TOC;
 using Container = Infragistics.Documents.Reports.Report.Basic.Container;
 using Group = Infragistics.Documents.Reports.Report.Basic.Group;
@@ -13,7 +12,6 @@ using Infragistics.Documents.Reports.Report.Table;
 using Infragistics.Documents.Reports.Report.List;
 using Infragistics.Documents.Reports.Report.QuickTable;
 using Infragistics.Documents.Reports.Report.QuickList;
-using Infragistics.Documents.Reports.Report.Structure;
 
 namespace Infragistics.Documents.Reports.Report.Segment
 {

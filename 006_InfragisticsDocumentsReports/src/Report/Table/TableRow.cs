@@ -1,6 +1,5 @@
 using System;
 using Infragistics.Documents.Reports.Graphics;
-using Infragistics.Documents.Reports.Primitives;
 using Infragistics.Documents.Reports.Report.Projection;
 using Composition = Infragistics.Documents.Reports.Report.Projection.Composition;
 

@@ -8,6 +8,7 @@ using Infragistics.Documents.Reports.Utils;
 
 namespace Infragistics.Documents.Reports.Report.Text
 {
+	using Image = Infragistics.Documents.Reports.Graphics.Image;
 	/// <summary>
 	/// Keeps caches of brushes, fonts and styles per instance, so repeated tags with the same
 	/// settings reuse the same objects across every Read on this reader.

@@ -13,6 +13,8 @@ using Infragistics.Documents.Reports.Report.QuickTable;
 
 namespace Infragistics.Documents.Reports.Report.Tree
 {
+	using Image = Infragistics.Documents.Reports.Graphics.Image;
+	using Metafile = Infragistics.Documents.Reports.Graphics.Metafile;
 	/// <summary>
 	/// Caption content of a tree node; it can hold the same kinds of elements as other containers.
 	/// </summary>

@@ -66,7 +66,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions
 		{
 			partManager.XmlWriteManager.WriteStartElement(Drawing2010Slicer.slicer, _NamespacePrefix);
 
-			var attr = partManager.XmlWriteManager.WriteAttribute(name_Attribute, nameValue);
+			partManager.XmlWriteManager.WriteAttribute(name_Attribute, nameValue);
 		}
 
 

@@ -510,7 +510,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions
                 {
                     // ext is matched under the Vml namespace, not this one. The parse is given
                     // ST_Ext.view as its second argument.
-                    case NamespaceDefinitions.Namespaces.Vml.ext: extValue = ParseAttributeEnumValue<ST_Ext>(attribute.Value, ST_Ext.view); break;
+                    case VmlNamespace.ext: extValue = ParseAttributeEnumValue<ST_Ext>(attribute.Value, ST_Ext.view); break;
                     case data_Attribute: dataValue = attribute.Value; break;
                 }
         }
@@ -531,7 +531,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions
             // ext is written only when a value was supplied. A null extValue leaves the attribute
             // out of the output entirely.
             var tempValue = extValue != null ? GetEnumAttributeString<ST_Ext>(extValue.Value) : null;
-            if (tempValue != null) partManager.XmlWriteManager.WriteAttribute(NamespaceDefinitions.Namespaces.Vml.ext, tempValue);
+            if (tempValue != null) partManager.XmlWriteManager.WriteAttribute(VmlNamespace.ext, tempValue);
             tempValue = dataValue;
             partManager.XmlWriteManager.WriteAttribute(data_Attribute, tempValue);
         }
@@ -565,7 +565,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions
             foreach (var attribute in partManager.XmlReadManager.CurrentElementAttributes)
                 switch (attribute.AttributeName.GetStrictQualifiedName(partManager.DocumentManager))
                 {
-                    case NamespaceDefinitions.Namespaces.Vml.ext: extValue = ParseAttributeEnumValue<ST_Ext>(attribute.Value, ST_Ext.view); break;
+                    case VmlNamespace.ext: extValue = ParseAttributeEnumValue<ST_Ext>(attribute.Value, ST_Ext.view); break;
                     // Each boolean lock setting goes through ST_TrueFalse.Parse, so the accepted
                     // spellings of true and false are those of that type, not of bool.Parse.
                     case position_Attribute: positionValue = ST_TrueFalse.Parse(attribute.Value); break;
@@ -598,7 +598,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions
             // Attributes are written in the order of the parameters. A null parameter skips its
             // attribute, so a call with no arguments writes a bare lock element.
             var tempValue = extValue != null ? GetEnumAttributeString<ST_Ext>(extValue.Value) : null;
-            if (tempValue != null) partManager.XmlWriteManager.WriteAttribute(NamespaceDefinitions.Namespaces.Vml.ext, tempValue);
+            if (tempValue != null) partManager.XmlWriteManager.WriteAttribute(VmlNamespace.ext, tempValue);
             // ST_TrueFalse.ToString gives the text form written to the file. It mirrors the
             // ST_TrueFalse.Parse used by ReadLockElement, so a value that is written and then read
             // back keeps its setting.
@@ -637,7 +637,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions
         {
             // Only the ext attribute is looked up here, so any other attribute on the shape layout
             // element is not read.
-            var extValueTemp = partManager.GetOnlyAttributeValue(NamespaceDefinitions.Namespaces.Vml.ext);
+            var extValueTemp = partManager.GetOnlyAttributeValue(VmlNamespace.ext);
             // A missing ext attribute yields null, matching the null defaults that the other
             // readers use for absent attributes.
             if (extValueTemp == null)
@@ -661,7 +661,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions
 
             // As in the other writers, ext is emitted only when a value is given.
             var tempValue = extValue != null ? GetEnumAttributeString<ST_Ext>(extValue.Value) : null;
-            if (tempValue != null) partManager.XmlWriteManager.WriteAttribute(NamespaceDefinitions.Namespaces.Vml.ext, tempValue);
+            if (tempValue != null) partManager.XmlWriteManager.WriteAttribute(VmlNamespace.ext, tempValue);
         }
         #endregion
         /// <summary>

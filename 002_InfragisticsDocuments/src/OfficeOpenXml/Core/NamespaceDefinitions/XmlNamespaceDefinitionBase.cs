@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
-using Infragistics.Documents.Core.DocModel;
 using Infragistics.Documents.Core.Packaging;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
 
@@ -26,6 +25,11 @@ namespace Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions
         }
 
         #endregion XmlNamespaceDefinitionBase Constructor (Protected)
+
+        /// <summary>
+        /// The r:id attribute that refers to a relationship of the part.
+        /// </summary>
+        public const string r_id_Attribute = OfficeDocumentRelationships.id;
         
         #region Methods
 

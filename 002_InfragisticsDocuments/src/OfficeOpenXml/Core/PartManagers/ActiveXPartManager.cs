@@ -1,5 +1,4 @@
 using System.Diagnostics.CodeAnalysis;
-using Infragistics.Documents.OfficeOpenXml.Core.Spreadsheet;
 
 namespace Infragistics.Documents.OfficeOpenXml.Core.PartManagers
 {

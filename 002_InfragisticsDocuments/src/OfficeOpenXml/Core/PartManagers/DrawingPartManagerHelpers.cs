@@ -747,8 +747,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Core.PartManagers
                 partManager,
                 out embed,
                 out link,
-                out compress,
-                isForCT_Picture: true
+                out compress
                 );
 
             // The compression state is taken from the nullable result with .Value. The blip is
@@ -1255,8 +1254,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Core.PartManagers
                 out typeface,
                 out panose,
                 out pitchFamily,
-                out charset,
-                fakeNull: true);
+                out charset);
             var textFont = new CT_TextFont
             {
                 Typeface = typeface,
@@ -2055,8 +2053,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Core.PartManagers
                 out smtClean,
                 out smtId,
                 out bmk,
-                "http://purl.oclc.org/ooxml/drawingml/main/defRPr",
-                useFakeNullable: true);
+                "http://purl.oclc.org/ooxml/drawingml/main/defRPr");
 
             // The font size is kept as a plain int in the model. SaveRPrElement converts it back
             // to ST_TextFontSize, so the round trip relies on these two casts staying symmetric.
@@ -2484,8 +2481,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Core.PartManagers
                 out smtClean,
                 out smtId,
                 out bmk,
-                "http://purl.oclc.org/ooxml/drawingml/main/rPr",
-                useFakeNullable: true);
+                "http://purl.oclc.org/ooxml/drawingml/main/rPr");
 
             var charProps = new CT_TextCharacterProperties
             {

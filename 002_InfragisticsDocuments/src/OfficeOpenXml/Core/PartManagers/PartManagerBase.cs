@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.IO;
 using Infragistics.Documents.Core;
 using Infragistics.Documents.Core.Packaging;
-using Infragistics.Documents.Core.Sgml;
-using Infragistics.Documents.Core.Resources;
 
 namespace Infragistics.Documents.OfficeOpenXml.Core.PartManagers
 {

@@ -1,8 +1,5 @@
 using System;
 using Infragistics.Documents.Core;
-using Infragistics.Documents.Core.Sgml;
-using Infragistics.Documents.Core.Resources;
-using Infragistics.Documents.Core.Compression;
 using Infragistics.Documents.Core.Packaging;
 
 namespace Infragistics.Documents.OfficeOpenXml.Core.PartManagers

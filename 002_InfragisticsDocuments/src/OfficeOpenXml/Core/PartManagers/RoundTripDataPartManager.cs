@@ -86,7 +86,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Core.PartManagers
             foreach (IPackageRelationship partRelationship in manager.ActivePart.GetRelationships())
             {
                 // External targets such as hyperlinks have no part inside the package to copy.
-                if (partRelationship.TargetMode == PackageRelationshipTargetMode.External)
+                if (partRelationship.TargetMode == RelationshipTargetMode.External)
                     continue;
 
                 BinaryData bData = manager.GetPartData(partRelationship) as BinaryData;

@@ -1,6 +1,5 @@
 using System.IO;
 using System.Xml;
-using Infragistics.Documents.Core.Sgml;
 
 namespace Infragistics.Documents.OfficeOpenXml.Core.PartManagers
 {

@@ -6,8 +6,6 @@ using System.Text;
 using System.Xml;
 using Infragistics.Documents.Core;
 using Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
-using Infragistics.Documents.OfficeOpenXml.Core.SML;
-using Infragistics.Documents.OfficeOpenXml.Core.DrawingCommon;
 
 namespace Infragistics.Documents.OfficeOpenXml.Core.PartManagers
 {

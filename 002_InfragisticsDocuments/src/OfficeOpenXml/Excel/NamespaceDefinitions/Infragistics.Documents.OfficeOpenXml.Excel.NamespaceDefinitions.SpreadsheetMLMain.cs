@@ -1,9 +1,6 @@
 using Infragistics.Documents.OfficeOpenXml.Core;
-using Infragistics.Documents.OfficeOpenXml.Excel.WorkbookDataModel;
 using Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
-using Infragistics.Documents.OfficeOpenXml.Core.FormulaManagement;
-using Infragistics.Documents.OfficeOpenXml.Core.PageSettingsManagement;
 
 
 namespace Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions {
@@ -19,7 +16,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions {
 		/// or null min and max, and false flags are left out, so null and 0 for min or max produce
 		/// the same output.
 		/// </summary>
-		public static void WriteBrkElement(PartManagers.XmlPartManagerBase partManager, uint idValue = 0, uint? minValue = null, uint? maxValue = null, bool manValue = false, bool ptValue = false) {
+		public static void WriteBrkElement(XmlPartManagerBase partManager, uint idValue = 0, uint? minValue = null, uint? maxValue = null, bool manValue = false, bool ptValue = false) {
 			partManager.XmlWriteManager.WriteStartElement(SpreadsheetMLMain.brk);
 
 			string valueString;
@@ -59,7 +56,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions {
 		/// attributes round-trip. Unknown attribute names are ignored. A malformed number makes
 		/// uint.Parse or double.Parse throw instead of keeping the default.
 		/// </summary>
-		public static void ReadCalcPrElement(PartManagers.XmlPartManagerBase partManager, out uint? calcIdValue, out ST_CalcMode calcModeValue, out bool fullCalcOnLoadValue, out ST_RefMode refModeValue, out bool iterateValue, out uint iterateCountValue, out double iterateDeltaValue, out bool fullPrecisionValue, out bool calcCompletedValue, out bool calcOnSaveValue, out bool concurrentCalcValue, out uint? concurrentManualCountValue, out bool? forceFullCalcValue) {
+		public static void ReadCalcPrElement(XmlPartManagerBase partManager, out uint? calcIdValue, out ST_CalcMode calcModeValue, out bool fullCalcOnLoadValue, out ST_RefMode refModeValue, out bool iterateValue, out uint iterateCountValue, out double iterateDeltaValue, out bool fullPrecisionValue, out bool calcCompletedValue, out bool calcOnSaveValue, out bool concurrentCalcValue, out uint? concurrentManualCountValue, out bool? forceFullCalcValue) {
 			calcIdValue = null;
 			calcModeValue = ST_CalcMode.auto;
 			fullCalcOnLoadValue = false;
@@ -138,7 +135,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions {
 		/// default its reader restores, so the defaults here must stay in step with
 		/// ReadCalcPrElement.
 		/// </summary>
-		public static void WriteCalcPrElement(PartManagers.XmlPartManagerBase partManager, uint? calcIdValue = null, ST_CalcMode calcModeValue = ST_CalcMode.auto, bool fullCalcOnLoadValue = false, ST_RefMode refModeValue = ST_RefMode.A1, bool iterateValue = false, uint iterateCountValue = defaultIterateCountValue, double iterateDeltaValue = defaultIterateDeltaValue, bool fullPrecisionValue = true, bool calcCompletedValue = true, bool calcOnSaveValue = true, bool concurrentCalcValue = true, uint? concurrentManualCountValue = null, bool? forceFullCalcValue = null) {
+		public static void WriteCalcPrElement(XmlPartManagerBase partManager, uint? calcIdValue = null, ST_CalcMode calcModeValue = ST_CalcMode.auto, bool fullCalcOnLoadValue = false, ST_RefMode refModeValue = ST_RefMode.A1, bool iterateValue = false, uint iterateCountValue = defaultIterateCountValue, double iterateDeltaValue = defaultIterateDeltaValue, bool fullPrecisionValue = true, bool calcCompletedValue = true, bool calcOnSaveValue = true, bool concurrentCalcValue = true, uint? concurrentManualCountValue = null, bool? forceFullCalcValue = null) {
 			partManager.XmlWriteManager.WriteStartElement(SpreadsheetMLMain.calcPr);
 
 			string valueString;
@@ -224,11 +221,11 @@ namespace Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions {
 		/// Both methods delegate to the shared CT_TableFormula reader and writer, passing the
 		/// calculatedColumnFormula element name.
 		/// </summary>
-		public static void ReadCalculatedColumnFormulaElement(PartManagers.XmlPartManagerBase partManager, out string value, out bool arrayValue) {
+		public static void ReadCalculatedColumnFormulaElement(XmlPartManagerBase partManager, out string value, out bool arrayValue) {
 			SpreadsheetMLMain.ReadCT_TableFormulaElement(partManager, SpreadsheetMLMain.calculatedColumnFormula, out value, out arrayValue);
 		}
 
-		public static void WriteCalculatedColumnFormulaElement(PartManagers.XmlPartManagerBase partManager, string value, bool arrayValue = false) {
+		public static void WriteCalculatedColumnFormulaElement(XmlPartManagerBase partManager, string value, bool arrayValue = false) {
 			SpreadsheetMLMain.WriteCT_TableFormulaElement(partManager, SpreadsheetMLMain.calculatedColumnFormula, value, arrayValue);
 		}
 
@@ -241,7 +238,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions {
 		/// output, so a cell written and read back keeps its values. A missing r leaves rValue
 		/// null.
 		/// </summary>
-		public static void ReadCElement(PartManagers.XmlPartManagerBase partManager, out string rValue, out uint sValue, out ST_CellType tValue, out uint cmValue, out uint vmValue, out bool phValue) {
+		public static void ReadCElement(XmlPartManagerBase partManager, out string rValue, out uint sValue, out ST_CellType tValue, out uint cmValue, out uint vmValue, out bool phValue) {
 			rValue = null;
 			sValue = 0;
 			tValue = ST_CellType.n;
@@ -301,7 +298,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions {
 		/// rValue is always written, even when null. The other attributes are written only when
 		/// they differ from the defaults ReadCElement restores.
 		/// </summary>
-		public static void WriteCElement(PartManagers.XmlPartManagerBase partManager, string rValue, uint sValue = 0, ST_CellType tValue = ST_CellType.n, uint cmValue = 0, uint vmValue = 0, bool phValue = false) {
+		public static void WriteCElement(XmlPartManagerBase partManager, string rValue, uint sValue = 0, ST_CellType tValue = ST_CellType.n, uint cmValue = 0, uint vmValue = 0, bool phValue = false) {
 			partManager.XmlWriteManager.WriteStartElementLocal("c");
 
 			// The local-name writer is used for c and its attributes, while the other elements
@@ -333,7 +330,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions {
 
 		#region cell
 
-		public static void ReadCellElement(PartManagers.XmlPartManagerBase partManager, out string rValue, out ST_CellType tValue, out uint vmValue) {
+		public static void ReadCellElement(XmlPartManagerBase partManager, out string rValue, out ST_CellType tValue, out uint vmValue) {
 			rValue = null;
 			tValue = ST_CellType.n;
 			vmValue = 0;
@@ -358,7 +355,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions {
 			}
 		}
 
-		public static void WriteCellElement(PartManagers.XmlPartManagerBase partManager, string rValue = null, ST_CellType tValue = ST_CellType.n, uint vmValue = 0) {
+		public static void WriteCellElement(XmlPartManagerBase partManager, string rValue = null, ST_CellType tValue = ST_CellType.n, uint vmValue = 0) {
 			partManager.XmlWriteManager.WriteStartElement(SpreadsheetMLMain.cell);
 
 			string valueString;
@@ -386,7 +383,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions {
 		/// xfId defaults to 0 and name to null when absent. The name is unescaped on read, matching
 		/// EscapeVString in the writer.
 		/// </summary>
-		public static void ReadCellStyleElement(PartManagers.XmlPartManagerBase partManager, out uint xfIdValue, out string nameValue, out uint? builtinIdValue, out uint? iLevelValue, out bool hiddenValue, out bool customBuiltinValue) {
+		public static void ReadCellStyleElement(XmlPartManagerBase partManager, out uint xfIdValue, out string nameValue, out uint? builtinIdValue, out uint? iLevelValue, out bool hiddenValue, out bool customBuiltinValue) {
 			nameValue = null;
 			xfIdValue = 0;
 			builtinIdValue = null;
@@ -424,7 +421,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions {
 			}
 		}
 
-		public static void WriteCellStyleElement(PartManagers.XmlPartManagerBase partManager, uint xfIdValue, string nameValue = null, uint? builtinIdValue = null, uint? iLevelValue = null, bool hiddenValue = false, bool customBuiltinValue = false) {
+		public static void WriteCellStyleElement(XmlPartManagerBase partManager, uint xfIdValue, string nameValue = null, uint? builtinIdValue = null, uint? iLevelValue = null, bool hiddenValue = false, bool customBuiltinValue = false) {
 			partManager.XmlWriteManager.WriteStartElement(SpreadsheetMLMain.cellStyle);
 
 			string valueString;
@@ -468,7 +465,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions {
 		/// Returns null when count is absent, so callers can tell a missing count from 0. A
 		/// non-numeric count throws.
 		/// </summary>
-		public static void ReadCellStylesElement(PartManagers.XmlPartManagerBase partManager, out uint? countValue) {
+		public static void ReadCellStylesElement(XmlPartManagerBase partManager, out uint? countValue) {
 			string temp;
 
 			temp = partManager.GetOnlyAttributeValue(SpreadsheetMLMain.count_Attribute);
@@ -484,7 +481,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions {
 		/// The count attribute is optional, and null omits it. Writing it is left to the caller, as
 		/// nothing here counts the child elements.
 		/// </summary>
-		public static void WriteCellStylesElement(PartManagers.XmlPartManagerBase partManager, uint? countValue = null) {
+		public static void WriteCellStylesElement(XmlPartManagerBase partManager, uint? countValue = null) {
 			partManager.XmlWriteManager.WriteStartElement(SpreadsheetMLMain.cellStyles);
 
 			string valueString;
@@ -499,7 +496,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions {
 
 		#region cellStyleXfs
 
-		public static void ReadCellStyleXfsElement(PartManagers.XmlPartManagerBase partManager, out uint? countValue) {
+		public static void ReadCellStyleXfsElement(XmlPartManagerBase partManager, out uint? countValue) {
 			string temp;
 
 			temp = partManager.GetOnlyAttributeValue(SpreadsheetMLMain.count_Attribute);
@@ -511,7 +508,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions {
 			}
 		}
 
-		public static void WriteCellStyleXfsElement(PartManagers.XmlPartManagerBase partManager, uint? countValue = null) {
+		public static void WriteCellStyleXfsElement(XmlPartManagerBase partManager, uint? countValue = null) {
 			partManager.XmlWriteManager.WriteStartElement(SpreadsheetMLMain.cellStyleXfs);
 
 			string valueString;
@@ -526,7 +523,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions {
 
 		#region cellXfs
 
-		public static void ReadCellXfsElement(PartManagers.XmlPartManagerBase partManager, out uint? countValue) {
+		public static void ReadCellXfsElement(XmlPartManagerBase partManager, out uint? countValue) {
 			string temp;
 
 			temp = partManager.GetOnlyAttributeValue(SpreadsheetMLMain.count_Attribute);
@@ -538,7 +535,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions {
 			}
 		}
 
-		public static void WriteCellXfsElement(PartManagers.XmlPartManagerBase partManager, uint? countValue = null) {
+		public static void WriteCellXfsElement(XmlPartManagerBase partManager, uint? countValue = null) {
 			partManager.XmlWriteManager.WriteStartElement(SpreadsheetMLMain.cellXfs);
 
 			string valueString;
@@ -559,7 +556,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions {
 		/// defaults. strictElementName decides whether the extension-only attributes are taken.
 		/// </summary>
 		public static void ReadCfRuleElement(
-				PartManagers.XmlPartManagerBase partManager,
+				XmlPartManagerBase partManager,
 				string strictElementName,
 				out ST_CfType? typeValue,
 				out uint? dxfIdValue,

@@ -657,7 +657,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions
 			partManager.XmlWriteManager.WriteStartElement(SpreadsheetMLMain.styleSheet);
 
 			// The conformance is read but not used by the code below.
-			ExcelDocumentConformance documentConformance = partManager.DocumentManager.Conformance;
+			ST_ConformanceClass documentConformance = partManager.DocumentManager.Conformance;
 
 			// Main
 			partManager.XmlWriteManager.WriteNamespaceDeclaration(Instance, false);

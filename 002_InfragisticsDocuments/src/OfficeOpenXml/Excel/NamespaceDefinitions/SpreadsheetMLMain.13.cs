@@ -29,7 +29,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions
 		public static void ReadTElement( XmlPartManagerBase partManager, out string value )
 		{
 			value = ReadXmlStringElement( partManager, SpreadsheetMLMain.t, PreserveSpaceMode.None );
-			value = UnescapeVString( value, isIndexedString: false);
+			value = UnescapeVString( value, false);
 		}
 
 		#endregion  // ReadTElement

@@ -250,7 +250,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions
         {
             // Opens the element only; the caller writes its children and closes it.
             partManager.XmlWriteManager.WriteStartElement(worksheet);
-            Conformance conformance = partManager.DocumentManager.Conformance;
+            ST_ConformanceClass conformance = partManager.DocumentManager.Conformance;
             // The relationships namespace is declared on the root element so descendant elements
             // can use r: references without declaring it again.
             partManager.XmlWriteManager.WriteNamespaceDeclaration(OfficeDocumentRelationships.Instance); //	xmlns:r=officeDocument/relationship/ (can be written here as well)

@@ -4,11 +4,8 @@ using System.Globalization;
 using System.Text;
 using Infragistics.Documents.Core;
 using Infragistics.Documents.OfficeOpenXml.Core;
-using Infragistics.Documents.OfficeOpenXml.Core.Markup;
 using Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
-using Infragistics.Documents.OfficeOpenXml.Core.Readers;
-using Infragistics.Documents.OfficeOpenXml.Core.Writers;
 using Infragistics.Documents.OfficeOpenXml.Excel;
 using Infragistics.Documents.OfficeOpenXml.Excel.PartManagers;
 

@@ -3,12 +3,9 @@ using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
 using Infragistics.Documents.OfficeOpenXml.Core;
-using Infragistics.Documents.OfficeOpenXml.Core.Conformance;
 using Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
 using Infragistics.Documents.OfficeOpenXml.Excel;
-using Infragistics.Documents.OfficeOpenXml.Core.OpenXml;
-using Infragistics.Documents.Report.Core;
 
 namespace Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions
 {
@@ -179,7 +176,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions
         public static void WriteChartsheetElement(XmlPartManagerBase partManager)
         {
             partManager.XmlWriteManager.WriteStartElement(chartsheet, null);
-            OpenXmlConformance conformance = partManager.DocumentManager.Conformance;
+            ST_ConformanceClass conformance = partManager.DocumentManager.Conformance;
           partManager.XmlWriteManager.WriteNamespaceDeclaration(OfficeDocumentRelationships.Instance, false);
           partManager.XmlWriteManager.WriteNamespaceDeclaration(Instance, false);
         }

@@ -6,11 +6,8 @@ using System.Diagnostics;
 using System.Globalization;
 using System.Xml.Schema;
 
-using Infragistics.Documents.Excel;
 using Infragistics.Documents;
 using Infragistics.Documents.OfficeOpenXml;
-using Infragistics.Documents.OfficeOpenXml.SchemaManagers;
-using Infragistics.Documents.OpenXml;
 
 using Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;

@@ -6,8 +6,6 @@ using System.Linq;
 using Infragistics.Documents.OfficeOpenXml.Core;
 using Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
-using Infragistics.Documents.OfficeOpenXml.Core.Reading;
-using Infragistics.Documents.OfficeOpenXml.Core.Writing;
 
 namespace Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions
 {

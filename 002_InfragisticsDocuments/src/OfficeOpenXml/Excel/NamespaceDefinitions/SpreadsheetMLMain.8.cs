@@ -1,7 +1,5 @@
 using System;
 using Infragistics.Documents.OfficeOpenXml.Core;
-using Infragistics.Documents.OfficeOpenXml.Core.Packaging;
-using Infragistics.Documents.OfficeOpenXml.Core.Utilities;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
@@ -11,7 +9,6 @@ using System.Drawing;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
 using Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
 
-using GenericUtilities = Infragistics.Documents.OfficeOpenXml.Core.Utilities.Utilities;
 
 namespace Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions
 {

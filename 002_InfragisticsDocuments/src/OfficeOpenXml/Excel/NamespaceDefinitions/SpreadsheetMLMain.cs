@@ -1,8 +1,6 @@
 using System;
-using Infragistics.Documents.OfficeOpenXml.Common;
 using Infragistics.Documents.OfficeOpenXml.Core;
 using Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
-using Infragistics.Documents.OfficeOpenXml.Excel.StyleDefinitions;
 
 namespace Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions
 {

@@ -3,9 +3,7 @@ using Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
 using System;
 using System.Diagnostics;
 using System.IO.Packaging;
-using Infragistics.Documents.OfficeOpenXml.Excel.Serialization;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
-using Infragistics.Documents.OfficeOpenXml.Core.Serialization;
 using System.Globalization;
 
 namespace Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions

@@ -1,7 +1,6 @@
 using Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
 using Infragistics.Documents.OfficeOpenXml.Core;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
-using Infragistics.Documents.OfficeOpenXml.Core.Extensions;
 using sdocs = Infragistics.Documents.OfficeOpenXml.Word.NamespaceDefinitions.DrawingMLWordProcessingDrawing;
 using System;
 using System.Diagnostics;

@@ -54,7 +54,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Word.NamespaceDefinitions
 
             // LEFT/START
 
-            if (partManager.DocumentManager.Conformance == OpenXmlConformanceClass.Strict)
+            if (partManager.DocumentManager.Conformance == Core.ST_ConformanceClass.strict)
             {
                 elementName = left;
             }

@@ -1,9 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Collections.Generic;
-using Infragistics.Documents.Core.Text;
 
-using EnumerationUtilities;
 
 using Infragistics.Documents.OfficeOpenXml;
 using Infragistics.Documents.OfficeOpenXml.Core;
@@ -211,9 +209,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Word.NamespaceDefinitions
 
 		public static void ReadTblWElement( XmlPartManagerBase partManager, out ST_MeasurementOrPercent wValue, out ST_TblWidth typeValue )
 		{
-			// usePointType: true is passed on the read side only. The matching write call does not
-			// take this flag.
-			ReadCT_TblWidthElement( partManager, tblW, out wValue, out typeValue, usePointType: true );
+			ReadCT_TblWidthElement( partManager, tblW, out wValue, out typeValue );
 		}
 
 		public static void WriteTblWElement( XmlPartManagerBase partManager, ST_MeasurementOrPercent wValue, ST_TblWidth typeValue )
@@ -305,7 +301,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Word.NamespaceDefinitions
 
 		public static void ReadTcWElement( XmlPartManagerBase partManager, out ST_MeasurementOrPercent wValue, out ST_TblWidth typeValue )
 		{
-			ReadCT_TblWidthElement( partManager, tcW, out wValue, out typeValue, usePointType: true );
+			ReadCT_TblWidthElement( partManager, tcW, out wValue, out typeValue );
 		}
 
 		public static void WriteTcWElement( XmlPartManagerBase partManager, ST_MeasurementOrPercent wValue, ST_TblWidth typeValue )
@@ -406,7 +402,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Word.NamespaceDefinitions
 
 		public static void ReadTl2brElement( XmlPartManagerBase partManager, out ST_Border valValue, out ST_HexColor? colorValue, out ST_ThemeColor? themeColorValue, out ST_UcharHexNumber? themeTintValue, out ST_UcharHexNumber? themeShadeValue, out ST_EighthPointMeasure? szValue, out ST_PointMeasure? spaceValue, out bool? shadowValue, out bool? frameValue )
 		{
-			ReadCT_BorderElement( partManager, tl2br, out valValue, out colorValue, out themeColorValue, out themeTintValue, out themeShadeValue, out szValue, out spaceValue, out shadowValue, out frameValue, usePointType: true );
+			ReadCT_BorderElement( partManager, tl2br, out valValue, out colorValue, out themeColorValue, out themeTintValue, out themeShadeValue, out szValue, out spaceValue, out shadowValue, out frameValue );
 		}
 
 		public static void WriteTl2brElement( XmlPartManagerBase partManager, ST_Border valValue, ST_HexColor? colorValue, ST_ThemeColor? themeColorValue, ST_UcharHexNumber? themeTintValue, ST_UcharHexNumber? themeShadeValue, ST_EighthPointMeasure? szValue, ST_PointMeasure? spaceValue, bool? shadowValue, bool? frameValue )
@@ -425,7 +421,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Word.NamespaceDefinitions
 		/// </summary>
 		public static void ReadTopElement( XmlPartManagerBase partManager, out ST_MeasurementOrPercent wValue, out ST_TblWidth typeValue )
 		{
-			ReadCT_TblWidthElement( partManager, top, out wValue, out typeValue, usePointType: true );
+			ReadCT_TblWidthElement( partManager, top, out wValue, out typeValue );
 		}
 
 		public static void WriteTopElement( XmlPartManagerBase partManager, ST_MeasurementOrPercent wValue, ST_TblWidth typeValue )
@@ -434,12 +430,12 @@ namespace Infragistics.Documents.OfficeOpenXml.Word.NamespaceDefinitions
 		}
 
 		/// <summary>
-		/// This is the border form of top. It shares the usePointType: true reading with tl2br and
+		/// This is the border form of top, read like tl2br and
 		/// tr2bl.
 		/// </summary>
 		public static void ReadTopElement( XmlPartManagerBase partManager, out ST_Border valValue, out ST_HexColor? colorValue, out ST_ThemeColor? themeColorValue, out ST_UcharHexNumber? themeTintValue, out ST_UcharHexNumber? themeShadeValue, out ST_EighthPointMeasure? szValue, out ST_PointMeasure? spaceValue, out bool? shadowValue, out bool? frameValue )
 		{
-			ReadCT_BorderElement( partManager, top, out valValue, out colorValue, out themeColorValue, out themeTintValue, out themeShadeValue, out szValue, out spaceValue, out shadowValue, out frameValue, usePointType: true );
+			ReadCT_BorderElement( partManager, top, out valValue, out colorValue, out themeColorValue, out themeTintValue, out themeShadeValue, out szValue, out spaceValue, out shadowValue, out frameValue );
 		}
 
 		public static void WriteTopElement( XmlPartManagerBase partManager, ST_Border valValue, ST_HexColor? colorValue, ST_ThemeColor? themeColorValue, ST_UcharHexNumber? themeTintValue, ST_UcharHexNumber? themeShadeValue, ST_EighthPointMeasure? szValue, ST_PointMeasure? spaceValue, bool? shadowValue, bool? frameValue )
@@ -485,7 +481,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Word.NamespaceDefinitions
 
 		public static void ReadTr2blElement( XmlPartManagerBase partManager, out ST_Border valValue, out ST_HexColor? colorValue, out ST_ThemeColor? themeColorValue, out ST_UcharHexNumber? themeTintValue, out ST_UcharHexNumber? themeShadeValue, out ST_EighthPointMeasure? szValue, out ST_PointMeasure? spaceValue, out bool? shadowValue, out bool? frameValue )
 		{
-			ReadCT_BorderElement( partManager, tr2bl, out valValue, out colorValue, out themeColorValue, out themeTintValue, out themeShadeValue, out szValue, out spaceValue, out shadowValue, out frameValue, usePointType: true );
+			ReadCT_BorderElement( partManager, tr2bl, out valValue, out colorValue, out themeColorValue, out themeTintValue, out themeShadeValue, out szValue, out spaceValue, out shadowValue, out frameValue );
 		}
 
 		public static void WriteTr2blElement( XmlPartManagerBase partManager, ST_Border valValue, ST_HexColor? colorValue, ST_ThemeColor? themeColorValue, ST_UcharHexNumber? themeTintValue, ST_UcharHexNumber? themeShadeValue, ST_EighthPointMeasure? szValue, ST_PointMeasure? spaceValue, bool? shadowValue, bool? frameValue )

@@ -1,7 +1,5 @@
-using Infragistics.Documents.Core.Xml;
 using Infragistics.Documents.OfficeOpenXml.Core;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
-using Infragistics.Documents.OfficeOpenXml.Core.Xml;
 
 namespace Infragistics.Documents.OfficeOpenXml.Word.PartManagers
 {

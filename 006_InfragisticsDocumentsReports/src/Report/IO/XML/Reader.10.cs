@@ -4,7 +4,6 @@ using System.Drawing.Drawing2D;
 using System.Xml;
 using Infragistics.Documents.Reports.Graphics;
 using Infragistics.Documents.Reports.Report;
-using Infragistics.Documents.Reports.Report.Constants;
 using Infragistics.Documents.Reports.Report.Flow;
 using Infragistics.Documents.Reports.Report.Grid;
 using Infragistics.Documents.Reports.Report.Index;
@@ -15,13 +14,14 @@ using Infragistics.Documents.Reports.Report.Table;
 using Infragistics.Documents.Reports.Report.TOC;
 using Infragistics.Documents.Reports.Report.Tree;
 using Infragistics.Documents.Reports.Report.Text;
-using Infragistics.Documents.Reports.Report.Text.Chaining;
 using Infragistics.Documents.Reports.Utils;
 using MFONT = System.Drawing.Font;
 using MFONTSTYLE = System.Drawing.FontStyle;
 
 namespace Infragistics.Documents.Reports.Report.IO.XML
 {
+	using Image = Infragistics.Documents.Reports.Graphics.Image;
+	using Metafile = Infragistics.Documents.Reports.Graphics.Metafile;
 	internal partial class Reader
 	{
 		private void LoadItalicText(IText text, Style style, Hyperlink hyperlink)

@@ -4,12 +4,10 @@ using System.Collections.Generic;
 using System.Xml;
 
 using System.Xml.XPath;
-using Infragistics.Documents.Reports.Report.ListSections;
 using Infragistics.Documents.Reports.Report.Preferences;
 using Infragistics.Documents.Reports.Report.Preferences.PDF;
 using Infragistics.Documents.Reports.Report.Preferences.Printing;
 using Infragistics.Documents.Reports.Report.Preferences.XPS;
-using Infragistics.Documents.Reports.Report.PropertiesClosed;
 using Infragistics.Documents.Reports.Report.QuickTable;
 using Infragistics.Documents.Reports.Report.Section;
 using Infragistics.Documents.Reports.Report.Segment;

@@ -19,27 +19,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
     /// tag. The static symbol tables map the element names each method accepts to small codes. In
     /// every table, code 1 is the method's own closing tag.
     /// </summary>
-    internal class Reader
+    internal partial class Reader
     {
-        private Report _report;
-        private XmlTextReader _reader;
-
-        private Dictionary<string, byte[]> _resources;
-        private Dictionary<string, IContainer> _containers;
-
-        private static Dictionary<string, short> _reportSymbols;
-        private static Dictionary<string, short> _resourcesSymbols;
-
-        private static Dictionary<string, short> _quickTextSymbols;
-        private static Dictionary<string, short> _quickTableHeaderSymbols;
-        private static Dictionary<string, short> _quickTableFooterSymbols;
-        private static Dictionary<string, short> _quickTableDividerSymbols;
-        private static Dictionary<string, short> _quickTableRowSymbols;
-        private static Dictionary<string, short> _quickTableTextCellSymbols;
-        private static Dictionary<string, short> _quickTableImageCellSymbols;
-        private static Dictionary<string, short> _quickTableContainerCellSymbols;
-
-        private static Dictionary<string, short> _rectangleSymbols;
 
         /// <summary>
         /// Loads a quick table cell that can hold nested content. Styling comes first from

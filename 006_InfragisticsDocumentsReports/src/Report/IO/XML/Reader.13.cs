@@ -2,22 +2,16 @@ using System;
 using System.Xml;
 using Infragistics.Documents.Reports.Report.Grid;
 using Infragistics.Documents.Reports.Report.Band;
-using Infragistics.Documents.Reports.Report.Chain;
-using Infragistics.Documents.Reports.Report.Container;
+using Infragistics.Documents.Reports.Report;
+using Infragistics.Documents.Reports.Report;
 using Infragistics.Documents.Reports.Report.Flow;
 using Infragistics.Documents.Reports.Report.Index;
 using Infragistics.Documents.Reports.Report.List;
-using Infragistics.Documents.Reports.Report.Line;
 using Infragistics.Documents.Reports.Report.TOC;
 using Infragistics.Documents.Reports.Report.Table;
 using Infragistics.Documents.Reports.Report.Text;
 using Infragistics.Documents.Reports.Report.Tree;
-using Infragistics.Documents.Reports.Report.XRef;
-using Infragistics.Documents.Reports.Report.EDP;
-using Infragistics.Documents.Reports.Report.EDP.Column;
-using Infragistics.Documents.Reports.Report.CED;
-using Infragistics.Documents.Reports.Report.CED.Cue;
-using Infragistics.Documents.Reports.Report.Canvas;
+using Infragistics.Documents.Reports.Report;
 using Infragistics.Documents.Reports.Report.Section;
 using Infragistics.Documents.Reports.Report.Segment;
 using Infragistics.Documents.Reports.Graphics;
@@ -25,6 +19,8 @@ using Infragistics.Documents.Reports.Utils;
 
 namespace Infragistics.Documents.Reports.Report.IO.XML
 {
+	using Image = Infragistics.Documents.Reports.Graphics.Image;
+	using Metafile = Infragistics.Documents.Reports.Graphics.Metafile;
 	#region Report
 
 	internal partial class Reader
@@ -168,7 +164,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 								case 13:
 
 									string metafileSource = GetAttribute("Source", null);
-									IMetafile metafile = GetMetafile(metafileSource);
+									Metafile metafile = GetMetafile(metafileSource);
 
 									LoadMetafile(rotator.AddMetafile(metafile));
 									break;
@@ -510,7 +506,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 								case 22:
 
 									string metafileSource = GetAttribute("Source", null);
-									IMetafile metafile = GetMetafile(metafileSource);
+									Metafile metafile = GetMetafile(metafileSource);
 
 									LoadMetafile(section.AddMetafile(metafile));
 									break;
@@ -812,7 +808,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 								case 15:
 
 									string metafileSource = GetAttribute("Source", null);
-									IMetafile metafile = GetMetafile(metafileSource);
+									Metafile metafile = GetMetafile(metafileSource);
 
 									LoadMetafile(segment.AddMetafile(metafile));
 									break;
@@ -1075,7 +1071,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 								case 13:
 
 									string metafileSource = GetAttribute("Source", null);
-									IMetafile metafile = GetMetafile(metafileSource);
+									Metafile metafile = GetMetafile(metafileSource);
 
 									LoadMetafile(footer.AddMetafile(metafile));
 									break;

@@ -21,6 +21,8 @@ using Size = Infragistics.Documents.Reports.Graphics.Size;
 
 namespace Infragistics.Documents.Reports.Report.IO.XML
 {
+	using Image = Infragistics.Documents.Reports.Graphics.Image;
+	using Metafile = Infragistics.Documents.Reports.Graphics.Metafile;
 	#region Reader
 
 	internal partial class Reader

@@ -12,12 +12,7 @@ using Infragistics.Documents.Reports.Report.List;
 using Infragistics.Documents.Reports.Report.Tree;
 using Infragistics.Documents.Reports.Report.Index;
 using Infragistics.Documents.Reports.Report.Section;
-using Infragistics.Documents.Reports.Report.Pages;
-using Infragistics.Documents.Reports.Report.Barcode;
-using Infragistics.Documents.Reports.Report.Barcode.QR;
-using Infragistics.Documents.Reports.Serialization;
 using ShortStyleHashKey = Infragistics.Documents.Reports.Report.Text.ShortStyleHashKey;
-using Infragistics.Documents.Reports.Report.Chart;
 
 using LinearAxis = Infragistics.Documents.Reports.Report.Chart.LinearAxis;
 using CategoryAxis = Infragistics.Documents.Reports.Report.Chart.CategoryAxis;
@@ -27,6 +22,8 @@ using StackedBarChart = Infragistics.Documents.Reports.Report.Chart.StackedBarCh
 
 namespace Infragistics.Documents.Reports.Report.IO.XML
 {
+	using Image = Infragistics.Documents.Reports.Graphics.Image;
+	using Metafile = Infragistics.Documents.Reports.Graphics.Metafile;
 	internal partial class Reader
 	{
 		/// <summary>
@@ -104,6 +101,12 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			return false;
 		}
 
+		private string GetAttribute(string name)
+		{
+			return _reader.GetAttribute(name);
+		}
+
+		[System.Runtime.CompilerServices.OverloadResolutionPriority(1)]
 		private string GetAttribute(string name, string defaultValue)
 		{
 			string found = _reader.GetAttribute(name);

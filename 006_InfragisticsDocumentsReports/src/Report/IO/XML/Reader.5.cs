@@ -1,24 +1,22 @@
 using System;
 using System.Reflection;
 using System.Xml;
-using Infragistics.Documents.Reports.Document;
 using Infragistics.Documents.Reports.Graphics;
 using Infragistics.Documents.Reports.Report.Text;
 using Infragistics.Documents.Reports.Report.List;
 using Infragistics.Documents.Reports.Report.Section;
-using Infragistics.Documents.Reports.SpreadsheetML;
 using Infragistics.Documents.Reports.Report.Index;
-using Infragistics.Documents.Reports.Text;
+using Infragistics.Documents.Reports.Report.Text;
 using Infragistics.Documents.Reports.Report.Table;
 using Infragistics.Documents.Reports.Report.Grid;
-using Infragistics.Documents.Reports.Report.Container;
+using Infragistics.Documents.Reports.Report;
 using Infragistics.Documents.Reports.Report.Bookmarks;
 using Infragistics.Documents.Reports.Report.TOC;
-using Infragistics.Documents.Reports.Report.Writing;
-using Infragistics.Documents.Reports.Report.Shape;
 
 namespace Infragistics.Documents.Reports.Report.IO.XML
 {
+	using Image = Infragistics.Documents.Reports.Graphics.Image;
+	using Metafile = Infragistics.Documents.Reports.Graphics.Metafile;
 	internal partial class Reader
 	{
 		private void LoadBlendEntry(ColorBlend blend)

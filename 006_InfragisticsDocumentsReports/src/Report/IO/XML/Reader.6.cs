@@ -1,22 +1,15 @@
 using Infragistics.Documents.Reports.Graphics;
-using Infragistics.Documents.Reports.TOC;
+using Infragistics.Documents.Reports.Report.TOC;
 using Infragistics.Documents.Reports.Utils;
 using System;
 using System.Collections.Generic;
 using System.Xml;
 
 namespace Infragistics.Documents.Reports.Report.IO.XML {
+	using Image = Infragistics.Documents.Reports.Graphics.Image;
+	using Metafile = Infragistics.Documents.Reports.Graphics.Metafile;
   internal partial class Reader {
-    private Report _report;
-    private XmlTextReader _reader;
-    private Dictionary<string, Color> _linkedColors;
-    private Dictionary<string, IContainer> _containers;
     #region symbols
-    private static Dictionary<string, short> _colorsSymbols;
-    private static Dictionary<string, short> _chainSymbols;
-    private static Dictionary<string, short> _canvasSymbols;
-    private static Dictionary<string, short> _containerSymbols;
-    private static Dictionary<string, short> _conditionSymbols;
 
     private static class CanvasSymbol {
       public const short Canvas = 1;

@@ -5,30 +5,18 @@ using System.Xml;
 using Infragistics.Documents.Reports.Graphics;
 using Infragistics.Documents.Reports.PDF;
 using Infragistics.Documents.Reports.Report.Flow;
-using Infragistics.Documents.Reports.Report.Legend;
-using Infragistics.Documents.Reports.Report.Parameters;
-using Infragistics.Documents.Reports.Report.Preferences.CSS;
-using Infragistics.Documents.Reports.Report.Preferences.Document;
 using Infragistics.Documents.Reports.Report.Preferences.PDF;
-using Infragistics.Documents.Reports.Report.Preferences.XML;
 using Infragistics.Documents.Reports.Report.Section;
 using Infragistics.Documents.Reports.Report.Shapes;
-using Infragistics.Documents.Reports.Report.Style.CSS;
-using Infragistics.Documents.Reports.Report.Tables.HTML;
 using Infragistics.Documents.Reports.Report.Text;
-using Infragistics.Documents.Reports.Report.Text.CSS;
-using Infragistics.Documents.Reports.Report.Text.HTML;
 using Infragistics.Documents.Reports.Report.TOC;
-using Infragistics.Documents.Reports.Report.View;
-using Infragistics.Documents.Reports.Report.Watermark;
-using Infragistics.Documents.Reports.Report.Widgets.HTML;
-using Infragistics.Documents.Reports.SVG;
 using Infragistics.Documents.Reports.XPS;
 using Infragistics.Documents.Reports.Utils;
-using Infragistics.Documents.Reports.Graphics.Emf;
 
 
 namespace Infragistics.Documents.Reports.Report.IO.XML{
+	using Image = Infragistics.Documents.Reports.Graphics.Image;
+	using Metafile = Infragistics.Documents.Reports.Graphics.Metafile;
 	internal partial class Reader {
 
 		#region " Implementation "

@@ -21,6 +21,8 @@ using Infragistics.Documents.Reports.Utils;
 
 namespace Infragistics.Documents.Reports.Report.IO.XML
 {
+	using Image = Infragistics.Documents.Reports.Graphics.Image;
+	using Metafile = Infragistics.Documents.Reports.Graphics.Metafile;
 	/// This isn't a public class. Please, don't use it to load reports.
 	internal partial class Reader
 	{

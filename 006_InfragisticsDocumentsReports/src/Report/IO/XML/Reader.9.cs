@@ -11,6 +11,8 @@ using Infragistics.Documents.Reports.Report.Section;
 
 namespace Infragistics.Documents.Reports.Report.IO.XML
 {
+	using Image = Infragistics.Documents.Reports.Graphics.Image;
+	using Metafile = Infragistics.Documents.Reports.Graphics.Metafile;
     internal partial class Reader
     {
         /// <summary>

@@ -1,4 +1,6 @@
 namespace Infragistics.Documents.Reports.Report.IO.XML {
+	using Image = Infragistics.Documents.Reports.Graphics.Image;
+	using Metafile = Infragistics.Documents.Reports.Graphics.Metafile;
 	using System.Collections.Generic;
 	using Infragistics.Documents.Reports.Graphics;
 	using Infragistics.Documents.Reports.Report;
@@ -14,8 +16,6 @@ namespace Infragistics.Documents.Reports.Report.IO.XML {
 	using IG_XML = Infragistics.Documents.Reports.IO.IGPPXml;
 	using System.Security.Cryptography;
 	using System.Xml;
-	using Infragistics.Documents.Reports.Report.Drawing;
-	using Infragistics.Documents.Reports.Graphics.IOS;
 
 	internal partial class Reader {
 		/// <summary>

@@ -1,11 +1,9 @@
 using System;
 
-using Infragistics.Documents.Reports.Text;
+using Infragistics.Documents.Reports.Report.Text;
 using Infragistics.Documents.Reports.Graphics;
 using Infragistics.Documents.Reports.Report;
 using Infragistics.Documents.Reports.Report.Text;
-using Infragistics.Documents.Reports.Report.Xml;
-using Infragistics.Documents.Reports.Report.Style;
 using Infragistics.Documents.Reports.Report.Section;
 using Infragistics.Documents.Reports.Report.QuickText;
 using Infragistics.Documents.Reports.Utils;

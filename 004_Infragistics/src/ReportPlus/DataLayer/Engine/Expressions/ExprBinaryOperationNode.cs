@@ -5,7 +5,6 @@ using Infragistics.ReportPlus.DashboardModel;
 using Infragistics.ReportPlus.DataLayer.Engine.Util;
 using Infragistics.ReportPlus.DataLayer.Api;
 using Infragistics.ReportPlus.DataLayer.Api.Dataset;
-using Infragistics.ReportPlus.DataLayer.ApiNative;
 
 namespace Infragistics.ReportPlus.DataLayer.Engine.Expressions
 {

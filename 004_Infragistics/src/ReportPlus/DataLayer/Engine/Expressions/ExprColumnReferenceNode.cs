@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Infragistics.ReportPlus.DataLayer.Engine.Expressions.Aggregation;
 using Infragistics.ReportPlus.DataLayer.Api.Dataset;
-using Infragistics.ReportPlus.DataLayer.ApiNative;
 using Infragistics.ReportPlus.DataLayer.Engine.Util;
 
 namespace Infragistics.ReportPlus.DataLayer.Engine.Expressions

@@ -4,7 +4,6 @@ using Infragistics.ReportPlus.DataLayer.Engine.Expressions.Aggregation;
 using Infragistics.ReportPlus.DashboardModel;
 using Infragistics.ReportPlus.DataLayer.Api;
 using Infragistics.ReportPlus.DataLayer.Api.Dataset;
-using Infragistics.ReportPlus.DataLayer.ApiNative;
 
 namespace Infragistics.ReportPlus.DataLayer.Engine.Expressions
 {

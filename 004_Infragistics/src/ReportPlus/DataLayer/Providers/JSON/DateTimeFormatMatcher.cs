@@ -47,7 +47,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.JSON
 		{
 			// Try the iso8601 parsing routines first. For a match they return one of the
 			// ISO8601DateParser type constants, which is used as the format.
-			object isoFormat = ISO8601DateParser.TryParse(formattedDateTime, ISO8601ParseReturnType.ConstantFormat);
+			object isoFormat = ISO8601DateParser.TryParse(formattedDateTime, ISO8601ParseReturnType.FORMAT);
 			if (isoFormat != null)
 				return (string)isoFormat;
 

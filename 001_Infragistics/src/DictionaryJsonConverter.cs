@@ -1,4 +1,3 @@
-using Infragistics.JSON;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using System;

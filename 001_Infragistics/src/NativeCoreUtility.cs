@@ -1,0 +1,10 @@
+namespace Infragistics
+{
+    public class NativeCoreUtility
+    {
+        public static void WriteToConsole(string message)
+        {
+            Console.WriteLine(message);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Infragistics
+{
+    public class UndoRedoException : Exception
+    {
+        public UndoRedoException(string message) : base(message)
+        {
+        }
+    }
+}

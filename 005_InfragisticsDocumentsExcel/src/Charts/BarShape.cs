@@ -1,0 +1,14 @@
+namespace Infragistics.Documents.Excel.Charts;
+
+/// <summary>
+/// The shape of the bars of a 3-D bar or column chart.
+/// </summary>
+public enum BarShape
+{
+	Box,
+	Cylinder,
+	ConeToMax,
+	ConeToPoint,
+	PyramidToMax,
+	PyramidToPoint,
+}

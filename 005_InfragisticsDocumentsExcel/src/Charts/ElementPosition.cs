@@ -1,0 +1,22 @@
+namespace Infragistics.Documents.Excel.Charts;
+
+/// <summary>
+/// The position of a chart element such as a title or legend.
+/// </summary>
+public enum ElementPosition
+{
+	Automatic,
+	Custom,
+	Top,
+	TopLeft,
+	TopRight,
+	Bottom,
+	BottomLeft,
+	BottomRight,
+	Left,
+	LeftTop,
+	LeftBottom,
+	Right,
+	RightTop,
+	RightBottom,
+}

@@ -1,0 +1,9 @@
+namespace Infragistics.Documents.Excel
+{
+	internal enum WorksheetCellFormatType
+	{
+		CellFormat,
+		StyleFormat,
+		DifferentialFormat,
+	}
+}

@@ -1,0 +1,13 @@
+namespace Infragistics.Documents.Reports.Graphics
+{
+	/// <summary>
+	/// Color conversion applied to image pixels before they are compressed.
+	/// </summary>
+	public enum ConverterType
+	{
+		RGB,
+		Grey,
+		BW,
+		Indexed
+	}
+}

@@ -1,0 +1,94 @@
+using System;
+using System.IO;
+using System.Linq;
+using Infragistics;
+using Xunit;
+
+namespace Infragistics.Tests
+{
+	/// <summary>
+	/// Each cloud file manager, as CloudProviderTypeUtility creates it for a signed-in account,
+	/// lists a folder, searches, downloads and uploads against the stand-in server.
+	/// </summary>
+	[Collection("cloud")]
+	public class FileManagerTests
+	{
+		private readonly CloudStub _stub;
+
+		public FileManagerTests(CloudStub stub)
+		{
+			_stub = stub;
+		}
+
+		private static CloudFile Named(CPList files, string name)
+		{
+			CloudFile file = files.Cast<CloudFile>().FirstOrDefault(f => f.Name == name);
+			Assert.True(file != null, name + " not in " + string.Join(", ", files.Cast<CloudFile>().Select(f => f.Name)));
+			return file;
+		}
+
+		private CloudFileManager Manager(OAuthProvider provider, CloudProviderType type)
+		{
+			TokenState state = _stub.SignIn(provider, type);
+			CloudFileManager manager = CloudProviderTypeUtility.CreateFileManagerForProvider(null, new ProviderTokenState(state));
+			state.UserInfo = CloudStub.Run<CloudAccountUserInfo>((ok, fail) => manager.GetAccountInfo(u => ok(u), fail));
+			Assert.Equal("stub.user@127.0.0.1", state.UserInfo.GetEmail());
+			return manager;
+		}
+
+		/// <summary>List the root and a folder, search, download a file, upload one into the folder.</summary>
+		private void ListSearchDownloadUpload(CloudFileManager manager, Func<CloudFileManager, CloudFilesBlock, CloudErrorBlock, IRequest> search)
+		{
+			CPList root = CloudStub.Run<CPList>((ok, fail) => manager.GetFilesInFolder(null, l => ok(l), fail));
+			CloudFile reports = Named(root, "Reports");
+			Assert.True(reports.IsFolder);
+			Assert.False(Named(root, "data.json").IsFolder);
+
+			CPList inReports = CloudStub.Run<CPList>((ok, fail) => manager.GetFilesFromCloudFolder(reports, l => ok(l), fail));
+			CloudFile sales = Named(inReports, "sales.csv");
+
+			CPList found = CloudStub.Run<CPList>((ok, fail) => search(manager, l => ok(l), fail));
+			Assert.Equal(new[] { "summary.txt" }, found.Cast<CloudFile>().Select(f => f.Name));
+
+			string downloaded = CloudStub.Run<string>((ok, fail) => manager.DownloadFile(sales.PathIdentifier, null, p => ok(p), fail));
+			Assert.Equal("region,amount\nnorth,10\nsouth,20\n", File.ReadAllText(downloaded));
+
+			string name = "upload-" + manager.GetProviderType() + ".txt";
+			string text = "uploaded through " + manager.GetProviderType();
+			string uploadId = Guid.NewGuid().ToString("N");
+			manager.InitializeFileUpload(uploadId);
+			CloudFile uploaded = CloudStub.Run<CloudFile>((ok, fail) =>
+				manager.UploadFile(uploadId, name, _stub.LocalFile(text), reports.PathIdentifier, (b, t) => { }, f => ok(f), fail));
+			Assert.Equal(name, uploaded.Name);
+			Assert.Equal(text, File.ReadAllText(Path.Combine(_stub.Root, "Reports", name)));
+		}
+
+		[Fact]
+		public void Box()
+		{
+			ListSearchDownloadUpload(Manager(new BoxOAuthProvider(_stub.ResolveKeys(CloudProviderType.Box)), CloudProviderType.Box),
+				(m, ok, fail) => m.SearchFiles("summary", ok, fail));
+		}
+
+		[Fact]
+		public void Dropbox()
+		{
+			ListSearchDownloadUpload(Manager(new DropboxOAuthProvider(_stub.ResolveKeys(CloudProviderType.Dropbox)), CloudProviderType.Dropbox),
+				(m, ok, fail) => m.SearchFiles("summary", ok, fail));
+		}
+
+		[Fact]
+		public void GoogleDrive()
+		{
+			ListSearchDownloadUpload(Manager(new GoogleOAuthProvider(null, _stub.ResolveKeys(CloudProviderType.Google)), CloudProviderType.Google),
+				(m, ok, fail) => m.SearchFilesWithQuery(new SearchQuery { Text = "summary" }, ok, fail));
+		}
+
+		[Fact]
+		public void OneDrive()
+		{
+			ListSearchDownloadUpload(Manager(new MicrosoftOAuthProvider(_stub.ResolveKeys(CloudProviderType.Microsoft), false), CloudProviderType.Microsoft),
+				(m, ok, fail) => m.SearchFiles("summary", ok, fail));
+		}
+	}
+}
