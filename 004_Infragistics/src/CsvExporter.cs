@@ -8,8 +8,6 @@ using System.IO.Compression;
 using System.Linq;
 using System.Text;
 using System.Windows;
-using Infragistics.Web.Services;
-using Infragistics.ReportPlus.DataLayer.Logging;
 using Microsoft.Win32;
 
 namespace Infragistics {

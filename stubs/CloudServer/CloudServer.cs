@@ -79,6 +79,8 @@ namespace CloudServerStub
 			try
 			{
 				Handle(call);
+				if (Environment.GetEnvironmentVariable("CLOUDSTUB_LOG") != null)
+					Console.Error.WriteLine(call.Method + " " + call.Host + call.Path + "?" + call.RawQuery + " -> " + call.Response.StatusCode);
 			}
 			catch (Exception e)
 			{

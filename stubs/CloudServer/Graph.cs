@@ -87,7 +87,7 @@ namespace CloudServerStub
 			if (!m.Success)
 				return false;
 			string rest = m.Groups[1].Value;
-			if (rest.Length == 0 && call.Method == "GET")
+			if (rest.TrimEnd('/').Length == 0 && call.Method == "GET")
 			{
 				call.Json(200, new JsonObject { ["id"] = "stub-user", ["displayName"] = "Stub User", ["mail"] = "stub.user@127.0.0.1", ["userPrincipalName"] = "stub.user@127.0.0.1" });
 				return true;

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Xml;
+using Infragistics.Documents.Core.Sgml;
 
 namespace Infragistics.Documents.OfficeOpenXml.Core.PartManagers
 {

@@ -38,9 +38,9 @@ namespace Infragistics.ReportPlus.DataLayer.PowerPoint
 
     public void SaveAs(String path)
     {
-      // SaveAs returns a new open document; disposing it at once flushes and closes the written
-      // file.
-      using (PresentationDocument presentation = _ppt.SaveAs(path))
+      // Clone writes a copy to path and returns it open; disposing it at once flushes and closes
+      // the written file.
+      using (OpenXmlPackage presentation = _ppt.Clone(path))
       {
       }
     }

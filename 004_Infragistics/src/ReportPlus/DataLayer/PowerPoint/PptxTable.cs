@@ -2,6 +2,9 @@ using System.Linq;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Drawing;
 using DocumentFormat.OpenXml.Presentation;
+using GraphicFrame = DocumentFormat.OpenXml.Presentation.GraphicFrame;
+using TableCell = DocumentFormat.OpenXml.Drawing.TableCell;
+using Text = DocumentFormat.OpenXml.Drawing.Text;
 
 namespace Infragistics.ReportPlus.DataLayer.PowerPoint
 {
