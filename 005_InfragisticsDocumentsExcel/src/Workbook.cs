@@ -89,7 +89,7 @@ namespace Infragistics.Documents.Excel
 		private Dictionary<string, byte[]> _additionalStructuredStorageFiles;
 		private readonly Color[] _themeColors = new Color[12];
 
-		private CalculationMode _calculationMode = CalculationMode.Auto;
+		private CalculationMode _calculationMode = CalculationMode.Automatic;
 		private CellReferenceMode _cellReferenceMode = CellReferenceMode.A1;
 		private DateSystem _dateSystem = DateSystem.From1900;
 		private Precision _precision = Precision.UseRealCellValues;
@@ -607,7 +607,7 @@ namespace Infragistics.Documents.Excel
 				// An OLE compound file holds an .xls workbook or an encrypted .xlsx package; anything
 				// else is taken for an .xlsx package.
 				long start = stream.Position;
-				WorkItem load = OleDataSpaces.TryDecrypt(stream,
+				WorkItem<bool> decrypt = OleDataSpaces.TryDecrypt(stream,
 					() => loadOptions.GetOpenPasswordUnicode(),
 					(packageStream, mode) =>
 					{
@@ -616,24 +616,26 @@ namespace Infragistics.Documents.Excel
 						return _LoadXLSXFunc(workbook, packageStream, loadOptions, null);
 					},
 					workbook.ThrowInvalidPasswordException,
-					ThrowEncryptionAlgorithmNotSupportedException)
-					.Then((Func<WorkItem, WorkItem>)(decrypted =>
+					ThrowEncryptionAlgorithmNotSupportedException);
+				WorkItemScheduler.Synchronous().Execute(decrypt);
+
+				if (!decrypt.GetResult())
+				{
+					stream.Position = start;
+					WorkItem load;
+					if (IsCompoundFile(stream))
 					{
-						if (((WorkItem<bool>)decrypted).GetResult())
-							return null;
+						workbook._currentFormat = WorkbookFormat.Excel97To2003;
+						load = _LoadBIFF8Func(workbook, stream, "stream", loadOptions);
+					}
+					else
+					{
+						load = _LoadXLSXFunc(workbook, stream, loadOptions, null);
+					}
 
-						stream.Position = start;
-						if (IsCompoundFile(stream))
-						{
-							workbook._currentFormat = WorkbookFormat.Excel97To2003;
-							return _LoadBIFF8Func(workbook, stream, "stream", loadOptions);
-						}
-
-						return _LoadXLSXFunc(workbook, stream, loadOptions, null);
-					}));
-
-				WorkItemScheduler.Synchronous().Execute(load);
-				load.RethrowIfExceptional();
+					WorkItemScheduler.Synchronous().Execute(load);
+					load.RethrowIfExceptional();
+				}
 			}
 			finally
 			{
@@ -724,7 +726,7 @@ namespace Infragistics.Documents.Excel
 			if (_suspendCalculationsCount == 0)
 				return;
 			_suspendCalculationsCount--;
-			if (_suspendCalculationsCount == 0 && _calculationMode == CalculationMode.Auto)
+			if (_suspendCalculationsCount == 0 && _calculationMode == CalculationMode.Automatic)
 				this.Recalculate();
 		}
 
@@ -930,7 +932,7 @@ namespace Infragistics.Documents.Excel
 
 		internal void OnVolatileFormulasDirtied()
 		{
-			if (_calculationMode == CalculationMode.Auto && !this.AreCalculationsSuspended && !_isLoading)
+			if (_calculationMode == CalculationMode.Automatic && !this.AreCalculationsSuspended && !_isLoading)
 				_calcEngine.Recalculate(true, false);
 		}
 

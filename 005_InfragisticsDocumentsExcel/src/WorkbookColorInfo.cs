@@ -17,18 +17,18 @@ namespace Infragistics.Documents.Excel
 		// Colors of the theme used when a workbook has no theme of its own, by WorkbookThemeColorType.
 		internal static readonly Color[] DefaultThemeColors = new Color[]
 		{
-			Color.FromArgb(255, 255, 255, 255),	// Light1
-			Color.FromArgb(255, 0, 0, 0),		// Dark1
-			Color.FromArgb(255, 238, 236, 225),	// Light2
-			Color.FromArgb(255, 31, 73, 125),	// Dark2
-			Color.FromArgb(255, 79, 129, 189),	// Accent1
-			Color.FromArgb(255, 192, 80, 77),	// Accent2
-			Color.FromArgb(255, 155, 187, 89),	// Accent3
-			Color.FromArgb(255, 128, 100, 162),	// Accent4
-			Color.FromArgb(255, 75, 172, 198),	// Accent5
-			Color.FromArgb(255, 247, 150, 70),	// Accent6
-			Color.FromArgb(255, 0, 0, 255),		// Hyperlink
-			Color.FromArgb(255, 128, 0, 128),	// FollowedHyperlink
+			System.Drawing.Color.FromArgb(255, 255, 255, 255),	// Light1
+			System.Drawing.Color.FromArgb(255, 0, 0, 0),		// Dark1
+			System.Drawing.Color.FromArgb(255, 238, 236, 225),	// Light2
+			System.Drawing.Color.FromArgb(255, 31, 73, 125),	// Dark2
+			System.Drawing.Color.FromArgb(255, 79, 129, 189),	// Accent1
+			System.Drawing.Color.FromArgb(255, 192, 80, 77),	// Accent2
+			System.Drawing.Color.FromArgb(255, 155, 187, 89),	// Accent3
+			System.Drawing.Color.FromArgb(255, 128, 100, 162),	// Accent4
+			System.Drawing.Color.FromArgb(255, 75, 172, 198),	// Accent5
+			System.Drawing.Color.FromArgb(255, 247, 150, 70),	// Accent6
+			System.Drawing.Color.FromArgb(255, 0, 0, 255),		// Hyperlink
+			System.Drawing.Color.FromArgb(255, 128, 0, 128),	// FollowedHyperlink
 		};
 
 		#endregion // Static
@@ -132,7 +132,7 @@ namespace Infragistics.Documents.Excel
 				}
 
 				if (ignoreSystemColor && value.IsSystemColor)
-					value = Color.FromArgb(value.ToArgb());
+					value = System.Drawing.Color.FromArgb(value.ToArgb());
 
 				_color = value;
 			}

@@ -203,7 +203,7 @@ namespace Infragistics.Documents.Excel
                     return CellBorderLineStyle.Dashed;
                 case ST_BorderStyle.dotted:
                     return CellBorderLineStyle.Dotted;
-                case ST_BorderStyle.@double:
+                case ST_BorderStyle._double:
                     return CellBorderLineStyle.Double;
                 case ST_BorderStyle.hair:
                     return CellBorderLineStyle.Hair;
@@ -343,7 +343,7 @@ namespace Infragistics.Documents.Excel
                     return DataValidationType.AnyValue;
                 case ST_DataValidationType.date:
                     return DataValidationType.Date;
-                case ST_DataValidationType.@decimal:
+                case ST_DataValidationType._decimal:
                     return DataValidationType.Decimal;
                 case ST_DataValidationType.custom:
                     return DataValidationType.Formula;
@@ -495,9 +495,9 @@ namespace Infragistics.Documents.Excel
             {
                 case ST_UnderlineValues.none:
                     return FontUnderlineStyle.None;
-                case ST_UnderlineValues.single:
+                case ST_UnderlineValues._single:
                     return FontUnderlineStyle.Single;
-                case ST_UnderlineValues.@double:
+                case ST_UnderlineValues._double:
                     return FontUnderlineStyle.Double;
                 case ST_UnderlineValues.singleAccounting:
                     return FontUnderlineStyle.SingleAccounting;
@@ -655,7 +655,7 @@ namespace Infragistics.Documents.Excel
         {
             switch (orientation)
             {
-                case ST_Orientation.Default:
+                case ST_Orientation._default:
                     return Orientation.Default;
                 case ST_Orientation.landscape:
                     return Orientation.Landscape;
@@ -762,7 +762,7 @@ namespace Infragistics.Documents.Excel
                 case CellBorderLineStyle.Dotted:
                     return ST_BorderStyle.dotted;
                 case CellBorderLineStyle.Double:
-                    return ST_BorderStyle.@double;
+                    return ST_BorderStyle._double;
                 case CellBorderLineStyle.Hair:
                     return ST_BorderStyle.hair;
                 case CellBorderLineStyle.Medium:
@@ -884,7 +884,7 @@ namespace Infragistics.Documents.Excel
                 case DataValidationType.Date:
                     return ST_DataValidationType.date;
                 case DataValidationType.Decimal:
-                    return ST_DataValidationType.@decimal;
+                    return ST_DataValidationType._decimal;
                 case DataValidationType.Formula:
                     return ST_DataValidationType.custom;
                 case DataValidationType.List:
@@ -1062,13 +1062,13 @@ namespace Infragistics.Documents.Excel
             switch (orientation)
             {
                 case Orientation.Default:
-                    return ST_Orientation.Default;
+                    return ST_Orientation._default;
                 case Orientation.Landscape:
                     return ST_Orientation.landscape;
                 case Orientation.Portrait:
                     return ST_Orientation.portrait;
                 default:
-                    return ST_Orientation.Default;
+                    return ST_Orientation._default;
             }
         }
 
@@ -1241,7 +1241,7 @@ namespace Infragistics.Documents.Excel
                 case WorkbookThemeColorType.Dark2:
                     return ST_SchemeColorVal.dk2;
                 case WorkbookThemeColorType.FollowedHyperlink:
-                    return ST_SchemeColorVal.folHyp;
+                    return ST_SchemeColorVal.folHlink;
                 case WorkbookThemeColorType.Hyperlink:
                     return ST_SchemeColorVal.hlink;
                 case WorkbookThemeColorType.Light1:
@@ -1300,13 +1300,13 @@ namespace Infragistics.Documents.Excel
             switch (sortMethod)
             {
                 case SortMethod.Default:
-                    return ST_SortMethod.None;
+                    return ST_SortMethod.none;
                 case SortMethod.PinYin:
-                    return ST_SortMethod.PinYin;
+                    return ST_SortMethod.pinYin;
                 case SortMethod.Stroke:
-                    return ST_SortMethod.Stroke;
+                    return ST_SortMethod.stroke;
                 default:
-                    return ST_SortMethod.None;
+                    return ST_SortMethod.none;
             }
         }
 
@@ -1332,7 +1332,7 @@ namespace Infragistics.Documents.Excel
                 else if (value.Equals(SystemColorsInternal.AppWorkspaceColor))
                     return ST_SystemColorVal.appWorkspace;
                 else if (value.Equals(SystemColorsInternal.DesktopColor))
-                    return ST_SystemColorVal.desktop;
+                    return ST_SystemColorVal.background;
                 else if (value.Equals(SystemColorsInternal.ButtonFaceColor))
                     return ST_SystemColorVal.btnFace;
                 else if (value.Equals(SystemColorsInternal.ButtonHighlightColor))
@@ -1480,9 +1480,9 @@ namespace Infragistics.Documents.Excel
                 case FontUnderlineStyle.None:
                     return ST_UnderlineValues.none;
                 case FontUnderlineStyle.Single:
-                    return ST_UnderlineValues.single;
+                    return ST_UnderlineValues._single;
                 case FontUnderlineStyle.Double:
-                    return ST_UnderlineValues.@double;
+                    return ST_UnderlineValues._double;
                 case FontUnderlineStyle.SingleAccounting:
                     return ST_UnderlineValues.singleAccounting;
                 case FontUnderlineStyle.DoubleAccounting:
@@ -1556,7 +1556,7 @@ namespace Infragistics.Documents.Excel
                     return SystemColorsInternal.ActiveCaptionColor;
                 case ST_SystemColorVal.appWorkspace:
                     return SystemColorsInternal.AppWorkspaceColor;
-                case ST_SystemColorVal.desktop:
+                case ST_SystemColorVal.background:
                     return SystemColorsInternal.DesktopColor;
                 case ST_SystemColorVal.btnFace:
                     return SystemColorsInternal.ButtonFaceColor;
@@ -1730,7 +1730,7 @@ namespace Infragistics.Documents.Excel
                     return WorkbookThemeColorType.Dark1;
                 case ST_SchemeColorVal.tx2:
                     return WorkbookThemeColorType.Dark2;
-                case ST_SchemeColorVal.folHyp:
+                case ST_SchemeColorVal.folHlink:
                     return WorkbookThemeColorType.FollowedHyperlink;
                 case ST_SchemeColorVal.hlink:
                     return WorkbookThemeColorType.Hyperlink;

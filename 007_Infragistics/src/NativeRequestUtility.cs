@@ -963,14 +963,25 @@ namespace Infragistics
 			return null;
 		}
 
+		/// <summary>
+		/// Returns a new byte array holding data followed by otherData.
+		/// </summary>
 		public Array AppendNativeData(Array data, Array otherData)
 		{
-			return null;
+			byte[] first = (byte[])data;
+			byte[] second = (byte[])otherData;
+			byte[] result = new byte[first.Length + second.Length];
+			Buffer.BlockCopy(first, 0, result, 0, first.Length);
+			Buffer.BlockCopy(second, 0, result, first.Length, second.Length);
+			return result;
 		}
 
+		/// <summary>
+		/// Returns a new byte array holding data followed by the UTF-8 bytes of str.
+		/// </summary>
 		public Array AppendStringToNativeData(Array data, string str)
 		{
-			return null;
+			return AppendNativeData(data, Encoding.UTF8.GetBytes(str));
 		}
 
 		public bool ExecuteCallbacksOnMainThread { get; set; }

@@ -31,15 +31,19 @@ namespace Infragistics.Tests
 		{
 			TokenState state = _stub.SignIn(provider, type);
 			CloudFileManager manager = CloudProviderTypeUtility.CreateFileManagerForProvider(null, new ProviderTokenState(state));
+			if (type == CloudProviderType.SharePoint)
+				return manager; // no account info request for SharePoint
 			state.UserInfo = CloudStub.Run<CloudAccountUserInfo>((ok, fail) => manager.GetAccountInfo(u => ok(u), fail));
 			Assert.Equal("stub.user@127.0.0.1", state.UserInfo.GetEmail());
 			return manager;
 		}
 
 		/// <summary>List the root and a folder, search, download a file, upload one into the folder.</summary>
-		private void ListSearchDownloadUpload(CloudFileManager manager, Func<CloudFileManager, CloudFilesBlock, CloudErrorBlock, IRequest> search)
+		private void ListSearchDownloadUpload(CloudFileManager manager, Func<CloudFileManager, CloudFilesBlock, CloudErrorBlock, IRequest> search, string drive = null)
 		{
 			CPList root = CloudStub.Run<CPList>((ok, fail) => manager.GetFilesInFolder(null, l => ok(l), fail));
+			if (drive != null)
+				root = CloudStub.Run<CPList>((ok, fail) => manager.GetFilesFromCloudFolder(Named(root, drive), l => ok(l), fail));
 			CloudFile reports = Named(root, "Reports");
 			Assert.True(reports.IsFolder);
 			Assert.False(Named(root, "data.json").IsFolder);
@@ -81,7 +85,7 @@ namespace Infragistics.Tests
 		public void GoogleDrive()
 		{
 			ListSearchDownloadUpload(Manager(new GoogleOAuthProvider(null, _stub.ResolveKeys(CloudProviderType.Google)), CloudProviderType.Google),
-				(m, ok, fail) => m.SearchFilesWithQuery(new SearchQuery { Text = "summary" }, ok, fail));
+				(m, ok, fail) => m.SearchFilesWithQuery(new SearchQuery { Text = "summary" }, ok, fail), "My Drive");
 		}
 
 		[Fact]
@@ -89,6 +93,14 @@ namespace Infragistics.Tests
 		{
 			ListSearchDownloadUpload(Manager(new MicrosoftOAuthProvider(_stub.ResolveKeys(CloudProviderType.Microsoft), false), CloudProviderType.Microsoft),
 				(m, ok, fail) => m.SearchFiles("summary", ok, fail));
+		}
+
+		[Fact]
+		public void SharePoint()
+		{
+			OAuthProvider provider = new SharePointOAuthProvider(null, _stub.ResolveKeys(CloudProviderType.SharePoint), "https://contoso.sharepoint.com/sites/stub");
+			ListSearchDownloadUpload(Manager(provider, CloudProviderType.SharePoint),
+				(m, ok, fail) => m.SearchFilesWithQuery(new SharePointSearchQuery { Text = "summary", ItemsPerPage = 50 }, ok, fail), "Documents");
 		}
 	}
 }

@@ -4,7 +4,7 @@
 // NativeRequestUtility.BaseURLOverride). Every answer is built from the files of one folder on
 // disk; uploads are written into it. Sign-in is a plain stand-in: the authorize endpoint approves
 // at once and redirects with a code; the token endpoint exchanges codes and refresh tokens for
-// bearer tokens, which every API call must then carry.
+// bearer tokens, which every API call must then carry. CLOUDSTUB_LOG=1 prints each request.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -193,14 +193,18 @@ namespace CloudServerStub
 			string refreshToken = NewId();
 			_accessTokens[access] = true;
 			_refreshTokens[refreshToken] = true;
-			call.Json(200, new JsonObject
+			JsonObject token = new JsonObject
 			{
 				["access_token"] = access,
 				["refresh_token"] = refreshToken,
 				["token_type"] = "bearer",
 				["expires_in"] = 3600,
 				["id_token"] = IdToken(),
-			});
+			};
+			// Azure AD v1 style: the resource asked for is named in the answer.
+			if (call.Form.TryGetValue("resource", out string resource))
+				token["resource"] = resource;
+			call.Json(200, token);
 		}
 
 		/// <summary>An unsigned OpenID Connect id_token naming the signed-in stand-in user.</summary>

@@ -40,7 +40,7 @@ namespace Infragistics.Reveal
 			this.catalogReader = catalogReader;
 		}
 
-		public Task<string> AddDataSourceAsync(IDataSource dataSource, Reveal.Sdk.IRequestContext requestContext)
+		public Task<string> AddDataSourceAsync(IDataSource dataSource, global::Reveal.Sdk.IRequestContext requestContext)
 		{
 			throw new NotImplementedException();
 		}
@@ -49,7 +49,7 @@ namespace Infragistics.Reveal
 		/// Falls through to NotImplementedException when built without a resolver, as by
 		/// MissingCatalog.
 		/// </summary>
-		public Task<IDataSource> GetDataSourceAsync(string id, Reveal.Sdk.IRequestContext requestContext)
+		public Task<IDataSource> GetDataSourceAsync(string id, global::Reveal.Sdk.IRequestContext requestContext)
 		{
 			if (resolver != null)
 				return resolver.GetDataSourceAsync(id, requestContext);
@@ -61,7 +61,7 @@ namespace Infragistics.Reveal
 		/// Only the reader constructor sets catalogReader, so a catalog built from a plain resolver
 		/// throws here.
 		/// </summary>
-		public Task<IEnumerable<IDataSource>> GetDataSourcesAvailableForSelectionAsync(Reveal.Sdk.IRequestContext requestContext)
+		public Task<IEnumerable<IDataSource>> GetDataSourcesAvailableForSelectionAsync(global::Reveal.Sdk.IRequestContext requestContext)
 		{
 			if (catalogReader == null)
 				throw new NotImplementedException();
@@ -69,12 +69,12 @@ namespace Infragistics.Reveal
 			return catalogReader.GetDataSourcesAvailableForSelectionAsync(requestContext);
 		}
 
-		public Task RemoveDataSourceAsync(string id, Reveal.Sdk.IRequestContext requestContext)
+		public Task RemoveDataSourceAsync(string id, global::Reveal.Sdk.IRequestContext requestContext)
 		{
 			throw new NotImplementedException();
 		}
 
-		public Task UpdateDataSourceAsync(IDataSource dataSource, Reveal.Sdk.IRequestContext requestContext)
+		public Task UpdateDataSourceAsync(IDataSource dataSource, global::Reveal.Sdk.IRequestContext requestContext)
 		{
 			throw new NotImplementedException();
 		}

@@ -1,5 +1,4 @@
 using System;
-using Infragistics.ReportPlus.Plugins.OData.Source;
 using Infragistics.ReportPlus.DataLayer;
 
 namespace Infragistics.Reveal

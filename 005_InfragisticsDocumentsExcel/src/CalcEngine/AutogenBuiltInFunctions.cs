@@ -2,7 +2,6 @@ using System;
 using Infragistics.Documents.Excel.CalcEngine;
 using Infragistics.Documents.Excel.FormulaUtilities.Tokens;
 using Infragistics.Documents.Excel.FormulaUtilities.CalcEngine;
-using Infragistics.Documents.Excel.CalcEngine.Internal;
 
 namespace Infragistics.Documents.Excel.CalcEngine
 {

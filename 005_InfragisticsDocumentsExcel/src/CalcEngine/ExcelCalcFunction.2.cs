@@ -5,7 +5,6 @@ using System.Reflection;
 using System.Diagnostics;
 using System.Globalization;
 using Infragistics.Documents.Excel.FormulaUtilities;
-using Infragistics.Documents.Excel.CalcEngine.Internal;
 
 namespace Infragistics.Documents.Excel.CalcEngine
 {
@@ -323,21 +322,21 @@ namespace Infragistics.Documents.Excel.CalcEngine
         {
             // Init the operators array.
             this.operators = new ExcelCalcFunction[15];
-            this.operators[(int)Infragistics.Documents.Excel.CalcEngine.Internal.UltraCalcOperatorFunction.Plus] = new UltraCalcFunctionPlus();
-            this.operators[(int)Infragistics.Documents.Excel.CalcEngine.Internal.UltraCalcOperatorFunction.Minus] = new UltraCalcFunctionMinus();
-            this.operators[(int)Infragistics.Documents.Excel.CalcEngine.Internal.UltraCalcOperatorFunction.Multiply] = new UltraCalcFunctionMultiply();
-            this.operators[(int)Infragistics.Documents.Excel.CalcEngine.Internal.UltraCalcOperatorFunction.Divide] = new UltraCalcFunctionDivide();
-            this.operators[(int)Infragistics.Documents.Excel.CalcEngine.Internal.UltraCalcOperatorFunction.Equal] = new UltraCalcFunctionEqual();
-            this.operators[(int)Infragistics.Documents.Excel.CalcEngine.Internal.UltraCalcOperatorFunction.NotEqual] = new UltraCalcFunctionNE();
-            this.operators[(int)Infragistics.Documents.Excel.CalcEngine.Internal.UltraCalcOperatorFunction.GreaterThanOrEqual] = new UltraCalcFunctionGE();
-            this.operators[(int)Infragistics.Documents.Excel.CalcEngine.Internal.UltraCalcOperatorFunction.GreaterThan] = new UltraCalcFunctionGT();
-            this.operators[(int)Infragistics.Documents.Excel.CalcEngine.Internal.UltraCalcOperatorFunction.LessThanOrEqual] = new UltraCalcFunctionLE();
-            this.operators[(int)Infragistics.Documents.Excel.CalcEngine.Internal.UltraCalcOperatorFunction.LessThan] = new UltraCalcFunctionLT();
-            this.operators[(int)Infragistics.Documents.Excel.CalcEngine.Internal.UltraCalcOperatorFunction.Concat] = new UltraCalcFunctionConcat();
-            this.operators[(int)Infragistics.Documents.Excel.CalcEngine.Internal.UltraCalcOperatorFunction.Expon] = new UltraCalcFunctionExpon();
-            this.operators[(int)Infragistics.Documents.Excel.CalcEngine.Internal.UltraCalcOperatorFunction.Percent] = new UltraCalcFunctionPercent();
-            this.operators[(int)Infragistics.Documents.Excel.CalcEngine.Internal.UltraCalcOperatorFunction.UnaryMinus] = new UltraCalcFunctionUnaryMinus();
-            this.operators[(int)Infragistics.Documents.Excel.CalcEngine.Internal.UltraCalcOperatorFunction.UnaryPlus] = new UltraCalcFunctionUnaryPlus();
+            this.operators[(int)Infragistics.Documents.Excel.CalcEngine.UltraCalcOperatorFunction.Plus] = new UltraCalcFunctionPlus();
+            this.operators[(int)Infragistics.Documents.Excel.CalcEngine.UltraCalcOperatorFunction.Minus] = new UltraCalcFunctionMinus();
+            this.operators[(int)Infragistics.Documents.Excel.CalcEngine.UltraCalcOperatorFunction.Multiply] = new UltraCalcFunctionMultiply();
+            this.operators[(int)Infragistics.Documents.Excel.CalcEngine.UltraCalcOperatorFunction.Divide] = new UltraCalcFunctionDivide();
+            this.operators[(int)Infragistics.Documents.Excel.CalcEngine.UltraCalcOperatorFunction.Equal] = new UltraCalcFunctionEqual();
+            this.operators[(int)Infragistics.Documents.Excel.CalcEngine.UltraCalcOperatorFunction.NotEqual] = new UltraCalcFunctionNE();
+            this.operators[(int)Infragistics.Documents.Excel.CalcEngine.UltraCalcOperatorFunction.GreaterThanOrEqual] = new UltraCalcFunctionGE();
+            this.operators[(int)Infragistics.Documents.Excel.CalcEngine.UltraCalcOperatorFunction.GreaterThan] = new UltraCalcFunctionGT();
+            this.operators[(int)Infragistics.Documents.Excel.CalcEngine.UltraCalcOperatorFunction.LessThanOrEqual] = new UltraCalcFunctionLE();
+            this.operators[(int)Infragistics.Documents.Excel.CalcEngine.UltraCalcOperatorFunction.LessThan] = new UltraCalcFunctionLT();
+            this.operators[(int)Infragistics.Documents.Excel.CalcEngine.UltraCalcOperatorFunction.Concat] = new UltraCalcFunctionConcat();
+            this.operators[(int)Infragistics.Documents.Excel.CalcEngine.UltraCalcOperatorFunction.Expon] = new UltraCalcFunctionExpon();
+            this.operators[(int)Infragistics.Documents.Excel.CalcEngine.UltraCalcOperatorFunction.Percent] = new UltraCalcFunctionPercent();
+            this.operators[(int)Infragistics.Documents.Excel.CalcEngine.UltraCalcOperatorFunction.UnaryMinus] = new UltraCalcFunctionUnaryMinus();
+            this.operators[(int)Infragistics.Documents.Excel.CalcEngine.UltraCalcOperatorFunction.UnaryPlus] = new UltraCalcFunctionUnaryPlus();
 
             // Lookups ignore case, so "SUM" and "sum" find the same entry.
             this.functions = new Dictionary<string, ExcelCalcFunction>(Infragistics.Documents.Core.StringUtilities.StringComparerInvariantCultureIgnoreCase);
@@ -349,7 +348,7 @@ namespace Infragistics.Documents.Excel.CalcEngine
             this.Add(new UltraCalcFunctionXLUnion());
 
             // RegisterLoader has to run first so that Loader is set when it is read below.
-            Infragistics.Documents.Excel.CalcEngine.Internal.UltraCalcFunctionLoader.RegisterLoader();
+            Infragistics.Documents.Excel.CalcEngine.UltraCalcFunctionLoader.RegisterLoader();
             var loader = Loader;
             if (loader != null)
                 loader(this);

@@ -1,9 +1,7 @@
 namespace Infragistics.Documents.Excel.CalcEngine
 {
 	using Infragistics.Documents.Excel.FormulaUtilities.CalcEngine;
-	using Infragistics.Documents.Excel.CalcEngine.Internal;
 
-	using TypeResolutionBehavior = Infragistics.Documents.Excel.CalcEngine.Internal.TypeResolutionBehavior;
 
 	/// <summary>
 	/// COLUMNS formula function, which returns the extent of a single-area reference or array.

@@ -1,9 +1,7 @@
 namespace Infragistics.Documents.Excel.CalcEngine
 {
 	using Infragistics.Documents.Excel.FormulaUtilities.CalcEngine;
-	using Infragistics.Documents.Excel.CalcEngine.Internal;
 
-	using TypeResolutionBehavior = Infragistics.Documents.Excel.CalcEngine.Internal.TypeResolutionBehavior;
 
 	/// <summary>
 	/// INDEX formula function, which picks a cell, a row, a column or a whole area out of a

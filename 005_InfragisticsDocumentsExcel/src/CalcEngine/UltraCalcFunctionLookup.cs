@@ -1,9 +1,7 @@
 namespace Infragistics.Documents.Excel.CalcEngine
 {
-	using Infragistics.Documents.Excel.CalcEngine.Internal;
 	using Infragistics.Documents.Excel.FormulaUtilities.CalcEngine;
 
-	using TypeResolutionBehavior = Infragistics.Documents.Excel.CalcEngine.Internal.TypeResolutionBehavior;
 
 	/// <summary>
 	/// LOOKUP formula function in vector form; it always uses approximate matching.

@@ -4,7 +4,6 @@ namespace Infragistics.Documents.Excel.CalcEngine
 	using System.Collections.Generic;
 	using Infragistics.Documents.Core;
 
-	using TypeResolutionBehavior = Infragistics.Documents.Excel.CalcEngine.Internal.TypeResolutionBehavior;
 
 	/// <summary>
 	/// Shared matching logic for the LOOKUP, HLOOKUP, VLOOKUP-style and MATCH functions.

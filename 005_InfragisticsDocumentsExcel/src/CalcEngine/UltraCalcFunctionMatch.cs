@@ -1,9 +1,7 @@
 namespace Infragistics.Documents.Excel.CalcEngine
 {
-	using Infragistics.Documents.Excel.CalcEngine.Internal;
 	using Infragistics.Documents.Excel.FormulaUtilities.CalcEngine;
 
-	using TypeResolutionBehavior = Infragistics.Documents.Excel.CalcEngine.Internal.TypeResolutionBehavior;
 
 	/// <summary>
 	/// MATCH formula function, which returns the 1-based position of the lookup value in a single

@@ -1,10 +1,8 @@
 namespace Infragistics.Documents.Excel.CalcEngine
 {
 	using Infragistics.Documents.Excel.CalcEngine;
-	using Infragistics.Documents.Excel.CalcEngine.Internal;
 	using Infragistics.Documents.Excel.FormulaUtilities.CalcEngine;
 
-	using TypeResolutionBehavior = Infragistics.Documents.Excel.CalcEngine.Internal.TypeResolutionBehavior;
 
 	/// <summary>
 	/// MINVERSE formula function, which returns the inverse of a square numeric matrix as an array.

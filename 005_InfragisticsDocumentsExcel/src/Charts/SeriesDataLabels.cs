@@ -7,9 +7,6 @@ using Infragistics.Documents.Excel.Charts;
 
 using Infragistics.Shared;
 using Infragistics.Documents.Excel.CalcEngine.Functions;
-using Infragistics.Serialization;
-using Infragistics.Documents.Excel.Serialization.JSON.Converters;
-using Infragistics.Serialization.JSON;
 using Infragistics.Documents.Excel.ConditionalFormatting;
 using Infragistics.Documents.Excel.Serialization.CompoundStorage;
 using Infragistics.Extensions;

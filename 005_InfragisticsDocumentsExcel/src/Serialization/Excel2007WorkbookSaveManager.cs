@@ -59,7 +59,7 @@ namespace Infragistics.Documents.Excel.Serialization
 		protected override void Dispose(bool disposing)
 		{
 			if (disposing)
-				this.DocumentManager.Dispose();
+				((IDisposable)this.DocumentManager).Dispose();
 
 			base.Dispose(disposing);
 		}
@@ -505,8 +505,8 @@ namespace Infragistics.Documents.Excel.Serialization
 			IPackage zipPackage = null;
 			return Async.Using(new WorkbookSaveManagerExcel2007(
 				workbook, stream, saveOptions, workbook.CurrentFormat == WorkbookFormat.StrictOpenXml
-					? DI::OfficeOpenXml.Core.ST_ConformanceClass.Strict
-					: DI::OfficeOpenXml.Core.ST_ConformanceClass.Transitional
+					? DI::OfficeOpenXml.Core.ST_ConformanceClass.strict
+					: DI::OfficeOpenXml.Core.ST_ConformanceClass.transitional
 			), saveManager =>
 			{
 				return saveManager.Save().Then(() =>

@@ -1,4 +1,3 @@
-using Infragistics.Serialization;
 
 
 namespace Infragistics.Documents.Excel.Serialization;

@@ -131,7 +131,7 @@ namespace Infragistics.Documents.Excel.Serialization
 
 			// Theme fonts are known only after the document load, so the font names are copied in
 			// the continuation.
-			return ((OfficeDocumentManager)this.DocumentManager).Load().Then(delegate
+			return ((OfficeDocumentManager)this.DocumentManager).Load().Then(delegate()
 			{
 				this.Workbook.Office2007ExtensibilityCache = this.DocumentManager.Office2007Extensibility;
 				this.Workbook.Office2010ExtensibilityCache = this.DocumentManager.Office2010Extensibility;
@@ -674,7 +674,7 @@ namespace Infragistics.Documents.Excel.Serialization
 			{
 				// First, let's handle the outermost element, which we don't need to handle.
 				if (strictElementName == "http://purl.oclc.org/ooxml/spreadsheetml/main/presetTableStyles")
-					return UnknownElementAction.ForceProcessing;
+					return UnknownElementAction.LoadChildrenNormally;
 
 				// If we have already encountered a table style, then let the base handle it.
 				if (null != this.ContextStack.Get<WorksheetTableStyle>())
@@ -699,7 +699,7 @@ namespace Infragistics.Documents.Excel.Serialization
 					_standardTableStyles.Add(tableStyle);
 
 				this.ContextStack.Push(tableStyle);
-				return UnknownElementAction.ForceProcessing;
+				return UnknownElementAction.LoadChildrenNormally;
 			}
 			#endregion GetUnknownElementAction
 

@@ -119,7 +119,7 @@ namespace Infragistics.Documents.Excel.Sorting
 
 		internal override Documents.OfficeOpenXml.Excel.ST_SortBy SortByValue
 		{
-			get { return Documents.OfficeOpenXml.Excel.ST_SortBy.Icon; }
+			get { return Documents.OfficeOpenXml.Excel.ST_SortBy.icon; }
 		}
 
 		#endregion //Base Class Overrides

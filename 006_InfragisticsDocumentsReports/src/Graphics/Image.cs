@@ -315,7 +315,7 @@ namespace Infragistics.Documents.Reports.Graphics {
 				}
 			} else {
 				if (!original) {
-					if (Preferences.Converter.Type == ImageType.Native) {
+					if (Preferences.Converter.Type == ConverterType.Native) {
 						INativeImage image = this.CachedNativeImage;
 						if (image == null) {
 							image = Preferences.Converter.ToNative(this, graphicsFactory);
@@ -347,7 +347,7 @@ namespace Infragistics.Documents.Reports.Graphics {
 			MemoryStream result = new MemoryStream();
 			// PNG are always lossless, which is important since we recompress the image into flate.
 			INativeBitmap image = this.ToNative(original, NativeGraphicsFactory.Default).ToBitmap();
-			image.SaveAsPng(result, (string)null);
+			image.SaveAsPng(result, (Color)null);
 			return result;
 		}
 		/// <summary>

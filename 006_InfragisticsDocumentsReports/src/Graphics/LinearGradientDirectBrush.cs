@@ -29,7 +29,7 @@ namespace Infragistics.Documents.Reports.Graphics
             _transform = transform;
         }
 
-        public LinearGradientDirectBrush(LinearGradientBrush brush)
+        public LinearGradientDirectBrush(System.Drawing.Drawing2D.LinearGradientBrush brush)
         {
             if (brush == null)
                 throw new ArgumentNullException("brush");

@@ -6,7 +6,7 @@ namespace Infragistics.Documents.Reports
 	/// Base of the value objects (fonts, brushes, pens, alignments, borders, ...) that can be
 	/// locked: once sealed, their setters throw, so a shared instance cannot be changed.
 	/// </summary>
-	public abstract class SealableBase
+	public abstract class SealableBase : ISealable
 	{
 		private bool _isSealed;
 
@@ -37,9 +37,9 @@ namespace Infragistics.Documents.Reports
 		/// <summary>
 		/// Throws when the object is sealed; setters call it before they change anything.
 		/// </summary>
-		internal static void VerifyNotSealed(SealableBase value)
+		internal static void VerifyNotSealed(ISealable value)
 		{
-			if (value != null && value._isSealed)
+			if (value != null && value.IsSealed)
 			{
 				throw new InvalidOperationException("The object is sealed and cannot be modified.");
 			}

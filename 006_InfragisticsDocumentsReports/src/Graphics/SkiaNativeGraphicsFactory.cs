@@ -46,7 +46,7 @@ namespace Infragistics.Documents.Reports.Graphics
                 // taken from that collection data.
                 if (tf.TryGetTableData((uint)Defs.TagTTC, out data))
                 {
-                    return Font.GetTtcData(data, predicate);
+                    return TTF.Font.GetTtcData(data, predicate);
                 }
 
                 // Otherwise the whole font file is read from its stream; the collection index it
@@ -61,7 +61,7 @@ namespace Infragistics.Documents.Reports.Graphics
                     if (data.Length > 4 &&
                         data[0] == 't' && data[1] == 't' && data[2] == 'c' && data[3] == 'f')
                     {
-                        return Font.GetTtcData(data, predicate);
+                        return TTF.Font.GetTtcData(data, predicate);
                     }
                 }
                 // A single font file is returned whole, unchanged.
@@ -99,13 +99,27 @@ namespace Infragistics.Documents.Reports.Graphics
 
         public override INativeImage CreateImage(Stream stream, bool enablePixelTransparency)
         {
-            SKBitmap skBitmap = SKBitmap.Decode(stream);
+            // Decoding from a copy: SKBitmap.Decode(Stream) disposes the stream it reads, and the
+            // callers read the same stream again.
+            MemoryStream copy = new MemoryStream();
+            stream.CopyTo(copy);
+            SKBitmap skBitmap = SKBitmap.Decode(copy.ToArray());
             return new SkiaNativeBitmap(skBitmap, enablePixelTransparency);
         }
 
         public override MemoryStream GetFontData(Font font)
         {
             return GetFontData(font.Name, font.Bold, font.Italic);
+        }
+
+        public override INativePen CreatePen(Pen pen)
+        {
+            return new SkiaPen(pen);
+        }
+
+        protected override INativeBrush CreateNativeBrush(Brush brush)
+        {
+            return new SkiaBrush(brush);
         }
 
         protected override bool IsValidBrush(INativeBrush brush)

@@ -28,7 +28,7 @@ namespace Infragistics.Documents.Reports.PDF
         /// <summary>
         /// The embedded file stream.
         /// </summary>
-        private Stream _content;
+        private System.IO.Stream _content;
         /// <summary>
         /// The file specification.
         /// </summary>
@@ -43,7 +43,7 @@ namespace Infragistics.Documents.Reports.PDF
         /// <param name="mimeType">The MIME type of the attached file.</param>
         /// <param name="description">The description of the attachment.</param>
         /// <param name="content">The embedded file stream.</param>
-        public Attachment(int index, string name, string mimeType, string description, Stream content)
+        public Attachment(int index, string name, string mimeType, string description, System.IO.Stream content)
         {
             if (name == null)
             {

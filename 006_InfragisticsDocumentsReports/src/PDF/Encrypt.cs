@@ -32,7 +32,9 @@ namespace Infragistics.Documents.Reports.PDF
 
         public Encrypt(string owner, string user)
         {
-            _owner = owner;
+            // Without an owner password the user password serves as both, so the file never opens
+            // with an empty owner password.
+            _owner = owner != null ? owner : user;
             _user  = user;
         }
 

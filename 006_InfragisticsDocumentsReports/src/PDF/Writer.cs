@@ -10,7 +10,7 @@ namespace Infragistics.Documents.Reports.PDF
     /// </summary>
     internal class Writer
 	{
-		private Stream _stream;
+		private System.IO.Stream _stream;
 
 		/// <summary>
 		/// Counter includes escape backslashes and both hex digits, so it tracks bytes on the
@@ -24,7 +24,7 @@ namespace Infragistics.Documents.Reports.PDF
 
 		private bool _unicode;
 
-		public Writer(Stream stream)
+		public Writer(System.IO.Stream stream)
 		{
 			if (stream == null)
 			{
@@ -69,7 +69,7 @@ namespace Infragistics.Documents.Reports.PDF
             }
         }
 
-		public Stream Stream
+		public System.IO.Stream Stream
 		{
             get
             {
@@ -125,7 +125,7 @@ namespace Infragistics.Documents.Reports.PDF
 			}
 		}
 
-		public void Write(Stream stream)
+		public void Write(System.IO.Stream stream)
 		{
 			while (true)
 			{
@@ -233,7 +233,7 @@ namespace Infragistics.Documents.Reports.PDF
             _counter += buffer.Length;
         }
 
-		public void WriteUnchecked(Stream stream)
+		public void WriteUnchecked(System.IO.Stream stream)
 		{
 			while (true)
 			{

@@ -858,7 +858,7 @@ namespace Infragistics.Documents.Reports.Report
             _writer.Write((byte)mode);
         }
 
-        public void DrawImage(Image image,
+        public void DrawImage(Infragistics.Documents.Reports.Graphics.Image image,
                             float x,
                             float y,
                             float width,
@@ -867,7 +867,7 @@ namespace Infragistics.Documents.Reports.Report
             DrawImage(image, x, y, width, height, null, 1.0f);
         }
 
-        public void DrawImage(Image image,
+        public void DrawImage(Infragistics.Documents.Reports.Graphics.Image image,
                             float x,
                             float y,
                             float width,
@@ -877,7 +877,7 @@ namespace Infragistics.Documents.Reports.Report
             DrawImage(image, x, y, width, height, transparentColor, 1.0f);
         }
 
-        public void DrawImage(Image image,
+        public void DrawImage(Infragistics.Documents.Reports.Graphics.Image image,
                                 float x,
                                 float y,
                                 float width,
@@ -887,7 +887,7 @@ namespace Infragistics.Documents.Reports.Report
             DrawImage(image, x, y, width, height, null, alpha);
         }
 
-        public void DrawImage(Image image,
+        public void DrawImage(Infragistics.Documents.Reports.Graphics.Image image,
                                 float x,
                                 float y,
                                 float width,

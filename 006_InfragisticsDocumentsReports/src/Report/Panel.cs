@@ -213,7 +213,7 @@ namespace Infragistics.Documents.Reports.Report {
 	
 
 		public IPath AddPath() {
-			Path path = new Path(_report);
+			Infragistics.Documents.Reports.Report.Shapes.Path path = new Infragistics.Documents.Reports.Report.Shapes.Path(_report);
 			path.Panel = this;
 			_content.Add(path);
 			return path;
@@ -241,7 +241,7 @@ namespace Infragistics.Documents.Reports.Report {
 		}
 	
 		public IRectangle AddRectangle() {
-			Rectangle rectangle = new Rectangle(_report);
+			Infragistics.Documents.Reports.Report.Shapes.Rectangle rectangle = new Infragistics.Documents.Reports.Report.Shapes.Rectangle(_report);
 			rectangle.Panel = this;
 			_content.Add(rectangle);
 			return rectangle;

@@ -172,9 +172,9 @@ namespace Infragistics.Documents.Reports.Report {
 						paperSize = GetPaperSize(height, width);
 					}
 					break;
-				// Empty leaves width and height at zero, so Auto orientation then chooses
+				// Default leaves width and height at zero, so Auto orientation then chooses
 				// portrait.
-				case PaperSize.Empty:
+				case PaperSize.Default:
 					break;
 				default:
 					paperSize = GetPaperSize();

@@ -27,6 +27,10 @@ using Infragistics.Documents.Reports.Report.Targets;
 using Infragistics.Documents.Reports.TTF;
 using Infragistics.Documents.Reports.Utils;
 using Infragistics.Documents.Reports.XPS;
+using FontHashKey = Infragistics.Documents.Reports.TTF.FontHashKey;
+using Stream = System.IO.Stream;
+using Reader = Infragistics.Documents.Reports.Report.IO.XML.Reader;
+using BookmarkCollection = Infragistics.Documents.Reports.Report.Bookmarks.BookmarkCollection;
 
 #endregion // Using directives
 
@@ -73,7 +77,7 @@ namespace Infragistics.Documents.Reports.Report
         private Dictionary<Infragistics.Documents.Reports.Graphics.Font, int> _fontIndexes;
         private Dictionary<Brush, int> _brushIndexes;
         private Dictionary<Pen, int> _penIndexes;
-        private Dictionary<Image, int> _imageIndexes;
+        private Dictionary<Infragistics.Documents.Reports.Graphics.Image, int> _imageIndexes;
         private Dictionary<Text.Style, int> _styleIndexes;
         private Dictionary<Text.Hyperlink, int> _hyperlinkIndexes;
         private List<Infragistics.Documents.Reports.Graphics.Font> _fonts;
@@ -101,7 +105,7 @@ namespace Infragistics.Documents.Reports.Report
             _fontIndexes = new Dictionary<Infragistics.Documents.Reports.Graphics.Font, int>(100);
             _brushIndexes = new Dictionary<Brush, int>(100);
             _penIndexes = new Dictionary<Pen, int>(100);
-            _imageIndexes = new Dictionary<Image, int>(100);
+            _imageIndexes = new Dictionary<Infragistics.Documents.Reports.Graphics.Image, int>(100);
             _styleIndexes = new Dictionary<Text.Style, int>(100);
             _hyperlinkIndexes = new Dictionary<Text.Hyperlink, int>(100);
             _fonts = new List<Infragistics.Documents.Reports.Graphics.Font>();
@@ -350,7 +354,7 @@ namespace Infragistics.Documents.Reports.Report
 
         #region ImageIndexes
 
-        internal Dictionary<Image, int> ImageIndexes
+        internal Dictionary<Infragistics.Documents.Reports.Graphics.Image, int> ImageIndexes
         {
             get
             {

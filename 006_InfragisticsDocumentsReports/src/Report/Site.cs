@@ -425,9 +425,9 @@ namespace Infragistics.Documents.Reports.Report
 						}
 						else {
 							PropertyCollection attr = _panel.AttachedProperties[this];
-							fragment.Left += attr.GetValue<float>("Left", 0);
-							fragment.Top += attr.GetValue<float>("Top", 0);
-							fragment.RotationAngle = attr.GetValue<float>("Angle", 0);
+							fragment.Left += attr.GetValue("Left", 0);
+							fragment.Top += attr.GetValue("Top", 0);
+							fragment.RotationAngle = attr.GetValue("Angle", 0);
 						}
 
 						// The scene is reset after position and size are final so that children

@@ -529,11 +529,11 @@ namespace Infragistics.Documents.Reports.Report
         /// The shape overloads (Line through Path) are plain leaves here. Canvas, Rotator and
         /// Container have their own pairs.
         /// </summary>
-        public virtual void Process(Line line)
+        public virtual void Process(Shapes.Line line)
         {
         }
 
-        public virtual void Exit(Line line)
+        public virtual void Exit(Shapes.Line line)
         {
         }
 

@@ -7,7 +7,7 @@ namespace Infragistics.Documents.Reports.XPS
 	/// </summary>
 	internal class FontFactory
 	{
-		public static Font CreateFont(int index, int relationId, Graphics.Font font)
+		public static Font CreateFont(int index, int relationId, Infragistics.Documents.Reports.Graphics.Font font)
 		{
 			return new Font(index, relationId, font.ToStream());
 		}

@@ -2394,7 +2394,7 @@ namespace Infragistics.Documents.Reports.XPS
 			if ( _pen.Width != 1 )
 				_writer.SetAttribute( "StrokeThickness", _pen.Width );
 
-			if ( _pen.Style != PenStyle.Solid )
+			if ( _pen.Style != DashStyle.Solid )
 			{
 				float[] pattern = _pen.GetStylePattern();
 				CharBuffer cb = new CharBuffer();
@@ -2412,14 +2412,14 @@ namespace Infragistics.Documents.Reports.XPS
 				_writer.SetAttribute( "StrokeDashArray", cb.ToString() );
 			}
 
-			if ( _pen.Cap != PenCap.Flat )
+			if ( _pen.Cap != LineCap.Flat )
 			{
 				string cap = _pen.Cap.ToString();
 				_writer.SetAttribute( "StrokeStartLineCap", cap );
 				_writer.SetAttribute( "StrokeEndLineCap", cap );
 			}
 
-			if ( _pen.Join != PenJoin.Miter )
+			if ( _pen.Join != LineJoin.Miter )
 				_writer.SetAttribute( "StrokeLineJoin", _pen.Join.ToString() );
 
 			if ( _pen.MiterLimit != 10f )

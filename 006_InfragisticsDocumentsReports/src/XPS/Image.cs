@@ -34,7 +34,7 @@ namespace Infragistics.Documents.Reports.XPS
 			MemoryStream stream = new MemoryStream();
 
 			// Check transparent color
-			if (_transparentColor == null && _image.Preferences.Compressor.Type == CompressionType.JPEG)
+			if (_transparentColor == null && _image.Preferences.Compressor.Type == CompressorType.JPEG)
 			{
 				INativeBitmap bitmap = _image.Preferences.Converter.ToNative(_image, factory);
 				bitmap.SaveAsJpeg(stream, ((JPEGCompressor)_image.Preferences.Compressor).Quality);
@@ -60,7 +60,7 @@ namespace Infragistics.Documents.Reports.XPS
 		{
 			// Must match the branch taken in GetData so the file extension agrees with the stored
 			// format.
-			if (_transparentColor == null && _image.Preferences.Compressor.Type == CompressionType.JPEG)
+			if (_transparentColor == null && _image.Preferences.Compressor.Type == CompressorType.JPEG)
 			{
 				return ".jpg";
 			}

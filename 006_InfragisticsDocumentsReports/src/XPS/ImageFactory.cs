@@ -7,7 +7,7 @@ namespace Infragistics.Documents.Reports.XPS
 	/// </summary>
 	internal class ImageFactory
 	{
-		public static Infragistics.Documents.Reports.Graphics.Image Create(int index, int relationId, Infragistics.Documents.Reports.Graphics.Image image, Graphics.Color transparentColor)
+		public static Image Create(int index, int relationId, Infragistics.Documents.Reports.Graphics.Image image, Infragistics.Documents.Reports.Graphics.Color transparentColor)
 		{
 			return new Image(index, relationId, image, transparentColor);
 		}

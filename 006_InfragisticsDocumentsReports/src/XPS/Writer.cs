@@ -103,7 +103,7 @@ namespace Infragistics.Documents.Reports.XPS
 			_writer.WriteAttributeString(name, Utils.Converter.ToString(value, 3));
 		}
 
-		public virtual void SetAttribute(string name, Graphics.Matrix value)
+		public virtual void SetAttribute(string name, Infragistics.Documents.Reports.Graphics.Matrix value)
 		{
 			if (value != null)
 				_writer.WriteAttributeString(name, Utils.Converter.ToString(value));

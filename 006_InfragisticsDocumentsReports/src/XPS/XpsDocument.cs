@@ -740,7 +740,7 @@ namespace Infragistics.Documents.Reports.XPS
 
 		#region Internal Members
 
-		internal Font GetFont(Graphics.Font font)
+		internal Font GetFont(Infragistics.Documents.Reports.Graphics.Font font)
 		{
 			var shortHashKey = font.GetShortHashKey();
 			if (this._fontHash.ContainsKey(shortHashKey))
@@ -771,7 +771,7 @@ namespace Infragistics.Documents.Reports.XPS
 			return fontData;
 		}
 
-		internal Infragistics.Documents.Reports.Graphics.Image GetImage( Infragistics.Documents.Reports.Graphics.Image image, Graphics.Color transparentColor )
+		internal Image GetImage( Infragistics.Documents.Reports.Graphics.Image image, Infragistics.Documents.Reports.Graphics.Color transparentColor )
 		{
 			var hashKey = new Image.HashKey( image, transparentColor );
 

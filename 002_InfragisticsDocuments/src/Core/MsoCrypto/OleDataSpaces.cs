@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Security.Cryptography;
 using System.Text;
+using Infragistics.Documents.Core.StructuredStorage;
 
 namespace Infragistics.Documents.Core.MsoCrypto
 {
@@ -17,11 +18,11 @@ namespace Infragistics.Documents.Core.MsoCrypto
 		private const string MicrosoftContainerDataSpacesFeatureName = "Microsoft.Container.DataSpaces";
 		private const string MicrosoftContainerEncryptionTransformId = "{FF9A3F03-56EF-4613-BDD5-5A41C1D07246}";
 		private const string MicrosoftContainerEncryptionTransformName = "Microsoft.Container.EncryptionTransform";
-		private const string DataSpaceMapFileName = "\x6DataSpaces\\DataSpaceMap";
-		private const string DataSpaceInfoDirectoryName = "\x6DataSpaces\\DataSpaceInfo\\";
+		private const string DataSpaceMapFileName = "\u0006DataSpaces\\DataSpaceMap";
+		private const string DataSpaceInfoDirectoryName = "\u0006DataSpaces\\DataSpaceInfo\\";
 		private const string StrongEncryptionTransformDirectoryName = "StrongEncryptionTransform";
-		private const string TransformInfoDirectoryName = "\x6DataSpaces\\TransformInfo";
-		private const string VersionFileName = "\x6DataSpaces\\Version";
+		private const string TransformInfoDirectoryName = "\u0006DataSpaces\\TransformInfo";
+		private const string VersionFileName = "\u0006DataSpaces\\Version";
 		private const string EncryptionInfoFileName = "EncryptionInfo";
 		private const string EncryptedPackageFileName = "EncryptedPackage";
 		private const string PrimaryFileName = "\x6Primary";

@@ -97,8 +97,8 @@ namespace Infragistics.Documents.OfficeOpenXml.Core
 					break;
 				case ST_UniversalMeasure_UnitType.pc:
 				case ST_UniversalMeasure_UnitType.pi:
-					// Points divided by 12, as the code has it, before the twips multiply.
-					numericValue /= 12;
+					// A pica is 12 points.
+					numericValue *= 12;
 					break;
 				default:
 					// An unknown unit skips the twips multiply and truncates the number.

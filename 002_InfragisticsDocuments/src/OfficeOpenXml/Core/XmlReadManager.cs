@@ -482,6 +482,8 @@ namespace Infragistics.Documents.OfficeOpenXml.Core
 
 		public string NamespaceUriRaw => this._xmlReader.NamespaceURI;
 
+		public string NodeLocalName => this._xmlReader.LocalName;
+
 		public void UseFastLoadingForDescendants()
 		{
 			this._elementContexts[_currentElementContextIndex].UseFastLoading = true;

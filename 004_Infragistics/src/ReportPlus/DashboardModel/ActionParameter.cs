@@ -7,7 +7,7 @@ namespace Infragistics.ReportPlus.DashboardModel
     /// A parameter passed by a dashboard action. It can be copied, and saved to or loaded from a
     /// key-value document through the four keys Namespace, Name, Type and Value.
     /// </summary>
-    public class ActionParameter : IDashboardModelObject, DataLayer.IJSONSerializable
+    public class ActionParameter : IDashboardModelObject, Infragistics.ReportPlus.DashboardModel.IJSONSerializable
     {
         public string Namespace { get; set; }
         public string Name { get; set; }

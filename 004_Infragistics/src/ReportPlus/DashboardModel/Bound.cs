@@ -6,11 +6,13 @@ namespace Infragistics.ReportPlus.DashboardModel
 {
     // Summary:
     // How to compute the bound values.
+#if DUPLICATE_DEFINITION // built from DashboardBoundValueType.cs
     public enum DashboardBoundValueType
     {
         NumberValue,
         MinMaxValue,
     }
+#endif
 
     /// <summary>
     /// Bound for a visualization range. ValueType decides how it is computed, and Value may be

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Infragistics.ReportPlus.DataLayer;
-using Infragistics.ReportPlus.DataLayer.PerspectiveUtility;
 
 namespace Infragistics.ReportPlus.DashboardModel
 {

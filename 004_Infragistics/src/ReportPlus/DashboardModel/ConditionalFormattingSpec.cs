@@ -1,23 +1,14 @@
 using Infragistics.ReportPlus.DataLayer;
 using System;
 using System.Collections.Generic;
-using NativeURIUtility = Infragistics.ReportPlus.DataLayer.NativeURIUtility;
 
-using NativeProcessUtility = Infragistics.ReportPlus.DataLayer.NativeProcessUtility;
 
-using NativeRequestUtility = Infragistics.ReportPlus.DataLayer.NativeRequestUtility;
 
-using NativeRequest = Infragistics.ReportPlus.DataLayer.NativeRequest;
 
-using NativeResponse = Infragistics.ReportPlus.DataLayer.NativeResponse;
 
-using NativeConnectionInfo = Infragistics.ReportPlus.DataLayer.NativeConnectionInfo;
 
-using NativeHttpUtility = Infragistics.ReportPlus.DataLayer.NativeHttpUtility;
 
-using NativeCredentialStore = Infragistics.ReportPlus.DataLayer.NativeCredentialStore;
 
-using NativeHttpModeType = Infragistics.ReportPlus.DataLayer.NativeHttpModeType;
 
 namespace Infragistics.ReportPlus.DashboardModel
 {
@@ -89,7 +80,7 @@ namespace Infragistics.ReportPlus.DashboardModel
 
 					// The low band's bound type alone decides whether every converted rule
 					// compares percentages or plain numbers.
-					this.RuleInputType = (lowBand.Type == BoundType.Percent) ? ConditionalFormattingInputType.Percentage : ConditionalFormattingInputType.NumberValue;
+					this.RuleInputType = (lowBand.Type == DashboardBandType.Percentage) ? ConditionalFormattingInputType.Percentage : ConditionalFormattingInputType.NumberValue;
 
 					this.Definitions.Add((ConditionalFormattingNumberRuleDefinition)ResolveRuleFromBand(lowBand, DashboardNumericRuleOperator.GreaterThanOrEqual, lowBand.Value));
 					this.Definitions.Add((ConditionalFormattingNumberRuleDefinition)ResolveRuleFromBand(highBand, DashboardNumericRuleOperator.GreaterThanOrEqual, highBand.Value));

@@ -1,22 +1,13 @@
 using Infragistics.ReportPlus.DataLayer;
 using System.Collections.Generic;
-using NativeURIUtility = Infragistics.ReportPlus.DataLayer.NativeURIUtility;
 
-using NativeProcessUtility = Infragistics.ReportPlus.DataLayer.NativeProcessUtility;
 
-using NativeRequestUtility = Infragistics.ReportPlus.DataLayer.NativeRequestUtility;
 
-using NativeRequest = Infragistics.ReportPlus.DataLayer.NativeRequest;
 
-using NativeResponse = Infragistics.ReportPlus.DataLayer.NativeResponse;
 
-using NativeConnectionInfo = Infragistics.ReportPlus.DataLayer.NativeConnectionInfo;
 
-using NativeHttpUtility = Infragistics.ReportPlus.DataLayer.NativeHttpUtility;
 
-using NativeCredentialStore = Infragistics.ReportPlus.DataLayer.NativeCredentialStore;
 
-using NativeHttpModeType = Infragistics.ReportPlus.DataLayer.NativeHttpModeType;
 
 namespace Infragistics.ReportPlus.DashboardModel
 {

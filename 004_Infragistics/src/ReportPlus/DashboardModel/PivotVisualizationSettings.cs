@@ -4,7 +4,6 @@ namespace Infragistics.ReportPlus.DashboardModel
     using System.Collections.Generic;
 
     using Infragistics.ReportPlus.DataLayer;
-    using Infragistics.ReportPlus.Styling;
 
     /// <summary>
     /// Pivot settings add no state of their own. The copy and JSON constructors rely entirely on

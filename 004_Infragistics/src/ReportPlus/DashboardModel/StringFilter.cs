@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Infragistics.ReportPlus.DataLayer;
 
 namespace Infragistics.ReportPlus.DashboardModel
 {

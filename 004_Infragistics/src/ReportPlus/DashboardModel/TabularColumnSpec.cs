@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Infragistics.ReportPlus.DataLayer;
-using Infragistics.ReportPlus.DataLayer.Models;
 using Newtonsoft.Json;
 
 namespace Infragistics.ReportPlus.DashboardModel

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Infragistics.ReportPlus.DataLayer;
 using Infragistics.ReportPlus.DataLayer.Engine;
 using Infragistics.ReportPlus.DataLayer.Engine.Expressions;
-using Infragistics.ReportPlus.DataLayer.Models;
 
 namespace Infragistics.ReportPlus.DashboardModel
 {

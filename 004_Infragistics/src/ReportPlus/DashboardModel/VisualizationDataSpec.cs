@@ -19,34 +19,34 @@ namespace Infragistics.ReportPlus.DashboardModel
         /// ColumnsSection and GridColumnsSection all compare equal, so a check against one of them
         /// also matches the others.
         /// </summary>
-        public static string RowsSection = "Rows";
-        public static string ValuesSection = "Values";
-        public static string ColumnsSection = "Columns";
-        public static string GridColumnsSection = "Columns";
-        public static string SingleValueSection = "Value";
-        public static string LabelSection = "Label";
-        public static string CategorySection = "Category";
-        public static string ColorSection = "ScatterBubbleColor";
-        public static string OpenSection = "FinancialOpen";
-        public static string HighSection = "FinancialHigh";
-        public static string LowSection = "FinancialLow";
-        public static string CloseSection = "FinancialClose";
-        public static string XAxisSection = "XAxis";
-        public static string YAxisSection = "YAxis";
-        public static string RadiusSection = "Radius";
-        public static string Chart1Section = "Chart1";
-        public static string Chart2Section = "Chart2";
-        public static string TargetSection = "Target";
-        public static string DateSection = "Date";
-        public static string FiltersSection = "Filters";
-        public static string UrlSection = "URL";
-        public static string LocationSection = "Location";
-        public static string MapColorSection = "MapColor";
-        public static string MapColorCategorySection = "MapColorCategory";
-        public static string LatLongSection = "LatLong";
-        public static string LatitudeSection = "Latitude";
-        public static string LongitudeSection = "Longitude";
-        public static string FixedLinesSection = "FixedLines";
+        public const string RowsSection = "Rows";
+        public const string ValuesSection = "Values";
+        public const string ColumnsSection = "Columns";
+        public const string GridColumnsSection = "Columns";
+        public const string SingleValueSection = "Value";
+        public const string LabelSection = "Label";
+        public const string CategorySection = "Category";
+        public const string ColorSection = "ScatterBubbleColor";
+        public const string OpenSection = "FinancialOpen";
+        public const string HighSection = "FinancialHigh";
+        public const string LowSection = "FinancialLow";
+        public const string CloseSection = "FinancialClose";
+        public const string XAxisSection = "XAxis";
+        public const string YAxisSection = "YAxis";
+        public const string RadiusSection = "Radius";
+        public const string Chart1Section = "Chart1";
+        public const string Chart2Section = "Chart2";
+        public const string TargetSection = "Target";
+        public const string DateSection = "Date";
+        public const string FiltersSection = "Filters";
+        public const string UrlSection = "URL";
+        public const string LocationSection = "Location";
+        public const string MapColorSection = "MapColor";
+        public const string MapColorCategorySection = "MapColorCategory";
+        public const string LatLongSection = "LatLong";
+        public const string LatitudeSection = "Latitude";
+        public const string LongitudeSection = "Longitude";
+        public const string FixedLinesSection = "FixedLines";
 
         public static string ScatterMapColorLocalizationKey = "ScatterMapColor";
 

@@ -1,4 +1,3 @@
-using Infragistics.ReportPlus.DashboardModel.Serialization;
 using Infragistics.ReportPlus.DataLayer;
 using System;
 using System.Collections.Generic;

@@ -22,7 +22,7 @@ namespace Infragistics.ReportPlus.DashboardModel
 
     {
 
-        public Infragistics.ReportPlus.DataLayer.BaseDataSourceItem DataSourceItem { get; set; }
+        public Infragistics.ReportPlus.DashboardModel.BaseDataSourceItem DataSourceItem { get; set; }
         
         public string DimensionUniqueName { get; set; }
 
@@ -45,7 +45,7 @@ namespace Infragistics.ReportPlus.DashboardModel
         {
             // The data source item is cloned so the copy can change it without affecting the
             // original.
-            this.DataSourceItem = (Infragistics.ReportPlus.DataLayer.BaseDataSourceItem)CloneUtils.CloneObject(other.DataSourceItem);
+            this.DataSourceItem = (Infragistics.ReportPlus.DashboardModel.BaseDataSourceItem)CloneUtils.CloneObject(other.DataSourceItem);
             DimensionUniqueName = other.DimensionUniqueName;
             HierarchyUniqueName = other.HierarchyUniqueName;
             LevelUniqueName = other.LevelUniqueName;
@@ -63,7 +63,7 @@ namespace Infragistics.ReportPlus.DashboardModel
 
             if (JsonUtility.ContainsKey(json, "DataSourceItem"))
             {
-                this.DataSourceItem = Infragistics.ReportPlus.DataLayer.BaseDataSourceItem.FromJson(NativeDataLayerUtility.GetJsonObject(json["DataSourceItem"]));
+                this.DataSourceItem = Infragistics.ReportPlus.DashboardModel.BaseDataSourceItem.FromJson(NativeDataLayerUtility.GetJsonObject(json["DataSourceItem"]));
             }
             DimensionUniqueName = JsonUtility.LoadString(json, "DimensionUniqueName");
             HierarchyUniqueName = JsonUtility.LoadString(json, "HierarchyUniqueName");
@@ -165,7 +165,7 @@ namespace Infragistics.ReportPlus.DashboardModel
 
             return jsonMap;
         }
-        public override Infragistics.ReportPlus.DataLayer.BaseDataSourceItem DataSourceItemX
+        public override Infragistics.ReportPlus.DashboardModel.BaseDataSourceItem DataSourceItemX
         {
             get
             {

@@ -2,13 +2,8 @@ using System;
 using System.Collections.Generic;
 using Infragistics.ReportPlus.DashboardModel;
 using Infragistics.ReportPlus.DataLayer;
-using Infragistics.ReportPlus.DataLayer.Visualization;
 using Infragistics.ReportPlus.DataLayer.Engine;
-using Infragistics.ReportPlus.DataLayer.DashboardModelSchema;
-using Infragistics.ReportPlus.DataLayer.Authentication;
 using System.Linq;
-using Infragistics.ReportPlus.DataLayer.Security;
-using Infragistics.ReportPlus.DataLayer.DashboardService.Response;
 using Infragistics.ReportPlus.DataLayer.Engine.Util;
 
 namespace Infragistics.ReportPlus.DataLayer

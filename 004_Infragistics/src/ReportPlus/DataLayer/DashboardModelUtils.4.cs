@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Infragistics.ReportPlus;
-using Infragistics.ReportPlus.Client;
 using Infragistics.ReportPlus.DashboardModel;
 
 namespace Infragistics.ReportPlus.DataLayer

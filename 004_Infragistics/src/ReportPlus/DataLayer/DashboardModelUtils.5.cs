@@ -50,7 +50,7 @@ namespace Infragistics.ReportPlus.DataLayer
                 {
                     isLinear = true;
                 }
-                else if (gaugeSettings.ViewType == DashboardGaugeViewType.SingleValue || gaugeSettings.ViewType == DashboardGaugeViewType.Donut)
+                else if (gaugeSettings.ViewType == DashboardGaugeViewType.SingleValue || gaugeSettings.ViewType == DashboardGaugeViewType.Circular)
                 {
                     hasLabels = false;
                 }
@@ -78,7 +78,7 @@ namespace Infragistics.ReportPlus.DataLayer
                     target = targetColumn == null ? null : GetMeasure(dataSpec.Measures, targetColumn);
                 }
 
-                if (gaugeSettings.ViewType == DashboardGaugeViewType.SingleValue || gaugeSettings.ViewType == DashboardGaugeViewType.Donut)
+                if (gaugeSettings.ViewType == DashboardGaugeViewType.SingleValue || gaugeSettings.ViewType == DashboardGaugeViewType.Circular)
                 {
                     SingleGaugeVisualizationDataSpec gaugeDataSpec = new SingleGaugeVisualizationDataSpec();
                     gaugeDataSpec.Value = SingleMeasureList(new MeasureColumnSpec(VisualizationDataSpec.SingleValueSection, value));

@@ -677,7 +677,7 @@ public partial class DashboardModelUtils {
 		}
 		// Only the first row dimension defines the drill-down state.
 		DimensionColumnSpec dimCol = columns[0];
-		XmlaElement xmlaElement = dimCol.XmlaElement;
+		XmlaDimensionElement xmlaElement = dimCol.XmlaElement;
 		// An XMLA element takes priority over the tabular summarization field.
 		if (xmlaElement != null) {
 			return GetDrillDownPathXmla(xmlaElement);
@@ -715,7 +715,7 @@ public partial class DashboardModelUtils {
 			HierarchyVisualizationDataSpec hs = (HierarchyVisualizationDataSpec)vs;
 			if (hs.Rows != null && hs.Rows.Count > 0) {
 				DimensionColumnSpec dimCol = hs.Rows [0];
-				XmlaElement xmlaElement = dimCol.XmlaElement;
+				XmlaDimensionElement xmlaElement = dimCol.XmlaElement;
 				// The level is the number of drilled members. A null list means the root, level 0.
 				if (xmlaElement != null) {
 					if (xmlaElement.DrillDownMembers != null)

@@ -1,8 +1,6 @@
 using Infragistics.ReportPlus.DashboardModel;
-using Infragistics.ReportPlus.DataLayer.Engine.Queries;
 using Infragistics.ReportPlus.DataLayer.Engine.Transformations;
 using System.Collections.Generic;
-using Infragistics.ReportPlus.DataLayer.Sources;
 using System.Diagnostics.CodeAnalysis;
 using Infragistics.ReportPlus.DataLayer.Engine.Expressions;
 namespace Infragistics.ReportPlus.DataLayer

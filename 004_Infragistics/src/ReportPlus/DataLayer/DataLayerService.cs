@@ -385,7 +385,7 @@ namespace Infragistics.ReportPlus.DataLayer
                     return task;
                 }
                 NativeDataLayerUtility.Assert(provider is IXmlaDataProvider, "Provider is expected to be a xmla provider: " + providerKey);
-                context.EventTracker.RegisterEventWithCategory(EventTracker.EventTrackerConstants.CategoryDataLayer, EventTracker.EventTrackerConstants.ActionProviderAccessed, GetProviderIdForAnalytics(providerKey, (string)null));
+                context.EventTracker.RegisterEventWithCategory(Engine.EventTracker.EventTrackerConstants.CategoryDataLayer, Engine.EventTracker.EventTrackerConstants.ActionProviderAccessed, GetProviderIdForAnalytics(providerKey, (string)null));
 
                 var xmlaProvider = (IXmlaDataProvider)provider;
 
@@ -778,7 +778,7 @@ namespace Infragistics.ReportPlus.DataLayer
             // already failed the assert.
             var tableProvider = (ITableDataProvider)provider;
 
-            context.EventTracker.RegisterEventWithCategory(EventTracker.EventTrackerConstants.CategoryDataLayer, EventTracker.EventTrackerConstants.ActionProviderAccessed, GetProviderIdForAnalytics(providerKey, resourceProviderKey));
+            context.EventTracker.RegisterEventWithCategory(Engine.EventTracker.EventTrackerConstants.CategoryDataLayer, Engine.EventTracker.EventTrackerConstants.ActionProviderAccessed, GetProviderIdForAnalytics(providerKey, resourceProviderKey));
 
             return new TabularDataServiceRequest(widgetRequest.Context, widgetRequest.WidgetId, dataSource, tabularSpec, tableProvider, widgetRequest.CacheSettings, bindingFields, widgetRequest);
         }

@@ -6,13 +6,6 @@ using Reveal.Sdk.Data;
 using System.Collections.Generic;
 using System.Text;
 using System.Linq;
-using NativeNumberUtility = Infragistics.Documents.Report.Util.NativeNumberUtility;
-using NativeStringUtility = Infragistics.Documents.Report.Util.NativeStringUtility;
-using NativeNullableUtility = Infragistics.Documents.Report.Util.NativeNullableUtility;
-using NativeExceptionUtility = Infragistics.Documents.Report.Util.NativeExceptionUtility;
-using NativeSpecializedUtility = Infragistics.Documents.Report.Util.NativeSpecializedUtility;
-using NativeSpecializedParserUtility = Infragistics.Documents.Report.Util.NativeSpecializedParserUtility;
-using NativeLinqUtility = Infragistics.Documents.Report.Util.NativeLinqUtility;
 
 namespace Infragistics.ReportPlus.DataLayer
 {

@@ -1,6 +1,5 @@
 using Infragistics.ReportPlus.DashboardModel;
 using System.Collections.Generic;
-using Infragistics.Documents.Report.Util;
 
 namespace Infragistics.ReportPlus.DataLayer
 {

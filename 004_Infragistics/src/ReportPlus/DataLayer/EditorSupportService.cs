@@ -2,13 +2,11 @@ using System;
 using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
 using Infragistics.ReportPlus.DashboardModel;
-using Infragistics.ReportPlus.Crosscutting.Json;
 using Infragistics.ReportPlus.DataLayer.Api;
 using Infragistics.ReportPlus.DataLayer.Engine.Expressions;
 using Infragistics.ReportPlus.DataLayer.Engine.Util;
 using Reveal.Sdk.Data;
 using System.Linq;
-using Infragistics.ReportPlus.DataLayer.Crosscutting.Logging;
 using Reveal.Sdk;
 
 namespace Infragistics.ReportPlus.DataLayer

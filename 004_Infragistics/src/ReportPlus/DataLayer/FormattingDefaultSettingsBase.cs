@@ -1,4 +1,3 @@
-using Infragistics.Web.UI.Framework;
 using Infragistics.ReportPlus.DashboardModel;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using Infragistics.ReportPlus.DashboardModel;
 using Infragistics.ReportPlus.DataLayer.Providers;
-using Infragistics.ReportPlus.DataLayer.Providers.OLEDB;
 
 namespace Infragistics.ReportPlus.DataLayer {
     /// <summary>

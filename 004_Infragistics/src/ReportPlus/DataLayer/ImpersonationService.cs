@@ -1,4 +1,3 @@
-using Infragistics.ReportPlus.Impersonation;
 using System;
 using System.Security.Principal;
 using System.Threading.Tasks;

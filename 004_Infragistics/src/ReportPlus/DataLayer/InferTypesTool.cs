@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Infragistics.ReportPlus.DashboardModel;
-using Infragistics.ReportPlus.Engine.Utilities;
 using Infragistics.ReportPlus.DataLayer;
 using Infragistics.ReportPlus.DataLayer.Engine;
 

@@ -5,8 +5,6 @@ using System.Diagnostics;
 using Infragistics.ReportPlus.DataLayer.Engine;
 using Infragistics.ReportPlus.DataLayer.Engine.Util;
 using System.IO;
-using Infragistics.ReportPlus.DataLayer.Engine.Caches;
-using Infragistics.ReportPlus.ApplicationModel;
 
 namespace Infragistics.ReportPlus.DataLayer
 {

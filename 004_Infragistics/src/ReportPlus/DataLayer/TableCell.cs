@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Infragistics.ReportPlus.DashboardModel;
-using Infragistics.ReportPlus.DashboardService;
 
 namespace Infragistics.ReportPlus.DataLayer
 {

@@ -339,11 +339,11 @@ namespace Infragistics.ReportPlus.DataLayer
             SummarizationValueField svf = new SummarizationValueField();
             svf.AggregationType = DashboardAggregationType.CountRows;
             svf.FieldName = columnSpec.FieldName;
-            rowsCountSummarizationSpec.Values.Add((SummarizationField)svf);
+            rowsCountSummarizationSpec.Values.Add((SummarizationValueField)svf);
             ((TabularDataSpec)this.Widget.DataSpec).SummarizationSpec = rowsCountSummarizationSpec;
             // Clearing the grid spec leaves the CountRows summarization as the only shape of the
             // query, so the result is a single count rather than grid rows.
-            this.Widget.VisualizationDataSpec = (DashboardModel.BaseVisualizationDataSpec)null;
+            this.Widget.VisualizationDataSpec = (DashboardModel.VisualizationDataSpec)null;
         }
     }
 }

@@ -1,4 +1,3 @@
-using Infragistics.Web.ClientUI.Reporting;
 using Newtonsoft.Json.Linq;
 using System;
 

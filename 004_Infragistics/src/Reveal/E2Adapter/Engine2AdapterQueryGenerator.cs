@@ -3,16 +3,10 @@ using System.Collections.Generic;
 using Infragistics.ReportPlus.DataLayer;
 using Infragistics.ReportPlus.DataLayer.Api.Dataset;
 using Infragistics.ReportPlus.DataLayer.Providers.Composite.Cql;
-using Infragistics.ReportPlus.DataLayer.Engine.Normalization;
-using Infragistics.Reveal.Connectors.Impl;
 using Infragistics.ReportPlus.DataLayer.Engine;
 using Infragistics.ReportPlus.DashboardModel;
 using Infragistics.Reveal.Core.Query;
 using Infragistics.ReportPlus.DataLayer.Engine.Expressions;
-using Infragistics.Reveal.DataLayer.Engine.CustomSummarization;
-using Infragistics.ReportPlus.TypeConverter;
-using Infragistics.ReportPlus.DataLayer.Engine.Typing;
-using Infragistics.Reveal.DataLayer.Engine;
 
 namespace Infragistics.Reveal.E2Adapter
 {

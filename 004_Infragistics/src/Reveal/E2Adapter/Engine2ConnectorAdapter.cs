@@ -8,7 +8,6 @@ using Infragistics.ReportPlus.DataLayer.Providers;
 using Infragistics.ReportPlus.DashboardModel;
 using Infragistics.Reveal.Core;
 using Infragistics.Reveal.Core.Db;
-using Infragistics.Reveal.Core.Logging;
 using Infragistics.Reveal.Core.Query;
 using Infragistics.Reveal.Core.Sql;
 using Infragistics.Reveal.E2Adapter.Sql;

@@ -4,10 +4,8 @@ using Infragistics.ReportPlus.DataLayer;
 using Infragistics.ReportPlus.DataLayer.Engine;
 using Infragistics.ReportPlus.DashboardModel;
 using Infragistics.ReportPlus.DataLayer.Engine.Expressions;
-using Infragistics.Reveal.Connectors.Impl;
 using Infragistics.Reveal.Core.Query;
 using Infragistics.ReportPlus.DataLayer.Engine.Expressions.Aggregation;
-using Infragistics.ReportPlus.TypeConverter;
 
 namespace Infragistics.Reveal.E2Adapter
 {

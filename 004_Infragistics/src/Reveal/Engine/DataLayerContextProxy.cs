@@ -7,9 +7,6 @@ using Infragistics.Reveal.E2Adapter;
 using Infragistics.ReportPlus.DataLayer;
 using Infragistics.ReportPlus.DataLayer.Api;
 using Infragistics.Reveal.Engine;
-using Infragistics.ReportPlus.ReportingCore;
-using Infragistics.ReportPlus.UnifiedReporting;
-using Infragistics.ReportPlus.UnifiedReporting.Schemas;
 
 namespace Infragistics.Reveal.Engine
 {

@@ -3,15 +3,11 @@ using System.Collections.Generic;
 using System.Data.Common;
 
 using Infragistics.Reveal;
-using Infragistics.Reveal.Api;
 using Infragistics.ReportPlus.DataLayer.Api;
 
 
-using Infragistics.Reveal.QueryPlanners;
-using Infragistics.Reveal.Core.Execution;
 using Infragistics.Reveal.Providers;
 using Infragistics.Reveal.Core.Query;
-using Infragistics.Reveal.Providers.Common;
 using Infragistics.ReportPlus.DataLayer;
 using Infragistics.ReportPlus.DataLayer.Engine;
 using Infragistics.ReportPlus.DataLayer.Engine.Util;
@@ -19,9 +15,6 @@ using Infragistics.ReportPlus.DataLayer.Engine.Pivot;
 using Infragistics.ReportPlus.DataLayer.Engine.Transformations;
 using Infragistics.ReportPlus.DashboardModel;
 using Infragistics.Reveal.Core.Sql;
-using Infragistics.Reveal.Providers.AdoNet;
-using Infragistics.Reveal.Engine.QueryUtilities;
-using Infragistics.Reveal.Core.IO.SafeFolder;
 using Infragistics.Reveal.E2Adapter;
 using Infragistics.ReportPlus.DataLayer.Connectors;
 

@@ -1,6 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using Infragistics.Documents.Excel.Formulas.Serialization.BIFF8;
-using Infragistics.Serialization;
 
 namespace Infragistics.Documents.Excel.Serialization.BIFF8
 {

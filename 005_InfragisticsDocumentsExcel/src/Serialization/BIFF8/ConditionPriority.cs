@@ -1,7 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using Infragistics.Documents.Excel;
 using Infragistics.Documents.Excel.ConditionalFormatting;
-using Infragistics.Serialization;
 
 namespace Infragistics.Documents.Excel.Serialization.BIFF8
 {

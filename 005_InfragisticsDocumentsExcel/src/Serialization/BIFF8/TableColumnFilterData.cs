@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using Infragistics.Documents.Excel;
 using Infragistics.Documents.Excel.Filtering;
-using Infragistics.Serialization;
 
 namespace Infragistics.Documents.Excel.Serialization.BIFF8
 {

@@ -1627,7 +1627,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                 group.SpPr.Group2.ClearAllFills( );
                 group.SpPr.Ln = new XLSX.DML.CT_LineProperties_DML( )
                 {
-                    Cap = (Documents.OfficeOpenXml.Core.ST_LineCap)( Documents.OfficeOpenXml.Core.ST_LineCap.Square ),
+                    Cap = (Documents.OfficeOpenXml.Core.ST_LineCap)( Documents.OfficeOpenXml.Core.ST_LineCap.sq ),
                     WidthInEMUs = emuWidth
                 };
                 group.SpPr.Ln.Group_Fill.NoFill = new Documents.OfficeOpenXml.Core.CT_NoFillProperties( );
@@ -2340,8 +2340,8 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 
             if ( igFont.Strikeout != ExcelDefaultableBoolean.Default )
                 rPr.Strike = igFont.Strikeout == ExcelDefaultableBoolean.True ?
-                    Documents.OfficeOpenXml.Core.ST_TextStrikeType.SingleStrike :
-                    Documents.OfficeOpenXml.Core.ST_TextStrikeType.NoStrike;
+                    Documents.OfficeOpenXml.Core.ST_TextStrikeType.sngStrike :
+                    Documents.OfficeOpenXml.Core.ST_TextStrikeType.noStrike;
 
             if ( igFont.UnderlineStyle != FontUnderlineStyle.Default )
                 rPr.U = Chart.DMLChartExtensions.To_ST_TextUnderlineType( igFont.UnderlineStyle );
@@ -2403,8 +2403,8 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                 bodyPr.VertOverflow = Chart.DMLChartExtensions.To_ST_TextVertOverflowType( verticalOverflow.Value );
 
             bodyPr.Wrap = wrapText ?
-                Documents.OfficeOpenXml.Core.ST_TextWrappingType.Square :
-                Documents.OfficeOpenXml.Core.ST_TextWrappingType.None;
+                Documents.OfficeOpenXml.Core.ST_TextWrappingType.square :
+                Documents.OfficeOpenXml.Core.ST_TextWrappingType.none;
 
             if ( horizontalOverflow != null )
                 bodyPr.HorzOverflow = Chart.DMLChartExtensions.To_ST_TextHorzOverflowType( horizontalOverflow.Value );
@@ -2413,7 +2413,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             {
                 bodyPr.Anchor = Chart.DMLChartExtensions.To_ST_TextAnchoringType( vAlign.Value );
                 // Centre anchoring also sets anchorCtr so the text is centred horizontally.
-                if ( bodyPr.Anchor == Documents.OfficeOpenXml.Core.ST_TextAnchoringType.Center )
+                if ( bodyPr.Anchor == Documents.OfficeOpenXml.Core.ST_TextAnchoringType.ctr )
                     bodyPr.AnchorCtr = true;
             }
 

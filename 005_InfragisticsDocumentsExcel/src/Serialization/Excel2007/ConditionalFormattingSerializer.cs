@@ -6,6 +6,7 @@ using Infragistics.Documents.OfficeOpenXml.Core;
 using Infragistics.Documents.OfficeOpenXml.Excel;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
 using Infragistics.Documents.Excel.ConditionalFormatting;
+using NamespaceDefinitions = Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions;
 
 namespace Infragistics.Documents.Excel.Serialization.Excel2007
 {
@@ -290,7 +291,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             NamespaceDefinitions.SpreadsheetMLMain.WriteCfRuleElement(
                 partManager,
                 "http://purl.oclc.org/ooxml/spreadsheetml/main/cfRule",
-                ST_CfType.CellValue, // CellValue,
+                ST_CfType.cellIs, // CellValue,
                 dxfId, // dxfId
                 condition.Priority, // priority,
                 condition.StopIfTrue, // stopIfTrue,
@@ -344,7 +345,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             NamespaceDefinitions.SpreadsheetMLMain.WriteCfRuleElement(
                 partManager,
                 "http://purl.oclc.org/ooxml/spreadsheetml/main/cfRule",
-                ST_CfType.Expression, 
+                ST_CfType.expression, 
                 dxfId, // dxfId
                 condition.Priority, // priority,
                 condition.StopIfTrue, // stopIfTrue,
@@ -388,7 +389,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             NamespaceDefinitions.SpreadsheetMLMain.WriteCfRuleElement(
                 partManager,
                 "http://purl.oclc.org/ooxml/spreadsheetml/main/cfRule",
-                ST_CfType.AboveAverage, 
+                ST_CfType.aboveAverage, 
                 dxfId, // dxfId
                 condition.Priority, // priority,
                 condition.StopIfTrue, // stopIfTrue,
@@ -435,7 +436,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             NamespaceDefinitions.SpreadsheetMLMain.WriteCfRuleElement(
                 partManager,
                 "http://purl.oclc.org/ooxml/spreadsheetml/main/cfRule",
-                ST_CfType.TopN,
+                ST_CfType.top10,
                 dxfId, // dxfId
                 condition.Priority, // priority,
                 condition.StopIfTrue, // stopIfTrue,
@@ -525,7 +526,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             NamespaceDefinitions.SpreadsheetMLMain.WriteCfRuleElement(
                 partManager,
                 "http://purl.oclc.org/ooxml/spreadsheetml/main/cfRule",
-                ST_CfType.TimePeriod, // timePeriod, // type
+                ST_CfType.timePeriod, // timePeriod, // type
                 dxfId, // dxfId
                 condition.Priority, // priority,
                 condition.StopIfTrue, // stopIfTrue,
@@ -651,7 +652,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             NamespaceDefinitions.SpreadsheetMLMain.WriteCfRuleElement(
                 partManager,
                 "http://purl.oclc.org/ooxml/spreadsheetml/main/cfRule",
-                ST_CfType.DataBar, // type
+                ST_CfType.dataBar, // type
                 dxfId, // dxfId
                 condition.Priority, // priority,
                 condition.StopIfTrue, // stopIfTrue,
@@ -702,14 +703,16 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                 partManager,
                 saveManager,
                 writer,
-                worksheet);
+                worksheet,
+                false);
 
             ConditionValueExtensions.WriteCfvoElement(
                 condition.MaxPoint,
                 partManager,
                 saveManager,
                 writer,
-                worksheet);
+                worksheet,
+                false);
 
             WriteColorElement(
                 partManager, writer, worksheet, condition.BarColorResolved, "http://purl.oclc.org/ooxml/spreadsheetml/main/color");
@@ -772,7 +775,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             NamespaceDefinitions.SpreadsheetMLMain.WriteCfRuleElement(
                 partManager,
                 "http://purl.oclc.org/ooxml/spreadsheetml/main/cfRule",
-                ST_CfType.Iconset, // type
+                ST_CfType.iconSet, // type
                 dxfId, // dxfId
                 condition.Priority, // priority,
                 condition.StopIfTrue, // stopIfTrue,
@@ -864,7 +867,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             NamespaceDefinitions.SpreadsheetMLMain.WriteCfRuleElement(
                 partManager,
                 "http://purl.oclc.org/ooxml/spreadsheetml/main/cfRule",
-                ST_CfType.ColorScale, // type
+                ST_CfType.colorScale, // type
                 dxfId, // dxfId
                 condition.Priority, // priority,
                 condition.StopIfTrue, // stopIfTrue,

@@ -38,10 +38,10 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
         public const bool DefaultShowValue = true;
         public const bool DefaultHasBorder = false;
         public const bool DefaultHasGradient = true;
-        public const ST_DataBarDirection DefaultDirection = ST_DataBarDirection.Context;
+        public const ST_DataBarDirection DefaultDirection = ST_DataBarDirection.context;
         public const bool DefaultNegativeBarColorSameAsPositive = false;
         public const bool DefaultNegativeBarBorderColorSameAsPositive = true;
-        public const ST_DataBarAxisPosition DefaultAxisPosition = ST_DataBarAxisPosition.Automatic;
+        public const ST_DataBarAxisPosition DefaultAxisPosition = ST_DataBarAxisPosition.automatic;
 
         /// <summary>
         /// Merges the two data bar definitions of a rule into one fully populated wrapper. Each

@@ -1,5 +1,3 @@
-using Infragistics.Documents.Excel.Serialization.XLSX.WorkSheets;
-using Infragistics.Documents.Excel.Serialization.XLSX.ExcelFormulaStructures;
 using Infragistics.Documents.OfficeOpenXml.Core;
 
 namespace Infragistics.Documents.Excel.Serialization.Excel2007

@@ -526,7 +526,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 
 			String s = null;
 			
-			Excel2006Main.ReadSqrefElement( partManager, ref s );
+			Excel2006Main.ReadSqrefElement( partManager, out s );
 
 			// The sqref text is a list of references, and each item is kept as its text unchanged.
 			var refs = XmlNamespaceDefinitionBase.ParseList<String>( s, x => x );

@@ -3,12 +3,12 @@ using Infragistics.Documents.Excel.Sparklines;
 
 
 
-using Infragistics.Documents.OfficeOpenXml.Core.XMLDataModel;
 using Infragistics.Documents.OfficeOpenXml.Core;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
 using Infragistics.Documents.OfficeOpenXml.Excel;
 using Infragistics.Documents.Excel.Serialization.XLSX.SML2009;
 using Infragistics.Documents.Excel.Serialization.XLSX;
+using NamespaceDefinitions = Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions;
 
 namespace Infragistics.Documents.Excel.Serialization.Excel2007
 {

@@ -8,7 +8,6 @@ using Infragistics.Documents.Excel.Serialization.XLSX.DML.ChartEx;
 using Infragistics.Documents.Core;
 using Infragistics.Documents.Excel;
 using Infragistics.Documents.OfficeOpenXml.Core;
-using Infragistics.Documents.Excel.Serialization.XLSX.DML.Styles;
 using Infragistics.Documents.Excel.Serialization.Excel2007;
 
 namespace Infragistics.Documents.Excel.Serialization.Excel2007

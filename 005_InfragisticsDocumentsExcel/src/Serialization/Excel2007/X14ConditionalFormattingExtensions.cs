@@ -3,11 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Infragistics.Documents.Excel.ConditionalFormatting;
+using Infragistics.Documents.OfficeOpenXml.Core;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
 using Infragistics.Documents.OfficeOpenXml.Excel;
 using Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions;
 using Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers;
 using Infragistics.Documents.Excel.Serialization;
+using NamespaceDefinitions = Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions;
 
 namespace Infragistics.Documents.Excel.Serialization.Excel2007
 {

@@ -5,7 +5,6 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX
 	using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
 	using Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
 	using Excel = Infragistics.Documents.OfficeOpenXml.Excel;
-	using Drawing = Infragistics.Documents.OfficeOpenXml.Drawing;
 
     /// <summary>
     /// Marker attribute with no members; applying it carries no data beyond its presence, so

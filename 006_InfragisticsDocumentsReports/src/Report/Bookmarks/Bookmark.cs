@@ -1,5 +1,4 @@
 using Format = Infragistics.Documents.Reports.Graphics;
-using Output = Infragistics.Documents.Reports.Report.Output;
 using Text = Infragistics.Documents.Reports.Report.Text;
 using Atoms = Infragistics.Documents.Reports.Report.Text.Atoms;
 

@@ -1,4 +1,3 @@
-using Output = Infragistics.Documents.Reports.Report.Output;
 using Report = Infragistics.Documents.Reports.Report;
 using Text = Infragistics.Documents.Reports.Report.Text;
 using Flow = Infragistics.Documents.Reports.Report.Flow;

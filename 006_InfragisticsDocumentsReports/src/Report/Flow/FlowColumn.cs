@@ -3,9 +3,7 @@ namespace Infragistics.Documents.Reports.Report.Flow
 	using System;
 
 	using Composition = Projection.Composition;
-	using CompositionType = Projection.CompositionType;
 	using IGraphics = Graphics.IGraphics;
-	using Line = Projection.Line;
 
 	/// <summary>
 	/// Column of a multi-column flow; alignment, background, borders, margins and paddings are

@@ -629,9 +629,9 @@ namespace Infragistics.Documents.Reports.Report.Flow
                         else
                         {
                             PropertyCollection values = this._panel.AttachedProperties[this];
-                            composition2.Left += values.GetValue<float>("Left", 0f);
-                            composition2.Top += values.GetValue<float>("Top", 0f);
-                            composition2.RotationAngle = values.GetValue<float>("Angle", 0f);
+                            composition2.Left += values.GetValue("Left", 0f);
+                            composition2.Top += values.GetValue("Top", 0f);
+                            composition2.RotationAngle = values.GetValue("Angle", 0f);
                         }
                         composition2.ResetScene();
                         // Column widths are set in two passes. The first sums fixed outer widths
@@ -756,7 +756,7 @@ namespace Infragistics.Documents.Reports.Report.Flow
                             int num17 = 0;
                             int num18 = this._columns.Count;
                             FlowColumn column3 = this._columns[num17];
-                            Infragistics.Documents.Reports.Report.Projection.Composition body = this.CreateColumnBody(composition2, column3);
+                            Infragistics.Documents.Reports.Report.Projection.Composition body = CreateColumnBody(composition2, column3);
                             // Keep-solid columns: if the content does not all fit before the last
                             // column fills, every element measured so far is reset and the whole
                             // block moves to the next page. After a fresh break it is instead
@@ -797,7 +797,7 @@ namespace Infragistics.Documents.Reports.Report.Flow
                                         {
                                             composition2.Scene.Left += (column3.ActiveWidth + column3.MarginsResolved.Left) + column3.MarginsResolved.Right;
                                             column3 = this._columns[num17];
-                                            body = this.CreateColumnBody(composition2, column3);
+                                            body = CreateColumnBody(composition2, column3);
                                             flag = false;
                                             // An element that asked to break before was partly set
                                             // up by the failed measure and is reset before the
@@ -858,7 +858,7 @@ namespace Infragistics.Documents.Reports.Report.Flow
                                         {
                                             composition2.Scene.Left += (column3.ActiveWidth + column3.MarginsResolved.Left) + column3.MarginsResolved.Right;
                                             column3 = this._columns[num17];
-                                            body = this.CreateColumnBody(composition2, column3);
+                                            body = CreateColumnBody(composition2, column3);
                                             flag = false;
                                             if (result2 == MeasureResult.BreakBefore)
                                             {
@@ -878,7 +878,7 @@ namespace Infragistics.Documents.Reports.Report.Flow
                             {
                                 composition2.Scene.Left += (column3.ActiveWidth + column3.MarginsResolved.Left) + column3.MarginsResolved.Right;
                                 column3 = this._columns[num17];
-                                body = this.CreateColumnBody(composition2, column3);
+                                body = CreateColumnBody(composition2, column3);
                             }
                             // Each column body is trimmed to its used height, and the tallest
                             // outer height becomes the height of the whole row of columns. All
@@ -1056,7 +1056,7 @@ namespace Infragistics.Documents.Reports.Report.Flow
                             int num17 = 0;
                             int num18 = this._columns.Count;
                             FlowColumn column3 = this._columns[num17];
-                            Infragistics.Documents.Reports.Report.Projection.Composition body = this.CreateColumnBody(composition2, column3);
+                            Infragistics.Documents.Reports.Report.Projection.Composition body = CreateColumnBody(composition2, column3);
                             bool flag5 = false;
                             // Columns are filled with Normal measures until the last column
                             // overflows. After that the mode switches to MasterFlush, so the rest
@@ -1083,7 +1083,7 @@ namespace Infragistics.Documents.Reports.Report.Flow
                                         {
                                             composition2.Scene.Left += (column3.ActiveWidth + column3.MarginsResolved.Left) + column3.MarginsResolved.Right;
                                             column3 = this._columns[num17];
-                                            body = this.CreateColumnBody(composition2, column3);
+                                            body = CreateColumnBody(composition2, column3);
                                         }
                                         else
                                         {
@@ -1101,7 +1101,7 @@ namespace Infragistics.Documents.Reports.Report.Flow
                             {
                                 composition2.Scene.Left += (column3.ActiveWidth + column3.MarginsResolved.Left) + column3.MarginsResolved.Right;
                                 column3 = this._columns[num17];
-                                body = this.CreateColumnBody(composition2, column3);
+                                body = CreateColumnBody(composition2, column3);
                             }
                             float height = 0f;
                             // With a set height, columns take the body height less paddings and

@@ -3,8 +3,8 @@ using Infragistics.Documents.Reports.Graphics;
 using Infragistics.Documents.Reports.Report.Band;
 using Infragistics.Documents.Reports.Report.Projection;
 using BandImpl = Infragistics.Documents.Reports.Report.Band.Band;
-using ChainImpl = Infragistics.Documents.Reports.Report.Chain.Chain;
-using ContainerImpl = Infragistics.Documents.Reports.Report.Container.Container;
+using ChainImpl = Infragistics.Documents.Reports.Report.Chain;
+using ContainerImpl = Infragistics.Documents.Reports.Report.Container;
 
 #if GRID || RELEASE
 

@@ -497,8 +497,8 @@ namespace Infragistics.Documents.Reports.Report.QuickTable
                 // Both calls receive the whole resolved alignment together with the layout's
                 // vertical flag, so the orientation setting affects horizontal alignment as well
                 // as vertical.
-                document::Projection.Composition.AlignHorizontal( composition , this.AlignmentResolved , this.Layout.Vertical );
-                document::Projection.Composition.AlignVertical( composition , this.AlignmentResolved , this.Layout.Vertical );
+                document::Projection.Composition.AlignHorizontal( composition , this.AlignmentResolved , Layout.Vertical );
+                document::Projection.Composition.AlignVertical( composition , this.AlignmentResolved , Layout.Vertical );
             }
         }
 

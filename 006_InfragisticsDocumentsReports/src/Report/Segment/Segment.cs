@@ -6,8 +6,8 @@ using Infragistics.Documents.Reports.Report.Grid;
 using Infragistics.Documents.Reports.Report.Index;
 using Infragistics.Documents.Reports.Report.Projection;
 using Infragistics.Documents.Reports.Report.TOC;
-using Container = Infragistics.Documents.Reports.Report.Basic.Container;
-using Group = Infragistics.Documents.Reports.Report.Basic.Group;
+using Container = Infragistics.Documents.Reports.Report.Container;
+using Group = Infragistics.Documents.Reports.Report.Group;
 using Infragistics.Documents.Reports.Report.Table;
 using Infragistics.Documents.Reports.Report.List;
 using Infragistics.Documents.Reports.Report.QuickTable;
@@ -206,7 +206,7 @@ namespace Infragistics.Documents.Reports.Report.Segment
 		{
 			if ( image == null )
 				throw new ArgumentNullException( "image" );
-			Structure.Image imageElement = new Structure.Image( _report, image );
+			Infragistics.Documents.Reports.Report.Image imageElement = new Infragistics.Documents.Reports.Report.Image( _report, image );
 			_content.Add( imageElement );
 			imageElement.InitializeParent(this);
 			return imageElement;
@@ -239,7 +239,7 @@ namespace Infragistics.Documents.Reports.Report.Segment
         {
             if (metafile == null)
                 throw new ArgumentNullException("metafile");
-            PureStructure.Metafile ole2image = new PureStructure.Metafile(_report, metafile);
+            Infragistics.Documents.Reports.Report.Metafile ole2image = new Infragistics.Documents.Reports.Report.Metafile(_report, metafile);
             _content.Add(ole2image);
             return ole2image;
         }
@@ -312,7 +312,7 @@ namespace Infragistics.Documents.Reports.Report.Segment
 
 		public ISite AddSite()
 		{
-			Structure.Site site = new Structure.Site( _report );
+			Infragistics.Documents.Reports.Report.Site site = new Infragistics.Documents.Reports.Report.Site( _report );
 			_content.Add( site );
 			site.InitializeParent(this);
 			return site;

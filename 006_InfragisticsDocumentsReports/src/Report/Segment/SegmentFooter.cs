@@ -1,4 +1,3 @@
-using Output = Infragistics.Documents.Reports.Report.Output;
 using Section = Infragistics.Documents.Reports.Report.Section;
 
 namespace Infragistics.Documents.Reports.Report.Segment

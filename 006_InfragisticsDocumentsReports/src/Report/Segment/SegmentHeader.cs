@@ -1,5 +1,5 @@
 using System;
-using Group = Infragistics.Documents.Reports.Report.Basic.Group;
+using Group = Infragistics.Documents.Reports.Report.Group;
 
 namespace Infragistics.Documents.Reports.Report.Segment
 {

@@ -532,7 +532,7 @@ namespace Infragistics.Documents.Reports.Report.Table
 		/// Returns min and max widths including horizontal margins; Auto also adds paddings and
 		/// half of each border pen width.
 		/// </summary>
-		public override Projection.Bounds GetBounds(Projection.Composition composition, IGraphics graphics)
+		public override Bounds GetBounds(Projection.Composition composition, IGraphics graphics)
 		{
 			float min = 0;
 			float max = 0;
@@ -573,7 +573,7 @@ namespace Infragistics.Documents.Reports.Report.Table
 						// cell gives zero plus margins.
 						foreach (Element e in _content)
 						{
-							Projection.Bounds b = e.GetBounds(composition, graphics);
+							Bounds b = e.GetBounds(composition, graphics);
 							if (min < b.Min)
 							{
 								min = b.Min;
@@ -606,7 +606,7 @@ namespace Infragistics.Documents.Reports.Report.Table
 						break;
 					}
 			}
-			return new Projection.Bounds(min + hmargins, max + hmargins);
+			return new Bounds(min + hmargins, max + hmargins);
 		}
 
 		/// <summary>

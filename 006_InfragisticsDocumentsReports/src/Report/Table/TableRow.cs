@@ -275,7 +275,7 @@ namespace Infragistics.Documents.Reports.Report.Table
                                     break;
                                 case WidthType.Relative:
                                 case WidthType.Auto:
-                                case WidthType.Fill:
+                                case WidthType.Max:
                                     this._sw += current.GetBounds(composition, graphics).Max;
                                     break;
                             }
@@ -339,7 +339,7 @@ namespace Infragistics.Documents.Reports.Report.Table
                                         break;
                                     case WidthType.Relative:
                                     case WidthType.Auto:
-                                    case WidthType.Fill:
+                                    case WidthType.Max:
                                         // Without this check a row whose cells are all Fixed, or
                                         // have no width, would divide by zero.
                                         if (this._sw > 0f)
@@ -464,7 +464,7 @@ namespace Infragistics.Documents.Reports.Report.Table
                                         break;
                                     case WidthType.Relative:
                                     case WidthType.Auto:
-                                    case WidthType.Fill:
+                                    case WidthType.Max:
                                         if (this._sw > 0f)
                                         {
                                             tableCell.ActiveWidth = tableCell.GetBounds(composition, graphics).Max * this._dw / this._sw - tableCell.MarginsResolved.Left - tableCell.MarginsResolved.Right;

@@ -9,15 +9,15 @@ namespace Infragistics.Documents.Reports.Report.Text
 	public class FirstLetter
 	{
 		private Style _style;
-		private Indents _indents;
+		private Infragistics.Documents.Reports.Report.Indents _indents;
 
 		public FirstLetter()
 		{
 			_style = Text.DefaultStyle;
-			_indents = new Indents();
+			_indents = new Infragistics.Documents.Reports.Report.Indents();
 		}
 
-		public Indents Indents
+		public Infragistics.Documents.Reports.Report.Indents Indents
 		{
 			get
 			{

@@ -9,6 +9,10 @@ using Infragistics.Documents.Reports.Utils;
 namespace Infragistics.Documents.Reports.Report.Text
 {
 	using Image = Infragistics.Documents.Reports.Graphics.Image;
+	using Element = Infragistics.Documents.Reports.HTML.Element;
+	using ElementType = Infragistics.Documents.Reports.HTML.ElementType;
+	using Colors = Infragistics.Documents.Reports.Graphics.Colors;
+	using Reader = Infragistics.Documents.Reports.HTML.Reader;
 	/// <summary>
 	/// Keeps caches of brushes, fonts and styles per instance, so repeated tags with the same
 	/// settings reuse the same objects across every Read on this reader.

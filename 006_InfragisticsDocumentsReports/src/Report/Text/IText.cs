@@ -42,13 +42,13 @@ namespace Infragistics.Documents.Reports.Report.Text
 		void AddContent(string text, Style style, Hyperlink hyperlink);
 		void AddContent(Graphics.Image image);
 		void AddContent(Graphics.Image image, Graphics.Size size);
-		void AddContent(Graphics.Image image, Indents indents);
+		void AddContent(Graphics.Image image, Infragistics.Documents.Reports.Report.Indents indents);
 		void AddContent(Graphics.Image image, ImageAlignment alignment);
-		void AddContent(Graphics.Image image, Indents indents, ImageAlignment alignment);
+		void AddContent(Graphics.Image image, Infragistics.Documents.Reports.Report.Indents indents, ImageAlignment alignment);
 		void AddContent(Graphics.Image image, Graphics.Size size, ImageAlignment alignment);
-		void AddContent(Graphics.Image image, Graphics.Size size, Indents indents, ImageAlignment alignment);
+		void AddContent(Graphics.Image image, Graphics.Size size, Infragistics.Documents.Reports.Report.Indents indents, ImageAlignment alignment);
 		void AddContent(Graphics.Image image, Graphics.Size size, ImageAlignment alignment, Hyperlink hyperlink);
-		void AddContent(Graphics.Image image, Graphics.Size size, Indents indents, ImageAlignment alignment, Hyperlink hyperlink);
+		void AddContent(Graphics.Image image, Graphics.Size size, Infragistics.Documents.Reports.Report.Indents indents, ImageAlignment alignment, Hyperlink hyperlink);
 		/// <summary>
 		/// Rich content is parsed as markup rather than taken literally; the normalize flag
 		/// controls that parsing step.

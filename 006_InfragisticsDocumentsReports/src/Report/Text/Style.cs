@@ -97,6 +97,16 @@ namespace Infragistics.Documents.Reports.Report.Text
 			return _font;
 		}
 
+		public Style Clone()
+		{
+			Style style = new Style(_font, _brush);
+			style._fontVariant = _fontVariant;
+			style._highlight = _highlight;
+			style._charSpacing = _charSpacing;
+			style._wordSpacing = _wordSpacing;
+			return style;
+		}
+
 		public StyleHashKey GetHashKey()
 		{
 			return new StyleHashKey(_font, _fontVariant, _brush, _highlight, _charSpacing, _wordSpacing);

@@ -400,7 +400,7 @@ namespace Infragistics.Documents.Reports.Report.Text
 			AddContent(image, size, null, ImageAlignment.Bottom, null);
 		}
 
-		public void AddContent(Infragistics.Documents.Reports.Graphics.Image image, Indents indents)
+		public void AddContent(Infragistics.Documents.Reports.Graphics.Image image, Infragistics.Documents.Reports.Report.Indents indents)
 		{
 			AddContent(image, null, indents, ImageAlignment.Bottom, null);
 		}
@@ -410,7 +410,7 @@ namespace Infragistics.Documents.Reports.Report.Text
 			AddContent(image, null, null, alignment, null);
 		}
 
-		public void AddContent(Infragistics.Documents.Reports.Graphics.Image image, Indents indents, ImageAlignment alignment)
+		public void AddContent(Infragistics.Documents.Reports.Graphics.Image image, Infragistics.Documents.Reports.Report.Indents indents, ImageAlignment alignment)
 		{
 			AddContent(image, null, indents, alignment, null);
 		}
@@ -420,7 +420,7 @@ namespace Infragistics.Documents.Reports.Report.Text
 			AddContent(image, size, null, alignment, null);
 		}
 
-		public void AddContent(Infragistics.Documents.Reports.Graphics.Image image, Infragistics.Documents.Reports.Graphics.Size size, Indents indents, ImageAlignment alignment)
+		public void AddContent(Infragistics.Documents.Reports.Graphics.Image image, Infragistics.Documents.Reports.Graphics.Size size, Infragistics.Documents.Reports.Report.Indents indents, ImageAlignment alignment)
 		{
 			AddContent(image, size, indents, alignment, null);
 		}
@@ -430,7 +430,7 @@ namespace Infragistics.Documents.Reports.Report.Text
 			AddContent(image, size, null, alignment, hyperlink);
 		}
 
-		public void AddContent(Infragistics.Documents.Reports.Graphics.Image image, Infragistics.Documents.Reports.Graphics.Size size, Indents indents, ImageAlignment alignment, Hyperlink hyperlink)
+		public void AddContent(Infragistics.Documents.Reports.Graphics.Image image, Infragistics.Documents.Reports.Graphics.Size size, Infragistics.Documents.Reports.Report.Indents indents, ImageAlignment alignment, Hyperlink hyperlink)
 		{
 			if (image == null)
 			{
@@ -445,7 +445,7 @@ namespace Infragistics.Documents.Reports.Report.Text
 
 			if (indents == null)
 			{
-				indents = new Indents();
+				indents = new Infragistics.Documents.Reports.Report.Indents();
 			}
 
 			_atoms.Add(new Infragistics.Documents.Reports.Report.Text.Atoms.Image(image, size, indents, alignment, hyperlink));
@@ -1427,7 +1427,7 @@ namespace Infragistics.Documents.Reports.Report.Text
 		{
 			if (body.Frames.Count > 0)
 			{
-				IFrame frame = body.Frames[0];
+				IFrame frame = (IFrame)body.Frames[0];
 				// When the first frame is an anchored frame (a drop cap), it already offsets the
 				// first line, so the first-line indent is not added again.
 				if (frame.Type == FrameType.Anchor)

@@ -3,7 +3,6 @@ namespace Infragistics.ReportPlus.DataLayer.Api
     using Infragistics;
     using Infragistics.ReportPlus.DataLayer;
     using Infragistics.ReportPlus.DataLayer.Api;
-    using Infragistics.ReportPlus.DataLayer.Api.Definition;
     using Infragistics.ReportPlus.DashboardModel;
 
     /// <summary>

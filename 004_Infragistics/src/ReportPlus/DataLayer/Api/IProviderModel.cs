@@ -1,6 +1,5 @@
 namespace Infragistics.ReportPlus.DataLayer.Api
 {
-    using Api.Definition;
     using DashboardModel;
     using System;
     using System.Linq;

@@ -1,7 +1,6 @@
 namespace Infragistics.ReportPlus.DataLayer.Api
 {
     using System.Linq;
-    using Infragistics.ReportPlus.DataLayer.Api.Definition;
 
     /// <summary>
     /// Readies or unreadies metadata items from and to SDK-sent or sent objects

@@ -1,6 +1,5 @@
 namespace Infragistics.ReportPlus.DataLayer.Api
 {
-    using Infragistics.ReportPlus.DataLayer.Api.Definition;
     using System;
 
     /// <summary>

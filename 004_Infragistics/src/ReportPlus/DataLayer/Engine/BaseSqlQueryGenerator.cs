@@ -3,15 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Infragistics.ReportPlus.DashboardModel;
-using Infragistics.Documents.Report;
-using Infragistics.Documents.Report.Localization;
 using Infragistics.ReportPlus.DataLayer.Api.Dataset;
-using Infragistics.ReportPlus.DataLayer.Common;
-using Infragistics.ReportPlus.DataLayer.DbDrivers;
-using Infragistics.ReportPlus.DataLayer.MdDriver.Cql;
 using Infragistics.ReportPlus.DataLayer.Providers;
 using Infragistics.ReportPlus.DataLayer.Providers.Composite.Cql;
-using Infragistics.ReportPlus.DataLayer.Providers.Ssas.Cql;
 
 namespace Infragistics.ReportPlus.DataLayer.Engine
 {

@@ -3,10 +3,8 @@ using System.Text;
 using System.Collections.Generic;
 using System.Linq;
 
-using Infragistics.ReportPlus.SharedModel;
 using Infragistics.ReportPlus.DashboardModel;
 using Infragistics.ReportPlus.DataLayer.Api;
-using Infragistics.ReportPlus.DataLayer.Api.Util;
 using Infragistics.ReportPlus.DataLayer.Engine.Util;
 
 

@@ -3,7 +3,6 @@ using System.Runtime.Caching;
 using Infragistics.ReportPlus.DataLayer.Engine.Db;
 
 using Infragistics.ReportPlus.DataLayer.Api;
-using Infragistics.ReportPlus.DataLayer.Engine.IO;
 using Infragistics.ReportPlus.DataLayer.Engine.Util;
 
 namespace Infragistics.ReportPlus.DataLayer.Engine

@@ -1,4 +1,3 @@
-using Infragistics.ReportPlus.Core.Util;
 using Infragistics.ReportPlus.DashboardModel;
 using Infragistics.ReportPlus.DataLayer.Engine.Db;
 using Infragistics.ReportPlus.DataLayer.Engine.Util;

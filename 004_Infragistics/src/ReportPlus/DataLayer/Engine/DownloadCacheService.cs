@@ -1,5 +1,3 @@
-using Infragistics.ReportPlus.Core.IO.IsolatedStorage;
-using Infragistics.ReportPlus.Core.Util;
 using Infragistics.ReportPlus.DataLayer.Engine.Util;
 using System;
 using System.Collections.Generic;

@@ -54,7 +54,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
 
         internal static bool FieldIsSorted(Field field)
         {
-            return field.Sorting != FieldSortingType.None;
+            return field.Sorting != DashboardSortingType.None;
         }
 
         #endregion
@@ -499,7 +499,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
                     }
                 case DashboardDateRuleType.CustomRule:
                     {
-                        if(filter.CustomRule != null && filter.CustomRule.Relation != DateRuleRelation.None)
+                        if(filter.CustomRule != null && filter.CustomRule.Relation != PeriodRelation.All)
                         {
                             DateTime today = GetToday(dataLayerContext, requestContext);
                             return filter.CustomRule.GetRange(today, dateFiscalYearStartMonth);

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 
 using Infragistics.ReportPlus.DashboardModel;
-using Infragistics.ReportPlus.DataLayer.Database.Query;
 
 using Infragistics.ReportPlus.DataLayer.Api;
 

@@ -51,7 +51,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
                 // Only a calculated measure keeps one empty value; for every other field type all
                 // empty rows are dropped.
                 if (alreadyHasNullOrEmptyFilterValue ||
-                    mainField.FieldType != FieldTypeEnum.CalculatedMeasure)
+                    !mainField.IsCalculated)
                 {
                     return true; // we don't need multiple empty values (but only for simple cube fields). Return true to continue with other rows if any.
                 }

@@ -5,7 +5,6 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
     using Infragistics.ReportPlus.DataLayer.Api;
     using Infragistics.ReportPlus.DataLayer.Providers;
     using Infragistics.ReportPlus.DashboardModel;
-    using Infragistics.ReportPlus.Extensions;
     using System;
     using System.Collections.Generic;
 

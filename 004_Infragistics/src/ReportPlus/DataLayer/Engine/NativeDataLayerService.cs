@@ -1,7 +1,6 @@
 using System.Threading;
 using System.Threading.Tasks;
 using Infragistics.ReportPlus.DataLayer.Api;
-using Infragistics.ReportPlus.DataLayer.Engine.Api;
 
 namespace Infragistics.ReportPlus.DataLayer.Engine
 {

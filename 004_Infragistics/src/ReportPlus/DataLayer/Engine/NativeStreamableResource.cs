@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Infragistics.Web.Documents.Core.Text;
 
 namespace Infragistics.ReportPlus.DataLayer.Engine
 {

@@ -1,4 +1,3 @@
-using Infragistics.ReportPlus.Core.Util;
 using Infragistics.ReportPlus.DataLayer.Engine;
 using System;
 using System.Collections.Generic;

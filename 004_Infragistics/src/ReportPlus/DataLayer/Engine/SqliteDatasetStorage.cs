@@ -8,8 +8,6 @@ using System.Collections.Generic;
 using Infragistics.ReportPlus.DataLayer.Engine.Expressions;
 using Infragistics.ReportPlus.DataLayer.Api;
 using Infragistics.ReportPlus.DashboardModel;
-using Infragistics.ReportPlus.DataLayer.Api.Iface;
-using Infragistics.ReportPlus.DataLayer.Api.Container;
 using System.Linq;
 using Microsoft.Data.Sqlite;
 using Infragistics.ReportPlus.DataLayer.Engine.Db;

@@ -1207,7 +1207,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
                     // its filter, or if, in a non-summarized view, it is visible or sorted.
                     if (FilterUtility.FieldIsFiltered(field)
                             && (field.IsCalculated || provider == null || !provider.IsFilterSupported(ds, dsItem, field, field.Filter))
-                            || (field.IsHidden==false || field.Sorting!= FieldSortingType.None) && summarizationSpec == null)
+                            || (field.IsHidden==false || field.Sorting!= DashboardSortingType.None) && summarizationSpec == null)
                         
                     {
                         requiredFields.Add(field);
@@ -1321,7 +1321,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
                             continue; // continue to avoid adjusting the filter to get fiscal years
                         }
                     }
-                    else if (field.Sorting != FieldSortingType.None)
+                    else if (field.Sorting != DashboardSortingType.None)
                     {
                         // Sorting goes to the provider only when remote sorting is required and
                         // supported. Otherwise, the local pass takes it when local sorting is
@@ -1597,7 +1597,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
             Field originalQuickFilterField = index < 0 ? null : fields[index];
 
             // Search terms apply only to TEXT fields. Null means no search filter.
-            if (originalQuickFilterField == null || originalQuickFilterField.FieldType != TableDataFieldType.TEXT)
+            if (originalQuickFilterField == null || originalQuickFilterField.FieldType != DashboardDataType.String)
             {
                 return null;
             }

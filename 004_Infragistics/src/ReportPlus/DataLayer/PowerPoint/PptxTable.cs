@@ -3,11 +3,12 @@ using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Drawing;
 using DocumentFormat.OpenXml.Presentation;
 using GraphicFrame = DocumentFormat.OpenXml.Presentation.GraphicFrame;
-using TableCell = DocumentFormat.OpenXml.Drawing.TableCell;
 using Text = DocumentFormat.OpenXml.Drawing.Text;
 
 namespace Infragistics.ReportPlus.DataLayer.PowerPoint
 {
+    using TableCell = DocumentFormat.OpenXml.Drawing.TableCell;
+
     /// <summary>
     /// Fills a table template: clone a template column or row, append it, and keep the cached row
     /// and cell-template state between StartRow and EndRow.

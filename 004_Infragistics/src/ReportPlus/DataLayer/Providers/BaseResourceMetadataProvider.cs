@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Infragistics.ReportPlus.DataLayer.Api;
-using Infragistics.ReportPlus.DataLayer.Providers.Util;
 using Infragistics.ReportPlus.DataLayer.Engine.Util;
 using Infragistics.ReportPlus.DataLayer.Providers.Asset;
 

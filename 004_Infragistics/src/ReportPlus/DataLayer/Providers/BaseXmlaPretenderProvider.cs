@@ -198,7 +198,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers
 
         public override Api.TaskHandle GetSchema(IDataLayerContext context, ProviderSchemaRequest request, DataLayerSchemaSuccessBlock handler, DataLayerErrorBlock errorHandler)
         {
-			List<Infragistics.ReportPlus.DashboardModel.TableSchemaColumn> result = new List<TableSchemaColumn>();
+			List<Infragistics.ReportPlus.DataLayer.TableSchemaColumn> result = new List<TableSchemaColumn>();
 			GetSchema(0, result, context, request, handler, errorHandler);
             return new Api.TaskHandle();
         }

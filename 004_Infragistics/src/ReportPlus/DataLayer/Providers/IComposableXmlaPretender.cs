@@ -49,7 +49,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers
         /// Results arrive through the success or error callback. The returned TaskHandle identifies
         /// the load while it runs.
         /// </summary>
-        Api.TaskHandle LoadData(IDataLayerContext context, ProviderDataRequest request, IDataLoader loader, Api.DataLayerSuccessBlock handler, Api.DataLayerErrorBlock errorHandler);
+        Api.TaskHandle LoadData(IDataLayerContext context, ProviderDataRequest request, IDataLoader loader, Infragistics.ReportPlus.DataLayer.DataLayerSuccessBlock handler, Infragistics.ReportPlus.DataLayer.DataLayerErrorBlock errorHandler);
 
         /// <summary>
         /// Returns to the caller the name of the field that is the id identifying the records in the dataset that were fetched.

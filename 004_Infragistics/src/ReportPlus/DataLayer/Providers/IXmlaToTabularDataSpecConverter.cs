@@ -21,7 +21,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers
         /// <param name="dateFieldName">the field name for the request date SLC</param>
         /// <param name="handler">callback with a TabularDataServiceRequest</param>
         /// <param name="errorHandler">a callback in case the implementation can't carry on the request</param>
-        Api.TaskHandle GetTabularDataSpecForRequest(IDataLayerContext context, WidgetDataRequest request, string dateFieldName, Api.DataLayerObjectSuccessBlock handler, Api.DataLayerErrorBlock errorHandler);
+        Api.TaskHandle GetTabularDataSpecForRequest(IDataLayerContext context, WidgetDataRequest request, string dateFieldName, Infragistics.ReportPlus.DataLayer.DataLayerObjectSuccessBlock handler, Infragistics.ReportPlus.DataLayer.DataLayerErrorBlock errorHandler);
                 
         
     }

@@ -39,7 +39,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers
             }
         }
 
-        public bool AppendRow(ReportPlus.DataLayer.Api.DataLayerErrorBlock errorHandler)
+        public bool AppendRow(Infragistics.ReportPlus.DataLayer.DataLayerErrorBlock errorHandler)
         {
             currentIndex++;
 
@@ -77,7 +77,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers
             throw new Exception("Not supported");
         }
 
-        public bool Finished(bool moreRows, ReportPlus.DataLayer.Api.DataLayerErrorBlock errorHandler)
+        public bool Finished(bool moreRows, Infragistics.ReportPlus.DataLayer.DataLayerErrorBlock errorHandler)
         {
             return true;
         }
@@ -107,7 +107,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers
             throw new Exception("Not supported");
         }
 
-        public IDataRow Prepare(List<TableSchemaColumn> schema, IDataLayerContext context, ReportPlus.DataLayer.Api.DataLayerErrorBlock errorHandler)
+        public IDataRow Prepare(List<TableSchemaColumn> schema, IDataLayerContext context, Infragistics.ReportPlus.DataLayer.DataLayerErrorBlock errorHandler)
         {
             // Each call to Prepare replaces the columns, dropping any rows already collected.
             columns = new List<object>();
@@ -485,7 +485,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers
     /*
      * This exists to allow for XMLA pretender providers to have some required functionality while not getting all the other garbage from MQI impls
      */
-    public abstract class MoreBasicXmlaPretenderProvider : BaseDataProvider, ReportPlus.DataLayer.Providers.IXmlaDataServicePretender
+    public abstract class MoreBasicXmlaPretenderProvider : BaseDataProvider, Infragistics.ReportPlus.DataLayer.IXmlaDataServicePretender
     {
         private readonly IMetadataProvider metadataProvider;
 

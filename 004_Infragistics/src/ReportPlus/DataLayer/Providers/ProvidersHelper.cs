@@ -1,9 +1,6 @@
 using Infragistics.ReportPlus.DashboardModel;
 using Infragistics.ReportPlus.DataLayer.Api;
 using System;
-using Infragistics.ReportPlus.DataLayer.ProvidersSDK;
-using Infragistics.ReportPlus.DataLayer.DatasetModel;
-using Infragistics.ReportPlus.DataLayer.Security;
 using Infragistics.ReportPlus.DataLayer.Engine.Util;
 
 namespace Infragistics.ReportPlus.DataLayer.Providers

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using Infragistics.ReportPlus.DataLayer.Api;
-using Infragistics.ReportPlus.DataLayer.ProvidersSDK;
-using Infragistics.ReportPlus.DataLayer.DatasetModel;
 
 namespace Infragistics.ReportPlus.DataLayer.Providers
 {

@@ -5,7 +5,6 @@ using System.Text;
 using Infragistics.ReportPlus.DashboardModel;
 using Infragistics.ReportPlus.DataLayer.Engine;
 
-using SortDescription = Infragistics.ReportPlus.DashboardModel.SortDescription;
 
 namespace Infragistics.ReportPlus.DataLayer.Providers;
 

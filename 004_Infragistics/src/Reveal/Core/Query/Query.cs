@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
-using ReportPlus.Shobu.Shared;
-using Infragistics.ReportPlus.DataLayer.Models;
 
-using xr = AntlrQueryParser.CQuery;
-using CompactPortable;
 using Antlr4.Runtime.Misc;
 
 namespace Infragistics.Reveal.Core.Query

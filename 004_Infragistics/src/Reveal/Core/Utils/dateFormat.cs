@@ -1,4 +1,3 @@
-using Infragistics.Reveal.DataSource.Excel.Util;
 
 namespace Infragistics.Reveal.Core.Utils
 {

@@ -9,7 +9,6 @@ using Infragistics.ReportPlus.DataLayer.Engine.Util;
 using Infragistics.Reveal.Core;
 using Infragistics.Reveal.Core.Db;
 using Infragistics.Reveal.Core.Sql;
-using Infragistics.ReportPlus.DataLayer.Providers.Odbc;
 
 namespace Infragistics.Reveal.E2Adapter.Sql
 {

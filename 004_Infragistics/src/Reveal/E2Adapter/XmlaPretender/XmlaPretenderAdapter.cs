@@ -7,7 +7,6 @@ using Infragistics.ReportPlus.DataLayer.Api.Dataset;
 using Infragistics.ReportPlus.DataLayer.Engine;
 using Infragistics.ReportPlus.DataLayer.Engine.Util;
 using Infragistics.ReportPlus.DataLayer.Providers;
-using Infragistics.ReportPlus.DataLayer.Qe;
 using System;
 using System.Collections.Generic;
 using Infragistics.Reveal.E2Adapter.Sql;

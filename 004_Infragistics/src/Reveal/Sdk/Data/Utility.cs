@@ -1,6 +1,5 @@
 using Infragistics.ReportPlus.DashboardModel;
 using Infragistics.ReportPlus.DataLayer;
-using Infragistics.ReportPlus.DataLayer.Producers;
 using Infragistics.ReportPlus.DataLayer.Providers;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

@@ -8,7 +8,6 @@ using Infragistics.Documents.Core;
 using Infragistics.Documents.OfficeOpenXml.Core;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
 using Infragistics.Documents.Core.Packaging;
-using Infragistics.Documents.OfficeOpenXml.Core.CustomXml;
 
 namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX
 {
@@ -47,48 +46,48 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX
         {
             base.Initialize();
 
-            // The extensibility part managers are registered with touched set to false, unlike
-            // every part manager below.
+            // The extensibility part managers are not the default part managers of their content
+            // types, unlike every part manager below.
             this.RegisterPartManagerPrototype( Office2007ExtensibilityPartManager.Instance, false );
             this.RegisterPartManagerPrototype( Office2010ExtensibilityPartManager.Instance, false );
 
-            this.RegisterPartManagerPrototype( ObjectModelActiveXBinaryPartManager.Instance, touched: true );
-            this.RegisterPartManagerPrototype( ObjectModelActiveXPartManager.Instance, touched: true );
-            this.RegisterPartManagerPrototype( ObjectModelCalcChainPartManager.Instance, touched: true );
-            this.RegisterPartManagerPrototype( ObjectModelChartPartManager.Instance, touched: true );
-            this.RegisterPartManagerPrototype( ObjectModelChartExPartManager.Instance, touched: true );
-            this.RegisterPartManagerPrototype( ObjectModelChartColorStylePartManager.Instance, touched: true );
-            this.RegisterPartManagerPrototype( ObjectModelChartsheetPartManager.Instance, touched: true );
-            this.RegisterPartManagerPrototype( ObjectModelChartStylePartManager.Instance, touched: true );
-            this.RegisterPartManagerPrototype( ObjectModelChartUserShapePartManager.Instance, touched: true );
-            this.RegisterPartManagerPrototype( ObjectModelCommentsPartManager.Instance, touched: true );
-            this.RegisterPartManagerPrototype( ObjectModelConnectionsPartManager.Instance, touched: true );
-            this.RegisterPartManagerPrototype( ObjectModelCorePropertiesPartManager.Instance, touched: true );
-            this.RegisterPartManagerPrototype( ObjectModelCtrlPropPartManager.Instance, touched: true );
-            this.RegisterPartManagerPrototype( ObjectModelCustomXmlItemPartManager.Instance, touched: true );
-            this.RegisterPartManagerPrototype( ObjectModelCustomXmlItemPropsPartManager.Instance, touched: true );
-            this.RegisterPartManagerPrototype( ObjectModelDrawingPartManager.Instance, touched: true );
-            this.RegisterPartManagerPrototype( ObjectModelExtendedPropertiesPartManager.Instance, touched: true );
-            this.RegisterPartManagerPrototype( ObjectModelExternalLinkPartManager.Instance, touched: true );
-            this.RegisterPartManagerPrototype( ObjectModelMacroEnabledTemplatePartManager.Instance, touched: true );
-            this.RegisterPartManagerPrototype( ObjectModelMacroEnabledWorkbookPartManager.Instance, touched: true );
-            this.RegisterPartManagerPrototype( ObjectModelPivotCacheDefinitionPartManager.Instance, touched: true );
-            this.RegisterPartManagerPrototype( ObjectModelPivotCacheRecordsPartManager.Instance, touched: true );
-            this.RegisterPartManagerPrototype( ObjectModelPivotTablePartManager.Instance, touched: true );
-            this.RegisterPartManagerPrototype( ObjectModelPrinterSettingsPartManager.Instance, touched: true );
-            this.RegisterPartManagerPrototype( ObjectModelSharedStringsPartManager.Instance, touched: true );
-            this.RegisterPartManagerPrototype( ObjectModelSlicerCachePartManager.Instance, touched: true );
-            this.RegisterPartManagerPrototype( ObjectModelSlicerPartManager.Instance, touched: true );
-            this.RegisterPartManagerPrototype( ObjectModelStylesPartManager.Instance, touched: true );
-            this.RegisterPartManagerPrototype( ObjectModelTablePartManager.Instance, touched: true );
-            this.RegisterPartManagerPrototype( ObjectModelTemplatePartManager.Instance, touched: true );
-            this.RegisterPartManagerPrototype( ObjectModelThemePartManager.DocumentInstance, touched: true );
-            this.RegisterPartManagerPrototype( ObjectModelVmlDrawingPartManager.Instance, touched: true );
-            this.RegisterPartManagerPrototype( ObjectModelWorkbookPartManager.Instance, touched: true );
-            this.RegisterPartManagerPrototype( ObjectModelWorksheetPartManager.Instance, touched: true );
+            this.RegisterPartManagerPrototype( ObjectModelActiveXBinaryPartManager.Instance, true );
+            this.RegisterPartManagerPrototype( ObjectModelActiveXPartManager.Instance, true );
+            this.RegisterPartManagerPrototype( ObjectModelCalcChainPartManager.Instance, true );
+            this.RegisterPartManagerPrototype( ObjectModelChartPartManager.Instance, true );
+            this.RegisterPartManagerPrototype( ObjectModelChartExPartManager.Instance, true );
+            this.RegisterPartManagerPrototype( ObjectModelChartColorStylePartManager.Instance, true );
+            this.RegisterPartManagerPrototype( ObjectModelChartsheetPartManager.Instance, true );
+            this.RegisterPartManagerPrototype( ObjectModelChartStylePartManager.Instance, true );
+            this.RegisterPartManagerPrototype( ObjectModelChartUserShapePartManager.Instance, true );
+            this.RegisterPartManagerPrototype( ObjectModelCommentsPartManager.Instance, true );
+            this.RegisterPartManagerPrototype( ObjectModelConnectionsPartManager.Instance, true );
+            this.RegisterPartManagerPrototype( ObjectModelCorePropertiesPartManager.Instance, true );
+            this.RegisterPartManagerPrototype( ObjectModelCtrlPropPartManager.Instance, true );
+            this.RegisterPartManagerPrototype( ObjectModelCustomXmlItemPartManager.Instance, true );
+            this.RegisterPartManagerPrototype( ObjectModelCustomXmlItemPropsPartManager.Instance, true );
+            this.RegisterPartManagerPrototype( ObjectModelDrawingPartManager.Instance, true );
+            this.RegisterPartManagerPrototype( ObjectModelExtendedPropertiesPartManager.Instance, true );
+            this.RegisterPartManagerPrototype( ObjectModelExternalLinkPartManager.Instance, true );
+            this.RegisterPartManagerPrototype( ObjectModelMacroEnabledTemplatePartManager.Instance, true );
+            this.RegisterPartManagerPrototype( ObjectModelMacroEnabledWorkbookPartManager.Instance, true );
+            this.RegisterPartManagerPrototype( ObjectModelPivotCacheDefinitionPartManager.Instance, true );
+            this.RegisterPartManagerPrototype( ObjectModelPivotCacheRecordsPartManager.Instance, true );
+            this.RegisterPartManagerPrototype( ObjectModelPivotTablePartManager.Instance, true );
+            this.RegisterPartManagerPrototype( ObjectModelPrinterSettingsPartManager.Instance, true );
+            this.RegisterPartManagerPrototype( ObjectModelSharedStringsPartManager.Instance, true );
+            this.RegisterPartManagerPrototype( ObjectModelSlicerCachePartManager.Instance, true );
+            this.RegisterPartManagerPrototype( ObjectModelSlicerPartManager.Instance, true );
+            this.RegisterPartManagerPrototype( ObjectModelStylesPartManager.Instance, true );
+            this.RegisterPartManagerPrototype( ObjectModelTablePartManager.Instance, true );
+            this.RegisterPartManagerPrototype( ObjectModelTemplatePartManager.Instance, true );
+            this.RegisterPartManagerPrototype( ObjectModelThemePartManager.DocumentInstance, true );
+            this.RegisterPartManagerPrototype( ObjectModelVmlDrawingPartManager.Instance, true );
+            this.RegisterPartManagerPrototype( ObjectModelWorkbookPartManager.Instance, true );
+            this.RegisterPartManagerPrototype( ObjectModelWorksheetPartManager.Instance, true );
             // VBA project parts are registered only when the conformance class is not Strict.
-            if (this.Conformance != ST_ConformanceClass.Strict)
-                this.RegisterPartManagerPrototype( ObjectModelVbaProjectPartManager.Instance, touched: true );
+            if (this.Conformance != ST_ConformanceClass.strict)
+                this.RegisterPartManagerPrototype( ObjectModelVbaProjectPartManager.Instance, true );
 
             // The extensibility caches are taken from the workbook after registration, so content
             // kept from a load can be written again on save.
@@ -105,7 +104,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX
             var workbook = this.Workbook;
 
             // For backwards compatibility purposes, Excel2007 format == strict OpenXML.
-            if (workbook.CurrentFormat == WorkbookFormat.Excel2007 && this.Conformance == ST_ConformanceClass.Strict)
+            if (workbook.CurrentFormat == WorkbookFormat.Excel2007 && this.Conformance == ST_ConformanceClass.strict)
                 workbook.SetCurrentFormatInternal( WorkbookFormat.StrictOpenXml );
 
             return base.LoadCore();

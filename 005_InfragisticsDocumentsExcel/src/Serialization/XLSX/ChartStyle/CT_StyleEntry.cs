@@ -214,7 +214,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.ChartStyle
         // Only the major and minor collection indexes map to theme fonts; any other value sets
         // Fonts to null.
         this.Fonts = this.FontRef.Idx == ST_FontCollectionIndex.major ? themePartInfo.MajorFonts
-                                                           : this.FontRef.Idx == ST_FontCollectionIndex.minor ? themePartInfo.MinorFonts
+                                                           : this.FontRef.Idx == ST_FontCollectionIndex._minor ? themePartInfo.MinorFonts
                                                            : null;
       }
     }

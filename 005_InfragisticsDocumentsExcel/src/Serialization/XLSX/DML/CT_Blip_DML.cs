@@ -1,5 +1,6 @@
 using Infragistics.Documents.OfficeOpenXml.Core;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
+using NamespaceDefinitions = Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
 namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
 {
     // EXAMPLE:

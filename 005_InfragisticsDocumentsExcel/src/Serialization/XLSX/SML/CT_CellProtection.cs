@@ -1,5 +1,4 @@
 using Infragistics.Documents.Excel.Serialization.Excel2007;
-using Infragistics.Documents.Excel.Serialization.Excel.BIFF8;
 using Infragistics.Documents.OfficeOpenXml.Core;
 using Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;

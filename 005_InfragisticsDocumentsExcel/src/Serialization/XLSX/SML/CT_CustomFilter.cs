@@ -2,7 +2,6 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.SML {
     using System;
     using Infragistics.Documents.OfficeOpenXml.Core;
     using Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
-    using Infragistics.Documents.OfficeOpenXml.Core.Namespaces;
     using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
     using Infragistics.Documents.OfficeOpenXml.Excel;
 

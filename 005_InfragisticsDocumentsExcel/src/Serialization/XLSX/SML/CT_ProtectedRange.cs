@@ -2,9 +2,7 @@ using System;
 
 using System.Diagnostics.CodeAnalysis;
 using Infragistics.Documents.OfficeOpenXml.Core;
-using Infragistics.Documents.OfficeOpenXml.Core.QualifiedNames;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
-using Infragistics.Documents.OfficeOpenXml.Core.CommonSchema;
 using Infragistics.Documents.OfficeOpenXml.Excel;
 using Infragistics.Documents.Excel.Serialization;
 using Infragistics.Documents.Excel.Serialization.XLSX;

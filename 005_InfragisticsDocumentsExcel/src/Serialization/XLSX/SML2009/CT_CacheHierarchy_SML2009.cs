@@ -1,5 +1,3 @@
-using Infragistics.Documents.Excel.Serialization.XLSX.Serialization;
-using InfragisticsException = Infragistics.Documents.Excel.Serialization.XLSX.InfragisticsException;
 using Infragistics.Documents.Excel.Serialization.XLSX.SML;
 
 using Infragistics.Documents.OfficeOpenXml;
@@ -7,7 +5,6 @@ using Infragistics.Documents.OfficeOpenXml.Core;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
 using Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
 
-using BS = Infragistics.Documents.Excel.Serialization.XLSX.XlsxReferenceStyle;
 
 namespace Infragistics.Documents.Excel.Serialization.XLSX.SML2009
 {

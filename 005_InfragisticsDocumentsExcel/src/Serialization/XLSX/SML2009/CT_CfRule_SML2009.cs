@@ -145,7 +145,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.SML2009
 						text = av.Value;
 						break;
 					case "timePeriod":
-						timePeriod = XmlNamespaceDefinitionBase.ParseAttributeEnumValue<ST_TimePeriod>( av.Value, ST_TimePeriod.Today );
+						timePeriod = XmlNamespaceDefinitionBase.ParseAttributeEnumValue<ST_TimePeriod>( av.Value, ST_TimePeriod.today );
 						break;
 					case "rank":
 						rank = uint.Parse( av.Value, System.Globalization.CultureInfo.InvariantCulture );

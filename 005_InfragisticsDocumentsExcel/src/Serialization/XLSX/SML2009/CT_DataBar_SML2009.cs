@@ -132,7 +132,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.SML2009
 					case "direction":
 						// The second argument is the value handed to the enum parser for text it
 						// cannot map; direction uses Context and axisPosition uses Automatic.
-						direction = XmlNamespaceDefinitionBase.ParseAttributeEnumValue<ST_DataBarDirection>( av.Value, ST_DataBarDirection.Context );
+						direction = XmlNamespaceDefinitionBase.ParseAttributeEnumValue<ST_DataBarDirection>( av.Value, ST_DataBarDirection.context );
 						break;
 					case "negativeBarColorSameAsPositive":
 						negativeBarColorSameAsPositive = ST_OnOff.ParseBool( av.Value );
@@ -143,7 +143,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.SML2009
 					case "axisPosition":
 						// A repeated attribute name would overwrite the earlier value, since each
 						// case simply assigns.
-						axisPosition = XmlNamespaceDefinitionBase.ParseAttributeEnumValue<ST_DataBarAxisPosition>( av.Value, ST_DataBarAxisPosition.Automatic );
+						axisPosition = XmlNamespaceDefinitionBase.ParseAttributeEnumValue<ST_DataBarAxisPosition>( av.Value, ST_DataBarAxisPosition.automatic );
 						break;
 				}
 			}

@@ -1,8 +1,5 @@
 using System;
-using Infragistics.Documents.OfficeOpenXml.Core.MarkupProcessors;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
-using IOCompression = Infragistics.Documents.Compression;
-using Infragistics.Documents.OfficeOpenXml.Core.MarkupProcessors.Excel;
 using Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
 
 namespace Infragistics.Documents.Excel.Serialization.XLSX.SML2009

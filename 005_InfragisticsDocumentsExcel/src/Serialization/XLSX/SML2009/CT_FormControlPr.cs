@@ -6,7 +6,6 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.SML2009
 	using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
 	using Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
 	using Excel = Infragistics.Documents.OfficeOpenXml.Excel;
-	using Drawing = Infragistics.Documents.OfficeOpenXml.Drawing;
 
 	//************************************************
 	// CT_FormControlPr  ValueType: null
@@ -845,7 +844,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.SML2009
 							// The second argument is the enum fallback passed to the parser; which
 							// value it yields for unrecognised text depends on
 							// ParseAttributeEnumValue.
-							objectType = XmlNamespaceDefinitionBase.ParseAttributeEnumValue<Excel.ST_ObjectType>(av.Value, Excel.ST_ObjectType.button);
+							objectType = XmlNamespaceDefinitionBase.ParseAttributeEnumValue<Excel.ST_ObjectType>(av.Value, Excel.ST_ObjectType.Button);
 						}
 						break;
 					case "checked":

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Infragistics.Documents.Excel.Serialization.XLSX.Serialization;
-using InfragisticsException = Infragistics.Documents.Excel.Serialization.XLSX.InfragisticsException;
 using Infragistics.Documents.Excel.Serialization.XLSX.SML;
 
 using Infragistics.Documents.OfficeOpenXml;
@@ -8,7 +6,6 @@ using Infragistics.Documents.OfficeOpenXml.Core;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
 using Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
 
-using BS = Infragistics.Documents.Excel.Serialization.XLSX.XlsxReferenceStyle;
 
 namespace Infragistics.Documents.Excel.Serialization.XLSX.SML2009
 {

@@ -6,7 +6,6 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.SML2009
 	using Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
 	using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
 	using Excel = Infragistics.Documents.OfficeOpenXml.Excel;
-	using Drawing = Infragistics.Documents.OfficeOpenXml.Drawing;
 
 	//**********************************************
 	// CT_SlicerCacheDefinition  ValueType: null

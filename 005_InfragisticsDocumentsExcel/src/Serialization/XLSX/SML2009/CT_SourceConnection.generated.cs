@@ -4,7 +4,6 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.SML2009
 
 	using Infragistics.Documents.OfficeOpenXml;
 	using Infragistics.Documents.OfficeOpenXml.Core;
-	using Infragistics.Documents.OfficeOpenXml.Core.Datatypes;
 	using Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
 	using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
 

@@ -2,11 +2,8 @@ using System;
 using System.Collections.Generic;
 using Infragistics.Documents.Excel.Serialization.Excel2007;
 using Infragistics.Documents.OfficeOpenXml.Core;
-using Infragistics.Documents.OfficeOpenXml.Core.MarkupProcessors;
-using Infragistics.Documents.OfficeOpenXml.Core.MarkupProcessors.Excel;
 using Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
-using IOCompression = Infragistics.Documents.Compression;
 
 namespace Infragistics.Documents.Excel.Serialization.XLSX.SML2009
 {

@@ -3,7 +3,6 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.SML2009 {
     using Infragistics.Documents.Excel.Serialization.XLSX.SML;
     using Infragistics.Documents.OfficeOpenXml.Core;
     using Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
-    using Infragistics.Documents.OfficeOpenXml.Core.Namespaces;
     using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
     using Infragistics.Documents.OfficeOpenXml.Excel;
 

@@ -185,7 +185,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 		/// Reads a line's end points and pen; missing coordinates default to 0, and a child Pen
 		/// element overrides the compact Pen attribute.
 		/// </summary>
-		private void LoadLine(Report.Shapes.ILine line)
+		private void LoadLine(Infragistics.Documents.Reports.Report.Shapes.ILine line)
 		{
 			line.X1 = GetAttribute("X1", 0f);
 			line.Y1 = GetAttribute("Y1", 0f);
@@ -381,7 +381,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			//	'optional' properties are null but that's not expected when an object is created Inline!
 			//
 
-			Report.List.Bullets b = GetListBullets("Bullets", repository);
+			Infragistics.Documents.Reports.Report.List.Bullets b = GetListBullets("Bullets", repository);
 			Borders Borders = GetBorders("Borders", repository);
 			Margins Margins = GetMargins("Margins", repository);
 			Paddings Paddings = GetPaddings("Paddings", repository);
@@ -786,7 +786,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			// Precheck if any properties are set - after deserialization from XML string all 
 			//	'optional' properties are null but that's not expected when an object is created Inline!
 			//
-			Report.List.Bullets b = GetListBullets("Bullets", repository);
+			Infragistics.Documents.Reports.Report.List.Bullets b = GetListBullets("Bullets", repository);
 			Borders Borders = GetBorders("Borders", repository);
 			Margins Margins = GetMargins("Margins", repository);
 			Paddings Paddings = GetPaddings("Paddings", repository);

@@ -1076,7 +1076,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                 // The stream is rewound because writing left its position at the end. Without
                 // this, the inflate step would find no data to read.
                 resource.Position = 0;
-                resource = FlateCompressor.Inflate(resource);
+                resource = Utils.FlateCompressor.Inflate(resource);
             }
 
             // ToArray copies the whole stream regardless of its position. The stored bytes are the

@@ -580,7 +580,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 
 			// The Tabs object is stored in the collection by reference, so the other LoadTextTabs
 			// overload modifies this same instance.
-			Tabs tabs = (Tabs)properties.GetValue(category, null); if (tabs == null) { tabs = new Tabs(); } properties.SetValue(category, tabs); 
+			Tabs tabs = (Tabs)properties.GetValue(category, (object)null); if (tabs == null) { tabs = new Tabs(); } properties.SetValue(category, tabs); 
 
 			// The first value sets the default tab offset and an optional second value names its
 			// leader; further values are ignored.
@@ -597,7 +597,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 
 			// A new Tabs is stored only once some attribute sets it or when reading the nested
 			// element, so a missing group stays null and the pattern keeps its own tabs.
-			Tabs tabs = (Tabs)properties.GetValue(category, null); if (tabs == null) { tabs = new Tabs(); }
+			Tabs tabs = (Tabs)properties.GetValue(category, (object)null); if (tabs == null) { tabs = new Tabs(); }
 
 			if (this.ContainsAttribute(path + "Offset")) { tabs.Default.Offset = this.GetAttribute(path + "Offset", tabs.Default.Offset); properties.SetValue(category, tabs); }
 			if (this.ContainsAttribute(path + "Leader")) { tabs.Default.Leader = (LeaderFormat)Enum.Parse(typeof(LeaderFormat), this.GetAttribute(path + "Leader", tabs.Default.Leader.ToString()), false); properties.SetValue(category, tabs); }

@@ -290,12 +290,12 @@ namespace Infragistics.Documents.Reports.Report.IO.XML {
 			// Lines="Default" assigns fresh Lines and skips the compact form. Dotted or child
 			// Lines entries still override it.
 			if (ContainsAttribute("Lines", "Default")) {
-				node.Lines = new Report.Tree.Lines();
+				node.Lines = new Infragistics.Documents.Reports.Report.Tree.Lines();
 			} else {
 				LoadTreeLines("Lines", properties, Utils.Converter.Split(GetAttribute("Lines", null)));
 			}
 			LoadTreeLines("Lines", "Lines", properties);
-			Report.Tree.Lines lines;
+			Infragistics.Documents.Reports.Report.Tree.Lines lines;
 			if (!_reader.IsEmptyElement) {
 				bool process = true;
 				while (process) {
@@ -335,7 +335,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML {
 			PropertyCollection properties = new PropertyCollection();
 			LoadTreeLines("Lines", properties, Utils.Converter.Split(GetAttribute("Lines", null)));
 			LoadTreeLines("Lines", "Lines", properties);
-			Report.Tree.Lines lines;
+			Infragistics.Documents.Reports.Report.Tree.Lines lines;
 			if (!_reader.IsEmptyElement) {
 				bool process = true;
 				while (process) {

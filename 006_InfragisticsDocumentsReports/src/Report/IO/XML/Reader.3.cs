@@ -14,10 +14,6 @@ using Infragistics.Documents.Reports.Report.Index;
 using Infragistics.Documents.Reports.Report.Section;
 using ShortStyleHashKey = Infragistics.Documents.Reports.Report.Text.ShortStyleHashKey;
 
-using LinearAxis = Infragistics.Documents.Reports.Report.Chart.LinearAxis;
-using CategoryAxis = Infragistics.Documents.Reports.Report.Chart.CategoryAxis;
-using ClusteredBarChart = Infragistics.Documents.Reports.Report.Chart.ClusteredBarChart;
-using StackedBarChart = Infragistics.Documents.Reports.Report.Chart.StackedBarChart;
 
 
 namespace Infragistics.Documents.Reports.Report.IO.XML

@@ -53,7 +53,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 		/// <summary>
 		/// Returns null unless at least one indent key exists. Missing sides then default to 0.
 		/// </summary>
-		private static Indents GetTextIndents(string category, PropertyCollection properties)
+		private static Text.Indents GetTextIndents(string category, PropertyCollection properties)
 		{
 			category += ".";
 			if (properties.ContainsKey(category + "First") || properties.ContainsKey(category + "Left") || properties.ContainsKey(category + "Right"))
@@ -61,7 +61,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 				float first = properties.GetValue(category + "First", 0f);
 				float left = properties.GetValue(category + "Left", 0f);
 				float right = properties.GetValue(category + "Right", 0f);
-				return new Indents(first, left, right);
+				return new Text.Indents(first, left, right);
 			}
 			else
 			{
@@ -352,12 +352,12 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 
 		private void LoadBackground(string category, PropertyCollection properties, string[] values)
 		{
-			Reader.LoadBrush(category, properties, values);
+			LoadBrush(category, properties, values);
 		}
 
 		private void LoadBackground(string category, string path, PropertyCollection properties)
 		{
-			Reader.LoadBrush(category, path, properties);
+			LoadBrush(category, path, properties);
 		}
 
 		/// <summary>
@@ -375,8 +375,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			PropertyCollection properties = new PropertyCollection();
 			Reader.LoadAlignment("Alignment", properties, Utils.Converter.Split(this.GetAttribute("Alignment", null)));
 			this.LoadAlignment("Alignment", "Alignment", properties);
-			Reader.LoadBorders("Borders", properties, Utils.Converter.Split(this.GetAttribute("Borders", null)));
-			Reader.LoadBorders("Borders", "Borders", properties);
+			LoadBorders("Borders", properties, Utils.Converter.Split(this.GetAttribute("Borders", null)));
+			LoadBorders("Borders", "Borders", properties);
 			Reader.LoadMargins("Margins", properties, Utils.Converter.Split(this.GetAttribute("Margins", null)));
 			this.LoadMargins("Margins", "Margins", properties);
 			Reader.LoadPaddings("Paddings", properties, Utils.Converter.Split(this.GetAttribute("Paddings", null)));
@@ -423,7 +423,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 										break;
 
 									case 6:
-										Reader.LoadBorders("Borders", "", properties);
+										LoadBorders("Borders", "", properties);
 										break;
 
 									case 7:
@@ -582,10 +582,10 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			// object's existing default rather than clearing it. Returning early on truncated
 			// input skips this step entirely.
 			ContentAlignment contentAlignment = Reader.GetContentAlignment("Alignment", properties);
-			Borders borders = Reader.GetBorders("Borders", properties);
+			Borders borders = GetBorders("Borders", properties);
 			Margins margins = Reader.GetMargins("Margins", properties);
 			Paddings paddings = Reader.GetPaddings("Paddings", properties);
-			Background background = Reader.GetBackground("Background", properties);
+			Background background = GetBackground("Background", properties);
 			if (contentAlignment != null)
 			{
 				band.Alignment = contentAlignment;
@@ -622,8 +622,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			PropertyCollection properties = new PropertyCollection();
 			Reader.LoadAlignment("Alignment", properties, Utils.Converter.Split(this.GetAttribute("Alignment", null)));
 			this.LoadAlignment("Alignment", "Alignment", properties);
-			Reader.LoadBorders("Borders", properties, Utils.Converter.Split(this.GetAttribute("Borders", null)));
-			Reader.LoadBorders("Borders", "Borders", properties);
+			LoadBorders("Borders", properties, Utils.Converter.Split(this.GetAttribute("Borders", null)));
+			LoadBorders("Borders", "Borders", properties);
 			Reader.LoadMargins("Margins", properties, Utils.Converter.Split(this.GetAttribute("Margins", null)));
 			this.LoadMargins("Margins", "Margins", properties);
 			Reader.LoadPaddings("Paddings", properties, Utils.Converter.Split(this.GetAttribute("Paddings", null)));
@@ -652,7 +652,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 										break;
 
 									case 3:
-										Reader.LoadBorders("Borders", "", properties);
+										LoadBorders("Borders", "", properties);
 										break;
 
 									case 4:
@@ -775,10 +775,10 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 				}
 			}
 			ContentAlignment contentAlignment = Reader.GetContentAlignment("Alignment", properties);
-			Borders borders = Reader.GetBorders("Borders", properties);
+			Borders borders = GetBorders("Borders", properties);
 			Margins margins = Reader.GetMargins("Margins", properties);
 			Paddings paddings = Reader.GetPaddings("Paddings", properties);
-			Background background = Reader.GetBackground("Background", properties);
+			Background background = GetBackground("Background", properties);
 			if (contentAlignment != null)
 			{
 				divider.Alignment = contentAlignment;
@@ -813,8 +813,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			PropertyCollection properties = new PropertyCollection();
 			Reader.LoadAlignment("Alignment", properties, Utils.Converter.Split(this.GetAttribute("Alignment", null)));
 			this.LoadAlignment("Alignment", "Alignment", properties);
-			Reader.LoadBorders("Borders", properties, Utils.Converter.Split(this.GetAttribute("Borders", null)));
-			Reader.LoadBorders("Borders", "Borders", properties);
+			LoadBorders("Borders", properties, Utils.Converter.Split(this.GetAttribute("Borders", null)));
+			LoadBorders("Borders", "Borders", properties);
 			Reader.LoadMargins("Margins", properties, Utils.Converter.Split(this.GetAttribute("Margins", null)));
 			this.LoadMargins("Margins", "Margins", properties);
 			Reader.LoadPaddings("Paddings", properties, Utils.Converter.Split(this.GetAttribute("Paddings", null)));
@@ -843,7 +843,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 										break;
 
 									case 3:
-										Reader.LoadBorders("Borders", "", properties);
+										LoadBorders("Borders", "", properties);
 										break;
 
 									case 4:
@@ -966,10 +966,10 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 				}
 			}
 			ContentAlignment contentAlignment = Reader.GetContentAlignment("Alignment", properties);
-			Borders borders = Reader.GetBorders("Borders", properties);
+			Borders borders = GetBorders("Borders", properties);
 			Margins margins = Reader.GetMargins("Margins", properties);
 			Paddings paddings = Reader.GetPaddings("Paddings", properties);
-			Background background = Reader.GetBackground("Background", properties);
+			Background background = GetBackground("Background", properties);
 			if (contentAlignment != null)
 			{
 				footer.Alignment = contentAlignment;
@@ -1004,8 +1004,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			PropertyCollection properties = new PropertyCollection();
 			Reader.LoadAlignment("Alignment", properties, Utils.Converter.Split(this.GetAttribute("Alignment", null)));
 			this.LoadAlignment("Alignment", "Alignment", properties);
-			Reader.LoadBorders("Borders", properties, Utils.Converter.Split(this.GetAttribute("Borders", null)));
-			Reader.LoadBorders("Borders", "Borders", properties);
+			LoadBorders("Borders", properties, Utils.Converter.Split(this.GetAttribute("Borders", null)));
+			LoadBorders("Borders", "Borders", properties);
 			Reader.LoadMargins("Margins", properties, Utils.Converter.Split(this.GetAttribute("Margins", null)));
 			this.LoadMargins("Margins", "Margins", properties);
 			Reader.LoadPaddings("Paddings", properties, Utils.Converter.Split(this.GetAttribute("Paddings", null)));
@@ -1034,7 +1034,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 										break;
 
 									case 3:
-										Reader.LoadBorders("Borders", "", properties);
+										LoadBorders("Borders", "", properties);
 										break;
 
 									case 4:
@@ -1157,10 +1157,10 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 				}
 			}
 			ContentAlignment contentAlignment = Reader.GetContentAlignment("Alignment", properties);
-			Borders borders = Reader.GetBorders("Borders", properties);
+			Borders borders = GetBorders("Borders", properties);
 			Margins margins = Reader.GetMargins("Margins", properties);
 			Paddings paddings = Reader.GetPaddings("Paddings", properties);
-			Background background = Reader.GetBackground("Background", properties);
+			Background background = GetBackground("Background", properties);
 			if (contentAlignment != null)
 			{
 				header.Alignment = contentAlignment;

@@ -494,7 +494,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML {
                       float height = GetAttribute("Height", Converter.PixelsToPoints(image.Height));
                       // With no TransparentColor the colour is null, and Alpha defaults to 1,
                       // which means fully opaque.
-                      Color tcolor = GetAttribute<Color>("TransparentColor", null);
+                      Color tcolor = GetAttribute("TransparentColor", (Color)null);
                       float alpha = GetAttribute("Alpha", 1.0f);
                       ((IGraphics)canvas).DrawImage(image, x, y, width, height, tcolor, alpha);
                     }

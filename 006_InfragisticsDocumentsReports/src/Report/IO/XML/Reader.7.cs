@@ -15,6 +15,7 @@ using Infragistics.Documents.Reports.Utils;
 
 
 namespace Infragistics.Documents.Reports.Report.IO.XML{
+	using Font = Infragistics.Documents.Reports.Graphics.Font;
 	using Image = Infragistics.Documents.Reports.Graphics.Image;
 	using Metafile = Infragistics.Documents.Reports.Graphics.Metafile;
 	internal partial class Reader {
@@ -158,7 +159,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML{
 								case 4: {
 									string Source = this.GetAttribute("Source", (string)null);
 									ImageConverter converter = LoadImageConverter(Converter.Split(this.GetAttribute("Converter", (string)null)));
-									ImageCompressor compressor = this.LoadImageCompressor(Converter.Split(this.GetAttribute("Compressor", (string)null)) );
+									ImageCompressor compressor = LoadImageCompressor(Converter.Split(this.GetAttribute("Compressor", (string)null)) );
 
 									Image image = this.GetImage(Source, converter, compressor);
 
@@ -314,7 +315,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML{
 			flow.KeepSolid = this.GetAttribute("KeepSolid", flow.KeepSolid);
 
 			PropertyCollection properties = new PropertyCollection();
-			this.LoadAlignment("Alignment", properties, Converter.Split(this.GetAttribute("Alignment", (string)null)));
+			LoadAlignment("Alignment", properties, Converter.Split(this.GetAttribute("Alignment", (string)null)));
 			this.LoadAlignment("Alignment", "Alignment", properties);
 			// A Borders value of "Default" resets the borders to a fresh instance instead of
 			// parsing it. Margins, paddings and background given as "Default" are simply not
@@ -323,10 +324,10 @@ namespace Infragistics.Documents.Reports.Report.IO.XML{
 				this.LoadBorders("Borders", properties, Converter.Split(this.GetAttribute("Borders", (string)null)));
 			} else { flow.Borders = new Borders(); }
 			if(!this.ContainsAttribute("Margins", "Default")) {
-				this.LoadMargins("Margins", properties, Converter.Split(this.GetAttribute("Margins", (string)null)));
+				LoadMargins("Margins", properties, Converter.Split(this.GetAttribute("Margins", (string)null)));
 			}
 			if(!this.ContainsAttribute("Paddings", "Default")) {
-				this.LoadPaddings("Paddings", properties, Converter.Split(this.GetAttribute("Paddings", (string)null)));
+				LoadPaddings("Paddings", properties, Converter.Split(this.GetAttribute("Paddings", (string)null)));
 			}
 			if(!this.ContainsAttribute("Background", "Default")) {
 				this.LoadBackground("Background", properties, Converter.Split(this.GetAttribute("Background", (string)null)));
@@ -389,7 +390,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML{
 									case 15: {
 										string Source = this.GetAttribute("Source", (string)null);
 										ImageConverter converter = LoadImageConverter(Converter.Split(GetAttribute("Converter", (string)null)));
-										ImageCompressor compressor = this.LoadImageCompressor(Converter.Split(GetAttribute("Compressor", (string)null)));
+										ImageCompressor compressor = LoadImageCompressor(Converter.Split(GetAttribute("Compressor", (string)null)));
 
 										Image image = this.GetImage(Source, converter, compressor);
 
@@ -449,10 +450,10 @@ namespace Infragistics.Documents.Reports.Report.IO.XML{
 
 			// A Get call yields null when nothing was specified. The null checks then keep
 			// whatever the pattern or the constructor set.
-			ContentAlignment alignment = this.GetContentAlignment("Alignment", properties);
+			ContentAlignment alignment = GetContentAlignment("Alignment", properties);
 			Borders borders = this.GetBorders("Borders", properties);
-			Margins margins = this.GetMargins("Margins", properties);
-			Paddings paddings = this.GetPaddings("Paddings", properties);
+			Margins margins = GetMargins("Margins", properties);
+			Paddings paddings = GetPaddings("Paddings", properties);
 			Background background = this.GetBackground("Background", properties);
 
 			if(alignment != null) { flow.Alignment = alignment; }
@@ -471,16 +472,16 @@ namespace Infragistics.Documents.Reports.Report.IO.XML{
 			column.Width = LoadWidth(column.Width);
 
 			PropertyCollection properties = new PropertyCollection();
-			this.LoadAlignment("Alignment", properties, Converter.Split(this.GetAttribute("Alignment", (string)null)));
+			LoadAlignment("Alignment", properties, Converter.Split(this.GetAttribute("Alignment", (string)null)));
 			this.LoadAlignment("Alignment", "Alignment", properties);
 			if(!this.ContainsAttribute("Borders", "Default")) {
 				this.LoadBorders("Borders", properties, Converter.Split(this.GetAttribute("Borders", (string)null)));
 			}
 			if(!this.ContainsAttribute("Margins", "Default")) {
-				this.LoadMargins("Margins", properties, Converter.Split(this.GetAttribute("Margins", (string)null)));
+				LoadMargins("Margins", properties, Converter.Split(this.GetAttribute("Margins", (string)null)));
 			}
 			if(!this.ContainsAttribute("Paddings", "Default")) {
-				this.LoadPaddings("Paddings", properties, Converter.Split(this.GetAttribute("Paddings", (string)null)));
+				LoadPaddings("Paddings", properties, Converter.Split(this.GetAttribute("Paddings", (string)null)));
 			}
 			if(!this.ContainsAttribute("Background", "Default")) {
 				this.LoadBackground("Background", properties, Converter.Split(this.GetAttribute("Background", (string)null)));
@@ -519,10 +520,10 @@ namespace Infragistics.Documents.Reports.Report.IO.XML{
 				}
 			}
 
-			ContentAlignment alignment = this.GetContentAlignment("Alignment", properties);
+			ContentAlignment alignment = GetContentAlignment("Alignment", properties);
 			Borders borders = this.GetBorders("Borders", properties);
-			Margins margins = this.GetMargins("Margins", properties);
-			Paddings paddings = this.GetPaddings("Paddings", properties);
+			Margins margins = GetMargins("Margins", properties);
+			Paddings paddings = GetPaddings("Paddings", properties);
 			Background background = this.GetBackground("Background", properties);
 
 			if(alignment != null) { column.Alignment = alignment; }
@@ -539,13 +540,13 @@ namespace Infragistics.Documents.Reports.Report.IO.XML{
 		/// </summary>
 		private void LoadFlowColumnPattern(ColumnPattern column) {
 			PropertyCollection properties = new PropertyCollection();
-			this.LoadAlignment("Alignment", properties, Converter.Split(this.GetAttribute("Alignment", (string)null)));
+			LoadAlignment("Alignment", properties, Converter.Split(this.GetAttribute("Alignment", (string)null)));
 			this.LoadAlignment("Alignment", "Alignment", properties);
 			this.LoadBorders("Borders", properties, Converter.Split(this.GetAttribute("Borders", (string)null)));
 			this.LoadBorders("Borders", "Borders", properties);
-			this.LoadMargins("Margins", properties, Converter.Split(this.GetAttribute("Margins", (string)null)));
+			LoadMargins("Margins", properties, Converter.Split(this.GetAttribute("Margins", (string)null)));
 			this.LoadMargins("Margins", "Margins", properties);
-			this.LoadPaddings("Paddings", properties, Converter.Split(this.GetAttribute("Paddings", (string)null)));
+			LoadPaddings("Paddings", properties, Converter.Split(this.GetAttribute("Paddings", (string)null)));
 			this.LoadPaddings("Paddings", "Paddings", properties);
 			this.LoadBackground("Background", properties, Converter.Split(this.GetAttribute("Background", (string)null)));
 			this.LoadBackground("Background", "Background", properties);
@@ -579,10 +580,10 @@ namespace Infragistics.Documents.Reports.Report.IO.XML{
 				}
 			}
 
-			ContentAlignment alignment = this.GetContentAlignment("Alignment", properties);
+			ContentAlignment alignment = GetContentAlignment("Alignment", properties);
 			Borders borders = this.GetBorders("Borders", properties);
-			Margins margins = this.GetMargins("Margins", properties);
-			Paddings paddings = this.GetPaddings("Paddings", properties);
+			Margins margins = GetMargins("Margins", properties);
+			Paddings paddings = GetPaddings("Paddings", properties);
 			Background background = this.GetBackground("Background", properties);
 
 			if(alignment != null) { column.Alignment = alignment; }
@@ -601,13 +602,13 @@ namespace Infragistics.Documents.Reports.Report.IO.XML{
 
 			PropertyCollection properties = new PropertyCollection();
 
-			this.LoadAlignment("Alignment", properties, Converter.Split(this.GetAttribute("Alignment", (string)null)));
+			LoadAlignment("Alignment", properties, Converter.Split(this.GetAttribute("Alignment", (string)null)));
 			this.LoadAlignment("Alignment", "Alignment", properties);
 			this.LoadBorders("Borders", properties, Converter.Split(this.GetAttribute("Borders", (string)null)));
 			this.LoadBorders("Borders", "Borders", properties);
-			this.LoadMargins("Margins", properties, Converter.Split(this.GetAttribute("Margins", (string)null)));
+			LoadMargins("Margins", properties, Converter.Split(this.GetAttribute("Margins", (string)null)));
 			this.LoadMargins("Margins", "Margins", properties);
-			this.LoadPaddings("Paddings", properties, Converter.Split(this.GetAttribute("Paddings", (string)null)));
+			LoadPaddings("Paddings", properties, Converter.Split(this.GetAttribute("Paddings", (string)null)));
 			this.LoadPaddings("Paddings", "Paddings", properties);
 			this.LoadBackground("Background", properties, Converter.Split(this.GetAttribute("Background", (string)null)));
 			this.LoadBackground("Background", "Background", properties);
@@ -645,10 +646,10 @@ namespace Infragistics.Documents.Reports.Report.IO.XML{
 				}
 			}
 
-			ContentAlignment alignment = this.GetContentAlignment("Alignment", properties);
+			ContentAlignment alignment = GetContentAlignment("Alignment", properties);
 			Borders borders = this.GetBorders("Borders", properties);
-			Margins margins = this.GetMargins("Margins", properties);
-			Paddings paddings = this.GetPaddings("Paddings", properties);
+			Margins margins = GetMargins("Margins", properties);
+			Paddings paddings = GetPaddings("Paddings", properties);
 			Background background = this.GetBackground("Background", properties);
 
 			if(alignment != null) { pattern.Alignment = alignment; }

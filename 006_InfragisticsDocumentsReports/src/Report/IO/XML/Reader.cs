@@ -12,8 +12,6 @@ namespace Infragistics.Documents.Reports.Report.IO.XML {
 	using Infragistics.Documents.Reports.Report.Flow;
 	using Infragistics.Documents.Reports.Report.List;
 	using Infragistics.Documents.Reports.Report.Tree;
-	using IG_BIN = Infragistics.Documents.Reports.IO.IGPPBin;
-	using IG_XML = Infragistics.Documents.Reports.IO.IGPPXml;
 	using System.Security.Cryptography;
 	using System.Xml;
 
@@ -41,14 +39,14 @@ namespace Infragistics.Documents.Reports.Report.IO.XML {
 		Dictionary<string, Color> _linkedColors;
 		Dictionary<string, Pen> _linkedPens;
 		Dictionary<string, Brush> _linkedBrushes;
-		Dictionary<string, Graphics.Font> _linkedFonts;
+		Dictionary<string, Infragistics.Documents.Reports.Graphics.Font> _linkedFonts;
 		/// <summary>
 		/// These tables are keyed by value keys (style, font, colour, pen and image keys) instead
 		/// of names. Two entries with equal keys map to one shared object rather than two separate
 		/// ones.
 		/// </summary>
 		Dictionary<ShortStyleHashKey, Style> _inlineStyles;
-		Dictionary<FontHashKey, Graphics.Font> _fonts;
+		Dictionary<FontHashKey, Infragistics.Documents.Reports.Graphics.Font> _fonts;
 		/// <summary>
 		/// Brushes are keyed by Color alone, so a lookup here can only match on colour.
 		/// </summary>

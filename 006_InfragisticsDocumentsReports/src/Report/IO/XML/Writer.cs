@@ -139,7 +139,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 		/// </summary>
 		private static bool CheckDefault(TextAlignment alignment)
 		{
-			if (alignment.Horizontal == HorizontalAlignment.Left	&&
+			if (alignment.Horizontal == Alignment.Left	&&
 				alignment.Vertical == Alignment.Top)
 				return true;
 
@@ -182,13 +182,13 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 
 		#region Bullets
 		/// <summary>
-		/// Default bullets are type None with template "{0})". SaveListBullets also accepts "{0}."
+		/// Default bullets are type BlackCircle with template "{0})". SaveListBullets also accepts "{0}."
 		/// as the template for Decimal, so a Decimal list never passes this check and always writes
 		/// its Type.
 		/// </summary>
 		private static bool CheckDefault(List.Bullets bullets)
 		{
-			if (bullets.Type == BulletType.None                  &&
+			if (bullets.Type == BulletType.BlackCircle                  &&
 				bullets.Style == Text.Text.DefaultStyle          &&
 				bullets.Template == "{0})"                       &&
 				bullets.Glyph == 0                               &&
@@ -217,7 +217,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 		#region ContentAlignment
 		private static bool CheckDefault(ContentAlignment alignment)
 		{
-			if (alignment.Horizontal == HorizontalAlignment.Left	&&
+			if (alignment.Horizontal == Alignment.Left	&&
 				alignment.Vertical == Alignment.Top)
 				return true;
 
@@ -372,7 +372,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 
 				// A non-solid style forces the width to be written as well, because the values are
 				// positional and the style is the third item.
-				if (pen.Style != Graphics.PenStyle.Solid)
+				if (pen.Style != Graphics.DashStyle.Solid)
 				{
 					result += ", " + pen.Width.ToString(Converter.NumberFormatInfo);
 					result += ", " + pen.Style.ToString();
@@ -429,7 +429,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			}
 			else
 			{
-				if (alignment.Horizontal == HorizontalAlignment.Left)
+				if (alignment.Horizontal == Alignment.Left)
 				{
 					value = alignment.Vertical.ToString();
 				}
@@ -1001,11 +1001,11 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 		/// The Encryptor block is written only when an owner or user password is set, or when the
 		/// permissions are restricted. Unrestricted documents with no passwords leave it out.
 		/// </summary>
-		private void SaveEncryptor(PDF.IEncryptor encryptor)
+		private void SaveEncryptor(Preferences.PDF.IEncryptor encryptor)
 		{
 			if (encryptor.Password.Owner  != null ||
 				encryptor.Password.User   != null ||
-				((PDF.Permissions)encryptor.Permissions).Restricted())
+				((Preferences.PDF.Permissions)encryptor.Permissions).Restricted())
 			{
 				_writer.WriteStartElement("Encryptor");
 
@@ -1500,7 +1500,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			_writer.WriteEndElement();
 		}
 
-		private void SaveInfo(PDF.IPdfInfo info)
+		private void SaveInfo(Preferences.PDF.IPdfInfo info)
 		{
 			_writer.WriteStartElement("Info");
 
@@ -1510,7 +1510,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			_writer.WriteEndElement();
 		}
 
-		private void SaveInfo(XPS.IXpsInfo info)
+		private void SaveInfo(Preferences.XPS.IXpsInfo info)
 		{
 			_writer.WriteStartElement("Info");
 
@@ -1573,7 +1573,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 		{
 			_writer.WriteStartElement(tag);
 
-			if (bullets.Type != BulletType.None)
+			if (bullets.Type != BulletType.BlackCircle)
 				SetAttribute("Type", bullets.Type.ToString());
 			SetAttribute("Style", bullets.Style);
 			if ((bullets.Type == BulletType.Decimal) && (bullets.Template != "{0}."))
@@ -1774,7 +1774,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 		#endregion //SavePageSizeAsAttribute
 
 		#region SavePassword
-		private void SavePassword(PDF.IPassword password)
+		private void SavePassword(Preferences.PDF.IPassword password)
 		{
 			_writer.WriteStartElement("Password");
 
@@ -1797,7 +1797,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 
 			SetAttribute("Id", "Text" + id.ToString());
 			SetAttribute("Style", pattern.Style);
-			if (pattern.Heading != HeadingType.None)
+			if (pattern.Heading != TextHeading.Normal)
 				SetAttribute("Heading", pattern.Heading.ToString());
 			if (pattern.Interval != 0)
 				SetAttribute("Interval", pattern.Interval);
@@ -2036,7 +2036,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 
 			if (pen.Width != 1f)
 				SetAttribute("Width", pen.Width.ToString(Converter.NumberFormatInfo));
-			if (pen.Style != Graphics.PenStyle.Solid)
+			if (pen.Style != Graphics.DashStyle.Solid)
 				SetAttribute("Style", pen.Style.ToString());
 			if (pen.Cap != Graphics.LineCap.Flat)
 				SetAttribute("Cap", pen.Cap.ToString());
@@ -2068,7 +2068,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 
 			if (pen.Width != 1)
 				pattern = 2;
-			if (pen.Style != Graphics.PenStyle.Solid)
+			if (pen.Style != Graphics.DashStyle.Solid)
 				pattern = 3;
 			if (pen.Cap != Graphics.LineCap.Flat)
 				pattern = 4;
@@ -2114,7 +2114,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 		#endregion //SavePen
 
 		#region SavePermissions
-		private void SavePermissions(PDF.IPermissions permissions)
+		private void SavePermissions(Preferences.PDF.IPermissions permissions)
 		{
 			_writer.WriteStartElement("Permissions");
 
@@ -2157,7 +2157,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			_writer.WriteEndElement();
 		}
 
-		private void SavePreferences(PDF.IPdfPreferences preferences)
+		private void SavePreferences(Preferences.PDF.IPdfPreferences preferences)
 		{
 			_writer.WriteStartElement("PDF");
 
@@ -2168,7 +2168,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			_writer.WriteEndElement();
 		}
 
-		private void SavePreferences(XPS.IXpsPreferences preferences)
+		private void SavePreferences(Preferences.XPS.IXpsPreferences preferences)
 		{
 			_writer.WriteStartElement("XPS");
 
@@ -2906,7 +2906,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 		#endregion //SaveVerticalMarginsAsAttribute
 
 		#region SaveViewer
-		private void SaveViewer(PDF.IViewer viewer)
+		private void SaveViewer(Preferences.PDF.IViewer viewer)
 		{
 			_writer.WriteStartElement("Viewer");
 
@@ -3503,7 +3503,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			_section = section;
 			if (section.Flip)
 				SetAttribute("Flip", true);
-            if (section.PageOrientation != PageOrientation.Auto)
+            if (section.PageOrientation != PageOrientation.Portrait)
                 SetAttribute("PageOrientation", section.PageOrientation.ToString());
             SavePageSizeAsAttribute("PageSize", section.PageSize);
             SaveAlignmentAsAttribute("PageAlignment", section.PageAlignmentResolved);
@@ -3558,7 +3558,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			if (decoration.Rear)
 				SetAttribute("Rear", true);
 
-			if (decoration.MasterRange != SectionDecorationMasterRange.Section)
+			if (decoration.MasterRange != MasterRange.All)
 				SetAttribute("MasterRange", decoration.MasterRange.ToString());
 
 			foreach (Section.Range range in decoration.Ranges)
@@ -4008,7 +4008,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
             else
             {
                 SetAttribute("Style", text.StyleResolved);
-                if (text.Heading != HeadingType.None)
+                if (text.Heading != TextHeading.Normal)
                     SetAttribute("Heading", text.Heading.ToString());
                 if (text.Interval != 0)
                     SetAttribute("Interval", text.Interval);

@@ -183,7 +183,7 @@ namespace Infragistics.Documents.Reports.Report.Projection.Text
 					// An image that is not left-aligned is placed against the right edge. With a
 					// scene width of 400, an image width of 100 and a right indent of 20, left
 					// moves by 400 − 100 − 20 = 280.
-					if( imageFrame.Alignment == Infragistics.Documents.Reports.Report.Text.Blocks.UnitAlignment.Left )
+					if( imageFrame.Alignment == Infragistics.Documents.Reports.Report.Text.Blocks.FrameAlignment.Left )
 						left += _text.IndentsResolved.Left;
 					else
 						left = left + _scene.Width - imageFrame.Width - _text.IndentsResolved.Right;

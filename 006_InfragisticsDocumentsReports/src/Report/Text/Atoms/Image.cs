@@ -17,7 +17,7 @@ namespace Infragistics.Documents.Reports.Report.Text.Atoms
         /// </summary>
         private Graphics.Image _value;
         private Size _size;
-        private Indents _indents;
+        private Infragistics.Documents.Reports.Report.Indents _indents;
         private ImageAlignment _alignment;
 
         #endregion Fields
@@ -32,7 +32,7 @@ namespace Infragistics.Documents.Reports.Report.Text.Atoms
         /// <param name="indents">Indents around the image.</param>
         /// <param name="alignment">A alignment of image.</param>
         /// <param name="hyperlink">A target Uri.</param>
-        public Image(Graphics.Image value, Size size, Indents indents, ImageAlignment alignment, Hyperlink hyperlink)
+        public Image(Graphics.Image value, Size size, Infragistics.Documents.Reports.Report.Indents indents, ImageAlignment alignment, Hyperlink hyperlink)
             : base(Text.DefaultStyle, hyperlink)
         {
             // Every value is stored as given; none is validated.
@@ -54,7 +54,7 @@ namespace Infragistics.Documents.Reports.Report.Text.Atoms
         /// <summary>
         /// Gets the indents.
         /// </summary>
-        public Indents Indents => _indents;
+        public Infragistics.Documents.Reports.Report.Indents Indents => _indents;
 
         /// <summary>
         /// Gets the size.

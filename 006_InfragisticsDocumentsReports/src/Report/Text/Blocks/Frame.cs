@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 namespace Infragistics.Documents.Reports.Report.Text.Blocks
 {
+	using Indents = Infragistics.Documents.Reports.Report.Indents;
     #region class Frame
     
     /// <summary>

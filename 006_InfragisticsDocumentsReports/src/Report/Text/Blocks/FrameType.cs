@@ -6,6 +6,7 @@ namespace Infragistics.Documents.Reports.Report.Text.Blocks
 	internal enum FrameType
 	{
 		Char,
-		Image
+		Image,
+		Anchor
 	}
 }

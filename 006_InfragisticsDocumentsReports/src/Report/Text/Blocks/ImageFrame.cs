@@ -3,6 +3,7 @@ using Infragistics.Documents.Reports.Graphics;
 
 namespace Infragistics.Documents.Reports.Report.Text.Blocks
 {
+	using Indents = Infragistics.Documents.Reports.Report.Indents;
     #region class ImageFrame
 
     /// <summary>

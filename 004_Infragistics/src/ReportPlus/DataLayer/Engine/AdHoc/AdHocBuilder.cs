@@ -1,6 +1,5 @@
 using Infragistics.ReportPlus.DashboardModel;
 using Infragistics.ReportPlus.DataLayer.Api;
-using Infragistics.ReportPlus.DataLayer.Engine.Algorithms;
 using Infragistics.ReportPlus.DataLayer.Engine.Util;
 using System;
 
@@ -28,7 +27,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.AdHoc
 			dataSpec.SummarizationSpec.AdHocFields = adfCount;
 			
 			// The builder gets a clone, so its per-level changes do not touch the request spec.
-			DataBuilder dataBuilder = new HierarchyDataBuilder(context, request.RequestContext,
+			HierarchyDataBuilder dataBuilder = new HierarchyDataBuilder(context, request.RequestContext,
 			    dataSpec.SummarizationSpec, (TabularDataSpec)dataSpec.Clone());
 			
 			

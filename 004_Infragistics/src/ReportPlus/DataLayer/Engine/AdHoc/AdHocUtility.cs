@@ -1,5 +1,4 @@
 using Infragistics.ReportPlus.DashboardModel;
-using Infragistics.ReportPlus.DataLayer.Engine.Algorithms;
 using Infragistics.ReportPlus.DataLayer.Engine.Expressions;
 using System;
 

@@ -1,7 +1,6 @@
 using System;
 
 using Infragistics.ReportPlus.DashboardModel;
-using Infragistics.ReportPlus.DataLayer.Api.Internal;
 
 using System.Collections.Generic;
 

@@ -1,6 +1,5 @@
 using Infragistics.ReportPlus.DashboardModel;
 using Infragistics.ReportPlus.DataLayer.Api;
-using Infragistics.ReportPlus.DataLayer.Engine.Query;
 using Infragistics.ReportPlus.DataLayer.Engine.Util;
 using System;
 using System.Collections.Generic;

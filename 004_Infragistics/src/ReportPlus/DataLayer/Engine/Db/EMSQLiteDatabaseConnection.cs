@@ -1,6 +1,5 @@
 using System;
 using System.Data.SQLite;
-using Infragistics.ReportPlus.DataLayer.Engine.Caching;
 using Infragistics.ReportPlus.DataLayer.Api;
 using System.Data.Common;
 using Microsoft.Data.Sqlite;

@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Infragistics.ReportPlus.DataLayer.Engine.common;
 using System.Data.Common;
 using System.IO;
 using Infragistics.ReportPlus.DataLayer.Engine.Pivot;
-using Infragistics.ReportPlus.DataLayer.Engine.common.errors;
 using Infragistics.ReportPlus.DashboardModel;
 
 using System.Data;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Infragistics.ReportPlus.DataLayer.Engine.common.errors;
 
 namespace Infragistics.ReportPlus.DataLayer.Engine.Db
 {

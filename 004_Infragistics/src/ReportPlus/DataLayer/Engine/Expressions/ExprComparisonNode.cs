@@ -81,6 +81,10 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Expressions
             {
                 return s1 == s2;
             }
+            else if (this.Operation == "!=" || this.Operation == "<>")
+            {
+                return s1 != s2;
+            }
             else if (this.Operation == "<")
             {
                 return s1.CompareTo(s2.ToString()) < 0;
@@ -106,6 +110,10 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Expressions
             if (this.Operation == "=" || this.Operation == "==")
             {
                 return NativeDataLayerUtility.CompareDates(d1, d2) == 0;
+            }
+            else if (this.Operation == "!=" || this.Operation == "<>")
+            {
+                return NativeDataLayerUtility.CompareDates(d1, d2) != 0;
             }
             else if (this.Operation == "<")
             {
@@ -141,6 +149,10 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Expressions
             if (this.Operation == "=" || this.Operation == "==")
             {
                 return d1 == d2;
+            }
+            else if (this.Operation == "!=" || this.Operation == "<>")
+            {
+                return d1 != d2;
             }
             else if (this.Operation == "<")
             {

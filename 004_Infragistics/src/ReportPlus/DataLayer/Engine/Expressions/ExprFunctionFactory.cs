@@ -81,13 +81,19 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Expressions
             add("mathandtrig", "sqrt", 1, false, new[] { "number" });
             add("mathandtrig", "trunc", 1, false, new[] { "number" });
 
+            add("dateandtime", "applytimezone", 2, false, new[] { "date", "timeZone" });
             add("dateandtime", "date", 1, false, new[] { "year", "month", "day", "hour", "minute", "second" });
+            add("dateandtime", "datediff", 3, false, new[] { "startDate", "endDate", "unit" });
+            add("dateandtime", "datetimefromunixts", 1, false, new[] { "seconds" });
             add("dateandtime", "datevalue", 1, false, new[] { "text", "format", "locale" });
             add("dateandtime", "day", 1, false, new[] { "date" });
+            add("dateandtime", "endofmonth", 1, false, new[] { "date" });
+            add("dateandtime", "fmonth2", 2, false, new[] { "date", "fiscalMonth" });
             add("dateandtime", "formatdate", 2, false, new[] { "date", "format", "locale" });
             add("dateandtime", "fquarter", 2, false, new[] { "date", "fiscalMonth" });
             add("dateandtime", "fsemester", 2, false, new[] { "date", "fiscalMonth" });
             add("dateandtime", "fyear", 2, false, new[] { "date", "fiscalMonth" });
+            add("dateandtime", "fyear2", 2, false, new[] { "date", "fiscalMonth" });
             add("dateandtime", "hour", 1, false, new[] { "date" });
             add("dateandtime", "millisecond", 1, false, new[] { "date" });
             add("dateandtime", "minute", 1, false, new[] { "date" });
@@ -97,6 +103,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Expressions
             add("dateandtime", "now", 0, false, new string[0]);
             add("dateandtime", "quarter", 1, false, new[] { "date" });
             add("dateandtime", "second", 1, false, new[] { "date" });
+            add("dateandtime", "semester", 1, false, new[] { "date" });
             add("dateandtime", "time", 1, false, new[] { "hour", "minute", "second" });
             add("dateandtime", "today", 0, false, new string[0]);
             add("dateandtime", "weekday", 1, false, new[] { "date" });

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Infragistics.Documents.Report.Serialization;
 using Infragistics.ReportPlus.DashboardModel;
 using Infragistics.ReportPlus.DataLayer.Api;
 

@@ -1,6 +1,4 @@
 using System;
-using Infragistics.Documents.Report.Serialization;
-using Infragistics.Documents.Report.Utility;
 
 namespace Infragistics.ReportPlus.DataLayer.Engine.ML
 {

@@ -10,7 +10,6 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Pivot {
 
 using System.Collections.Generic;
 using System.Text;
-using Infragistics.ReportPlus.DataLayer.Engine.Data;
 using Infragistics.ReportPlus.DataLayer.Engine.Util;
 
 public class PivotTableBuilder

@@ -1,4 +1,3 @@
-using Infragistics.ReportPlus.DataLayer.Engine.Algorithms;
 using System.Collections.Generic;
 
 using Infragistics.ReportPlus.DataLayer.Api;

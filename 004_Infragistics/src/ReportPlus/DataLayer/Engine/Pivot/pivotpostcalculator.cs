@@ -43,7 +43,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Pivot
 			int valueFieldCount = summarization.Values.Count;
 			for (int i = 0; i < rowFieldCount; i++)
 			{
-				SummarizationRowField rowField = summarization.Rows[i];
+				SummarizationDimensionField rowField = summarization.Rows[i];
 				rowFieldsMapping[rowField.FieldName] = i;
 			}
 

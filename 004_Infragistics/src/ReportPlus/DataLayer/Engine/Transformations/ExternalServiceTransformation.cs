@@ -1,8 +1,6 @@
 using Infragistics.ReportPlus.DashboardModel;
 using Infragistics.ReportPlus.DataLayer.Api;
 using Infragistics.ReportPlus.DataLayer.Api.Dataset;
-using Infragistics.ReportPlus.DataLayer.Api.Providers;
-using Infragistics.ReportPlus.DataLayer.Engine.ControlProperties;
 using Infragistics.ReportPlus.DataLayer.Engine.Expressions;
 using Infragistics.ReportPlus.DataLayer.Engine.ML;
 using Infragistics.ReportPlus.DataLayer.Engine.Util;

@@ -1,6 +1,5 @@
 using Infragistics.ReportPlus.DashboardModel;
 using Infragistics.ReportPlus.DataLayer.Api;
-using Infragistics.ReportPlus.DataLayer.Engine.ControlProperties;
 using Infragistics.ReportPlus.DataLayer.Engine.Util;
 using System.Collections.Generic;
 

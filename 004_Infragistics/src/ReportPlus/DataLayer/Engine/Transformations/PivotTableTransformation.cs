@@ -4,9 +4,7 @@ using System.Text;
 using Infragistics.ReportPlus.DashboardModel;
 using Infragistics.ReportPlus.DataLayer.Api;
 using Infragistics.ReportPlus.DataLayer.Engine.Expressions;
-using Infragistics.ReportPlus.DataLayer.Engine.Formatting;
 using Infragistics.ReportPlus.DataLayer.Engine.Pivot;
-using Infragistics.ReportPlus.DataLayer.Engine.QueryGeneration;
 using Infragistics.ReportPlus.DataLayer.Engine.Util;
 
 namespace Infragistics.ReportPlus.DataLayer.Engine.Transformations

@@ -1,6 +1,5 @@
 using Infragistics.ReportPlus.DashboardModel;
 using System.Globalization;
-using Infragistics.ReportPlus.DataLayer.Exporter.XLSX;
 
 namespace Infragistics.ReportPlus.DataLayer.Engine.Transpose {
     /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using Infragistics.ReportPlus.DashboardModel;
-using Infragistics.ReportPlus.DataLayer.Exporter.XLSX;
 
 namespace Infragistics.ReportPlus.DataLayer.Engine.Transpose
 {

@@ -1,4 +1,3 @@
-using Infragistics.ReportPlus.Core.Util;
 
 namespace Infragistics.ReportPlus.DataLayer.Engine.Util
 {

@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using Infragistics.ReportPlus.DashboardModel;
 using Infragistics.ReportPlus.DataLayer.Api;
-using Infragistics.ReportPlus.DataLayer.DataSources;
 
 namespace Infragistics.ReportPlus.DataLayer.Providers.Asset
 {

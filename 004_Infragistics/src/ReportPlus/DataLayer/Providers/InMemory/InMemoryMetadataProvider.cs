@@ -1,5 +1,4 @@
 using Infragistics.ReportPlus.DataLayer.Api;
-using Infragistics.ReportPlus.DataLayer.Api.Text;
 using Infragistics.ReportPlus.DataLayer.Providers.InMemory;
 using Infragistics.ReportPlus.DashboardModel;
 

@@ -4,8 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using Infragistics.ReportPlus.DashboardModel;
-using Infragistics.ReportPlus.DataLayer.Engine.Query;
-using Infragistics.ReportPlus.DataLayer.Utility;
 using System.IO;
 using Infragistics.ReportPlus.DataLayer.Providers.JSON.CfgEditor;
 

@@ -1,18 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Infragistics.ReportPlus.Core;
-using Infragistics.Text.JSON;
 using Infragistics.ReportPlus.DashboardModel;
 using Infragistics.ReportPlus.DataLayer.Engine;
-using Infragistics.ReportPlus.DataLayer.Providers.Excel;
 using Infragistics.ReportPlus.DataLayer.Providers.JSON.CfgEditor;
-using Infragistics.ReportPlus.DataLayer.Tabular;
-using Infragistics.ReportPlus.DataLayer.Engine.Cfg;
-using Infragistics.ReportPlus.DataLayer.Engine.Const;
-using Infragistics.ReportPlus.DataLayer.Engine.Data;
-using Infragistics.ReportPlus.DataLayer.Engine.Data.Expr;
-using Infragistics.ReportPlus.DataLayer.Engine.Tree;
-using Infragistics.ReportPlus.DataLayer.Engine.Properties;
 using Infragistics.ReportPlus.DataLayer.Engine.Util;
 
 

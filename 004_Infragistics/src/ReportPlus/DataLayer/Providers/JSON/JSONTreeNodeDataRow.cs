@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Infragistics.ReportPlus.Core;
 using Infragistics.ReportPlus.DashboardModel;
 using Infragistics.ReportPlus.DataLayer.Providers.JSON.CfgEditor;
 using Infragistics.ReportPlus.DataLayer.Engine;

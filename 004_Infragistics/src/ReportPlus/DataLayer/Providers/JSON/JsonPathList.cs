@@ -1,5 +1,4 @@
 using System;
-using Infragistics.ReportPlus.Core;
 
 namespace Infragistics.ReportPlus.DataLayer.Providers.JSON {
 /// <summary>

@@ -1,5 +1,4 @@
 using System;
-using Infragistics.ReportPlus.Dashboard.Core;
 using Infragistics.ReportPlus.DataLayer.Engine;
 namespace Infragistics.ReportPlus.DataLayer.Providers.JSON
 {

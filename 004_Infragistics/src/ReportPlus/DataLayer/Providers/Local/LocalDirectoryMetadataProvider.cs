@@ -24,7 +24,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.Local {
         folderPath = null;
       } else {
         folderPath = LocalFileUtils.GetPathFromId(request.ParentItem.Id);
-        fullFolderPath = Path.Combine(rootPath, folderPath.Replace('/', '\\'));
+        fullFolderPath = Path.Combine(rootPath, folderPath.Replace('/', Path.DirectorySeparatorChar));
       }
 
       var resultItems = new List<MetadataItem>();

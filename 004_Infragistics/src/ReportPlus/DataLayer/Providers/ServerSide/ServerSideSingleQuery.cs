@@ -2,9 +2,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.ServerSide
 {
 	using DatasetField = Infragistics.ReportPlus.DataLayer.Engine.DatasetField;
 	using Field = Infragistics.ReportPlus.DashboardModel.Field;
-	using IQuery = Infragistics.ReportPlus.DataLayer.Engine.IQuery;
 	using TabularDataSpec = Infragistics.ReportPlus.DashboardModel.TabularDataSpec;
-	using WidgetContext = Infragistics.ReportPlus.DataLayer.Api.WidgetContext;
 
 	/// <summary>
 	/// Carries the widget context, data spec and filters to the storage unchanged. No SQL is built.

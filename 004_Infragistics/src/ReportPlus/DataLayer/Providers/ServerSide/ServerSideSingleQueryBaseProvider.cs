@@ -3,14 +3,10 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.ServerSide
 	using BaseDataProvider = Infragistics.ReportPlus.DataLayer.Providers.BaseDataProvider;
 	using BaseDataSource = Infragistics.ReportPlus.DashboardModel.BaseDataSource;
 	using BaseDataSourceItem = Infragistics.ReportPlus.DashboardModel.BaseDataSourceItem;
-	using DashboardModelUtils = Infragistics.ReportPlus.DashboardModel.Util.DashboardModelUtils;
 	using DbDataset = Infragistics.ReportPlus.DataLayer.Engine.Db.DbDataset;
 	using Field = Infragistics.ReportPlus.DashboardModel.Field;
 	using InMemoryQueryResult = Infragistics.ReportPlus.DataLayer.Engine.InMemoryQueryResult;
-	using NativeDataLayerUtility = Infragistics.ReportPlus.DataLayer.Engine.Util.NativeDataLayerUtility;
-	using ProviderDataRequest = Infragistics.ReportPlus.DataLayer.Api.ProviderDataRequest;
 	using ProviderTotalResults = Infragistics.ReportPlus.DataLayer.Engine.ProviderTotalResults;
-	using ReportPlusError = Infragistics.ReportPlus.DataLayer.Api.ReportPlusError;
 	using SummarizationSpec = Infragistics.ReportPlus.DashboardModel.SummarizationSpec;
 	using SummarizationValueField = Infragistics.ReportPlus.DashboardModel.SummarizationValueField;
 	using TaskHandle = Infragistics.ReportPlus.DataLayer.Api.TaskHandle;
@@ -18,7 +14,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.ServerSide
 	/// <summary>
 	/// Base for providers that compute aggregations and totals on the server in a single request.
 	/// </summary>
-	public abstract class ServerSideSingleQueryBaseProvider : BaseDataProvider, Infragistics.ReportPlus.DataLayer.Api.ITableAggregationDataProvider 
+	public abstract class ServerSideSingleQueryBaseProvider : BaseDataProvider, Infragistics.ReportPlus.DataLayer.ITableAggregationDataProvider 
 	{
 		public abstract TaskHandle LoadDataWithTotals(IDataLayerContext context, ProviderDataRequest request, IDataLoader loader, DataLayerObjectSuccessBlock handler, DataLayerErrorBlock errorHandler);
 

@@ -4,18 +4,13 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.ServerSide
 	using DatasetQuery = Infragistics.ReportPlus.DataLayer.Api.Dataset.DatasetQuery;
 	using DashboardDataType = Infragistics.ReportPlus.DashboardModel.DashboardDataType;
 	using Field = Infragistics.ReportPlus.DashboardModel.Field;
-	using IDataLayerContext = Infragistics.ReportPlus.DataLayer.Api.IDataLayerContext;
-	using IDataLayerRequestContext = Infragistics.ReportPlus.DataLayer.Api.IDataLayerRequestContext;
-	using IQuery = Infragistics.ReportPlus.DataLayer.Engine.IQuery;
-	using ReportPlusError = Infragistics.ReportPlus.DataLayer.Api.ReportPlusError;
-	using SummarizationQueries = Infragistics.ReportPlus.DataLayer.Api.SummarizationQueries;
 	using TabularDataSpec = Infragistics.ReportPlus.DashboardModel.TabularDataSpec;
 	
 	/// <summary>
 	/// Only summarization queries are supported. Other generators report "Not supported" or return
 	/// null without an error.
 	/// </summary>
-	public class ServerSideSingleQueryGenerator : Infragistics.ReportPlus.DataLayer.Engine.IQueryGenerator
+	public class ServerSideSingleQueryGenerator : Infragistics.ReportPlus.DataLayer.IQueryGenerator
 	{
 		public IQuery GenerateDistinctValuesQuery(string fieldName, DashboardDataType fieldType, System.Collections.Generic.List<string> additionalSelectedFields, bool keepOriginalOrdering, int? maxRows, System.Collections.Generic.List<Field> filters, IDataLayerContext dataLayerContext, IDataLayerRequestContext requestContext, DataLayerErrorBlock errorHandler)
 		{
@@ -46,7 +41,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.ServerSide
 			return null;
 		}
 		
-		public Infragistics.ReportPlus.DataLayer.Api.SummarizationQueries GenerateSummarizationQueries(Infragistics.ReportPlus.DataLayer.Api.WidgetContext requestContext, TabularDataSpec dataSpec, System.Collections.Generic.List<Field> filters, bool forceTotalColumn, IDataLayerContext dataLayerContext)
+		public Infragistics.ReportPlus.DataLayer.SummarizationQueries GenerateSummarizationQueries(Infragistics.ReportPlus.DataLayer.WidgetContext requestContext, TabularDataSpec dataSpec, System.Collections.Generic.List<Field> filters, bool forceTotalColumn, IDataLayerContext dataLayerContext)
 		{
 			SummarizationQueries query = new SummarizationQueries();
 			query.SummarizationQuery = new ServerSideSingleQuery(requestContext, dataSpec, filters);

@@ -3,16 +3,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.ServerSide
 	using BaseDataSourceItem = Infragistics.ReportPlus.DashboardModel.BaseDataSourceItem;
 	using DatasetField = Infragistics.ReportPlus.DataLayer.Engine.DatasetField;
 	using Field = Infragistics.ReportPlus.DashboardModel.Field;
-	using IDataset = Infragistics.ReportPlus.DataLayer.Engine.IDataset;
-	using InMemoryDataTable = Infragistics.ReportPlus.DataLayer.Engine.InMemoryDataTable;
 	using InMemoryQueryResult = Infragistics.ReportPlus.DataLayer.Engine.InMemoryQueryResult;
-	using IQuery = Infragistics.ReportPlus.DataLayer.Engine.IQuery;
-	using NativeDataLayerUtility = Infragistics.ReportPlus.DataLayer.Engine.Util.NativeDataLayerUtility;
-	using IQueryGenerator = Infragistics.ReportPlus.DataLayer.Engine.IQueryGenerator;
-	using ProviderDataRequest = Infragistics.ReportPlus.DataLayer.Api.ProviderDataRequest;
-	using ReportPlusError = Infragistics.ReportPlus.DataLayer.Api.ReportPlusError;
-	using RequestContext = Infragistics.ReportPlus.DataLayer.Api.RequestContext;
-	using SortingDirection = Infragistics.ReportPlus.DashboardModel.SortingDirection;
 	using SummarizationSpec = Infragistics.ReportPlus.DashboardModel.SummarizationSpec;
 	using TaskHandle = Infragistics.ReportPlus.DataLayer.Api.TaskHandle;
 	using ProviderTotalResults = Infragistics.ReportPlus.DataLayer.Engine.ProviderTotalResults;
@@ -97,9 +88,9 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.ServerSide
 			foreach (var valueField in summarization.Values) 
 			{
 				// Calculated values have no matching source field, so they are skipped.
-				if (!valueField.IsCalculated && valueField.Sorting != SortingDirection.None) 
+				if (!valueField.IsCalculated && valueField.Sorting != DashboardSortingType.None) 
 				{
-					var field = Infragistics.ReportPlus.DashboardModel.Util.DashboardModelUtils.GetField(fields, valueField.FieldName);
+					var field = Infragistics.ReportPlus.DataLayer.DashboardModelUtils.GetField(fields, valueField.FieldName);
 					if (field != null) 
 					{
 						field.Sorting = valueField.Sorting;

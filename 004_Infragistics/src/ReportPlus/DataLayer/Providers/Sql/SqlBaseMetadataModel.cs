@@ -18,9 +18,9 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.Sql
 
         public static readonly string ServerInstanceItemType = "TYPE-SERVERINSTANCE";
         public static readonly string DatabaseItemType = "TYPE-DATABASE";
-        public static readonly string TableItemType = "TYPE-TABLE";
-        public static readonly string ViewItemType = "TYPE-VIEW";
-        public static readonly string ProcedureItemType = "TYPE-PROC";
+        public const string TableItemType = "TYPE-TABLE";
+        public const string ViewItemType = "TYPE-VIEW";
+        public const string ProcedureItemType = "TYPE-PROC";
         public static readonly string SynonymItemType = "TYPE-SYNONYM";
         public static readonly string FunctionItemType = "TYPE-FUNC";
     }

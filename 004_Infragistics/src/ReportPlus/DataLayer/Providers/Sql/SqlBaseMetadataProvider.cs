@@ -9,7 +9,6 @@ using Infragistics.ReportPlus.DataLayer;
 using Infragistics.ReportPlus.DataLayer.Api;
 using Infragistics.ReportPlus.DataLayer.Engine;
 using Infragistics.ReportPlus.DataLayer.Engine.Util;
-using Infragistics.ReportPlus.DataLayer.Authentication;
 using Infragistics.ReportPlus.DashboardModel;
 
 namespace Infragistics.ReportPlus.DataLayer.Providers.Sql

@@ -1,14 +1,11 @@
 using System;
 using System.Collections.Generic;
 using Infragistics.ReportPlus.DataLayer.Engine.Blending;
-using Infragistics.ReportPlus.DataLayer.Engine.DataModel;
 using Infragistics.ReportPlus.DataLayer.Engine.Transformations;
 using Infragistics.ReportPlus.DataLayer.Engine.Util;
 using Infragistics.ReportPlus.DataLayer.Api;
 using Infragistics.ReportPlus.DataLayer.Engine;
 using Infragistics.ReportPlus.DataLayer.Engine.Db;
-using Infragistics.ReportPlus.DataLayer.Engine.WidgetProcessing;
-using Infragistics.ReportPlus.DataLayer.Engine.Util.Logging;
 using Infragistics.ReportPlus.DashboardModel;
 
 namespace Infragistics.ReportPlus.DataLayer.Providers.Sql {

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using Infragistics.ReportPlus.DataLayer.Engine;
 using Infragistics.ReportPlus.DataLayer.Engine.Blending;
-using Infragistics.ReportPlus.DataLayer.Engine.DataModel;
 using Infragistics.ReportPlus.DataLayer.Engine.Util;
-using Infragistics.ReportPlus.DataLayer.Engine.WidgetProcessing;
 using Infragistics.ReportPlus.DataLayer.Api;
 using Infragistics.ReportPlus.DashboardModel;
 

@@ -3,26 +3,12 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.Unregistered
 	using BaseDataSource = Infragistics.ReportPlus.DashboardModel.BaseDataSource;
 	using BaseDataSourceItem = Infragistics.ReportPlus.DashboardModel.BaseDataSourceItem;
 	using CqlSelectStatementNode = Infragistics.ReportPlus.DataLayer.Providers.Composite.Cql.CqlSelectStatementNode;
-	using Dataset = Infragistics.ReportPlus.DataLayer.Engine.Dataset;
 	using DatasetQuery = Infragistics.ReportPlus.DataLayer.Api.Dataset.DatasetQuery;
 	using Field = Infragistics.ReportPlus.DashboardModel.Field;
-	using IDataset0 = Infragistics.ReportPlus.DataLayer.Engine.IDataset;
 	using IMetadataProvider = Infragistics.ReportPlus.DataLayer.Api.IMetadataProvider;
-	using InMemoryDataTable = Infragistics.ReportPlus.DataLayer.Engine.InMemoryDataTable;
-	using MetadataProviderRequest = Infragistics.ReportPlus.DataLayer.Providers.Utilities.MetadataProviderRequest;
-	using MetadataResult = Infragistics.ReportPlus.DataLayer.Api.MetadataResult;
 	using ProviderTotalResults = Infragistics.ReportPlus.DataLayer.Engine.ProviderTotalResults;
-	using RequestContext = Infragistics.ReportPlus.DataLayer.Api.RequestContext;
-	using SummarizationQueries = Infragistics.ReportPlus.DataLayer.Api.SummarizationQueries;
 	using TabularDataSpec = Infragistics.ReportPlus.DashboardModel.TabularDataSpec;
 	using TaskHandle = Infragistics.ReportPlus.DataLayer.Api.TaskHandle;
-	using WidgetContext = Infragistics.ReportPlus.DataLayer.Api.WidgetContext;
-	using XmlaDataRequest = Infragistics.ReportPlus.DataLayer.Providers.Utilities.XmlaDataRequest;
-	using XmlaFieldDataRequest = Infragistics.ReportPlus.DataLayer.Providers.Utilities.XmlaFieldDataRequest;
-	using XmlaGlobalFilterDataRequest = Infragistics.ReportPlus.DataLayer.Providers.Utilities.XmlaGlobalFilterDataRequest;
-	using XmlaSchemaDatasetRequest = Infragistics.ReportPlus.DataLayer.Providers.Utilities.XmlaSchemaDatasetRequest;
-	using IMetadataService = Infragistics.ReportPlus.DataLayer.Api.Metadata.IMetadataService;
-	using ProviderConfigurationBase = Infragistics.ReportPlus.DataLayer.Api.Provider.ProviderConfigurationBase;
 	
 	/// <summary>
 	/// Stands in for a data source whose provider type is not registered. Every data or
@@ -61,29 +47,29 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.Unregistered
 			return metadataProvider;
 		}
 
-		public override TaskHandle LoadData(IDataLayerContext context, Infragistics.ReportPlus.DataLayer.Api.ProviderDataRequest request, IDataLoader loader, DataLayerSuccessBlock handler, DataLayerErrorBlock errorHandler)
+		public override TaskHandle LoadData(IDataLayerContext context, Infragistics.ReportPlus.DataLayer.ProviderDataRequest request, IDataLoader loader, DataLayerSuccessBlock handler, DataLayerErrorBlock errorHandler)
 		{
 			// Every operation reports through the error handler instead of throwing, and returns
 			// an empty handle so callers proceed in the usual way.
-			errorHandler(new Infragistics.ReportPlus.DataLayer.Api.ReportPlusError(UnregisteredErrorMessage));
+			errorHandler(new Infragistics.ReportPlus.DataLayer.ReportPlusError(UnregisteredErrorMessage));
 			return new TaskHandle();
 		}
 
-		public override TaskHandle LoadDistinctValues(IDataLayerContext context, Infragistics.ReportPlus.DataLayer.Api.ProviderFieldDataRequest request, IDataLoader loader, DataLayerSuccessBlock handler, DataLayerErrorBlock errorHandler)
+		public override TaskHandle LoadDistinctValues(IDataLayerContext context, Infragistics.ReportPlus.DataLayer.ProviderFieldDataRequest request, IDataLoader loader, DataLayerSuccessBlock handler, DataLayerErrorBlock errorHandler)
 		{
-			errorHandler(new Infragistics.ReportPlus.DataLayer.Api.ReportPlusError(UnregisteredErrorMessage));
+			errorHandler(new Infragistics.ReportPlus.DataLayer.ReportPlusError(UnregisteredErrorMessage));
 			return new TaskHandle();
 		}
 
-		public override TaskHandle VerifyConnection(IDataLayerContext context, Infragistics.ReportPlus.DataLayer.Api.ProviderVerifyConnectionRequest request, DataLayerSuccessBlock handler, DataLayerErrorBlock errorHandler)
+		public override TaskHandle VerifyConnection(IDataLayerContext context, Infragistics.ReportPlus.DataLayer.ProviderVerifyConnectionRequest request, DataLayerSuccessBlock handler, DataLayerErrorBlock errorHandler)
 		{
-			errorHandler(new Infragistics.ReportPlus.DataLayer.Api.ReportPlusError(UnregisteredErrorMessage));
+			errorHandler(new Infragistics.ReportPlus.DataLayer.ReportPlusError(UnregisteredErrorMessage));
 			return new TaskHandle();
 		}
 
-		public override TaskHandle VerifyDataSource(IDataLayerContext context, Infragistics.ReportPlus.DataLayer.Api.ProviderVerifyDataSourceRequest request, DataLayerSuccessBlock handler, DataLayerErrorBlock errorHandler)
+		public override TaskHandle VerifyDataSource(IDataLayerContext context, Infragistics.ReportPlus.DataLayer.ProviderVerifyDataSourceRequest request, DataLayerSuccessBlock handler, DataLayerErrorBlock errorHandler)
 		{
-			errorHandler(new Infragistics.ReportPlus.DataLayer.Api.ReportPlusError(UnregisteredErrorMessage));
+			errorHandler(new Infragistics.ReportPlus.DataLayer.ReportPlusError(UnregisteredErrorMessage));
 			return new TaskHandle();
 		}
 
@@ -93,25 +79,25 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.Unregistered
 		/// </summary>
 		public TaskHandle ExecuteFilterQuery(IDataLayerContext context, XmlaFieldDataRequest request, DataLayerDataTableSuccessBlock handler, DataLayerErrorBlock errorHandler)
 		{
-			errorHandler(new Infragistics.ReportPlus.DataLayer.Api.ReportPlusError(UnregisteredErrorMessage));
+			errorHandler(new Infragistics.ReportPlus.DataLayer.ReportPlusError(UnregisteredErrorMessage));
 			return new TaskHandle();
 		}
 
 		public TaskHandle ExecuteGlobalFilterQuery(IDataLayerContext context, XmlaGlobalFilterDataRequest request, DataLayerDataTableSuccessBlock handler, DataLayerErrorBlock errorHandler)
 		{
-			errorHandler(new Infragistics.ReportPlus.DataLayer.Api.ReportPlusError(UnregisteredErrorMessage));
+			errorHandler(new Infragistics.ReportPlus.DataLayer.ReportPlusError(UnregisteredErrorMessage));
 			return new TaskHandle();
 		}
 
 		public TaskHandle ExecuteQuery(IDataLayerContext context, XmlaDataRequest request, DataLayerDataTableSuccessBlock handler, DataLayerErrorBlock errorHandler)
 		{
-			errorHandler(new Infragistics.ReportPlus.DataLayer.Api.ReportPlusError(UnregisteredErrorMessage));
+			errorHandler(new Infragistics.ReportPlus.DataLayer.ReportPlusError(UnregisteredErrorMessage));
 			return new TaskHandle();
 		}
 
 		public TaskHandle GetSchemaDataset(IDataLayerContext context, XmlaSchemaDatasetRequest request, DataLayerListSuccessBlock handler, DataLayerErrorBlock errorHandler)
 		{
-			errorHandler(new Infragistics.ReportPlus.DataLayer.Api.ReportPlusError(UnregisteredErrorMessage));
+			errorHandler(new Infragistics.ReportPlus.DataLayer.ReportPlusError(UnregisteredErrorMessage));
 			return new TaskHandle();
 		}
 	}

@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Infragistics.ReportPlus.Common;
-using Infragistics.ReportPlus.Common.Requests;
-using Infragistics.ReportPlus.Common.SkiaSharp;
 using Infragistics.ReportPlus.DashboardModel;
 using Infragistics.ReportPlus.DataLayer.Api;
 using Infragistics.ReportPlus.DataLayer.Engine.Util;

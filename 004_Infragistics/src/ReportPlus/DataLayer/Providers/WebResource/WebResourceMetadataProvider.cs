@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Infragistics.ReportPlus.Common;
 using Infragistics.ReportPlus.DashboardModel;
 using Infragistics.ReportPlus.DataLayer.Api;
 using Infragistics.ReportPlus.DataLayer.Engine.Util;

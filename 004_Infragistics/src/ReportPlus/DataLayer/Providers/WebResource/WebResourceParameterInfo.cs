@@ -1,4 +1,3 @@
-using Infragistics.ReportPlus.Common;
 using Infragistics.ReportPlus.DataLayer.Api;
 using Infragistics.ReportPlus.DataLayer.Engine.Util;
 

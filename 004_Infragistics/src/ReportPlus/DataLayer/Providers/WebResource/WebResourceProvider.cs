@@ -2,17 +2,10 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.WebResource
 {
 	using BaseDataSource = Infragistics.ReportPlus.DashboardModel.BaseDataSource;
 	using BaseDataSourceItem = Infragistics.ReportPlus.DashboardModel.BaseDataSourceItem;
-	using DatasourceStorage = Infragistics.ReportPlus.DataLayer.Engine.DatasourceStorage;
-	using DictUtil = Infragistics.ReportPlus.DataLayer.Api.DictUtil;
 	using Field = Infragistics.ReportPlus.DashboardModel.Field;
 	using IMetadataProvider = Infragistics.ReportPlus.DataLayer.Api.IMetadataProvider;
-	using MetadataProviderRequest = Infragistics.ReportPlus.DataLayer.Providers.Utilities.MetadataProviderRequest;
-	using NativeDataLayerUtility = Infragistics.ReportPlus.DataLayer.Engine.Util.NativeDataLayerUtility;
-	using NativeFileUtility = Infragistics.ReportPlus.DataLayer.Engine.Util.NativeFileUtility;
 	using NativeStreamableResource = Infragistics.ReportPlus.DataLayer.Engine.NativeStreamableResource;
 	using TaskHandle = Infragistics.ReportPlus.DataLayer.Api.TaskHandle;
-	using WebResourceRequestType = Infragistics.ReportPlus.DataLayer.Engine.WebResourceRequestType;
-	using ClientSideDataSourceType = Infragistics.ReportPlus.DashboardModel.ClientSideDataSourceType;
 	
 	/// <summary>
 	/// Serves a data source item's URL as a downloadable resource and lets the item's URL be bound
@@ -55,7 +48,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.WebResource
 			return (string)dsItem.Properties.GetObjectValue(DataSourceItemPropertyUrl);
 		}
 
-		public TaskHandle LoadResource(IDataLayerContext context, Infragistics.ReportPlus.DataLayer.Api.ProviderResourceRequest request, DataLayerResourceSuccessBlock handler, DataLayerErrorBlock errorHandler)
+		public TaskHandle LoadResource(IDataLayerContext context, Infragistics.ReportPlus.DataLayer.ProviderResourceRequest request, DataLayerResourceSuccessBlock handler, DataLayerErrorBlock errorHandler)
 		{
 			NativeDataLayerUtility.Assert(request != null, "Null request");
 			NativeDataLayerUtility.Assert(request.DataSourceItem != null, "No data source item specified");
@@ -65,7 +58,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.WebResource
 			string url = this.GetUrlForRequest(context, request.RequestContext.UserContext, request.DataSource, request.DataSourceItem);
 			if (string.IsNullOrEmpty(url))
 			{
-				errorHandler(new Infragistics.ReportPlus.DataLayer.Api.ReportPlusError("No Url specified for web resource"));
+				errorHandler(new Infragistics.ReportPlus.DataLayer.ReportPlusError("No Url specified for web resource"));
 				return new TaskHandle();
 			}
 
@@ -87,7 +80,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.WebResource
 			return _client.LoadResource(context, request.RequestContext, request.DataSource, url, handler, errorHandler);
 		}
 
-		public TaskHandle GetResourceInfo(IDataLayerContext context, Infragistics.ReportPlus.DataLayer.Api.ProviderResourceInfoRequest request, DataLayerResourceInfoSuccessBlock handler, DataLayerErrorBlock errorHandler)
+		public TaskHandle GetResourceInfo(IDataLayerContext context, Infragistics.ReportPlus.DataLayer.ProviderResourceInfoRequest request, DataLayerResourceInfoSuccessBlock handler, DataLayerErrorBlock errorHandler)
 		{
 			var loc = request.Location;
 			NativeDataLayerUtility.Assert(loc.DataSourceItem != null, "No data source item specified");
@@ -97,14 +90,14 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.WebResource
 			string url = this.GetUrlForRequest(context, request.Context.UserContext, loc.DataSource, loc.DataSourceItem);
 			if (string.IsNullOrEmpty(url))
 			{
-				errorHandler(new Infragistics.ReportPlus.DataLayer.Api.ReportPlusError("No Url specified for web resource"));
+				errorHandler(new Infragistics.ReportPlus.DataLayer.ReportPlusError("No Url specified for web resource"));
 				return new TaskHandle();
 			}
 
 			return _client.GetResourceInfo(context, request.Context, loc.DataSource, url, null, handler, errorHandler);
 		}
 
-		public virtual TaskHandle VerifyConnection(IDataLayerContext context, Infragistics.ReportPlus.DataLayer.Api.ProviderVerifyConnectionRequest request, DataLayerSuccessBlock handler, DataLayerErrorBlock errorHandler)
+		public virtual TaskHandle VerifyConnection(IDataLayerContext context, Infragistics.ReportPlus.DataLayer.ProviderVerifyConnectionRequest request, DataLayerSuccessBlock handler, DataLayerErrorBlock errorHandler)
 		{
 			var ds = request.DataSource;
 			var auth = request.AuthenticationInfo;
@@ -116,14 +109,14 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.WebResource
 			string url = (string)ds.Properties.GetObjectValue(DataSourceItemPropertyUrl);
 			if (string.IsNullOrEmpty(url))
 			{
-				errorHandler(new Infragistics.ReportPlus.DataLayer.Api.ReportPlusError("No Url specified for web resource"));
+				errorHandler(new Infragistics.ReportPlus.DataLayer.ReportPlusError("No Url specified for web resource"));
 				return new TaskHandle();
 			}
 
 			return _client.VerifyConnection(context, request.Context, ds, url, auth, handler, errorHandler);
 		}
 
-		public virtual TaskHandle VerifyDataSource(IDataLayerContext context, Infragistics.ReportPlus.DataLayer.Api.ProviderVerifyDataSourceRequest request, DataLayerSuccessBlock handler, DataLayerErrorBlock errorHandler)
+		public virtual TaskHandle VerifyDataSource(IDataLayerContext context, Infragistics.ReportPlus.DataLayer.ProviderVerifyDataSourceRequest request, DataLayerSuccessBlock handler, DataLayerErrorBlock errorHandler)
 		{
 			// Always succeeds; there is nothing to check for the item itself.
 			handler();

@@ -1,14 +1,8 @@
 namespace Infragistics.ReportPlus.DataLayer.Providers.WebResource
 {
 	using BaseDataSource = Infragistics.ReportPlus.DashboardModel.BaseDataSource;
-	using DatasourceStorage = Infragistics.ReportPlus.DataLayer.Engine.DatasourceStorage;
-	using DictUtil = Infragistics.ReportPlus.DataLayer.Api.DictUtil;
-	using NativeDataLayerUtility = Infragistics.ReportPlus.DataLayer.Engine.Util.NativeDataLayerUtility;
-	using NativeFileUtility = Infragistics.ReportPlus.DataLayer.Engine.Util.NativeFileUtility;
 	using NativeStreamableResource = Infragistics.ReportPlus.DataLayer.Engine.NativeStreamableResource;
 	using PropertyDescriptorType = Infragistics.ReportPlus.DataLayer.Api.PropertyDescriptorType;
-	using StreamingServerCacheResource = Infragistics.ReportPlus.DataLayer.Engine.StreamingServerCacheResource;
-	using StreamingServerCacheDownloader = Infragistics.ReportPlus.DataLayer.Engine.StreamingServerCacheDownloader;
 	
 	/// <summary>
 	/// Helpers for URL placeholders written as {name}, parameter encoding and host classification.

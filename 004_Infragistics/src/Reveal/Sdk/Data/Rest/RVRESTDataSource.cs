@@ -2,6 +2,7 @@ using Infragistics.ReportPlus.DataLayer.Api;
 using Infragistics.ReportPlus.DataLayer.Engine.Util;
 using Infragistics.ReportPlus.DashboardModel;
 using System.Collections.Generic;
+using Infragistics;
 
 
 namespace Reveal.Sdk.Data.Rest

@@ -1,14 +1,12 @@
 #region Using directives
 
 using Infragistics.Documents.Core;
-using Infragistics.Documents.Core.Drawing;
 using Infragistics.Documents.Core.Packaging;
 using Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers;
 using Infragistics.Documents.Excel.Serialization.XLSX;
 using Infragistics.Documents.Excel.Serialization.XLSX.ChartStyle;
 using Infragistics.Documents.Excel.Serialization.XLSX.DML.ChartEx;
 using Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart;
-using Infragistics.Documents.Excel.Serialization.XLSX.Types;
 using Infragistics.Documents.OfficeOpenXml.Core;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
 using Infragistics.Documents.OfficeOpenXml.Excel;

@@ -4,7 +4,6 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
     using System.Collections.Generic;
     using System.Linq;
     using Infragistics.Documents.Core;
-    using Infragistics.Documents.Core.IO.OpenXml;
     using Infragistics.Documents.Core.MsoCrypto;
     using Infragistics.Documents.Core.Packaging;
     using Infragistics.Documents.Excel.Charts;

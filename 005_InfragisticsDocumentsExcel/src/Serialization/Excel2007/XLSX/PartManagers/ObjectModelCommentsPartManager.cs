@@ -12,6 +12,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 
     using ST_Guid = Infragistics.Documents.OfficeOpenXml.Excel.ST_Guid;
     using XmlPartManagerBase = Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase;
+    using NamespaceDefinitions = Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions;
 
     /// <summary>
     /// The ObjectModelCommentsPartManager class implements the part manager for
@@ -205,7 +206,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             int row;
             // The cell address is parsed with the Excel2007 format and the invariant culture, so
             // it does not depend on the machine's locale.
-            Infragistics.Documents.Excel.Serialization.Excel2007.Utilities.ParseA1CellAddress(
+            Infragistics.Documents.Excel.Utilities.ParseA1CellAddress(
                 cellReference,
                 WorkbookFormat.Excel2007,
                 System.Globalization.CultureInfo.InvariantCulture,

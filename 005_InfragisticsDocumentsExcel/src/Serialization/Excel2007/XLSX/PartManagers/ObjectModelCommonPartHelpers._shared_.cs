@@ -73,9 +73,9 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             // Converts the two anchor flags into an edit mode. allowLocking=false gives Absolute.
             // Otherwise publishObjet picks TwoCell when true and OneCell when false.
             if (allowLocking)
-                editAs = publishObjet ? ST_EditAs.TwoCell : ST_EditAs.OneCell;
+                editAs = publishObjet ? ST_EditAs.twoCell : ST_EditAs.oneCell;
             else
-                editAs = ST_EditAs.Absolute;
+                editAs = ST_EditAs.absolute;
 
             // create the anchor
             CT_TwoCellAnchor twoCellAnchor = new CT_TwoCellAnchor()
@@ -734,17 +734,17 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 
             switch (cellType)
             {
-                case ST_CellType.Boolean:
+                case ST_CellType.b:
                     return ST_OnOff.ParseBool(v);
 
-                case ST_CellType.Date:
+                case ST_CellType.d:
                     // Date cells are parsed with DateTime.Parse, which uses the current culture.
                     return DateTime.Parse(v);
 
-                case ST_CellType.Error:
+                case ST_CellType.e:
                     return FormulaParser.ParseError(v, CultureInfo.InvariantCulture);
 
-                case ST_CellType.Number:
+                case ST_CellType.n:
                     {
                         if (v == null)
                             return null;
@@ -765,7 +765,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
                         return DoubleValueCache.Get(v);
                     }
 
-                case ST_CellType.SharedString:
+                case ST_CellType.s:
                     if (v == null)
                         return null;
 
@@ -829,13 +829,13 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             // no scheme, the name read from the name element is kept.
             switch (fontScheme)
             {
-                case ST_FontScheme.Major:
+                case ST_FontScheme.major:
                     fonts = loadManager.MajorFonts;
                     break;
-                case ST_FontScheme.Minor:
+                case ST_FontScheme.minor:
                     fonts = loadManager.MinorFonts;
                     break;
-                case ST_FontScheme.None:
+                case ST_FontScheme.none:
                 default:
                     break;
             }
@@ -1318,13 +1318,13 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             // The scheme is inferred only from these two exact names. Any other name is written
             // without a scheme.
             if (font.Name == "Calibri")
-                fontScheme = ST_FontScheme.Minor;
+                fontScheme = ST_FontScheme.minor;
             else if (font.Name == "Cambria")
-                fontScheme = ST_FontScheme.Major;
+                fontScheme = ST_FontScheme.major;
             else 
-                fontScheme = ST_FontScheme.None;
+                fontScheme = ST_FontScheme.none;
 
-            if (fontScheme != ST_FontScheme.None)
+            if (fontScheme != ST_FontScheme.none)
             {
                 SpreadsheetMLMain.WriteSchemeElement(partManager, fontScheme);
                 partManager.XmlWriteManager.WriteEndElement();

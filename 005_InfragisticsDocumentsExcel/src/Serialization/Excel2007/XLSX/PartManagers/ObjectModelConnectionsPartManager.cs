@@ -27,6 +27,12 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             return WorkItem.FromResult(data as Object);
         }
 
+        // Save is overridden to write the part as it was loaded, so SaveCore is never reached.
+        protected override WorkItem SaveCore(object context)
+        {
+            return null;
+        }
+
         public override WorkItem Save(Object context)
         {
             var data = ExcelDocumentManager.Workbook.ExternalConnectionsCache;

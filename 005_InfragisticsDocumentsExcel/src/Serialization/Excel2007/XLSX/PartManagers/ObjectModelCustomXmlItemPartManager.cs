@@ -3,7 +3,6 @@ using Infragistics.Documents.Core;
 using Infragistics.Documents.Excel;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
 using Infragistics.Documents.OfficeOpenXml.Excel.PartManagers;
-using Infragistics.Documents.OfficeOpenXml.Excel.Serialization;
 
 namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 {

@@ -84,7 +84,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
         {
             if (strictElementName == "http://purl.oclc.org/ooxml/drawingml/main/custGeom")
             {
-                return UnknownElementAction.PreserveSubstreamElementsAndCurrentElement;
+                return UnknownElementAction.CacheXml;
             }
 
             return base.GetUnknownElementAction(strictElementName);
@@ -867,7 +867,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
                     Idx = 0,
                     Color = new CT_SchemeColor() { Value = ST_SchemeColorVal.accent1 },
                 },
-                FontRef = new CT_FontReference() { Idx = ST_FontCollectionIndex.minor, Color = new CT_SchemeColor() { Value = shape.IsConnector ? ST_SchemeColorVal.tx1 : ST_SchemeColorVal.lt1 } }
+                FontRef = new CT_FontReference() { Idx = ST_FontCollectionIndex._minor, Color = new CT_SchemeColor() { Value = shape.IsConnector ? ST_SchemeColorVal.tx1 : ST_SchemeColorVal.lt1 } }
             };
 
             if (!shape.IsConnector)

@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing.Imaging;
 using System.Linq;
+using NamespaceDefinitions = Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
 
 namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 {
@@ -28,66 +29,66 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 		private const bool DefaultSharedDocValue = false;
 
 		/// <summary>
-		/// Every element handler is registered as primary so this manager handles it when the part
-		/// is loaded.
+		/// Every element handler is registered when the part manager is created, so this manager
+		/// handles it when the part is loaded.
 		/// </summary>
 		private ObjectModelExtendedPropertiesPartManager()
 			: base()
 		{
 			this.RegisterOnElementLoadedCallback( NamespaceDefinitions.OfficeDocumentExtendedProperties.AppVersion,
-				callbackAction: LoadAppVersionElement,
-				isPrimary: true );
+				LoadAppVersionElement,
+				true );
 
 			this.RegisterOnElementLoadedCallback( NamespaceDefinitions.OfficeDocumentExtendedProperties.Application,
-				callbackAction: LoadApplicationElement,
-				isPrimary: true );
+				LoadApplicationElement,
+				true );
 
 			this.RegisterOnElementLoadedCallback( NamespaceDefinitions.OfficeDocumentExtendedProperties.Company,
-				callbackAction: LoadCompanyElement,
-				isPrimary: true );
+				LoadCompanyElement,
+				true );
 
 			this.RegisterOnElementLoadedCallback( NamespaceDefinitions.OfficeDocumentExtendedProperties.DocSecurity,
-				callbackAction: LoadDocSecurityElement,
-				isPrimary: true );
+				LoadDocSecurityElement,
+				true );
 
 			this.RegisterOnElementLoadedCallback( NamespaceDefinitions.OfficeDocumentExtendedProperties.HeadingPairs,
-				callbackAction: LoadHeadingPairsElement,
-				isPrimary: true );
+				LoadHeadingPairsElement,
+				true );
 
 			this.RegisterOnElementLoadedCallback( NamespaceDefinitions.OfficeDocumentExtendedProperties.HyperlinksChanged,
-				callbackAction: LoadHyperlinksChangedElement,
-				isPrimary: true );
+				LoadHyperlinksChangedElement,
+				true );
 
 			this.RegisterOnElementLoadedCallback( NamespaceDefinitions.OfficeDocumentExtendedProperties.LinksUpToDate,
-				callbackAction: LoadLinksUpToDateElement,
-				isPrimary: true );
+				LoadLinksUpToDateElement,
+				true );
 
 			this.RegisterOnElementLoadedCallback( NamespaceDefinitions.OfficeDocumentExtendedProperties.Manager,
-				callbackAction: LoadManagerElement,
-				isPrimary: true );
+				LoadManagerElement,
+				true );
 
 			this.RegisterOnElementLoadedCallback( NamespaceDefinitions.OfficeDocumentExtendedProperties.Properties,
-				callbackAction: LoadPropertiesElement,
-				isPrimary: true );
+				LoadPropertiesElement,
+				true );
 
 			this.RegisterOnElementLoadedCallback( NamespaceDefinitions.OfficeDocumentExtendedProperties.ScaleCrop,
-				callbackAction: LoadScaleCropElement,
-				isPrimary: true );
+				LoadScaleCropElement,
+				true );
 
 			this.RegisterOnElementLoadedCallback( NamespaceDefinitions.OfficeDocumentExtendedProperties.SharedDoc,
-				callbackAction: LoadSharedDocElement,
-				isPrimary: true );
+				LoadSharedDocElement,
+				true );
 
 			this.RegisterOnElementLoadedCallback( NamespaceDefinitions.OfficeDocumentExtendedProperties.TitlesOfParts,
-				callbackAction: LoadTitlesOfPartsElement,
-				isPrimary: true );
+				LoadTitlesOfPartsElement,
+				true );
 
 			// Variant and vector parsing handlers are registered as well, so the typed values
 			// inside HeadingPairs and TitlesOfParts are consumed.
 			OfficeDocumentDocPropsVTypes.RegisterVariantElementCallbacks(this);
 			this.RegisterOnChildrenLoadedCallback(OfficeDocumentDocPropsVTypes.Vector,
-				callbackAction: LoadVectorEndElement,
-				isPrimary: true);
+				LoadVectorEndElement,
+				true);
 		}
 		
 		/// <summary>
@@ -157,7 +158,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 			}
 
 			NamespaceDefinitions.CT_Vector vectorProperties = new NamespaceDefinitions.CT_Vector(vectorElements,
-				ST_VectorBaseType.Variant);
+				ST_VectorBaseType.variant);
 
 			NamespaceDefinitions.OfficeDocumentExtendedProperties.WriteHeadingPairsElement(this);
 			NamespaceDefinitions.OfficeDocumentDocPropsVTypes.SaveVector(this,

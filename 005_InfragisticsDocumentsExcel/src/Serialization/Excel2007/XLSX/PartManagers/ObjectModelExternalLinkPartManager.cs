@@ -99,7 +99,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 			string cellReferenceString = null;
 			ST_CellType type = default(ST_CellType);
 			uint s = 0;
-			SpreadsheetMLMain.ReadCellElement(partManager, ref cellReferenceString, ref type, ref s);
+			SpreadsheetMLMain.ReadCellElement(partManager, out cellReferenceString, out type, out s);
 
 			ObjectModelExternalLinkPartManager emlpm = (ObjectModelExternalLinkPartManager)partManager;
 			int rowIndex;

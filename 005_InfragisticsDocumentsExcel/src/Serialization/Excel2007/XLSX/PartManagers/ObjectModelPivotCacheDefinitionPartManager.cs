@@ -29,6 +29,12 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             return WorkItem.FromResult((object)RoundTripDataPartManager.Load(this.ExcelDocumentManager, this.PartStream, this.ContentType));
         }
 
+        // Save is overridden to write the part as it was loaded, so SaveCore is never reached.
+        protected override Infragistics.Documents.Core.WorkItem SaveCore(object context)
+        {
+            return null;
+        }
+
         /// <summary>
         /// Only round-trip data can be saved. Any other context writes nothing to the part stream.
         /// </summary>

@@ -29,6 +29,12 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             return WorkItem.FromResult( (object)new BinaryData( Infragistics.Documents.Core.Utilities.StreamToArray( this.PartStream ) ) );
         }
 
+        // Save is overridden to write the part as it was loaded, so SaveCore is never reached.
+        protected override Infragistics.Documents.Core.WorkItem SaveCore(object context)
+        {
+            return null;
+        }
+
         /// <summary>
         /// Writes the stored bytes unchanged. A context that is not binary data leaves the part
         /// empty.

@@ -22,7 +22,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 
 		public override UnknownElementAction GetUnknownElementAction(string strictElementName)
 		{
-			return UnknownElementAction.PreserveStructure;
+			return UnknownElementAction.CacheStructure;
 		}
 
 		public override void OnUnknownStructureLoaded(UnknownStructure unknownStructure)
@@ -158,7 +158,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 				}
 			}
 
-			return OverwriteRoundTripDataResult.InheritFromParent;
+			return OverwriteRoundTripDataResult.NothingWritten;
 		}
 
 		public ObjectModelExcelDocumentManager ExcelDocumentManager

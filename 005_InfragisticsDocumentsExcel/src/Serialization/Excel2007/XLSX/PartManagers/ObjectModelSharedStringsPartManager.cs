@@ -11,9 +11,9 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 		{
 			// Each si element pushes a context on open and is added to the shared string table
 			// when its children finish, so the table keeps file order and indexes stay valid.
-			this.RegisterOnElementLoadedCallback("http://purl.oclc.org/ooxml/spreadsheetml/main/si", LoadSiElement, loadPreservationString: true);
-			this.RegisterOnChildrenLoadedCallback("http://purl.oclc.org/ooxml/spreadsheetml/main/si", LoadSiEndElement, loadPreservationString: true);
-			this.RegisterOnElementLoadedCallback("http://purl.oclc.org/ooxml/spreadsheetml/main/sst", LoadSstElement, loadPreservationString: true);
+			this.RegisterOnElementLoadedCallback("http://purl.oclc.org/ooxml/spreadsheetml/main/si", LoadSiElement, true);
+			this.RegisterOnChildrenLoadedCallback("http://purl.oclc.org/ooxml/spreadsheetml/main/si", LoadSiEndElement, true);
+			this.RegisterOnElementLoadedCallback("http://purl.oclc.org/ooxml/spreadsheetml/main/sst", LoadSstElement, true);
 
 
 			// Register the shared string and shared string table callbacks with the common part manager helpers.

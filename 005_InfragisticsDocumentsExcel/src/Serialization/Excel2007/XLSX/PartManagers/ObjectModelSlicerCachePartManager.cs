@@ -18,6 +18,12 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             return WorkItem.FromResult<object>(new BinaryData(Utilities.StreamToArray(PartStream)));
         }
 
+        // Save is overridden to write the part as it was loaded, so SaveCore is never reached.
+        protected override WorkItem SaveCore(object context)
+        {
+            return null;
+        }
+
         /// <summary>
         /// Any context that is not BinaryData writes nothing, leaving the part stream empty.
         /// </summary>

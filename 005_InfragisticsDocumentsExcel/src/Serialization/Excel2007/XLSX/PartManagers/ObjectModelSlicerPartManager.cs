@@ -20,6 +20,12 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             return WorkItem.FromResult<object>(new BinaryData(Utilities.StreamToArray(PartStream)));
         }
 
+        // Save is overridden to write the part as it was loaded, so SaveCore is never reached.
+        protected override WorkItem SaveCore(object context)
+        {
+            return null;
+        }
+
         /// <summary>
         /// The whole buffer is written in one call; a context other than BinaryData writes nothing.
         /// </summary>

@@ -8,6 +8,7 @@ using Infragistics.Documents.OfficeOpenXml.Core;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
 using Infragistics.Documents.OfficeOpenXml.Excel;
 using Infragistics.Documents.OfficeOpenXml.Excel.PartManagers;
+using NamespaceDefinitions = Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions;
 
 namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 {
@@ -40,7 +41,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 			// In Strict files the end element maps to Right and start maps to Left. The
 			// Transitional names right and left map to the same sides, and the optional last
 			// argument records which conformance class each name belongs to.
-			this.RegisterOnElementLoadedCallback("http://purl.oclc.org/ooxml/spreadsheetml/main/end", p => LoadBorderSideElement(p, NamespaceDefinitions.SpreadsheetMLMain.ReadEndElement, b => b.Right, ST_ConformanceClass.Strict), true);
+			this.RegisterOnElementLoadedCallback("http://purl.oclc.org/ooxml/spreadsheetml/main/end", p => LoadBorderSideElement(p, NamespaceDefinitions.SpreadsheetMLMain.ReadEndElement, b => b.Right, ST_ConformanceClass.strict), true);
 			this.RegisterOnElementLoadedCallback("http://purl.oclc.org/ooxml/spreadsheetml/main/fgColor", LoadFgColorElement, true);
 			this.RegisterOnElementLoadedCallback("http://purl.oclc.org/ooxml/spreadsheetml/main/fill", LoadFillElement, true);
 			this.RegisterOnElementLoadedCallback("http://purl.oclc.org/ooxml/spreadsheetml/main/fills", LoadFillsElement, true);
@@ -50,14 +51,14 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 			this.RegisterOnElementLoadedCallback("http://purl.oclc.org/ooxml/spreadsheetml/main/horizontal", p => LoadBorderSideElement(p, NamespaceDefinitions.SpreadsheetMLMain.ReadHorizontalElement, b => b.Horizontal), true);
 			this.RegisterOnElementLoadedCallback("http://purl.oclc.org/ooxml/spreadsheetml/main/indexedColors", LoadIndexedColorsElement, true);
 			this.RegisterOnChildrenLoadedCallback("http://purl.oclc.org/ooxml/spreadsheetml/main/indexedColors", LoadIndexedColorsEndElement, true);
-			this.RegisterOnElementLoadedCallback("http://purl.oclc.org/ooxml/spreadsheetml/main/left", p => LoadBorderSideElement(p, NamespaceDefinitions.SpreadsheetMLMain.ReadLeftElement, b => b.Left, ST_ConformanceClass.Transitional), true);
+			this.RegisterOnElementLoadedCallback("http://purl.oclc.org/ooxml/spreadsheetml/main/left", p => LoadBorderSideElement(p, NamespaceDefinitions.SpreadsheetMLMain.ReadLeftElement, b => b.Left, ST_ConformanceClass.transitional), true);
 			this.RegisterOnElementLoadedCallback("http://purl.oclc.org/ooxml/spreadsheetml/main/numFmt", LoadNumFmtElement, true);
 			this.RegisterOnElementLoadedCallback("http://purl.oclc.org/ooxml/spreadsheetml/main/numFmts", LoadNumFmtsElement, true);
 			this.RegisterOnElementLoadedCallback("http://purl.oclc.org/ooxml/spreadsheetml/main/patternFill", LoadPatternFillElement, true);
 			this.RegisterOnElementLoadedCallback("http://purl.oclc.org/ooxml/spreadsheetml/main/protection", LoadProtectionElement, true);
 			this.RegisterOnElementLoadedCallback("http://purl.oclc.org/ooxml/spreadsheetml/main/rgbColor", LoadRgbColorElement, true);
-			this.RegisterOnElementLoadedCallback("http://purl.oclc.org/ooxml/spreadsheetml/main/right", p => LoadBorderSideElement(p, NamespaceDefinitions.SpreadsheetMLMain.ReadRightElement, b => b.Right, ST_ConformanceClass.Transitional), true);
-			this.RegisterOnElementLoadedCallback("http://purl.oclc.org/ooxml/spreadsheetml/main/start", p => LoadBorderSideElement(p, NamespaceDefinitions.SpreadsheetMLMain.ReadStartElement, b => b.Left, ST_ConformanceClass.Strict), true);
+			this.RegisterOnElementLoadedCallback("http://purl.oclc.org/ooxml/spreadsheetml/main/right", p => LoadBorderSideElement(p, NamespaceDefinitions.SpreadsheetMLMain.ReadRightElement, b => b.Right, ST_ConformanceClass.transitional), true);
+			this.RegisterOnElementLoadedCallback("http://purl.oclc.org/ooxml/spreadsheetml/main/start", p => LoadBorderSideElement(p, NamespaceDefinitions.SpreadsheetMLMain.ReadStartElement, b => b.Left, ST_ConformanceClass.strict), true);
 			this.RegisterOnElementLoadedCallback("http://purl.oclc.org/ooxml/spreadsheetml/main/stop", LoadStopElement, true);
 			this.RegisterOnElementLoadedCallback("http://purl.oclc.org/ooxml/spreadsheetml/main/styleSheet", LoadStyleSheetElement, true);
 			this.RegisterOnChildrenLoadedCallback("http://purl.oclc.org/ooxml/spreadsheetml/main/styleSheet", LoadStyleSheetEndElement, true);
@@ -630,10 +631,10 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 		{
 			// Only moves the document from Transitional to Strict, never back. The choice depends
 			// on the namespace the root element actually uses.
-			if (partManager.DocumentManager.Conformance == ST_ConformanceClass.Transitional &&
-				partManager.XmlReadManager.NamespaceUriRaw == NamespaceDefinitions.SpreadsheetMLMain.Instance.GetNamespaceUri(ST_ConformanceClass.Strict))
+			if (partManager.DocumentManager.Conformance == ST_ConformanceClass.transitional &&
+				partManager.XmlReadManager.NamespaceUriRaw == NamespaceDefinitions.SpreadsheetMLMain.Instance.GetNamespaceUri(ST_ConformanceClass.strict))
 			{
-				partManager.DocumentManager.UpdateConformance(ST_ConformanceClass.Strict);
+				partManager.DocumentManager.UpdateConformance(ST_ConformanceClass.strict);
 			}
 		}
 
@@ -762,7 +763,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 
 			// Area values that the object model does not define, such as the whole-table entry,
 			// are dropped and nothing is stored for them.
-			WorksheetTableStyleArea area = type;
+			WorksheetTableStyleArea area = (WorksheetTableStyleArea)type;
 			// Whole table is not settable in the object model
 			if (Enum.IsDefined(typeof(WorksheetTableStyleArea), area) == false)
 				return;
@@ -1230,7 +1231,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 
 			// Writes left and right for Transitional output and start and end for Strict output.
 			// This is the reverse of the mapping the constructor registers for loading.
-			if (conformance != ST_ConformanceClass.Strict)
+			if (conformance != ST_ConformanceClass.strict)
 				ObjectModelStylesPartManager.SaveBorderSideElementHelper(partManager, borderStyleInfo, NamespaceDefinitions.SpreadsheetMLMain.WriteRightElement);
 			else
 				ObjectModelStylesPartManager.SaveBorderSideElementHelper(partManager, borderStyleInfo, NamespaceDefinitions.SpreadsheetMLMain.WriteEndElement);
@@ -1442,7 +1443,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 		{
 			ST_ConformanceClass conformance = partManager.DocumentManager.Conformance;
 
-			if (conformance != ST_ConformanceClass.Strict)
+			if (conformance != ST_ConformanceClass.strict)
 				ObjectModelStylesPartManager.SaveBorderSideElementHelper(partManager, borderStyleInfo, NamespaceDefinitions.SpreadsheetMLMain.WriteLeftElement);
 			else
 				ObjectModelStylesPartManager.SaveBorderSideElementHelper(partManager, borderStyleInfo, NamespaceDefinitions.SpreadsheetMLMain.WriteStartElement);

@@ -5,13 +5,12 @@ using System.Globalization;
 using Infragistics.Documents.Core;
 using Infragistics.Documents.Excel.CalcEngine;
 using Infragistics.Documents.Excel.Filtering;
-using Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.Helpers;
-using Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.Utilities;
 using Infragistics.Documents.Excel.Sorting;
 using Infragistics.Documents.OfficeOpenXml.Core;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
 using Infragistics.Documents.OfficeOpenXml.Excel;
 using Infragistics.Documents.OfficeOpenXml.Excel.PartManagers;
+using NamespaceDefinitions = Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions;
 
 namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 {
@@ -345,7 +344,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             }
 
             // Check the conformance before saving dynamic filter information.
-            if (excelDocManager.Conformance == ST_ConformanceClass.Transitional)
+            if (excelDocManager.Conformance == ST_ConformanceClass.transitional)
             {
                 NamespaceDefinitions.SpreadsheetMLMain.WriteDynamicFilterElement(
                     partManager,
@@ -465,7 +464,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 
                 string customList = null;
                 // These defaults are written for every condition, not only for icon sorts.
-                ST_IconSetType st_iconSet = ST_IconSetType.ThreeArrows;
+                ST_IconSetType st_iconSet = ST_IconSetType._3Arrows;
                 uint? iconId = null;
 
                 CustomListSortCondition customListSortCondition = sortCondition as CustomListSortCondition;
@@ -775,7 +774,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             // Transitional files store dynamic filter bounds as serial date numbers, which need
             // the load manager to convert them using the workbook's date system. Strict files
             // store them as real date-time values.
-            if (excelDocManager.Conformance == ST_ConformanceClass.Transitional)
+            if (excelDocManager.Conformance == ST_ConformanceClass.transitional)
             {
                 NamespaceDefinitions.SpreadsheetMLMain.ReadDynamicFilterElement(
                     partManager,
@@ -964,10 +963,10 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             ST_SortMethod sortMethod = default(ST_SortMethod);
             NamespaceDefinitions.SpreadsheetMLMain.ReadSortStateElement(
                 partManager,
-                ref refValue,
-                ref descendingValue,
-                ref caseSensitive,
-                ref sortMethod
+                out refValue,
+                out descendingValue,
+                out caseSensitive,
+                out sortMethod
                 );
 
             // Sort state without a ref is ignored. Only the case sensitivity and sort method are

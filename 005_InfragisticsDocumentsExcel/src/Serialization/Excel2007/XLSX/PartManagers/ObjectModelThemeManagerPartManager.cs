@@ -21,7 +21,7 @@ internal sealed class ObjectModelThemeManagerPartManager : ThemeManagerPartManag
     { 
         // Only the Transitional DrawingML namespace is registered, so a theme manager element in
         // any other namespace gets no callback here.
-        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.Transitional),
+        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.transitional),
             DrawingMLMainNamespacePartManager.ElementName_ThemeManager, LoadThemeManagerElement, true);
     }
 

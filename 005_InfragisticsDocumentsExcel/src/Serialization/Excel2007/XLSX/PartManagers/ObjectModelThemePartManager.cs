@@ -24,70 +24,70 @@ internal sealed class ObjectModelThemePartManager : ThemePartManager
     {
         // Every callback is registered under the Transitional namespace only; Strict files are
         // detected in LoadThemeElement and the conformance is switched there.
-        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.Transitional),
+        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.transitional),
             DrawingMLMainNamespacePartManager.ElementName_Accent1, LoadAccent1Element, true);
 
-        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.Transitional),
+        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.transitional),
             DrawingMLMainNamespacePartManager.ElementName_Accent2, LoadAccent2Element, true);
 
-        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.Transitional),
+        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.transitional),
             DrawingMLMainNamespacePartManager.ElementName_Accent3, LoadAccent3Element, true);
 
-        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.Transitional),
+        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.transitional),
             DrawingMLMainNamespacePartManager.ElementName_Accent4, LoadAccent4Element, true);
 
-        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.Transitional),
+        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.transitional),
             DrawingMLMainNamespacePartManager.ElementName_Accent5, LoadAccent5Element, true);
 
-        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.Transitional),
+        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.transitional),
             DrawingMLMainNamespacePartManager.ElementName_Accent6, LoadAccent6Element, true);
 
-        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.Transitional),
+        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.transitional),
             DrawingMLMainNamespacePartManager.ElementName_ClrScheme, LoadClrSchemeElement, true);
 
-        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.Transitional),
+        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.transitional),
             DrawingMLMainNamespacePartManager.ElementName_Dk1, LoadDk1Element, true);
 
-        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.Transitional),
+        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.transitional),
             DrawingMLMainNamespacePartManager.ElementName_Dk2, LoadDk2Element, true);
 
-        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.Transitional),
+        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.transitional),
             DrawingMLMainNamespacePartManager.ElementName_FolHlink, LoadFolHlinkElement, true);
 
-        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.Transitional),
+        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.transitional),
             DrawingMLMainNamespacePartManager.ElementName_Font, LoadFontElement, true);
 
-        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.Transitional),
+        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.transitional),
             DrawingMLMainNamespacePartManager.ElementName_FontScheme, LoadFontSchemeElement, true);
 
-        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.Transitional),
+        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.transitional),
             DrawingMLMainNamespacePartManager.ElementName_Hlink, LoadHlinkElement, true);
 
-        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.Transitional),
+        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.transitional),
             DrawingMLMainNamespacePartManager.ElementName_Latin, LoadLatinElement, true);
 
-        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.Transitional),
+        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.transitional),
             DrawingMLMainNamespacePartManager.ElementName_Lt1, LoadLt1Element, true);
 
-        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.Transitional),
+        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.transitional),
             DrawingMLMainNamespacePartManager.ElementName_Lt2, LoadLt2Element, true);
 
-        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.Transitional),
+        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.transitional),
             DrawingMLMainNamespacePartManager.ElementName_MajorFont, LoadMajorFontElement, true);
 
-        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.Transitional),
+        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.transitional),
             DrawingMLMainNamespacePartManager.ElementName_MinorFont, LoadMinorFontElement, true);
 
-        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.Transitional),
+        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.transitional),
             DrawingMLMainNamespacePartManager.ElementName_SrgbClr, LoadSrgbClrElement, true);
 
-        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.Transitional),
+        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.transitional),
             DrawingMLMainNamespacePartManager.ElementName_SysClr, LoadSysClrElement, true);
 
-        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.Transitional),
+        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.transitional),
             DrawingMLMainNamespacePartManager.ElementName_Theme, LoadThemeElement, true);
 
-        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.Transitional),
+        this.RegisterOnElementLoadedCallback(this.Namespace_DrawingMLMain.GetNamespaceUri(ST_ConformanceClass.transitional),
             DrawingMLMainNamespacePartManager.ElementName_ThemeElements, LoadThemeElementsElement, true);
 
         // Format scheme callbacks share the srgbClr and sysClr elements, so LoadSrgbClrElement and
@@ -165,7 +165,7 @@ internal sealed class ObjectModelThemePartManager : ThemePartManager
         else
         {
             using (Stream stream = ObjectModelThemePartManager.GetDefaultTheme())
-                this.SaveTheme(stream, ST_ConformanceClass.Transitional);
+                this.SaveTheme(stream, ST_ConformanceClass.transitional);
         }
 
         return null;
@@ -440,9 +440,9 @@ internal sealed class ObjectModelThemePartManager : ThemePartManager
         DrawingMLMain.ReadThemeElement(partManager, out name);
 
         // if Strict schemas were specified use the Strict namespace for DrawingMLMain
-        if (((PartManagerBase)partManager).DocumentManager.Conformance == ST_ConformanceClass.Transitional
-            && partManager.XmlReadManager.NamespaceUriRaw == DrawingMLMain.Instance.GetNamespaceUri(ST_ConformanceClass.Strict))
-            ((PartManagerBase)partManager).DocumentManager.UpdateConformance(ST_ConformanceClass.Strict);
+        if (((PartManagerBase)partManager).DocumentManager.Conformance == ST_ConformanceClass.transitional
+            && partManager.XmlReadManager.NamespaceUriRaw == DrawingMLMain.Instance.GetNamespaceUri(ST_ConformanceClass.strict))
+            ((PartManagerBase)partManager).DocumentManager.UpdateConformance(ST_ConformanceClass.strict);
     }
 
     private static void LoadThemeElementsElement(XmlPartManagerBase partManager)

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Drawing;
-using Infragistics.Documents.Excel.Serialization.OpenXml;
-using Infragistics.Documents.Excel.Serialization.OpenXml.Excel;
-using Infragistics.Documents.Excel.Serialization.OpenXml.Core;
 using Infragistics.Documents.Core;
 using OXC = Infragistics.Documents.OfficeOpenXml.Core;
 using OXE = Infragistics.Documents.OfficeOpenXml.Excel;
@@ -33,51 +30,51 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 		{
 			#region VML Drawing callbacks
 
-			this.RegisterOnElementLoadedCallback( OXC.NamespaceDefinitions.VmlNamespace.XmlName, this.LoadXmlElement, false );
-			this.RegisterOnElementLoadedCallback( OXC.NamespaceDefinitions.VmlNamespace.ImagedataElementName, this.LoadImageDataElement, false );
-			this.RegisterOnElementLoadedCallback( OXC.NamespaceDefinitions.VmlNamespace.PathElementName, this.LoadPathElement, false );
-			this.RegisterOnElementLoadedCallback( OXC.NamespaceDefinitions.VmlNamespace.ShadowElementName, this.LoadShadowElement, false );
-			this.RegisterOnElementLoadedCallback( OXC.NamespaceDefinitions.VmlNamespace.ShapeElementName, this.LoadShapeElement, false );
-			this.RegisterOnElementLoadedCallback( OXC.NamespaceDefinitions.VmlNamespace.ShapetypeElementName, this.LoadShapetypeElement, false );
-			this.RegisterOnElementLoadedCallback( OXC.NamespaceDefinitions.VmlNamespace.StrokeElementName, this.LoadStrokeElement, false );
+			this.RegisterOnElementLoadedCallback( OXC.NamespaceDefinitions.EmptyNamespace.xml, this.LoadXmlElement, false );
+			this.RegisterOnElementLoadedCallback( OXC.NamespaceDefinitions.VmlNamespace.imagedata, this.LoadImageDataElement, false );
+			this.RegisterOnElementLoadedCallback( OXC.NamespaceDefinitions.VmlNamespace.path, this.LoadPathElement, false );
+			this.RegisterOnElementLoadedCallback( OXC.NamespaceDefinitions.VmlNamespace.shadow, this.LoadShadowElement, false );
+			this.RegisterOnElementLoadedCallback( OXC.NamespaceDefinitions.VmlNamespace.shape, this.LoadShapeElement, false );
+			this.RegisterOnElementLoadedCallback( OXC.NamespaceDefinitions.VmlNamespace.shapetype, this.LoadShapetypeElement, false );
+			this.RegisterOnElementLoadedCallback( OXC.NamespaceDefinitions.VmlNamespace.stroke, this.LoadStrokeElement, false );
 
-			this.RegisterOnElementLoadedCallback( OXC.NamespaceDefinitions.OfficeNamespace.LockElementName, this.LoadLockElement, false );
+			this.RegisterOnElementLoadedCallback( OXC.NamespaceDefinitions.OfficeNamespace._lock, this.LoadLockElement, false );
 
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.AnchorElementName, this.LoadAnchorElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.AutoFillElementName, this.LoadAutoFillElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.AutoLineElementName, this.LoadAutoLineElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.AutoPictElementName, this.LoadAutoPictElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.CFElementName, this.LoadCFElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.CheckedElementName, this.LoadCheckedElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.ClientDataElementName, this.LoadClientDataElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.ColHiddenElementName, this.LoadColHiddenElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.ColumnElementName, this.LoadColumnElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.DefaultSizeElementName, this.LoadDefaultSizeElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.DropLinesElementName, this.LoadDropLinesElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.DropStyleElementName, this.LoadDropStyleElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.DxElementName, this.LoadDxElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.FirstButtonElementName, this.LoadFirstButtonElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.FmlaLinkElementName, this.LoadFmlaLinkElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.FmlaMacroElementName, this.LoadFmlaMacroElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.FmlaRangeElementName, this.LoadFmlaRangeElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.IncElementName, this.LoadIncElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.LCTElementName, this.LoadLCTElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.MapOCXElementName, this.LoadMapOCXElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.MaxElementName, this.LoadMaxElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.MinElementName, this.LoadMinElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.MoveWithCellsElementName, this.LoadMoveWithCellsElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.NoThreeDElementName, this.LoadNoThreeDElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.PageElementName, this.LoadPageElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.PrintObjectElementName, this.LoadPrintObjectElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.RowHiddenElementName, this.LoadRowHiddenElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.RowElementName, this.LoadRowElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.SelElementName, this.LoadSelElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.SelTypeElementName, this.LoadSelTypeElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.SizeWithCellsElementName, this.LoadSizeWithCellsElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.TextHAlignElementName, this.LoadTextHAlignElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.TextVAlignElementName, this.LoadTextVAlignElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.ValElementName, this.LoadValElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.VisibleElementName, this.LoadVisibleElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.Anchor, this.LoadAnchorElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.AutoFill, this.LoadAutoFillElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.AutoLine, this.LoadAutoLineElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.AutoPict, this.LoadAutoPictElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.CF, this.LoadCFElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.Checked, this.LoadCheckedElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.ClientData, this.LoadClientDataElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.ColHidden, this.LoadColHiddenElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.Column, this.LoadColumnElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.DefaultSize, this.LoadDefaultSizeElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.DropLines, this.LoadDropLinesElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.DropStyle, this.LoadDropStyleElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.Dx, this.LoadDxElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.FirstButton, this.LoadFirstButtonElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.FmlaLink, this.LoadFmlaLinkElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.FmlaMacro, this.LoadFmlaMacroElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.FmlaRange, this.LoadFmlaRangeElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.Inc, this.LoadIncElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.LCT, this.LoadLCTElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.MapOCX, this.LoadMapOCXElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.Max, this.LoadMaxElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.Min, this.LoadMinElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.MoveWithCells, this.LoadMoveWithCellsElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.NoThreeD, this.LoadNoThreeDElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.Page, this.LoadPageElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.PrintObject, this.LoadPrintObjectElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.RowHidden, this.LoadRowHiddenElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.Row, this.LoadRowElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.Sel, this.LoadSelElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.SelType, this.LoadSelTypeElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.SizeWithCells, this.LoadSizeWithCellsElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.TextHAlign, this.LoadTextHAlignElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.TextVAlign, this.LoadTextVAlignElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.Val, this.LoadValElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.Visible, this.LoadVisibleElement, false );
 
 			#endregion // VML Drawing callbacks
 		}
@@ -95,7 +92,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 		public override OXC.UnknownElementAction GetUnknownElementAction( string strictElementName )
 		{
 			if ( strictElementName == "urn:schemas-microsoft-com:vml/textbox" )
-                return OXC.UnknownElementAction.KeepMarkupWithDescendants;
+                return OXC.UnknownElementAction.CacheStructure;
 
 			return base.GetUnknownElementAction( strictElementName );
 		}
@@ -1650,7 +1647,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 				shapeData.RowHidden = worksheet.IsRowHidden( value.Cell.RowIndex );
 				shapeData.Row = value.Cell.RowIndex;
 				shapeData.HasShadow = true;
-				shapeData.InsetMode = OXC.ST_InsetMode.Auto;
+				shapeData.InsetMode = OXC.ST_InsetMode.auto;
 				shapeData.ObjectType = OXE.ST_ObjectType.Note;
 				// This must match the Id of the comment shape type built in SaveXmlElement, with a
 				// leading '#'.

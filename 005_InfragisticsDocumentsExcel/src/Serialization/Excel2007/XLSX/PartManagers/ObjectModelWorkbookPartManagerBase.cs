@@ -337,7 +337,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             //    </xsd:annotation>
             //  </xsd:attribute>
             //</xsd:complexType>
-            SpreadsheetMLMain.ReadCalcPrElement( partManager, ref calcId, ref calcMode, ref fullCalcOnLoad, ref refMode, ref iterate, ref iterateCount, ref iterateDelta, ref fullPrecision, ref calcCompleted, ref calcOnSave, ref concurrentCalc, ref concurrentManualCount, ref forceFullCalc );
+            SpreadsheetMLMain.ReadCalcPrElement( partManager, out calcId, out calcMode, out fullCalcOnLoad, out refMode, out iterate, out iterateCount, out iterateDelta, out fullPrecision, out calcCompleted, out calcOnSave, out concurrentCalc, out concurrentManualCount, out forceFullCalc );
 
             workbook.CalculationMode = XlsxUtilities.ToCalculationMode( calcMode );
             workbook.CellReferenceMode = XlsxUtilities.ToCellReferenceMode( refMode );
@@ -375,7 +375,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             bool showFormulaBar = default, showStatusBar = default;
             ST_Comments comments = default;
             ST_Objects visibleObjects = default;
-            SpreadsheetMLMain.ReadCustomWorkbookViewElement( partManager, ref name, ref guid, ref activeSheetId, ref windowWidth, ref windowHeight, ref mergeInterval, ref autoUpdateInterval, ref changesSavedWin, ref onlySyncInterval, ref personalView, ref includePrintSettings, ref includeHiddenRowsColumns, ref maximized, ref minimized, ref h, ref v, ref tabVisible, ref windowLeft, ref windowTop, ref xWindow2, ref showFormulaBar, ref showStatusBar, ref comments, ref visibleObjects );
+            SpreadsheetMLMain.ReadCustomWorkbookViewElement( partManager, out name, out guid, out activeSheetId, out windowWidth, out windowHeight, out mergeInterval, out autoUpdateInterval, out changesSavedWin, out onlySyncInterval, out personalView, out includePrintSettings, out includeHiddenRowsColumns, out maximized, out minimized, out h, out v, out tabVisible, out windowLeft, out windowTop, out xWindow2, out showFormulaBar, out showStatusBar, out comments, out visibleObjects );
 
             // A view that already has this GUID is updated rather than added a second time, so
             // repeated GUIDs merge into a single view.
@@ -645,7 +645,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             uint sheetId = default;
             ST_SheetState state = default;
             string relationshipId = default;
-            SpreadsheetMLMain.ReadSheetElement( partManager, ref name, ref sheetId, ref state, ref relationshipId );
+            SpreadsheetMLMain.ReadSheetElement( partManager, out name, out sheetId, out state, out relationshipId );
 
             // if the element exist but don't have required attribute just skip this element.
             if ( string.IsNullOrEmpty( relationshipId ) )
@@ -760,7 +760,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
         private static void LoadWorkbookElement( XmlPartManagerBase partManager )
         {
             ST_ConformanceClass conformance = default;
-            SpreadsheetMLMain.ReadWorkbookElement( partManager, ref conformance );
+            SpreadsheetMLMain.ReadWorkbookElement( partManager, out conformance );
             // The workbook goes onto the context stack. Every other handler fetches it from there
             // and does nothing when it is missing.
             partManager.ContextStack.Push( GetExcelDocumentManager( partManager ).Workbook );
@@ -787,7 +787,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 
             uint? defaultThemeVersion = default;
             bool dateCompatibility = default;
-            SpreadsheetMLMain.ReadWorkbookPrElement( partManager, ref date1904, ref visibleObjects, ref showBorderUnselectedTables, ref filterPrivacy, ref promptedSolutions, ref showInkAnnotation, ref backupFile, ref saveExternalLinkValues, ref updateLinks, ref codeName, ref hidePivotFieldList, ref showPivotChartFilter, ref allowRefreshQuery, ref publishItems, ref checkCompatibility, ref autoCompressPictures, ref refreshAllConnections, ref defaultThemeVersion, ref dateCompatibility );
+            SpreadsheetMLMain.ReadWorkbookPrElement( partManager, out date1904, out visibleObjects, out showBorderUnselectedTables, out filterPrivacy, out promptedSolutions, out showInkAnnotation, out backupFile, out saveExternalLinkValues, out updateLinks, out codeName, out hidePivotFieldList, out showPivotChartFilter, out allowRefreshQuery, out publishItems, out checkCompatibility, out autoCompressPictures, out refreshAllConnections, out defaultThemeVersion, out dateCompatibility );
 
             workbook.DateSystem = date1904 ? DateSystem.From1904 : DateSystem.From1900;
             workbook.WindowOptions.ObjectDisplayStyle = XlsxUtilities.ToObjectDisplayStyle( visibleObjects );
@@ -950,7 +950,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             //    </xsd:attribute>
 
             ST_Visibility visibility = default;
-            SpreadsheetMLMain.ReadWorkbookViewElement( partManager, ref visibility, ref minimized, ref showHorizontalScroll, ref showVerticalScroll, ref showSheetTabs, ref xWindow, ref yWindow, ref windowWidth, ref windowHeight, ref xWindow2, ref firstSheet, ref activeTab, ref autoFilterDateGrouping );
+            SpreadsheetMLMain.ReadWorkbookViewElement( partManager, out visibility, out minimized, out showHorizontalScroll, out showVerticalScroll, out showSheetTabs, out xWindow, out yWindow, out windowWidth, out windowHeight, out xWindow2, out firstSheet, out activeTab, out autoFilterDateGrouping );
 
             options.Minimized = minimized;
 
@@ -1105,7 +1105,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             byte[] pass = workbook.GetFileWriteProtectionPasswordUnicode();
             // Transitional conformance writes the legacy XOR verifier. Strict conformance writes
             // an algorithm, salt, hash and spin count derived from the Unicode password bytes.
-            if ( DocumentManager.Conformance == ST_ConformanceClass.Transitional )
+            if ( DocumentManager.Conformance == ST_ConformanceClass.transitional )
             {
                 SpreadsheetMLMain.WriteFileSharingElement( this, workbook.FileWriteProtectedByResolved, false, ProtectionValidationInfo.GetXorObfuscationVerifier( pass ) );
             }
@@ -1290,7 +1290,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 
             // The conformance choice here matches file sharing. Hash and salt are Base64 encoded
             // only when they are present.
-            if ( DocumentManager.Conformance == ST_ConformanceClass.Transitional )
+            if ( DocumentManager.Conformance == ST_ConformanceClass.transitional )
             {
                 SpreadsheetMLMain.WriteWorkbookProtectionElement( this, !protection.AllowEditStructure, !protection.AllowEditWindows, false, protection.PasswordInfo.GetXorPasswordValue(), null );
             }

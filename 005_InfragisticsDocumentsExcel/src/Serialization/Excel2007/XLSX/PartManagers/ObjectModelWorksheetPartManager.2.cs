@@ -1,5 +1,6 @@
 using Infragistics.Documents.OfficeOpenXml.Core;
 using Infragistics.Documents.OfficeOpenXml.Excel;
+using NamespaceDefinitions = Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions;
 
 namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers;
 
@@ -19,30 +20,30 @@ internal sealed partial class ObjectModelWorksheetPartManager : Infragistics.Doc
         // The autofilter element has two callbacks: one when its start is read and one after all
         // its children are loaded. The filter column, custom filter and sort children in between
         // attach to state opened here, so the end callback must not run before them.
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadAutoFilterElement, LoadAutoFilterElement);
-        this.RegisterOnChildrenLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadAutoFilterElement, LoadAutoFilterEndElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.autoFilter, LoadAutoFilterElement);
+        this.RegisterOnChildrenLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.autoFilter, LoadAutoFilterEndElement);
 
         #endregion // autofilter
         #region [brk]
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadBrkElement, LoadBrkElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.brk, LoadBrkElement);
 
         #endregion // [brk]
         #region [c] (Cell)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadCElement, LoadCElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.c, LoadCElement);
 
         #endregion // [c] (Cell)
         #region [colBreaks] (Vertical Page Breaks)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadColBreaksElement, LoadColBreaksElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.colBreaks, LoadColBreaksElement);
 
         #endregion // [colBreaks] (Vertical Page Breaks)
         #region [col] (Column Width & Formatting)
 
         // Column elements carry the widths and formatting of column ranges and are applied as each
         // one is read. The cols wrapper has only a start callback.
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadColElement, ObjectModelWorksheetPartManager.LoadColElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.col, ObjectModelWorksheetPartManager.LoadColElement);
 
         #endregion // [col] (Column Width & Formatting)
         #region [colorFilter] (Color Filter Criteria)
@@ -50,11 +51,11 @@ internal sealed partial class ObjectModelWorksheetPartManager : Infragistics.Doc
         // Filter criteria inside a worksheet autofilter reuse the table loaders, since the same
         // filter elements appear in tables. Only the filter column end is handled by the worksheet
         // manager itself, so the worksheet can finish its own autofilter column.
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadColorFilterElement, ObjectModelTablePartManager.LoadColorFilterElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.colorFilter, ObjectModelTablePartManager.LoadColorFilterElement);
         #endregion // [colorFilter] (Color Filter Criteria)
         #region [cols] (Columns)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadColsElement, LoadColsElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.cols, LoadColsElement);
 
         #endregion // [cols] (Columns)
         #region [conditionalFormatting] (Conditional Formatting)
@@ -62,96 +63,96 @@ internal sealed partial class ObjectModelWorksheetPartManager : Infragistics.Doc
         // A conditional formatting block opens its state when the element starts and finishes it
         // only after its cfRule children have been read. The rules depend on the range and context
         // opened by the start callback.
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadConditionalFormattingElement, LoadConditionalFormattingElement);
-        this.RegisterOnChildrenLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadConditionalFormattingElement, LoadConditionalFormattingEndElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.conditionalFormatting, LoadConditionalFormattingElement);
+        this.RegisterOnChildrenLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.conditionalFormatting, LoadConditionalFormattingEndElement);
 
         #endregion // [conditionalFormatting] (Conditional Formatting)
         #region [cfRule] (Formatting Rule)
 
         // A formatting rule is finished in its end callback, after its formula, cfvo, color, color
         // scale, icon set and data bar children have added their parts to it.
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadCfRuleElement, LoadCfRuleElement);
-        this.RegisterOnChildrenLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadCfRuleElement, LoadCfRuleEndElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.cfRule, LoadCfRuleElement);
+        this.RegisterOnChildrenLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.cfRule, LoadCfRuleEndElement);
 
         #endregion // [cfRule] (Formatting Rule)
         #region [formula] (Formula)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadFormulaElement, LoadFormulaElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.formula, LoadFormulaElement);
 
         #endregion // [formula] (Formula)
         #region [cfvo] (Conditional Format Value Object)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadCfvoElement, LoadCfvoElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.cfvo, LoadCfvoElement);
 
         #endregion // [cfvo] (Conditional Format Value Object)
         #region [color] (Data Bar Color)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadColorElement, LoadColorElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.color, LoadColorElement);
 
         #endregion // [color] (Data Bar Color)
         #region [colorScale] (Color Scale)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadColorScaleElement, LoadColorScaleElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.colorScale, LoadColorScaleElement);
 
         #endregion // [colorScale] (Color Scale)
         #region [iconSet] (Icon Set)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadIconSetElement, LoadIconSetElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.iconSet, LoadIconSetElement);
 
         #endregion // [iconSet] (Icon Set)
         #region [dataBar] (Data Bar)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadDataBarElement, LoadDatabarElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.dataBar, LoadDatabarElement);
 
         #endregion // dataBar (Data Bar)
         #region [alignment]
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadAlignmentElement, LoadAlignmentElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.alignment, LoadAlignmentElement);
 
         #endregion // [alignment]
         #region [border]
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadBorderElement, LoadBorderElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.border, LoadBorderElement);
 
         #endregion // [border]
         #region [fill]
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadFillElement, LoadFillElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.fill, LoadFillElement);
 
         #endregion // [fill]
         #region [patternFill]
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadPatternFillElement, LoadPatternFillElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.patternFill, LoadPatternFillElement);
 
         #endregion // [patternFill]
         #region [gradientFill]
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadGradientFillElement, LoadGradientFillElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.gradientFill, LoadGradientFillElement);
 
         #endregion // [gradientFill]
         #region [numFmt]
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadNumFmtElement, LoadNumFmtElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.numFmt, LoadNumFmtElement);
 
         #endregion // [numFmt]
         #region [protection]
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadProtectionElement, LoadProtectionElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.protection, LoadProtectionElement);
 
         #endregion // [protection]
         #region [font]
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadFontElement, LoadFontElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.font, LoadFontElement);
 
         #endregion // [font]
         #region [bgColor]
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadBgColorElement, LoadBgColorElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.bgColor, LoadBgColorElement);
 
         #endregion // [bgColor]
         #region [fgColor]
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadFgColorElement, LoadFgColorElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.fgColor, LoadFgColorElement);
 
         #endregion // [fgColor]
         #region [bottom]
@@ -159,13 +160,13 @@ internal sealed partial class ObjectModelWorksheetPartManager : Infragistics.Doc
         // Each border side element goes through the one shared loader, which is given the element
         // name and a selector that picks the side of the border being built. A new side element
         // only needs its own registration with the right selector.
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadBottomElement,
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.bottom,
             p => LoadBorderSideElement(p, NamespaceDefinitions.SpreadsheetMLMain.ReadBottomElement, b => b.Bottom));
 
         #endregion // [bottom]
         #region [diagonal]
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadDiagonalElement,
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.diagonal,
             p => LoadBorderSideElement(p, NamespaceDefinitions.SpreadsheetMLMain.ReadDiagonalElement, b => b.Diagonal));
 
         #endregion // [diagonal]
@@ -175,45 +176,45 @@ internal sealed partial class ObjectModelWorksheetPartManager : Infragistics.Doc
         // the strict end element and the transitional right element both fill the Right side of
         // the same border model. Dropping either registration would lose the right edge for files
         // of that conformance class.
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadEndElement,
-            p => LoadBorderSideElement(p, NamespaceDefinitions.SpreadsheetMLMain.ReadEndElement, b => b.Right, ST_ConformanceClass.Strict));
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.end,
+            p => LoadBorderSideElement(p, NamespaceDefinitions.SpreadsheetMLMain.ReadEndElement, b => b.Right, ST_ConformanceClass.strict));
 
         #endregion // [end]
         #region [horizontal]
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadHorizontalElement,
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.horizontal,
             p => LoadBorderSideElement(p, NamespaceDefinitions.SpreadsheetMLMain.ReadHorizontalElement, b => b.Horizontal));
 
         #endregion // [horizontal]
         #region [left]
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadLeftElement,
-            p => LoadBorderSideElement(p, NamespaceDefinitions.SpreadsheetMLMain.ReadLeftElement, b => b.Left, ST_ConformanceClass.Transitional));
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.left,
+            p => LoadBorderSideElement(p, NamespaceDefinitions.SpreadsheetMLMain.ReadLeftElement, b => b.Left, ST_ConformanceClass.transitional));
 
         #endregion // [left]
         #region [right]
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadRightElement,
-            p => LoadBorderSideElement(p, NamespaceDefinitions.SpreadsheetMLMain.ReadRightElement, b => b.Right, ST_ConformanceClass.Transitional));
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.right,
+            p => LoadBorderSideElement(p, NamespaceDefinitions.SpreadsheetMLMain.ReadRightElement, b => b.Right, ST_ConformanceClass.transitional));
 
         #endregion // [right]
         #region [start]
 
         // Likewise the strict start element and the transitional left element both fill the Left
         // side. The conformance class passed in ties each element name to the class it belongs to.
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadStartElement,
-            p => LoadBorderSideElement(p, NamespaceDefinitions.SpreadsheetMLMain.ReadStartElement, b => b.Left, ST_ConformanceClass.Strict));
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.start,
+            p => LoadBorderSideElement(p, NamespaceDefinitions.SpreadsheetMLMain.ReadStartElement, b => b.Left, ST_ConformanceClass.strict));
 
         #endregion // [start]
         #region [top]
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadTopElement,
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.top,
             p => LoadBorderSideElement(p, NamespaceDefinitions.SpreadsheetMLMain.ReadTopElement, b => b.Top));
 
         #endregion // [top]
         #region [vertical]
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadVerticalElement,
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.vertical,
             p => LoadBorderSideElement(p, NamespaceDefinitions.SpreadsheetMLMain.ReadVerticalElement, b => b.Vertical));
 
         #endregion // [vertical]
@@ -224,12 +225,12 @@ internal sealed partial class ObjectModelWorksheetPartManager : Infragistics.Doc
         // filter and sort elements with their own local names. Each element is registered under
         // that namespace as well, because a callback registered for the main namespace does not
         // match the same local name in another namespace.
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.ReadIdElement, LoadIdElement2009);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.id, LoadIdElement2009);
 
         #endregion // id
         #region conditionalFormattings
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.ReadConditionalFormattingsElement, LoadConditionalFormattingsElement2009);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.conditionalFormattings, LoadConditionalFormattingsElement2009);
 
         #endregion // conditionalFormattings
         #region [conditionalFormatting]  (comment out shared area,2009)
@@ -237,23 +238,23 @@ internal sealed partial class ObjectModelWorksheetPartManager : Infragistics.Doc
         // Extension conditional formats are read by their own loaders, separate from the main
         // namespace ones. The id element ties an extension rule to a rule already read from the
         // main part.
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.ReadConditionalFormattingElement, LoadConditionalFormattingElement2009);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.conditionalFormatting, LoadConditionalFormattingElement2009);
 
         #endregion // [conditionalFormatting]
         #region [cfRule] (comment out shared area, 2009)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.ReadCfRuleElement, LoadCfRuleElement2009);
-        this.RegisterOnChildrenLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.ReadCfRuleElement, LoadCfRuleEndElement2009);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.cfRule, LoadCfRuleElement2009);
+        this.RegisterOnChildrenLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.cfRule, LoadCfRuleEndElement2009);
 
         #endregion // [cfRule] (comment out shared area)
         #region iconSet
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.ReadIconSetElement, LoadIconSetElement2009);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.iconSet, LoadIconSetElement2009);
 
         #endregion // iconSet
         #region dataBar
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.ReadDataBarElement, LoadDatabarElement2009);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.dataBar, LoadDatabarElement2009);
 
         #endregion // dataBar
         #region [cfvo] (comment out shared area)
@@ -261,48 +262,48 @@ internal sealed partial class ObjectModelWorksheetPartManager : Infragistics.Doc
         // Unlike the main namespace cfvo, the 2009 cfvo also has an end callback. Its value can
         // come from a child formula element, and that child is only known once the children have
         // been read.
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.ReadCfvoElement, LoadCfvoElement2009);
-        this.RegisterOnChildrenLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.ReadCfvoElement, LoadCfvoEndElement2009);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.cfvo, LoadCfvoElement2009);
+        this.RegisterOnChildrenLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.cfvo, LoadCfvoEndElement2009);
 
         #endregion // [cfvo] (comment out shared area)
         #region axisColor
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.ReadAxisColorElement, LoadAxisColorElement2009);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.axisColor, LoadAxisColorElement2009);
 
         #endregion // axisColor
         #region borderColor
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.ReadBorderColorElement, LoadBorderColorElement2009);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.borderColor, LoadBorderColorElement2009);
 
         #endregion // borderColor
         #region fillColor
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.ReadFillColorElement, LoadFillColorElement2009);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.fillColor, LoadFillColorElement2009);
 
         #endregion // fillColor
         #region negativeFillColor
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.ReadNegativeFillColorElement, LoadNegativeFillColorElement2009);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.negativeFillColor, LoadNegativeFillColorElement2009);
 
         #endregion // negativeFillColor
         #region negativeBorderColor
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.ReadNegativeBorderColorElement, LoadNegativeBorderColorElement2009);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.negativeBorderColor, LoadNegativeBorderColorElement2009);
 
         #endregion // negativeBorderColor
         #region cfIcon
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.ReadCfIconElement, LoadCfIconElement2009);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.cfIcon, LoadCfIconElement2009);
 
         #endregion // cfIcon
         #region colorScale
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.ReadColorScaleElement, LoadColorScaleElement2009);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.colorScale, LoadColorScaleElement2009);
 
         #endregion // colorScale
         #region [color] (comment out shared area, 2009)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.ReadColorElement, LoadColorElement2009);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.color, LoadColorElement2009);
 
         #endregion // [color] (comment out shared area)
         #region [conditionalFormatting] end (2009)
@@ -310,7 +311,7 @@ internal sealed partial class ObjectModelWorksheetPartManager : Infragistics.Doc
         // The end callback for the 2009 conditional formatting element is registered apart from
         // its start callback. Registration order in the constructor does not affect when callbacks
         // fire; they fire as the elements are met while reading.
-        this.RegisterOnChildrenLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.ReadConditionalFormattingElement, LoadConditionalFormattingEndElement2009);
+        this.RegisterOnChildrenLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.conditionalFormatting, LoadConditionalFormattingEndElement2009);
 
         #endregion // [conditionalFormatting] end (2009)
         #region [dxf] (2009)
@@ -318,311 +319,311 @@ internal sealed partial class ObjectModelWorksheetPartManager : Infragistics.Doc
         // A differential format inside an extension rule is built between its start and end
         // callbacks. The alignment, border, fill, font, numFmt and protection loaders registered
         // above fill it in while it is open.
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.ReadDxfElement, LoadDxfElement2009);
-        this.RegisterOnChildrenLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.ReadDxfElement, LoadDxfEndElement2009);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.dxf, LoadDxfElement2009);
+        this.RegisterOnChildrenLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.dxf, LoadDxfEndElement2009);
 
         #endregion // [dxf]
 
         #region [control]
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadControlElement, LoadControlElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.control, LoadControlElement);
 
         #endregion // [control]
         #region [controlPr]
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadControlPrElement, LoadControlPrElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.controlPr, LoadControlPrElement);
 
         #endregion // [controlPr]
         #region [controls]
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadControlsElement, LoadControlsElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.controls, LoadControlsElement);
 
         #endregion // [controls]
         #region [customFilter] (Single Custom Filter)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadCustomFilterElement, ObjectModelTablePartManager.LoadCustomFilterElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.customFilter, ObjectModelTablePartManager.LoadCustomFilterElement);
         #endregion // [customFilter] (Single Custom Filter)
         #region [customFilters] (Custom Filters)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadCustomFiltersElement, ObjectModelTablePartManager.LoadCustomFiltersElement);
-        this.RegisterOnChildrenLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadCustomFiltersElement, ObjectModelTablePartManager.LoadCustomFiltersEndElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.customFilters, ObjectModelTablePartManager.LoadCustomFiltersElement);
+        this.RegisterOnChildrenLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.customFilters, ObjectModelTablePartManager.LoadCustomFiltersEndElement);
         #endregion // [customFilters] (Custom Filters)
         #region [customSheetView] (Custom Sheet View)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadCustomSheetViewElement, ObjectModelWorksheetPartManager.LoadCustomSheetViewElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.customSheetView, ObjectModelWorksheetPartManager.LoadCustomSheetViewElement);
 
         #endregion // [customSheetView] (Custom Sheet View)
         #region [customSheetViews] (Custom Sheet Views)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadCustomSheetViewsElement, LoadCustomSheetViewsElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.customSheetViews, LoadCustomSheetViewsElement);
 
         #endregion // [customSheetViews] (Custom Sheet Views)
         #region [dateGroupItem] (Filter Item DateTime Grouping)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadDateGroupItemElement, ObjectModelTablePartManager.LoadDateGroupItemElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.dateGroupItem, ObjectModelTablePartManager.LoadDateGroupItemElement);
         #endregion // [dateGroupItem] (Filter Item DateTime Grouping)
         #region [dataValidation] (Single Cell or Range Validation)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadDataValidationElement, ObjectModelWorksheetPartManager.LoadDataValidationElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.dataValidation, ObjectModelWorksheetPartManager.LoadDataValidationElement);
         // Data validation is completed only in its end callback, once formula1 and formula2 have
         // supplied the formula text for it.
-        this.RegisterOnChildrenLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadDataValidationElement, ObjectModelWorksheetPartManager.LoadDataValidationEndElement);
+        this.RegisterOnChildrenLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.dataValidation, ObjectModelWorksheetPartManager.LoadDataValidationEndElement);
 
         #endregion // [dataValidation] (Single Cell or Range Validation)
         #region [dataValidations] (Data Validations)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadDataValidationsElement, LoadDataValidationsElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.dataValidations, LoadDataValidationsElement);
 
         #endregion // [dataValidations] (Data Validations)
         #region [dimension] (Worksheet Dimensions)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadDimensionElement, LoadDimensionElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.dimension, LoadDimensionElement);
 
         #endregion // [dimension] (Worksheet Dimensions)
         #region [drawing] (Drawing Reference)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadDrawingElement, ObjectModelWorksheetPartManager.LoadDrawingElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.drawing, ObjectModelWorksheetPartManager.LoadDrawingElement);
 
         #endregion // [drawing] (Drawing Reference)
         #region [dynamicFilter] (Dynamic Filter Criteria)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadDynamicFilterElement, ObjectModelTablePartManager.LoadDynamicFilterElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.dynamicFilter, ObjectModelTablePartManager.LoadDynamicFilterElement);
         #endregion // [dynamicFilter] (Dynamic Filter Criteria)
         #region [ext]
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadExtElement, LoadExtElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ext, LoadExtElement);
 
         #endregion // [ext]
         #region [extLst]
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadExtLstElement, LoadExtLstElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.extLst, LoadExtLstElement);
 
         #endregion // [extLst]
         #region [f] (Formula)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadFElement, LoadFElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.f, LoadFElement);
 
         #endregion // [f] (Formula)
         #region [filter] (Filter Item)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadFilterElement, ObjectModelTablePartManager.LoadFilterElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.filter, ObjectModelTablePartManager.LoadFilterElement);
         #endregion // [filter] (Filter Item)
         #region [filterColumn] (AutoFilter Column)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadFilterColumnElement, ObjectModelTablePartManager.LoadFilterColumnElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.filterColumn, ObjectModelTablePartManager.LoadFilterColumnElement);
         // The filter column starts through the table loader but ends through the worksheet loader.
         // Both halves have to agree on the filter state that is built between them.
-        this.RegisterOnChildrenLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadFilterColumnElement, LoadFilterColumnEndElement);
+        this.RegisterOnChildrenLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.filterColumn, LoadFilterColumnEndElement);
 
         #endregion // [filterColumn] (AutoFilter Column)
         #region [filters] (Filter Criteria)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadFiltersElement, ObjectModelTablePartManager.LoadFiltersElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.filters, ObjectModelTablePartManager.LoadFiltersElement);
         #endregion // [filters] (Filter Criteria)
         #region [formula1] (First Formula)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadFormula1Element, LoadFormula1Element);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.formula1, LoadFormula1Element);
 
         #endregion // [formula1] (First Formula)
         #region [formula2] (Second Formula)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadFormula2Element, LoadFormula2Element);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.formula2, LoadFormula2Element);
 
         #endregion // [formula2] (Second Formula)
         #region [headerFooter] (Header and Footer Settings)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadHeaderFooterElement, LoadHeaderFooterElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.headerFooter, LoadHeaderFooterElement);
 
         #endregion // [headerFooter] (Header and Footer Settings)
         #region [hyperlink] (Hyperlink)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadHyperlinkElement, ObjectModelWorksheetPartManager.LoadHyperlinkElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.hyperlink, ObjectModelWorksheetPartManager.LoadHyperlinkElement);
         #endregion // [hyperlink]
         #region [hyperlinks] (Hyperlinks)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadHyperlinksElement, LoadHyperlinksElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.hyperlinks, LoadHyperlinksElement);
 
         #endregion // [hyperlinks] (Hyperlinks)
         #region [iconFilter] (Icon Filter Criteria)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadIconFilterElement, ObjectModelTablePartManager.LoadIconFilterElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.iconFilter, ObjectModelTablePartManager.LoadIconFilterElement);
         #endregion // [iconFilter] (Icon Filter Criteria)
         #region [is] (Inline String)
 
         // An inline string cell value is finished in the end callback, after its rich text runs
         // have been read by the formatted string callbacks registered at the end of this
         // constructor.
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadIsElement, LoadIsElement);
-        this.RegisterOnChildrenLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadIsElement, LoadIsEndElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain._is, LoadIsElement);
+        this.RegisterOnChildrenLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain._is, LoadIsEndElement);
 
         #endregion // [is] (Inline String)
         #region [legacyDrawing] (Legacy Drawing)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadLegacyDrawingElement, ObjectModelWorksheetPartManager.LoadLegacyDrawingElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.legacyDrawing, ObjectModelWorksheetPartManager.LoadLegacyDrawingElement);
 
         #endregion // [legacyDrawing] (Legacy Drawing)
         #region [legacyDrawingHF] (Legacy Drawing for Headers and Footers)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadLegacyDrawingHFElement, ObjectModelWorksheetPartManager.LoadLegacyDrawingHFElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.legacyDrawingHF, ObjectModelWorksheetPartManager.LoadLegacyDrawingHFElement);
 
         #endregion // [legacyDrawingHF] (Legacy Drawing for Headers and Footers)
         #region [mergeCell] (Single Merge Cell Range)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadMergeCellElement, ObjectModelWorksheetPartManager.LoadMergeCellElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.mergeCell, ObjectModelWorksheetPartManager.LoadMergeCellElement);
         #endregion // [mergeCell] (Single Merge Cell Range)
         #region [mergeCells] (Merge Cell Range Collection)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadMergeCellsElement, LoadMergeCellsElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.mergeCells, LoadMergeCellsElement);
 
         #endregion // [mergeCells] (Merge Cell Range Collection
         #region [oddFooter] (Odd Page Footer)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadOddFooterElement, LoadOddFooterElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.oddFooter, LoadOddFooterElement);
 
         #endregion // [oddFooter] (Odd Page Footer)
         #region [oddHeader] (Odd Page Header)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadOddHeaderElement, LoadOddHeaderElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.oddHeader, LoadOddHeaderElement);
 
         #endregion // [oddHeader] (Odd Page Header)
         #region [outlinePr] (Outline Properties)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadOutlinePrElement, ObjectModelWorksheetPartManager.LoadOutlinePrElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.outlinePr, ObjectModelWorksheetPartManager.LoadOutlinePrElement);
 
         #endregion // [outlinePr] (Outline Properties)
         #region [pageMargins] (Page Margins)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadPageMarginsElement, LoadPageMarginsElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.pageMargins, LoadPageMarginsElement);
 
         #endregion // [pageMargins] (Page Margins)
         #region [pageSetup] (Worksheet Page Setup Settings)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadPageSetupElement, LoadPageSetupElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.pageSetup, LoadPageSetupElement);
 
         #endregion // [pageSetup] (Worksheet Page Setup Settings)
         #region [pageSetUpPr] (Page Setup Properties)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadPageSetUpPrElement, ObjectModelWorksheetPartManager.LoadPageSetUpPrElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.pageSetUpPr, ObjectModelWorksheetPartManager.LoadPageSetUpPrElement);
 
         #endregion // [pageSetUpPr] (Page Setup Properties)
         #region [pane] (Worksheet View Pane)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadPaneElement, LoadPaneElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.pane, LoadPaneElement);
 
         #endregion // [pane] (Worksheet View Pane)
         #region [picture]
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadPictureElement, ObjectModelWorksheetPartManager.LoadPictureElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.picture, ObjectModelWorksheetPartManager.LoadPictureElement);
 
         #endregion // [picture]
         #region [printOptions] (Print Options)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadPrintOptionsElement, LoadPrintOptionsElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.printOptions, LoadPrintOptionsElement);
 
         #endregion // [printOptions] (Print Options)
         #region [protectedRange] (Single Range to Permit Users to Edit)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadProtectedRangeElement, ObjectModelWorksheetPartManager.LoadProtectedRangeElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.protectedRange, ObjectModelWorksheetPartManager.LoadProtectedRangeElement);
         #endregion // [protectedRange] (Single Range to Permit Users to Edit)
         #region [protectedRanges] (Ranges that Users are Permitted to Edit)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadProtectedRangesElement, LoadProtectedRangesElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.protectedRanges, LoadProtectedRangesElement);
 
         #endregion // [protectedRanges] (Ranges that Users are Permitted to Edit)
         #region [row] (Row)
 
         // Each row element is loaded on its own as it is read. Row heights and custom height rows
         // are tracked against the field set at the start of this constructor.
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadRowElement, ObjectModelWorksheetPartManager.LoadRowElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.row, ObjectModelWorksheetPartManager.LoadRowElement);
 
         #endregion // [row] (Row)
         #region [rowBreaks] (Horizontal Page Breaks)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadRowBreaksElement, LoadRowBreaksElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.rowBreaks, LoadRowBreaksElement);
 
         #endregion // [rowBreaks] (Horizontal Page Breaks)
         #region [selection] (Selection)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadSelectionElement, LoadSelectionElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.selection, LoadSelectionElement);
 
         #endregion // [selection] (Selection)
         #region [sheetCalcPr] (Calculation Properties)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadSheetCalcPrElement, LoadSheetCalcPrElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.sheetCalcPr, LoadSheetCalcPrElement);
 
         #endregion // [sheetCalcPr] (Calculation Properties)
         #region [sheetData] (Sheet Data)
 
         // Sheet data has an end callback that runs after every row and cell is read. Work that
         // needs all rows to be present has to be done there and not per row.
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadSheetDataElement, LoadSheetDataElement);
-        this.RegisterOnChildrenLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadSheetDataElement, ObjectModelWorksheetPartManager.LoadSheetDataEndElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.sheetData, LoadSheetDataElement);
+        this.RegisterOnChildrenLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.sheetData, ObjectModelWorksheetPartManager.LoadSheetDataEndElement);
 
         #endregion // [sheetData] (Sheet Data)
         #region [sheetFormatPr] (Sheet Format Properties)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadSheetFormatPrElement, ObjectModelWorksheetPartManager.LoadSheetFormatPrElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.sheetFormatPr, ObjectModelWorksheetPartManager.LoadSheetFormatPrElement);
 
         #endregion // [sheetFormatPr] (Sheet Format Properties)
         #region [sheetPr] (Sheet Properties)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadSheetPrElement, ObjectModelWorksheetPartManager.LoadSheetPrElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.sheetPr, ObjectModelWorksheetPartManager.LoadSheetPrElement);
 
         #endregion // [sheetPr] (Sheet Properties)
         #region [sheetProtection] (Protected Sheet Properties)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadSheetProtectionElement, ObjectModelWorksheetPartManager.LoadSheetProtectionElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.sheetProtection, ObjectModelWorksheetPartManager.LoadSheetProtectionElement);
 
         #endregion // [sheetProtection] (Protected Sheet Properties)
         #region [sheetView] (Worksheet View)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadSheetViewElement, ObjectModelWorksheetPartManager.LoadSheetViewElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.sheetView, ObjectModelWorksheetPartManager.LoadSheetViewElement);
 
         #endregion // [sheetView] (Worksheet View)
         #region [sheetViews] (Worksheet Views)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadSheetViewsElement, LoadSheetViewsElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.sheetViews, LoadSheetViewsElement);
 
         #endregion // [sheetViews] (Worksheet Views)
         #region [sortCondition] (Sort Condition for FilterColumn)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadSortConditionElement, LoadSortConditionElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.sortCondition, LoadSortConditionElement);
 
         #endregion // [sortCondition] (Sort Condition for FilterColumn)
         #region [sortState] (Sort State)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadSortStateElement, LoadSortStateElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.sortState, LoadSortStateElement);
 
         #endregion // [sortState] (Sort State)
         #region [tabColor] (Background Color of Worksheet Tab)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadTabColorElement, ObjectModelWorksheetPartManager.LoadTabColorElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.tabColor, ObjectModelWorksheetPartManager.LoadTabColorElement);
 
         #endregion // [tabColor] (Background Color of Worksheet Tab)
         #region [tablePart] (Part)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadTablePartElement, ObjectModelWorksheetPartManager.LoadTablePartElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.tablePart, ObjectModelWorksheetPartManager.LoadTablePartElement);
         #endregion // [tablePart] (Part)
         #region [tableParts] (Table Parts)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadTablePartsElement, LoadTablePartsElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.tableParts, LoadTablePartsElement);
 
         #endregion // [tableParts] (Table Parts)
         #region [top10] (Filter by Number of Items)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadTop10Element, ObjectModelTablePartManager.LoadTop10Element);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.top10, ObjectModelTablePartManager.LoadTop10Element);
         #endregion // [top10] (Filter by Number of Items)
         #region [v] (Cell Value)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadVElement, LoadVElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.v, LoadVElement);
 
         #endregion // [v] (Cell Value)
         #region [worksheet] (Part)
 
         // The worksheet element spans the whole part. Its end callback runs last, after every
         // other element of the sheet has been loaded.
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadWorksheetElement, ObjectModelWorksheetPartManager.LoadWorksheetElement);
-        this.RegisterOnChildrenLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.ReadWorksheetElement, ObjectModelWorksheetPartManager.LoadWorksheetEndElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.worksheet, ObjectModelWorksheetPartManager.LoadWorksheetElement);
+        this.RegisterOnChildrenLoadedCallback(NamespaceDefinitions.SpreadsheetMLMain.worksheet, ObjectModelWorksheetPartManager.LoadWorksheetEndElement);
 
         #endregion // [worksheet] (Part)
         #region [dataValidation] (comment out shared area, 2009)
@@ -630,13 +631,13 @@ internal sealed partial class ObjectModelWorksheetPartManager : Infragistics.Doc
         // Data validation in the extension namespace uses the same start and end loaders as the
         // main namespace. Only its formula children differ: they go to the loaders for extension
         // formulas.
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.ReadDataValidationElement, ObjectModelWorksheetPartManager.LoadDataValidationElement);
-        this.RegisterOnChildrenLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.ReadDataValidationElement, ObjectModelWorksheetPartManager.LoadDataValidationEndElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.dataValidation, ObjectModelWorksheetPartManager.LoadDataValidationElement);
+        this.RegisterOnChildrenLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.dataValidation, ObjectModelWorksheetPartManager.LoadDataValidationEndElement);
 
         #endregion // [dataValidation] (comment out shared area, 2009)
         #region [dataValidations] (comment out shared area, 2009)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.ReadDataValidationsElement, LoadDataValidationsElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.dataValidations, LoadDataValidationsElement);
 
         #endregion // [dataValidations] (comment out shared area, 2009)
         #region formula1 (comment out shared area, 2009)
@@ -644,33 +645,33 @@ internal sealed partial class ObjectModelWorksheetPartManager : Infragistics.Doc
         // An extension formula1 or formula2 holds its formula in a child element of the
         // application namespace rather than as text of its own. The f element of that namespace is
         // loaded separately.
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.ReadFormula1Element, LoadFormula1_ExtElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.formula1, LoadFormula1_ExtElement);
 
         #endregion // formula1 (comment out shared area, 2009)
         #region formula2 (comment out shared area, 2009)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.ReadFormula2Element, LoadFormula2_ExtElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.formula2, LoadFormula2_ExtElement);
 
         #endregion // formula2 (comment out shared area, 2009)
         #region [iconFilter] (comment out shared area, 2009)
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.ReadIconFilterElement, ObjectModelTablePartManager.LoadIconFilterElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.iconFilter, ObjectModelTablePartManager.LoadIconFilterElement);
         #endregion // [iconFilter] (comment out shared area, 2009)
         #region slicer
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.ReadSlicerElement, ObjectModelWorksheetPartManager.LoadSlicerElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.slicer, ObjectModelWorksheetPartManager.LoadSlicerElement);
 
         #endregion // slicer
         #region slicerList
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.ReadSlicerListElement, LoadSlicerListElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.slicerList, LoadSlicerListElement);
 
         #endregion // slicerList
         #region [sortCondition] (Sort Condition for FilterColumn) (2009rel)
 
         // A sort condition can come from the main namespace or the 2009 namespace. Both are read
         // by one loader, so a condition gives the same result whichever namespace it comes in.
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.ReadSortConditionElement, LoadSortConditionElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.SpreadsheetML2009Main.sortCondition, LoadSortConditionElement);
 
         #endregion // [sortCondition] (Sort Condition for FilterColumn) (2009rel)
         #region sqref
@@ -678,12 +679,12 @@ internal sealed partial class ObjectModelWorksheetPartManager : Infragistics.Doc
         // The sqref and f elements belong to the application namespace used inside extensions.
         // They give the range and formula text for extension conditional formats and data
         // validations.
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.ExcelDocumentApplication.ReadSqrefElement, LoadSqrefElement);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.Excel2006Main.sqref, LoadSqrefElement);
 
         #endregion // sqref
         #region f
 
-        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.ExcelDocumentApplication.ReadFElement, LoadFElement_XM);
+        this.RegisterOnElementLoadedCallback(NamespaceDefinitions.Excel2006Main.f, LoadFElement_XM);
 
         #endregion // f
 

@@ -26,31 +26,16 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 	{
 		#region Constants
 
-		private const string DescriptionNewline = "_x000a_";
 
 		#endregion // Constants
 
 		#region Member Variables
 
-		private short _currentColumnIndex;
-		private WorkbookFormat _currentFormatDuringSave;
 
-		private List<WorksheetShape> _legacyShapesInCurrentWorksheet;
 
-		private Dictionary<Int32, Formula> _sharedFormulas;
-		private Dictionary<String, Formula> _parsedNormalFormulas;
 
-		/// <summary>
-		/// Cached values for performance.
-		/// </summary>
-		private Worksheet _worksheet;
 
-		/// <summary>
-		/// Indicates whether this is loading the A1:... stuff in the autoFilter element.
-		/// </summary>
-		private bool _loadingAutoFilter;
 
-		internal ConditionalFormatInfo _conditionalFormatInfo;
 
 		#endregion // Member Variables
 		#region Methods
@@ -69,7 +54,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 			// Conditional formatting in the strict namespace is gathered as raw XML so that it can
 			// be round-tripped.
 			if (strictElementName == "http://purl.oclc.org/ooxml/spreadsheetml/main/conditionalFormatting")
-				return UnknownElementAction.Gather;
+				return UnknownElementAction.CacheStructure;
 			return base.GetUnknownElementAction(strictElementName);
 		}
 
@@ -296,7 +281,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 							// If every region is gone, the whole conditionalFormatting element is
 							// left out of the saved file.
 							if (sb.Length == 0)
-								return OverwriteRoundTripDataResult.Cancel;
+								return OverwriteRoundTripDataResult.ElementAndDescendantsWritten;
 
 							for (int i = 0; i < elementData.Attributes.Count; i++)
 							{
@@ -380,7 +365,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 					}
 			}
 
-			return OverwriteRoundTripDataResult.Normal;
+			return OverwriteRoundTripDataResult.NothingWritten;
 		}
 
 		#endregion // TryOverwriteRoundTripData
@@ -648,7 +633,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 			uint aboveCellCount = default(uint), belowCellCount = default(uint);
 			bool showPhonetic = default(bool);
 
-			SpreadsheetMLMain.ReadCElement(partManager, ref referenceAddress, ref styleId, ref dataType, ref aboveCellCount, ref belowCellCount, ref showPhonetic);
+			SpreadsheetMLMain.ReadCElement(partManager, out referenceAddress, out styleId, out dataType, out aboveCellCount, out belowCellCount, out showPhonetic);
 			ObjectModelWorksheetPartManager omPartManager = (ObjectModelWorksheetPartManager)partManager;
 			ObjectModelExcelDocumentManager excelDocumentManager = GetExcelDocumentManager(partManager);
 			if (referenceAddress != null)

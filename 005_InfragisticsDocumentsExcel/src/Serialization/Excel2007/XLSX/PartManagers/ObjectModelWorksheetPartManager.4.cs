@@ -4,11 +4,9 @@ using Infragistics.Documents.Core;
 using Infragistics.Documents.Excel.CalcEngine;
 using Infragistics.Documents.OfficeOpenXml.Core;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
-using Infragistics.Documents.OfficeOpenXml.Core.XmlSerialization;
 using Infragistics.Documents.OfficeOpenXml.Excel;
 using Infragistics.Documents.OfficeOpenXml.Excel.PartManagers;
-using Infragistics.Documents.Excel.Serialization.Excel2007.PartManagers;
-using Infragistics.Documents.Excel.Serialization.Excel2007.PartManagers.CondFmt;
+using NamespaceDefinitions = Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions;
 
 
 namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers {
@@ -16,8 +14,6 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
     /// Manager for working with an Excel 2007 XLSX worksheet part of a document.
     /// </summary>
     internal sealed partial class ObjectModelWorksheetPartManager : WorksheetPartManager { 
-    	private Worksheet _worksheet;
-    	internal ConditionalFormatInfo _conditionalFormatInfo;
 
     	#region LoadCfRuleElement
 
@@ -297,9 +293,9 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
     		bool custom = false;
     		
     		if (isX14)
-    			NamespaceDefinitions.SpreadsheetML2009Main.ReadIconSetElement(partManager, ref iconSet, ref percent, ref reverse, ref showValue, ref custom);
+    			NamespaceDefinitions.SpreadsheetMLMain.ReadIconSetElement(partManager, out iconSet, out percent, out reverse, out showValue, out custom);
     		else
-    			NamespaceDefinitions.SpreadsheetMLMain.ReadIconSetElement(partManager, ref iconSet, ref percent, ref reverse, ref showValue);
+    			NamespaceDefinitions.SpreadsheetMLMain.ReadIconSetElement(partManager, out iconSet, out percent, out reverse, out showValue, out custom);
 
     		currentRule.IconSet.Type = iconSet;
     		currentRule.IconSet.Percentile = percent;
@@ -688,7 +684,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
     			return;
 
     	    string formula = null;
-    	    NamespaceDefinitions.SpreadsheetMLMain.ReadFormulaElement(partManager, ref formula);
+    	    NamespaceDefinitions.SpreadsheetMLMain.ReadFormulaElement(partManager, out formula);
 
     	    rule.Formulas.Add( formula );
     	}
@@ -924,7 +920,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
     			case ST_DataValidationType.time:
     			case ST_DataValidationType.date:
     			case ST_DataValidationType.whole:
-    			case ST_DataValidationType.decimal_:
+    			case ST_DataValidationType._decimal:
     			case ST_DataValidationType.textLength:
     				// These types need a comparison operator: between and notBetween take two
     				// constraints and the others take one. Any other operator drops the element.

@@ -5,6 +5,7 @@ using Infragistics.Documents.Core.Packaging;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
 using Infragistics.Documents.OfficeOpenXml.Excel;
 using Infragistics.Documents.OfficeOpenXml.Excel.PartManagers;
+using NamespaceDefinitions = Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions;
 
 namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 {
@@ -13,10 +14,6 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 	/// </summary>
 	internal sealed partial class ObjectModelWorksheetPartManager : WorksheetPartManager
 	{
-		private short _currentColumnIndex;
-		private Dictionary<int, Formula> _sharedFormulas = new Dictionary<int, Formula>();
-		private Dictionary<string, Formula> _parsedNormalFormulas = new Dictionary<string, Formula>();
-		private Worksheet _worksheet;
 
 		/// <summary>
 		/// Runs at the end of a dataValidation element, when the sqref, the rule and both formulas
@@ -140,10 +137,10 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 			bool bx = false;
 			string xmlFormula = null;
 
-			NamespaceDefinitions.SpreadsheetMLMain.ReadFElement(partManager, ref
-				type, ref alwaysCalculate, ref sqref, ref dt2D, ref dtr, ref
-				del1, ref del2, ref ref1, ref ref2, ref ca,
-				ref si, ref bx, ref xmlFormula);
+			NamespaceDefinitions.SpreadsheetMLMain.ReadFElement(partManager, out
+				type, out alwaysCalculate, out sqref, out dt2D, out dtr, out
+				del1, out del2, out ref1, out ref2, out ca,
+				out si, out bx, out xmlFormula);
 
 			Worksheet worksheet = currentRow.Worksheet;
 			ObjectModelExcelDocumentManager excelDocumentManager = GetExcelDocumentManager(partManager);
@@ -186,7 +183,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 
 			switch (type)
 			{
-				case ST_CellFormulaType.Shared:
+				case ST_CellFormulaType.shared:
 					if (xmlFormula != null)
 					{
 						FormulaParseException parseError;
@@ -216,7 +213,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 						formula.ApplyTo(formula.OwningCellRow, formula.OwningCellColumnIndex, currentRow, pm._currentColumnIndex, ApplyFormulaFlags.None);
 					break;
 
-				case ST_CellFormulaType.Normal:
+				case ST_CellFormulaType.normal:
 					if (xmlFormula != null)
 					{
 						FormulaType ft = FormulaType.Formula;
@@ -248,7 +245,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 					}
 					break;
 
-				case ST_CellFormulaType.Array:
+				case ST_CellFormulaType.array:
 					if (xmlFormula != null)
 					{
 						formula = Formula.Parse(xmlFormula, CellReferenceMode.A1, FormulaType.ArrayFormula, excelDocumentManager.Workbook.CurrentFormat, System.Globalization.CultureInfo.InvariantCulture, excelDocumentManager.LoadManager.OrderedExternalReferences);
@@ -262,7 +259,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 					}
 					break;
 
-				case ST_CellFormulaType.DataTable:
+				case ST_CellFormulaType.dataTable:
 					if (formulaSqrefRegion != null)
 					{
 						// The loaded sqref covers only the result cells; the region is widened one
@@ -363,7 +360,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 				return;
 
 			NamespaceDefinitions.SpreadsheetMLMain.ReadFormula1Element(partManager,
-				ref dvInfo.Formula1);
+				out dvInfo.Formula1);
 		}
 
 		private static void LoadFormula1_ExtElement(XmlPartManagerBase partManager)
@@ -384,7 +381,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 				return;
 
 			NamespaceDefinitions.SpreadsheetMLMain.ReadFormula2Element(partManager,
-				ref dvInfo.Formula2);
+				out dvInfo.Formula2);
 		}
 
 		private static void LoadFormula2_ExtElement(XmlPartManagerBase partManager)
@@ -799,11 +796,11 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 			string sRelId = null;
 
 			NamespaceDefinitions.SpreadsheetMLMain.ReadPageSetupElement(partManager,
-				ref paperSize, ref orientation, ref blackAndWhite, ref scaleFactor, ref startPageNumber,
-				ref ucFitToWidth, ref ucFitToHeight, ref pageOrder, ref orientationValue,
-				ref ucPageOrderOverThenDown, ref ucPrintInBlackAndWhite, ref ucDraftQuality,
-				ref cellComments, ref pageNumbering, ref printErrors, ref resolution,
-				ref verticalResolution, ref copies, ref sRelId);
+				out paperSize, out orientation, out blackAndWhite, out scaleFactor, out startPageNumber,
+				out ucFitToWidth, out ucFitToHeight, out pageOrder, out orientationValue,
+				out ucPageOrderOverThenDown, out ucPrintInBlackAndWhite, out ucDraftQuality,
+				out cellComments, out pageNumbering, out printErrors, out resolution,
+				out verticalResolution, out copies, out sRelId);
 
 
 			PaperSize size = (PaperSize)paperSize;

@@ -22,10 +22,6 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
     {
         #region Member Variables
 
-        private short _currentColumnIndex;
-        private Worksheet _worksheet;
-        private int _firstCustomHeightRowIndex;
-        private bool _loadingAutoFilter;
 
         #endregion Member Variables
 
@@ -58,7 +54,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             {
                 // A plain split returns early, so its x and y become pane sizes rather than counts
                 // of frozen columns and rows.
-                case ST_PaneState.Split:
+                case ST_PaneState.split:
                     displayOptions.PanesAreFrozen = false;
                     var unfrozenSettings = displayOptions.UnfrozenPaneSettings;
                     // The top-left cell of the right or bottom pane is applied only if the
@@ -74,7 +70,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
                     return;
                 // A frozen split keeps its split once unfreezing, then falls through to the frozen
                 // handling below like any other frozen state.
-                case ST_PaneState.FrozenSplit:
+                case ST_PaneState.frozenSplit:
                     displayOptions.FrozenPaneSettings.KeepSplitIfRemoveFreeze = true;
                     break;
             }
@@ -930,18 +926,18 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             SortCondition sortCondition;
             switch (sortBy)
             {
-                case ST_SortBy.CellColor:
+                case ST_SortBy.cellColor:
                     // Color conditions look up the differential format by dxfId and may give back
                     // null, which is handled below.
                     sortCondition = FillSortCondition.CreateFillSortCondition(emgr.LoadManager, dxfId, sortDirection);
                     break;
-                case ST_SortBy.CellFontColor:
+                case ST_SortBy.fontColor:
                     sortCondition = FontColorSortCondition.CreateFontColorSortCondition(emgr.LoadManager, dxfId, sortDirection);
                     break;
-                case ST_SortBy.Icon:
+                case ST_SortBy.icon:
                     sortCondition = new IconSortCondition((sortDirection == SortDirection.Ascending), iconSet, iconId);
                     break;
-                case ST_SortBy.Value:
+                case ST_SortBy.value:
                     sortCondition = customList == null
                         ? (SortCondition)new OrderedSortCondition(sortDirection)
                         : new CustomListSortCondition(sortDirection, customList.Split(','));

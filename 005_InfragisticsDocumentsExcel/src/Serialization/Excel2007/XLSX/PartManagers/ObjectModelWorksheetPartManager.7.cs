@@ -8,25 +8,19 @@ using Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
 using Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions;
 using Infragistics.Documents.OfficeOpenXml.Excel.PartManagers;
-using Infragistics.Documents.OfficeOpenXml.Excel.PartReaders;
 using Infragistics.Documents.Excel.FormulaUtilities;
 using Infragistics.Documents.Excel.Filtering;
 using System.Xml;
-using Infragistics.Documents.Core.Misc;
-using Infragistics.Documents.Core.OOXML;
 using Infragistics.Documents.OfficeOpenXml.Excel;
-using Infragistics.Documents.Excel2007.Serialization;
 using Infragistics.Documents.Core;
 using System.Drawing;
 
-using NamespaceDataType = Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions.NamespaceDataType;
 using Infragistics.Documents.Excel.Charts;
 
 
 using Excel2006Main = Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions.Excel2006Main;
 using SpreadsheetML2009Main = Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions.SpreadsheetML2009Main;
 using SpreadsheetMLMain = Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions.SpreadsheetMLMain;
-using SketchMLMain = Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions.SketchMLMain;
 
 
 
@@ -41,17 +35,11 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 
         #region CONSTS
 
-        public const string CommentShapeIdPrefix = "_x0000_s";
         #endregion
 
         #region PRIVATE VARS
 
-        private List<UnknownShape> _controlShapesInCurrentWorksheet;
-		private List<WorksheetShape> _legacyShapesInCurrentWorksheet;
-		private Worksheet _worksheet;
-        private bool _needsFullRecalc;
 
-        internal ConditionalFormatInfo _conditionalFormatInfo;
 
         #endregion
 

@@ -27,8 +27,6 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
     {
         #region Member Variables
 
-        private Worksheet _worksheet;
-        private bool _needsFullRecalc;
 
         #endregion  // Member Variables
 
@@ -99,7 +97,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 
             var content = default(string);
             var reference = default(string);
-            var formulaType = modelNamespaces.ST_CellFormulaType.Normal;
+            var formulaType = modelNamespaces.ST_CellFormulaType.normal;
             var dt2 = false;
             var dtr = false;
             var reference1 = default(string);
@@ -110,7 +108,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             {
                 var dataTable = ((DataTableInteriorFormula)formula).DataTable;
 
-                formulaType = modelNamespaces.ST_CellFormulaType.DataTable;
+                formulaType = modelNamespaces.ST_CellFormulaType.dataTable;
                 reference = dataTable.InteriorCells.ToString(CellReferenceMode.A1, false, true, true);
 
                 var columnInputCell = dataTable.ColumnInputCell;
@@ -133,7 +131,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             }
             else if (formula.IsArrayInteriorFormula)
             {
-                formulaType = modelNamespaces.ST_CellFormulaType.Array;
+                formulaType = modelNamespaces.ST_CellFormulaType.array;
 
                 var arrayFormula = ((ArrayInteriorFormula)formula).ArrayFormula;
                 reference = arrayFormula.CellRange.ToString(CellReferenceMode.A1, false, true, true);
@@ -147,13 +145,13 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
                 {
                     case FormulaType.Formula:
                     case FormulaType.NamedReferenceFormula:
-                        formulaType = modelNamespaces.ST_CellFormulaType.Normal;
+                        formulaType = modelNamespaces.ST_CellFormulaType.normal;
                         break;
                     case FormulaType.ArrayFormula:
-                        formulaType = modelNamespaces.ST_CellFormulaType.Normal;
+                        formulaType = modelNamespaces.ST_CellFormulaType.normal;
                         break;
                     case FormulaType.SharedFormula:
-                        formulaType = modelNamespaces.ST_CellFormulaType.Shared;
+                        formulaType = modelNamespaces.ST_CellFormulaType.shared;
 
                         var addressIsDirty = false;
                         WorksheetRegion sfsRegion;
@@ -171,7 +169,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
                         }
                         break;
                     case FormulaType.ExternalNamedReferenceFormula:
-                        formulaType = modelNamespaces.ST_CellFormulaType.Normal;
+                        formulaType = modelNamespaces.ST_CellFormulaType.normal;
                         break;
                 }
             }
@@ -275,7 +273,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 
             // Transitional documents write legacyDrawing directly; Strict documents wrap it in an
             // AlternateContent choice that requires the VML namespace.
-            if (partManager.DocumentManager.Conformance == ST_ConformanceClass.Transitional)
+            if (partManager.DocumentManager.Conformance == ST_ConformanceClass.transitional)
             {
                 SpreadsheetMLMain.WriteLegacyDrawingElement(partManager, relationshipId);
                 partManager.XmlWriteManager.WriteEndElement();
@@ -305,7 +303,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 
             // Follows the same conformance rule as SaveLegacyDrawingElement, applied to the header
             // and footer drawing.
-            if (partManager.DocumentManager.Conformance == ST_ConformanceClass.Transitional)
+            if (partManager.DocumentManager.Conformance == ST_ConformanceClass.transitional)
             {
                 SpreadsheetMLMain.WriteLegacyDrawingHFElement(partManager, relationshipIdLegacy);
                 partManager.XmlWriteManager.WriteEndElement();
@@ -415,7 +413,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             var scale = 100;
             var fitToWidth = 1;
             var fitToHeight = 1;
-            var pageOrder = ST_PageOrder.DownThenOver;
+            var pageOrder = ST_PageOrder.downThenOver;
 
             if (printOptions is PrintOptions)
             {
@@ -477,7 +475,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 
                 // FrozenSplit keeps a split in place if the freeze is later removed; plain Frozen
                 // does not.
-                var state = fps.KeepSplitIfRemoveFreeze ? ST_PaneState.FrozenSplit : ST_PaneState.Frozen;
+                var state = fps.KeepSplitIfRemoveFreeze ? ST_PaneState.frozenSplit : ST_PaneState.frozen;
 
                 SpreadsheetMLMain.WritePaneElement(this, fps.FrozenColumns, fps.FrozenRows, topLeftStr, activePane, state);
             }
@@ -494,7 +492,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
                     topLeftStr = CellAddress.GetCellReferenceString(ups.FirstRowInBottomPane, ups.FirstColumnInRightPane, workbook.CurrentFormat, true, true, -1, -1, false, CellReferenceMode.A1);
                 }
 
-                SpreadsheetMLMain.WritePaneElement(this, ups.LeftPaneWidth, ups.TopPaneHeight, topLeftStr, activePane, ST_PaneState.Split);
+                SpreadsheetMLMain.WritePaneElement(this, ups.LeftPaneWidth, ups.TopPaneHeight, topLeftStr, activePane, ST_PaneState.split);
             }
 
             this.XmlWriteManager.WriteEndElement();
@@ -525,7 +523,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
         {
             // The XOR password form is used only for Transitional conformance; Strict always uses
             // the salted hash form.
-            var writeAsXorPassword = this.DocumentManager.Conformance == ST_ConformanceClass.Transitional;
+            var writeAsXorPassword = this.DocumentManager.Conformance == ST_ConformanceClass.transitional;
 
             if (writeAsXorPassword)
             {

@@ -15,9 +15,6 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 	{
 		#region Member Variables
 
-		private Worksheet _worksheet;
-		private bool _needsFullRecalc;
-		internal ConditionalFormatInfo _conditionalFormatInfo;
 
 		public static readonly ObjectModelWorksheetPartManager Instance = new ObjectModelWorksheetPartManager();
 
@@ -195,7 +192,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 
 			// Transitional files keep the legacy XOR hashed password when a non-zero one is present;
 			// otherwise the salted hash password is written.
-			bool useXorPassword = this.DocumentManager.Conformance == ST_ConformanceClass.Transitional;
+			bool useXorPassword = this.DocumentManager.Conformance == ST_ConformanceClass.transitional;
 
 			#region Weak Password
 
@@ -364,7 +361,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 			// Column sorting sets columnSort; the sort method is written only when an alternate
 			// method is set.
 			SS.WriteSortStateElement( this, region.ToString( CellReferenceMode.A1, false, true, true ), 
-				sortType == WorksheetSortType.Columns, sortSettings.CaseSensitive, sortSettings.HasAlternateSortMethod ? XlsxUtilities.ToST_SortMethod( sortSettings.SortMethod ) : ST_SortMethod.None );
+				sortType == WorksheetSortType.Columns, sortSettings.CaseSensitive, sortSettings.HasAlternateSortMethod ? XlsxUtilities.ToST_SortMethod( sortSettings.SortMethod ) : ST_SortMethod.none );
 
 			// The cache comes from the region's worksheet, which holds the differential format ids
 			// for the conditions.
@@ -375,7 +372,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 				SortCondition condition = kvp.Value;
 
 				string customList = null;
-				ST_IconSetType iconSetType = ST_IconSetType.NotDefined;
+				ST_IconSetType iconSetType = ST_IconSetType._3Arrows;
 				uint? iconIndex = null;
 
 				if ( condition is CustomListSortCondition customListSortCondition )

@@ -2,16 +2,11 @@ using System;
 using System.Collections.Generic;
 
 using Infragistics.Documents.Excel.ConditionalFormatting;
-using Infragistics.Documents.Excel.Serialization.Excel2007.BIFF8.Biff.Records;
-using Infragistics.Documents.Excel.Serialization.Excel2007.BIFF8.Types;
-using Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.XmlTypes;
 
-using XmlLib = Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.XmlTypes.XmlLib;
 
 #region Infragistics Source Cleanup Region
 
 
-using Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.Strict;
 
 #endregion // Infragistics Source Cleanup Region
 

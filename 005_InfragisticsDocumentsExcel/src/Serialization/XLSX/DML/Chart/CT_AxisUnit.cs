@@ -9,7 +9,6 @@ using Infragistics.Documents.OfficeOpenXml.Serialization.General;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
-using Infragistics.Documents.OfficeOpenXml.Core.CommonSchema;
 
 
 namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart

@@ -8,7 +8,6 @@ using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
 using Infragistics.Documents.OfficeOpenXml.Serialization.General;
 using System;
 using System.Diagnostics.CodeAnalysis;
-using Infragistics.Documents.OfficeOpenXml.Core.CommonSchema;
 
 
 namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart

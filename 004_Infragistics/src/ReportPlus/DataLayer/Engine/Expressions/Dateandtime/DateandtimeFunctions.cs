@@ -291,4 +291,128 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Expressions.Dateandtime
             return NativeExprUtility.GetWeeknum(date);
         }
     }
+    public class ExprFunctionNodeSemester : ExprDatePartFunctionNode
+    {
+        protected override double GetPart(DateTime date, object[] args)
+        {
+            return (date.Month - 1) / 6 + 1;
+        }
+    }
+
+    /// <summary>
+    /// FYEAR2(date, fiscalMonth): the fiscal year as a number.
+    /// </summary>
+    public class ExprFunctionNodeFyear2 : ExprDatePartFunctionNode
+    {
+        protected override double GetPart(DateTime date, object[] args)
+        {
+            return NativeExprUtility.GetFiscalYear(date, FiscalMonth(args));
+        }
+    }
+
+    /// <summary>
+    /// FMONTH2(date, fiscalMonth): the month within the fiscal year, 1 for the fiscal month.
+    /// </summary>
+    public class ExprFunctionNodeFmonth2 : ExprDatePartFunctionNode
+    {
+        protected override double GetPart(DateTime date, object[] args)
+        {
+            return (date.Month - FiscalMonth(args) + 12) % 12 + 1;
+        }
+    }
+
+    /// <summary>
+    /// DATEDIFF(startDate, endDate, unit): endDate - startDate in the unit: "TD" days with the
+    /// fraction, "D" whole days, "H" whole hours, "DH" the hours beyond the whole days.
+    /// </summary>
+    public class ExprFunctionNodeDatediff : ExprFunctionNode
+    {
+        protected override object EvaluateFunction(ExprEvaluationContext context, object[] args)
+        {
+            DateTime? start = ToDate(args[0]);
+            DateTime? end = ToDate(args[1]);
+            string unit = ToText(args[2]);
+            if (start == null || end == null || unit == null)
+            {
+                return null;
+            }
+            double seconds = (end.Value - start.Value).TotalSeconds;
+            switch (unit.ToUpperInvariant())
+            {
+                case "TD":
+                    return Number(seconds / 86400);
+                case "D":
+                    return Number(System.Math.Truncate(seconds / 86400));
+                case "H":
+                    return Number(System.Math.Truncate(seconds / 3600));
+                case "DH":
+                    return Number(System.Math.Truncate(seconds % 86400 / 3600));
+                default:
+                    throw new Exception("Unknown lapse " + unit);
+            }
+        }
+    }
+
+    /// <summary>
+    /// The last day of the date's month, at midnight.
+    /// </summary>
+    public class ExprFunctionNodeEndofmonth : ExprFunctionNode
+    {
+        protected override object EvaluateFunction(ExprEvaluationContext context, object[] args)
+        {
+            DateTime? date = ToDate(args[0]);
+            if (date == null)
+            {
+                return null;
+            }
+            return new DateTime(date.Value.Year, date.Value.Month, DateTime.DaysInMonth(date.Value.Year, date.Value.Month), 0, 0, 0, DateTimeKind.Utc);
+        }
+
+        protected override DashboardDataType? GetResultType(object[] argTypes)
+        {
+            return DashboardDataType.DateTime;
+        }
+    }
+
+    /// <summary>
+    /// DATETIMEFROMUNIXTS(seconds): the date that many seconds after 1970-01-01 UTC.
+    /// </summary>
+    public class ExprFunctionNodeDatetimefromunixts : ExprFunctionNode
+    {
+        protected override object EvaluateFunction(ExprEvaluationContext context, object[] args)
+        {
+            if (IsMissing(args[0]))
+            {
+                return null;
+            }
+            return new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds(ToDouble(args[0]));
+        }
+
+        protected override DashboardDataType? GetResultType(object[] argTypes)
+        {
+            return DashboardDataType.DateTime;
+        }
+    }
+
+    /// <summary>
+    /// APPLYTIMEZONE(date, timeZone): the UTC date as local time in the time zone.
+    /// </summary>
+    public class ExprFunctionNodeApplytimezone : ExprFunctionNode
+    {
+        protected override object EvaluateFunction(ExprEvaluationContext context, object[] args)
+        {
+            DateTime? date = ToDate(args[0]);
+            string timeZone = ToText(args[1]);
+            if (date == null || timeZone == null)
+            {
+                return null;
+            }
+            return NativeDataLayerUtility.ApplyTimeZone(date.Value, timeZone);
+        }
+
+        protected override DashboardDataType? GetResultType(object[] argTypes)
+        {
+            return DashboardDataType.DateTime;
+        }
+    }
 }

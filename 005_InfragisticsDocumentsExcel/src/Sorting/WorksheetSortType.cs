@@ -1,0 +1,11 @@
+namespace Infragistics.Documents.Excel.Sorting
+{
+	/// <summary>
+	/// Whether a sort reorders rows or columns.
+	/// </summary>
+	public enum WorksheetSortType
+	{
+		Rows,
+		Columns,
+	}
+}

@@ -1,0 +1,225 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Text;
+using Infragistics.Documents.Reports.Graphics;
+using Infragistics.Documents.Reports.Report;
+using Infragistics.Documents.Reports.Report.Section;
+using Infragistics.Documents.Reports.Report.Text;
+using Xunit;
+
+namespace Infragistics.Documents.Reports.Tests
+{
+    public class JobTests
+    {
+        internal const string DejaVu = "/usr/share/fonts/truetype/dejavu/DejaVuSans.ttf";
+
+        /// <summary>
+        /// A report with text in a TTF font, a table, a grid and an image.
+        /// </summary>
+        internal static Infragistics.Documents.Reports.Report.Report BuildReport()
+        {
+            var report = new Infragistics.Documents.Reports.Report.Report();
+            ISection section = report.AddSection();
+
+            var font = new Font("DejaVu Sans", 14, FontStyle.Regular, DejaVu);
+            IText text = section.AddText();
+            text.Style = new Style(font, new SolidColorBrush(Colors.Black));
+            text.AddContent("Quarterly summary");
+
+            var table = section.AddTable();
+            table.Borders = new Borders(new Pen(Colors.Black, 1));
+            var row = table.AddRow();
+            row.AddCell().AddQuickText("TableLeft");
+            row.AddCell().AddQuickText("TableRight");
+
+            var grid = section.AddGrid();
+            grid.Borders = new Borders(new Pen(Colors.Blue, 1));
+            grid.AddColumn().Width = new FixedWidth(150);
+            grid.AddColumn().Width = new FixedWidth(150);
+            var gridRow = grid.AddRow();
+            gridRow.AddCell().AddQuickText("GridAlpha");
+            gridRow.AddCell().AddQuickText("GridBeta");
+
+            var pixels = new byte[8 * 8 * 3];
+            for (int i = 0; i < pixels.Length; i += 3) { pixels[i] = 200; pixels[i + 1] = 30; pixels[i + 2] = 30; }
+            section.AddImage(new Image(8, 8, pixels));
+            return report;
+        }
+
+        internal static string PdfToText(byte[] pdf, string password = null)
+        {
+            string path = System.IO.Path.GetTempFileName();
+            File.WriteAllBytes(path, pdf);
+            var info = new ProcessStartInfo("pdftotext") { RedirectStandardOutput = true, RedirectStandardError = true };
+            if (password != null) { info.ArgumentList.Add("-upw"); info.ArgumentList.Add(password); }
+            info.ArgumentList.Add(path);
+            info.ArgumentList.Add("-");
+            using (var process = Process.Start(info))
+            {
+                string output = process.StandardOutput.ReadToEnd();
+                process.WaitForExit();
+                File.Delete(path);
+                return output;
+            }
+        }
+
+        internal static byte[] Publish(Infragistics.Documents.Reports.Report.Report report, FileFormat format)
+        {
+            var stream = new MemoryStream();
+            report.Publish(stream, format);
+            return stream.ToArray();
+        }
+
+        [Fact]
+        public void ReportWithTextTableGridImageAndFontPublishesPdf()
+        {
+            byte[] pdf = Publish(BuildReport(), FileFormat.PDF);
+            string text = PdfToText(pdf);
+            Assert.Contains("Quarterly summary", text);
+            Assert.Contains("TableLeft", text);
+            Assert.Contains("GridBeta", text);
+            string raw = System.Text.Encoding.ASCII.GetString(pdf);
+            Assert.Contains("/Subtype /Image", raw.Replace("/Subtype/Image", "/Subtype /Image"));
+            Assert.Contains("DejaVu", raw);
+        }
+
+        [Fact]
+        public void SameReportPublishesXps()
+        {
+            byte[] xps = Publish(BuildReport(), FileFormat.XPS);
+            using (var zip = new ZipArchive(new MemoryStream(xps)))
+            {
+                var page = zip.Entries.First(e => e.FullName.EndsWith(".fpage"));
+                string xml = new StreamReader(page.Open()).ReadToEnd();
+                Assert.Contains("Quarterly summary", xml);
+                Assert.Contains("GridBeta", xml);
+                Assert.Contains(zip.Entries, e => e.FullName.Contains("Resources/") && e.FullName.EndsWith(".odttf") || e.FullName.EndsWith(".ttf"));
+                Assert.Contains(zip.Entries, e => e.FullName.EndsWith(".png") || e.FullName.EndsWith(".jpg"));
+            }
+        }
+
+        [Fact]
+        public void SameReportPublishesPlainText()
+        {
+            // The plain text output lists the document information, then the text elements.
+            string text = Encoding.UTF8.GetString(Publish(BuildReport(), FileFormat.PlainText));
+            Assert.StartsWith("Title : ", text);
+            Assert.Contains("Quarterly summary", text);
+        }
+
+        [Fact]
+        public void ReportSavedAsXmlLoadsBack()
+        {
+            var saved = new MemoryStream();
+            BuildReport().Save(saved);
+
+            var loaded = new Infragistics.Documents.Reports.Report.Report();
+            loaded.Load(new MemoryStream(saved.ToArray()));
+            string text = PdfToText(Publish(loaded, FileFormat.PDF));
+            Assert.Contains("Quarterly summary", text);
+            Assert.Contains("TableLeft", text);
+            Assert.Contains("GridBeta", text);
+        }
+
+        [Fact]
+        public void RichHtmlTextKeepsWordsAndDropsTags()
+        {
+            var report = new Infragistics.Documents.Reports.Report.Report();
+            IText text = report.AddSection().AddText();
+            text.AddRichContent("<b>Bold</b> words and <i>italic</i> words<br/>second line");
+            string pdf = PdfToText(Publish(report, FileFormat.PDF));
+            Assert.Contains("Bold words and italic words", pdf);
+            Assert.Contains("second line", pdf);
+            Assert.DoesNotContain("<b>", pdf);
+        }
+
+        [Fact]
+        public void WmfMetafileIsDrawnInReport()
+        {
+            var report = new Infragistics.Documents.Reports.Report.Report();
+            report.AddSection().AddMetafile(new Metafile(new MemoryStream(WmfWithRectangleAndText("MetaText"))));
+            byte[] pdf = Publish(report, FileFormat.PDF);
+            Assert.Contains("MetaText", PdfToText(pdf));
+        }
+
+        [Fact]
+        public void PdfEncryptedWithUserPasswordNeedsIt()
+        {
+            var report = BuildReport();
+            report.Preferences.PDF.Encryptor.Password.User = "secret";
+            byte[] pdf = Publish(report, FileFormat.PDF);
+            Assert.Contains("/Encrypt", Encoding.ASCII.GetString(pdf));
+            Assert.DoesNotContain("Quarterly", PdfToText(pdf));
+            Assert.Contains("Quarterly summary", PdfToText(pdf, "secret"));
+        }
+
+        [Fact]
+        public void RtfReaderReportsTextAndKeywords()
+        {
+            string rtf = @"{\rtf1\ansi{\fonttbl{\f0\froman Times;}}{\colortbl;\red255\green0\blue0;}\f0\fs24 Hello \b bold\b0  RTF\par}";
+            var callback = new RtfCollector();
+            var reader = new Infragistics.Documents.Reports.RTF.Reader(new MemoryStream(Encoding.ASCII.GetBytes(rtf)), callback);
+            reader.Read();
+            Assert.True(callback.Started && callback.Ended);
+            Assert.Contains("Hello bold RTF", callback.Text.ToString());
+            Assert.Equal("Times", reader.Fonts[0].Name.Trim());
+            Assert.Equal(255, reader.Colors[1].R);
+        }
+
+        private class RtfCollector : Infragistics.Documents.Reports.RTF.ICallback
+        {
+            public readonly StringBuilder Text = new StringBuilder();
+            public bool Started, Ended;
+            public void OnStart() { Started = true; }
+            public void OnChar(char ch) { Text.Append(ch); }
+            public void OnKeyword(Infragistics.Documents.Reports.RTF.Keyword keyword) { }
+            public void OnInfo(Infragistics.Documents.Reports.RTF.Info info) { }
+            public void OnImage(Image image, int width, int height) { }
+            public void OnEnd() { Ended = true; }
+        }
+
+        /// <summary>
+        /// A placeable WMF (one inch = 1440 units, 2 x 1 inch) with a red rectangle and a text.
+        /// </summary>
+        internal static byte[] WmfWithRectangleAndText(string text)
+        {
+            var body = new MemoryStream();
+            var w = new BinaryWriter(body);
+            void Record(short function, params short[] args)
+            {
+                w.Write(3 + args.Length);
+                w.Write(function);
+                foreach (short a in args) w.Write(a);
+            }
+            Record(0x020C, 1440, 2880);             // SETWINDOWEXT
+            Record(0x020B, 0, 0);                   // SETWINDOWORG
+            Record(0x02FC, 0, 0x00FF, 0x0000, 0);   // CREATEBRUSHINDIRECT solid red
+            Record(0x012D, 0);                      // SELECTOBJECT
+            Record(0x041B, 700, 1400, 100, 100);    // RECTANGLE bottom right top left
+            byte[] chars = Encoding.ASCII.GetBytes(text.Length % 2 == 0 ? text : text + " ");
+            var textArgs = new short[1 + chars.Length / 2 + 2];
+            textArgs[0] = (short)text.Length;
+            for (int i = 0; i < chars.Length / 2; i++) textArgs[1 + i] = (short)(chars[2 * i] | (chars[2 * i + 1] << 8));
+            textArgs[textArgs.Length - 2] = 1000;   // y
+            textArgs[textArgs.Length - 1] = 200;    // x
+            Record(0x0521, textArgs);               // TEXTOUT
+            Record(0x0000);                         // EOF
+            w.Flush();
+
+            var file = new MemoryStream();
+            var f = new BinaryWriter(file);
+            f.Write(0x9AC6CDD7u); f.Write((short)0);
+            f.Write((short)0); f.Write((short)0); f.Write((short)2880); f.Write((short)1440);
+            f.Write((short)1440); f.Write(0);
+            f.Write((short)0);                      // checksum (not checked)
+            f.Write((short)1); f.Write((short)9); f.Write((short)0x300);
+            f.Write((int)((18 + body.Length) / 2)); f.Write((short)1); f.Write(0); f.Write((short)0);
+            f.Write(body.ToArray());
+            f.Flush();
+            return file.ToArray();
+        }
+    }
+}
