@@ -21,13 +21,13 @@ internal class ShiftAddressResult
 	/// <summary>
 	/// A result counts as deleted whenever it carries a delete reason, whatever DidShift says.
 	/// </summary>
-	public bool IsDeleted => _deleteReason != CellShiftDeleteReason.None;
+	public bool IsDeleted => _deleteReason != CellShiftDeleteReason.NotDeleted;
 
 	/// <summary>
 	/// Results made through this constructor never carry a delete reason.
 	/// </summary>
 	private ShiftAddressResult(bool didShift)
-		: this(didShift, CellShiftDeleteReason.None)
+		: this(didShift, CellShiftDeleteReason.NotDeleted)
 	{
 	}
 

@@ -96,8 +96,8 @@ namespace Infragistics.Documents.Reports.Tests
                 string xml = new StreamReader(page.Open()).ReadToEnd();
                 Assert.Contains("Quarterly summary", xml);
                 Assert.Contains("GridBeta", xml);
-                Assert.Contains(zip.Entries, e => e.FullName.Contains("Resources/") && e.FullName.EndsWith(".odttf") || e.FullName.EndsWith(".ttf"));
-                Assert.Contains(zip.Entries, e => e.FullName.EndsWith(".png") || e.FullName.EndsWith(".jpg"));
+                Assert.Contains(zip.Entries, e => e.FullName.StartsWith("Documents/1/Resources/Fonts/") && e.FullName.EndsWith(".odttf"));
+                Assert.Contains(zip.Entries, e => e.FullName.StartsWith("Documents/1/Resources/Images/"));
             }
         }
 

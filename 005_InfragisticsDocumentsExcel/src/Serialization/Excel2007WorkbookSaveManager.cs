@@ -9,7 +9,6 @@ using Infragistics.Documents.Excel.Charts;
 using Infragistics.Documents.Excel.FormulaUtilities;
 using Infragistics.Documents.Excel.Serialization.Excel2007;
 using Infragistics.Documents.Excel.Serialization.Excel2007.XLSX;
-using Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.Charts;
 using Infragistics.Documents.OfficeOpenXml.Core;
 using DI = Infragistics.Documents;
 

@@ -259,7 +259,7 @@ namespace Infragistics.Documents.Excel.Serialization
 				// 
 				for (int i = this.Workbook.Worksheets.Count - 1; i >= 0; i--)
 				{
-					if (this.Workbook.Worksheets[i].BiffType != BiffType.Worksheet)
+					if (this.Workbook.Worksheets[i].BiffType != BiffSheetType.Worksheet)
 						this.Workbook.Worksheets.RemoveAt(i);
 					else
 					{

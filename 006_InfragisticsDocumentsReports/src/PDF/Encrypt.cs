@@ -212,7 +212,7 @@ namespace Infragistics.Documents.Reports.PDF
 
             byte[]      randomBytes = new byte[16];
 
-            using (RandomNumberGenerator randomNumberGenerator = RandomNumberGenerator.Create())
+            using (System.Security.Cryptography.RandomNumberGenerator randomNumberGenerator = System.Security.Cryptography.RandomNumberGenerator.Create())
             {
                 randomNumberGenerator.GetBytes(randomBytes);
             }

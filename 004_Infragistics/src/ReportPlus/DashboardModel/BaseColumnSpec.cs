@@ -22,7 +22,7 @@ namespace Infragistics.ReportPlus.DashboardModel
                 // null Location throws here.
                 if (!Location.Equals(VisualizationDataSpec.RowsSection) && !Location.Equals(VisualizationDataSpec.LabelSection) && !IsCalculated && !IsXmla)
                 {
-                    if (Type == DashboardDataType.Number || Type == DashboardDataType.Undefined)
+                    if (Type == DashboardDataType.Number || Type == DashboardDataType.String)
                     {
                         if(NativeStringUtility.IsNullOrWhiteSpace(UserCaption))
                         {

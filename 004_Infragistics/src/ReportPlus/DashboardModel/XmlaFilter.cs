@@ -56,7 +56,7 @@ namespace Infragistics.ReportPlus.DashboardModel
             // Filter is read only when the key is present; otherwise it stays null.
             if (JsonUtility.ContainsKey(json, "Filter"))
             {
-                this.Filter = DashboardModel.Filter.FromJson(NativeDataLayerUtility.GetJsonObject(json["Filter"]));
+                this.Filter = Infragistics.ReportPlus.DashboardModel.Filter.FromJson(NativeDataLayerUtility.GetJsonObject(json["Filter"]));
             }
             UniqueName = JsonUtility.LoadString(json, "UniqueName");
             DataType = DashboardEnumDeserialization.ReadDataType(JsonUtility.LoadString(json, "DataType"));

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Infragistics.ReportPlus.DashboardModel;
+using Infragistics.ReportPlus.DataLayer.Api;
 
 namespace Infragistics.ReportPlus.DataLayer
 {

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml;
+using Infragistics.ReportPlus.DashboardModel;
 using Infragistics.ReportPlus.DataLayer.Api;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -226,11 +227,11 @@ namespace Infragistics.ReportPlus.DataLayer
         }
 
         /// <summary>
-        /// A time of day is represented as that time on 0001-01-01.
+        /// A time of day is represented as that time on 2000-01-01 (UTC), the reference date of time values.
         /// </summary>
         public static DateTime DateTimeFromTime(TimeValue time)
         {
-            return new DateTime(1, 1, 1, time.hour, time.minute, time.second, time.millisecond, DateTimeKind.Utc);
+            return new DateTime(2000, 1, 1, time.hour, time.minute, time.second, time.millisecond, DateTimeKind.Utc);
         }
 
         public static TimeValue TimeFromDateTime(DateTime dt)

@@ -1176,7 +1176,7 @@ namespace Infragistics.ReportPlus.DataLayer {
 
 		private static DateTimeFilter CreateIndicatorTargetFilter(IndicatorTargetVisualizationDataSpec vizSpec, bool includeToday) {
 			return new DateTimeFilter() {
-	            FilterType = vizSpec.DateFilterType == DashboardIndicatorTargetDateFilterType.AllTime ? DashboardFilterEnumType.All : DashboardFilterEnumType.FilterByRule,
+	            FilterType = vizSpec.DateFilterType == DashboardIndicatorTargetDateFilterType.AllTime ? DashboardFilterEnumType.AllValues : DashboardFilterEnumType.FilterByRule,
 	            RuleType = GetDateRuleTypeFromTargetFilter(vizSpec.DateFilterType),
 	            CustomDateRange = vizSpec.CustomDateRange,
 	            IncludeToday = includeToday

@@ -1,3 +1,4 @@
+using Infragistics.ReportPlus.DataLayer;
 using Infragistics.ReportPlus.DataLayer.Engine;
 using Infragistics.ReportPlus.DashboardModel;
 using System.Collections.Generic;

@@ -375,7 +375,7 @@ namespace Infragistics.Reveal.E2Adapter
                 case DashboardFilterEnumType.FilterEmptyValues:
                     ExpressionNode functionNode = ReferenceField(fieldFilter);
                     searchConditions.Add(new IsNotNullNode(functionNode));
-                    if (fieldFilter.FieldType == DashboardDataType.Text)
+                    if (fieldFilter.FieldType == DashboardDataType.String)
                         searchConditions.Add(new ComparisonNode(ComparisonOperator.NotEquals, functionNode, new ConstantNode("")));
                     break;
 

@@ -79,7 +79,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
         /// </summary>
         internal WorksheetCellFormatData ToCellFormat( WorkbookLoadManager loadManager )
         {
-            WorksheetCellFormatData formatData = new WorksheetCellFormatData( loadManager.Workbook, WorksheetCellFormatType.DifferentialFormat );
+            WorksheetCellFormatData formatData = loadManager.Workbook.CreateNewWorksheetCellFormatInternal( WorksheetCellFormatType.DifferentialFormat );
 
             if ( this.Font != null )
                 formatData.FontInternal.SetFontFormatting( this.Font );

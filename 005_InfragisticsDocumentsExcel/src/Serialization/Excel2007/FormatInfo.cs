@@ -52,7 +52,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
         internal WorksheetCellFormatData CreateWorksheetCellFormatData( WorkbookLoadManagerExcel2007 loadManager, bool isStyleXf, bool isDefaultXf )
         {
             Workbook workbook = loadManager.Workbook;
-            WorksheetCellFormatData formatData = new WorksheetCellFormatData( workbook,
+            WorksheetCellFormatData formatData = workbook.CreateNewWorksheetCellFormatInternal(
                 isStyleXf ? WorksheetCellFormatType.StyleFormat : WorksheetCellFormatType.CellFormat );
 
             if ( this.IsApplied( isStyleXf, WorksheetCellFormatOptions.ApplyFontFormatting ) &&

@@ -59,12 +59,15 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
         }
 
         /// <summary>
-        /// Colors that are automatic are left out, which is what a missing color means on load.
+        /// Colors that are automatic are left out, which is what a missing color means on load. A
+        /// solid differential fill is written as a bgColor with no patternType, as ToCellFill reads
+        /// it back.
         /// </summary>
         internal static PatternFillInfo CreatePatternFillInfo( WorkbookSaveManager saveManager, CellFillPattern fill, WorksheetCellFormatData formatData )
         {
             PatternFillInfo instance = new PatternFillInfo();
-            instance.PatternStyle = fill.PatternStyle;
+            if ( fill.PatternStyle != FillPatternStyle.Solid || formatData.Type != WorksheetCellFormatType.DifferentialFormat )
+                instance.PatternStyle = fill.PatternStyle;
 
             if ( fill.PatternStyle != FillPatternStyle.None )
             {

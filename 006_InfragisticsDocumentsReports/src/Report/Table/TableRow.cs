@@ -215,10 +215,10 @@ namespace Infragistics.Documents.Reports.Report.Table
                         this._freshBreak = false;
                         switch (mode)
                         {
-                            case MeasureMode.Null:
+                            case MeasureMode.Normal:
                                 this._state = MeasureState.CheckOffset;
                                 continue;
-                            case MeasureMode.Normal:
+                            case MeasureMode.Flush:
                             case MeasureMode.MasterFlush:
                                 this._state = MeasureState.Create;
                                 continue;
@@ -229,10 +229,10 @@ namespace Infragistics.Documents.Reports.Report.Table
                         this._freshBreak = true;
                         switch (mode)
                         {
-                            case MeasureMode.Null:
+                            case MeasureMode.Normal:
                                 this._state = MeasureState.CheckOffset;
                                 break;
-                            case MeasureMode.Normal:
+                            case MeasureMode.Flush:
                             case MeasureMode.MasterFlush:
                                 this._state = MeasureState.Create;
                                 break;
@@ -289,10 +289,10 @@ namespace Infragistics.Documents.Reports.Report.Table
                         {
                             this._dw = 0f;
                         }
-                        // Only an auto-height row measured in Null mode goes through Layout, where
+                        // Only an auto-height row measured in Normal mode goes through Layout, where
                         // a cell may break; every other case flushes each cell into the space
                         // given.
-                        if (mode == MeasureMode.Null && this._height.Type == HeightType.Auto)
+                        if (mode == MeasureMode.Normal && this._height.Type == HeightType.Auto)
                         {
                             this._state = MeasureState.Layout;
                             continue;

@@ -58,6 +58,26 @@ namespace Infragistics.ReportPlus.DataLayer.Api
             }
         }
 
+        public static List<PropertyDescriptor> PropertyDescriptorListFromJson(CPList json)
+        {
+            var result = new List<PropertyDescriptor>();
+            for (int i = 0; i < json.Count; i++)
+            {
+                result.Add(new PropertyDescriptor(NativeDataLayerUtility.GetJsonObject(json[i])));
+            }
+            return result;
+        }
+
+        public static List<ValueDescriptor> ValueDescriptorListFromJson(CPList json)
+        {
+            var result = new List<ValueDescriptor>();
+            for (int i = 0; i < json.Count; i++)
+            {
+                result.Add(new ValueDescriptor(NativeDataLayerUtility.GetJsonObject(json[i])));
+            }
+            return result;
+        }
+
         public override Dictionary<string, object> ToJson()
         {
             var json = base.ToJson();

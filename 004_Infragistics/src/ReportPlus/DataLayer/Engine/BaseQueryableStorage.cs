@@ -122,7 +122,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
                                         list.Add(raw);
                                     }
                                 }
-                                else if (type == DashboardDataType.DateTime ||type == DashboardDataType.ApproximateDate ||type == DashboardDataType.ExactTime)
+                                else if (type == DashboardDataType.DateTime ||type == DashboardDataType.Date ||type == DashboardDataType.Time)
                                 {
                                     var list = (ObjectArrayBackedList) columns[i];
                                     if (isNull)
@@ -228,7 +228,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
                                     var raw = reader.GetDouble(i);
                                     row.SetNumericValue(i, Convert.ToDouble(raw));
                                 }
-                                else if (type == DashboardDataType.DateTime ||type == DashboardDataType.ApproximateDate ||type == DashboardDataType.ExactTime)
+                                else if (type == DashboardDataType.DateTime ||type == DashboardDataType.Date ||type == DashboardDataType.Time)
                                 {
                                     DateTime raw = ReadDateValue(reader, i);
                                     row.SetDateValue(i, raw);

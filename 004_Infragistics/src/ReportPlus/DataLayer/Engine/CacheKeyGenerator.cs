@@ -1083,7 +1083,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
 
 		static void AppendFilterCacheKey(Filter filter, StringBuilder builder, IDataLayerContext dataLayerContext, RequestContext requestContext)
 		{
-			if (filter.FilterType == DashboardFilterEnumType.AllowAll)
+			if (filter.FilterType == DashboardFilterEnumType.AllValues)
 			{
 				builder.Append("_all");
 			}
@@ -1397,7 +1397,6 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
 				case DashboardGlobalFilterBindingOperatorType.Contains: return "CT";
 				case DashboardGlobalFilterBindingOperatorType.Equals: return "EQ";
 
-				case DashboardGlobalFilterBindingOperatorType.None:
 				default: return "";
 			}
 		}

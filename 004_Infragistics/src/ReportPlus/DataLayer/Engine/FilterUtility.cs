@@ -21,7 +21,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
         internal static bool FieldIsFiltered(Field field)
         {
             Filter filter = field.Filter;
-            if (filter == null || filter.FilterType == DashboardFilterEnumType.None)
+            if (filter == null || filter.FilterType == DashboardFilterEnumType.AllValues)
             {
                 return false;
             }

@@ -8,7 +8,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
     /// Parses date, date-time and time strings with a given pattern (Java-style letters such as
     /// SSS, Z and xxx are accepted as well) or, without a pattern, any invariant-culture date.
     /// Values without a time zone are taken as UTC; results are UTC. A time is returned on
-    /// 0001-01-01. Unparsable input gives null.
+    /// 2000-01-01. Unparsable input gives null.
     /// </summary>
     public class NativeDateTimeParser
     {
@@ -48,7 +48,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
             if (result == null)
                 return null;
             DateTime t = result.Value;
-            return new DateTime(1, 1, 1, t.Hour, t.Minute, t.Second, t.Millisecond, DateTimeKind.Utc);
+            return new DateTime(2000, 1, 1, t.Hour, t.Minute, t.Second, t.Millisecond, DateTimeKind.Utc);
         }
 
         public static DateTime ParseUnixTimestamp(long secondsSince1970)

@@ -1,6 +1,7 @@
 using Infragistics.ReportPlus.DashboardModel;
 using Infragistics.ReportPlus.DataLayer.Api;
 using Infragistics.ReportPlus.DataLayer.Engine.ML;
+using Infragistics.ReportPlus.DataLayer.Engine.Analytics;
 
 namespace Infragistics.ReportPlus.DataLayer.Engine
 {

@@ -89,7 +89,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
                     break;
                 case DashboardDataType.Date:
                 case DashboardDataType.DateTime:
-                case DashboardDataType.Timestamp:
+                case DashboardDataType.Time:
                     // The new local processing mode stores dates as fractional seconds since 1970
                     // (double); the legacy mode stores whole seconds (Int64). The same setting
                     // must hold for writes, reads and the iterator.

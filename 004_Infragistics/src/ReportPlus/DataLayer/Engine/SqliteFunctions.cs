@@ -9,7 +9,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
     /// Takes epoch seconds and a time-zone id and returns epoch seconds as a whole number; any
     /// other argument types yield NULL.
     /// </summary>
-    [SQLiteFunction(Name = "APPLYTIMEZONE", Arguments = 2, FuncType = FunctionType.Scalar, FuncFlags = SQLiteFunctionFlags.Deterministic)]
+    [SQLiteFunction(Name = "APPLYTIMEZONE", Arguments = 2, FuncType = FunctionType.Scalar, FuncFlags = SQLiteFunctionFlags.SQLITE_DETERMINISTIC)]
     public class ApplyTimeZoneFunction : SQLiteFunction
     {
         public override object Invoke(object[] args)
@@ -61,7 +61,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
     /// Gets translated month name of abreviated value from expression month_name();
     /// </summary>
     /// <returns>The month name of the given date</returns>
-    [SQLiteFunction(Name = "MONTHNAME", Arguments = -1, FuncType = FunctionType.Scalar, FuncFlags = SQLiteFunctionFlags.Deterministic)]
+    [SQLiteFunction(Name = "MONTHNAME", Arguments = -1, FuncType = FunctionType.Scalar, FuncFlags = SQLiteFunctionFlags.SQLITE_DETERMINISTIC)]
     public class MonthNameFunction : SQLiteFunction
     {
         public override object Invoke(object[] args)
@@ -85,7 +85,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
     /// Gets translated month short name of the given date.
     /// </summary>
     /// <returns>The short name of the given date</returns>
-    [SQLiteFunction(Name = "MONTHSHORTNAME", Arguments = -1, FuncType = FunctionType.Scalar, FuncFlags = SQLiteFunctionFlags.Deterministic)]
+    [SQLiteFunction(Name = "MONTHSHORTNAME", Arguments = -1, FuncType = FunctionType.Scalar, FuncFlags = SQLiteFunctionFlags.SQLITE_DETERMINISTIC)]
     public class MonthShortNameFunction : SQLiteFunction
     {
         public override object Invoke(object[] args)

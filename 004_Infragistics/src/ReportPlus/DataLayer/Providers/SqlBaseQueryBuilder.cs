@@ -697,7 +697,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers
                     }
                 }
                 Filter filter = field.Filter;
-                if (filter != null && filter.FilterType != DashboardFilterEnumType.FilterNone) {
+                if (filter != null && filter.FilterType != DashboardFilterEnumType.AllValues) {
                     // Filtering uses the field's computed expression when it has one, because an
                     // alias cannot be used in WHERE.
                     safeIdentifier = ResolveExpression(field, safeIdentifier);

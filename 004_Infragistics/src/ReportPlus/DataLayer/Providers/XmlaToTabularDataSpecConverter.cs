@@ -105,7 +105,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers
                 return null;
             // Only caption dimensions with a regular filter and date dimensions with a date filter
             // are converted; every other combination leaves the field unfiltered.
-            if (regularFilter is XmlaRegularFilter && de.DimensionType == DashboardXmlaDimensionEnumType.Caption)
+            if (regularFilter is XmlaRegularFilter && de.DimensionType == DashboardXmlaDimensionEnumType.Regular)
             {
                 XmlaRegularFilter xmlaF = (XmlaRegularFilter)regularFilter;
                 StringFilter filter = new StringFilter { FilterType = xmlaF.FilterType };

@@ -216,7 +216,7 @@ namespace Infragistics.Reveal.Core.Sql
                 this.currentExpression = parameterPlaceholder;
                 this.sqlParameters.Add(parameterPlaceholder, value);
             }
-            else if (sqlDialect.ParameterPlaceholderType == SqlParameterPlaceholderType.Literal)
+            else if (sqlDialect.ParameterPlaceholderType == SqlParameterPlaceholderType.None)
             {
                 // use literals for parameter values:
                 if (value is string)
@@ -601,7 +601,7 @@ namespace Infragistics.Reveal.Core.Sql
                 sb.Append(ordinal);
             }
 
-            if (sortNode.Collation == CollationType.NoCase && dataTypeInferenceHelper.GetDashboardDataType(sortNode.SortKey) == DashboardDataType.AlphaNumeric)
+            if (sortNode.Collation == CollationType.NoCase && dataTypeInferenceHelper.GetDashboardDataType(sortNode.SortKey) == DashboardDataType.String)
             {
                 if (sqlDialect.Collate)
                 {

@@ -101,9 +101,9 @@ namespace Infragistics.Reveal.E2Adapter.Sql
                 // A fiscal start month of zero or less means a calendar year, so it takes the
                 // plain DATETRUNC path.
                 if (fiscalYearStartMonth > 0 &&
-                    (aggregationType == DashboardDateAggregationType.MonthOfYear || aggregationType == DashboardDateAggregationType.Quarter))
+                    (aggregationType == DashboardDateAggregationType.Year || aggregationType == DashboardDateAggregationType.Quarter))
                 {
-                    if (aggregationType == DashboardDateAggregationType.MonthOfYear)
+                    if (aggregationType == DashboardDateAggregationType.Year)
                     {
                             // Postfix form of DATE(YEAR(d) - IF(MONTH(d) >= start, 0, 1), start,
                             // 1). With start 4, a date in Feb 2024 maps to 2023-04-01 and one in

@@ -3,6 +3,7 @@ using System;
 
 namespace Reveal.Sdk.Data
 {
+#if DUPLICATE_DEFINITION // built from CredentialType.cs
 	/// <summary>
 	/// The type of credential this data source
 	/// </summary>
@@ -21,6 +22,7 @@ namespace Reveal.Sdk.Data
         ///</summary>
 		ApiKey
 	}
+#endif
 	/// <summary>
 	/// Reference to stored server side credential
 	/// </summary>

@@ -437,7 +437,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.AdHoc
                 Name = dataColumn.Name,
                 SourceField = dataColumn.SourceField,
                 DimensionField = dataColumn.DimensionField,
-                Type = childDataColumn == null || dataColumn.Type == childDataColumn.Type ? dataColumn.Type : DashboardDataType.UnAssigned
+                Type = childDataColumn == null || dataColumn.Type == childDataColumn.Type ? dataColumn.Type : DashboardDataType.String
             };
             return adHocColumn;
         }

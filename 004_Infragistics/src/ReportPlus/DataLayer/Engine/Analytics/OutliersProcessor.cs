@@ -1,5 +1,5 @@
 using System;
-
+using Infragistics.ReportPlus.DataLayer.Engine.ML;
 using Infragistics.ReportPlus.DashboardModel;
 
 using System.Collections.Generic;

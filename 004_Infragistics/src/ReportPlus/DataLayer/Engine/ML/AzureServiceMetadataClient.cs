@@ -29,9 +29,9 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.ML
             // setup the request
             HttpRequestBuilder builder = new HttpRequestBuilder();
             builder.SetURL(url);
-            builder.SetHttpMethod(SessionHTTPMethod.SessionHTTPMethodGET);
+            builder.SetHttpMethod(SessionHTTPMethod.GET);
             builder.SetAccept("application/json");
-            builder.SetResponseType(SessionResponseType.SessionResponseTypeJSON);
+            builder.SetResponseType(SessionResponseType.JSON);
             // A null or non-object body returns without calling either handler, so the caller gets
             // no completion.
             builder.SetRequestSuccessBlock((r, o) =>

@@ -56,9 +56,9 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.ML
             }
 
             httpBuilder.SetBody(serialized);
-            httpBuilder.SetHttpMethod(SessionHTTPMethod.HTTPMethodPost);
+            httpBuilder.SetHttpMethod(SessionHTTPMethod.POST);
             httpBuilder.SetAccept("application/json");
-            httpBuilder.SetResponseType(SessionResponseType.ResponseTypeString);
+            httpBuilder.SetResponseType(SessionResponseType.STRING);
             httpBuilder.SetContentType("application/json");
 
             httpBuilder.SetRequestSuccessBlock(delegate(RequestBase request, object data) {

@@ -116,7 +116,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.ML
 					{
 						case DashboardDataType.Date:
 						case DashboardDataType.Time:
-						case DashboardDataType.Datetime:
+						case DashboardDataType.DateTime:
 							DateTime? ldt = null;
 							if (column.labels != null) ldt = (DateTime?)column.labels[k];
 							if (NativeNullableUtility.IsNullDateTime(ldt))

@@ -1,4 +1,5 @@
 using Infragistics.ReportPlus.DashboardModel;
+using Infragistics.ReportPlus.DataLayer.Engine.Analytics;
 using System;
 using System.IO;
 using System.Diagnostics;

@@ -908,8 +908,8 @@ public class PivotTableBuilder
 
             break;
         case DashboardDataType.String:
-        case DashboardDataType.Bool:
-        case DashboardDataType.Binary:
+        case DashboardDataType.Boolean:
+        case DashboardDataType.Date:
         case DashboardDataType.DateTime:
             val = row.GetObject(index);
             break;

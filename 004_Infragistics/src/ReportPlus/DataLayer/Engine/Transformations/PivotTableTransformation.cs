@@ -199,13 +199,13 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Transformations
                                     // Fiscal labels apply only to year (None), semester and
                                     // quarter aggregation; other aggregations use the normal date
                                     // format.
-                                    if (hasValidFiscalYearMonth && (dateAggType == DashboardDateAggregationType.None
+                                    if (hasValidFiscalYearMonth && (dateAggType == DashboardDateAggregationType.Year
                                         || dateAggType == DashboardDateAggregationType.Semester
                                         || dateAggType == DashboardDateAggregationType.Quarter))
                                     {
                                         var fiscalYearStart = ((DateTimeFieldSettings)rowField.Settings).DateFiscalYearStartMonth;
                                         var fiscalYear = NativeExprUtility.GetFiscalYear(date, fiscalYearStart);
-                                        if (dateAggType == DashboardDateAggregationType.None)
+                                        if (dateAggType == DashboardDateAggregationType.Year)
                                         {
                                             prettyCell = formatting.FormatFiscalYear(fiscalYear);
                                         }

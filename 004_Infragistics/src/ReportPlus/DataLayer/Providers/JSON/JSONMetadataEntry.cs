@@ -122,7 +122,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.JSON
 					}
 				}
 			}
-			else if(Type == DashboardDataType.Undefined)
+			else if(Type == DashboardDataType.String)
 			{
 				// use string representation for all undefined columns
 				if(value is CPList)

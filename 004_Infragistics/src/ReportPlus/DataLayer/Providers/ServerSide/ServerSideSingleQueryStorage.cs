@@ -88,7 +88,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.ServerSide
 			foreach (var valueField in summarization.Values) 
 			{
 				// Calculated values have no matching source field, so they are skipped.
-				if (!valueField.IsCalculated && valueField.Sorting != DashboardSortingType.None) 
+				if (!valueField.IsCalculated && valueField.Sorting != Infragistics.ReportPlus.DashboardModel.DashboardSortingType.None) 
 				{
 					var field = Infragistics.ReportPlus.DataLayer.DashboardModelUtils.GetField(fields, valueField.FieldName);
 					if (field != null) 

@@ -55,7 +55,7 @@ public class WebResourceClient
 		}
 		HttpRequestBuilder builder = HttpRequestBuilder.Create(oauthProvider, tokenState).SetURL(url).SetHttpMethod(method).SetBasicAuthCredentials(authentication, preemptiveAuthentication)
 			.SetTimeout(DefaultTimeout)
-			.SetCookieStorageMode(CookieStorageMode.Local)
+			.SetCookieStorageMode(CookieStorageMode.Request)
 			.SetHeadersHandler(headersHandler)
 			.SetPreExecuteBlock((RequestPreExecuteBlock)delegate(GenericRequest r, ExecutionBlock completion)
 			{

@@ -12,6 +12,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
     using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
     using Infragistics.Documents.OfficeOpenXml.Excel;
     using Infragistics.Documents.OfficeOpenXml.Excel.PartManagers;
+    using Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions;
 
     internal sealed class ObjectModelChartsheetPartManager : ChartsheetPartManager
     {

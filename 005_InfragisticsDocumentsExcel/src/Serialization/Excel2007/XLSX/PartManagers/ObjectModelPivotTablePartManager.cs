@@ -112,7 +112,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 			if (data == null)
 				return null;
 
-			this.XmlWriteManager.WriteUnknownStructure(data.PivotTableData);
+			this.XmlWriteManager.WriteUnknownStructure((UnknownStructure)data.PivotTableData);
 
 			// Save the pivot cache definition
 			if (data.PivotCacheDefinitionData != null)

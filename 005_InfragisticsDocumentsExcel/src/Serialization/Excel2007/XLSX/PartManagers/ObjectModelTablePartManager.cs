@@ -733,7 +733,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
                 return;
 
             ST_DateTimeGrouping dateTimeGroupingValue;
-            ushort? yearValue;
+            ushort yearValue;
             ushort? monthValue;
             ushort? dayValue;
             ushort? hourValue;

@@ -332,7 +332,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 			// if width is an actual value (!= -1) and the column displays with a custom width - then write true
 			bool customWidth = (columnBlock.Width >= 0 && (columnBlock.Width != _worksheet.DefaultColumnWidth || columnBlock.IsCustomWidth));
 			bool collapsed = false;
-			int outlineLevel = columnBlock.OutlineLevel;
+			byte outlineLevel = columnBlock.OutlineLevel;
 			bool guessDefaultWidth = saveManager.DoesColumnBlockHaveCollapseIndicator(columnBlock);
 
 			SpreadsheetMLMain.WriteColElement(

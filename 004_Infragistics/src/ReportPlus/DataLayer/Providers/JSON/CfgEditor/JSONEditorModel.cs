@@ -649,7 +649,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.JSON.CfgEditor
                     {
                         node = _tree.SingleNode(clickedPath);
                     }
-                    projectionToReplace.columnType = JSONEditorModel.ColumnConfigType(node != null ? node.DataType : JSONDataType.Unknown);
+                    projectionToReplace.columnType = JSONEditorModel.ColumnConfigType(node != null ? node.DataType : JSONDataType.Null);
                     // A guessed date format overrides the number or string type taken from the
                     // node's data type.
                     if (GuessDates && node != null && node.GuessedDateTimeFormatForValue != null)

@@ -1,0 +1,52 @@
+namespace Infragistics.Documents.Excel.Serialization.BIFF8
+{
+	/// <summary>
+	/// The property types of the formatting properties (XFProp) of the BIFF8 format, as stored.
+	/// </summary>
+	internal enum XFPropType : ushort
+	{
+		PatternFill = 0x0000,
+		ForegroundColor = 0x0001,
+		BackgroundColor = 0x0002,
+		GradientFill = 0x0003,
+		GradientStop = 0x0004,
+		FontColor = 0x0005,
+		TopBorder = 0x0006,
+		BottomBorder = 0x0007,
+		LeftBorder = 0x0008,
+		RightBorder = 0x0009,
+		DiagonalBorder = 0x000A,
+		VerticalBorder = 0x000B,
+		HorizontalBorder = 0x000C,
+		DiagonalUpBorder = 0x000D,
+		DiagonalDownBorder = 0x000E,
+		HorizontalAlignment = 0x000F,
+		VerticalAlignment = 0x0010,
+		WrappedText = 0x0011,
+		Indentation = 0x0012,
+		TextRotation = 0x0013,
+		RelativeIndentation = 0x0014,
+		ReadingOrder = 0x0015,
+		ShrinkToFit = 0x0016,
+		JustifyLastLine = 0x0017,
+		FontName = 0x0018,
+		FontBold = 0x0019,
+		FontUnderline = 0x001A,
+		FontScript = 0x001B,
+		FontItalic = 0x001C,
+		FontStrikethrough = 0x001D,
+		FontOutline = 0x001E,
+		FontShadow = 0x001F,
+		FontCondensed = 0x0020,
+		FontExtended = 0x0021,
+		FontCharset = 0x0022,
+		FontFamily = 0x0023,
+		FontSize = 0x0024,
+		FontScheme = 0x0025,
+		NumberFormat = 0x0026,
+		NumberFormatId = 0x0029,
+		RelativeIndentationLevel = 0x002A,
+		Locked = 0x002B,
+		Hidden = 0x002C,
+	}
+}
