@@ -1,12 +1,67 @@
 using Infragistics.Documents.Excel;
 using Infragistics.Documents.Excel.CalcEngine;
 using Infragistics.ReportPlus.DashboardModel;
+using Infragistics.ReportPlus.DataLayer.Api;
+using Infragistics.ReportPlus.DataLayer.Engine;
 using System;
 using System.Linq;
 using System.Collections.Generic;
 
 namespace Infragistics.ReportPlus.DataLayer.Providers.Excel
 {    
+    /// <summary>
+    /// Data provider for spreadsheet files (.xlsx, .xlsm, .xls). The file is the data source
+    /// item's resource item; the sheet, named range, range and title row come from the item (see
+    /// ExcelDataSourceItemProperties and ExcelDataSourceItemParameters). Rows are read on the
+    /// context's task executor by ExcelParser.
+    /// </summary>
+    public class AsyncExcelDataProvider : BaseFileDataProvider
+    {
+        private readonly ResourceManager resourceManager = new ResourceManager();
+        private readonly ExcelParser parser = new ExcelParser();
+        private readonly ExcelMetadataProvider metadataProvider = new ExcelMetadataProvider();
+
+        public override string ProviderKey => ProviderKeys.ExcelProviderKey;
+
+        public override IMetadataProvider GetMetadataProvider()
+        {
+            return metadataProvider;
+        }
+
+        public override List<string> GetSupportedContentTypes()
+        {
+            return new List<string> { ExcelMetadataConstants.SheetMimeType, ExcelMetadataConstants.XlsGoogleDriveMimeType, ExcelMetadataConstants.Xls2007, "application/vnd.ms-excel.sheet.macroEnabled.12" };
+        }
+
+        public override void ClearCache()
+        {
+            ExcelParser.ClearCache();
+        }
+
+        public override TaskHandle LoadData(IDataLayerContext context, ProviderDataRequest request, IDataLoader loader, DataLayerSuccessBlock handler, DataLayerErrorBlock errorHandler)
+        {
+            BaseDataSourceItem resourceItem = request.DataSourceItem.ResourceItem;
+            if (resourceItem == null)
+            {
+                errorHandler(new ReportPlusError("No file specified for the Excel data source item"));
+                return new TaskHandle();
+            }
+            BaseDataSource ds = DashboardModelUtils.GetDataSource(resourceItem, request.RequestContext);
+            if (ds == null)
+            {
+                errorHandler(new ReportPlusError("DataSource not found: " + resourceItem.DataSourceId));
+                return new TaskHandle();
+            }
+            var resourceRequest = new ProviderResourceRequest(request.RequestContext, null, ds, resourceItem, request.CacheSettings);
+            TaskHandle task = new TaskHandle();
+            task.AddInternalTask(resourceManager.LoadResource(context, resourceRequest, delegate (ResourceInfo resourceInfo, NativeStreamableResource streamableResource)
+            {
+                task.AddInternalTask(parser.LoadData(context, request, resourceInfo.CacheKey, resourceInfo, streamableResource, loader, handler, errorHandler));
+            }, errorHandler));
+            return task;
+        }
+    }
+
     /// <summary>
     /// Exposes a worksheet, or a rectangular range of it, as a table whose row and column indices
     /// are relative to the range origin and skip the label row when present.

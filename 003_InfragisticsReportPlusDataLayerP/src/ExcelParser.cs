@@ -103,16 +103,16 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.Excel
                             var type = types[c];
                             switch(type)
                             {
-                                case DashboardDataType.NUMERIC:
-                                    object numericConverted = TypeHelperObject.ConvertTo(input, DashboardDataType.NUMERIC);
+                                case DashboardDataType.Number:
+                                    object numericConverted = TypeHelperObject.ConvertTo(input, DashboardDataType.Number);
                                     if (numericConverted == null)
                                         row.SetNullValue(c);
                                     else
                                         row.SetNumericValue(c, (double)numericConverted);
                                     break;
-                                case DashboardDataType.DATE_TIME:
-                                case DashboardDataType.DATE:
-                                case DashboardDataType.TIME:
+                                case DashboardDataType.DateTime:
+                                case DashboardDataType.Date:
+                                case DashboardDataType.Time:
                                     string format = dateFormats[c];
                                     // A string date that matches the inferred column format
                                     // exactly is parsed as UTC; any other input, including cell
@@ -132,7 +132,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.Excel
                                     }
                                     break;
                                 default:
-                                    object stringConverted = TypeHelperObject.ConvertTo(input, DashboardDataType.TEXT);
+                                    object stringConverted = TypeHelperObject.ConvertTo(input, DashboardDataType.String);
                                     if (stringConverted == null)
                                         row.SetNullValue(c);
                                     else

@@ -1,5 +1,4 @@
 using System;
-using Infragistics.Web.Documents.Excel;
 using System.IO;
 using System.Collections.Generic;
 using Infragistics.ReportPlus.DashboardModel;

@@ -1,9 +1,249 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Text;
 
 namespace Infragistics.Documents.Excel
 {
-	public class FormattedText
+	/// <summary>
+	/// The text of a shape: paragraphs (separated by line breaks) with fonts on parts of them.
+	/// </summary>
+	public class FormattedText : IFormattedItem
 	{
+		internal const string ParagraphSeparator = "\n";
+
+		private readonly FormattedTextParagraphCollection _paragraphs;
+		private IFormattedTextOwner _owner;
+
+		/// <summary>Creates an empty text.</summary>
+		public FormattedText()
+		{
+			_paragraphs = new FormattedTextParagraphCollection(this);
+		}
+
+		/// <summary>Creates a text; each line becomes a paragraph.</summary>
+		public FormattedText(string unformattedString)
+			: this()
+		{
+			if (unformattedString == null)
+				throw new ArgumentNullException("unformattedString");
+
+			foreach (string line in unformattedString.Replace("\r\n", ParagraphSeparator).Split('\n'))
+				_paragraphs.Add(line);
+		}
+
+		#region Properties
+
+		/// <summary>The paragraphs of the text.</summary>
+		public FormattedTextParagraphCollection Paragraphs
+		{
+			get { return _paragraphs; }
+		}
+
+		/// <summary>Where the text sits vertically in its shape.</summary>
+		public VerticalTextAlignment VerticalAlignment { get; set; }
+
+		/// <summary>The alignment of the paragraphs (that of the first when read).</summary>
+		public HorizontalTextAlignment HorizontalAlignment
+		{
+			get { return _paragraphs.Count == 0 ? HorizontalTextAlignment.Left : _paragraphs[0].Alignment; }
+			set
+			{
+				foreach (FormattedTextParagraph paragraph in _paragraphs)
+					paragraph.Alignment = value;
+			}
+		}
+
+		// The body properties of a loaded drawing, written back when the shape is saved.
+		internal object RoundTrip2007Properties { get; set; }
+
+		internal IFormattedTextOwner Owner
+		{
+			get { return _owner; }
+			set { _owner = value; }
+		}
+
+		internal Sheet Sheet
+		{
+			get { return _owner == null ? null : _owner.Sheet; }
+		}
+
+		internal Workbook Workbook
+		{
+			get
+			{
+				Sheet sheet = this.Sheet;
+				return sheet == null ? null : sheet.Workbook;
+			}
+		}
+
+		/// <summary>The text of all paragraphs, separated by line breaks.</summary>
+		public string UnformattedString
+		{
+			get
+			{
+				StringBuilder sb = new StringBuilder();
+				for (int i = 0; i < _paragraphs.Count; i++)
+				{
+					if (i > 0)
+						sb.Append(ParagraphSeparator);
+					sb.Append(_paragraphs[i].UnformattedString);
+				}
+				return sb.ToString();
+			}
+		}
+
+		#endregion // Properties
+
+		#region Methods
+
+		/// <summary>The font of the characters from startIndex to the end.</summary>
+		public FormattedTextFont GetFont(int startIndex)
+		{
+			return this.GetFont(startIndex, 0);
+		}
+
+		/// <summary>The font of length characters from startIndex.</summary>
+		public FormattedTextFont GetFont(int startIndex, int length)
+		{
+			if (startIndex < 0)
+				throw new ArgumentOutOfRangeException("startIndex");
+			if (length < 0)
+				throw new ArgumentOutOfRangeException("length");
+			return new FormattedTextFont(this, startIndex, length);
+		}
+
+		// The absolute index where the paragraph starts.
+		internal int GetParagraphStartIndex(FormattedTextParagraph paragraph)
+		{
+			int start = 0;
+			foreach (FormattedTextParagraph current in _paragraphs)
+			{
+				if (current == paragraph)
+					return start;
+				start += current.UnformattedString.Length + ParagraphSeparator.Length;
+			}
+			return start;
+		}
+
+		internal void OnUnformattedStringChanged()
+		{
+			if (_owner != null)
+				_owner.OnUnformattedStringChanged(this);
+		}
+
+		/// <summary>A copy of the text with no owner.</summary>
+		public FormattedText Clone()
+		{
+			FormattedText clone = new FormattedText();
+			clone.VerticalAlignment = this.VerticalAlignment;
+			clone.RoundTrip2007Properties = this.RoundTrip2007Properties;
+			foreach (FormattedTextParagraph paragraph in _paragraphs)
+			{
+				FormattedTextParagraph copy = clone.Paragraphs.Add(paragraph.UnformattedString);
+				copy.Alignment = paragraph.Alignment;
+				foreach (FormattingRunBase run in paragraph.GetFormattingRuns(this.Workbook))
+					copy.AddFormattingRun((FormattedTextRun)run.Clone(this.Workbook, copy));
+			}
+			return clone;
+		}
+
+		public override string ToString()
+		{
+			return this.UnformattedString;
+		}
+
+		#endregion // Methods
+
+		#region IFormattedItem
+
+		object IFormattedItem.Owner
+		{
+			get { return _owner; }
+		}
+
+		IFormattedRunOwner IFormattedItem.GetOwnerAt(int startIndex)
+		{
+			foreach (FormattedTextParagraph paragraph in _paragraphs)
+			{
+				if (startIndex <= paragraph.StartIndex + paragraph.UnformattedString.Length)
+					return paragraph;
+			}
+			return _paragraphs.Count == 0 ? null : _paragraphs[_paragraphs.Count - 1];
+		}
+
+		void IFormattedItem.OnFormattingChanged()
+		{
+			if (_owner != null)
+				_owner.OnFormattingChanged(this);
+		}
+
+		Workbook IWorkbookProvider.Workbook
+		{
+			get { return this.Workbook; }
+		}
+
+		#endregion // IFormattedItem
+	}
+
+	/// <summary>
+	/// The paragraphs of a <see cref="FormattedText"/>.
+	/// </summary>
+	public class FormattedTextParagraphCollection : IEnumerable<FormattedTextParagraph>
+	{
+		private readonly FormattedText _owner;
+		private readonly List<FormattedTextParagraph> _paragraphs = new List<FormattedTextParagraph>();
+
+		internal FormattedTextParagraphCollection(FormattedText owner)
+		{
+			_owner = owner;
+		}
+
+		public int Count
+		{
+			get { return _paragraphs.Count; }
+		}
+
+		public FormattedTextParagraph this[int index]
+		{
+			get { return _paragraphs[index]; }
+		}
+
+		/// <summary>Adds a paragraph at the end.</summary>
+		public FormattedTextParagraph Add(string unformattedString)
+		{
+			return this.Insert(_paragraphs.Count, unformattedString);
+		}
+
+		/// <summary>Inserts a paragraph.</summary>
+		public FormattedTextParagraph Insert(int index, string unformattedString)
+		{
+			FormattedTextParagraph paragraph = new FormattedTextParagraph(_owner, unformattedString ?? string.Empty);
+			_paragraphs.Insert(index, paragraph);
+			_owner.OnUnformattedStringChanged();
+			return paragraph;
+		}
+
+		public void RemoveAt(int index)
+		{
+			_paragraphs.RemoveAt(index);
+			_owner.OnUnformattedStringChanged();
+		}
+
+		public void Clear()
+		{
+			_paragraphs.Clear();
+			_owner.OnUnformattedStringChanged();
+		}
+
+		public IEnumerator<FormattedTextParagraph> GetEnumerator()
+		{
+			return _paragraphs.GetEnumerator();
+		}
+
+		IEnumerator IEnumerable.GetEnumerator()
+		{
+			return this.GetEnumerator();
+		}
 	}
 }

@@ -15,7 +15,8 @@ namespace Infragistics.Documents.Excel
 		private readonly Dictionary<T, T> elements = new Dictionary<T, T>(ElementComparer.Instance);
 		private readonly List<T> orderedElements = new List<T>();
 		private T defaultElement;
-		private int version;
+		private Dictionary<T, int> savingIndexes;
+		private uint version;
 
 		public GenericCachedCollection(Workbook workbook)
 		{
@@ -38,10 +39,11 @@ namespace Infragistics.Documents.Excel
 			get { return this.orderedElements.Count; }
 		}
 
-		// Changes whenever an element is added or removed.
-		public int CollectionVersion
+		// Counts the elements added; each added element takes the count as its version.
+		public uint CollectionVersion
 		{
 			get { return this.version; }
+			set { this.version = value; }
 		}
 
 		public T this[int index]
@@ -86,6 +88,9 @@ namespace Infragistics.Documents.Excel
 			this.elements.Add(element, element);
 			this.orderedElements.Add(element);
 			element.IncrementReferenceCount();
+			WorksheetCellFormatData format = element as WorksheetCellFormatData;
+			if (format != null)
+				format.CollectionVersion = this.version;
 			this.version++;
 			this.OnElementAdded(element);
 			return element;
@@ -104,7 +109,6 @@ namespace Infragistics.Documents.Excel
 
 			this.elements.Remove(element);
 			this.orderedElements.Remove(element);
-			this.version++;
 			this.OnElementRemoved(element);
 		}
 
@@ -143,8 +147,28 @@ namespace Infragistics.Documents.Excel
 		// Index of the stored string equal to the one given, or -1.
 		internal int FindStringIndex(T element)
 		{
+			int savingIndex;
+			if (this.savingIndexes != null && this.savingIndexes.TryGetValue(element, out savingIndex))
+				return savingIndex;
+
 			T existing = this.Find(element);
 			return existing == null ? -1 : this.orderedElements.IndexOf(existing);
+		}
+
+		// While a file is saved, indexes are looked up often: they are kept in a dictionary.
+		internal void OnSaving(bool resetIndexes)
+		{
+			this.savingIndexes = new Dictionary<T, int>(ElementComparer.Instance);
+			for (int i = 0; i < this.orderedElements.Count; i++)
+			{
+				if (!this.savingIndexes.ContainsKey(this.orderedElements[i]))
+					this.savingIndexes.Add(this.orderedElements[i], i);
+			}
+		}
+
+		internal void OnSaved()
+		{
+			this.savingIndexes = null;
 		}
 
 		public void Clear()
@@ -152,7 +176,6 @@ namespace Infragistics.Documents.Excel
 			this.elements.Clear();
 			this.orderedElements.Clear();
 			this.defaultElement = null;
-			this.version++;
 		}
 
 		protected virtual void OnElementAdded(T element)

@@ -59,6 +59,31 @@ namespace Infragistics.Documents.Excel
 			}
 		}
 
+		/// <summary>The regions the name refers to.</summary>
+		public WorksheetRegion[] ReferencedRegions
+		{
+			get
+			{
+				if (this.FormulaInternal == null)
+					return new WorksheetRegion[0];
+
+				Worksheet worksheet = this.Scope as Worksheet;
+				if (worksheet == null && this.Workbook != null && this.Workbook.Worksheets.Count > 0)
+					worksheet = this.Workbook.Worksheets[0];
+				if (worksheet == null)
+					return new WorksheetRegion[0];
+
+				System.Collections.Generic.List<WorksheetRegion> regions = new System.Collections.Generic.List<WorksheetRegion>();
+				foreach (CellAddressRange range in Utilities.GetRangesFromFormula(this.FormulaInternal))
+				{
+					WorksheetRegion region = range.GetTargetRegion(worksheet, -1, -1, false);
+					if (region != null)
+						regions.Add(region);
+				}
+				return regions.ToArray();
+			}
+		}
+
 		internal override RefBase CalcReference
 		{
 			get

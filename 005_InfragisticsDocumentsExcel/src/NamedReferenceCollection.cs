@@ -76,8 +76,8 @@ namespace Infragistics.Documents.Excel
 				return false;
 
 			Formula formula = reference.FormulaInternal;
-			if (formula is FormulaUtilities.CalcEngine.SingleTargetFormula)
-				_workbook.RemoveFormula((FormulaUtilities.CalcEngine.SingleTargetFormula)formula);
+			if (formula is SingleTargetFormula)
+				_workbook.RemoveFormula((SingleTargetFormula)formula);
 			return true;
 		}
 

@@ -12,6 +12,9 @@ using Infragistics.Documents.Excel.FormulaUtilities.CalcEngine;
 using Infragistics.Documents.Excel.Serialization;
 using Infragistics.Documents.Excel.Serialization.Excel2007;
 using Infragistics.Documents.Excel.Serialization.Excel2007.XLSX;
+using Infragistics.Documents.Core.Packaging;
+using Infragistics.Documents.OfficeOpenXml.Excel;
+using Infragistics.Documents.Excel.Charts;
 
 namespace Infragistics.Documents.Excel
 {
@@ -501,7 +504,7 @@ namespace Infragistics.Documents.Excel
 		internal BinaryData VBAData2007 { get; set; }
 		internal string VBAObjectName { get; set; }
 		internal ChartDeserializationCache ChartDeserializationCache { get; set; }
-		internal object ExternalConnectionsCache { get; set; }
+		internal RoundTripControlData ExternalConnectionsCache { get; set; }
 		internal RoundTripControlData Office2007ExtensibilityCache { get; set; }
 		internal RoundTripControlData Office2010ExtensibilityCache { get; set; }
 		internal byte[] ThemeFileCache { get; set; }
@@ -881,7 +884,7 @@ namespace Infragistics.Documents.Excel
 			return new DdeLinkWorkbookReference(service, topic, this);
 		}
 
-		internal OleLinkWorkbookReference GetOleWorkbookReference(string progId, string sourceUri)
+		internal OleLinkWorkbookReference GetOleWorkbookReference(string progId, Uri sourceUri)
 		{
 			return new OleLinkWorkbookReference(progId, sourceUri, this);
 		}

@@ -10,6 +10,10 @@ using Infragistics.Documents.Excel.Serialization;
 using Infragistics.Documents.Excel.Serialization.BIFF8;
 using Infragistics.Documents.Excel.Sorting;
 using Infragistics.Documents.Excel.Sparklines;
+using Infragistics.Documents.Core;
+using Infragistics.Documents.Excel.Charts;
+using Infragistics.Documents.Excel.CalcEngine;
+using Infragistics.Documents.Excel.FormulaUtilities;
 
 namespace Infragistics.Documents.Excel
 {
@@ -378,7 +382,7 @@ namespace Infragistics.Documents.Excel
 
 		internal BiffSheetType BiffType { get; set; } = BiffSheetType.Worksheet;
 
-		internal ImageFormat PreferredImageBackgroundFormat { get; set; }
+		internal Infragistics.Imaging.ImageFormat PreferredImageBackgroundFormat { get; set; }
 
 		internal object LegacyDrawingHFInfo { get; set; }
 
@@ -959,11 +963,56 @@ namespace Infragistics.Documents.Excel
 			return true;
 		}
 
-		internal CellConditionalFormat GetCellConditionalFormat(int rowIndex, int columnIndex)
+		/// <summary>What the conditional formats do to the cell: its differential format, data bar and icon.</summary>
+		public CellConditionalFormat GetCellConditionalFormat(int rowIndex, int columnIndex)
 		{
-			if (_conditionalFormats == null)
-				return null;
-			return _conditionalFormats.GetCellConditionalFormat(rowIndex, (short)columnIndex);
+			if (_conditionalFormats == null || _conditionalFormats.Count == 0)
+				return CellConditionalFormat.NoConditonalFormatting;
+
+			WorksheetRow row = _rows[rowIndex];
+			object cellValue = row.GetCellValue(columnIndex);
+			RefBase cellReference = row.GetCellCalcReference((short)columnIndex);
+
+			WorksheetCellFormatData format = null;
+			CellDataBarInfo dataBar = null;
+			CellIconInfo icon = null;
+			bool matched = false;
+
+			List<ConditionBase> conditions = new List<ConditionBase>(_conditionalFormats);
+			conditions.Sort((a, b) => a.Priority.CompareTo(b.Priority));
+			foreach (ConditionBase condition in conditions)
+			{
+				bool applies = false;
+				foreach (WorksheetRegion region in condition.Regions)
+				{
+					if (region.Contains(rowIndex, columnIndex))
+					{
+						applies = true;
+						break;
+					}
+				}
+				if (!applies)
+					continue;
+
+				ConditionMatchResult result = condition.MeetsCriteria(cellValue, rowIndex, columnIndex, cellReference);
+				if (result == null || !result.Matches)
+					continue;
+
+				matched = true;
+				if (dataBar == null)
+					dataBar = result.DatabarInfo;
+				if (icon == null)
+					icon = result.IconInfo;
+
+				ConditionalFormatBase formatCondition = condition as ConditionalFormatBase;
+				if (format == null && formatCondition != null)
+					format = formatCondition.CellFormatData;
+
+				if (condition.StopIfTrue)
+					break;
+			}
+
+			return matched ? new CellConditionalFormat(format, dataBar, icon) : CellConditionalFormat.NoConditonalFormatting;
 		}
 
 		internal WorksheetCellFormatData GetCellFormatElementReadOnly(WorksheetRow row, short columnIndex)
@@ -1229,6 +1278,47 @@ namespace Infragistics.Documents.Excel
 		}
 
 		#endregion // Shifting cells
+
+		#region IWorksheetShapeOwner, ISheetProvider
+
+		bool IWorksheetShapeOwner.AreChildrenTopMost
+		{
+			get { return true; }
+		}
+
+		WorksheetShapeCollection IWorksheetShapeOwner.Shapes
+		{
+			get { return this.Shapes; }
+		}
+
+		// Keeps the lookup of shapes by the cells they cover up to date.
+		void IWorksheetShapeOwner.OnChildShapeBoundsChanged(WorksheetShape childShape, WorksheetCellAddress oldTopLeftCell, WorksheetCellAddress oldBottomRightCell, bool isNotifyOnly)
+		{
+			if (_shapesRegionLookupTable == null)
+				return;
+			_shapesRegionLookupTable.Remove(childShape);
+			_shapesRegionLookupTable.Add(new WorksheetRegionAddress(childShape.TopLeftCornerCellInternal.RowIndex, childShape.BottomRightCornerCellInternal.RowIndex,
+				childShape.TopLeftCornerCellInternal.ColumnIndex, childShape.BottomRightCornerCellInternal.ColumnIndex), childShape);
+		}
+
+		void IWorksheetShapeOwner.OnShapeAdded(WorksheetShape shape)
+		{
+			this.ShapesRegionLookupTable.Add(new WorksheetRegionAddress(shape.TopLeftCornerCellInternal.RowIndex, shape.BottomRightCornerCellInternal.RowIndex,
+				shape.TopLeftCornerCellInternal.ColumnIndex, shape.BottomRightCornerCellInternal.ColumnIndex), shape);
+		}
+
+		void IWorksheetShapeOwner.OnShapeRemoved(WorksheetShape shape)
+		{
+			if (_shapesRegionLookupTable != null)
+				_shapesRegionLookupTable.Remove(shape);
+		}
+
+		Sheet ISheetProvider.Sheet
+		{
+			get { return this; }
+		}
+
+		#endregion // IWorksheetShapeOwner, ISheetProvider
 
 		#region Protection
 

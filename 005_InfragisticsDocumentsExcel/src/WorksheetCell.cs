@@ -8,7 +8,7 @@ namespace Infragistics.Documents.Excel
 	/// A cell of a worksheet. Cells are light handles on the row's storage: two cells of the same
 	/// row and column are equal.
 	/// </summary>
-	public class WorksheetCell
+	public class WorksheetCell : IFormattedStringOwner
 	{
 		private readonly WorksheetRow _row;
 		private readonly short _columnIndex;
@@ -146,6 +146,38 @@ namespace Infragistics.Documents.Excel
 		{
 			return _row.GetCellAddressString(_columnIndex, cellReferenceMode, includeWorksheetName, true, true);
 		}
+
+		#region IFormattedStringOwner
+
+		bool IFormattedStringOwner.AllowDefaultValues
+		{
+			get { return true; }
+		}
+
+		IWorkbookFont IFormattedStringOwner.GetDefaultFont()
+		{
+			return _row.GetResolvedCellFormat(_columnIndex).Font;
+		}
+
+		IWorkbookFontDefaultsResolver IFormattedStringOwner.GetFontDefaultsResolver()
+		{
+			return _row.GetResolvedCellFormat(_columnIndex);
+		}
+
+		void IFormattedStringOwner.OnFormattingChanged()
+		{
+		}
+
+		void IFormattedStringOwner.OnUnformattedStringChanged(FormattedString sender)
+		{
+		}
+
+		Sheet ISheetProvider.Sheet
+		{
+			get { return _row.Worksheet; }
+		}
+
+		#endregion // IFormattedStringOwner
 
 		public override bool Equals(object obj)
 		{

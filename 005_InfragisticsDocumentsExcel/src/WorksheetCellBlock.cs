@@ -146,9 +146,40 @@ namespace Infragistics.Documents.Excel
 			return _values[columnIndex % BlockSize];
 		}
 
+		// With a save manager, strings come as their index in the saved shared string table and
+		// dates and times as numbers of the workbook's date system.
 		public object GetCellValueRaw(WorksheetRow row, short columnIndex, WorkbookSerializationManager manager, DataType dataType, CellValue cellValue)
 		{
-			return cellValue.Value;
+			object value = cellValue.Value;
+			WorkbookSaveManager saveManager = manager as WorkbookSaveManager;
+			if (saveManager == null || value == null)
+				return value;
+
+			Workbook workbook = saveManager.Workbook;
+			StringElement element = value as StringElement;
+			if (element == null && value is FormattedString)
+				element = ((FormattedString)value).Element;
+			if (element == null && value is FormattedStringValueReference)
+				element = ((FormattedStringValueReference)value).Element;
+			if (element != null)
+				return StringElementIndex.GetOrCreate(workbook.SharedStringTable.FindStringIndex(element));
+
+			StringBuilder builder = value as StringBuilder;
+			if (builder != null)
+			{
+				int index;
+				if (saveManager.StringBuilderToSharedStringIndexMap.TryGetValue(builder, out index))
+					return StringElementIndex.GetOrCreate(index);
+				return builder.ToString();
+			}
+
+			if (value is DateTime)
+				return ExcelCalcValue.DateTimeToExcelDate(workbook, (DateTime)value) ?? 0d;
+
+			if (value is TimeSpan)
+				return ((TimeSpan)value).TotalDays;
+
+			return value;
 		}
 
 		public StringBuilder GetCellValueIfStringBuilder(WorksheetRow row, short columnIndex, DataType dataType, CellValue cellValue)

@@ -16,6 +16,9 @@ namespace Infragistics.Documents.Excel
 			_row = row;
 		}
 
+		// The index of the last cell read from a file.
+		internal short LastLoadedIndex { get; set; } = -1;
+
 		/// <summary>The cell of the column.</summary>
 		public WorksheetCell this[int index]
 		{

@@ -65,8 +65,7 @@ namespace Infragistics.Documents.Excel
 		private ExcelDefaultableBoolean shrinkToFit;
 		private ExcelDefaultableBoolean wrapText;
 
-		private static int nextCollectionVersion;
-		private int collectionVersion;
+		private uint collectionVersion;
 
 		#endregion // Member Variables
 
@@ -77,9 +76,8 @@ namespace Infragistics.Documents.Excel
 		{
 			this.type = type;
 			this.font = new WorkbookFontProxy(new WorkbookFontData(workbook), null);
-			this.collectionVersion = ++nextCollectionVersion;
 
-			if (type == WorksheetCellFormatType.CellFormat && workbook != null && workbook.Styles.NormalStyle != null)
+			if (type == WorksheetCellFormatType.CellFormat && workbook != null && workbook.Styles != null)
 				this.style = workbook.Styles.NormalStyle;
 		}
 
@@ -99,10 +97,11 @@ namespace Infragistics.Documents.Excel
 		// Set on formats made for fill and sort conditions, which are written as differential formats.
 		public bool IsForFillOrSortCondition { get; set; }
 
-		// Orders formats by when they were created, so they are written in a stable order.
-		public int CollectionVersion
+		// Orders formats by when they were added to the collection, so they are written in a stable order.
+		public uint CollectionVersion
 		{
 			get { return this.collectionVersion; }
+			set { this.collectionVersion = value; }
 		}
 
 		public WorkbookFontProxy FontInternal

@@ -56,6 +56,11 @@ namespace Infragistics.Documents.Excel
 
 		protected internal abstract Worksheet Worksheet { get; }
 
+		internal bool IsEmpty
+		{
+			get { return this.Element == null || this.Element.IsEmpty; }
+		}
+
 		#endregion // Properties
 
 		#region Change protocol

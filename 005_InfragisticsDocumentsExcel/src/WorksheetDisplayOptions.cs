@@ -1,9 +1,20 @@
 using System;
-using System.Collections.Generic;
 
 namespace Infragistics.Documents.Excel
 {
+	/// <summary>
+	/// How a worksheet is displayed, with the zoom of each view.
+	/// </summary>
 	public class WorksheetDisplayOptions : DisplayOptions
 	{
+		internal WorksheetDisplayOptions(Worksheet worksheet)
+			: base(worksheet)
+		{
+		}
+
+		internal override bool IsSheetOptions
+		{
+			get { return true; }
+		}
 	}
 }

@@ -30,6 +30,21 @@ namespace Infragistics.Documents.Excel
 		/// <summary>The number of items the collection can hold in the workbook's format.</summary>
 		protected internal abstract int MaxCount { get; }
 
+		// The number of items that exist.
+		internal int Count
+		{
+			get
+			{
+				int count = 0;
+				foreach (T item in _items.GetItemsInRange(0, this.MaxCount - 1, true))
+					count++;
+				return count;
+			}
+		}
+
+		// The index of the last item read from a file.
+		internal int LastLoadedIndex { get; set; } = -1;
+
 		internal LoadOnDemandTree<T> Items
 		{
 			get { return _items; }

@@ -1,9 +1,34 @@
 using System;
-using System.Collections.Generic;
 
 namespace Infragistics.Documents.Excel
 {
+	/// <summary>
+	/// Cells merged into one: the top left cell holds the value and the format applies to all.
+	/// </summary>
 	public class WorksheetMergedCellsRegion : WorksheetRegion
 	{
+		private bool _isRemoved;
+
+		internal WorksheetMergedCellsRegion(Worksheet worksheet, int firstRow, int firstColumn, int lastRow, int lastColumn)
+			: base(worksheet, firstRow, firstColumn, lastRow, lastColumn, false)
+		{
+		}
+
+		/// <summary>The value of the merged cell (its top left cell).</summary>
+		public new object Value
+		{
+			get { return this.TopRow.GetCellValue(this.FirstColumn); }
+			set { this.TopRow.SetCellValue(this.FirstColumn, value); }
+		}
+
+		internal bool IsRemoved
+		{
+			get { return _isRemoved; }
+		}
+
+		internal void OnRemoved()
+		{
+			_isRemoved = true;
+		}
 	}
 }

@@ -8,7 +8,7 @@ namespace Infragistics.Documents.Excel
 	/// <summary>
 	/// A rectangle of cells of a worksheet.
 	/// </summary>
-	public class WorksheetRegion
+	public class WorksheetRegion : IEnumerable<WorksheetCell>
 	{
 		#region Member Variables
 
@@ -234,6 +234,22 @@ namespace Infragistics.Documents.Excel
 				text = Utilities.CreateReferenceString(null, _worksheet.Name) + text;
 
 			return text;
+		}
+
+		/// <summary>The cells of the region, row by row.</summary>
+		public IEnumerator<WorksheetCell> GetEnumerator()
+		{
+			for (int r = _firstRow; r <= _lastRow; r++)
+			{
+				WorksheetRow row = _worksheet.Rows[r];
+				for (int c = _firstColumn; c <= _lastColumn; c++)
+					yield return row.Cells[c];
+			}
+		}
+
+		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
+		{
+			return this.GetEnumerator();
 		}
 
 		public override bool Equals(object obj)

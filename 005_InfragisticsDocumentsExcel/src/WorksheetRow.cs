@@ -395,11 +395,11 @@ namespace Infragistics.Documents.Excel
 
 			FormattedString oldFormatted = oldValue as FormattedString;
 			if (oldFormatted != null && oldFormatted.Owner == this.Cells[columnIndex])
-				oldFormatted.SetOwner(null);
+				oldFormatted.Owner = null;
 
 			FormattedString newFormatted = newValue as FormattedString;
 			if (newFormatted != null)
-				newFormatted.SetOwner(this.Cells[columnIndex]);
+				newFormatted.Owner = this.Cells[columnIndex];
 
 			CellCalcReference reference = null;
 			if (_calcReferences != null)
@@ -430,6 +430,11 @@ namespace Infragistics.Documents.Excel
 				if (!object.ReferenceEquals(temporary, reference))
 					temporary.Free();
 			}
+		}
+
+		// The cell keeps its FormattedString, which follows its element itself; nothing is cached here.
+		internal void UpdateFormattedStringElementOnCell(short columnIndex, StringElement element)
+		{
 		}
 
 		// The calculated value stored in a file for the formula of the cell.

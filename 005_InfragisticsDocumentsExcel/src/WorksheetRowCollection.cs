@@ -56,6 +56,25 @@ namespace Infragistics.Documents.Excel
 			return this.GetItemsInRange(0, this.MaxCount - 1, true);
 		}
 
+		// The distances in twips from the top of the worksheet to the top of the two rows.
+		internal void GetDistanceToTopOfRows(int topRowIndex, int bottomRowIndex, out long distanceToTopRow, out long distanceToBottomRow, bool treatAllAsVisible = false)
+		{
+			Worksheet worksheet = this.Worksheet;
+			int defaultHeight = worksheet.DefaultRowHidden && !treatAllAsVisible ? 0 : worksheet.DefaultRowHeight;
+
+			distanceToTopRow = (long)topRowIndex * defaultHeight;
+			distanceToBottomRow = (long)bottomRowIndex * defaultHeight;
+
+			foreach (WorksheetRow row in this.GetItemsInRange(0, Math.Max(topRowIndex, bottomRowIndex) - 1, true))
+			{
+				int difference = row.GetResolvedHeight(treatAllAsVisible) - defaultHeight;
+				if (row.Index < topRowIndex)
+					distanceToTopRow += difference;
+				if (row.Index < bottomRowIndex)
+					distanceToBottomRow += difference;
+			}
+		}
+
 		internal override WorksheetRow CreateValue(int index)
 		{
 			return new WorksheetRow(this.Worksheet, index);

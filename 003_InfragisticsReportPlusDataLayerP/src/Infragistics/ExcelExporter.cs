@@ -641,11 +641,11 @@ namespace Infragistics
                     fillString = currencySymbol + fillString;
                 }
             }
-            else if (numFormat.FormatType == DashboardNumberFormattingType.Percentage)
+            else if (numFormat.FormatType == DashboardNumberFormattingType.Percent)
             {
                 fillString += "%";
             }
-            if (numFormat.NegativeFormat == DashboardNegativeFormatType.Brackets)
+            if (numFormat.NegativeFormat == DashboardNegativeFormatType.Parenthesis)
             {
                 fillString = string.Format("{0}_);({0})", fillString);
             }
@@ -732,12 +732,12 @@ namespace Infragistics
                             point.DataLabel.LabelPosition = DataLabelPosition.OutsideEnd;
                         }
 
-                        if (vizSettings.LabelDisplayMode == DashboardLabelDisplayMode.Percentage || vizSettings.LabelDisplayMode == DashboardLabelDisplayMode.Both)
+                        if (vizSettings.LabelDisplayMode == DashboardLabelDisplayMode.Percentage || vizSettings.LabelDisplayMode == DashboardLabelDisplayMode.ValueAndPercentage)
                         {
                             point.DataLabel.ShowPercentage = Infragistics.Documents.Excel.ExcelDefaultableBoolean.True;
                             // Percentage labels reuse the number formatter. For example, 1
                             // fraction digit gives "0.0%".
-                            var percentFormat = new NumberFormattingSpec() { FormatType = DashboardNumberFormattingType.Percentage, DecimalDigits = vizSettings.PercentageFormatFractionDigits };
+                            var percentFormat = new NumberFormattingSpec() { FormatType = DashboardNumberFormattingType.Percent, DecimalDigits = vizSettings.PercentageFormatFractionDigits };
                             point.DataLabel.NumberFormat = GetNumberFormatString(percentFormat);
                         }
                         else
@@ -745,7 +745,7 @@ namespace Infragistics
                             point.DataLabel.ShowPercentage = ExcelDefaultableBoolean.False;
                         }
 
-                        if (vizSettings.LabelDisplayMode == DashboardLabelDisplayMode.Value || vizSettings.LabelDisplayMode == DashboardLabelDisplayMode.Both)
+                        if (vizSettings.LabelDisplayMode == DashboardLabelDisplayMode.Value || vizSettings.LabelDisplayMode == DashboardLabelDisplayMode.ValueAndPercentage)
                         {
                             point.DataLabel.ShowValue = Infragistics.Documents.Excel.ExcelDefaultableBoolean.True;
                         }
@@ -1082,11 +1082,11 @@ namespace Infragistics
 
                     Series series = chart.SeriesCollection.Add();
                     series.XValues = new XValues(dataSheet, sheetName + "R" + firstValueRow.ToString() + "C" + xValCol.ToString() + ":R" + lastRow.ToString() + "C" + xValCol.ToString(), CellReferenceMode.A1);
-                    series.Values = new SeriesValues(dataSheet, sheetName + "R" + firstValueRow.ToString() + "C" + yValCol.ToString() + ":R" + lastRow.ToString() + "C" + yValCol.ToString(), CellReferenceMode.A1, SeriesValuesColorBy.Sheet);
+                    series.Values = new SeriesValues(dataSheet, sheetName + "R" + firstValueRow.ToString() + "C" + yValCol.ToString() + ":R" + lastRow.ToString() + "C" + yValCol.ToString(), CellReferenceMode.A1, SeriesValuesColorBy.NumericalValue);
                     if (chart.ChartType == ChartType.Bubble)
                     {
                         int zValCol = yValCol + 1;
-                        series.BubbleSizes = new SeriesValues(dataSheet, sheetName + "R" + firstValueRow.ToString() + "C" + zValCol.ToString() + ":R" + lastRow.ToString() + "C" + zValCol.ToString(), CellReferenceMode.A1, SeriesValuesColorBy.Sheet);
+                        series.BubbleSizes = new SeriesValues(dataSheet, sheetName + "R" + firstValueRow.ToString() + "C" + zValCol.ToString() + ":R" + lastRow.ToString() + "C" + zValCol.ToString(), CellReferenceMode.A1, SeriesValuesColorBy.NumericalValue);
                     }
 
                     // A series is named only when the X column's label contains a line break, and

@@ -86,13 +86,13 @@ namespace Infragistics.Reveal
 		public static string GetCode(string finalUrl)
 		{
 			var finalParameters = CPStringUtility.GetQueryParametersDictionary(finalUrl);
-			string code = finalParameters.Get("code");
+			string code = (string)finalParameters.Get("code");
 			if (code != null)
 				return code;
-			string error = finalParameters.Get("error");
+			string error = (string)finalParameters.Get("error");
 			if (error != null)
 			{
-				string error_description = finalParameters.Get("error_description");
+				string error_description = (string)finalParameters.Get("error_description");
 				if(CPStringUtility.IsNullOrEmpty(error_description))
 				{
 					error_description = "n/a";

@@ -76,7 +76,7 @@ namespace Infragistics.Reveal
         {
             Task<global::Reveal.Sdk.Data.Credential> task = credentialsManager.GetCredentials(credentialsId, requestContext);
             Func<global::Reveal.Sdk.Data.Credential, AuthenticationInfo> func = (global::Reveal.Sdk.Data.Credential cred) => {return AuthenticationInfo.FromCredentials(cred);};
-            return task.Then<AuthenticationInfo>(func);
+            return task.Then(func);
         }
 
 
@@ -107,7 +107,7 @@ namespace Infragistics.Reveal
 
         public Task VerifyConnection(BaseDataSource dataSource, string credentialsId, IRequestContext requestContext)
         {
-            return GetAuthenticationInfo(credentialsId, requestContext).Then<Task<Object>>(info =>
+            return GetAuthenticationInfo(credentialsId, requestContext).Then(info =>
             {
                 var tcs = new TaskCompletionSource<object>();
                 var request = new ProviderVerifyConnectionRequest(dataSource, info);
@@ -348,7 +348,8 @@ namespace Infragistics.Reveal
                 // data source taken from the list. Its result is cast back to RVDataSourceItem,
                 // and any other type throws InvalidCastException.
                 var dataSourceItemSDK = RVDataSourceFactory.CreateSdkDataSourceItem(
-                    dataSourceItem, DashboardModelUtils.GetDataSourceFromList(dataSourceItem, dataSources));
+                    dataSourceItem, DashboardModelUtils.GetDataSourceFromList(dataSourceItem, dataSources),
+                    dataSourceItem.ResourceItem == null ? null : DashboardModelUtils.GetDataSourceFromList(dataSourceItem.ResourceItem, dataSources));
 
                 return dataSourceItemPreProcessor.PreProcessDataSourceItemAsync(dataSourceItemSDK, requestContext)
                     .Then(result => {

@@ -86,7 +86,7 @@ namespace Infragistics.Documents.Excel.CalcEngine
 		{
 			bool hasWildCards;
 
-			return Utilities.CreateWildcardRegex(lookupValue, out hasWildCards);
+			return Excel.Utilities.CreateWildcardRegex(lookupValue, out hasWildCards);
 		}
 
 		#endregion // ConvertLookupValueToRegex

@@ -305,6 +305,47 @@ namespace Infragistics.Documents.Excel.Serialization
 		}
 
 		/// <summary>
+		/// The cell type and v element text of a serializable cell value: a shared string index
+		/// (s), a boolean (b, written 1 or 0), an error (e, its text), a number (n, round-trip
+		/// invariant text) or other text (str). A null value gives type n and no text, so no v
+		/// element is written.
+		/// </summary>
+		public static void GetCellValueInfo(object value, out DI::OfficeOpenXml.Excel.ST_CellType cellType, out string cellValueString)
+		{
+			cellType = DI::OfficeOpenXml.Excel.ST_CellType.n;
+			cellValueString = null;
+
+			if (value == null)
+				return;
+
+			StringElementIndex stringIndex = value as StringElementIndex;
+			if (stringIndex != null)
+			{
+				cellType = DI::OfficeOpenXml.Excel.ST_CellType.s;
+				cellValueString = stringIndex.IndexInSharedStringTable.ToString(System.Globalization.CultureInfo.InvariantCulture);
+			}
+			else if (value is bool)
+			{
+				cellType = DI::OfficeOpenXml.Excel.ST_CellType.b;
+				cellValueString = (bool)value ? "1" : "0";
+			}
+			else if (value is ErrorValue)
+			{
+				cellType = DI::OfficeOpenXml.Excel.ST_CellType.e;
+				cellValueString = value.ToString();
+			}
+			else if (Utilities.IsNumber(value))
+			{
+				cellValueString = Convert.ToDouble(value, System.Globalization.CultureInfo.InvariantCulture).ToString("R", System.Globalization.CultureInfo.InvariantCulture);
+			}
+			else
+			{
+				cellType = DI::OfficeOpenXml.Excel.ST_CellType.str;
+				cellValueString = value.ToString();
+			}
+		}
+
+		/// <summary>
 		/// Gives null for a null formula. Gives an empty string when generation does not complete,
 		/// so callers can tell "no formula" from "could not write".
 		/// </summary>

@@ -126,6 +126,11 @@ namespace Infragistics.ReportPlus.DashboardModel
 			return json;
 		}
 
+		public string GetFieldDisplayName()
+		{
+			return GetFieldDisplayName(true);
+		}
+
 		public string GetFieldDisplayName(bool includeUserCaption)
 		{
 			return DashboardModelUtils.GetFieldDisplayName(this, includeUserCaption);

@@ -13,6 +13,12 @@ namespace Infragistics.ReportPlus.DashboardModel
 
 		public List<FilterValue> SelectedValues { get; set; }
 
+		/// <summary>
+		/// Set on filters that the data layer adds itself (ad hoc hierarchies), as opposed to
+		/// the filters of the dashboard; not saved.
+		/// </summary>
+		public bool IsAdHocFilter { get; set; }
+
 		protected Filter()
 		{
 			FilterType = DashboardFilterEnumType.AllValues;
@@ -22,6 +28,7 @@ namespace Infragistics.ReportPlus.DashboardModel
 		protected Filter(Filter other)
 		{
 			FilterType = other.FilterType;
+			IsAdHocFilter = other.IsAdHocFilter;
 			SelectedValues = CloneListUtils.CloneList(other.SelectedValues, new List<FilterValue>());
 		}
 

@@ -98,6 +98,50 @@ namespace Infragistics.ReportPlus.DashboardModel
 
 		#region Values
 
+		public SummarizationValueField ValueField(string fieldName)
+		{
+			foreach (var v in Values)
+			{
+				if (v.FieldName == fieldName)
+					return v;
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// The fields of the list that are value fields of this spec.
+		/// </summary>
+		public List<Field> FilterValueFields(List<Field> fields)
+		{
+			var result = new List<Field>();
+			foreach (var f in fields)
+			{
+				if (ValueField(f.FieldName) != null)
+					result.Add(f);
+			}
+			return result;
+		}
+
+		public bool HasVisibleValues()
+		{
+			foreach (var v in Values)
+			{
+				if (!v.IsHidden)
+					return true;
+			}
+			return false;
+		}
+
+		public int AxesCount
+		{
+			get { return Rows.Count + Columns.Count; }
+		}
+
+		public void AddRegularRow(string fieldName)
+		{
+			Rows.Add(new SummarizationRegularField { FieldName = fieldName });
+		}
+
 		public List<SummarizationValueField> NonCalculatedValueFields
 		{
 			get { return DashboardModelUtils.GetNonCalculatedValueFields(this); }

@@ -97,6 +97,21 @@ namespace Infragistics.ReportPlus.DashboardModel
 			}
 		}
 
+		/// <summary>
+		/// Priority: UserCaption > Metadata caption > Caption
+		/// </summary>
+		public string DisplayCaption
+		{
+			get
+			{
+				if (!CPStringUtility.IsBlank(UserCaption))
+					return UserCaption;
+				if (Metadata != null && !CPStringUtility.IsBlank(Metadata.Label))
+					return Metadata.Label;
+				return Caption;
+			}
+		}
+
 		public abstract object Clone();
 
 		public abstract Dictionary<string, object> ToJson();

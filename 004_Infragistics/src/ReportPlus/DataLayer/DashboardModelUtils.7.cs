@@ -203,7 +203,7 @@ namespace Infragistics.ReportPlus.DataLayer
             return GetDataSourceFromList(dsItem, context.DataSources);
         }
 
-        public static Widget GetWidgetById(DashboardModel dashboard, string widgetId) {
+        public static Widget GetWidgetById(DashboardModel.DashboardModel dashboard, string widgetId) {
             foreach (Widget aux in dashboard.Widgets)
             {
                 if (aux.Id == widgetId)

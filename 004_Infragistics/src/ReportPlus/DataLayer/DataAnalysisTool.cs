@@ -95,7 +95,7 @@ namespace Infragistics.ReportPlus.DataLayer
                 localTemaplateWidget.Title = GetWidgetTitle(((TabularDataSpec) localTemaplateWidget.DataSpec).SummarizationSpec);
                 // The index suffix keeps the ids of the split widgets distinct from one another.
                 localTemaplateWidget.Id = localTemaplateWidget.Id + "_" + i;
-                dataResult.Result = new DataTableResult(localTemaplateWidget.Id, table);
+                dataResult.Result = new DataTableResult(localTemaplateWidget.Id, table, null);
                 dataResult.Widget = localTemaplateWidget;
                
                 results.Add(dataResult);

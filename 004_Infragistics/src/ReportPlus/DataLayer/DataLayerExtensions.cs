@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Infragistics.ReportPlus.DashboardModel;
 using Infragistics.ReportPlus.DataLayer.Engine.Util;
 
 namespace Infragistics.ReportPlus.DataLayer
@@ -37,6 +38,16 @@ namespace Infragistics.ReportPlus.DataLayer
         public static Dictionary<string, object> GetJsonObject(this object value) { return NativeDataLayerUtility.GetJsonObject(value); }
         public static double ToDouble(this object value) { return NativeDataLayerUtility.ToDouble(value); }
         public static int[] ToIntArray(this List<object> list) { return EngineUtility.ToIntArray(list); }
+
+        public static string GetClassTypeName(this object o) { return JsonUtility.GetClassTypeName(o); }
+        public static bool IsDateBasedDataType(this DashboardDataType type) { return type == DashboardDataType.Date || type == DashboardDataType.DateTime || type == DashboardDataType.Time; }
+        public static bool IsDateOrDateTime(this DashboardDataType type) { return type == DashboardDataType.Date || type == DashboardDataType.DateTime; }
+        public static string FormatDecimal(this double value, int minDecimals, int maxDecimals) { return NativeDataLayerUtility.FormatDecimal(value, minDecimals, maxDecimals); }
+        public static double UnwrapDouble(this double? value, double defaultValue) { return value ?? defaultValue; }
+        public static bool IsNullDateTime(this DateTime? value) { return value == null; }
+        public static long ToUnixTimeMillis(this DateTime value) { return NativeDateUtility.ToUnixTimeMillis(value); }
+        public static List<Field> GetActiveFields(this TabularDataSpec spec) { return spec.IsTransposed ? spec.TransposedFields : spec.Fields; }
+        public static Field GetField(this List<Field> fields, string fieldName) { return DashboardModelUtils.GetField(fields, fieldName); }
 
         public static string SubstringToIndex(this string value, int startIndexInclusive, int endIndexExclusive) { return NativeStringUtility.SubstringToIndex(value, startIndexInclusive, endIndexExclusive); }
         public static string GetFileExtension(this string fileName) { return NativeDataLayerUtility.GetFileExtension(fileName); }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace Infragistics.ReportPlus.DataLayer
 {
     /// <summary>
-    /// A cell position: X is the row index and Y the column index of the raw data.
+    /// A cell position: X is the column index and Y the row index of the raw data.
     /// </summary>
     public class FindTablesPair
     {
@@ -19,8 +19,8 @@ namespace Infragistics.ReportPlus.DataLayer
     }
 
     /// <summary>
-    /// A rectangle of cells: the top-left position and the length along X (rows) and Y
-    /// (columns). Width is the length along X and height the length along Y.
+    /// A rectangle of cells: the top-left position and the length along X (columns) and Y
+    /// (rows). Width is the number of columns and height the number of rows.
     /// </summary>
     public class FindTablesCellsRange
     {
@@ -59,12 +59,12 @@ namespace Infragistics.ReportPlus.DataLayer
     public class FindTablesTool
     {
         /// <summary>
-        /// Every block of the sheet, ordered by their top-left cell (row first).
+        /// Every block of the sheet, ordered by their top-left cell (top row first).
         /// </summary>
         public static List<object> GetDataRangesInSheet(IRawData data)
         {
             var result = new List<object>();
-            foreach (var range in FindRanges(data, new FindTablesCellsRange(0, 0, data.GetRowCount(), data.GetColumnCount())))
+            foreach (var range in FindRanges(data, new FindTablesCellsRange(0, 0, data.GetColumnCount(), data.GetRowCount())))
             {
                 result.Add(range);
             }
@@ -84,10 +84,10 @@ namespace Infragistics.ReportPlus.DataLayer
         /// </summary>
         public static FindTablesCellsRange GetSuggestedRangeFromSheet(IRawData data, int scanLimit, FindTablesCellsRange dataDimensions)
         {
-            FindTablesCellsRange area = dataDimensions ?? new FindTablesCellsRange(0, 0, data.GetRowCount(), data.GetColumnCount());
-            int areaRowEnd = Math.Min(area.TopLeft.X + area.LengthX, data.GetRowCount());
-            int scanRowEnd = scanLimit > 0 ? Math.Min(areaRowEnd, area.TopLeft.X + scanLimit) : areaRowEnd;
-            var scanArea = new FindTablesCellsRange(area.TopLeft.X, area.TopLeft.Y, scanRowEnd - area.TopLeft.X, area.LengthY);
+            FindTablesCellsRange area = dataDimensions ?? new FindTablesCellsRange(0, 0, data.GetColumnCount(), data.GetRowCount());
+            int areaRowEnd = Math.Min(area.TopLeft.Y + area.LengthY, data.GetRowCount());
+            int scanRowEnd = scanLimit > 0 ? Math.Min(areaRowEnd, area.TopLeft.Y + scanLimit) : areaRowEnd;
+            var scanArea = new FindTablesCellsRange(area.TopLeft.X, area.TopLeft.Y, area.LengthX, scanRowEnd - area.TopLeft.Y);
 
             FindTablesCellsRange best = null;
             foreach (var range in FindRanges(data, scanArea))
@@ -101,15 +101,15 @@ namespace Infragistics.ReportPlus.DataLayer
             if (best == null)
                 return null;
 
-            int rowEnd = best.TopLeft.X + best.LengthX;
+            int rowEnd = best.TopLeft.Y + best.LengthY;
             if (rowEnd == scanRowEnd)
             {
-                while (rowEnd < areaRowEnd && RowHasData(data, rowEnd, best.TopLeft.Y, best.TopLeft.Y + best.LengthY))
+                while (rowEnd < areaRowEnd && RowHasData(data, rowEnd, best.TopLeft.X, best.TopLeft.X + best.LengthX))
                 {
                     rowEnd++;
                 }
             }
-            return new FindTablesCellsRange(best.TopLeft.X, best.TopLeft.Y, rowEnd - best.TopLeft.X, best.LengthY);
+            return new FindTablesCellsRange(best.TopLeft.X, best.TopLeft.Y, best.LengthX, rowEnd - best.TopLeft.Y);
         }
 
         private static bool RowHasData(IRawData data, int row, int columnStart, int columnEnd)
@@ -124,10 +124,10 @@ namespace Infragistics.ReportPlus.DataLayer
 
         private static List<FindTablesCellsRange> FindRanges(IRawData data, FindTablesCellsRange area)
         {
-            int rowStart = Math.Max(area.TopLeft.X, 0);
-            int columnStart = Math.Max(area.TopLeft.Y, 0);
-            int rowEnd = Math.Min(area.TopLeft.X + area.LengthX, data.GetRowCount());
-            int columnEnd = Math.Min(area.TopLeft.Y + area.LengthY, data.GetColumnCount());
+            int columnStart = Math.Max(area.TopLeft.X, 0);
+            int rowStart = Math.Max(area.TopLeft.Y, 0);
+            int columnEnd = Math.Min(area.TopLeft.X + area.LengthX, data.GetColumnCount());
+            int rowEnd = Math.Min(area.TopLeft.Y + area.LengthY, data.GetRowCount());
             var result = new List<FindTablesCellsRange>();
             if (rowEnd <= rowStart || columnEnd <= columnStart)
                 return result;
@@ -168,7 +168,7 @@ namespace Infragistics.ReportPlus.DataLayer
                             }
                         }
                     }
-                    result.Add(new FindTablesCellsRange(rowStart + minR, columnStart + minC, maxR - minR + 1, maxC - minC + 1));
+                    result.Add(new FindTablesCellsRange(columnStart + minC, rowStart + minR, maxC - minC + 1, maxR - minR + 1));
                 }
             }
             return MergeOverlapping(result);
@@ -200,7 +200,7 @@ namespace Infragistics.ReportPlus.DataLayer
                     }
                 }
             }
-            ranges.Sort((a, b) => a.TopLeft.X != b.TopLeft.X ? a.TopLeft.X.CompareTo(b.TopLeft.X) : a.TopLeft.Y.CompareTo(b.TopLeft.Y));
+            ranges.Sort((a, b) => a.TopLeft.Y != b.TopLeft.Y ? a.TopLeft.Y.CompareTo(b.TopLeft.Y) : a.TopLeft.X.CompareTo(b.TopLeft.X));
             return ranges;
         }
     }

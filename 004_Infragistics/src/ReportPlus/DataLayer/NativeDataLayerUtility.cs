@@ -22,6 +22,7 @@ namespace Infragistics.ReportPlus.DataLayer
     {
         #region Null wrapping
 
+        public static object WrapNull() { return null; }
         public static object WrapNull(object value) { return value; }
         public static object UnwrapNull(object value) { return value; }
         public static object UnwrapJsonNull(object value) { return value is JValue && ((JValue)value).Type == JTokenType.Null ? null : value; }

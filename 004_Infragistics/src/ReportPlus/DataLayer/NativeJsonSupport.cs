@@ -36,9 +36,9 @@ namespace Infragistics.ReportPlus.DataLayer
             {
                 // Model objects are stored as their own JSON dictionary, and DateTime as the
                 // tagged date object. Everything else is stored as given.
-                if (value is IDashboardModelObject)
+                if (value is IJSONSerializable)
                 {
-                    json[name] = ((IDashboardModelObject)value).ToJson();
+                    json[name] = ((IJSONSerializable)value).ToJson();
                 }
                 else if (value is DateTime)
                 {
@@ -120,6 +120,11 @@ namespace Infragistics.ReportPlus.DataLayer
                 json[name] = NativeDataLayerUtility.TypedDictionaryToJson((NativeTypedDictionary)value);
             else
                 json[name] = NativeDataLayerUtility.ListToJson(value);
+        }
+
+        public static void SaveContainer<T>(Dictionary<string, object> json, string name, List<T> value)
+        {
+            SaveContainer(json, name, (object)value);
         }
 
         public static void SaveObjectArray(Dictionary<string, object> json, string name, object[] values, bool convertingDates)

@@ -9,19 +9,38 @@ namespace Infragistics.ReportPlus.DataLayer
     /// </summary>
     public class NativeSqlBaseDateTimeFormatter
     {
+        private readonly string dateTimeFormat;
+        private readonly string dateFormat;
+        private readonly string timeFormat;
+
+        public NativeSqlBaseDateTimeFormatter()
+            : this(null, null, null)
+        {
+        }
+
+        /// <summary>
+        /// A null format keeps the default one.
+        /// </summary>
+        public NativeSqlBaseDateTimeFormatter(string dateTimeFormat, string dateFormat, string timeFormat)
+        {
+            this.dateTimeFormat = dateTimeFormat ?? "yyyy-MM-dd HH:mm:ss";
+            this.dateFormat = dateFormat ?? "yyyy-MM-dd";
+            this.timeFormat = timeFormat ?? "HH:mm:ss";
+        }
+
         public virtual string FormatDate(DateTime value)
         {
-            return value.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
+            return value.ToString(dateFormat, CultureInfo.InvariantCulture);
         }
 
         public virtual string FormatDateTime(DateTime value)
         {
-            return value.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+            return value.ToString(dateTimeFormat, CultureInfo.InvariantCulture);
         }
 
         public virtual string FormatTime(DateTime value)
         {
-            return value.ToString("HH:mm:ss", CultureInfo.InvariantCulture);
+            return value.ToString(timeFormat, CultureInfo.InvariantCulture);
         }
     }
 

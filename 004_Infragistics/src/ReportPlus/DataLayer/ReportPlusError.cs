@@ -56,6 +56,11 @@ namespace Infragistics.ReportPlus.DataLayer
       {
       }
 
+    public ReportPlusError ( ReportPlusErrorCode code, string message )
+      : this(code, message, null, null, null)
+      {
+      }
+
     public ReportPlusError ( string message, string detail )
       : this(ReportPlusErrorCode.Other, message, detail, null, null)
       {

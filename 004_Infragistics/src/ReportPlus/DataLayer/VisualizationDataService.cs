@@ -989,7 +989,7 @@ namespace Infragistics.ReportPlus.DataLayer {
 			currTableColumn.Label = "Current " + currResult.Table.GetDataColumn(offset).label;
 			columns.Add(currTableColumn);
 
-			ClientDataTable table = ClientDataTableFactory.CreateDataTableWithCells(context, requestContext, columns, mergedColumns, totalRows, false, prevResult.Table.Truncated || currResult.Table.Truncated);
+			ClientDataTable table = ClientDataTableFactory.CreateDataTableWithCells(context, requestContext, columns, mergedColumns, totalRows, false, prevResult.Table.Truncated || currResult.Table.Truncated, null);
 			table.TruncateIfNeeded(NativeDataLayerUtility.UnwrapInt(maxCells, 0));
         	return new DataTableResult(prevResult.WidgetId, table, maxCells) ;
 		}

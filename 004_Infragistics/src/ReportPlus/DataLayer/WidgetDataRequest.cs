@@ -203,11 +203,11 @@ namespace Infragistics.ReportPlus.DataLayer
         private static void FromRequestJson(Dictionary<string, object> json)
         {
             DTOUtil.Move(json, "dataSources", "Context", true);
-            DTOUtil.Rename(json, "timezone", "Context", "UserTimeZone");
-            DTOUtil.Rename(json, "userLanguage", "Context", "UserLanguage");
-            DTOUtil.Rename(json, "dateGlobalFilters", "Context", "DateGlobalFilters");
-            DTOUtil.Rename(json, "globalFilters", "Context", "GlobalFiltersContext");
-            DTOUtil.Rename(json, "quickFilters", "Context", "QuickFiltersContext");
+            DTOUtil.Rename(json, "timezone", new string[] { "Context", "UserTimeZone" });
+            DTOUtil.Rename(json, "userLanguage", new string[] { "Context", "UserLanguage" });
+            DTOUtil.Rename(json, "dateGlobalFilters", new string[] { "Context", "DateGlobalFilters" });
+            DTOUtil.Rename(json, "globalFilters", new string[] { "Context", "GlobalFiltersContext" });
+            DTOUtil.Rename(json, "quickFilters", new string[] { "Context", "QuickFiltersContext" });
 
             DTOUtil.Rename(json, "selectedWidget", "Widget");
             DTOUtil.Capitalize(json, "maxRows");

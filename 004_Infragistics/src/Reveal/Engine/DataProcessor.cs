@@ -382,7 +382,7 @@ namespace Infragistics.Reveal.Engine
 			ReportPlusError[] errors = new ReportPlusError[4];
 			CPList runAllList = new CPList
 			{
-				new Action<Action>(callback => ProcessDataRequestWithEngine2_RunQuery(new TabularDataServiceRequest(requestBase, (TabularDataSpec) ((DummyQuery) summQueries.SummarizationQuery).DataSpec), dataset, (inMemoryDataTable, truncated) =>
+				new Action<System.Action>(callback => ProcessDataRequestWithEngine2_RunQuery(new TabularDataServiceRequest(requestBase, (TabularDataSpec) ((DummyQuery) summQueries.SummarizationQuery).DataSpec), dataset, (inMemoryDataTable, truncated) =>
 				{
 					results.Dataset = inMemoryDataTable;
 					mainWasTruncated[0] = truncated;
@@ -397,7 +397,7 @@ namespace Infragistics.Reveal.Engine
 			SummarizationSpec summarization = requestBase.DataSpec.SummarizationSpec;
 			if (summQueries.TotalRowQuery != null)
 			{
-				runAllList.Add(new Action<Action>(callback =>
+				runAllList.Add(new Action<System.Action>(callback =>
 						ProcessDataRequestWithEngine2_RunQuery(new TabularDataServiceRequest(requestBase, (TabularDataSpec) ((DummyQuery) summQueries.TotalRowQuery).DataSpec), dataset, (imds, _) =>
 							PivotTableTransformation.LoadTotalDictionary(dataLayerContext, requestBase.RequestContext, imds, summarization.Columns.Count, o =>
 							{ 
@@ -415,7 +415,7 @@ namespace Infragistics.Reveal.Engine
 			}
 			if (summQueries.TotalColumnQuery != null)
 			{
-				runAllList.Add(new Action<Action>(callback =>
+				runAllList.Add(new Action<System.Action>(callback =>
 					ProcessDataRequestWithEngine2_RunQuery(new TabularDataServiceRequest(requestBase, (TabularDataSpec) ((DummyQuery) summQueries.TotalColumnQuery).DataSpec), dataset, (imds, _) =>
 							PivotTableTransformation.LoadTotalDictionary(dataLayerContext, requestBase.RequestContext, imds, summarization.Rows.Count, o =>
 							{
@@ -433,7 +433,7 @@ namespace Infragistics.Reveal.Engine
 			}
 			if (summQueries.GrandTotalCellsQuery != null)
 			{
-				runAllList.Add(new Action<Action>(callback =>
+				runAllList.Add(new Action<System.Action>(callback =>
 					ProcessDataRequestWithEngine2_RunQuery(new TabularDataServiceRequest(requestBase, (TabularDataSpec) ((DummyQuery) summQueries.GrandTotalCellsQuery).DataSpec), dataset, (imds, _) =>
 							PivotTableTransformation.LoadTotalList(dataLayerContext, requestBase.RequestContext, imds, o =>
 							{

@@ -23,7 +23,7 @@ namespace Infragistics.Reveal.Engine
 
                 // Only text keys are lowered; numbers and dates keep their NoCase sort unchanged,
                 // since lowering them would change their type.
-                if (sortSpecification.Collation == CollationType.NoCase && dataTypeInferenceHelper.GetDashboardDataType(sortSpecification.SortKey) == DashboardDataType.Text)
+                if (sortSpecification.Collation == CollationType.NoCase && dataTypeInferenceHelper.GetDashboardDataType(sortSpecification.SortKey) == DashboardDataType.String)
                 {
                     SortSpecificationNode newSortSpecification = new SortSpecificationNode(
                         new FunctionNode(Functions.LOWER, sortSpecification.SortKey),

@@ -33,7 +33,7 @@ namespace Infragistics.Reveal.Engine
         public IDataLoader CreateLoader(string identifier,
                                                      IDataLayerUserContext userContext)
         {
-            var datasetLoader = dlContext.Dataset.GetNewDataLoader(hasHeader: false, equalizeColumns: true, userContext);
+            var datasetLoader = dlContext.Dataset.GetNewDataLoader(false, true, userContext);
             // The wrapper caches the dataset only after the wrapped loader reports it has
             // finished. The callback returns the error that AddDataset reported through its error
             // block, or null if none was reported.

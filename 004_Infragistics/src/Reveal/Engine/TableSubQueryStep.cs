@@ -82,7 +82,7 @@ namespace Infragistics.Reveal.Engine
 
             queryLoader.RunDataQuery(serviceLocator, dataSource, dataSourceItem, query, loader, allFields, () =>
             {
-                InMemoryDataset ds = loader.GetDataset();
+                InMemoryDataset ds = (InMemoryDataset)loader.GetDataset();
                 object input = loader.GetAllValues(0);
                 handler(input);
             }, errorHandler);

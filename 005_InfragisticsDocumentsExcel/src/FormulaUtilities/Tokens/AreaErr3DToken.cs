@@ -1,7 +1,6 @@
 using System;
 using Infragistics.Documents.Excel.CalcEngine;
 using Infragistics.Documents.Excel.FormulaUtilities.CalcEngine;
-using Infragistics.Documents.Excel.CalcEngine.Exceptions;
 using Infragistics.Documents.Excel.Serialization;
 
 namespace Infragistics.Documents.Excel.FormulaUtilities.Tokens

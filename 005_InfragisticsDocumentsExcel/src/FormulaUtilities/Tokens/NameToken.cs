@@ -1,4 +1,5 @@
 using System;
+using Infragistics.Documents.Excel.Serialization;
 using Infragistics.Documents.Excel.FormulaUtilities.CalcEngine;
 
 namespace Infragistics.Documents.Excel.FormulaUtilities.Tokens

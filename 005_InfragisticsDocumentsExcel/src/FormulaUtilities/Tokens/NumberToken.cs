@@ -1,3 +1,4 @@
+using Infragistics.Documents.Excel.Serialization;
 namespace Infragistics.Documents.Excel.FormulaUtilities.Tokens
 {
     /// <summary>

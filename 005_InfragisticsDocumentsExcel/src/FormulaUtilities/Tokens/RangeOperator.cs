@@ -1,4 +1,5 @@
 using System;
+using Infragistics.Documents.Excel.Serialization;
 
 namespace Infragistics.Documents.Excel.FormulaUtilities.Tokens
 {

@@ -12,5 +12,51 @@ namespace Infragistics.Documents.Excel.FormulaUtilities.Tokens
 			: base(tokenClass)
 		{
 		}
+
+		/// <summary>
+		/// Whether the reference has a part that is relative to the owning cell.
+		/// </summary>
+		public virtual bool HasRelativeAddresses
+		{
+			get { return false; }
+		}
+
+		/// <summary>
+		/// Whether the reference names a sheet (or another workbook).
+		/// </summary>
+		public virtual bool Is3DReference
+		{
+			get { return this.WorksheetReference != null; }
+		}
+
+		/// <summary>
+		/// Whether the reference is to another workbook.
+		/// </summary>
+		public virtual bool IsExternalReference
+		{
+			get
+			{
+				WorksheetReference worksheetReference = this.WorksheetReference;
+				return worksheetReference != null && worksheetReference.IsExternal;
+			}
+		}
+
+		/// <summary>
+		/// The scope a name of this reference is looked up in, or null for the workbook scope.
+		/// </summary>
+		public virtual object ScopeReference
+		{
+			get { return null; }
+		}
+
+		/// <summary>
+		/// The sheet (or sheets, or other workbook) the reference names, or null when it refers to
+		/// the formula's own sheet.
+		/// </summary>
+		public virtual WorksheetReference WorksheetReference
+		{
+			get { return null; }
+			set { }
+		}
 	}
 }

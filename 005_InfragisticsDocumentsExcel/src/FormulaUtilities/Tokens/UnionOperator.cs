@@ -1,5 +1,4 @@
 using Infragistics.Documents.Excel.Serialization;
-using Infragistics.Documents.Excel.FormulaUtilities.Serialization;
 
 namespace Infragistics.Documents.Excel.FormulaUtilities.Tokens
 {

@@ -1,6 +1,5 @@
 using System;
 using Infragistics.Documents.Excel.Serialization;
-using Infragistics.Documents.Excel.FormulaUtilities.Serialization;
 
 namespace Infragistics.Documents.Excel.FormulaUtilities.Tokens
 {

@@ -4,8 +4,6 @@ namespace Infragistics.Documents.Excel.Serialization.Common
     using System.Collections.Generic;
     using Infragistics.Documents.Excel.ConditionalFormatting;
     using Infragistics.Documents.Excel.FormulaUtilities;
-    using Infragistics.Documents.Excel.FunctionEvaluation;
-    using FormulaParsing.FormulaUtilities;
 
     /// <summary>
     /// Builds the worksheet formula text stored with conditional formatting rules. A null result
@@ -32,7 +30,7 @@ namespace Infragistics.Documents.Excel.Serialization.Common
             FormulaContext context = new FormulaContext((Sheet)condition.Worksheet, cellReference.RowIndex, cellReference.ColumnIndex,
                     WorkbookFormat.Excel2007, formula, null, CellReferenceMode.A1);
             FormulaStringGenerator formulaStringGenerator = FormulaStringGenerator.Initialize(context);
-            EvaluationResult result = formulaStringGenerator.Evaluate();
+            EvaluationResult<string> result = formulaStringGenerator.Evaluate();
             // The leading equals sign is stripped so that only the bare expression is returned.
             return FormulaConditionalFormat.RemoveEqualsSign(result.Result);
         }

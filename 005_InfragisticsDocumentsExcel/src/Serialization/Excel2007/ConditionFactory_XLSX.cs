@@ -392,11 +392,11 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             dbcf.BarFillType = EnumConverter.ToDataBarFillType(wrapper.HasGradient.Value);
             dbcf.NegativeBarFormat.BarColorType = wrapper.NegativeBarColorSameAsPositive.Value
                 ? DataBarNegativeBarColorType.SameAsPositive
-                : DataBarNegativeBarColorType.Custom;
+                : DataBarNegativeBarColorType.Color;
 
             dbcf.NegativeBarFormat.BarBorderColorType = wrapper.NegativeBarBorderColorSameAsPositive.Value
                 ? DataBarNegativeBarColorType.SameAsPositive
-                : DataBarNegativeBarColorType.Custom;
+                : DataBarNegativeBarColorType.Color;
 
             dbcf.Direction = EnumConverter.ToDataBarDirection(wrapper.Direction.Value);
             dbcf.AxisPosition = EnumConverter.ToDataBarAxisPosition(wrapper.AxisPosition.Value);
@@ -458,7 +458,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 
             WorksheetRegion reg0 = condition.Regions[0];
             WorksheetCellAddress upperLeft = condition.GetUpperLeftCell();
-            return ConditionBase.ParseSingleTargetFormula(formula, reg0.Worksheet.Workbook, CellReferenceMode.A1, FormulaType.ConditionalFormatting, upperLeft.RowIndex, upperLeft.ColumnIndex, cfi.LoadManager.OrderedExternalReferences);
+            return ConditionBase.ParseSingleTargetFormula(formula, reg0.Worksheet.Workbook, CellReferenceMode.A1, FormulaType.ConditionalFormatFormula, upperLeft.RowIndex, upperLeft.ColumnIndex, cfi.LoadManager.OrderedExternalReferences);
         }
 
         public static string PrependEqualsSign(string formula)

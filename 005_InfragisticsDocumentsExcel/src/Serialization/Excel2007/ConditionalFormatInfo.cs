@@ -2,6 +2,7 @@ using Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Infragistics.Documents.Excel.ConditionalFormatting;
 
 namespace Infragistics.Documents.Excel.Serialization.Excel2007
 {

@@ -430,7 +430,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             if(condition.IsPercent == true)
                 percent = true;
 
-            if (condition.TopBottom == FormatConditionTopBottom.BottomRank)
+            if (condition.TopBottom == FormatConditionTopBottom.Bottom)
                 bottom = true;
 
             NamespaceDefinitions.SpreadsheetMLMain.WriteCfRuleElement(

@@ -186,11 +186,11 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             }
             // Negative colors are written only when user specified; a "same as positive" value is
             // carried by the attribute flags instead.
-            if ( condition.NegativeBarFormat.BarColorType == DataBarNegativeBarColorType.UserSpecified )
+            if ( condition.NegativeBarFormat.BarColorType == DataBarNegativeBarColorType.Color )
             {
                 condition.NegativeBarFormat.BarColorResolved.WriteColorElement( partManager, writer, condition.Worksheet, "http://schemas.microsoft.com/office/spreadsheetml/2009/9/main/negativeFillColor" );
             }
-            if ( condition.NegativeBarFormat.BarBorderColorType == DataBarNegativeBarColorType.UserSpecified )
+            if ( condition.NegativeBarFormat.BarBorderColorType == DataBarNegativeBarColorType.Color )
             {
                 condition.NegativeBarFormat.BarBorderColorResolved.WriteColorElement( partManager, writer, condition.Worksheet, "http://schemas.microsoft.com/office/spreadsheetml/2009/9/main/negativeBorderColor" );
             }

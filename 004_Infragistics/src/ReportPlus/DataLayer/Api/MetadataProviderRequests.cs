@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Infragistics.ReportPlus.DashboardModel;
 
 namespace Infragistics.ReportPlus.DataLayer.Api
@@ -14,7 +15,7 @@ namespace Infragistics.ReportPlus.DataLayer.Api
     /// Base of the metadata browsing requests made against one data source. The backend may
     /// replace DataSource (sent by id only) with the full data source before the provider runs.
     /// </summary>
-    public abstract class MetadataProviderBaseDSRequest
+    public abstract class MetadataProviderBaseDSRequest : IDataLayerDataSourceRequest
     {
         public BaseDataSource DataSource { get; set; }
         public MetadataProviderRequestContext Context { get; set; }
@@ -34,6 +35,23 @@ namespace Infragistics.ReportPlus.DataLayer.Api
             DataSource = ds;
             Context = new MetadataProviderRequestContext();
             CacheSettings = RequestCacheSettings.CreateNotOlderThanSettings(NativeDataLayerUtility.GetDateTimeWithMinutesFromNow(forceRefresh ? 0 : -1 * 60));
+        }
+
+        public BaseDataSource GetResourceOrMainDataSource()
+        {
+            return DataSource;
+        }
+
+        public BaseRequestContext GetBaseRequestContext()
+        {
+            return Context;
+        }
+
+        public virtual Dictionary<string, object> ToJson()
+        {
+            var json = new Dictionary<string, object>();
+            JsonUtility.SaveJsonObject(json, "DataSource", DataSource);
+            return json;
         }
     }
 
@@ -59,6 +77,13 @@ namespace Infragistics.ReportPlus.DataLayer.Api
         {
             ParentItem = parentItem;
         }
+
+        public override Dictionary<string, object> ToJson()
+        {
+            var json = base.ToJson();
+            JsonUtility.SaveJsonObject(json, "ParentItem", ParentItem);
+            return json;
+        }
     }
 
     public class MetadataProviderParametersRequest : MetadataProviderBaseDSRequest
@@ -70,6 +95,13 @@ namespace Infragistics.ReportPlus.DataLayer.Api
         {
             DataSourceItem = dsItem;
         }
+
+        public override Dictionary<string, object> ToJson()
+        {
+            var json = base.ToJson();
+            JsonUtility.SaveJsonObject(json, "DataSourceItem", DataSourceItem);
+            return json;
+        }
     }
 
     public class MetadataProviderParameterValuesRequest : MetadataProviderBaseDSRequest
@@ -80,6 +112,13 @@ namespace Infragistics.ReportPlus.DataLayer.Api
             : base(ds)
         {
             DataSourceItem = dsItem;
+        }
+
+        public override Dictionary<string, object> ToJson()
+        {
+            var json = base.ToJson();
+            JsonUtility.SaveJsonObject(json, "DataSourceItem", DataSourceItem);
+            return json;
         }
     }
 
@@ -93,6 +132,13 @@ namespace Infragistics.ReportPlus.DataLayer.Api
         {
             AuthenticationInfo = authenticationInfo;
             ParameterName = parameterName;
+        }
+
+        public override Dictionary<string, object> ToJson()
+        {
+            var json = base.ToJson();
+            JsonUtility.SaveObject(json, "ParameterName", ParameterName);
+            return json;
         }
     }
 

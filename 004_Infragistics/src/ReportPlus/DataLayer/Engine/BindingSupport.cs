@@ -84,7 +84,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
             // level.
             if (dataSourceItem is DM.CompositeDataSourceItem)
             {
-                DM.DataSource cds =  DashboardModelUtils.GetDataSource(dsItem, (RequestContext)request.Context);
+                DM.BaseDataSource cds =  DashboardModelUtils.GetDataSource(dsItem, (RequestContext)request.Context);
                 DM.CompositeDataSource compositeDataSource = (DM.CompositeDataSource)cds;
                 foreach (DM.DataSetItem dataSetItem in compositeDataSource.DataSetItems)
                 {

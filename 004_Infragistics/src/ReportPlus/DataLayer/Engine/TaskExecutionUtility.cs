@@ -132,7 +132,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
                         Finished(taskExecSrv, key, succeed, resultOrError);
                     });
 
-                }, new DataLayerErrorBlock(delegate (ReportPlusError e)
+                }), new DataLayerErrorBlock(delegate (ReportPlusError e)
                 {
                     _logger.Error("ExecuteAsync failed for {} when executing the unique operation. We'll be calling Finished to avoid, as much as possible, a lack of response to the client. However, this is an abnormal situation that should be investigated.",
                     key);
@@ -140,7 +140,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
                     // instead of waiting forever.
                     Finished(taskExecSrv, key, false, e);
 
-                }))
+                })
                );
             }
 
@@ -218,11 +218,11 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
                 else {
                     watcher.ErrorBlock(resultOrError);
                 }
-            }, new DataLayerErrorBlock(delegate (ReportPlusError e)
+            }), new DataLayerErrorBlock(delegate (ReportPlusError e)
             {
                 _logger.Error("ExecuteAsync failed for {} when invoking the callback {}. This is an abnormal situation that should be investigated.",
                key, succeed);
-            })));
+            }));
         }
 
         private static void DebugInfo(string key, long startTime) {

@@ -485,7 +485,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers
     /*
      * This exists to allow for XMLA pretender providers to have some required functionality while not getting all the other garbage from MQI impls
      */
-    public abstract class MoreBasicXmlaPretenderProvider : BaseDataProvider, Infragistics.ReportPlus.DataLayer.IXmlaDataServicePretender
+    public abstract class MoreBasicXmlaPretenderProvider : BaseDataProvider, Infragistics.ReportPlus.DataLayer.IXmlaDataServicePretender, IXmlaDimensionsAndMeasures
     {
         private readonly IMetadataProvider metadataProvider;
 

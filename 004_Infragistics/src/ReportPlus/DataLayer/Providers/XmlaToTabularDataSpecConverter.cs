@@ -13,7 +13,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers
             var dataSpec = (XmlaDataSpec)request.Widget.DataSpec;
             // The data source item is cloned so that setting properties and copying date ranges
             // into its parameters leaves the widget's own spec untouched.
-            var dsItem = (BaseDataSourceItem)dataSpec.DataSourceItem.Clone();
+            var dsItem = (BaseDataSourceItem)CloneUtils.CloneObject(dataSpec.DataSourceItem);
             var tabularSpec = new TabularDataSpec { DataSourceItem = dsItem, Bindings = dataSpec.Bindings };
             // ShowGrandTotals is only copied onto the data source item when totals are not
             // optional.

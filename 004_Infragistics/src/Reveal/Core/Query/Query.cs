@@ -714,9 +714,9 @@ namespace Infragistics.Reveal.Core.Query
     {
         public TableNode(
             DefinesListNode definesList, ProjectionNode projection,
-            ExpressionNode searchCondition,
-            SortSpecificationListNode sortSpecificationList,
-            int? limit, int? offset)
+            ExpressionNode searchCondition = null,
+            SortSpecificationListNode sortSpecificationList = null,
+            int? limit = null, int? offset = null)
             : base(definesList, projection, searchCondition, sortSpecificationList, limit, offset)
         {
         }
@@ -909,9 +909,9 @@ namespace Infragistics.Reveal.Core.Query
         public ExpressionNode PostSummarizationCondition { get; private set; }
 
         public SummarizationNode(DefinesListNode definesList, ProjectionNode projection,
-            ExpressionNode searchCondition, ExpressionNode postSummarizationCondition
-            , SortSpecificationListNode sortSpecificationList
-            , int? limit, int? offset)
+            ExpressionNode searchCondition = null, ExpressionNode postSummarizationCondition = null
+            , SortSpecificationListNode sortSpecificationList = null
+            , int? limit = null, int? offset = null)
             : base(definesList, projection, searchCondition, sortSpecificationList, limit, offset)
         {
             this.PostSummarizationCondition = postSummarizationCondition;

@@ -87,7 +87,7 @@ namespace Infragistics.Reveal.Core.Sql
         {
             // Group 1 holds the digits after the marker. The regex guarantees it is a non-negative
             // integer.
-            int parameterIndex = int.Parse(regexMatch.Groups[1].Value);
+            int parameterIndex = int.Parse(((CPRegexGroup)regexMatch.Groups[1]).Value);
             object parameterValue = parameterValues[parameterIndex];
             // Count is read before Add, so keys run 0, 1, 2 in order of the matches.
             newParameters.Add(newParameters.Count.ToString(), parameterValue);

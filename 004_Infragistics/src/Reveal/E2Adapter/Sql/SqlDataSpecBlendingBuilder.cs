@@ -167,7 +167,7 @@ namespace Infragistics.Reveal.E2Adapter.Sql
             dataSpec.DataSourceItem = dataSourceItem;
             for (int i = 0; i < table.Columns.Count; i++)
             {
-                TableColumn column = (TableColumn)table.Columns[i];
+                Infragistics.Reveal.Core.Db.TableColumn column = (Infragistics.Reveal.Core.Db.TableColumn)table.Columns[i];
                 AddField(dataSpec, column.Name, column.DataType);
             }
             return dataSpec;

@@ -28,7 +28,7 @@ namespace Infragistics.Reveal.E2Adapter.Sql
                 var columns = ((Table)dbObject).Columns;
                 for (int i = 0; i < columns.Count; i++)
                 {
-                    var col = (TableColumn)columns[i];
+                    var col = (Infragistics.Reveal.Core.Db.TableColumn)columns[i];
                     // Column order is kept as the provider returns it.
                     schema.Add(new TableSchemaColumn(col.Name, col.DisplayName, col.DataType));
                 }

@@ -28,7 +28,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.AdHoc
 			
 			// The builder gets a clone, so its per-level changes do not touch the request spec.
 			HierarchyDataBuilder dataBuilder = new HierarchyDataBuilder(context, request.RequestContext,
-			    dataSpec.SummarizationSpec, (TabularDataSpec)dataSpec.Clone());
+			    dataSpec.SummarizationSpec, (TabularDataSpec)dataSpec.Clone(), 0, null);
 			
 			
 			if(dataBuilder.InitializationError != null)
@@ -62,7 +62,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.AdHoc
 			{
 				retainer.StopRetainingObject(dataBuilder);
 				errorHandler(error);
-			});
+			}, null);
 		}
 	}
 }

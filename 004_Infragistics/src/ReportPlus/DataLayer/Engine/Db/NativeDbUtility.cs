@@ -935,7 +935,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Db
                     // the first instance, with or without encryption, holds for all later
                     // instances.
                     if (LocalDbManager.IsDbEncryptionEnabled(context))                    
-                        SQLitePCL.raw.SetProvider(new SQLite3Provider_e_sqlcipher());                    
+                        SQLitePCL.raw.SetProvider(new SQLite3Provider_sqlite3mc());                    
                     else                    
                         SQLitePCL.raw.SetProvider(new SQLite3Provider_e_sqlite3());
                     

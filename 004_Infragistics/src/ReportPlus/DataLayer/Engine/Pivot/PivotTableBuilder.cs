@@ -8,6 +8,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Pivot {
 
 
 
+using System;
 using System.Collections.Generic;
 using System.Text;
 using Infragistics.ReportPlus.DataLayer.Engine.Util;

@@ -32,6 +32,20 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.Local
             }
         }
 
+        public void GetCacheKeyForDataSourceAuthentication(IDataLayerContext context, IDataLayerRequestContext requestContext, BaseDataSource ds, BaseDataSourceItem dsItem, DataLayerStringSuccessBlock handler, DataLayerErrorBlock errorHandler)
+        {
+            // Local files need no authentication, so it adds nothing to cache keys.
+            handler(null);
+        }
+
+        public void ClearCache()
+        {
+        }
+
+        public void ClearDataSourceCache(BaseDataSource ds)
+        {
+        }
+
         public IMetadataProvider GetMetadataProvider()
         {
             return new LocalDirectoryMetadataProvider(RootDirectory);

@@ -118,7 +118,7 @@ public class WebResourceClient
 		url.GetUrlDomain();
 		context.TaskExecutor.ExecuteAsync(new DataLayerAsyncBlock(delegate
 		{
-			task.InternalTask = ProvidersHelper.RunWithAuthenticationInfo(context, requestContext, dataSource, promptForCredentials: false, (DataLayerAuthenticatedSuccessBlock)delegate(AuthenticationInfo authenticationInfo)
+			task.InternalTask = ProvidersHelper.RunWithAuthenticationInfo(context, requestContext, dataSource, false, (DataLayerAuthenticatedSuccessBlock)delegate(AuthenticationInfo authenticationInfo)
 			{
 				// Each early return hands back an empty TaskHandle, so cancelling it does nothing.
 				if (!VerifyCredentialsType(authenticationInfo, errorHandler))
@@ -367,7 +367,7 @@ public class WebResourceClient
 	{
 		if (authenticationInfo == null)
 		{
-			return ProvidersHelper.RunWithAuthenticationInfo(context, requestContext, dataSource, promptForCredentials: false, (DataLayerAuthenticatedSuccessBlock)((AuthenticationInfo authInfo) => GetResourceInfoInternal(context, requestContext, dataSource, url, authInfo, handler, errorHandler)), (DataLayerErrorBlock)errorHandler);
+			return ProvidersHelper.RunWithAuthenticationInfo(context, requestContext, dataSource, false, (DataLayerAuthenticatedSuccessBlock)((AuthenticationInfo authInfo) => GetResourceInfoInternal(context, requestContext, dataSource, url, authInfo, handler, errorHandler)), (DataLayerErrorBlock)errorHandler);
 		}
 		return GetResourceInfoInternal(context, requestContext, dataSource, url, ProvidersHelper.UnwrapEmptyCredentials(authenticationInfo), handler, errorHandler);
 	}

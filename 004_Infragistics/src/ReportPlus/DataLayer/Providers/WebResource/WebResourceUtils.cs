@@ -1,3 +1,4 @@
+using System;
 namespace Infragistics.ReportPlus.DataLayer.Providers.WebResource
 {
 	using BaseDataSource = Infragistics.ReportPlus.DashboardModel.BaseDataSource;

@@ -313,7 +313,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
                 return;
 
             ImageHolder holder = XlsxUtilities.GetImageHolder(part);
-            ((ISheetBackground)_chartsheet).SheetBackground = Utilities.ToBitmap(holder);
+            ((ISheetBackground)_chartsheet).SheetBackground = Excel.Utilities.ToBitmap(holder);
             // The image's original format is kept so that saving can re-encode the background in
             // the same format (see SaveCore).
             _chartsheet.PreferredImageBackgroundFormat = holder.PreferredFormat;
@@ -403,7 +403,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             int newValue = (int)magnification;
             // The value read from the file is clamped to the valid zoom range before it is
             // assigned; an out-of-range value such as 0 is adjusted rather than rejected.
-            Utilities.EnsureMagnificationIsValid(ref newValue);
+            Excel.Utilities.EnsureMagnificationIsValid(ref newValue);
             offFormulaDisplayOptions.Magnification = newValue;
             offFormulaDisplayOptions.SizeWithWindow = sizeWithWindow; // display resize bars in the UI
         }

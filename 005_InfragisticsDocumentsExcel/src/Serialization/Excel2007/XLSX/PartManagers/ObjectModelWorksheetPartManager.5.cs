@@ -828,7 +828,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 			printOptions.DraftQuality = ucDraftQuality;
 			printOptions.PrintNotes = XlsxUtilities.ToPrintNotes(cellComments);
 			// pageNumbering is true when the file's useFirstPageNumber is set.
-			printOptions.PageNumbering = pageNumbering ? PageNumbering.First : PageNumbering.Restart;
+			printOptions.PageNumbering = pageNumbering ? PageNumbering.UseStartPageNumber : PageNumbering.Automatic;
 			printOptions.PrintErrors = XlsxUtilities.ToPrintErrors(printErrors);
 			// Resolution is clamped to the range 0 to 65535. For example, 70000 is stored as
 			// 65535.

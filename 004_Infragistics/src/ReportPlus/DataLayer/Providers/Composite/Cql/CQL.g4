@@ -60,7 +60,7 @@ OUTER : O U T E R ;
 JOIN : J O I N ;
 FULL : F U L L ;
 
-WORD : [a-zA-Z_] [a-zA-Z_0-9]* ;
+WORD : [\p{L}_] [\p{L}\p{N}_]* ;
 
 WHITESPACE : [ \t\r\n]+ -> skip ;
 

@@ -52,7 +52,7 @@ public class JSONTree {
         return -1;
     }
 
-    public JSONTreeNode SingleNode(JSONPathExpression path, BOOLWrapper missingNodes) {
+    public JSONTreeNode SingleNode(JSONPathExpression path, BOOLWrapper missingNodes = null) {
         return _root.SingleNodeRelative(path, 0, missingNodes);
     }
 }

@@ -390,7 +390,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.JSON.CfgEditor
         /// matches. missingNodes is set when the match could lie in entries that are not loaded
         /// yet.
         /// </summary>
-        public JSONTreeNode SingleNodeRelative(JSONPathExpression path, int startingDepth, BOOLWrapper missingNodes)
+        public JSONTreeNode SingleNodeRelative(JSONPathExpression path, int startingDepth, BOOLWrapper missingNodes = null)
         {
             if (startingDepth == path.Depth) return this;
             object segment = path.Segment(startingDepth);

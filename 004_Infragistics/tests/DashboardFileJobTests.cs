@@ -1,0 +1,58 @@
+using System.Collections.Generic;
+using System.IO;
+using Infragistics.ReportPlus.DashboardModel;
+using Infragistics.ReportPlus.DataLayer;
+using Newtonsoft.Json;
+using Xunit;
+
+namespace Infragistics.Tests
+{
+    public class DashboardFileJobTests
+    {
+        private static DashboardModel CreateDashboard()
+        {
+            var ds = new DataSource { Id = "ds1", Provider = "CSVLOCALFILEPROVIDER", Description = "Sales" };
+            var spec = new TabularDataSpec { DataSourceItem = new DataSourceItem { Id = "item1", DataSourceId = "ds1", Title = "sales" } };
+            var amount = new Field("Amount", "Amount", DashboardDataType.Number)
+            {
+                Formatting = new NumberFormattingSpec { DecimalDigits = 2 },
+                Filter = new NumberFilter { FilterType = DashboardFilterEnumType.FilterByRule, RuleType = DashboardNumberRuleType.AboveValue, Value = 3 }
+            };
+            var date = new Field("Date", DashboardDataType.Date) { Filter = new DateTimeFilter { RuleType = DashboardDateRuleType.YearToDate } };
+            var region = new Field("Region", DashboardDataType.String) { Sorting = DashboardSortingType.Desc };
+            region.Filter = new StringFilter { FilterType = DashboardFilterEnumType.SelectedValues };
+            region.Filter.SelectedValues.Add(new FilterValue("East", "East"));
+            spec.Fields.AddRange(new[] { region, amount, date });
+            spec.SummarizationSpec = new SummarizationSpec { HideGrandTotalCol = true, AdHocFields = 2 };
+            spec.SummarizationSpec.Rows.Add(new SummarizationRegularField { FieldName = "Region" });
+            spec.SummarizationSpec.Values.Add(new SummarizationValueField { FieldName = "Amount", AggregationType = DashboardAggregationType.Avg });
+
+            var dashboard = new DashboardModel { Title = "Sales dashboard" };
+            dashboard.DataSources.Add(ds);
+            dashboard.Widgets.Add(new Widget
+            {
+                Id = "w1",
+                Title = "By region",
+                DataSpec = spec,
+                VisualizationSettings = new GaugeVisualizationSettings { VisualizationType = "GAUGE", ViewType = DashboardGaugeViewType.BulletGraph, ValueColumnName = "Amount" }
+            });
+            return dashboard;
+        }
+
+        [Fact]
+        public void DashboardSavedToRdashLoadsBackTheSame()
+        {
+            DashboardModel dashboard = CreateDashboard();
+            byte[] file = DashboardSerializationHelper.SerializeCompressedJsonDashboardBytes(dashboard);
+
+            var loaded = new DashboardModel(DashboardSerializationHelper.DeserializeDashboard(new MemoryStream(file)));
+
+            Assert.Equal(JsonConvert.SerializeObject(dashboard.ToJson()), JsonConvert.SerializeObject(loaded.ToJson()));
+            var spec = (TabularDataSpec)loaded.Widgets[0].DataSpec;
+            Assert.Equal(3.0, ((NumberFilter)spec.Fields[1].Filter).Value);
+            Assert.Equal("East", spec.Fields[0].Filter.SelectedValues[0].Value);
+            Assert.Equal(DashboardGaugeViewType.BulletGraph, ((GaugeVisualizationSettings)loaded.Widgets[0].VisualizationSettings).ViewType);
+            Assert.Equal(DashboardAggregationType.Avg, spec.SummarizationSpec.Values[0].AggregationType);
+        }
+    }
+}

@@ -1,9 +1,0 @@
-using System;
-using System.Collections.Generic;
-
-namespace Infragistics.Documents.Excel
-{
-	public class HiddenRowCollection
-	{
-	}
-}

@@ -1,0 +1,51 @@
+namespace Infragistics.Documents.Excel
+{
+	/// <summary>
+	/// The paper a worksheet is printed on, by the codes the file formats use.
+	/// </summary>
+	public enum PaperSize
+	{
+		Undefined = 0,
+		Letter = 1,
+		LetterSmall = 2,
+		Tabloid = 3,
+		Ledger = 4,
+		Legal = 5,
+		Statement = 6,
+		Executive = 7,
+		A3 = 8,
+		A4 = 9,
+		A4Small = 10,
+		A5 = 11,
+		B4 = 12,
+		B5 = 13,
+		Folio = 14,
+		Quarto = 15,
+		Standard10x14 = 16,
+		Standard11x17 = 17,
+		Note = 18,
+		Envelope9 = 19,
+		Envelope10 = 20,
+		Envelope11 = 21,
+		Envelope12 = 22,
+		Envelope14 = 23,
+		CSheet = 24,
+		DSheet = 25,
+		ESheet = 26,
+		EnvelopeDL = 27,
+		EnvelopeC5 = 28,
+		EnvelopeC3 = 29,
+		EnvelopeC4 = 30,
+		EnvelopeC6 = 31,
+		EnvelopeC65 = 32,
+		EnvelopeB4 = 33,
+		EnvelopeB5 = 34,
+		EnvelopeB6 = 35,
+		EnvelopeItaly = 36,
+		EnvelopeMonarch = 37,
+		Envelope6_3_4 = 38,
+		USStandardFanfold = 39,
+		GermanStandardFanfold = 40,
+		GermanLegalFanfold = 41,
+	}
+}

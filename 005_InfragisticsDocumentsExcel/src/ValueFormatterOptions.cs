@@ -1,0 +1,13 @@
+using System;
+
+namespace Infragistics.Documents.Excel
+{
+	/// <summary>
+	/// Options of a value formatter.
+	/// </summary>
+	[Flags]
+	internal enum ValueFormatterOptions
+	{
+		None = 0,
+	}
+}

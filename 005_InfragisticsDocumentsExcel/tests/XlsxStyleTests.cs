@@ -1,0 +1,90 @@
+using System.Drawing;
+using System.IO;
+using Infragistics.Documents.Excel;
+using Infragistics.Documents.Excel.ConditionalFormatting;
+using Xunit;
+
+namespace Infragistics.Documents.Excel.Tests
+{
+	/// <summary>
+	/// Cell, style and differential formats written to the .xlsx styles part and read back.
+	/// </summary>
+	public class XlsxStyleTests
+	{
+		private static Workbook SaveAndLoad(Workbook workbook)
+		{
+			MemoryStream stream = new MemoryStream();
+			workbook.Save(stream);
+			stream.Position = 0;
+			return Workbook.Load(stream);
+		}
+
+		[Fact]
+		public void CellFormatsSurviveXlsxSaveAndLoad()
+		{
+			Workbook workbook = new Workbook(WorkbookFormat.Excel2007);
+			Worksheet sheet = workbook.Worksheets.Add("Sheet1");
+			WorksheetCell cell = sheet.GetCell("B2");
+			cell.Value = 0.25;
+			IWorksheetCellFormat format = cell.CellFormat;
+			format.Fill = CellFill.CreateSolidFill(Color.FromArgb(255, 255, 200, 0));
+			format.Font.Bold = ExcelDefaultableBoolean.True;
+			format.Font.ColorInfo = new WorkbookColorInfo(WorkbookThemeColorType.Accent1, 0.4);
+			format.BottomBorderStyle = CellBorderLineStyle.Thin;
+			format.BottomBorderColorInfo = new WorkbookColorInfo(Color.FromArgb(255, 255, 0, 0));
+			format.Alignment = HorizontalCellAlignment.Center;
+			format.WrapText = ExcelDefaultableBoolean.True;
+			format.FormatString = "0.00%";
+
+			IWorksheetCellFormat loaded = SaveAndLoad(workbook).Worksheets[0].GetCell("B2").CellFormat;
+
+			CellFillPattern fill = Assert.IsType<CellFillPattern>(loaded.Fill);
+			Assert.Equal(FillPatternStyle.Solid, fill.PatternStyle);
+			Assert.Equal(Color.FromArgb(255, 255, 200, 0).ToArgb(), fill.BackgroundColorInfo.Color.Value.ToArgb());
+			Assert.Equal(ExcelDefaultableBoolean.True, loaded.Font.Bold);
+			Assert.Equal(WorkbookThemeColorType.Accent1, loaded.Font.ColorInfo.ThemeColorType);
+			Assert.Equal(0.4, loaded.Font.ColorInfo.Tint.Value, 6);
+			Assert.Equal(CellBorderLineStyle.Thin, loaded.BottomBorderStyle);
+			Assert.Equal(Color.FromArgb(255, 255, 0, 0).ToArgb(), loaded.BottomBorderColorInfo.Color.Value.ToArgb());
+			Assert.Equal(HorizontalCellAlignment.Center, loaded.Alignment);
+			Assert.Equal(ExcelDefaultableBoolean.True, loaded.WrapText);
+			Assert.Equal("0.00%", loaded.FormatString);
+		}
+
+		[Fact]
+		public void GradientFillSurvivesXlsxSaveAndLoad()
+		{
+			Workbook workbook = new Workbook(WorkbookFormat.Excel2007);
+			Worksheet sheet = workbook.Worksheets.Add("Sheet1");
+			sheet.GetCell("A1").CellFormat.Fill = new CellFillLinearGradient(90,
+				new CellFillGradientStop(new WorkbookColorInfo(Color.FromArgb(255, 255, 255, 255)), 0),
+				new CellFillGradientStop(new WorkbookColorInfo(Color.FromArgb(255, 0, 0, 255)), 1));
+
+			CellFill loaded = SaveAndLoad(workbook).Worksheets[0].GetCell("A1").CellFormat.Fill;
+
+			CellFillLinearGradient gradient = Assert.IsType<CellFillLinearGradient>(loaded);
+			Assert.Equal(90, gradient.Angle);
+			Assert.Equal(2, gradient.Stops.Count);
+			Assert.Equal(Color.FromArgb(255, 0, 0, 255).ToArgb(), gradient.Stops[1].ColorInfo.Color.Value.ToArgb());
+			Assert.Equal(1, gradient.Stops[1].Offset);
+		}
+
+		[Fact]
+		public void SolidFillOfADifferentialFormatStaysItsBackground()
+		{
+			// A differential format keeps a solid fill's color as the background, the reverse of a
+			// cell format; the dxf is written without a pattern type and read back as solid.
+			Workbook workbook = new Workbook(WorkbookFormat.Excel2007);
+			Worksheet sheet = workbook.Worksheets.Add("Sheet1");
+			OperatorConditionalFormat condition = sheet.ConditionalFormats.AddOperatorCondition("A1:A5", FormatConditionOperator.Greater);
+			condition.SetOperand1(5.0);
+			condition.CellFormat.Fill = CellFill.CreateSolidFill(Color.FromArgb(255, 255, 255, 0));
+
+			ConditionBase loaded = SaveAndLoad(workbook).Worksheets[0].ConditionalFormats[0];
+
+			CellFillPattern fill = Assert.IsType<CellFillPattern>(((ConditionalFormatBase)loaded).CellFormat.Fill);
+			Assert.Equal(FillPatternStyle.Solid, fill.PatternStyle);
+			Assert.Equal(Color.FromArgb(255, 255, 255, 0).ToArgb(), fill.BackgroundColorInfo.Color.Value.ToArgb());
+		}
+	}
+}
