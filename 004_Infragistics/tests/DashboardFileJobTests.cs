@@ -54,5 +54,26 @@ namespace Infragistics.Tests
             Assert.Equal(DashboardGaugeViewType.BulletGraph, ((GaugeVisualizationSettings)loaded.Widgets[0].VisualizationSettings).ViewType);
             Assert.Equal(DashboardAggregationType.Avg, spec.SummarizationSpec.Values[0].AggregationType);
         }
+
+        [Fact]
+        public void Version7FileGetsItsMainDateFilterRenamedOnLoad()
+        {
+            DashboardModel dashboard = CreateDashboard();
+            dashboard.GlobalFilters.Add(new DateGlobalFilter { Id = DateGlobalFilter.MainDateGlobalFilterId, RuleType = DashboardDateRuleType.YearToDate });
+            dashboard.Widgets[0].DataSpec.Bindings.Bindings.Add(new Binding
+            {
+                Source = new FieldBindingSource { FieldName = "Date" },
+                Target = new DateGlobalFilterBindingTarget { GlobalFilterId = DateGlobalFilter.MainDateGlobalFilterId }
+            });
+            Dictionary<string, object> json = dashboard.ToJson();
+            json["FormatVersion"] = 7;
+
+            var loaded = new DashboardModel(DashboardSerializationHelper.DeserializeDashboardFromJsonStream(new MemoryStream(System.Text.Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(json)))));
+
+            string newId = loaded.GlobalFilters[0].Id;
+            Assert.NotEqual(DateGlobalFilter.MainDateGlobalFilterId, newId);
+            Assert.Equal(newId, loaded.Widgets[0].DataSpec.Bindings.Bindings[0].Target.GlobalFilterId);
+            Assert.Equal(DashboardModel.CURRENT_FORMAT_VERSION, loaded.FormatVersion);
+        }
     }
 }

@@ -7,6 +7,10 @@ using Infragistics.ReportPlus.DataLayer.Api;
 using Infragistics.ReportPlus.DataLayer.Engine;
 using Xunit;
 
+// A data layer context registers its data source factories in a table shared by all contexts,
+// so the tests, which each build one, run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Infragistics.Tests
 {
     public class WidgetDataJobTests
@@ -16,6 +20,7 @@ namespace Infragistics.Tests
             var editorSupport = new EditorSupportService();
             var context = new DataLayerContext(false, editorSupport);
             context.SetCachingService(new CachingService(context, new InMemoryCacheStorage("tabular")));
+            context.ServiceLocatorFactory = new Infragistics.Reveal.E2Adapter.DefaultServiceLocatorFactory();
             context.Settings.GetProviderSettings(ProviderKeys.LocalFileProviderKey).SetProperty("RootDirectory", rootDirectory);
             return context;
         }
@@ -53,27 +58,42 @@ namespace Infragistics.Tests
             return tcs.Task.Result;
         }
 
-        private static string CreateFolder(string fileName, string content)
+        private static readonly string Root = Path.Combine(Path.GetTempPath(), "t004_" + Guid.NewGuid().ToString("N"));
+
+        /// <summary>
+        /// Writes the file under a new folder of the root and returns the local id of the file.
+        /// </summary>
+        private static DataSourceItem CreateFile(string fileName, string content)
         {
-            string dir = Path.Combine(Path.GetTempPath(), "t004_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            File.WriteAllText(Path.Combine(dir, fileName), content);
-            return dir;
+            DataSourceItem item = FileItem(fileName);
+            string path = Path.Combine(Root, LocalFileUtilsPath(item.Id));
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, content);
+            return item;
+        }
+
+        private static string LocalFileUtilsPath(string id)
+        {
+            return Infragistics.ReportPlus.DataLayer.Providers.Local.LocalFileUtils.GetPathFromId(id);
         }
 
         private static readonly DataSource LocalDs = new DataSource { Id = ProviderKeys.LocalDataKey, Provider = ProviderKeys.LocalFileProviderKey };
 
         private static DataSourceItem FileItem(string fileName)
         {
-            return new DataSourceItem { Id = "local:" + fileName, DataSourceId = LocalDs.Id, Title = fileName };
+            // As the local directory metadata provider makes it.
+            var item = new DataSourceItem { Id = "local:" + Guid.NewGuid().ToString("N") + "/" + fileName, DataSourceId = LocalDs.Id, Title = fileName };
+            item.Properties.SetObjectValue("URI", item.Id);
+            return item;
         }
 
         [Fact]
         public void CsvWidgetSumsAmountByRegion()
         {
-            var context = CreateContext(CreateFolder("sales.csv", "Region,Amount\nEast,10\nWest,5\nEast,2.5\n"));
+            var context = CreateContext(Root);
             var csvDs = new DataSource { Id = ProviderKeys.CSVDataSourceKey, Provider = ProviderKeys.CSVProviderKey };
-            var item = new DataSourceItem { Id = Guid.NewGuid().ToString(), DataSourceId = csvDs.Id, Title = "sales", HasTabularData = true, ResourceItem = FileItem("sales.csv") };
+            var file = CreateFile("sales.csv", "Region,Amount\nEast,10\nWest,5\nEast,2.5\n");
+            var item = new DataSourceItem { Id = Guid.NewGuid().ToString(), DataSourceId = csvDs.Id, Title = "sales", HasTabularData = true, ResourceItem = file };
 
             var sums = SumByRegion(context, item, csvDs, LocalDs);
 
@@ -84,17 +104,40 @@ namespace Infragistics.Tests
         [Fact]
         public void JsonWidgetSumsAmountByRegion()
         {
-            var context = CreateContext(CreateFolder("sales.json", "[{\"Region\":\"East\",\"Amount\":10},{\"Region\":\"West\",\"Amount\":5},{\"Region\":\"East\",\"Amount\":2.5}]"));
+            var context = CreateContext(Root);
             var jsonDs = new DataSource { Id = "__JSON", Provider = ProviderKeys.JsonProviderKey };
-            var item = new DataSourceItem { Id = Guid.NewGuid().ToString(), DataSourceId = jsonDs.Id, Title = "sales", HasTabularData = true, ResourceItem = FileItem("sales.json") };
+            var file = CreateFile("sales.json", "[{\"Region\":\"East\",\"Amount\":10},{\"Region\":\"West\",\"Amount\":5},{\"Region\":\"East\",\"Amount\":2.5}]");
+            var item = new DataSourceItem { Id = Guid.NewGuid().ToString(), DataSourceId = jsonDs.Id, Title = "sales", HasTabularData = true, ResourceItem = file };
             // The schema request finds the table in the JSON and stores its configuration in the item.
             List<Field> fields = GetSchema(context, item, jsonDs, LocalDs);
-            Assert.Equal(new[] { "Region", "Amount" }, fields.ConvertAll(f => f.FieldName));
+            Assert.Equal(DashboardDataType.Number, fields.Find(f => f.FieldName == "Amount").FieldType);
 
             var sums = SumByRegion(context, item, jsonDs, LocalDs);
 
             Assert.Equal(12.5, sums["East"]);
             Assert.Equal(5, sums["West"]);
         }
-    }
+    
+        [Fact]
+        public void InMemoryWidgetSumsAmountByRegion()
+        {
+            var context = CreateContext(Root);
+            var service = new Infragistics.ReportPlus.DataLayer.Providers.InMemory.InMemoryDataService();
+            var schema = new List<TableSchemaColumn>
+            {
+                new TableSchemaColumn("Region", "Region", DashboardDataType.String),
+                new TableSchemaColumn("Amount", "Amount", DashboardDataType.Number)
+            };
+            service.AddDataset("sales", schema, new List<CPList> { new CPList { "East", 10.0 }, new CPList { "West", 5.0 }, new CPList { "East", 2.5 } });
+            context.InMemoryData = service;
+            var ds = new DataSource { Id = ProviderKeys.InMemoryDataSourceKey, Provider = ProviderKeys.InMemoryProviderKey };
+            var item = new DataSourceItem { Id = "sales", DataSourceId = ds.Id, HasTabularData = true };
+            item.Properties.SetObjectValue("DatasetId", "sales");
+
+            var sums = SumByRegion(context, item, ds);
+
+            Assert.Equal(12.5, sums["East"]);
+            Assert.Equal(5, sums["West"]);
+        }
+}
 }

@@ -19,6 +19,38 @@ namespace Infragistics.Documents.Excel
 		{
 		}
 
+		/// <summary>
+		/// Parses the text of an array formula; returns false when it is not a valid formula.
+		/// </summary>
+		internal static bool TryParse(string value, CellReferenceMode cellReferenceMode, WorkbookFormat format, System.Globalization.CultureInfo culture,
+			out ArrayFormula formula, out FormulaParseException exception, System.Collections.Generic.IList<Serialization.WorkbookReferenceBase> indexedReferences)
+		{
+			Formula parsed;
+			bool result = Formula.TryParse(value, cellReferenceMode, FormulaType.ArrayFormula, format, culture, indexedReferences, out parsed, out exception);
+			formula = parsed as ArrayFormula;
+			return result && formula != null;
+		}
+
+		/// <summary>
+		/// Puts the formula into <paramref name="region"/> as one: each cell shows one element of the result.
+		/// </summary>
+		public override void ApplyTo(WorksheetRegion region)
+		{
+			if (region == null)
+				throw new ArgumentNullException("region");
+
+			this._cellRange = region;
+			Worksheet worksheet = region.Worksheet;
+
+			for (int rowIndex = region.FirstRow; rowIndex <= region.LastRow; rowIndex++)
+			{
+				WorksheetRow row = worksheet.Rows[rowIndex];
+
+				for (int columnIndex = region.FirstColumn; columnIndex <= region.LastColumn; columnIndex++)
+					row.SetCellValueRaw((short)columnIndex, new ArrayInteriorFormula(this), true);
+			}
+		}
+
 		internal override Formula Clone()
 		{
 			return new ArrayFormula(this, false);

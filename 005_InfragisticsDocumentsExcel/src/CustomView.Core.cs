@@ -28,6 +28,12 @@ namespace Infragistics.Documents.Excel
 			this.SaveHiddenRowsAndColumns = saveHiddenRowsAndColumns;
 		}
 
+		// A view made by a loader; its id and name are set by the loader afterwards.
+		internal CustomView(Workbook workbook, bool savePrintOptions, bool saveHiddenRowsAndColumns)
+			: this(workbook == null ? null : workbook.CustomViews, null, savePrintOptions, saveHiddenRowsAndColumns)
+		{
+		}
+
 		#region Properties
 
 		/// <summary>The name of the view.</summary>

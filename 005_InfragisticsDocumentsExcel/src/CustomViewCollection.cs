@@ -49,6 +49,12 @@ namespace Infragistics.Documents.Excel
 			return view;
 		}
 
+		// Adds a view made by a loader.
+		internal void Add(CustomView view)
+		{
+			_views.Add(view);
+		}
+
 		public bool Remove(CustomView view)
 		{
 			return _views.Remove(view);

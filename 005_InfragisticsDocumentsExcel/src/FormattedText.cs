@@ -43,14 +43,32 @@ namespace Infragistics.Documents.Excel
 		/// <summary>Where the text sits vertically in its shape.</summary>
 		public VerticalTextAlignment VerticalAlignment { get; set; }
 
-		/// <summary>The alignment of the paragraphs (that of the first when read).</summary>
-		public HorizontalTextAlignment HorizontalAlignment
+		/// <summary>
+		/// The alignment shared by all paragraphs, or null when there are no paragraphs or their
+		/// alignments differ. Setting a value aligns every paragraph; setting null changes nothing.
+		/// </summary>
+		public HorizontalTextAlignment? HorizontalAlignment
 		{
-			get { return _paragraphs.Count == 0 ? HorizontalTextAlignment.Left : _paragraphs[0].Alignment; }
+			get
+			{
+				if (_paragraphs.Count == 0)
+					return null;
+
+				HorizontalTextAlignment first = _paragraphs[0].Alignment;
+				foreach (FormattedTextParagraph paragraph in _paragraphs)
+				{
+					if (paragraph.Alignment != first)
+						return null;
+				}
+				return first;
+			}
 			set
 			{
+				if (value.HasValue == false)
+					return;
+
 				foreach (FormattedTextParagraph paragraph in _paragraphs)
-					paragraph.Alignment = value;
+					paragraph.Alignment = value.Value;
 			}
 		}
 

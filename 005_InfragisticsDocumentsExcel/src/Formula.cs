@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Infragistics.Documents.Excel.FormulaUtilities;
 using Infragistics.Documents.Excel.FormulaUtilities.Tokens;
 using Infragistics.Documents.Excel.CalcEngine;
@@ -92,7 +93,335 @@ namespace Infragistics.Documents.Excel
 			return new SingleTargetFormula((byte)cellReferenceMode, type);
 		}
 
+		/// <summary>
+		/// Parses formula text such as "=SUM(A1:A3)".
+		/// </summary>
+		/// <exception cref="FormulaParseException">The text is not a valid formula.</exception>
+		public static Formula Parse(string value, CellReferenceMode cellReferenceMode)
+		{
+			return Parse(value, cellReferenceMode, CultureInfo.CurrentCulture);
+		}
+
+		/// <summary>
+		/// Parses formula text written in <paramref name="culture"/>.
+		/// </summary>
+		/// <exception cref="FormulaParseException">The text is not a valid formula.</exception>
+		public static Formula Parse(string value, CellReferenceMode cellReferenceMode, CultureInfo culture)
+		{
+			return Parse(value, cellReferenceMode, FormulaType.Formula, WorkbookFormat.Excel2007, culture, null);
+		}
+
+		internal static Formula Parse(string value, CellReferenceMode cellReferenceMode, FormulaType type, WorkbookFormat format,
+			CultureInfo culture, IList<Serialization.WorkbookReferenceBase> indexedReferences)
+		{
+			Formula formula;
+			FormulaParseException exception;
+
+			if (!TryParse(value, cellReferenceMode, type, format, culture, indexedReferences, out formula, out exception))
+				throw exception;
+
+			return formula;
+		}
+
+		internal static Formula Parse(string value, FormulaType type, FormulaContext context, IList<Serialization.WorkbookReferenceBase> indexedReferences)
+		{
+			Formula formula = CreateFormula(context.CellReferenceMode, type);
+			FormulaParseException exception;
+
+			FormulaContext parseContext = context.Sheet == null
+				? new FormulaContext(formula, context.CellReferenceMode, context.Culture)
+				: new FormulaContext(context.Sheet, context.OwningCellAddress.RowIndex, context.OwningCellAddress.ColumnIndex, context.Format, formula, context.Culture, context.CellReferenceMode);
+
+			Formula result = FormulaParser.ParseFormula(value, formula, parseContext, context.Culture, indexedReferences, out exception);
+			if (result == null)
+				throw exception;
+
+			return result;
+		}
+
+		/// <summary>
+		/// Parses formula text; returns false when it is not a valid formula.
+		/// </summary>
+		public static bool TryParse(string value, CellReferenceMode cellReferenceMode, out Formula formula)
+		{
+			return TryParse(value, cellReferenceMode, WorkbookFormat.Excel2007, CultureInfo.CurrentCulture, out formula);
+		}
+
+		internal static bool TryParse(string value, CellReferenceMode cellReferenceMode, WorkbookFormat format, CultureInfo culture, out Formula formula)
+		{
+			FormulaParseException exception;
+			return TryParse(value, cellReferenceMode, FormulaType.Formula, format, culture, null, out formula, out exception);
+		}
+
+		internal static bool TryParse(string value, CellReferenceMode cellReferenceMode, FormulaType type, WorkbookFormat format,
+			CultureInfo culture, IList<Serialization.WorkbookReferenceBase> indexedReferences, out Formula formula, out FormulaParseException exception)
+		{
+			Formula created = CreateFormula(cellReferenceMode, type);
+			FormulaContext context = new FormulaContext((Sheet)null, -1, -1, format, created, culture, cellReferenceMode);
+
+			formula = FormulaParser.ParseFormula(value, created, context, culture, indexedReferences, out exception);
+			return formula != null;
+		}
+
 		#endregion // Static Methods
+
+		#region ApplyTo
+
+		/// <summary>
+		/// Puts the formula into <paramref name="cell"/>.
+		/// </summary>
+		public void ApplyTo(WorksheetCell cell)
+		{
+			if (cell == null)
+				throw new ArgumentNullException("cell");
+
+			this.ApplyTo(cell.Worksheet.Rows[cell.RowIndex], (short)cell.ColumnIndex, ApplyFormulaFlags.None);
+		}
+
+		/// <summary>
+		/// Puts the formula into every cell of <paramref name="region"/>. An array formula is put
+		/// into the region as one; any other formula is put into each cell with its relative
+		/// references shifted from the top-left cell, as filling does.
+		/// </summary>
+		public virtual void ApplyTo(WorksheetRegion region)
+		{
+			if (region == null)
+				throw new ArgumentNullException("region");
+
+			Worksheet worksheet = region.Worksheet;
+			WorksheetRow firstRow = worksheet.Rows[region.FirstRow];
+
+			for (int rowIndex = region.FirstRow; rowIndex <= region.LastRow; rowIndex++)
+			{
+				WorksheetRow row = worksheet.Rows[rowIndex];
+
+				for (int columnIndex = region.FirstColumn; columnIndex <= region.LastColumn; columnIndex++)
+					this.ApplyTo(firstRow, (short)region.FirstColumn, row, (short)columnIndex, ApplyFormulaFlags.None);
+			}
+		}
+
+		/// <summary>
+		/// Puts the formula into the cell of <paramref name="row"/> at <paramref name="columnIndex"/>.
+		/// A formula that is already in a cell is copied first.
+		/// </summary>
+		internal void ApplyTo(WorksheetRow row, short columnIndex, ApplyFormulaFlags flags)
+		{
+			SingleTargetFormula formula = this as SingleTargetFormula;
+
+			if (formula == null || formula.TargetReference != null || this.IsSharedFormula)
+				formula = new SingleTargetFormula(this, false);
+
+			row.SetCellValueRaw(columnIndex, formula, true);
+		}
+
+		/// <summary>
+		/// Puts a copy of the formula, written for the cell in <paramref name="sourceRow"/> at
+		/// <paramref name="sourceColumnIndex"/>, into the cell of <paramref name="targetRow"/> at
+		/// <paramref name="targetColumnIndex"/>; relative references move by the distance between the cells.
+		/// </summary>
+		internal void ApplyTo(WorksheetRow sourceRow, short sourceColumnIndex, WorksheetRow targetRow, short targetColumnIndex, ApplyFormulaFlags flags)
+		{
+			if (sourceRow == null || (sourceRow == targetRow && sourceColumnIndex == targetColumnIndex))
+			{
+				this.ApplyTo(targetRow, targetColumnIndex, flags);
+				return;
+			}
+
+			Worksheet sourceSheet = sourceRow.Worksheet;
+			Worksheet targetSheet = targetRow.Worksheet;
+			Workbook workbook = targetSheet.Workbook;
+			WorkbookFormat format = workbook == null ? WorkbookFormat.Excel2007 : workbook.CurrentFormat;
+			CultureInfo culture = workbook == null ? CultureInfo.CurrentCulture : workbook.CultureResolved;
+
+			FormulaContext sourceContext = new FormulaContext(sourceSheet, sourceRow.Index, sourceColumnIndex, format, this, culture, CellReferenceMode.A1);
+			FormulaToken[] tokens = new FormulaToken[this._postfixTokenList.Length];
+
+			SharedTokenConverter toOffsets = SharedTokenConverter.Initialize(sourceContext, true);
+			for (int i = 0; i < tokens.Length; i++)
+				tokens[i] = this._postfixTokenList[i].Accept(toOffsets);
+
+			SingleTargetFormula formula = new SingleTargetFormula(this._creationCellReferenceModeEncoded, FormulaType.Formula);
+			formula._postfixTokenList = tokens;
+
+			FormulaContext targetContext = new FormulaContext(targetSheet, targetRow.Index, targetColumnIndex, format, formula, culture, CellReferenceMode.A1);
+			SharedTokenConverter toAbsolute = SharedTokenConverter.Initialize(targetContext, false);
+			for (int i = 0; i < tokens.Length; i++)
+				tokens[i] = tokens[i].Accept(toAbsolute);
+
+			targetRow.SetCellValueRaw(targetColumnIndex, formula, true);
+		}
+
+		#endregion // ApplyTo
+
+		#region Connecting References
+
+		/// <summary>
+		/// Connects the names and the references to other sheets and workbooks in the formula to
+		/// the objects of <paramref name="workbook"/>.
+		/// </summary>
+		internal void ReconnectReferences(Workbook workbook)
+		{
+			this.ReconnectReferences(new FormulaContext(workbook, this));
+		}
+
+		/// <summary>
+		/// Connects the names and the references to other sheets and workbooks in the formula to
+		/// the objects of the context's workbook.
+		/// </summary>
+		internal void ReconnectReferences(FormulaContext context)
+		{
+			if (context.Workbook == null)
+				return;
+
+			foreach (FormulaToken token in this._postfixTokenList)
+			{
+				NameXToken nameXToken = token as NameXToken;
+				if (nameXToken != null)
+				{
+					ConnectReferencesVisitor.ConnectNameXToken(context, nameXToken);
+					continue;
+				}
+
+				NameToken nameToken = token as NameToken;
+				if (nameToken != null)
+				{
+					ConnectReferencesVisitor.ConnectNameToken(context, nameToken);
+					continue;
+				}
+
+				ReferenceToken referenceToken = token as ReferenceToken;
+				if (referenceToken != null && referenceToken.WorksheetReference != null)
+					referenceToken.WorksheetReference = referenceToken.WorksheetReference.Connect(context);
+			}
+
+			this._isConnected = true;
+		}
+
+		/// <summary>
+		/// Detaches the names and the references to other sheets from the workbook, keeping what
+		/// they name, so the formula can be connected to another workbook.
+		/// </summary>
+		internal void DisconnectReferences()
+		{
+			foreach (FormulaToken token in this._postfixTokenList)
+			{
+				NameToken nameToken = token as NameToken;
+				if (nameToken != null && nameToken.NamedReference != null && !(nameToken.NamedReference is NamedReferenceUnconnected))
+				{
+					NamedReferenceBase connected = nameToken.NamedReference;
+					NamedReferenceUnconnected unconnected = new NamedReferenceUnconnected(connected.Name, this.CurrentFormat, connected.Type, false);
+					unconnected.ScopeInternal = connected.ScopeInternal;
+					nameToken.NamedReference = unconnected;
+				}
+
+				ReferenceToken referenceToken = token as ReferenceToken;
+				if (referenceToken != null && referenceToken.WorksheetReference != null)
+					referenceToken.WorksheetReference = referenceToken.WorksheetReference.Disconnect();
+			}
+
+			this._isConnected = false;
+		}
+
+		/// <summary>
+		/// Makes sure the references of the formula are connected to its workbook before they are used.
+		/// </summary>
+		internal void VerifyTokenReferences()
+		{
+			if (this._isConnected)
+				return;
+
+			Workbook workbook = this.Workbook;
+			if (workbook != null)
+				this.ReconnectReferences(workbook);
+		}
+
+		/// <summary>
+		/// Connects name tokens to the names of a workbook.
+		/// </summary>
+		internal static class ConnectReferencesVisitor
+		{
+			/// <summary>
+			/// Replaces an unconnected name with the workbook's name of that name: a name of the
+			/// context's worksheet first, then a name of the workbook. Add-in function names come
+			/// from the workbook's add-in function reference.
+			/// </summary>
+			public static void ConnectNameToken(FormulaContext context, NameToken token)
+			{
+				Workbook workbook = context.Workbook;
+				NamedReferenceUnconnected unconnected = token.NamedReference as NamedReferenceUnconnected;
+
+				if (workbook == null || unconnected == null || unconnected.Name == null)
+					return;
+
+				if (unconnected.Type == NameType.AddInFunctionName)
+				{
+					Serialization.WorkbookReferenceBase addIns = workbook.AddInFunctionsWorkbookReference;
+					token.NamedReference = addIns.GetNamedReference(unconnected.Name, addIns.WorkbookScope, true);
+					return;
+				}
+
+				Serialization.CurrentWorkbookReference current = workbook.CurrentWorkbookReference;
+				NamedReferenceBase connected = null;
+
+				object scope = unconnected.ScopeInternal ?? context.Worksheet;
+				if (scope != null)
+					connected = current.GetNamedReference(unconnected.Name, scope, false);
+
+				if (connected == null)
+					connected = current.GetNamedReference(unconnected.Name, workbook, false);
+
+				if (connected != null)
+					token.NamedReference = connected;
+			}
+
+			/// <summary>
+			/// Connects the sheet of a name on another sheet or in another workbook, then the name.
+			/// </summary>
+			public static void ConnectNameXToken(FormulaContext context, NameXToken token)
+			{
+				if (context.Workbook == null || token.WorksheetReference == null)
+					return;
+
+				token.WorksheetReference = token.WorksheetReference.Connect(context);
+
+				NamedReferenceBase named = token.NamedReference;
+				if (named == null || named.Name == null || !(named is NamedReferenceUnconnected))
+					return;
+
+				NamedReferenceBase connected = token.WorksheetReference.GetNamedReference(named.Name);
+				if (connected != null)
+					token.NamedReference = connected;
+			}
+		}
+
+		#endregion // Connecting References
+
+		#region ToString
+
+		/// <summary>
+		/// The text of the formula in A1 form, such as =SUM(A1:A3).
+		/// </summary>
+		public override string ToString()
+		{
+			return this.ToString(CellReferenceMode.A1, CultureInfo.CurrentCulture);
+		}
+
+		/// <summary>
+		/// The text of the formula in <paramref name="cellReferenceMode"/>, written for <paramref name="culture"/>.
+		/// </summary>
+		public string ToString(CellReferenceMode cellReferenceMode, CultureInfo culture)
+		{
+			Sheet sheet = this.Sheet;
+			WorksheetCellAddress owner = this.OwningCellAddress;
+			FormulaContext context = sheet == null
+				? new FormulaContext(this, cellReferenceMode, culture)
+				: new FormulaContext(sheet, owner.RowIndex, owner.ColumnIndex, this.CurrentFormat, this, culture, cellReferenceMode);
+
+			EvaluationResult<string> result = FormulaStringGenerator.Initialize(context).Evaluate();
+			return result.Completed ? result.Result : string.Empty;
+		}
+
+		#endregion // ToString
 
 		#region Virtual Members
 

@@ -20,5 +20,11 @@ namespace Infragistics.Documents.Excel
 		/// Formula type of ConditionalFormat
 		/// </summary>
 		ConditionalFormatFormula,
+
+		// Other names callers use for an ordinary formula; they are not further types.
+		Default = Formula,
+		Cell = Formula,
+		Normal = Formula,
+		R1C1 = Formula,
 	}
 }

@@ -19,8 +19,6 @@ namespace Infragistics.Documents.Excel
 		private HorizontalPageBreakCollection _horizontalPageBreaks;
 		private VerticalPageBreakCollection _verticalPageBreaks;
 		private int _scalingFactor;
-		private PrintNotes _printNotes;
-		private PrintErrors _printErrors;
 		private PageOrder _pageOrder;
 
 		internal PrintOptions(Worksheet worksheet, bool isOwnedByCustomView)
@@ -54,26 +52,6 @@ namespace Infragistics.Documents.Excel
 		{
 			get { return _scalingFactor; }
 			set { this.SetScalingFactor(value, true); }
-		}
-
-		public PrintNotes PrintNotes
-		{
-			get { return _printNotes; }
-			set
-			{
-				Utilities.VerifyEnumValue(value);
-				_printNotes = value;
-			}
-		}
-
-		public PrintErrors PrintErrors
-		{
-			get { return _printErrors; }
-			set
-			{
-				Utilities.VerifyEnumValue(value);
-				_printErrors = value;
-			}
 		}
 
 		public PageOrder PageOrder
@@ -161,8 +139,6 @@ namespace Infragistics.Documents.Excel
 			this.RowsToRepeatAtTop = null;
 			this.ColumnsToRepeatAtLeft = null;
 			_scalingFactor = DefaultScalingFactor;
-			_printNotes = PrintNotes.DontPrint;
-			_printErrors = PrintErrors.PrintAsDisplayed;
 			_pageOrder = PageOrder.DownThenOver;
 			if (_printAreas != null)
 				_printAreas.Clear();
@@ -190,8 +166,6 @@ namespace Infragistics.Documents.Excel
 			this.RowsToRepeatAtTop = other.RowsToRepeatAtTop;
 			this.ColumnsToRepeatAtLeft = other.ColumnsToRepeatAtLeft;
 			_scalingFactor = other._scalingFactor;
-			_printNotes = other._printNotes;
-			_printErrors = other._printErrors;
 			_pageOrder = other._pageOrder;
 
 			this.PrintAreas.Clear();
@@ -209,7 +183,7 @@ namespace Infragistics.Documents.Excel
 		internal override bool ShouldSerializePageSetupInfo()
 		{
 			return base.ShouldSerializePageSetupInfo() || _scalingFactor != DefaultScalingFactor || _pageOrder != PageOrder.DownThenOver ||
-				_printNotes != PrintNotes.DontPrint || _printErrors != PrintErrors.PrintAsDisplayed || this.ScalingType != ScalingType.UseScalingFactor;
+				this.ScalingType != ScalingType.UseScalingFactor;
 		}
 
 		// Makes (or updates) the name holding the print areas, e.g. "Sheet1!$A$1:$C$5,Sheet1!$E$1:$F$2".

@@ -15,6 +15,8 @@ namespace Infragistics.Documents.Excel
 		private readonly Sheet _sheet;
 		private readonly bool _isOwnedByCustomView;
 		private PaperSize _paperSize;
+		private PrintNotes _printNotes;
+		private PrintErrors _printErrors;
 		private Orientation _orientation;
 
 		internal PrintOptionsBase(Sheet sheet, bool isOwnedByCustomView)
@@ -53,6 +55,26 @@ namespace Infragistics.Documents.Excel
 		public int StartPageNumber { get; set; }
 		public double TopMargin { get; set; }
 		public int VerticalResolution { get; set; }
+
+		public PrintNotes PrintNotes
+		{
+			get { return _printNotes; }
+			set
+			{
+				Utilities.VerifyEnumValue(value);
+				_printNotes = value;
+			}
+		}
+
+		public PrintErrors PrintErrors
+		{
+			get { return _printErrors; }
+			set
+			{
+				Utilities.VerifyEnumValue(value);
+				_printErrors = value;
+			}
+		}
 
 		/// <summary>The paper printed on.</summary>
 		public PaperSize PaperSize
@@ -115,6 +137,8 @@ namespace Infragistics.Documents.Excel
 			this.StartPageNumber = 1;
 			_paperSize = PaperSize.Letter;
 			_orientation = Orientation.Default;
+			_printNotes = PrintNotes.DontPrint;
+			_printErrors = PrintErrors.PrintAsDisplayed;
 			this.PrinterSettings = null;
 		}
 
@@ -139,6 +163,8 @@ namespace Infragistics.Documents.Excel
 			this.StartPageNumber = source.StartPageNumber;
 			_paperSize = source._paperSize;
 			_orientation = source._orientation;
+			_printNotes = source._printNotes;
+			_printErrors = source._printErrors;
 			this.PrinterSettings = source.PrinterSettings;
 		}
 
@@ -147,7 +173,8 @@ namespace Infragistics.Documents.Excel
 		{
 			return _paperSize != PaperSize.Letter || _orientation != Orientation.Default || this.NumberOfCopies != 1 ||
 				this.Resolution != 0 || this.VerticalResolution != 0 || this.DraftQuality || this.PrintInBlackAndWhite ||
-				this.PageNumbering != PageNumbering.Automatic || this.StartPageNumber != 1 || this.PrinterSettings != null;
+				this.PageNumbering != PageNumbering.Automatic || this.StartPageNumber != 1 || this.PrinterSettings != null ||
+				_printNotes != PrintNotes.DontPrint || _printErrors != PrintErrors.PrintAsDisplayed;
 		}
 
 		#endregion // Methods

@@ -45,7 +45,7 @@ namespace Infragistics.Documents.Excel
             // Skia reports Top as negative (above the baseline) and Bottom as positive, so the
             // absolute difference is the full glyph extent.
             var heightDelta = Math.Abs(metrics.Top - metrics.Bottom);
-            height = MathUtilities.MidpointRoundingAwayFromZero(heightDelta);
+            height = (float)MathUtilities.MidpointRoundingAwayFromZero(heightDelta);
             if (addUnderlineHeight)
             {
                 height += GetUnderlineHeight(font);
@@ -112,7 +112,7 @@ namespace Infragistics.Documents.Excel
                 .FontSize((float)(format.FontHeightResolved / TwipsPerPixel))
                 .FontItalic(format.FontItalicResolved == ExcelDefaultableBoolean.True)
                 .Bold(format.FontBoldResolved == ExcelDefaultableBoolean.True)
-                .Underline(format.FontUnderlineStyleResolved == ExcelUnderlineStyle.None ? Topten.RichTextKit.UnderlineStyle.None : Topten.RichTextKit.UnderlineStyle.Solid)
+                .Underline(format.FontUnderlineStyleResolved == FontUnderlineStyle.None ? Topten.RichTextKit.UnderlineStyle.None : Topten.RichTextKit.UnderlineStyle.Solid)
                 .Add(text);
                 if (proposedSize.HasValue)
                 {

@@ -1,5 +1,4 @@
 using Infragistics.Documents.Excel.Serialization;
-using Infragistics.Documents.Excel.Serialization.BIFF8.Unknown;
 
 namespace Infragistics.Documents.Excel
 {

@@ -1,4 +1,3 @@
-using Infragistics.Documents.Excel.Serialization.BIFF8.Unknown;
 
 
 namespace Infragistics.Documents.Excel

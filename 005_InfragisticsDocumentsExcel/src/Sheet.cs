@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Text;
 using System.Security;
-using Infragistics.Documents.Excel.Serialization.OOXML;
 using System.Diagnostics;
 
 namespace Infragistics.Documents.Excel

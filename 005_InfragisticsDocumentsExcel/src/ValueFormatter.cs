@@ -560,7 +560,8 @@ namespace Infragistics.Documents.Excel
 					}
 				}
 
-				double rounded = Math.Round(Math.Abs(number), this.DecimalCount, MidpointRounding.AwayFromZero);
+				// With a fraction the integer part is cut, not rounded: the fraction shows the rest.
+				double rounded = fractionIndex >= 0 ? Math.Abs(number) : Math.Round(Math.Abs(number), this.DecimalCount, MidpointRounding.AwayFromZero);
 				double integerPart = Math.Floor(rounded);
 				double fractionPart = rounded - integerPart;
 

@@ -15,8 +15,6 @@ namespace Infragistics.Documents.Excel
     /// Measures through GDI+ and, on Windows, GDI on a 1x1 bitmap's Graphics. Fonts are cached per
     /// format. Dispose releases the graphics, the bitmap and every cached font.
     /// </summary>
-    [ResourceExposure(ResourceScope.None)]
-    [ResourceConsumption(ResourceScope.Machine, ResourceScope.Machine)]
     [SupportedOSPlatform("windows")]
     internal class WinFormsTextMetricsProvider : TextMetricsProviderBase
     {

@@ -136,7 +136,7 @@ namespace Infragistics.Documents.Excel
                     // A sheet without display options passes this check; only an explicitly
                     // non-visible sheet is refused.
                     if (displayOptions != null
-                        && displayOptions.Visibility != SheetVisibility.Visible)
+                        && displayOptions.Visibility != WorksheetVisibility.Visible)
                     {
                         throw new InvalidOperationException(Utilities.GetString("LE_InvalidOperationException_HiddenWorksheetCannotBeSelected"));
                     }
@@ -180,7 +180,7 @@ namespace Infragistics.Documents.Excel
 
 			DisplayOptionsBase displayOptions = this.GetDisplayOptionsForSheet(this.selectedSheet);
 
-			if (displayOptions != null && displayOptions.Visibility != SheetVisibility.Visible)
+			if (displayOptions != null && displayOptions.Visibility != WorksheetVisibility.Visible)
 			{
 				// A negative index means the sheet is no longer in the collection. The selection
 				// is cleared only if the workbook is also empty.
@@ -202,7 +202,7 @@ namespace Infragistics.Documents.Excel
 					// sheet is expected to have display options.
 					displayOptions = this.GetDisplayOptionsForSheet(newSelection);
 
-					if (displayOptions.Visibility == SheetVisibility.Visible)
+					if (displayOptions.Visibility == WorksheetVisibility.Visible)
 					{
 						this.selectedSheet = newSelection;
 						return;
@@ -217,7 +217,7 @@ namespace Infragistics.Documents.Excel
 
 					displayOptions = this.GetDisplayOptionsForSheet(newSelection);
 
-					if (displayOptions.Visibility == SheetVisibility.Visible)
+					if (displayOptions.Visibility == WorksheetVisibility.Visible)
 					{
 						this.selectedSheet = newSelection;
 						return;

@@ -91,6 +91,8 @@ namespace Infragistics.Documents.Excel
 		private List<BinaryData> _customXmlPropertiesParts;
 		private Dictionary<string, byte[]> _additionalStructuredStorageFiles;
 		private readonly Color[] _themeColors = new Color[12];
+		private ActiveCellChangedInfo _activeCellChangedInfo;
+		private WorkbookReferenceBase _addInFunctionsWorkbookReference;
 
 		private CalculationMode _calculationMode = CalculationMode.Automatic;
 		private CellReferenceMode _cellReferenceMode = CellReferenceMode.A1;
@@ -257,10 +259,13 @@ namespace Infragistics.Documents.Excel
 			}
 		}
 
-		/// <summary>The table style used by tables that have none of their own.</summary>
+		/// <summary>
+		/// The table style used by tables that have none of their own (TableStyleMedium2 unless
+		/// another is set).
+		/// </summary>
 		public WorksheetTableStyle DefaultTableStyle
 		{
-			get { return _defaultTableStyle; }
+			get { return _defaultTableStyle ?? this.StandardTableStyles.DefaultTableStyle; }
 			set { _defaultTableStyle = value; }
 		}
 
@@ -522,6 +527,32 @@ namespace Infragistics.Documents.Excel
 		internal ProtectionValidationInfo PendingFileWriteProtectionValidationInfo { get; set; }
 		internal bool WasOpenPasswordUsedOnLoad { get; set; }
 		internal OleDataSpacesEncryptionMode Preferred2007EncryptionMode { get; set; } = OleDataSpacesEncryptionMode.Agile;
+		internal InPlaceTransformEncryptionMode Preferred2003EncryptionMode { get; set; } = InPlaceTransformEncryptionMode.RC4;
+
+		// Set when a loaded .xls file had ActiveX controls, so the marker is written back.
+		internal bool Has2003ActiveXMarker { get; set; }
+
+		// The cell active when the workbook was last shown (for the CELL function).
+		internal ActiveCellChangedInfo ActiveCellChangedInfo
+		{
+			get
+			{
+				if (_activeCellChangedInfo == null)
+					_activeCellChangedInfo = new ActiveCellChangedInfo(this);
+				return _activeCellChangedInfo;
+			}
+		}
+
+		// The workbook the add-in functions of formulas belong to.
+		internal WorkbookReferenceBase AddInFunctionsWorkbookReference
+		{
+			get
+			{
+				if (_addInFunctionsWorkbookReference == null)
+					_addInFunctionsWorkbookReference = new AddInFunctionsWorkbookReference(this);
+				return _addInFunctionsWorkbookReference;
+			}
+		}
 
 		internal Color[] ThemeColors
 		{
@@ -1025,6 +1056,44 @@ namespace Infragistics.Documents.Excel
 			if (_additionalStructuredStorageFiles == null)
 				_additionalStructuredStorageFiles = new Dictionary<string, byte[]>();
 			_additionalStructuredStorageFiles[name] = Core.Utilities.StreamToArray(stream);
+		}
+
+		// Keeps the streams of an .xls compound file that the loader does not read (VBA projects,
+		// control data and so on), by their path ('\\' between storages).
+		internal void CacheAdditionalStructuredStorageFiles(Core.StructuredStorage.StructuredStorageManager manager, Core.StructuredStorage.StructuredStorageManager.Directory directory, string path)
+		{
+			foreach (Core.StructuredStorage.StructuredStorageManager.Entry entry in directory.Children)
+			{
+				string entryPath = path.Length == 0 ? entry.Name : path + "\\" + entry.Name;
+
+				Core.StructuredStorage.StructuredStorageManager.Directory childDirectory = entry as Core.StructuredStorage.StructuredStorageManager.Directory;
+				if (childDirectory != null)
+				{
+					this.CacheAdditionalStructuredStorageFiles(manager, childDirectory, entryPath);
+					continue;
+				}
+
+				if (path.Length == 0)
+				{
+					switch (entry.Name)
+					{
+						case "Workbook":
+						case "Book":
+						case "encryption":
+						case "\u0005SummaryInformation":
+						case "\u0005DocumentSummaryInformation":
+							continue;
+					}
+				}
+
+				Core.StructuredStorage.StructuredStorageManager.File file = entry as Core.StructuredStorage.StructuredStorageManager.File;
+				if (file == null)
+					continue;
+
+				if (_additionalStructuredStorageFiles == null)
+					_additionalStructuredStorageFiles = new Dictionary<string, byte[]>();
+				_additionalStructuredStorageFiles[entryPath] = file.GetData();
+			}
 		}
 
 		internal Dictionary<string, byte[]> AdditionalStructuredStorageFiles

@@ -21,7 +21,7 @@ namespace Infragistics.Documents.Excel
 	/// A sheet of cells: rows, columns, merged regions, names, shapes, tables and the settings of
 	/// how it is displayed and printed.
 	/// </summary>
-	public class Worksheet : Sheet, IWorksheetShapeOwner, ISheetProvider, ISheetBackground
+	public class Worksheet : Sheet, IWorksheetShapeOwner, ISheetProvider, ISheetBackground, ISortSettingsOwner
 	{
 		#region Constants
 
@@ -386,7 +386,7 @@ namespace Infragistics.Documents.Excel
 
 		internal object LegacyDrawingHFInfo { get; set; }
 
-		internal IEnumerable<WorksheetColumnBlock> ColumnBlocks
+		internal IList<WorksheetColumnBlock> ColumnBlocks
 		{
 			get { return _columnBlocks; }
 		}
@@ -826,22 +826,6 @@ namespace Infragistics.Documents.Excel
 				this.hasExplicitlyLoadedDefaultColumnWidth = true;
 		}
 
-		// The width that shows the longest text of the column.
-		internal int GetAutoFitColumnWidth(short columnIndex)
-		{
-			int longest = 0;
-			foreach (WorksheetRow row in _rows)
-			{
-				if (!row.DoesCellExist(columnIndex))
-					continue;
-				string text = row.GetCellTextInternal(columnIndex, TextFormatMode.IgnoreCellWidth);
-				longest = Math.Max(longest, text == null ? 0 : text.Length);
-			}
-			if (longest == 0)
-				return -1;
-			return (int)Math.Round(this.ConvertToCharacter256thsHorizontal(longest, WorksheetColumnWidthUnit.CharacterPaddingExcluded));
-		}
-
 		#endregion // Sizes and units
 
 		#region Comments, hyperlinks and other items
@@ -1164,19 +1148,18 @@ namespace Infragistics.Documents.Excel
 
 			if (shiftOperation.IsVertical)
 			{
-				// Whole rows move as they are.
-				List<WorksheetRow> dropped = _rows.ShiftItems(moving.FirstRowIndex, moving.LastRowIndex, amount);
+				// Whole rows move as they are; the rows of a removed band go.
+				List<WorksheetRow> removed = new List<WorksheetRow>();
 				if (amount < 0)
+					removed.AddRange(_rows.GetItemsInRange(moving.FirstRowIndex + amount, moving.FirstRowIndex - 1));
+
+				foreach (WorksheetRow row in _rows.ShiftItems(moving.FirstRowIndex, moving.LastRowIndex, amount))
 				{
-					for (int r = moving.FirstRowIndex + amount; r < moving.FirstRowIndex; r++)
-					{
-						WorksheetRow row = _rows.GetIfCreated(r);
-						if (row != null && !dropped.Contains(row))
-							dropped.Add(row);
-					}
+					if (!removed.Contains(row))
+						removed.Add(row);
 				}
 
-				foreach (WorksheetRow row in dropped)
+				foreach (WorksheetRow row in removed)
 				{
 					if (_rows.GetIfCreated(row.Index) == row)
 						_rows.RemoveItem(row.Index);
@@ -1319,6 +1302,32 @@ namespace Infragistics.Documents.Excel
 		}
 
 		#endregion // IWorksheetShapeOwner, ISheetProvider
+
+		#region ISortSettingsOwner
+
+		// A change of the worksheet's sort conditions sorts its sort region again.
+		void ISortSettingsOwner.OnSortSettingsModified()
+		{
+			if (_sortSettings != null)
+				_sortSettings.ReapplySortConditions();
+		}
+
+		CultureInfo ISortSettingsOwner.Culture
+		{
+			get { return this.Culture; }
+		}
+
+		WorksheetRegion ISortSettingsOwner.SortRegion
+		{
+			get { return _sortSettings == null ? null : _sortSettings.Region; }
+		}
+
+		Worksheet IWorksheetProvider.Worksheet
+		{
+			get { return this; }
+		}
+
+		#endregion // ISortSettingsOwner
 
 		#region Protection
 

@@ -144,7 +144,13 @@ namespace Infragistics.Documents.Excel
 		/// <summary>The address of the cell, optionally with the worksheet name.</summary>
 		public string ToString(CellReferenceMode cellReferenceMode, bool includeWorksheetName)
 		{
-			return _row.GetCellAddressString(_columnIndex, cellReferenceMode, includeWorksheetName, true, true);
+			return this.ToString(cellReferenceMode, includeWorksheetName, true, true);
+		}
+
+		/// <summary>The address of the cell, with relative or absolute ($) column and row.</summary>
+		public string ToString(CellReferenceMode cellReferenceMode, bool includeWorksheetName, bool useRelativeColumn, bool useRelativeRow)
+		{
+			return _row.GetCellAddressString(_columnIndex, cellReferenceMode, includeWorksheetName, useRelativeColumn, useRelativeRow);
 		}
 
 		#region IFormattedStringOwner

@@ -101,14 +101,6 @@ namespace Infragistics.Documents.Excel
 			this.Width = (int)Math.Round(this.Worksheet.ConvertToCharacter256thsHorizontal(value, units));
 		}
 
-		/// <summary>Sets the width so that the widest value of the column shows.</summary>
-		public void AutoFitWidth()
-		{
-			int width = this.Worksheet.GetAutoFitColumnWidth(this.IndexInternal);
-			if (width > 0)
-				this.Width = width;
-		}
-
 		// Gives the column a block of its own to change; OnAfterColumnChange joins it back to
 		// equal neighbors.
 		internal WorksheetColumnBlock OnBeforeColumnChange()

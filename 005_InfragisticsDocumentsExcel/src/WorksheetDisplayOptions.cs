@@ -3,7 +3,7 @@ using System;
 namespace Infragistics.Documents.Excel
 {
 	/// <summary>
-	/// How a worksheet is displayed, with the zoom of each view.
+	/// How a worksheet is displayed.
 	/// </summary>
 	public class WorksheetDisplayOptions : DisplayOptions
 	{

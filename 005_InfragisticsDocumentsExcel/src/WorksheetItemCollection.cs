@@ -113,6 +113,29 @@ namespace Infragistics.Documents.Excel
 			return _items.Shift(startIndex, endIndex, amount);
 		}
 
+		// Items at or after the index move up by count (an insertion).
+		internal void InsertItems(int index, int count)
+		{
+			List<T> dropped = _items.Shift(index, this.MaxCount - 1, count);
+			foreach (T item in dropped)
+				this.OnItemDropped(item);
+		}
+
+		// The items index..index+count-1 go and the items after them move down.
+		internal void RemoveItems(int index, int count)
+		{
+			foreach (T item in new List<T>(_items.GetItemsInRange(index, index + count - 1, true)))
+			{
+				_items.Remove(this.GetItemIndex(item));
+				this.OnItemDropped(item);
+			}
+			_items.Shift(index + count, this.MaxCount - 1, -count);
+		}
+
+		internal virtual void OnItemDropped(T item)
+		{
+		}
+
 		internal void RemoveItem(int index)
 		{
 			_items.Remove(index);

@@ -11,7 +11,6 @@ using System.Text;
 using Infragistics.Documents.Core;
 
 
-using ThrowHelper = Infragistics.Documents.Core.ThrowHelper;
 
 namespace Infragistics.Documents.Excel
 {

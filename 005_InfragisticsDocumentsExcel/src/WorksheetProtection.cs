@@ -1,11 +1,5 @@
 using System;
 
-using Infragistics.Documents.Excel.Serialization.OOXML;
-using Infragistics.Documents.Excel.Serialization.OOXML.ECMA.Limits;
-using Infragistics.Documents.Excel.Serialization.OOXML.Vml;
-using Infragistics.Documents.Excel.Serialization.OOXML.Parts;
-using Infragistics.Documents.Excel.Serialization.OOXML.OOXMLReaderWriter;
-using Infragistics.Documents.Excel.Serialization.ECMA.ExcelML.Workbook;
 
 
 namespace Infragistics.Documents.Excel

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Infragistics.Documents.Excel.Serialization.Excel2007;
-using Infragistics.Documents.Excel.Serialization.Excel2007.ConditionalFormatting;
 
 namespace Infragistics.Documents.Excel.ConditionalFormatting
 {

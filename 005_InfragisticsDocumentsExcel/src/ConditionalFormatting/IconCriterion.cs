@@ -210,7 +210,6 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 			{
 				// Icon thresholds have to be concrete values, so the automatic types and
 				// LowestValue are rejected with an ArgumentException.
-				case FormatConditionValueType.Automatic:
 				case FormatConditionValueType.AutomaticMaximum:
 				case FormatConditionValueType.AutomaticMinimum:
 				case FormatConditionValueType.LowestValue:

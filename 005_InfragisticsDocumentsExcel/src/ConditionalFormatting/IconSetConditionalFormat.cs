@@ -664,7 +664,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
                 IconCriterion criteria = cachedCriteria[i];
                 double icCriteriaValue = cachedAllValues[i];
                 bool match;
-                if (criteria.Comparison == FormatCondition_ComparisionOperator.GreaterOrEqual)
+                if (criteria.Comparison == ThresholdComparison.GreaterEqual)
                     match = cellValueDbl >= icCriteriaValue;
                 else
                     match = cellValueDbl > icCriteriaValue;

@@ -130,6 +130,25 @@ namespace Infragistics.Documents.Excel.FormulaUtilities
 		}
 
 		/// <summary>
+		/// The region of <paramref name="worksheet"/> the range refers to from the cell at
+		/// <paramref name="originRow"/> and <paramref name="originColumn"/> (-1 when there is none),
+		/// or null when it cannot be resolved.
+		/// </summary>
+		public WorksheetRegion GetTargetRegion(Worksheet worksheet, int originRow, int originColumn, bool relativeAddressesAreOffsets)
+		{
+			if (worksheet == null)
+				return null;
+
+			FormulaContext context = new FormulaContext(worksheet, originRow, originColumn, worksheet.CurrentFormat, null, null, CellReferenceMode.A1);
+			WorksheetRegionAddress address = this.ToAbsoluteAddress(context, relativeAddressesAreOffsets, true);
+
+			if (!address.IsValid)
+				return null;
+
+			return worksheet.GetCachedRegion(address);
+		}
+
+		/// <summary>
 		/// A copy whose relative parts hold offsets from the owning cell.
 		/// </summary>
 		public CellAddressRange ToOffset(FormulaContext context)

@@ -819,6 +819,57 @@ namespace Infragistics.Documents.Excel.Serialization
 			return this.ReadFormattedString(length);
 		}
 
+		/// <summary>
+		/// Reads the cell address of a reference token: the row, then the column with the relative
+		/// flags in its two high bits (bit 14 the row, bit 15 the column).
+		/// </summary>
+		public FormulaUtilities.CellAddress ReadFormulaCellAddressFromBuffer(ref byte[] data, ref int dataIndex)
+		{
+			ushort row = this.ReadUInt16FromBuffer(ref data, ref dataIndex);
+			ushort column = this.ReadUInt16FromBuffer(ref data, ref dataIndex);
+
+			return new FormulaUtilities.CellAddress(row, (column & 0x4000) != 0, (short)(column & 0x3FFF), (column & 0x8000) != 0);
+		}
+
+		/// <summary>
+		/// Reads the range of an area token: the first and last rows, then the first and last
+		/// columns with their relative flags.
+		/// </summary>
+		public FormulaUtilities.CellAddressRange ReadFormulaCellAddressRangeFromBuffer(ref byte[] data, ref int dataIndex)
+		{
+			ushort firstRow = this.ReadUInt16FromBuffer(ref data, ref dataIndex);
+			ushort lastRow = this.ReadUInt16FromBuffer(ref data, ref dataIndex);
+			ushort firstColumn = this.ReadUInt16FromBuffer(ref data, ref dataIndex);
+			ushort lastColumn = this.ReadUInt16FromBuffer(ref data, ref dataIndex);
+
+			return new FormulaUtilities.CellAddressRange(
+				new FormulaUtilities.CellAddress(firstRow, (firstColumn & 0x4000) != 0, (short)(firstColumn & 0x3FFF), (firstColumn & 0x8000) != 0),
+				new FormulaUtilities.CellAddress(lastRow, (lastColumn & 0x4000) != 0, (short)(lastColumn & 0x3FFF), (lastColumn & 0x8000) != 0));
+		}
+
+		/// <summary>
+		/// Reads a count and that many absolute ranges (first row, last row, first column, last column).
+		/// </summary>
+		public List<FormulaUtilities.CellAddressRange> ReadFormulaCellAddressRangeListFromBuffer(ref byte[] data, ref int dataIndex)
+		{
+			int count = this.ReadUInt16FromBuffer(ref data, ref dataIndex);
+			List<FormulaUtilities.CellAddressRange> ranges = new List<FormulaUtilities.CellAddressRange>(count);
+
+			for (int i = 0; i < count; i++)
+			{
+				ushort firstRow = this.ReadUInt16FromBuffer(ref data, ref dataIndex);
+				ushort lastRow = this.ReadUInt16FromBuffer(ref data, ref dataIndex);
+				ushort firstColumn = this.ReadUInt16FromBuffer(ref data, ref dataIndex);
+				ushort lastColumn = this.ReadUInt16FromBuffer(ref data, ref dataIndex);
+
+				ranges.Add(new FormulaUtilities.CellAddressRange(
+					new FormulaUtilities.CellAddress(firstRow, false, (short)firstColumn, false),
+					new FormulaUtilities.CellAddress(lastRow, false, (short)lastColumn, false)));
+			}
+
+			return ranges;
+		}
+
 		#endregion // Read From Buffer
 
 		#region Write
@@ -901,6 +952,31 @@ namespace Infragistics.Documents.Excel.Serialization
 		public void Write(StringElement value, LengthType lengthType)
 		{
 			this.WriteString(value == null ? string.Empty : value.UnformattedString, lengthType);
+		}
+
+		/// <summary>
+		/// Writes a count and the absolute ranges that fit in the current block, as
+		/// <see cref="ReadFormulaCellAddressRangeListFromBuffer"/> reads them; returns how many were written.
+		/// </summary>
+		public int Write(List<FormulaUtilities.CellAddressRange> ranges, bool writeAll)
+		{
+			int count = ranges.Count;
+
+			if (!writeAll)
+				count = Math.Min(count, Math.Max(0, (this.BytesAvailableInCurrentBlock - 2) / 8));
+
+			this.Write((ushort)count);
+
+			for (int i = 0; i < count; i++)
+			{
+				FormulaUtilities.CellAddressRange range = ranges[i];
+				this.Write((ushort)range.TopLeftCellAddress.Row);
+				this.Write((ushort)range.BottomRightCellAddress.Row);
+				this.Write((ushort)range.TopLeftCellAddress.Column);
+				this.Write((ushort)range.BottomRightCellAddress.Column);
+			}
+
+			return count;
 		}
 
 		public void WriteByteArray(byte[] buffer)

@@ -20,6 +20,14 @@ namespace Infragistics.Documents.Excel
 		internal WorksheetShapeWithText(WorksheetShape shape)
 			: base(shape)
 		{
+			WorksheetShapeWithText shapeWithText = shape as WorksheetShapeWithText;
+			if (shapeWithText != null)
+				this.Text = shapeWithText.Text;
 		}
+
+		/// <summary>
+		/// The text shown in the shape, or null.
+		/// </summary>
+		public FormattedText Text { get; set; }
 	}
 }

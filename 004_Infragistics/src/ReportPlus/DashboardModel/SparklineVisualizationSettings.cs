@@ -4,11 +4,15 @@ using Infragistics.ReportPlus.DataLayer;
 namespace Infragistics.ReportPlus.DashboardModel
 {
 	/// <summary>
-	/// Sparkline settings: whether the difference between the last two values is shown.
+	/// Sparkline settings: whether the difference between the last two values is shown, and how.
 	/// </summary>
 	public class SparklineVisualizationSettings : VisualizationSettings, IDashboardModelObject, IJSONSerializable
 	{
 		public bool ShowDifference { get; set; }
+
+		public bool ShowLastTwoValues { get; set; }
+
+		public bool PositiveIsRed { get; set; }
 
 		public SparklineVisualizationSettings()
 		{
@@ -18,12 +22,16 @@ namespace Infragistics.ReportPlus.DashboardModel
 			: base(other)
 		{
 			ShowDifference = other.ShowDifference;
+			ShowLastTwoValues = other.ShowLastTwoValues;
+			PositiveIsRed = other.PositiveIsRed;
 		}
 
 		public SparklineVisualizationSettings(IReadOnlyDictionary<string, object> json)
 			: base(json)
 		{
 			ShowDifference = JsonUtility.LoadBool(json, "ShowDifference");
+			ShowLastTwoValues = JsonUtility.LoadBool(json, "ShowLastTwoValues");
+			PositiveIsRed = JsonUtility.LoadBool(json, "PositiveIsRed");
 		}
 
 		public virtual object Clone()
@@ -37,6 +45,8 @@ namespace Infragistics.ReportPlus.DashboardModel
 			JsonUtility.SaveObject(json, "_type", JsonUtility.GetClassTypeName(this));
 			JsonUtility.SaveObject(json, "VisualizationType", VisualizationType);
 			JsonUtility.SaveBool(json, "ShowDifference", ShowDifference);
+			JsonUtility.SaveBool(json, "ShowLastTwoValues", ShowLastTwoValues);
+			JsonUtility.SaveBool(json, "PositiveIsRed", PositiveIsRed);
 			return json;
 		}
 	}

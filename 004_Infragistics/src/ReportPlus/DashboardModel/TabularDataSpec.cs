@@ -9,7 +9,7 @@ namespace Infragistics.ReportPlus.DashboardModel
 	/// <summary>
 	/// Data spec to support relational and excel data sources
 	/// </summary>
-	public class TabularDataSpec : DataSpec
+	public class TabularDataSpec : DataSpec, IDashboardModelObject
 	{
 		/// <summary>
 		/// Transposes columns to rows if true

@@ -178,6 +178,22 @@ namespace Infragistics.ReportPlus.DataLayer
             return value.ToString();
         }
 
+        /// <summary>
+        /// A spreadsheet cell value as text: text as is, numbers, dates and booleans invariantly.
+        /// </summary>
+        public static string CellValueToString(object value)
+        {
+            if (value == null)
+                return null;
+            return value as string ?? FilterValueToString(value);
+        }
+
+        public static void CloseStream(Stream stream)
+        {
+            if (stream != null)
+                stream.Dispose();
+        }
+
         public static string GetSafeSqliteIdentifier(string name)
         {
             return "\"" + (name ?? "").Replace("\"", "\"\"") + "\"";
@@ -307,7 +323,7 @@ namespace Infragistics.ReportPlus.DataLayer
                 return (CPList)value;
             var list = new CPList();
             foreach (var o in (IEnumerable)value)
-                list.Add(o is JToken ? ((JToken)o).ToObject<object>() : o);
+                list.Add(o is JObject ? GetJsonObject(o) : o is JToken ? ((JToken)o).ToObject<object>() : o);
             return list;
         }
 

@@ -69,6 +69,17 @@ namespace Infragistics.ReportPlus.DataLayer
     public static class TypeHelperObject
     {
         /// <summary>
+        /// A number (an ARGB colour, say) as int; values above int.MaxValue wrap as their low 32 bits.
+        /// </summary>
+        public static int ConvertToInt32(object value)
+        {
+            if (value is int)
+                return (int)value;
+            double d = NativeDataLayerUtility.ToDouble(value);
+            return double.IsNaN(d) ? 0 : unchecked((int)(long)d);
+        }
+
+        /// <summary>
         /// Null (and DBNull) give null; numbers, booleans and numeric text give their value.
         /// </summary>
         public static double? ConvertToNullableDouble(object value)

@@ -42,14 +42,6 @@ namespace Infragistics.Documents.Excel.FormulaUtilities.Tokens
 		}
 
 		/// <summary>
-		/// The scope a name of this reference is looked up in, or null for the workbook scope.
-		/// </summary>
-		public virtual object ScopeReference
-		{
-			get { return null; }
-		}
-
-		/// <summary>
 		/// The sheet (or sheets, or other workbook) the reference names, or null when it refers to
 		/// the formula's own sheet.
 		/// </summary>

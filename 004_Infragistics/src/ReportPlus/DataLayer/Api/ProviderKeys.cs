@@ -63,6 +63,7 @@ namespace Infragistics.ReportPlus.DataLayer.Api
         public static readonly String JsonDataKey = "__JSON";
         public static readonly String TFSProviderKey = "TFS";
         public static readonly String RESTProviderKey = "REST";
+        public static readonly String SQLiteProviderKey = "SQLITE";
         public static readonly String AzureSQLProviderKey = "AZURE_SQL";
         public static readonly String AzureSynapseProviderKey = "AZURE_SYNAPSE";
         public static readonly String NotImplementedProviderKey = "NOT_IMPLEMENTED";

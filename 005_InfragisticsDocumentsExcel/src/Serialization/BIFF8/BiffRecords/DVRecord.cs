@@ -78,12 +78,12 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 							rule = new TwoConstraintDataValidationRule((TwoConstraintDataValidationOperator)operatorType, (DataValidationCriteria)valType);
 							break;
 
-						case DataValidationOperatorType.EqualTo:
-						case DataValidationOperatorType.NotEqualTo:
+						case DataValidationOperatorType.Equal:
+						case DataValidationOperatorType.NotEqual:
 						case DataValidationOperatorType.GreaterThan:
 						case DataValidationOperatorType.LessThan:
-						case DataValidationOperatorType.GreaterThanOrEqualTo:
-						case DataValidationOperatorType.LessThanOrEqualTo:
+						case DataValidationOperatorType.GreaterThanOrEqual:
+						case DataValidationOperatorType.LessThanOrEqual:
 							rule = new OneConstraintDataValidationRule((OneConstraintDataValidationOperator)operatorType, (DataValidationCriteria)valType);
 							break;
 

@@ -237,7 +237,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
                     // are refilled. All other flag bits keep their loaded values.
                     optionFlags &= 65409;
                     int width;
-                    switch ((!worksheetShapeWithText.Text.VerticalAlignment.HasValue) ? VerticalTextAlignment.Center : worksheetShapeWithText.Text.VerticalAlignment.Value)
+                    switch (worksheetShapeWithText.Text.VerticalAlignment)
                     {
                         case VerticalTextAlignment.Top:
                             width = 1;

@@ -492,7 +492,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.JSON
                 object value = null;
 
                 int effDepth = entry.GetEffectiveDepth(iterationDepth);
-                if (entry.MappingType == JSONMappingType.JSONMappingTypeDictionaryKey)
+                if (entry.MappingType == JSONMappingType.JSONMappingTypePath)
                 {
                     if (effDepth <= iterationDepth)
                     {

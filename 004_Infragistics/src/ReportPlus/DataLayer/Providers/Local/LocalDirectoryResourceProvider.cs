@@ -53,10 +53,11 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.Local
 
         public TaskHandle LoadResource(IDataLayerContext context, ProviderResourceRequest request, DataLayerResourceSuccessBlock handler, DataLayerErrorBlock errorHandler)
         {
-            string path = request.DataSourceItem == null ? null : LocalFileUtils.GetFullPath(RootDirectory, request.DataSourceItem.Id);
+            string id = request.DataSourceItem == null ? null : (request.DataSourceItem.Properties.GetObjectValue("URI") as string ?? request.DataSourceItem.Id);
+            string path = id == null ? null : LocalFileUtils.GetFullPath(RootDirectory, id);
             if (path == null || !File.Exists(path))
             {
-                errorHandler(new ReportPlusError("File not found: " + (request.DataSourceItem == null ? null : request.DataSourceItem.Id)));
+                errorHandler(new ReportPlusError("File not found: " + id));
                 return new TaskHandle();
             }
             NativeStreamableResource resource = NativeStreamableResource.Create(path, false, errorHandler);

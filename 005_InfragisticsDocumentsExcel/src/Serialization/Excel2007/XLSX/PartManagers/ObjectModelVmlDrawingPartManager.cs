@@ -30,51 +30,51 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 		{
 			#region VML Drawing callbacks
 
-			this.RegisterOnElementLoadedCallback( OXC.NamespaceDefinitions.EmptyNamespace.xml, this.LoadXmlElement, false );
-			this.RegisterOnElementLoadedCallback( OXC.NamespaceDefinitions.VmlNamespace.imagedata, this.LoadImageDataElement, false );
-			this.RegisterOnElementLoadedCallback( OXC.NamespaceDefinitions.VmlNamespace.path, this.LoadPathElement, false );
-			this.RegisterOnElementLoadedCallback( OXC.NamespaceDefinitions.VmlNamespace.shadow, this.LoadShadowElement, false );
-			this.RegisterOnElementLoadedCallback( OXC.NamespaceDefinitions.VmlNamespace.shape, this.LoadShapeElement, false );
-			this.RegisterOnElementLoadedCallback( OXC.NamespaceDefinitions.VmlNamespace.shapetype, this.LoadShapetypeElement, false );
-			this.RegisterOnElementLoadedCallback( OXC.NamespaceDefinitions.VmlNamespace.stroke, this.LoadStrokeElement, false );
+			this.RegisterOnElementLoadedCallback( OXC.NamespaceDefinitions.EmptyNamespace.xml, LoadXmlElement, false );
+			this.RegisterOnElementLoadedCallback( OXC.NamespaceDefinitions.VmlNamespace.imagedata, LoadImageDataElement, false );
+			this.RegisterOnElementLoadedCallback( OXC.NamespaceDefinitions.VmlNamespace.path, LoadPathElement, false );
+			this.RegisterOnElementLoadedCallback( OXC.NamespaceDefinitions.VmlNamespace.shadow, LoadShadowElement, false );
+			this.RegisterOnElementLoadedCallback( OXC.NamespaceDefinitions.VmlNamespace.shape, LoadShapeElement, false );
+			this.RegisterOnElementLoadedCallback( OXC.NamespaceDefinitions.VmlNamespace.shapetype, LoadShapetypeElement, false );
+			this.RegisterOnElementLoadedCallback( OXC.NamespaceDefinitions.VmlNamespace.stroke, LoadStrokeElement, false );
 
-			this.RegisterOnElementLoadedCallback( OXC.NamespaceDefinitions.OfficeNamespace._lock, this.LoadLockElement, false );
+			this.RegisterOnElementLoadedCallback( OXC.NamespaceDefinitions.OfficeNamespace._lock, LoadLockElement, false );
 
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.Anchor, this.LoadAnchorElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.AutoFill, this.LoadAutoFillElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.AutoLine, this.LoadAutoLineElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.AutoPict, this.LoadAutoPictElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.CF, this.LoadCFElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.Checked, this.LoadCheckedElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.ClientData, this.LoadClientDataElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.ColHidden, this.LoadColHiddenElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.Column, this.LoadColumnElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.DefaultSize, this.LoadDefaultSizeElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.DropLines, this.LoadDropLinesElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.DropStyle, this.LoadDropStyleElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.Dx, this.LoadDxElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.FirstButton, this.LoadFirstButtonElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.FmlaLink, this.LoadFmlaLinkElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.FmlaMacro, this.LoadFmlaMacroElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.FmlaRange, this.LoadFmlaRangeElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.Inc, this.LoadIncElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.LCT, this.LoadLCTElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.MapOCX, this.LoadMapOCXElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.Max, this.LoadMaxElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.Min, this.LoadMinElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.MoveWithCells, this.LoadMoveWithCellsElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.NoThreeD, this.LoadNoThreeDElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.Page, this.LoadPageElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.PrintObject, this.LoadPrintObjectElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.RowHidden, this.LoadRowHiddenElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.Row, this.LoadRowElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.Sel, this.LoadSelElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.SelType, this.LoadSelTypeElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.SizeWithCells, this.LoadSizeWithCellsElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.TextHAlign, this.LoadTextHAlignElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.TextVAlign, this.LoadTextVAlignElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.Val, this.LoadValElement, false );
-			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.Visible, this.LoadVisibleElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.Anchor, LoadAnchorElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.AutoFill, LoadAutoFillElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.AutoLine, LoadAutoLineElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.AutoPict, LoadAutoPictElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.CF, LoadCFElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.Checked, LoadCheckedElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.ClientData, LoadClientDataElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.ColHidden, LoadColHiddenElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.Column, LoadColumnElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.DefaultSize, LoadDefaultSizeElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.DropLines, LoadDropLinesElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.DropStyle, LoadDropStyleElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.Dx, LoadDxElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.FirstButton, LoadFirstButtonElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.FmlaLink, LoadFmlaLinkElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.FmlaMacro, LoadFmlaMacroElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.FmlaRange, LoadFmlaRangeElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.Inc, LoadIncElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.LCT, LoadLCTElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.MapOCX, LoadMapOCXElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.Max, LoadMaxElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.Min, LoadMinElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.MoveWithCells, LoadMoveWithCellsElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.NoThreeD, LoadNoThreeDElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.Page, LoadPageElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.PrintObject, LoadPrintObjectElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.RowHidden, LoadRowHiddenElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.Row, LoadRowElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.Sel, LoadSelElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.SelType, LoadSelTypeElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.SizeWithCells, LoadSizeWithCellsElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.TextHAlign, LoadTextHAlignElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.TextVAlign, LoadTextVAlignElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.Val, LoadValElement, false );
+			this.RegisterOnElementLoadedCallback( OXE.NamespaceDefinitions.ExcelNamespace.Visible, LoadVisibleElement, false );
 
 			#endregion // VML Drawing callbacks
 		}
@@ -304,7 +304,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 			if ( legacyShapeData == null )
 				return;
 
-			OXC.ST_CF cf;
+			OXE.ST_CF cf;
 			OXE.NamespaceDefinitions.ExcelNamespace.ReadCFElement( partManager, out cf );
 			legacyShapeData.CF = cf;
 		}

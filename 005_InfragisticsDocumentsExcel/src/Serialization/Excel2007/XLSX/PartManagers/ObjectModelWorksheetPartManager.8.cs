@@ -741,7 +741,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             var cellCount = 0;
 
             return
-                saveManager.GetRowsToSave(this._worksheet, false).ForEachSlice((row) =>
+                Async.ForEachSlice(saveManager.GetRowsToSave(this._worksheet, false), (row) =>
                     {
                         var rowCache = saveManager.GetSerializationCache(row);
                         // Rows without a serialization cache are skipped entirely, writing no row

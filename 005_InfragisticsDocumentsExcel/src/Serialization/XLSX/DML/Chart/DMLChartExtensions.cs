@@ -1613,7 +1613,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
         /// </summary>
         public static bool ShouldSerialize(this IWorkbookFont instance)
         {
-            if (instance.Bold != Infragistics.Documents.Excel.FontBoldStyle.Default)
+            if (instance.Bold != ExcelDefaultableBoolean.Default)
                 return true;
 
             if (instance.ColorInfo != null)
@@ -1623,14 +1623,14 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
             if (instance.Height >= 0)
                 return true;
 
-            if (instance.Italic != Infragistics.Documents.Excel.FontItalicStyle.Default)
+            if (instance.Italic != ExcelDefaultableBoolean.Default)
                 return true;
 
             // A null or empty name counts as unset.
             if (!string.IsNullOrEmpty(instance.Name))
                 return true;
 
-            if (instance.Strikeout != Infragistics.Documents.Excel.FontStrikeoutStyle.Default)
+            if (instance.Strikeout != ExcelDefaultableBoolean.Default)
                 return true;
 
             if (instance.SuperscriptSubscriptStyle != FontSuperscriptSubscriptStyle.Default)

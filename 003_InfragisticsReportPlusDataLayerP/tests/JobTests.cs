@@ -1,0 +1,112 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Infragistics.ReportPlus.DashboardModel;
+using Infragistics.ReportPlus.DataLayer;
+using Infragistics.ReportPlus.DataLayer.Api;
+using Infragistics.ReportPlus.DataLayer.Engine;
+using Infragistics.ReportPlus.DataLayer.Providers.Excel.XlsxParser;
+using Xunit;
+
+namespace Infragistics.ReportPlus.DataLayer.Providers.Excel.Tests
+{
+    /// <summary>
+    /// One test per job of the spreadsheet provider: browsing a file's sheets, the schema of an
+    /// item, the widget data of a sheet and its export to a spreadsheet.
+    /// </summary>
+    public class JobTests
+    {
+        private static DataSourceItem SalesSheet(Spreadsheet spreadsheet)
+        {
+            var done = new ManualResetEvent(false);
+            List<MetadataItem> children = null;
+            var parent = new MetadataItem { DataSource = DashboardModelUtils.GetExcelDataSource(), DataSourceItem = Spreadsheet.FileItem() };
+            spreadsheet.Provider.GetMetadataProvider().GetChildren(spreadsheet.Context, new MetadataProviderChildrenRequest(parent.DataSource, parent),
+                items => { children = items; done.Set(); }, e => done.Set());
+            Assert.True(done.WaitOne(20000));
+            Assert.Equal(new[] { "Notes", "Sales" }, children.Select(c => c.DisplayName));
+            return (DataSourceItem)children[1].DataSourceItem;
+        }
+
+        [Fact]
+        public void FileItemListsItsSheets()
+        {
+            DataSourceItem sheet = SalesSheet(Spreadsheet.Shared);
+            Assert.Equal("Sales", sheet.Properties.GetObjectValue("Sheet"));
+        }
+
+        [Fact]
+        public void SchemaOfASheetItem()
+        {
+            var spreadsheet = Spreadsheet.Shared;
+            var done = new ManualResetEvent(false);
+            List<TableSchemaColumn> columns = null;
+            spreadsheet.Provider.GetSchema(spreadsheet.Context, new ProviderSchemaRequest(new RequestContext(), SalesSheet(spreadsheet), RequestCacheSettings.CreateSkipCacheSettings()),
+                c => { columns = c; done.Set(); }, e => done.Set());
+            Assert.True(done.WaitOne(20000));
+            Assert.Equal(new[] { "Region", "Amount", "Day" }, columns.Select(c => c.Name));
+            Assert.Equal(new[] { DashboardDataType.String, DashboardDataType.Number, DashboardDataType.Date }, columns.Select(c => c.Type));
+        }
+
+        /// <summary>
+        /// The widget table of the Sales sheet: Amount summed by Region, read through the data
+        /// layer service.
+        /// </summary>
+        private static IDataTable SumByRegion()
+        {
+            var spreadsheet = Spreadsheet.Shared;
+            var spec = new TabularDataSpec { DataSourceItem = SalesSheet(spreadsheet) };
+            spec.Fields.Add(new Field("Region", DashboardDataType.String));
+            spec.Fields.Add(new Field("Amount", DashboardDataType.Number));
+            spec.SummarizationSpec = new SummarizationSpec();
+            spec.SummarizationSpec.Rows.Add(new SummarizationRegularField { FieldName = "Region" });
+            spec.SummarizationSpec.Values.Add(new SummarizationValueField { FieldName = "Amount", AggregationType = DashboardAggregationType.Sum });
+            var request = new WidgetDataRequest(new Widget { Id = "w1", DataSpec = spec },
+                new WidgetContext { DataSources = new List<BaseDataSource> { DashboardModelUtils.GetExcelDataSource(), DashboardModelUtils.GetLocalDataSource() } });
+            return ((DataTableResult)new NativeDataLayerService(new DataLayerService()).GetWidgetData(spreadsheet.Context, request).Result).Table;
+        }
+
+        [Fact]
+        public void WidgetSumsAmountByRegionOfASheet()
+        {
+            IDataTable table = SumByRegion();
+            var sums = new Dictionary<string, double>();
+            for (int r = 0; r < table.RowCount; r++)
+                sums[Convert.ToString(table.GetValue(r, 0))] = Convert.ToDouble(table.GetValue(r, 1));
+            Assert.Equal(12.5, sums["East"]);
+            Assert.Equal(7, sums["West"]);
+        }
+
+        [Fact]
+        public void ExcelExportWritesTheWidgetTable()
+        {
+            var data = new CPList();
+            data.Add(new RPExportDataObject(RPExportDataObjectType.DataTable, "Sales by region", ClientDataTable.Copy(SumByRegion()), null, new GridVisualizationSettings()));
+            var export = new RPExportDashboardObject("xlsx", "Sales", "Sales dashboard", data, new CPList(), "UTC");
+            string path = Path.Combine(Path.GetTempPath(), "t003x_" + Guid.NewGuid().ToString("N") + ".xlsx");
+            ExcelExporter.ExportDashboard(export, path);
+
+            // Read back with the streaming reader of the spreadsheet provider.
+            var cells = new SheetCells();
+            using (Stream stream = File.OpenRead(path))
+            {
+                XlsxBook book = XlsxBook.CreateFromStream(path, null, stream, null);
+                int sheet = book.GetIndexOfSheetWithName("Sales by region");
+                Assert.True(sheet >= 0);
+                Assert.True(new XlsxSheetStreamReader(book, sheet, null, false, false, cells).Start());
+            }
+            Assert.Equal("Sales", cells.Values[0][0]);
+            Assert.Contains(cells.Values, row => row.Length > 1 && "East".Equals(row[0]) && 12.5.Equals(row[1]));
+            Assert.Contains(cells.Values, row => row.Length > 1 && "West".Equals(row[0]) && 7.0.Equals(row[1]));
+        }
+
+        private class SheetCells : XlsxSheetStreamReaderDelegate
+        {
+            public readonly List<object[]> Values = new List<object[]>();
+            public void DidStartSheet(XlsxBiDimRange dimension) { }
+            public void DidFindRow(int rowIndex, object[] rowData) { Values.Add((object[])rowData.Clone()); }
+        }
+    }
+}

@@ -1,0 +1,58 @@
+using System;
+using System.Linq;
+using Infragistics.ReportPlus.DashboardModel;
+using Xunit;
+
+namespace Infragistics.ReportPlus.DataLayer.Providers.Excel.Tests
+{
+    /// <summary>
+    /// How an item picks its cells: named range, stored range (X along rows), title row, and a
+    /// missing sheet.
+    /// </summary>
+    public class RuleTests
+    {
+        private static DataSourceItem Item(string property, object value)
+        {
+            DataSourceItem item = Spreadsheet.FileItem();
+            item.Properties.SetObjectValue(property, value);
+            return item;
+        }
+
+        [Fact]
+        public void NamedRangeReadsItsCells()
+        {
+            Rows rows = Spreadsheet.Shared.Load(Item("NamedRange", "Block"));
+            Assert.Equal(new[] { "Region", "Amount", "Day" }, rows.Columns.Select(c => c.Name));
+            Assert.Equal(3, rows.Values.Count);
+            Assert.Equal(new object[] { "East", 10.5, new DateTime(2023, 3, 15) }, rows.Values[0]);
+        }
+
+        [Fact]
+        public void StoredRangeCountsRowsAlongX()
+        {
+            DataSourceItem item = Item("Sheet", "Sales");
+            // Rows 3 and 4, columns B and C.
+            item.Properties.SetObjectValue("Range", new ExcelRange { LocationX = 2, LengthX = 2, LocationY = 1, LengthY = 2 });
+            Rows rows = Spreadsheet.Shared.Load(item);
+            Assert.Equal(new[] { "Region", "Amount" }, rows.Columns.Select(c => c.Name));
+            Assert.Equal(new object[] { "East", 10.5 }, Assert.Single(rows.Values));
+        }
+
+        [Fact]
+        public void WithoutTitleRowTheHeaderIsData()
+        {
+            DataSourceItem item = Item("Sheet", "Sales");
+            item.Parameters.SetObjectValue("TITLES_IN_FIRST_ROW", false);
+            Rows rows = Spreadsheet.Shared.Load(item);
+            Assert.Equal(4, rows.Values.Count);
+            Assert.Equal("Region", rows.Values[0][0]);
+        }
+
+        [Fact]
+        public void MissingSheetIsReported()
+        {
+            Rows rows = Spreadsheet.Shared.Load(Item("Sheet", "Nope"));
+            Assert.Contains("'Nope' not found", rows.Error);
+        }
+    }
+}

@@ -1,0 +1,43 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Infragistics.ReportPlus.DashboardModel;
+using Infragistics.ReportPlus.DataLayer.Api;
+using Infragistics.ReportPlus.DataLayer.Engine;
+using Infragistics.Reveal.E2Adapter;
+using Infragistics.Reveal.Providers.SQLite;
+using Microsoft.Data.Sqlite;
+using Reveal.Sdk.Data;
+using Xunit;
+
+namespace Infragistics.Tests
+{
+    public class SqliteJobTests
+    {
+        [Fact]
+        public void SqliteWidgetSumsAmountByRegion()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "t004s_" + Guid.NewGuid().ToString("N") + ".db");
+            using (var connection = new SqliteConnection("Data Source=" + path))
+            {
+                connection.Open();
+                var command = connection.CreateCommand();
+                command.CommandText = "CREATE TABLE sales (Region TEXT, Amount REAL); INSERT INTO sales VALUES ('East', 10), ('West', 5), ('East', 2.5);";
+                command.ExecuteNonQuery();
+            }
+            SqliteConnection.ClearAllPools();
+            DataLayerContext context = ExpressionJobTests.Ctx();
+            // as the start program registers it
+            context.RegisterProvider(Engine2ConnectorAdapter.CreateWithSqlConnector(ProviderKeys.SQLiteProviderKey, SQLiteConnector.sqlDialect, SQLiteConnector.sqlQueryLoader,
+                new SQLiteDatabaseMetadataProvider(), null, null, null), null);
+            BaseDataSource ds = new RVSQLiteDataSource { Id = "sqlite1", Title = "Sales db", ConnectionString = "Data Source=" + path }.CreateModelDataSource();
+            var item = new DataSourceItem { Id = "sales", DataSourceId = ds.Id, Title = "sales", HasTabularData = true };
+            item.Properties.SetObjectValue("Table", "sales");
+
+            Dictionary<string, double> sums = WidgetDataJobTests.SumByRegion(context, item, ds);
+
+            Assert.Equal(12.5, sums["East"]);
+            Assert.Equal(5, sums["West"]);
+        }
+    }
+}

@@ -1,0 +1,124 @@
+using System;
+using System.IO;
+using Infragistics.Documents.Excel;
+using Xunit;
+
+namespace Infragistics.Documents.Excel.Tests
+{
+	/// <summary>
+	/// The workbook model through its public calls: cell values, number formats, rows and
+	/// columns, merged regions and names, kept through .xlsx and .xls files.
+	/// </summary>
+	public class WorkbookModelTests
+	{
+		private static Workbook SaveAndLoad(Workbook workbook)
+		{
+			MemoryStream stream = new MemoryStream();
+			workbook.Save(stream);
+			stream.Position = 0;
+			return Workbook.Load(stream);
+		}
+
+		[Theory]
+		[InlineData(1234.5, "#,##0.00", "1,234.50")]
+		[InlineData(0.25, "0.00%", "25.00%")]
+		[InlineData(-3.0, "0;(0)", "(3)")]
+		[InlineData(0.0, "0;(0);\"zero\"", "zero")]
+		[InlineData(1.5, "# ?/?", "1 1/2")]
+		[InlineData(12345.678, "0.00E+00", "1.23E+04")]
+		[InlineData(43101.75, "yyyy-mm-dd hh:mm", "2018-01-01 18:00")]
+		public void CellTextFollowsNumberFormat(double value, string format, string expected)
+		{
+			Workbook workbook = new Workbook(WorkbookFormat.Excel2007);
+			Worksheet sheet = workbook.Worksheets.Add("Sheet1");
+			WorksheetCell cell = sheet.Rows[0].Cells[0];
+			cell.Value = value;
+			cell.CellFormat.FormatString = format;
+
+			Assert.Equal(expected, cell.GetText(TextFormatMode.IgnoreCellWidth));
+		}
+
+		[Fact]
+		public void ValuesLayoutAndNamesSurviveXlsx()
+		{
+			Workbook workbook = new Workbook(WorkbookFormat.Excel2007);
+			Worksheet sheet = workbook.Worksheets.Add("Data");
+			sheet.Rows[0].SetCellValue(0, "Name");
+			sheet.Rows[1].SetCellValue(0, 42.5);
+			sheet.Rows[2].SetCellValue(0, true);
+			sheet.Rows[1].Height = 600;
+			sheet.Columns[0].SetWidth(20, WorksheetColumnWidthUnit.Character);
+			sheet.MergedCellsRegions.Add(4, 0, 5, 2);
+			workbook.NamedReferences.Add("Total", "=Data!$A$2");
+
+			Workbook loaded = SaveAndLoad(workbook);
+			Worksheet loadedSheet = loaded.Worksheets["Data"];
+
+			Assert.Equal("Name", loadedSheet.Rows[0].GetCellValue(0));
+			Assert.Equal(42.5, loadedSheet.Rows[1].GetCellValue(0));
+			Assert.Equal(true, loadedSheet.Rows[2].GetCellValue(0));
+			Assert.Equal(600, loadedSheet.Rows[1].Height);
+			Assert.Equal(20 * 256, loadedSheet.Columns[0].Width);
+			Assert.Single(loadedSheet.MergedCellsRegions);
+			Assert.Equal("Total", loaded.NamedReferences[0].Name);
+		}
+
+		[Fact]
+		public void ValuesSurviveXls()
+		{
+			Workbook workbook = new Workbook(WorkbookFormat.Excel97To2003);
+			Worksheet sheet = workbook.Worksheets.Add("Sheet1");
+			sheet.Rows[0].SetCellValue(0, "text");
+			sheet.Rows[0].SetCellValue(1, 7.0);
+
+			Worksheet loaded = SaveAndLoad(workbook).Worksheets[0];
+
+			Assert.Equal("text", loaded.Rows[0].GetCellValue(0));
+			Assert.Equal(7.0, loaded.Rows[0].GetCellValue(1));
+		}
+
+		[Fact]
+		public void InsertedAndRemovedRowsMoveTheCellsBelow()
+		{
+			Workbook workbook = new Workbook(WorkbookFormat.Excel2007);
+			Worksheet sheet = workbook.Worksheets.Add("Sheet1");
+			sheet.Rows[0].SetCellValue(0, "a");
+			sheet.Rows[1].SetCellValue(0, "b");
+
+			sheet.Rows.Insert(1, 2);
+			Assert.Equal("b", sheet.Rows[3].GetCellValue(0));
+			Assert.Null(sheet.Rows[1].GetCellValue(0));
+
+			sheet.Rows.Remove(0);
+			Assert.Equal("b", sheet.Rows[2].GetCellValue(0));
+		}
+
+		[Fact]
+		public void FormatsAreSharedAndCopiedOnChange()
+		{
+			Workbook workbook = new Workbook(WorkbookFormat.Excel2007);
+			Worksheet sheet = workbook.Worksheets.Add("Sheet1");
+			WorksheetCell a = sheet.Rows[0].Cells[0];
+			WorksheetCell b = sheet.Rows[0].Cells[1];
+			a.CellFormat.Font.Bold = ExcelDefaultableBoolean.True;
+			b.CellFormat.Font.Bold = ExcelDefaultableBoolean.True;
+
+			b.CellFormat.Font.Italic = ExcelDefaultableBoolean.True;
+
+			Assert.Equal(ExcelDefaultableBoolean.Default, a.CellFormat.Font.Italic);
+			Assert.Equal(ExcelDefaultableBoolean.True, b.CellFormat.Font.Bold);
+		}
+
+		[Fact]
+		public void InvalidArgumentsAreRejected()
+		{
+			Workbook workbook = new Workbook(WorkbookFormat.Excel2007);
+			Worksheet sheet = workbook.Worksheets.Add("Sheet1");
+
+			Assert.Throws<ArgumentException>(() => workbook.Worksheets.Add("sheet1"));
+			Assert.Throws<ArgumentOutOfRangeException>(() => sheet.Rows[Workbook.GetMaxRowCount(WorkbookFormat.Excel2007)]);
+			Assert.Throws<InvalidOperationException>(() => sheet.MergedCellsRegions.Add(0, 0, 0, 0));
+			Assert.Throws<NotSupportedException>(() => sheet.Rows[0].SetCellValue(0, new object()));
+		}
+	}
+}
