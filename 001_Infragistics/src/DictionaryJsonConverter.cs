@@ -5,8 +5,9 @@ using System.Collections.Generic;
 
 namespace Infragistics.ReportPlus.DataLayer {
     /// <summary>
-    /// Deserializes JSON objects into Dictionary&lt;string, object&gt; and lets non-object tokens
-    /// fall through to the serializer's default handling.
+    /// Deserializes JSON objects into Dictionary&lt;string, object&gt; and arrays into
+    /// List&lt;object&gt; (their items pass through this converter again); other tokens fall
+    /// through to the serializer's default handling.
     /// </summary>
     class DictionaryJsonConverter : CustomCreationConverter<Dictionary<string, object>> {
         public override Dictionary<string, object> Create(Type objectType) {
@@ -27,6 +28,9 @@ namespace Infragistics.ReportPlus.DataLayer {
             // there.
             if (reader.TokenType == JsonToken.StartObject || reader.TokenType == JsonToken.Null) {
                 return base.ReadJson(reader, objectType, existingValue, serializer);
+            }
+            if (reader.TokenType == JsonToken.StartArray) {
+                return serializer.Deserialize<List<object>>(reader);
             }
             return serializer.Deserialize(reader);
         }

@@ -4,7 +4,6 @@ using System.IO;
 using Infragistics.ReportPlus.DashboardModel;
 using Infragistics.ReportPlus.DataLayer.Api;
 using Infragistics.ReportPlus.DataLayer.Engine;
-using Infragistics.Reveal.E2Adapter;
 using Infragistics.Reveal.Providers.SQLite;
 using Microsoft.Data.Sqlite;
 using Reveal.Sdk.Data;
@@ -14,22 +13,30 @@ namespace Infragistics.Tests
 {
     public class SqliteJobTests
     {
-        [Fact]
-        public void SqliteWidgetSumsAmountByRegion()
+        /// <summary>
+        /// A new database file with the table sales (Region, Product, Amount).
+        /// </summary>
+        internal static string CreateDatabase()
         {
             string path = Path.Combine(Path.GetTempPath(), "t004s_" + Guid.NewGuid().ToString("N") + ".db");
             using (var connection = new SqliteConnection("Data Source=" + path))
             {
                 connection.Open();
                 var command = connection.CreateCommand();
-                command.CommandText = "CREATE TABLE sales (Region TEXT, Amount REAL); INSERT INTO sales VALUES ('East', 10), ('West', 5), ('East', 2.5);";
+                command.CommandText = "CREATE TABLE sales (Region TEXT, Product TEXT, Amount REAL); INSERT INTO sales VALUES ('East', 'A', 10), ('West', 'B', 5), ('East', 'B', 2.5);";
                 command.ExecuteNonQuery();
             }
             SqliteConnection.ClearAllPools();
+            return path;
+        }
+
+        [Fact]
+        public void SqliteWidgetSumsAmountByRegion()
+        {
+            string path = CreateDatabase();
             DataLayerContext context = ExpressionJobTests.Ctx();
             // as the start program registers it
-            context.RegisterProvider(Engine2ConnectorAdapter.CreateWithSqlConnector(ProviderKeys.SQLiteProviderKey, SQLiteConnector.sqlDialect, SQLiteConnector.sqlQueryLoader,
-                new SQLiteDatabaseMetadataProvider(), null, null, null), null);
+            context.RegisterProvider(SQLiteProvider.Create(), new RVSQLiteDataSourceFactory());
             BaseDataSource ds = new RVSQLiteDataSource { Id = "sqlite1", Title = "Sales db", ConnectionString = "Data Source=" + path }.CreateModelDataSource();
             var item = new DataSourceItem { Id = "sales", DataSourceId = ds.Id, Title = "sales", HasTabularData = true };
             item.Properties.SetObjectValue("Table", "sales");

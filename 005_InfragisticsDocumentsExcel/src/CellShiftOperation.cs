@@ -47,11 +47,6 @@ namespace Infragistics.Documents.Excel
 			get { return _worksheet; }
 		}
 
-		public CellShiftType ShiftType
-		{
-			get { return _shiftType; }
-		}
-
 		public bool IsVertical
 		{
 			get { return _shiftType == CellShiftType.VerticalShift || _shiftType == CellShiftType.VerticalRotate; }
@@ -65,16 +60,6 @@ namespace Infragistics.Documents.Excel
 		public int ShiftAmount
 		{
 			get { return _shiftAmount; }
-		}
-
-		public int FirstShiftIndex
-		{
-			get { return _firstShiftIndex; }
-		}
-
-		public int LastShiftIndex
-		{
-			get { return _lastShiftIndex; }
 		}
 
 		private int MaxShiftIndex

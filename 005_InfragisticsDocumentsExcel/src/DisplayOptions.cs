@@ -189,14 +189,14 @@ namespace Infragistics.Documents.Excel
 			get { return _selection != null && _selection.PaneSelections.Count > 0; }
 		}
 
-		internal bool ShouldSerializeFrozenPaneSettings
+		internal bool ShouldSerializeFrozenPaneSettings()
 		{
-			get { return _frozenPaneSettings != null && _frozenPaneSettings.ShouldSerialize(); }
+			return _frozenPaneSettings != null && _frozenPaneSettings.ShouldSerialize();
 		}
 
-		internal bool ShouldSerializeUnfrozenPaneSettings
+		internal bool ShouldSerializeUnfrozenPaneSettings()
 		{
-			get { return _unfrozenPaneSettings != null && _unfrozenPaneSettings.ShouldSerialize(); }
+			return _unfrozenPaneSettings != null && _unfrozenPaneSettings.ShouldSerialize();
 		}
 
 		/// <summary>The zoom of the normal view, 10 to 400.</summary>

@@ -170,6 +170,20 @@ namespace Infragistics.Documents.Excel
 			}
 		}
 
+		// The element in its formattable form (a plain string element is replaced by one that can
+		// hold runs), for readers and writers of the runs.
+		internal FormattedStringElement ConvertToFormattedStringElement()
+		{
+			FormattedStringElement formatted = this.element as FormattedStringElement;
+			if (formatted != null)
+				return formatted;
+
+			this.BeforeSet();
+			formatted = (FormattedStringElement)this.element;
+			this.AfterSet();
+			return this.element as FormattedStringElement ?? formatted;
+		}
+
 		// After the element changed: it goes back into the shared table.
 		internal void AfterSet()
 		{

@@ -253,6 +253,214 @@ namespace Infragistics.Documents.Excel
 
 		#endregion // ApplyTo
 
+		#region Shifting and Regions
+
+		/// <summary>
+		/// The context the formula's references are read in: its sheet and owning cell, or
+		/// <paramref name="sheet"/> when the formula is not in a cell.
+		/// </summary>
+		private FormulaContext GetReferenceContext(Sheet sheet)
+		{
+			Sheet owner = this.Sheet ?? sheet;
+			WorksheetCellAddress cell = this.OwningCellAddress;
+			Workbook workbook = owner == null ? null : owner.Workbook;
+
+			if (owner == null)
+				return new FormulaContext(this, CellReferenceMode.A1, CultureInfo.CurrentCulture);
+
+			return new FormulaContext(owner, cell.RowIndex, cell.ColumnIndex,
+				workbook == null ? WorkbookFormat.Excel2007 : workbook.CurrentFormat, this,
+				workbook == null ? CultureInfo.CurrentCulture : workbook.CultureResolved, CellReferenceMode.A1);
+		}
+
+		/// <summary>
+		/// The regions of <paramref name="worksheet"/> the formula's cell and region references refer to.
+		/// </summary>
+		internal WorksheetRegionAddress[] GetAllReferencedRegions(Workbook workbook, Worksheet worksheet)
+		{
+			FormulaContext context = this.GetReferenceContext(worksheet);
+			List<WorksheetRegionAddress> regions = new List<WorksheetRegionAddress>();
+
+			foreach (FormulaToken token in this._postfixTokenList)
+			{
+				WorksheetRegionAddress address;
+				if (TryGetReferencedRegion(context, token, worksheet, out address))
+					regions.Add(address);
+			}
+
+			return regions.ToArray();
+		}
+
+		/// <summary>
+		/// Whether a cell or region reference of the formula refers to cells of
+		/// <paramref name="region"/> on <paramref name="worksheet"/>.
+		/// </summary>
+		internal bool IsReferencingAnythingInRegion(Workbook workbook, Worksheet worksheet, WorksheetRegionAddress region)
+		{
+			foreach (WorksheetRegionAddress address in this.GetAllReferencedRegions(workbook, worksheet))
+			{
+				if (address.IntersectsWith(region))
+					return true;
+			}
+
+			return false;
+		}
+
+		private static bool TryGetReferencedRegion(FormulaContext context, FormulaToken token, Worksheet worksheet, out WorksheetRegionAddress address)
+		{
+			address = WorksheetRegionAddress.InvalidReference;
+
+			CellReferenceToken cellReferenceToken = token as CellReferenceToken;
+			if (cellReferenceToken == null || cellReferenceToken.IsReferenceError)
+				return false;
+
+			if (cellReferenceToken.GetWorksheetContainingReference(context) != worksheet)
+				return false;
+
+			RefToken refToken = token as RefToken;
+			if (refToken != null && refToken.CellAddress != null)
+			{
+				WorksheetCellAddress cell = refToken.CellAddress.ToAbsoluteAddress(context, refToken.AreRelativeAddressesOffsets, true);
+				if (!cell.IsValid)
+					return false;
+
+				address = new WorksheetRegionAddress(cell, cell);
+				return true;
+			}
+
+			AreaToken areaToken = token as AreaToken;
+			if (areaToken != null && areaToken.CellAddressRange != null)
+			{
+				address = areaToken.CellAddressRange.ToAbsoluteAddress(context, areaToken.AreRelativeAddressesOffsets, true);
+				return address.IsValid;
+			}
+
+			return false;
+		}
+
+		/// <summary>
+		/// Moves the formula's references to cells that were shifted by inserting or deleting
+		/// cells; references to deleted cells become #REF!. Returns whether anything changed.
+		/// </summary>
+		internal bool OnCellsShifted(Sheet sheet, CellShiftOperation shiftOperation, ReferenceShiftType shiftType)
+		{
+			FormulaContext context = this.GetReferenceContext(sheet);
+			FormulaToken[] tokens = null;
+
+			for (int i = 0; i < this._postfixTokenList.Length; i++)
+			{
+				CellReferenceToken token = this._postfixTokenList[i] as CellReferenceToken;
+
+				if (token == null || token.IsReferenceError || token.AreRelativeAddressesOffsets)
+					continue;
+
+				if (token.GetWorksheetContainingReference(context) != shiftOperation.Worksheet)
+					continue;
+
+				FormulaToken replacement = null;
+
+				RefToken refToken = token as RefToken;
+				AreaToken areaToken = token as AreaToken;
+
+				if (refToken != null && refToken.CellAddress != null)
+				{
+					CellAddress cellAddress = refToken.CellAddress;
+					WorksheetCellAddress address = new WorksheetCellAddress(cellAddress.Row, cellAddress.Column);
+					ShiftAddressResult result = shiftOperation.ShiftCellAddress(ref address);
+
+					if (result.IsDeleted)
+					{
+						replacement = token.CreateEquivalentRefErrorToken();
+					}
+					else if (result.DidShift)
+					{
+						RefToken shifted = (RefToken)refToken.Accept(CloneTokenVisitor.Instance);
+						shifted.CellAddress = new CellAddress(address.RowIndex, cellAddress.RowAddressIsRelative, address.ColumnIndex, cellAddress.ColumnAddressIsRelative);
+						replacement = shifted;
+					}
+				}
+				else if (areaToken != null && areaToken.CellAddressRange != null)
+				{
+					CellAddressRange range = areaToken.CellAddressRange;
+					CellAddress topLeft = range.TopLeftCellAddress;
+					CellAddress bottomRight = range.BottomRightCellAddress;
+
+					WorksheetRegionAddress address = new WorksheetRegionAddress(topLeft.Row, bottomRight.Row, topLeft.Column, bottomRight.Column);
+					ShiftAddressResult result = shiftOperation.ShiftRegionAddress(ref address, false);
+
+					if (result.IsDeleted)
+					{
+						replacement = token.CreateEquivalentRefErrorToken();
+					}
+					else if (result.DidShift)
+					{
+						AreaToken shifted = (AreaToken)areaToken.Accept(CloneTokenVisitor.Instance);
+						shifted.CellAddressRange = new CellAddressRange(
+							new CellAddress(address.FirstRowIndex, topLeft.RowAddressIsRelative, address.FirstColumnIndex, topLeft.ColumnAddressIsRelative),
+							new CellAddress(address.LastRowIndex, bottomRight.RowAddressIsRelative, address.LastColumnIndex, bottomRight.ColumnAddressIsRelative));
+						replacement = shifted;
+					}
+				}
+
+				if (replacement == null)
+					continue;
+
+				// The token array may be shared with copies of the formula, so it is copied first.
+				if (tokens == null)
+					tokens = (FormulaToken[])this._postfixTokenList.Clone();
+
+				tokens[i] = replacement;
+			}
+
+			if (tokens == null)
+				return false;
+
+			this._postfixTokenList = tokens;
+			return true;
+		}
+
+		/// <summary>
+		/// The key that formulas of one shared formula group have in common: their token array.
+		/// </summary>
+		internal object SharedGroupKey
+		{
+			get { return this._postfixTokenList; }
+		}
+
+		/// <summary>
+		/// A shared formula equal to this one, with its relative references written as offsets
+		/// from the cell at <paramref name="rowIndex"/> and <paramref name="columnIndex"/>.
+		/// </summary>
+		internal Formula ToSharedFormula(int rowIndex, short columnIndex, WorkbookFormat format)
+		{
+			SingleTargetFormula shared = new SingleTargetFormula(this._creationCellReferenceModeEncoded, FormulaType.SharedFormula);
+			FormulaContext context = new FormulaContext((Sheet)null, rowIndex, columnIndex, format, shared, CultureInfo.InvariantCulture, CellReferenceMode.A1);
+
+			SharedTokenConverter converter = SharedTokenConverter.Initialize(context, true);
+			FormulaToken[] tokens = new FormulaToken[this._postfixTokenList.Length];
+
+			for (int i = 0; i < tokens.Length; i++)
+				tokens[i] = this._postfixTokenList[i].Accept(converter);
+
+			shared._postfixTokenList = tokens;
+			return shared;
+		}
+
+		/// <summary>
+		/// Connects a formula loaded from a file to <paramref name="workbook"/>.
+		/// </summary>
+		internal void InitializeLoadedFormula(Workbook workbook)
+		{
+			SingleTargetFormula singleTargetFormula = this as SingleTargetFormula;
+
+			if (singleTargetFormula != null)
+				singleTargetFormula.InitializeLoadedFormula(workbook);
+			else
+				this.ReconnectReferences(workbook);
+		}
+
+		#endregion // Shifting and Regions
+
 		#region Connecting References
 
 		/// <summary>

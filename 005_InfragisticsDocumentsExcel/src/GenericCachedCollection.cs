@@ -112,20 +112,6 @@ namespace Infragistics.Documents.Excel
 			this.OnElementRemoved(element);
 		}
 
-		// Call before a stored element's data changes, so that it is found again under its new data.
-		internal void OnElementChanging(T element)
-		{
-			T existing;
-			if (this.elements.TryGetValue(element, out existing) && object.ReferenceEquals(existing, element))
-				this.elements.Remove(element);
-		}
-
-		internal void OnElementChanged(T element)
-		{
-			if (this.orderedElements.Contains(element) && !this.elements.ContainsKey(element))
-				this.elements.Add(element, element);
-		}
-
 		public bool Contains(T element)
 		{
 			T existing;

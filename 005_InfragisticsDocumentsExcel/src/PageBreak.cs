@@ -95,12 +95,6 @@ namespace Infragistics.Documents.Excel
 		{
 		}
 
-		/// <summary>The first row of the page after the break.</summary>
-		public int FirstRowOnPage
-		{
-			get { return this.Id; }
-		}
-
 		internal override bool IsHorizontal
 		{
 			get { return true; }
@@ -127,12 +121,6 @@ namespace Infragistics.Documents.Excel
 		internal VerticalPageBreak(int firstColumnOnPage, int? firstRow, int? lastRow)
 			: base(firstColumnOnPage, firstRow, lastRow)
 		{
-		}
-
-		/// <summary>The first column of the page after the break.</summary>
-		public int FirstColumnOnPage
-		{
-			get { return this.Id; }
 		}
 
 		internal override bool IsHorizontal

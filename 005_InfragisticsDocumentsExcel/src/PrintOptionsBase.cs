@@ -33,11 +33,6 @@ namespace Infragistics.Documents.Excel
 			get { return _sheet; }
 		}
 
-		internal bool IsOwnedByCustomView
-		{
-			get { return _isOwnedByCustomView; }
-		}
-
 		public bool AlignHeadersAndFootersWithMargins { get; set; }
 		public double BottomMargin { get; set; }
 		public bool DraftQuality { get; set; }

@@ -61,11 +61,6 @@ namespace Infragistics.Documents.Excel
 			return this.Find(a => a.IntersectsWithColumns((short)firstColumn, (short)lastColumn));
 		}
 
-		public Result GetItemsIntersectingWith(WorksheetRegionAddress address)
-		{
-			return this.Find(a => a.IntersectsWith(address));
-		}
-
 		private Result Find(Predicate<WorksheetRegionAddress> match)
 		{
 			List<TValue> found = null;

@@ -19,12 +19,6 @@ namespace Infragistics.Documents.Excel
 			set { _extent = value; }
 		}
 
-		internal int? VisibleExtent
-		{
-			get { return _visibleExtent; }
-			set { _visibleExtent = value; }
-		}
-
 		// Forgets the cached extents (only the one that counts hidden items when only visibility changed).
 		public void ResetExtentCache(bool onlyVisibilityChanged)
 		{

@@ -5,7 +5,6 @@ using Infragistics.Documents.Excel.FormulaUtilities;
 using Infragistics.Documents.Excel.CalcEngine;
 using Infragistics.Documents.Excel.FormulaUtilities.CalcEngine;
 using Infragistics.Documents.Excel.FormulaUtilities.Tokens;
-using Infragistics.Documents.Excel.FormulaUtilities.CalcEngine.Functions;
 
 namespace Infragistics.Documents.Excel
 {

@@ -725,15 +725,6 @@ namespace Infragistics.Documents.Excel
 			_openPassword = null;
 		}
 
-		/// <summary>Sets the password that protects the file against writing.</summary>
-		public void SetFileWriteProtectionPassword(string password, string protectedBy = null)
-		{
-			_fileWriteProtectionPassword = password;
-			this.PendingFileWriteProtectionValidationInfo = null;
-			if (protectedBy != null)
-				_fileWriteProtectedBy = protectedBy;
-		}
-
 		/// <summary>Recalculates every formula that is dirty.</summary>
 		public void Recalculate()
 		{
@@ -964,6 +955,55 @@ namespace Infragistics.Documents.Excel
 			}
 		}
 
+		// Cells of a worksheet have moved: each formula that refers to them is changed to refer to
+		// them where they are now. An array or shared formula is shifted once, not once per cell.
+		internal void OnCellsShifted(CellShiftOperation shiftOperation, ICellShiftOperationOverride operationOverride)
+		{
+			HashSet<Formula> shifted = new HashSet<Formula>(ReferenceEqualityComparer.Instance);
+			Action<IChartObject, object> ignoreUndoInfo = (chartObject, context) => { };
+
+			foreach (Sheet sheet in _sheets)
+			{
+				Worksheet worksheet = sheet as Worksheet;
+				if (worksheet == null)
+				{
+					WorksheetChart chart = ((Chartsheet)sheet).Chart;
+					if (chart != null)
+						((IChartObject)chart).OnShiftRegion(ignoreUndoInfo, shiftOperation, operationOverride);
+					continue;
+				}
+
+				foreach (WorksheetRow row in worksheet.Rows)
+				{
+					foreach (CellDataContext context in new List<CellDataContext>(row.GetCellsWithData(0, int.MaxValue, false)))
+					{
+						Formula formula = row.GetCellFormulaInternal(context.ColumnIndex);
+						if (formula != null && shifted.Add(formula))
+							formula.OnCellsShifted(worksheet, shiftOperation, ReferenceShiftType.MaintainReference);
+					}
+				}
+
+				foreach (WorksheetShape shape in worksheet.Shapes)
+				{
+					IChartObject chart = shape as IChartObject;
+					if (chart != null)
+						chart.OnShiftRegion(ignoreUndoInfo, shiftOperation, operationOverride);
+				}
+			}
+
+			foreach (NamedReferenceCollection names in new[] { _namedReferences, _hiddenNamedReferences })
+			{
+				if (names == null)
+					continue;
+				foreach (NamedReferenceBase name in names)
+				{
+					NamedReference namedReference = name as NamedReference;
+					if (namedReference != null && namedReference.FormulaInternal != null && shifted.Add(namedReference.FormulaInternal))
+						namedReference.FormulaInternal.OnCellsShifted(namedReference.Scope as Sheet ?? shiftOperation.Worksheet, shiftOperation, ReferenceShiftType.MaintainReference);
+				}
+			}
+		}
+
 		internal void OnVolatileFormulasDirtied()
 		{
 			if (_calculationMode == CalculationMode.Automatic && !this.AreCalculationsSuspended && !_isLoading)
@@ -1094,11 +1134,6 @@ namespace Infragistics.Documents.Excel
 					_additionalStructuredStorageFiles = new Dictionary<string, byte[]>();
 				_additionalStructuredStorageFiles[entryPath] = file.GetData();
 			}
-		}
-
-		internal Dictionary<string, byte[]> AdditionalStructuredStorageFiles
-		{
-			get { return _additionalStructuredStorageFiles; }
 		}
 
 		internal byte[] GetOpenPasswordUnicode()

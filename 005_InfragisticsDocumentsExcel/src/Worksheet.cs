@@ -1134,7 +1134,7 @@ namespace Infragistics.Documents.Excel
 			if (_sparklineGroups != null)
 				_sparklineGroups.OnShiftRegion(shiftOperation, operationOverride);
 
-			this.ShiftCellReferences(shiftOperation);
+			this.ShiftCellReferences(shiftOperation, operationOverride);
 			this.CleanCachedRegions();
 
 			return new WorksheetCellShiftResult(CellShiftResult.Success, null);
@@ -1177,12 +1177,16 @@ namespace Infragistics.Documents.Excel
 			}
 		}
 
-		// Updates the addresses of the cells' calculation references after a shift.
-		private void ShiftCellReferences(CellShiftOperation shiftOperation)
+		// Moves the references of the workbook's formulas (cells, names, charts) with the shifted
+		// cells, then has every formula calculated again.
+		private void ShiftCellReferences(CellShiftOperation shiftOperation, ICellShiftOperationOverride operationOverride)
 		{
 			Workbook workbook = this.Workbook;
-			if (workbook != null)
-				workbook.CalcEngine.DirtyAllFormulas();
+			if (workbook == null)
+				return;
+
+			workbook.OnCellsShifted(shiftOperation, operationOverride);
+			workbook.CalcEngine.DirtyAllFormulas();
 		}
 
 		// The columns of a column shift have moved: move the column blocks too.

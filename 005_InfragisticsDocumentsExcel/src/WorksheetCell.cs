@@ -93,12 +93,6 @@ namespace Infragistics.Documents.Excel
 			get { return _row.GetCellAssociatedMergedCellsRegionInternal(_columnIndex); }
 		}
 
-		/// <summary>The table the cell belongs to, or null.</summary>
-		public WorksheetTable AssociatedTable
-		{
-			get { return _row.GetCellAssociatedTableInternal(_columnIndex); }
-		}
-
 		#endregion // Properties
 
 		#region Methods

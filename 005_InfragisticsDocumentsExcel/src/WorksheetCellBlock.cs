@@ -56,11 +56,6 @@ namespace Infragistics.Documents.Excel
 
 		#region Properties
 
-		public short BlockIndex
-		{
-			get { return _blockIndex; }
-		}
-
 		public short FirstColumnIndex
 		{
 			get { return (short)(_blockIndex * BlockSize); }

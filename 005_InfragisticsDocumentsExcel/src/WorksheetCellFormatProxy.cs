@@ -95,12 +95,6 @@ namespace Infragistics.Documents.Excel
 				this.element = owningCollection.Add(this.element);
 		}
 
-		// Replaces all values of the format by those of the element.
-		internal void SetFormattingFromData(WorksheetCellFormatData data)
-		{
-			this.SetValue(CellFormatValue.FormatOptions, d => d.SetFormatting(data), CellFormatValueChangedOptions.DefaultBehavior, AllValuesMask);
-		}
-
 		private const CellFormatValue AllValuesMask = (CellFormatValue)0x7FFFFFFF;
 
 		internal void SetValue(CellFormatValue value, object newValue, CellFormatValueChangedOptions options = CellFormatValueChangedOptions.DefaultBehavior)

@@ -21,11 +21,6 @@ namespace Infragistics.Documents.Excel
 			set { this.TopRow.SetCellValue(this.FirstColumn, value); }
 		}
 
-		internal bool IsRemoved
-		{
-			get { return _isRemoved; }
-		}
-
 		internal void OnRemoved()
 		{
 			_isRemoved = true;

@@ -234,11 +234,6 @@ namespace Infragistics.Documents.Excel
 			return block;
 		}
 
-		internal IEnumerable<WorksheetCellBlock> CellBlocks
-		{
-			get { return _blocks.Values; }
-		}
-
 		// The cells with a value or a format of their own, in column order.
 		internal IEnumerable<CellDataContext> GetCellsWithData(int firstColumnIndex, int lastColumnIndex, bool includeFormattedCells)
 		{
@@ -464,11 +459,6 @@ namespace Infragistics.Documents.Excel
 				_calcReferences.Add(columnIndex, reference);
 			}
 			return reference;
-		}
-
-		internal IEnumerable<CellCalcReference> CalcReferences
-		{
-			get { return _calcReferences == null ? (IEnumerable<CellCalcReference>)Array.Empty<CellCalcReference>() : _calcReferences.Values; }
 		}
 
 		/// <summary>The text of the cell as it is displayed, formatted by its number format.</summary>

@@ -28,6 +28,7 @@ namespace Infragistics.Server.Tests
     {
         public readonly string DataDirectory = Path.Combine(Path.GetTempPath(), "srv_" + Guid.NewGuid().ToString("N"));
         public readonly HttpClient Client;
+        public readonly CloudServerStub.CloudServer SignIn;
         private readonly WebApplication app;
 
         public ServerFixture()
@@ -41,8 +42,9 @@ namespace Infragistics.Server.Tests
                 cmd.CommandText = "CREATE TABLE sales (Region TEXT, Amount REAL); INSERT INTO sales VALUES ('East', 10), ('West', 5), ('East', 2.5);";
                 cmd.ExecuteNonQuery();
             }
-            app = Program.Create(new[] { "--port", "0", "--data", DataDirectory,
-                "--OAuth:BOXPROVIDER:AuthUrl=http://127.0.0.1:1/authorize", "--OAuth:BOXPROVIDER:ClientId=client1" });
+            SignIn = new CloudServerStub.CloudServer(DataDirectory);
+            app = Program.Create(new[] { "--port", "0", "--data", DataDirectory, "--OAuth:BOXPROVIDER:AuthUrl=" + SignIn.BaseUrl + "/authorize",
+                "--OAuth:BOXPROVIDER:TokenUrl=" + SignIn.BaseUrl + "/token", "--OAuth:BOXPROVIDER:ClientId=client1", "--OAuth:BOXPROVIDER:ClientSecret=secret1" });
             app.StartAsync().Wait();
             Client = new HttpClient { BaseAddress = new Uri(app.Urls.First()) };
         }
@@ -64,6 +66,7 @@ namespace Infragistics.Server.Tests
         public void Dispose()
         {
             app.StopAsync().Wait();
+            SignIn.Dispose();
         }
     }
 
@@ -235,15 +238,27 @@ namespace Infragistics.Server.Tests
             Assert.Equal("bob", (string)server.Call("GetCredentialsInfo", new { CredentialsId = id })["Label"]);
             Assert.Contains(server.Call("QueryCredentials", new { IncludeUserPassword = true }), c => (string)c["Identifier"] == id);
             server.Call("AssociateCredentials", new { CredentialsId = id, DataSourceId = "__LOCAL" });
+        }
+
+        [Fact]
+        public void OAuthSignInSavesTheTokenAsCredentials()
+        {
             string url = (string)server.Call("GetOAuthAuthorizationUrl", new { ProviderKey = "BOXPROVIDER", RedirectUri = "http://127.0.0.1/done" });
-            Assert.StartsWith("http://127.0.0.1:1/authorize?", url);
             Assert.Contains("client_id=client1", url);
+            var browser = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false });
+            string finalUrl = browser.GetAsync(url).Result.Headers.Location.ToString();
+
+            string id = (string)server.Call("SaveOAuthCredentials", new { ProviderKey = "BOXPROVIDER", FinalUrl = finalUrl, RedirectUri = "http://127.0.0.1/done" });
+
+            Assert.Contains(server.Call("QueryCredentials", new { ProviderKey = "BOXPROVIDER", IncludeOAuth = true }), c => (string)c["Identifier"] == id);
+            Assert.Equal(1, server.SignIn.Grants["authorization_code"]);
         }
 
         [Fact]
         public void MetadataBrowsingListsTheDataFiles()
         {
             server.Call("AddDataSource", new { DataSource = LocalDs.ToJson() });
+            server.Call("AddDataSource", new { DataSource = CsvDs.ToJson() });
             JToken root = server.Call("GetRoot", new { DataSourceId = "__LOCAL" });
 
             JToken children = server.Call("GetChildren", new { DataSourceId = "__LOCAL", ParentItem = root });
@@ -251,6 +266,9 @@ namespace Infragistics.Server.Tests
             JToken csv = children.Single(c => (string)c["DisplayName"] == "sales.csv");
             Assert.Equal(ProviderKeys.CSVProviderKey, (string)csv["DataSource"]["Provider"]);
             Assert.True((bool)server.Call("GetProviderMetadata", new { ProviderKey = ProviderKeys.LocalFileProviderKey })["IsResourceBased"]);
+            JToken parameters = server.Call("GetMetadataParameters", new { DataSourceId = CsvDs.Id, DataSourceItem = csv["DataSourceItem"] });
+            Assert.Contains(parameters, p => (string)p["Name"] == "DateFormat");
+            server.Call("VerifyConnection", new { DataSource = LocalDs.ToJson() });
         }
     }
 }

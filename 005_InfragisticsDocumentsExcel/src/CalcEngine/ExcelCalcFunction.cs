@@ -714,6 +714,34 @@ namespace Infragistics.Documents.Excel.CalcEngine
 
 		#region Helper Properties
 
+		/// <summary>
+		/// The operator an operator function evaluates, which is also its slot in the function
+		/// factory's operator table.
+		/// </summary>
+		internal UltraCalcOperatorFunction Operator
+		{
+			get
+			{
+				if (this is UltraCalcFunctionPlus) return UltraCalcOperatorFunction.Plus;
+				if (this is UltraCalcFunctionMinus) return UltraCalcOperatorFunction.Minus;
+				if (this is UltraCalcFunctionMultiply) return UltraCalcOperatorFunction.Multiply;
+				if (this is UltraCalcFunctionDivide) return UltraCalcOperatorFunction.Divide;
+				if (this is UltraCalcFunctionEqual) return UltraCalcOperatorFunction.Equal;
+				if (this is UltraCalcFunctionNE) return UltraCalcOperatorFunction.NotEqual;
+				if (this is UltraCalcFunctionGE) return UltraCalcOperatorFunction.GreaterThanOrEqual;
+				if (this is UltraCalcFunctionGT) return UltraCalcOperatorFunction.GreaterThan;
+				if (this is UltraCalcFunctionLE) return UltraCalcOperatorFunction.LessThanOrEqual;
+				if (this is UltraCalcFunctionLT) return UltraCalcOperatorFunction.LessThan;
+				if (this is UltraCalcFunctionConcat) return UltraCalcOperatorFunction.Concat;
+				if (this is UltraCalcFunctionExpon) return UltraCalcOperatorFunction.Expon;
+				if (this is UltraCalcFunctionPercent) return UltraCalcOperatorFunction.Percent;
+				if (this is UltraCalcFunctionUnaryMinus) return UltraCalcOperatorFunction.UnaryMinus;
+				if (this is UltraCalcFunctionUnaryPlus) return UltraCalcOperatorFunction.UnaryPlus;
+
+				throw new InvalidOperationException();
+			}
+		}
+
 		internal virtual bool IsOperator
 		{
 			get

@@ -1,7 +1,6 @@
 namespace Infragistics.Documents.Excel.CalcEngine
 {
     using Infragistics.Documents.Excel.FormulaUtilities.CalcEngine;
-    using Infragistics.Documents.Excel.FormulaUtilities.ReferenceParsing;
 
     /// <summary>
     /// INDIRECT formula function, which turns reference text into a live reference.

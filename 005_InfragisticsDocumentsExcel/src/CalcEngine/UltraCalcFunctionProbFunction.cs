@@ -38,8 +38,8 @@ namespace Infragistics.Documents.Excel.CalcEngine
 			decimal total = 0;
 			decimal result = 0;
 
-			System.Collections.Generic.IEnumerator<ExcelCalcValue> valuesEnumerator = values.GetEnumerator( );
-			System.Collections.Generic.IEnumerator<ExcelCalcValue> probabilitiesEnumerator = probabilities.GetEnumerator( );
+			System.Collections.Generic.IEnumerator<ExcelCalcValue> valuesEnumerator = ((System.Collections.Generic.IEnumerable<ExcelCalcValue>)values).GetEnumerator( );
+			System.Collections.Generic.IEnumerator<ExcelCalcValue> probabilitiesEnumerator = ((System.Collections.Generic.IEnumerable<ExcelCalcValue>)probabilities).GetEnumerator( );
 			while ( valuesEnumerator.MoveNext( ) )
 			{
 				probabilitiesEnumerator.MoveNext( );

@@ -2,7 +2,6 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq; 
 using Infragistics.Documents.Excel.FormulaUtilities.CalcEngine; 
-using Infragistics.Documents.Excel.Serialization.OpenXml; 
 
 namespace Infragistics.Documents.Excel.CalcEngine 
 { 

@@ -1,6 +1,5 @@
 using System; 
 using Infragistics.Documents.Excel.FormulaUtilities.CalcEngine; 
-using Infragistics.Documents.Excel.Serialization.OpenXml; 
 
 namespace Infragistics.Documents.Excel.CalcEngine 
 { 

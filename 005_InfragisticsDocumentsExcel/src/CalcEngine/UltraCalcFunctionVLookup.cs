@@ -1,7 +1,6 @@
 using System; 
 using System.Linq; 
 using Infragistics.Documents.Excel.FormulaUtilities.CalcEngine; 
-using Infragistics.Documents.Excel.Serialization.OpenXml; 
 
 namespace Infragistics.Documents.Excel.CalcEngine 
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Collections.Generic;
-using Infragistics.Documents.Excel.Formulas.Calc;
 using Infragistics.Documents.Excel.Serialization;
 
 namespace Infragistics.Documents.Excel.CalcEngine

@@ -5,7 +5,6 @@ namespace Infragistics.Documents.Excel.FormulaUtilities
 	using System.Linq;
 	using System.Text;
 	using Infragistics.Documents.Excel.FormulaUtilities.Tokens;
-	using Infragistics.Documents.Excel.Util.Localize;
 	using Infragistics.Documents.Excel.Serialization;
 
 	/// <summary>

@@ -131,8 +131,16 @@ namespace Infragistics.ReportPlus.DataLayer
             return authInfoJson;
         }
 
+        /// <summary>
+        /// No credentials (none stored under the id) give no authentication info, which the
+        /// providers treat as anonymous access where they allow it.
+        /// </summary>
         public static AuthenticationInfo FromCredentials(Credential credentials)
         {
+            if (credentials == null)
+            {
+                return null;
+            }
             if (credentials is OAuthCredential)
             {
                 OAuthCredential cred = (OAuthCredential)credentials;

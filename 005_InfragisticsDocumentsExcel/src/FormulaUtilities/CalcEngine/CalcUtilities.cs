@@ -32,6 +32,49 @@ namespace Infragistics.Documents.Excel.FormulaUtilities.CalcEngine
 		}
 
 		/// <summary>
+		/// The reference written as <paramref name="text"/> (A1, Sheet2!B3:C4, a name), read from the
+		/// cell in <paramref name="row"/> and <paramref name="columnIndex"/>; #REF! when the text is
+		/// not a reference.
+		/// </summary>
+		public static IExcelCalcReference GetReference(string text, WorksheetRow row, short columnIndex, Worksheet worksheet, Workbook workbook)
+		{
+			CellReferenceMode mode = workbook == null ? CellReferenceMode.A1 : workbook.CellReferenceMode;
+			return GetReference(text, row, columnIndex, worksheet, workbook, mode);
+		}
+
+		public static IExcelCalcReference GetReference(string text, WorksheetRow row, short columnIndex, Worksheet worksheet, Workbook workbook, CellReferenceMode cellReferenceMode)
+		{
+			if (string.IsNullOrEmpty(text))
+				return ExcelReferenceError.Instance;
+
+			if (worksheet == null && row != null)
+				worksheet = row.Worksheet;
+
+			System.Globalization.CultureInfo culture = workbook == null ? System.Globalization.CultureInfo.CurrentCulture : workbook.CultureResolved;
+			Formula formula = Formula.CreateFormula(cellReferenceMode, FormulaType.Formula);
+
+			FormulaContext context = worksheet == null
+				? new FormulaContext(formula, cellReferenceMode, culture)
+				: new FormulaContext(worksheet, row == null ? -1 : row.Index, row == null ? -1 : columnIndex,
+					workbook == null ? WorkbookFormat.Excel2007 : workbook.CurrentFormat, formula, culture, cellReferenceMode);
+
+			FormulaParseException error;
+			Formula parsed = FormulaParser.ParseFormula("=" + text, formula, context, culture, null, out error);
+
+			if (parsed == null || parsed.PostfixTokenList.Length != 1)
+				return ExcelReferenceError.Instance;
+
+			ReferenceToken token = parsed.PostfixTokenList[0] as ReferenceToken;
+			if (token == null)
+				return ExcelReferenceError.Instance;
+
+			if (workbook != null)
+				parsed.ReconnectReferences(context);
+
+			return token.GetCalcValue(context) as IExcelCalcReference ?? ExcelReferenceError.Instance;
+		}
+
+		/// <summary>
 		/// The token class the result of a formula owned by <paramref name="targetReference"/> is
 		/// used in: a name's formula gives a reference, an array formula an array, any other a value.
 		/// </summary>

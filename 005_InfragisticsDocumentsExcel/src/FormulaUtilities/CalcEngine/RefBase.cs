@@ -641,7 +641,7 @@ namespace Infragistics.Documents.Excel.FormulaUtilities.CalcEngine
             // evaluate the formula, resolve the reference, and set its value
             if (canClearPreviouslyCalculatedValue &&
                 false == workbook.AreCalculationsSuspended &&
-                workbook.CalculationMode == CalculationMode.Auto)
+                workbook.CalculationMode == CalculationMode.Automatic)
             {
                 // The network is verified before evaluation so the formula is evaluated against an
                 // up-to-date dependency network.

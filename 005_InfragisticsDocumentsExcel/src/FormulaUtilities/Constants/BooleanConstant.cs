@@ -2,7 +2,6 @@ using System;
 using Infragistics.Documents.Excel.Serialization;
 
 
-using Infragistics.Documents.Excel.Files.Serialization.Excel.Biff;
 using Infragistics.Documents.Excel.FormulaUtilities;
 
 namespace Infragistics.Documents.Excel.FormulaUtilities.Constants

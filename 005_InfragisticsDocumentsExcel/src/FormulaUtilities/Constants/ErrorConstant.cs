@@ -1,7 +1,6 @@
 using Infragistics.Documents.Excel.Serialization;
 
 
-using Infragistics.Documents.Excel.Files.Serialization.Excel.Biff;
 using Infragistics.Documents.Excel.FormulaUtilities;
 
 namespace Infragistics.Documents.Excel.FormulaUtilities.Constants

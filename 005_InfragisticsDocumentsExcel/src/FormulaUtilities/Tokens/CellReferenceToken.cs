@@ -1,4 +1,3 @@
-using Infragistics.Documents.Excel.Util;
 using Infragistics.Documents.Excel.Serialization;
 
 

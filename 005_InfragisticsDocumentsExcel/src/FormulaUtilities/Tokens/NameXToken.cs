@@ -35,7 +35,7 @@ namespace Infragistics.Documents.Excel.FormulaUtilities.Tokens
                 }
                 else
                 {
-                    WorkbookReferenceBase workbookBase;
+                    ExternalWorkbookReference workbookBase;
                     // An external file name is looked up among the workbook's external workbooks;
                     // if it is not found, the reference stays null.
                     if (context.Workbook.ExternalWorkbooks != null && context.Workbook.ExternalWorkbooks.TryGetValue(workbookFileName, out workbookBase))

@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using Infragistics.Documents.Excel.Calculations;
 using Infragistics.Documents.Excel.Serialization;
 
 namespace Infragistics.Documents.Excel.FormulaUtilities.Tokens
