@@ -27,6 +27,7 @@ namespace Infragistics.Server
     {
         private readonly DataLayerContext context;
         private readonly InMemoryDataService inMemoryData = new InMemoryDataService();
+        private readonly InMemoryDataSourceItemCatalog dataSourceItems = new InMemoryDataSourceItemCatalog();
         private readonly IRevealBackend backend;
 
         public Backend(string dataDirectory, IOAuthSettingsRegistry oauthSettings)
@@ -41,7 +42,7 @@ namespace Infragistics.Server
             context.RegisterProvider(SQLiteProvider.CreateXmlaPretender(), new RVSQLiteDataSourceFactory());
             var credentials = new CredentialsManagerImpl(new InMemoryCredentialCatalog(), context.DateTime, oauthSettings, context.TaskExecutor);
             context.SecurityLayer = new DefaultSecurityLayerService(credentials);
-            backend = new RevealBackendImpl(editorSupport, new DataSourceManagerImpl(new InMemoryDataSourceCatalog()), credentials, context);
+            backend = new RevealBackendImpl(editorSupport, new DataSourceManagerImpl(new InMemoryDataSourceCatalog()), credentials, context, dataSourceItems);
         }
 
         public async Task Run(string operation, HttpContext http)
@@ -103,6 +104,12 @@ namespace Infragistics.Server
                 case "GetDeletionDependencies":
                     return Task.FromResult<object>(backend.GetDeletionDependencies(new Widget(Obj(json, "Widget")), Str(json, "Name"),
                         (DashboardElementType)Enum.Parse(typeof(DashboardElementType), Str(json, "Type"))));
+                // the host's own operations: an item offered for selection ({"DataSourceItem",
+                // "DataSource", "ResourceDataSource"}) and the data of the in-memory provider
+                case "AddDataSourceItem":
+                    BaseDataSourceItem item = DataSourceItem(json);
+                    dataSourceItems.Add(RVDataSourceFactory.CreateSdkDataSourceItem(item, DataSource(json), json.ContainsKey("ResourceDataSource") ? BaseDataSource.FromJson(Obj(json, "ResourceDataSource")) : null));
+                    return Task.FromResult<object>(null);
                 case "AddInMemoryDataset":
                     AddInMemoryDataset(json);
                     return Task.FromResult<object>(null);

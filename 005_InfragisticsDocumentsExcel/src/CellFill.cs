@@ -21,12 +21,6 @@ namespace Infragistics.Documents.Excel
 			return new CellFillPattern(new WorkbookColorInfo(color), WorkbookColorInfo.Automatic, FillPatternStyle.Solid);
 		}
 
-		/// <summary>Creates a fill of one color.</summary>
-		public static CellFill CreateSolidFill(WorkbookColorInfo colorInfo)
-		{
-			return new CellFillPattern(colorInfo, WorkbookColorInfo.Automatic, FillPatternStyle.Solid);
-		}
-
 		// The same fill with every color replaced by how it shows in the workbook.
 		internal abstract CellFill ToResolvedColorFill(Workbook workbook);
 	}

@@ -53,12 +53,6 @@ namespace Infragistics.Documents.Excel
 			get { return _backgroundColorInfo; }
 		}
 
-		/// <summary>The color of the pattern.</summary>
-		public WorkbookColorInfo PatternColorInfo
-		{
-			get { return _patternColorInfo; }
-		}
-
 		/// <summary>The pattern.</summary>
 		public FillPatternStyle PatternStyle
 		{

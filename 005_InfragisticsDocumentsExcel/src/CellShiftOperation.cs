@@ -52,11 +52,6 @@ namespace Infragistics.Documents.Excel
 			get { return _shiftType == CellShiftType.VerticalShift || _shiftType == CellShiftType.VerticalRotate; }
 		}
 
-		public bool IsUndo
-		{
-			get { return _isUndo; }
-		}
-
 		public int ShiftAmount
 		{
 			get { return _shiftAmount; }

@@ -1,7 +1,6 @@
 using System;
 using Infragistics.Documents.Excel.Charts;
 using Infragistics.Imaging;
-using Infragistics.Documents.Excel.Serialization.Excel97;
 using System.Drawing;
 
 namespace Infragistics.Documents.Excel

@@ -86,12 +86,6 @@ namespace Infragistics.Documents.Excel
 			this.SaveHiddenRowsAndColumns = value;
 		}
 
-		/// <summary>The display settings of the worksheet in the view.</summary>
-		public CustomViewDisplayOptions GetDisplayOptions(Worksheet worksheet)
-		{
-			return this.GetDisplayOptions(worksheet, true);
-		}
-
 		internal CustomViewDisplayOptions GetDisplayOptions(Worksheet worksheet, bool createIfNull)
 		{
 			return (CustomViewDisplayOptions)this.GetSheetDisplayOptions(worksheet, createIfNull);
@@ -107,12 +101,6 @@ namespace Infragistics.Documents.Excel
 				_displayOptions.Add(sheet, options);
 			}
 			return options;
-		}
-
-		/// <summary>The print settings of the worksheet in the view (null when the view doesn't keep them).</summary>
-		public PrintOptions GetPrintOptions(Worksheet worksheet)
-		{
-			return this.SavePrintOptions ? this.GetPrintOptions(worksheet, true) : null;
 		}
 
 		internal PrintOptions GetPrintOptions(Worksheet worksheet, bool createIfNull)
@@ -132,12 +120,6 @@ namespace Infragistics.Documents.Excel
 			return options;
 		}
 
-		/// <summary>The rows of the worksheet the view hides (null when the view doesn't keep them).</summary>
-		public HiddenRowCollection GetHiddenRows(Worksheet worksheet)
-		{
-			return this.SaveHiddenRowsAndColumns ? this.GetHiddenRows(worksheet, true) : null;
-		}
-
 		internal HiddenRowCollection GetHiddenRows(Worksheet worksheet, bool createIfNull)
 		{
 			HiddenRowCollection rows;
@@ -152,12 +134,6 @@ namespace Infragistics.Documents.Excel
 				_hiddenRows.Add(worksheet, rows);
 			}
 			return rows;
-		}
-
-		/// <summary>The columns of the worksheet the view hides (null when the view doesn't keep them).</summary>
-		public HiddenColumnCollection GetHiddenColumns(Worksheet worksheet)
-		{
-			return this.SaveHiddenRowsAndColumns ? this.GetHiddenColumns(worksheet, true) : null;
 		}
 
 		internal HiddenColumnCollection GetHiddenColumns(Worksheet worksheet, bool createIfNull)
@@ -185,37 +161,6 @@ namespace Infragistics.Documents.Excel
 				_filterSettings.Add(worksheet, settings);
 			}
 			return settings;
-		}
-
-		/// <summary>Applies the view to the workbook and its sheets.</summary>
-		public void Apply()
-		{
-			Workbook workbook = this.Workbook;
-			if (workbook == null)
-				throw new InvalidOperationException(Utilities.GetString("LE_InvalidOperationException_CustomViewRemoved"));
-
-			foreach (KeyValuePair<Sheet, DisplayOptionsBase> pair in _displayOptions)
-				pair.Key.DisplayOptionsInternal.InitializeFrom(pair.Value);
-
-			if (this.SavePrintOptions)
-			{
-				foreach (KeyValuePair<Sheet, PrintOptionsBase> pair in _printOptions)
-					pair.Key.PrintOptionsBase.InitializeFrom(pair.Value);
-			}
-
-			if (this.SaveHiddenRowsAndColumns)
-			{
-				foreach (KeyValuePair<Worksheet, HiddenColumnCollection> pair in _hiddenColumns)
-					pair.Key.Columns.InitializeFrom(pair.Value);
-
-				foreach (KeyValuePair<Worksheet, HiddenRowCollection> pair in _hiddenRows)
-				{
-					foreach (WorksheetRow row in pair.Key.Rows)
-						row.Hidden = pair.Value.Contains(row);
-					foreach (WorksheetRow row in pair.Value)
-						row.Hidden = true;
-				}
-			}
 		}
 
 		public override string ToString()

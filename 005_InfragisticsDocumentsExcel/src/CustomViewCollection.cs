@@ -55,21 +55,6 @@ namespace Infragistics.Documents.Excel
 			_views.Add(view);
 		}
 
-		public bool Remove(CustomView view)
-		{
-			return _views.Remove(view);
-		}
-
-		public void RemoveAt(int index)
-		{
-			_views.RemoveAt(index);
-		}
-
-		public void Clear()
-		{
-			_views.Clear();
-		}
-
 		public IEnumerator<CustomView> GetEnumerator()
 		{
 			return _views.GetEnumerator();

@@ -2,14 +2,8 @@ using System;
 using System.Collections.Generic;
 
 using Infragistics.Documents.Core;
-using Infragistics.Documents.Core.Text;
-using Infragistics.Documents.Core.Services;
-using Infragistics.Documents.Core.Shapes;
 
 using Infragistics.Documents.Excel.Serialization;
-using Infragistics.Documents.Excel.Serialization.Biff8;
-using Infragistics.Documents.Excel.Serialization.Biff8.Charts;
-using Infragistics.Documents.Excel.FileFormat;
 using Infragistics.Documents.Core.Packaging;
 
 namespace Infragistics.Documents.Excel

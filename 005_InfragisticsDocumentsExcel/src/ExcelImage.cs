@@ -3,7 +3,6 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using Infragistics.Documents.Excel.Serialization.BIFF8.EscherRecords;
 using Infragistics.Imaging;
-using Infragistics.Licensing;
 using System.Text;
 using System.Drawing;
 using Image = System.Drawing.Image;
@@ -14,7 +13,6 @@ using System.IO;
 using System.Runtime.CompilerServices;
 using System.Drawing.Imaging;
 using System.IO.Compression;
-using Infragistics.Documents.Excel.Serialization.OpenXml;
 using System.Runtime.Versioning;
 
 namespace Infragistics.Documents.Excel

@@ -33,12 +33,6 @@ namespace Infragistics.Documents.Excel
 			get { return _startIndex; }
 		}
 
-		/// <summary>The number of characters the font applies to (0 for the rest of the text).</summary>
-		public int Length
-		{
-			get { return _length; }
-		}
-
 		internal virtual bool AllowDefaultValues
 		{
 			get { return true; }

@@ -113,12 +113,6 @@ namespace Infragistics.Documents.Excel
 
 		#region Methods
 
-		/// <summary>The font of the characters from startIndex to the end.</summary>
-		public FormattedStringFont GetFont(int startIndex)
-		{
-			return this.GetFont(startIndex, 0);
-		}
-
 		/// <summary>The font of length characters from startIndex.</summary>
 		public FormattedStringFont GetFont(int startIndex, int length)
 		{
@@ -201,15 +195,6 @@ namespace Infragistics.Documents.Excel
 			}
 
 			StringElement.SetWorkbook(newWorkbook, this.owner, ref this.sharedStringTable, ref this.element);
-		}
-
-		/// <summary>A copy of the string with the same formatting and no owner.</summary>
-		public FormattedString Clone()
-		{
-			StringElement copy = (StringElement)this.element.Clone(this.Workbook);
-			if (!(copy is FormattedStringElement))
-				copy = new FormattedStringElement(copy.UnformattedString);
-			return new FormattedString(null, copy, this.useSharedStringTable, false);
 		}
 
 		public override string ToString()

@@ -75,12 +75,6 @@ namespace Infragistics.Documents.Excel
 		// The body properties of a loaded drawing, written back when the shape is saved.
 		internal object RoundTrip2007Properties { get; set; }
 
-		internal IFormattedTextOwner Owner
-		{
-			get { return _owner; }
-			set { _owner = value; }
-		}
-
 		internal Sheet Sheet
 		{
 			get { return _owner == null ? null : _owner.Sheet; }
@@ -115,22 +109,6 @@ namespace Infragistics.Documents.Excel
 
 		#region Methods
 
-		/// <summary>The font of the characters from startIndex to the end.</summary>
-		public FormattedTextFont GetFont(int startIndex)
-		{
-			return this.GetFont(startIndex, 0);
-		}
-
-		/// <summary>The font of length characters from startIndex.</summary>
-		public FormattedTextFont GetFont(int startIndex, int length)
-		{
-			if (startIndex < 0)
-				throw new ArgumentOutOfRangeException("startIndex");
-			if (length < 0)
-				throw new ArgumentOutOfRangeException("length");
-			return new FormattedTextFont(this, startIndex, length);
-		}
-
 		// The absolute index where the paragraph starts.
 		internal int GetParagraphStartIndex(FormattedTextParagraph paragraph)
 		{
@@ -148,22 +126,6 @@ namespace Infragistics.Documents.Excel
 		{
 			if (_owner != null)
 				_owner.OnUnformattedStringChanged(this);
-		}
-
-		/// <summary>A copy of the text with no owner.</summary>
-		public FormattedText Clone()
-		{
-			FormattedText clone = new FormattedText();
-			clone.VerticalAlignment = this.VerticalAlignment;
-			clone.RoundTrip2007Properties = this.RoundTrip2007Properties;
-			foreach (FormattedTextParagraph paragraph in _paragraphs)
-			{
-				FormattedTextParagraph copy = clone.Paragraphs.Add(paragraph.UnformattedString);
-				copy.Alignment = paragraph.Alignment;
-				foreach (FormattingRunBase run in paragraph.GetFormattingRuns(this.Workbook))
-					copy.AddFormattingRun((FormattedTextRun)run.Clone(this.Workbook, copy));
-			}
-			return clone;
 		}
 
 		public override string ToString()
@@ -240,18 +202,6 @@ namespace Infragistics.Documents.Excel
 			_paragraphs.Insert(index, paragraph);
 			_owner.OnUnformattedStringChanged();
 			return paragraph;
-		}
-
-		public void RemoveAt(int index)
-		{
-			_paragraphs.RemoveAt(index);
-			_owner.OnUnformattedStringChanged();
-		}
-
-		public void Clear()
-		{
-			_paragraphs.Clear();
-			_owner.OnUnformattedStringChanged();
 		}
 
 		public IEnumerator<FormattedTextParagraph> GetEnumerator()

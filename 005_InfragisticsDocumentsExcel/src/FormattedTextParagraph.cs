@@ -40,12 +40,6 @@ namespace Infragistics.Documents.Excel
 			get { return _owner.GetParagraphStartIndex(this); }
 		}
 
-		/// <summary>The font of the characters of the paragraph from startIndex (relative to the paragraph).</summary>
-		public FormattedTextFont GetFont(int startIndex, int length = 0)
-		{
-			return _owner.GetFont(this.StartIndex + startIndex, length == 0 ? Math.Max(1, _unformattedString.Length - startIndex) : length);
-		}
-
 		internal void AddFormattingRun(FormattedTextRun run)
 		{
 			run.Owner = this;

@@ -23,12 +23,6 @@ namespace Infragistics.Documents.Excel
 			this.workbook = workbook;
 		}
 
-		public GenericCachedCollection(T defaultElement, Workbook workbook)
-			: this(workbook)
-		{
-			this.DefaultElement = defaultElement;
-		}
-
 		public Workbook Workbook
 		{
 			get { return this.workbook; }
@@ -44,11 +38,6 @@ namespace Infragistics.Documents.Excel
 		{
 			get { return this.version; }
 			set { this.version = value; }
-		}
-
-		public T this[int index]
-		{
-			get { return this.orderedElements[index]; }
 		}
 
 		// The element owners use when nothing else is set; it is always in the collection.
@@ -125,11 +114,6 @@ namespace Infragistics.Documents.Excel
 			return existing;
 		}
 
-		public int IndexOf(T element)
-		{
-			return this.orderedElements.IndexOf(element);
-		}
-
 		// Index of the stored string equal to the one given, or -1.
 		internal int FindStringIndex(T element)
 		{
@@ -155,13 +139,6 @@ namespace Infragistics.Documents.Excel
 		internal void OnSaved()
 		{
 			this.savingIndexes = null;
-		}
-
-		public void Clear()
-		{
-			this.elements.Clear();
-			this.orderedElements.Clear();
-			this.defaultElement = null;
 		}
 
 		protected virtual void OnElementAdded(T element)

@@ -15,9 +15,5 @@ namespace Infragistics.Documents.Excel
 		{
 		}
 
-		public GenericCachedCollectionEx(T defaultElement, Workbook workbook)
-			: base(defaultElement, workbook)
-		{
-		}
 	}
 }

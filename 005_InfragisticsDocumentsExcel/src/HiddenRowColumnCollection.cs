@@ -21,11 +21,6 @@ namespace Infragistics.Documents.Excel
 			_worksheet = worksheet;
 		}
 
-		internal CustomView CustomView
-		{
-			get { return _customView; }
-		}
-
 		public Worksheet Worksheet
 		{
 			get { return _worksheet; }
@@ -34,11 +29,6 @@ namespace Infragistics.Documents.Excel
 		public int Count
 		{
 			get { return _items.Count; }
-		}
-
-		public T this[int index]
-		{
-			get { return _items[index]; }
 		}
 
 		public void Add(T item)
@@ -62,21 +52,6 @@ namespace Infragistics.Documents.Excel
 		{
 			for (int i = firstIndex; i <= lastIndex; i++)
 				this.Add(this.GetItem(i));
-		}
-
-		public bool Contains(T item)
-		{
-			return _items.Contains(item);
-		}
-
-		public bool Remove(T item)
-		{
-			return _items.Remove(item);
-		}
-
-		public void Clear()
-		{
-			_items.Clear();
 		}
 
 		internal abstract T GetItem(int index);

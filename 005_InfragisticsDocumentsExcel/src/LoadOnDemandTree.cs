@@ -33,11 +33,6 @@ namespace Infragistics.Documents.Excel
 			this.maxCount = maxCount;
 		}
 
-		public int MaxCount
-		{
-			get { return this.maxCount; }
-		}
-
 		public int ConvertItemIndexToTreeIndex(int itemIndex)
 		{
 			return itemIndex / NodeSize;
@@ -103,12 +98,6 @@ namespace Infragistics.Documents.Excel
 		public IEnumerable<BinaryTreeNode> GetNodesEnumerator()
 		{
 			return new List<BinaryTreeNode>(this.nodes.Values);
-		}
-
-		public void Clear()
-		{
-			this.nodes.Clear();
-			this.head = null;
 		}
 
 		public void Remove(int index)

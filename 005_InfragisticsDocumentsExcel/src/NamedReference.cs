@@ -27,15 +27,6 @@ namespace Infragistics.Documents.Excel
 
 		#region Properties
 
-		/// <summary>The formula of the name, as text.</summary>
-		public string Formula
-		{
-			get
-			{
-				return this.FormulaInternal == null ? null : this.FormulaInternal.ToString(this.Workbook == null ? CellReferenceMode.A1 : this.Workbook.CellReferenceMode, this.Culture);
-			}
-		}
-
 		// Set while a name is built, so that its formula is not yet entered into the calculations.
 		internal bool IsInitializing { get; set; }
 

@@ -81,25 +81,6 @@ namespace Infragistics.Documents.Excel
 			return true;
 		}
 
-		/// <summary>Removes the name at the index.</summary>
-		public void RemoveAt(int index)
-		{
-			this.Remove(_items[index]);
-		}
-
-		/// <summary>Removes every name.</summary>
-		public void Clear()
-		{
-			for (int i = _items.Count - 1; i >= 0; i--)
-				this.RemoveAt(i);
-		}
-
-		/// <summary>True when the name is in the collection.</summary>
-		public bool Contains(NamedReference reference)
-		{
-			return _items.Contains(reference);
-		}
-
 		/// <summary>The name of the workbook scope, or null.</summary>
 		public NamedReference Find(string name)
 		{
@@ -115,12 +96,6 @@ namespace Infragistics.Documents.Excel
 					return reference;
 			}
 			return null;
-		}
-
-		/// <summary>Every name of that name, whatever its scope.</summary>
-		public NamedReference[] FindAll(string name)
-		{
-			return _items.FindAll(r => string.Equals(r.Name, name, StringComparison.CurrentCultureIgnoreCase)).ToArray();
 		}
 
 		public IEnumerator<NamedReference> GetEnumerator()

@@ -78,11 +78,6 @@ namespace Infragistics.Documents.Excel
 	/// </summary>
 	public class HorizontalPageBreak : PageBreak
 	{
-		/// <summary>Creates a break before the row.</summary>
-		public HorizontalPageBreak(int firstRowOnPage)
-			: this(firstRowOnPage, null, null)
-		{
-		}
 
 		/// <summary>Creates a break before the row of the print area.</summary>
 		public HorizontalPageBreak(int firstRowOnPage, WorksheetRegion printArea)
@@ -106,11 +101,6 @@ namespace Infragistics.Documents.Excel
 	/// </summary>
 	public class VerticalPageBreak : PageBreak
 	{
-		/// <summary>Creates a break before the column.</summary>
-		public VerticalPageBreak(int firstColumnOnPage)
-			: this(firstColumnOnPage, null, null)
-		{
-		}
 
 		/// <summary>Creates a break before the column of the print area.</summary>
 		public VerticalPageBreak(int firstColumnOnPage, WorksheetRegion printArea)

@@ -45,16 +45,6 @@ namespace Infragistics.Documents.Excel
 				_breaks.Insert(index, pageBreak);
 		}
 
-		public bool Remove(T pageBreak)
-		{
-			return _breaks.Remove(pageBreak);
-		}
-
-		public void RemoveAt(int index)
-		{
-			_breaks.RemoveAt(index);
-		}
-
 		public void Clear()
 		{
 			_breaks.Clear();

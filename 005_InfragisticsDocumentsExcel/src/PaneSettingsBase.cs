@@ -47,10 +47,6 @@ namespace Infragistics.Documents.Excel
 			}
 		}
 
-		internal abstract bool HasHorizontalSplit { get; }
-
-		internal abstract bool HasVerticalSplit { get; }
-
 		/// <summary>Restores the default settings.</summary>
 		public void Reset()
 		{
@@ -62,6 +58,10 @@ namespace Infragistics.Documents.Excel
 			_firstColumnInRightPane = 0;
 			_firstRowInBottomPane = 0;
 		}
+
+		internal abstract bool HasHorizontalSplit { get; }
+
+		internal abstract bool HasVerticalSplit { get; }
 
 		internal virtual void InitializeFrom(PaneSettingsBase paneSettings)
 		{

@@ -248,11 +248,6 @@ namespace Infragistics.Documents.Excel
 			get { return _regions.Count; }
 		}
 
-		public WorksheetRegion this[int index]
-		{
-			get { return _regions[index]; }
-		}
-
 		/// <summary>Adds a region of the worksheet; overlapping regions are not allowed.</summary>
 		public void Add(WorksheetRegion region)
 		{
@@ -263,11 +258,6 @@ namespace Infragistics.Documents.Excel
 			if (_regions.Exists(r => r.IntersectsWith(region)))
 				throw new ArgumentException(Utilities.GetString("LE_ArgumentException_PrintAreaOverlap"), "region");
 			_regions.Add(region);
-		}
-
-		public bool Remove(WorksheetRegion region)
-		{
-			return _regions.Remove(region);
 		}
 
 		public void Clear()

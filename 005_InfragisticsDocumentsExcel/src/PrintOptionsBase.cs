@@ -105,12 +105,6 @@ namespace Infragistics.Documents.Excel
 
 		#region Methods
 
-		/// <summary>Restores the default settings.</summary>
-		public void Reset()
-		{
-			this.ResetCore();
-		}
-
 		protected virtual void ResetCore()
 		{
 			this.AlignHeadersAndFootersWithMargins = true;

@@ -17,11 +17,6 @@ namespace Infragistics.Documents.Excel
 			_worksheet = worksheet;
 		}
 
-		public int Count
-		{
-			get { return _items.Count; }
-		}
-
 		public void Add(WorksheetRegion region, TValue item)
 		{
 			this.Add(region.Address, item);
@@ -39,11 +34,6 @@ namespace Infragistics.Documents.Excel
 				return false;
 			_items.RemoveAt(index);
 			return true;
-		}
-
-		public void Clear()
-		{
-			_items.Clear();
 		}
 
 		public Result GetItemsContainingCell(int rowIndex, short columnIndex)

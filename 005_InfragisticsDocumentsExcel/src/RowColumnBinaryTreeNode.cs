@@ -13,12 +13,6 @@ namespace Infragistics.Documents.Excel
 		{
 		}
 
-		internal int? Extent
-		{
-			get { return _extent; }
-			set { _extent = value; }
-		}
-
 		// Forgets the cached extents (only the one that counts hidden items when only visibility changed).
 		public void ResetExtentCache(bool onlyVisibilityChanged)
 		{

@@ -64,11 +64,6 @@ namespace Infragistics.Documents.Excel
 			get { return _isValid; }
 		}
 
-		public string Format
-		{
-			get { return _format; }
-		}
-
 		public IValueFormatterSectionInfo GetSectionInfo(int index)
 		{
 			return index < _sections.Count ? _sections[index] : null;
@@ -336,6 +331,9 @@ namespace Infragistics.Documents.Excel
 						if (end < 0)
 							throw new FormatException();
 						this.ParseBracket(text.Substring(i + 1, end - i - 1));
+						// Minutes follow elapsed hours as they follow hours ("[h]:mm").
+						if (_tokens.Count > 0 && _tokens[_tokens.Count - 1].Kind == TokenKind.Date && _tokens[_tokens.Count - 1].Text.StartsWith("[h"))
+							afterHour = true;
 						i = end + 1;
 					}
 					else if (string.Compare(text, i, "General", 0, 7, StringComparison.OrdinalIgnoreCase) == 0)
@@ -424,6 +422,16 @@ namespace Infragistics.Documents.Excel
 
 				if (this.HasTextPlaceholder && !_tokens.Exists(t => t.Kind == TokenKind.Digits || t.Kind == TokenKind.Date || t.Kind == TokenKind.General))
 					this.Type = SectionType.Text;
+
+				// In a date a comma is shown as it is ("mmmm d, yyyy").
+				if (this.Type == SectionType.Date)
+				{
+					for (int t = 0; t < _tokens.Count; t++)
+					{
+						if (_tokens[t].Kind == TokenKind.Digits && _tokens[t].Text.Trim(',').Length == 0)
+							_tokens[t] = new Token(TokenKind.Literal, _tokens[t].Text);
+					}
+				}
 
 				// Commas right after the digits scale by thousands; others group thousands.
 				for (int t = 0; t < _tokens.Count; t++)
@@ -561,7 +569,11 @@ namespace Infragistics.Documents.Excel
 				}
 
 				// With a fraction the integer part is cut, not rounded: the fraction shows the rest.
-				double rounded = fractionIndex >= 0 ? Math.Abs(number) : Math.Round(Math.Abs(number), this.DecimalCount, MidpointRounding.AwayFromZero);
+				// Rounded as the 15 digits Excel shows (decimal): 1.005 gives 1.01, not the 1.00 of the
+				// 1.00499999... that is stored.
+				double rounded = fractionIndex >= 0 ? Math.Abs(number)
+					: Math.Abs(number) < 1e15 && this.DecimalCount <= 15 ? (double)Math.Round((decimal)Math.Abs(number), this.DecimalCount, MidpointRounding.AwayFromZero)
+					: Math.Round(Math.Abs(number), this.DecimalCount, MidpointRounding.AwayFromZero);
 				double integerPart = Math.Floor(rounded);
 				double fractionPart = rounded - integerPart;
 

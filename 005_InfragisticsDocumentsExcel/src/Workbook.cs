@@ -156,13 +156,6 @@ namespace Infragistics.Documents.Excel
 			get { return _currentFormat; }
 		}
 
-		/// <summary>The culture used to parse and display formulas and values; null uses the current culture.</summary>
-		public CultureInfo Culture
-		{
-			get { return _culture; }
-			set { _culture = value; }
-		}
-
 		internal CultureInfo CultureResolved
 		{
 			get { return _culture ?? CultureInfo.CurrentCulture; }
@@ -360,19 +353,6 @@ namespace Infragistics.Documents.Excel
 		{
 			get { return _fileWriteProtectedBy; }
 			internal set { _fileWriteProtectedBy = value; }
-		}
-
-		/// <summary>The DPI used for pixel conversions; empty uses the process DPI.</summary>
-		public SizeF ScreenDpi
-		{
-			get { return _screenDpi; }
-			set
-			{
-				if (_screenDpi == value)
-					return;
-				ValidateScreenDpi(value);
-				_screenDpi = value;
-			}
 		}
 
 		/// <summary>The number of rows of each worksheet in the current format.</summary>
@@ -603,13 +583,6 @@ namespace Infragistics.Documents.Excel
 
 		#region Public Methods
 
-		/// <summary>Loads a workbook from a file.</summary>
-		public static Workbook Load(string fileName, WorkbookLoadOptions loadOptions = null)
-		{
-			using (FileStream stream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read))
-				return Load(stream, loadOptions);
-		}
-
 		/// <summary>Loads a workbook from a stream holding an .xlsx or .xls file.</summary>
 		public static Workbook Load(Stream stream, WorkbookLoadOptions loadOptions = null)
 		{
@@ -731,14 +704,6 @@ namespace Infragistics.Documents.Excel
 			_calcEngine.Recalculate(true, false);
 		}
 
-		/// <summary>Recalculates formulas; all of them when <paramref name="includeNonDirtyFormulas"/> is true.</summary>
-		public void Recalculate(bool includeNonDirtyFormulas)
-		{
-			if (includeNonDirtyFormulas)
-				_calcEngine.DirtyAllFormulas();
-			this.Recalculate();
-		}
-
 		/// <summary>Stops automatic calculation until <see cref="ResumeCalculations"/> is called.</summary>
 		public void SuspendCalculations()
 		{
@@ -753,18 +718,6 @@ namespace Infragistics.Documents.Excel
 			_suspendCalculationsCount--;
 			if (_suspendCalculationsCount == 0 && _calculationMode == CalculationMode.Automatic)
 				this.Recalculate();
-		}
-
-		/// <summary>Protects the workbook structure and windows.</summary>
-		public void Protect(bool allowEditStructure = false, bool allowEditWindows = true)
-		{
-			_protection.Protect(null, allowEditStructure, allowEditWindows);
-		}
-
-		/// <summary>Removes the protection of the workbook.</summary>
-		public void Unprotect()
-		{
-			_protection.PasswordInfo.Unprotect();
 		}
 
 		/// <summary>The number of rows of a worksheet in the given format.</summary>

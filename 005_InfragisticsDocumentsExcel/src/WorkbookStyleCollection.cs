@@ -185,12 +185,6 @@ namespace Infragistics.Documents.Excel
 			return style;
 		}
 
-		/// <summary>Adds a style made from the format of a cell.</summary>
-		public WorkbookStyle AddUserDefinedStyle(string name)
-		{
-			return this.AddUserDefinedStyle(_normalStyle.StyleFormatInternal, name);
-		}
-
 		internal WorkbookStyle AddHiddenUserDefinedStyle(IWorksheetCellFormat styleFormat, string name)
 		{
 			WorkbookStyle style = new WorkbookUserDefinedStyle(_workbook, styleFormat, name);
@@ -289,16 +283,6 @@ namespace Infragistics.Documents.Excel
 		public void RemoveAt(int index)
 		{
 			this.Remove(_styles[index]);
-		}
-
-		/// <summary>Removes every style but Normal.</summary>
-		public void Clear()
-		{
-			for (int i = _styles.Count - 1; i >= 0; i--)
-			{
-				if (_styles[i] != _normalStyle)
-					this.Remove(_styles[i]);
-			}
 		}
 
 		public IEnumerator<WorkbookStyle> GetEnumerator()

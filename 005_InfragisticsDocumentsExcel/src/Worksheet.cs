@@ -339,13 +339,6 @@ namespace Infragistics.Documents.Excel
 			get { return this.WorksheetIndex; }
 		}
 
-		/// <summary>The background picture of the worksheet.</summary>
-		public Bitmap ImageBackground
-		{
-			get { return Utilities.InternalBitmapToPublicBitmap(_imageBackground); }
-			set { _imageBackground = Utilities.InternalBitmapFromPublicBitmap(value); }
-		}
-
 		#endregion // Public Properties
 
 		#region Internal Properties
@@ -1334,18 +1327,6 @@ namespace Infragistics.Documents.Excel
 		#endregion // ISortSettingsOwner
 
 		#region Protection
-
-		/// <summary>Protects the worksheet with no password.</summary>
-		public void Protect()
-		{
-			this.Protection.Protect(null);
-		}
-
-		/// <summary>Protects the worksheet with a password.</summary>
-		public void Protect(string password)
-		{
-			this.Protection.Protect(password);
-		}
 
 		#endregion // Protection
 	}

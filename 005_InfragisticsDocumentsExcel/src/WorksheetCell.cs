@@ -81,12 +81,6 @@ namespace Infragistics.Documents.Excel
 			set { _row.SetCellCommentInternal(_columnIndex, value); }
 		}
 
-		/// <summary>The formula of the cell, or null.</summary>
-		public Formula Formula
-		{
-			get { return _row.GetCellFormulaInternal(_columnIndex); }
-		}
-
 		/// <summary>The merged region the cell belongs to, or null.</summary>
 		public WorksheetMergedCellsRegion AssociatedMergedCellsRegion
 		{
@@ -103,12 +97,6 @@ namespace Infragistics.Documents.Excel
 			Workbook workbook = this.Worksheet.Workbook;
 			Formula parsed = Formula.Parse(formula, workbook.CellReferenceMode, FormulaType.Formula, workbook.CurrentFormat, workbook.CultureResolved, null);
 			parsed.ApplyTo(this);
-		}
-
-		/// <summary>The text of the cell as it is displayed.</summary>
-		public string GetText()
-		{
-			return _row.GetCellText(_columnIndex);
 		}
 
 		/// <summary>The text of the cell formatted by its number format.</summary>

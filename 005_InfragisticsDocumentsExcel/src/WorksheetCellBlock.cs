@@ -67,19 +67,6 @@ namespace Infragistics.Documents.Excel
 			get { return _formats; }
 		}
 
-		public bool IsEmpty
-		{
-			get
-			{
-				for (int i = 0; i < BlockSize; i++)
-				{
-					if (_values[i] != null || (_formats != null && _formats[i] != null))
-						return false;
-				}
-				return true;
-			}
-		}
-
 		#endregion // Properties
 
 		#region Values

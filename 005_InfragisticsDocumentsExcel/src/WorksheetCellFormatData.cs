@@ -404,7 +404,6 @@ namespace Infragistics.Documents.Excel
 		public ExcelDefaultableBoolean FontStrikeoutResolved { get { return (ExcelDefaultableBoolean)this.GetResolvedValue(CellFormatValue.FontStrikeout); } }
 		public FontSuperscriptSubscriptStyle FontSuperscriptSubscriptStyleResolved { get { return (FontSuperscriptSubscriptStyle)this.GetResolvedValue(CellFormatValue.FontSuperscriptSubscriptStyle); } }
 		public FontUnderlineStyle FontUnderlineStyleResolved { get { return (FontUnderlineStyle)this.GetResolvedValue(CellFormatValue.FontUnderlineStyle); } }
-		public string FormatStringResolved { get { return (string)this.GetResolvedValue(CellFormatValue.FormatString); } }
 		public ExcelDefaultableBoolean HiddenResolved { get { return (ExcelDefaultableBoolean)this.GetResolvedValue(CellFormatValue.Hidden); } }
 		public int IndentResolved { get { return (int)this.GetResolvedValue(CellFormatValue.Indent); } }
 		public ExcelDefaultableBoolean LockedResolved { get { return (ExcelDefaultableBoolean)this.GetResolvedValue(CellFormatValue.Locked); } }

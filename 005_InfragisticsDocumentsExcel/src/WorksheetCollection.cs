@@ -82,12 +82,6 @@ namespace Infragistics.Documents.Excel
 			return this.Find(name) != null;
 		}
 
-		/// <summary>True when the worksheet is in the collection.</summary>
-		public bool Contains(Worksheet worksheet)
-		{
-			return this.Items.Contains(worksheet);
-		}
-
 		/// <summary>The position of the worksheet, or -1.</summary>
 		public int IndexOf(Worksheet worksheet)
 		{
@@ -104,12 +98,6 @@ namespace Infragistics.Documents.Excel
 		public void RemoveAt(int index)
 		{
 			this.Remove(this[index]);
-		}
-
-		/// <summary>Removes every worksheet from the workbook.</summary>
-		public void Clear()
-		{
-			_workbook.Sheets.ClearWorksheets();
 		}
 
 		private Worksheet Find(string name)

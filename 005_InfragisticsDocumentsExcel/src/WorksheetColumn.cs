@@ -35,12 +35,6 @@ namespace Infragistics.Documents.Excel
 			}
 		}
 
-		/// <summary>True when the column has a format of its own.</summary>
-		public bool HasCellFormat
-		{
-			get { return !this.Block.CellFormat.IsEmpty; }
-		}
-
 		/// <summary>Whether the column is hidden.</summary>
 		public override bool Hidden
 		{
@@ -83,15 +77,6 @@ namespace Infragistics.Documents.Excel
 				block.IsCustomWidth = value >= 0;
 				this.OnAfterColumnChange();
 			}
-		}
-
-		/// <summary>The width in the unit given; the default width when the column has none.</summary>
-		public double GetWidth(WorksheetColumnWidthUnit units)
-		{
-			int width = this.Width;
-			if (width < 0)
-				width = this.Worksheet.DefaultColumnWidth;
-			return this.Worksheet.ConvertFromCharacter256thsIntHorizontal(width, units, false);
 		}
 
 		/// <summary>Sets the width in the unit given.</summary>

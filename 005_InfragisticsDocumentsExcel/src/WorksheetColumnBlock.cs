@@ -56,11 +56,6 @@ namespace Infragistics.Documents.Excel
 				object.ReferenceEquals(other.CellFormat, this.CellFormat);
 		}
 
-		public bool Contains(int columnIndex)
-		{
-			return this.FirstColumnIndex <= columnIndex && columnIndex <= this.LastColumnIndex;
-		}
-
 		public void VerifyFormatLimits(FormatLimitErrors limitErrors, WorkbookFormat testFormat)
 		{
 			if (this.OutlineLevel > RowColumnBase.MaxOutlineLevel)

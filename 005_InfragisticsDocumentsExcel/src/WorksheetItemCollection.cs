@@ -45,11 +45,6 @@ namespace Infragistics.Documents.Excel
 		// The index of the last item read from a file.
 		internal int LastLoadedIndex { get; set; } = -1;
 
-		internal LoadOnDemandTree<T> Items
-		{
-			get { return _items; }
-		}
-
 		#endregion // Properties
 
 		#region Methods

@@ -14,13 +14,6 @@ namespace Infragistics.Documents.Excel
 		{
 		}
 
-		/// <summary>The value of the merged cell (its top left cell).</summary>
-		public new object Value
-		{
-			get { return this.TopRow.GetCellValue(this.FirstColumn); }
-			set { this.TopRow.SetCellValue(this.FirstColumn, value); }
-		}
-
 		internal void OnRemoved()
 		{
 			_isRemoved = true;

@@ -22,11 +22,6 @@ namespace Infragistics.Documents.Excel
 			get { return _regions.Count; }
 		}
 
-		public WorksheetMergedCellsRegion this[int index]
-		{
-			get { return _regions[index]; }
-		}
-
 		/// <summary>Merges the cells of the rectangle; the cells other than the top left one are cleared.</summary>
 		public WorksheetMergedCellsRegion Add(int firstRow, int firstColumn, int lastRow, int lastColumn)
 		{
@@ -81,17 +76,6 @@ namespace Infragistics.Documents.Excel
 		public void RemoveAt(int index)
 		{
 			this.Remove(_regions[index]);
-		}
-
-		public void Clear()
-		{
-			for (int i = _regions.Count - 1; i >= 0; i--)
-				this.RemoveAt(i);
-		}
-
-		public bool Contains(WorksheetMergedCellsRegion region)
-		{
-			return _regions.Contains(region);
 		}
 
 		// The merged region holding the cell, or null.

@@ -24,12 +24,6 @@ namespace Infragistics.Documents.Excel
 
 		#region Constructors
 
-		/// <summary>Creates a region of the worksheet.</summary>
-		public WorksheetRegion(Worksheet worksheet, int firstRow, int firstColumn, int lastRow, int lastColumn)
-			: this(worksheet, firstRow, firstColumn, lastRow, lastColumn, true)
-		{
-		}
-
 		internal WorksheetRegion(Worksheet worksheet, int firstRow, int firstColumn, int lastRow, int lastColumn, bool verify)
 		{
 			if (verify)
@@ -139,32 +133,9 @@ namespace Infragistics.Documents.Excel
 			}
 		}
 
-		/// <summary>The value of the top left cell; setting it sets every cell of the region.</summary>
-		public object Value
-		{
-			get { return this.TopRow.GetCellValue(_firstColumn); }
-			set
-			{
-				for (int r = _firstRow; r <= _lastRow; r++)
-				{
-					WorksheetRow row = _worksheet.Rows[r];
-					for (int c = _firstColumn; c <= _lastColumn; c++)
-						row.SetCellValue(c, value);
-				}
-			}
-		}
-
 		#endregion // Properties
 
 		#region Methods
-
-		/// <summary>Puts the formula into every cell of the region, shifted for each cell like a fill.</summary>
-		public void ApplyFormula(string formula)
-		{
-			Workbook workbook = _worksheet.Workbook;
-			Formula parsed = Formula.Parse(formula, workbook.CellReferenceMode, FormulaType.Formula, workbook.CurrentFormat, workbook.CultureResolved, null);
-			parsed.ApplyTo(this);
-		}
 
 		// Moves the region (when cells are shifted).
 		internal void SetAddress(int firstRow, short firstColumn, int lastRow, short lastColumn)
@@ -184,11 +155,6 @@ namespace Infragistics.Documents.Excel
 		internal bool Contains(int rowIndex, int columnIndex)
 		{
 			return _firstRow <= rowIndex && rowIndex <= _lastRow && _firstColumn <= columnIndex && columnIndex <= _lastColumn;
-		}
-
-		internal bool Contains(WorksheetRegion region)
-		{
-			return region.Worksheet == _worksheet && this.Address.Contains(region.Address);
 		}
 
 		internal bool IntersectsWith(WorksheetRegion region)

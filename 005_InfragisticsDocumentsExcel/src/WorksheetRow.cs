@@ -321,11 +321,6 @@ namespace Infragistics.Documents.Excel
 			return block == null ? null : block.GetCellValueRaw(this, columnIndex, null);
 		}
 
-		internal object GetCellValueRaw(int columnIndex)
-		{
-			return this.GetCellValueRaw((short)columnIndex);
-		}
-
 		// The value of a cell without calculating formulas; strings as text.
 		internal object GetCellValueInternal(short columnIndex)
 		{
@@ -546,11 +541,6 @@ namespace Infragistics.Documents.Excel
 			if (old != null)
 				formats.Remove(old);
 			block.SetFormat(columnIndex, format == null ? null : formats.Add(format));
-		}
-
-		internal WorksheetCellFormatData GetCellFormatElementReadOnly(short columnIndex)
-		{
-			return this.GetResolvedCellFormat(columnIndex);
 		}
 
 		#endregion // Formats

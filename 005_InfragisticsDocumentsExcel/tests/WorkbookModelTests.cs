@@ -27,6 +27,9 @@ namespace Infragistics.Documents.Excel.Tests
 		[InlineData(1.5, "# ?/?", "1 1/2")]
 		[InlineData(12345.678, "0.00E+00", "1.23E+04")]
 		[InlineData(43101.75, "yyyy-mm-dd hh:mm", "2018-01-01 18:00")]
+		[InlineData(1.005, "0.00", "1.01")]
+		[InlineData(45356.0, "mmmm d, yyyy", "March 5, 2024")]
+		[InlineData(1.5, "[h]:mm", "36:00")]
 		public void CellTextFollowsNumberFormat(double value, string format, string expected)
 		{
 			Workbook workbook = new Workbook(WorkbookFormat.Excel2007);

@@ -181,7 +181,7 @@ namespace Infragistics.Server.Tests
         }
 
         [Fact]
-        public void FieldValuesAndCreatedWidgetComeFromTheFile()
+        public void FieldFilterValuesAndCreatedWidgetComeFromTheFile()
         {
             server.Call("AddDataSource", new { DataSource = LocalDs.ToJson() });
             server.Call("AddDataSource", new { DataSource = CsvDs.ToJson() });
@@ -190,7 +190,15 @@ namespace Infragistics.Server.Tests
             JToken values = server.Call("GetWidgetFieldValues", new WidgetFieldDataRequest(SumByRegion(CsvItem()), context, "Region").ToJson());
             JToken widget = server.Call("CreateWidget", new CreateWidgetRequest(new RequestContext(new List<BaseDataSource> { CsvDs, LocalDs }), CsvItem()).ToJson());
 
+            Widget regionWidget = SumByRegion(CsvItem());
+            JToken quickFilter = server.Call("GetQuickFilterData", new QuickFilterDataRequest(regionWidget, new QuickFilter { FieldName = "Region" }, context).ToJson());
+            var globalFilter = new TabularGlobalFilter { Id = "g1", Title = "Region", DataSpec = (TabularDataSpec)regionWidget.DataSpec, SelectedFieldName = "Region" };
+            JToken globalValues = server.Call("GetGlobalFilterData", new GlobalFilterDataRequest(globalFilter,
+                new GlobalFilterContext { DataSources = new List<BaseDataSource> { CsvDs, LocalDs }, GlobalFilters = new List<GlobalFilter>() }).ToJson());
+
             Assert.Equal(new[] { "East", "West" }, values["Values"].Select(v => (string)v["Value"]));
+            Assert.Equal(new[] { "East", "West" }, quickFilter["Values"].Select(v => (string)v["Value"]));
+            Assert.Equal(new[] { "East", "West" }, globalValues["Values"].Select(v => (string)v["Label"]));
             Assert.Equal(new[] { "Region", "Amount" }, widget["DataSpec"]["Fields"].Select(f => (string)f["FieldName"]));
         }
 
@@ -222,12 +230,14 @@ namespace Infragistics.Server.Tests
         }
 
         [Fact]
-        public void DataSourcesAreAddedListedAndDescribed()
+        public void DataSourcesAndItemsAreAddedListedAndDescribed()
         {
             Assert.Equal("__LOCAL", (string)server.Call("AddDataSource", new { DataSource = LocalDs.ToJson() }));
 
             Assert.Contains(server.Call("GetDataSourcesAvailableForSelection", null), ds => (string)ds["Id"] == "__LOCAL");
             Assert.Equal("Files", (string)server.Call("GetDataSourceInfo", new { DataSourceId = "__LOCAL" })["Title"]);
+            server.Call("AddDataSourceItem", new { DataSourceItem = CsvItem().ToJson(), DataSource = CsvDs.ToJson(), ResourceDataSource = LocalDs.ToJson() });
+            Assert.Contains(server.Call("GetDataSourceItemsAvailableForSelection", null), i => (string)i["DataSource"]["ProviderType"] == ProviderKeys.CSVProviderKey);
         }
 
         [Fact]

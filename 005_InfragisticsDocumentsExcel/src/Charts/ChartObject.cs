@@ -88,6 +88,17 @@ namespace Infragistics.Documents.Excel.Charts
 		#endregion  // SetEnumProperty
 
 		#region SetProperty
+		// Most setters have no context; they call these forms.
+		internal void SetEnumProperty<T>( int propId, ref T existingValue, T newValue ) where T : struct
+		{
+			this.SetEnumProperty<object, T>( null, propId, ref existingValue, newValue );
+		}
+
+		internal void SetProperty<T>( int propId, ref T existingValue, T newValue, Action<T> validate = null )
+		{
+			this.SetProperty<object, T>( null, propId, ref existingValue, newValue, validate );
+		}
+
 		internal void SetProperty<TContext, T>( TContext context, int propId, ref T existingValue, T newValue, 
 			Action<T> validate = null )
 		{

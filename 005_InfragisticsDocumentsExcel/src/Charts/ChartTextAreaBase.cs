@@ -4,25 +4,14 @@ using System.Linq;
 using Infragistics.Documents;
 using Infragistics.Documents.Excel;
 using Infragistics.Documents.Excel.Serialization;
-using Infragistics.Documents.Serialization;
 using Infragistics.Documents.Excel.Filtering;
-using Infragistics.Documents.Excel.Serialization.OOXML;
-using Infragistics.Documents.Excel.Serialization.OOXML.StaticResources;
-using Infragistics.Documents.Excel.Serialization.OOXML.CompoundFile;
-using Infragistics.Documents.Excel.Comparison;
-using Infragistics.Documents.Excel.Serialization.OOXML.ConditionalFormatting;
-using Infragistics.Documents.Excel.Serialization.OOXML.Drawing;
 
 using Infragistics.Documents.Excel;
 using Infragistics.Documents.Excel.CalcEngine;
-using Infragistics.Documents.Excel.CalcEngine.Functions;
 using Infragistics.Documents.Excel.FormulaUtilities.CalcEngine;
 using Infragistics.Shared;
-using Infragistics.Documents.Excel.Serialization.Excel2007.RichDataTypes;
 using System.Drawing;
 using Infragistics.Documents.Excel.ConditionalFormatting;
-using Infragistics.Documents.Excel.Serialization.CompoundStorage;
-using Infragistics.Documents.Excel.Shapes;
 
 namespace Infragistics.Documents.Excel.Charts
 {

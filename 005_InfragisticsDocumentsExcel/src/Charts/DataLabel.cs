@@ -7,9 +7,7 @@ using Infragistics.Documents.Excel.Charts;
 
 using Infragistics.Shared;
 using System.Drawing.Drawing2D;
-using Infragistics.Documents.Excel.CalcEngine.Functions;
 using Infragistics.Documents.Excel.ConditionalFormatting;
-using Infragistics.Documents.Excel.Serialization.CompoundStorage;
 using Infragistics.Documents.Excel.Serialization;
 
 namespace Infragistics.Documents.Excel.Charts

@@ -2,9 +2,6 @@ using System;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using FileFormatException = Infragistics.Documents.Excel.FileFormat.FileFormatException;
-using Infragistics.Documents.Excel.Serialization.OfficeOpenXml.Charts;
-using Infragistics.Documents.Excel.Serialization.OfficeOpenXml;
-using Infragistics.Documents.Excel.Serialization.Xls.Charts;
 
 namespace Infragistics.Documents.Excel.Charts
 {

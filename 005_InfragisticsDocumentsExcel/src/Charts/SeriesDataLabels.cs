@@ -6,10 +6,7 @@ using Infragistics.Documents.Excel.FormulaUtilities.CalcEngine;
 using Infragistics.Documents.Excel.Charts;
 
 using Infragistics.Shared;
-using Infragistics.Documents.Excel.CalcEngine.Functions;
 using Infragistics.Documents.Excel.ConditionalFormatting;
-using Infragistics.Documents.Excel.Serialization.CompoundStorage;
-using Infragistics.Extensions;
 
 namespace Infragistics.Documents.Excel.Charts
 {

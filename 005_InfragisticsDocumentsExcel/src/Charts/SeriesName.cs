@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Infragistics.Documents.Excel.CalcEngine;
 using Infragistics.Documents.Excel.FormulaUtilities;
-using Infragistics.Documents.Excel.Serialization.OOXML;
 using Infragistics.Documents.Excel.Serialization;
 using Infragistics.Documents.Excel;
 using Infragistics.Documents.Excel.FormulaUtilities.CalcEngine;

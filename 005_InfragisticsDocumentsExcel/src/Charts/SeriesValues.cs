@@ -9,7 +9,6 @@ using Infragistics.Documents.Excel.CalcEngine;
 using Infragistics.Documents.Excel.ConditionalFormatting;
 using Infragistics.Documents.Excel.FormulaUtilities.CalcEngine;
 using Infragistics.Documents.Excel.FormulaUtilities.Tokens;
-using Infragistics.Documents.Excel.FormulaUtilities.Parse;
 
 namespace Infragistics.Documents.Excel.Charts
 {

@@ -1,4 +1,3 @@
-using Infragistics.Documents.Excel.Serialization.BIFF8.Records;
 
 namespace Infragistics.Documents.Excel.Filtering;
 

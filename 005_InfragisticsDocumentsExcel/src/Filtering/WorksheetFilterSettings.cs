@@ -919,7 +919,7 @@ namespace Infragistics.Documents.Excel.Filtering
 
             // The filters are copied to a list so that the worksheet works on a snapshot, even if
             // the filter collection changes while filtering runs.
-            List<IFilterable> filters = new List<IFilterable>( this._filters.Values );
+            List<WorksheetColumnFilter> filters = new List<WorksheetColumnFilter>( this._filters.Values );
 
             // the filters are applied from the SortSettings column range which is smaller
             this._owner.ReapplyFilters( this._regionAddress.Value.FirstRowIndex + 1, this._regionAddress.Value.LastRowIndex, filters );
@@ -970,7 +970,7 @@ namespace Infragistics.Documents.Excel.Filtering
 
         public void SetRegion( string address, CellReferenceMode cellReferenceMode )
         {
-            this.SetRegionInternal( _owner.GetRegion( address, cellReferenceMode, null ) );
+            this.SetRegionInternal( _owner.GetRegion( address, cellReferenceMode ) );
         }
         #endregion Public Methods
 

@@ -108,7 +108,7 @@ namespace Infragistics.Documents.Excel.Sorting
 		/// </remarks>
 		public void SetRegion(string address, CellReferenceMode cellReferenceMode)
 		{
-			this.SetRegionInternal(_owner.GetRegion(address, cellReferenceMode, null));
+			this.SetRegionInternal(_owner.GetRegion(address, cellReferenceMode));
 		}
 		#endregion //SetRegion
 

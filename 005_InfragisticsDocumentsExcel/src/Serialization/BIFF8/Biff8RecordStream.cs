@@ -8,7 +8,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8
 	/// <summary>
 	/// Reads or writes one BIFF8 record, with its CONTINUE records, over the workbook stream.
 	/// </summary>
-	internal class Biff8RecordStream : BiffRecordStream
+	internal partial class Biff8RecordStream : BiffRecordStream
 	{
 		#region Member Variables
 

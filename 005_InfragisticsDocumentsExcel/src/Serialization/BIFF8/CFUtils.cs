@@ -1,5 +1,4 @@
 using System.Diagnostics.CodeAnalysis;
-using Infragistics.Documents.Excel.Formulas.Serialization.BIFF8;
 
 namespace Infragistics.Documents.Excel.Serialization.BIFF8
 {

@@ -1,9 +1,5 @@
 using System.Drawing;
-using Infragistics.Documents.Excel.Serialization.IO;
-using Infragistics.Documents.Excel.Serialization.BIFF8.Exceptions;
 using Infragistics.Shared;
-using Infragistics.Documents.Excel.Serialization.Utilities;
-using Infragistics.Documents.Excel.Serialization.BIFF8.FixedRecords;
 namespace Infragistics.Documents.Excel.Serialization.BIFF8
 {
 	#region XFExtGradientInfo

@@ -3,20 +3,11 @@ using System.Collections.Generic;
 
 using Infragistics.Documents.Excel.Serialization.XLSX;
 using Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart;
-using Infragistics.Documents.Excel.Serialization.XLSX.DML.Shape;
 using Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers;
-using Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers.XLSchart;
-using Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers.DML.Picture;
 using Infragistics.Documents.OfficeOpenXml.Core;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
-using Infragistics.Documents.OfficeOpenXml.Core.PartManagers.DiagramData;
 using Infragistics.Documents.Excel.Serialization.XLSX.DML;
-using Infragistics.Documents.Excel.Serialization.XLSX.XLSchart;
-using Infragistics.Documents.Excel.Serialization.XLSX.TypedXML;
-using Infragistics.Documents.Excel.Serialization.XLSX.DML.Picture;
-using Infragistics.Documents.Excel.Serialization.XLSX.DML.Diagram;
 using System.Security;
-using Infragistics.Documents.OfficeOpenXml.Core.PartManagers.CustomXML;
 
 namespace Infragistics.Documents.Excel.Serialization.Excel2007
 {

@@ -5,9 +5,6 @@ using Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
 using Infragistics.Documents.OfficeOpenXml.Core;
 using Infragistics.Documents.Excel.Serialization.XLSX;
-using Infragistics.Documents.OfficeOpenXml.Serialization;
-using Infragistics.Documents.OfficeOpenXml.Utilities;
-using Infragistics.Documents.Excel.ChartML.Model;
 
 namespace Infragistics.Documents.Excel.Serialization.Excel2007
 {

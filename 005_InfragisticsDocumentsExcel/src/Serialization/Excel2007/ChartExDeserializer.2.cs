@@ -5,7 +5,6 @@
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
 using Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers;
 using Infragistics.Documents.Excel.Charts;
-using Infragistics.Documents.Excel.Charts.Extended;
 
 #endregion //Using directives
 namespace Infragistics.Documents.Excel.Serialization.Excel2007

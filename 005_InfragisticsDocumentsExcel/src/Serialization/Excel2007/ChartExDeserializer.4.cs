@@ -1,5 +1,4 @@
 using Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers;
-using Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers.Cache;
 using Infragistics.Documents.Excel.Serialization.XLSX.DML;
 using Infragistics.Documents.Excel.Serialization.XLSX.DML.ChartEx;
 

@@ -14,9 +14,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
     using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
 
 	using Infragistics.Documents.Excel.Serialization.XLSX;
-	using Infragistics.Documents.Excel.Serialization.XLSX.ChartEx;
 	using Infragistics.Documents.Excel.Serialization.XLSX.DML;
-	using Infragistics.Documents.Excel.Serialization.XLSX.PartManagers;
     using Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers;
 
     /// <summary>
@@ -26,7 +24,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
     {
 		#region Load - Public Methods
 
-        #region XLSX.DML
+        #region global::Infragistics.Documents.Excel.Serialization.XLSX.DML
 
         #region Load (CT_SRgbColor)		
 
@@ -618,7 +616,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 
 		#endregion Load (SatOff)
 
-		#endregion XLSX.DML
+		#endregion global::Infragistics.Documents.Excel.Serialization.XLSX.DML
 
 		#endregion Load - Public Methods
 	}

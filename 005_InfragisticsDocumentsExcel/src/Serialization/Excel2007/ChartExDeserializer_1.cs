@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using Infragistics.Documents.Excel;
 using Infragistics.Documents.OfficeOpenXml.Core;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
-using Infragistics.Documents.OfficeOpenXml.Core.ChartML;
 using Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers;
 using Infragistics.Documents.Excel.Serialization.XLSX;
-using Infragistics.Documents.Excel.Serialization.XLSX.NamespaceManager;
-using Infragistics.Documents.Excel.Serialization.XLSX.CS;
 using Infragistics.Documents.Excel.Serialization.XLSX.DML;
 namespace Infragistics.Documents.Excel.Serialization.Excel2007
 {

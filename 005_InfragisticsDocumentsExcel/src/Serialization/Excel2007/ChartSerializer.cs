@@ -457,7 +457,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 
             // The axis id is the value that crossAx and the chart groups' axId lists refer to, so
             // it must match across all of them.
-            axShared.AxId = new XLSX.CT_UnsignedInt { Val = (uint)igAxis.AxisID };
+            axShared.AxId = new global::Infragistics.Documents.Excel.Serialization.XLSX.CT_UnsignedInt { Val = (uint)igAxis.AxisID };
             // Don't add a CT_AxPos element if the type is SeriesAxis... Excel will not
             // accept it written with this element, and it ignores it when it's not there
             if ( igAxis.Type != ChartNamespace.AxisType.SeriesAxis )
@@ -510,7 +510,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             // shape properties, and explicit tick lines then replace the line.
             axShared.SpPr = new CT_ShapeProperties_DML( );
             axShared.SpPr.Group2.NoFill = new Documents.OfficeOpenXml.Core.CT_NoFillProperties( );
-            axShared.SpPr.Ln = new XLSX.DML.CT_LineProperties_DML( )
+            axShared.SpPr.Ln = new global::Infragistics.Documents.Excel.Serialization.XLSX.DML.CT_LineProperties_DML( )
             {
                 W = null,
                 WidthInEMUs = Utilities.PointsToEMU( 0.75 )
@@ -550,9 +550,9 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             // Max and min are written only when set manually. Omitting them lets the consumer
             // auto-scale.
             if (!igAxis.MaximumScaleIsAuto)
-                axShared.Scaling.Max = new XLSX.CT_Double { Val = igAxis.MaximumScaleResolved };
+                axShared.Scaling.Max = new global::Infragistics.Documents.Excel.Serialization.XLSX.CT_Double { Val = igAxis.MaximumScaleResolved };
             if (!igAxis.MinimumScaleIsAuto)
-                axShared.Scaling.Min = new XLSX.CT_Double { Val = igAxis.MinimumScaleResolved };
+                axShared.Scaling.Min = new global::Infragistics.Documents.Excel.Serialization.XLSX.CT_Double { Val = igAxis.MinimumScaleResolved };
 
             // Object specific settings
             if (catAx != null)
@@ -580,7 +580,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                 catAx.LblOffset = new Chart.CT_LblOffset { Val = (ushort)tickLabels.Offset };
             }
             // The Auto element is written in the chart namespace context based on the category type
-            catAx.Auto = new XLSX.CT_Boolean(ElementNamespaceContext.Chart) { Val = igAxis.CategoryType == ChartNamespace.CategoryType.AutomaticScale };
+            catAx.Auto = new global::Infragistics.Documents.Excel.Serialization.XLSX.CT_Boolean(ElementNamespaceContext.Chart) { Val = igAxis.CategoryType == ChartNamespace.CategoryType.AutomaticScale };
 
             if( !igAxis.TickLabelSpacingIsAuto )
                 catAx.TickLblSkip = new Chart.CT_Skip( ) { Val = (ushort)igAxis.TickLabelSpacing };
@@ -823,7 +823,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             {
                 RotX = new Chart.CT_RotX { Val = 90 },
                 RotY = new Chart.CT_RotY { Val = 0 },
-                RAngAx = new XLSX.CT_Boolean( XLSX.ElementNamespaceContext.Chart ) { Val = false },
+                RAngAx = new global::Infragistics.Documents.Excel.Serialization.XLSX.CT_Boolean( XLSX.ElementNamespaceContext.Chart ) { Val = false },
                 Perspective = new Chart.CT_Perspective { Val = 0 }
             };
 
@@ -898,14 +898,14 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             // Stock volume columns are always clustered in the column direction.
             barChart.Group.Grouping = new Chart.CT_BarGrouping { Val = Chart.ST_BarGrouping.clustered }; // col bar charts cannot be stacked
 
-            barChart.AxId = new List<XLSX.CT_UnsignedInt>( );
+            barChart.AxId = new List<global::Infragistics.Documents.Excel.Serialization.XLSX.CT_UnsignedInt>( );
             for ( int i = 0; i < sortedAxes.Count; i++ )
             {
                 ChartNamespace.Axis axis = sortedAxes[i];
                 // The volume bars bind to every axis that is not in the secondary group. The stock
                 // line group gets the rest, so the two groups never share an axis pair.
                 if ( axis.AxisGroup != ChartNamespace.AxisGroup.Secondary )
-                    barChart.AxId.Add( new XLSX.CT_UnsignedInt( ) { Val = (uint)axis.AxisID } );
+                    barChart.AxId.Add( new global::Infragistics.Documents.Excel.Serialization.XLSX.CT_UnsignedInt( ) { Val = (uint)axis.AxisID } );
             }
 
             // Use the series' type to determine whether the series is a bar series.
@@ -1281,7 +1281,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                 // the companion bar group created alongside it takes the primary ones.
                 if ( !isCombo || axis.AxisGroup != ChartNamespace.AxisGroup.Primary )
                 {
-                    stockChart.AxId.Add( new XLSX.CT_UnsignedInt( ) { Val = (uint)axis.AxisID } );
+                    stockChart.AxId.Add( new global::Infragistics.Documents.Excel.Serialization.XLSX.CT_UnsignedInt( ) { Val = (uint)axis.AxisID } );
                 }
             }
 
@@ -1380,7 +1380,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             return false;
         }
 
-        private static List<XLSX.CT_Extension> To_CT_Extension_List( Sheet sheet, ChartNamespace.Series igSeries, List<XLSX.CT_Extension> existing )
+        private static List<global::Infragistics.Documents.Excel.Serialization.XLSX.CT_Extension> To_CT_Extension_List( Sheet sheet, ChartNamespace.Series igSeries, List<global::Infragistics.Documents.Excel.Serialization.XLSX.CT_Extension> existing )
         {
             // The range string is read before the null check on the series, so the series must not
             // be null here.
@@ -1391,13 +1391,13 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             // There is no equals sign in the XLSX dataLabelsRange/f element, as opposed to nearly all the other upper-level formulas
             formulaString = XLSX.SerializationUtils.RemoveEqualsSign( formulaString );
 
-            List<XLSX.CT_Extension> list = existing != null ? existing : new List<XLSX.CT_Extension>();
+            List<global::Infragistics.Documents.Excel.Serialization.XLSX.CT_Extension> list = existing != null ? existing : new List<global::Infragistics.Documents.Excel.Serialization.XLSX.CT_Extension>();
             // The extension is identified by this fixed URI, which a reader uses to recognise the
             // data labels range extension.
             var extension = new Chart.CT_Extension_DataLabelsRange( )
             {
                 Uri = "{02D57815-91ED-43cb-92C2-25804820EDAC}",
-                DataLabelsRange = new XLSX.DML.Chart2012.CT_SeriesDataLabelsRange( )
+                DataLabelsRange = new global::Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart2012.CT_SeriesDataLabelsRange( )
                 {
                     F = formulaString
                 }
@@ -1625,7 +1625,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                 int emuWidth = null != igSeries.Line ? Utilities.PointsToEMU( igSeries.Line.WidthInPoints ) : Utilities.PointsToEMU( 2.25 );
                 group.SpPr = new CT_ShapeProperties_DML( );
                 group.SpPr.Group2.ClearAllFills( );
-                group.SpPr.Ln = new XLSX.DML.CT_LineProperties_DML( )
+                group.SpPr.Ln = new global::Infragistics.Documents.Excel.Serialization.XLSX.DML.CT_LineProperties_DML( )
                 {
                     Cap = (Documents.OfficeOpenXml.Core.ST_LineCap)( Documents.OfficeOpenXml.Core.ST_LineCap.sq ),
                     WidthInEMUs = emuWidth
@@ -1771,13 +1771,13 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 
                     var specialPoint = new Chart.CT_DPt
                     {
-                        Idx = new XLSX.CT_UnsignedInt { Val = (uint)i },
+                        Idx = new global::Infragistics.Documents.Excel.Serialization.XLSX.CT_UnsignedInt { Val = (uint)i },
                         SpPr = To_CT_ShapeProperties_DML( sheet, fillToUse, borderToUse, null ),
                     };
 
                     // Explosion, bubble3D and invertIfNegative are always written for every
                     // serialised point, whatever the chart type.
-                    specialPoint.Explosion = new XLSX.CT_UnsignedInt { Val = (uint)igPoint.ExplosionResolved };
+                    specialPoint.Explosion = new global::Infragistics.Documents.Excel.Serialization.XLSX.CT_UnsignedInt { Val = (uint)igPoint.ExplosionResolved };
                     specialPoint.Bubble3D = is3D;
                     specialPoint.InvertIfNegative = igPoint.InvertIfNegativeResolved;
 
@@ -1821,7 +1821,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                 ChartNamespace.ChartSolidFill fill = GetContrastingFill( igChart, i );
                 Chart.CT_BandFmt newBandFormat = new Chart.CT_BandFmt
                 {
-                    Idx = new XLSX.CT_UnsignedInt { Val = (uint)i },
+                    Idx = new global::Infragistics.Documents.Excel.Serialization.XLSX.CT_UnsignedInt { Val = (uint)i },
                     SpPr = To_CT_ShapeProperties_DML(sheet, fill, null, null)
                 };
                 newBand.BandFmt.Add( newBandFormat );
@@ -1853,7 +1853,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             }
             if( order != null )
             {
-                group.Order = new XLSX.CT_UnsignedInt { Val = order.Value };
+                group.Order = new global::Infragistics.Documents.Excel.Serialization.XLSX.CT_UnsignedInt { Val = order.Value };
             }
 
             if ( igSeries.Name != null )
@@ -1884,7 +1884,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                 if ( line == null || line.Fill == null )
                 {
                     if ( group.SpPr.Ln == null )
-                        group.SpPr.Ln = new XLSX.DML.CT_LineProperties_DML( );
+                        group.SpPr.Ln = new global::Infragistics.Documents.Excel.Serialization.XLSX.DML.CT_LineProperties_DML( );
                     group.SpPr.Ln.Group_Fill.SetNoFill( );
                 }
             }
@@ -1934,9 +1934,9 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             errBars.Val = igErrorBars.Value;
 
             if( errBars.SpPr == null )
-                errBars.SpPr = new XLSX.DML.CT_ShapeProperties_DML( );
+                errBars.SpPr = new global::Infragistics.Documents.Excel.Serialization.XLSX.DML.CT_ShapeProperties_DML( );
             if( errBars.SpPr.Ln == null )
-                errBars.SpPr.Ln = new XLSX.DML.CT_LineProperties_DML( );
+                errBars.SpPr.Ln = new global::Infragistics.Documents.Excel.Serialization.XLSX.DML.CT_LineProperties_DML( );
 
             if ( igErrorBars.Fill != null )
                 errBars.SpPr.Ln.Group_Fill.SetFill( igErrorBars.Fill,   sheet );
@@ -2264,7 +2264,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             ST_PathShadeType? pathShadeType = Chart.DMLChartExtensions.To_ST_PathShadeType( igFill.GradientType );
             if( pathShadeType != null )
             { 
-                gFill.Group.Path = new XLSX.DML.CT_PathShadeProperties 
+                gFill.Group.Path = new global::Infragistics.Documents.Excel.Serialization.XLSX.DML.CT_PathShadeProperties 
                 {
                     Path = pathShadeType,
                 };
@@ -2323,9 +2323,9 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 
         #region Text
 
-        private static XLSX.DML.CT_TextCharacterProperties_DML To_CT_TextCharacterProperties_DML( Sheet sheet, IWorkbookFont igFont, ChartNamespace.ChartFillBase fontFill = null )
+        private static global::Infragistics.Documents.Excel.Serialization.XLSX.DML.CT_TextCharacterProperties_DML To_CT_TextCharacterProperties_DML( Sheet sheet, IWorkbookFont igFont, ChartNamespace.ChartFillBase fontFill = null )
         {
-            XLSX.DML.CT_TextCharacterProperties_DML rPr = new XLSX.DML.CT_TextCharacterProperties_DML();
+            global::Infragistics.Documents.Excel.Serialization.XLSX.DML.CT_TextCharacterProperties_DML rPr = new global::Infragistics.Documents.Excel.Serialization.XLSX.DML.CT_TextCharacterProperties_DML();
 
             // Font height is in twips and is converted to hundredths of a point. For example, 220
             // twips becomes 1100, which is 11pt. Zero or negative leaves the size unset.
@@ -2439,19 +2439,19 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             return tx;
         }
 
-        public static XLSX.DML.CT_TextBody_DML To_CT_TextBody_DML( CT_TextBodyProperties_DML bodyPr, IWorkbookFont defaultFont, FormattedString fs,
+        public static global::Infragistics.Documents.Excel.Serialization.XLSX.DML.CT_TextBody_DML To_CT_TextBody_DML( CT_TextBodyProperties_DML bodyPr, IWorkbookFont defaultFont, FormattedString fs,
             ChartNamespace.ReadingOrder readingOrder, Sheet sheet, ChartNamespace.ChartFillBase defaultFontFill = null, bool setEndParaRpr = false )
         {
-            XLSX.DML.CT_TextBody_DML textBody = new XLSX.DML.CT_TextBody_DML { BodyPr = bodyPr };
+            global::Infragistics.Documents.Excel.Serialization.XLSX.DML.CT_TextBody_DML textBody = new global::Infragistics.Documents.Excel.Serialization.XLSX.DML.CT_TextBody_DML { BodyPr = bodyPr };
 
-            XLSX.DML.CT_TextParagraph_DML paragraph = new XLSX.DML.CT_TextParagraph_DML
+            global::Infragistics.Documents.Excel.Serialization.XLSX.DML.CT_TextParagraph_DML paragraph = new global::Infragistics.Documents.Excel.Serialization.XLSX.DML.CT_TextParagraph_DML
             {
                 PPr = To_CT_TextParagraphProperties_DML( sheet, defaultFont, readingOrder )
             };
             paragraph.PPr.DefRPr = To_CT_TextCharacterProperties_DML( sheet, defaultFont, defaultFontFill );
 
             if ( setEndParaRpr )
-                paragraph.EndParaRPr = paragraph.PPr.DefRPr as XLSX.DML.CT_TextCharacterProperties_DML;
+                paragraph.EndParaRPr = paragraph.PPr.DefRPr as global::Infragistics.Documents.Excel.Serialization.XLSX.DML.CT_TextCharacterProperties_DML;
 
             textBody.P.Add( paragraph );
 
@@ -2467,33 +2467,33 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                         if ( run.HasFont )
                             runFont = run.GetFont( sheet.Workbook );
 
-                        XLSX.DML.CT_RegularTextRun_DML textRun = new XLSX.DML.CT_RegularTextRun_DML
+                        global::Infragistics.Documents.Excel.Serialization.XLSX.DML.CT_RegularTextRun_DML textRun = new global::Infragistics.Documents.Excel.Serialization.XLSX.DML.CT_RegularTextRun_DML
                         {
                             RPr = runFont != null ? To_CT_TextCharacterProperties_DML( sheet, runFont, null ) : null,
                             T = run.UnformattedString
                         };
-                        paragraph.Runs.Add( new XLSX.DML.EG_TextRun { R = textRun } );
+                        paragraph.Runs.Add( new global::Infragistics.Documents.Excel.Serialization.XLSX.DML.EG_TextRun { R = textRun } );
                     }
                 }
                 else
                 {
-                    XLSX.DML.CT_RegularTextRun_DML textRun = new XLSX.DML.CT_RegularTextRun_DML { T = fs.UnformattedString };
-                    paragraph.Runs.Add( new XLSX.DML.EG_TextRun { R = textRun } );
+                    global::Infragistics.Documents.Excel.Serialization.XLSX.DML.CT_RegularTextRun_DML textRun = new global::Infragistics.Documents.Excel.Serialization.XLSX.DML.CT_RegularTextRun_DML { T = fs.UnformattedString };
+                    paragraph.Runs.Add( new global::Infragistics.Documents.Excel.Serialization.XLSX.DML.EG_TextRun { R = textRun } );
                 }
             }
 
             return textBody;
         }
 
-        public static XLSX.DML.CT_TextBody_DML To_CT_TxPr( Sheet sheet, CT_TextBodyProperties_DML bodyPr, IWorkbookFont defaultFont,
+        public static global::Infragistics.Documents.Excel.Serialization.XLSX.DML.CT_TextBody_DML To_CT_TxPr( Sheet sheet, CT_TextBodyProperties_DML bodyPr, IWorkbookFont defaultFont,
             ChartNamespace.ChartFillBase defaultFontFill, ChartNamespace.ReadingOrder readingOrder )
         {
             return To_CT_TextBody_DML( bodyPr, defaultFont, null, readingOrder, sheet, defaultFontFill, false );
         }
 
-        public static XLSX.DML.CT_TextParagraphProperties_DML To_CT_TextParagraphProperties_DML( Sheet sheet, IWorkbookFont defaultFont, ChartNamespace.ReadingOrder readingOrder )
+        public static global::Infragistics.Documents.Excel.Serialization.XLSX.DML.CT_TextParagraphProperties_DML To_CT_TextParagraphProperties_DML( Sheet sheet, IWorkbookFont defaultFont, ChartNamespace.ReadingOrder readingOrder )
         {
-            XLSX.DML.CT_TextParagraphProperties_DML pPr = new XLSX.DML.CT_TextParagraphProperties_DML
+            global::Infragistics.Documents.Excel.Serialization.XLSX.DML.CT_TextParagraphProperties_DML pPr = new global::Infragistics.Documents.Excel.Serialization.XLSX.DML.CT_TextParagraphProperties_DML
             {
                 DefRPr = To_CT_TextCharacterProperties_DML( sheet, defaultFont, null ),
                 Rtl = Chart.DMLChartExtensions.ToBoolean( readingOrder )
@@ -2506,18 +2506,18 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 
         #region Shape properties
 
-        public static XLSX.DML.CT_LineProperties_DML To_CT_LineProperties_DML( Sheet sheet, ChartNamespace.ChartBorder border )
+        public static global::Infragistics.Documents.Excel.Serialization.XLSX.DML.CT_LineProperties_DML To_CT_LineProperties_DML( Sheet sheet, ChartNamespace.ChartBorder border )
         {
             return To_CT_LineProperties_DML( sheet, border, border.LineStyle );
         }
 
-        public static XLSX.DML.CT_LineProperties_DML To_CT_LineProperties_DML( Sheet sheet, ChartNamespace.ChartLineBase line, ChartNamespace.BorderLineStyle? lineStyle )
+        public static global::Infragistics.Documents.Excel.Serialization.XLSX.DML.CT_LineProperties_DML To_CT_LineProperties_DML( Sheet sheet, ChartNamespace.ChartLineBase line, ChartNamespace.BorderLineStyle? lineStyle )
         {
             // A null line falls back to 0.75 points, which is 9525 EMU.
             double widthInPoints = line != null ? line.WidthInPoints : 0.75;
             int widthInEMUs = Utilities.PointsToEMU( widthInPoints );
 
-            XLSX.DML.CT_LineProperties_DML ln = new XLSX.DML.CT_LineProperties_DML
+            global::Infragistics.Documents.Excel.Serialization.XLSX.DML.CT_LineProperties_DML ln = new global::Infragistics.Documents.Excel.Serialization.XLSX.DML.CT_LineProperties_DML
             {
                 W = null,
                 WidthInEMUs = widthInEMUs
@@ -2546,7 +2546,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
         }
 
         public static CT_ShapeProperties_DML To_CT_ShapeProperties_DML( Sheet sheet, ChartNamespace.ChartFillBase igFill,
-            ChartNamespace.ChartLineBase igLine, ChartNamespace.BorderLineStyle? igLineStyle )
+            ChartNamespace.ChartLineBase igLine, ChartNamespace.BorderLineStyle? igLineStyle = null )
         {
             // An explicit style argument wins. Otherwise the line's own internal style is used
             // when it has one.
@@ -2573,7 +2573,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                 spPr.Ln = To_CT_LineProperties_DML( sheet, igLine, igLineStyle );
 
             // An empty effect list is always written, even when nothing else is set.
-            spPr.Group3.EffectLst = new XLSX.DML.CT_EffectList();
+            spPr.Group3.EffectLst = new global::Infragistics.Documents.Excel.Serialization.XLSX.DML.CT_EffectList();
 
             return spPr;
         }
@@ -2613,12 +2613,12 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             };
 
             // Zero forward or backward extension is omitted rather than written as 0.
-            trendline.Backward = igTrendline.Backward == 0 ? null : new XLSX.CT_Double { Val = igTrendline.Backward };
-            trendline.Forward = igTrendline.Forward == 0 ? null : new XLSX.CT_Double { Val = igTrendline.Forward };
+            trendline.Backward = igTrendline.Backward == 0 ? null : new global::Infragistics.Documents.Excel.Serialization.XLSX.CT_Double { Val = igTrendline.Backward };
+            trendline.Forward = igTrendline.Forward == 0 ? null : new global::Infragistics.Documents.Excel.Serialization.XLSX.CT_Double { Val = igTrendline.Forward };
             trendline.Name = igTrendline.Name;
 
             if ( igTrendline.Intercept != null )
-                trendline.Intercept = new XLSX.CT_Double { Val = igTrendline.Intercept.Value };
+                trendline.Intercept = new global::Infragistics.Documents.Excel.Serialization.XLSX.CT_Double { Val = igTrendline.Intercept.Value };
 
             ChartNamespace.TrendlineLabel label = igTrendline.Label;
             if ( label != null )
@@ -2694,7 +2694,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             if ( igSeries == null || !igSeries.ShowDataLabels )
                 return null;
 
-            Chart.CT_DLbls dLbls = new Chart.CT_DLbls { ExtLst = new XLSX.CT_ExtensionList() };
+            Chart.CT_DLbls dLbls = new Chart.CT_DLbls { ExtLst = new global::Infragistics.Documents.Excel.Serialization.XLSX.CT_ExtensionList() };
 
             ChartNamespace.DataPointCollection points = igSeries.DataPointCollection;
             for ( int i = 0; i < points.Count; i++ )
@@ -2762,7 +2762,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             bool showDataLabelsRange = !string.IsNullOrEmpty( igSeries.DataLabels.DataLabelsRangeString );
             if ( extensionLayout != null || showDataLabelsRange )
             {
-                dLbl.ExtLst = new List<XLSX.CT_Extension>();
+                dLbl.ExtLst = new List<global::Infragistics.Documents.Excel.Serialization.XLSX.CT_Extension>();
                 Chart.CT_Extension_DataLabels extension = new Chart.CT_Extension_DataLabels
                 {
                     Layout = extensionLayout,
@@ -2864,10 +2864,10 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 
         #endregion // Title, trendlines, labels and markers
 
-        internal static List<XLSX.CT_UnsignedInt> ToAxIdList( List<ChartNamespace.Axis> axes, 
+        internal static List<global::Infragistics.Documents.Excel.Serialization.XLSX.CT_UnsignedInt> ToAxIdList( List<ChartNamespace.Axis> axes, 
             ChartNamespace.AxisGroup? axisGroup = null, bool excludeSeriesAxis = true )
         {
-            List<XLSX.CT_UnsignedInt> list = new List<XLSX.CT_UnsignedInt>();
+            List<global::Infragistics.Documents.Excel.Serialization.XLSX.CT_UnsignedInt> list = new List<global::Infragistics.Documents.Excel.Serialization.XLSX.CT_UnsignedInt>();
             for ( int i = 0; i < axes.Count; i++ )
             {
                 ChartNamespace.Axis axis = axes[i];
@@ -2881,7 +2881,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                 // listed. For example, Primary on [cat1, val1, cat2, val2] gives [cat1, val1].
                 if ( axisGroup == null || axis.AxisGroup == axisGroup.Value )
                 {
-                    list.Add( new XLSX.CT_UnsignedInt { Val = (uint)axis.AxisID } );
+                    list.Add( new global::Infragistics.Documents.Excel.Serialization.XLSX.CT_UnsignedInt { Val = (uint)axis.AxisID } );
                 }
             }
 

@@ -30,6 +30,11 @@ namespace Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions
         /// The r:id attribute that refers to a relationship of the part.
         /// </summary>
         public const string r_id_Attribute = OfficeDocumentRelationships.id;
+
+        /// <summary>
+        /// The unqualified val attribute that many elements carry their value in.
+        /// </summary>
+        public const string Val = "val";
         
         #region Methods
 

@@ -1,5 +1,6 @@
 using Infragistics.ReportPlus.DataLayer.Api;
 using Infragistics.Reveal.E2Adapter;
+using Infragistics.Reveal.E2Adapter.Sql;
 using Infragistics.Reveal.E2Adapter.XmlaPretender;
 
 namespace Infragistics.Reveal.Providers.SQLite
@@ -22,7 +23,7 @@ namespace Infragistics.Reveal.Providers.SQLite
         private static Engine2ConnectorAdapter Create(string providerKey)
         {
             return Engine2ConnectorAdapter.CreateWithSqlConnector(providerKey, SQLiteConnector.sqlDialect, SQLiteConnector.sqlQueryLoader,
-                new SQLiteDatabaseMetadataProvider(), null, metadata => metadata.IsAnonymousAuthenticationSupported = true, null);
+                new SQLiteDatabaseMetadataProvider(), new DefaultSqlDataSourceDatabaseChecker(), metadata => metadata.IsAnonymousAuthenticationSupported = true, null);
         }
 
         public static XmlaPretenderAdapter CreateXmlaPretender()

@@ -205,7 +205,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
                     break;
             }
 
-            filter = DynamicValuesFilter.CreateDynamicValuesFilter( loadManager, filterable, ( ST_DynamicFilterType )( byte )conditionOneOperator, dateFilterDouble1, dateFilterDouble2 );
+            filter = DynamicValuesFilter.CreateDynamicValuesFilter( loadManager, filterable, DynamicValuesFilter.FromCft( conditionOneOperator ), dateFilterDouble1, dateFilterDouble2 );
 
 
             // Read the general filters if needed
@@ -395,7 +395,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
                     var dateRangeFilter = filter as DateRangeFilter;
                     if ( averageFilter != null )
                     {
-                        ST_FilterOperator filterOperator = averageFilter.Type == AverageType.Above ?
+                        ST_FilterOperator filterOperator = averageFilter.Type == AverageFilterType.AboveAverage ?
                             ST_FilterOperator.greaterThan : ST_FilterOperator.lessThan;
 
                         operators.Add( new Biff8RecordStream.AFDOper( averageFilter.Average, filterOperator ) );

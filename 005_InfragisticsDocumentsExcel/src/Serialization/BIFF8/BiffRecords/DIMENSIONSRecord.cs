@@ -1,5 +1,4 @@
 using Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords;
-using Infragistics.Documents.Excel.Serialization.OfficeDrawing;
 using System;
 
 namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Infragistics.Documents.Core.Serialization;
 using Infragistics.Documents.Excel.FormulaUtilities.Tokens;
 using System.Collections.Generic;
 using Infragistics.Documents.Excel.FormulaUtilities;

@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using Infragistics.Documents.Excel.Serialization.Utilities;
 
 namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 {

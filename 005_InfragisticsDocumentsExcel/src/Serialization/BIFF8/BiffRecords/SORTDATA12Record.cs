@@ -86,7 +86,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
         {
             sortSettings.CaseSensitive = fCaseSensitive;
             // The zh-TW culture always gets stroke-count sorting even if the flag is clear.
-            sortSettings.SortMethod = fAltMethod || loadManager.Workbook.CultureResolved.Name == "zh-TW" ? SortMethod.StrokeCount : SortMethod.Default;
+            sortSettings.SortMethod = fAltMethod || loadManager.Workbook.CultureResolved.Name == "zh-TW" ? SortMethod.Stroke : SortMethod.Default;
 
             for (int i = 0; i < cconditions; ++i)
             {

@@ -1,5 +1,4 @@
 using System;
-using Infragistics.Documents.Excel.BIFF8.Types;
 
 namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 {

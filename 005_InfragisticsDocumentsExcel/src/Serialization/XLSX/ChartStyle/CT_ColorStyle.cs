@@ -4,7 +4,6 @@ using Infragistics.Documents.Excel.Serialization.XLSX.DML;
 using Infragistics.Documents.OfficeOpenXml.Core;
 using Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
-using Infragistics.Documents.OfficeOpenXml.Serialization.Common;
 
 namespace Infragistics.Documents.Excel.Serialization.XLSX.ChartStyle
 {

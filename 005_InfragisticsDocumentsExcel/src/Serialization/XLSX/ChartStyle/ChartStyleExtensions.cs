@@ -1,9 +1,7 @@
 namespace Infragistics.Documents.Excel.Serialization.XLSX.ChartStyle
 {
-    using Infragistics.Documents.OfficeOpenXml.Core.XmlSerialization;
     using Infragistics.Documents.OfficeOpenXml.Core;
     using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
-    using Infragistics.Documents.Excel.Serialization.XLSX.CustomXmlSchemaMappings.ChartStyleNamespaces;
     using Infragistics.Documents.Excel.Serialization.XLSX.ChartStyle;
     using Infragistics.Documents.Excel.Serialization.XLSX.DML;
     using Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;

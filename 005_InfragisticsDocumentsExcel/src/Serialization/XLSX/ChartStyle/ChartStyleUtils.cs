@@ -1,7 +1,6 @@
 namespace Infragistics.Documents.Excel.Serialization.XLSX.ChartStyle
 {
     using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
-    using Infragistics.Documents.Excel.Serialization.XLSX.CustomXmlSchemaMappings.ChartStyleNamespaces;
     using Infragistics.Documents.Excel.Serialization.XLSX.DML;
     using Infragistics.Documents.Excel.Serialization.XLSX.ChartStyle;
     using Infragistics.Documents.OfficeOpenXml.Core;

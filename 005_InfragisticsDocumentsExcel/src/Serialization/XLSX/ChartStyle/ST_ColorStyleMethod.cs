@@ -1,5 +1,4 @@
 using System;
-using Infragistics.Documents.Excel.Serialization.Exceptions;
 using Infragistics.Documents.Excel.Serialization.XLSX.DML;
 using Infragistics.Documents.OfficeOpenXml.Core;
 using Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;

@@ -5,8 +5,6 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
     using System;
     using Infragistics.Documents.OfficeOpenXml.Core;
     using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
-    using Infragistics.Documents.OfficeOpenXml.Drawings;
-    using Infragistics.Documents.OfficeOpenXml.Serialization.XLSX;
 
 
     #endregion

@@ -6,8 +6,6 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
     using System.Globalization;
     using Infragistics.Documents.OfficeOpenXml.Core;
     using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
-    using Infragistics.Documents.OfficeOpenXml.Drawings;
-    using Infragistics.Documents.OfficeOpenXml.Serialization.XLSX;
 
 
     #endregion

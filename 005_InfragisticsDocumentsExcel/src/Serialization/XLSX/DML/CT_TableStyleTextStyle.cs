@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using Infragistics.Documents.OfficeOpenXml.Core;
 using Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
-using Infragistics.Documents.OfficeOpenXml.Core.Drawing;
-using Infragistics.Documents.OfficeOpenXml.Core.OpenXmlFormat;
 
 namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Infragistics.Documents.OfficeOpenXml.Core;
-using Infragistics.Documents.OfficeOpenXml.Core.ReferenceManagers;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
 
 namespace Infragistics.Documents.Excel.Serialization.XLSX.DML

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Infragistics.Documents.OfficeOpenXml.Core;
 using Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
-using Infragistics.Documents.OfficeOpenXml.Core.ReferenceManagers;
 using System.Globalization;
 
 namespace Infragistics.Documents.Excel.Serialization.XLSX.DML

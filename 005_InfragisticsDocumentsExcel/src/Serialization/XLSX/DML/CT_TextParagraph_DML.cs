@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Infragistics.Documents.OfficeOpenXml.Core;
-using Infragistics.Documents.OfficeOpenXml.Serialization.XLSX;
 
 namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
 {

@@ -1,7 +1,6 @@
 using System.Globalization;
 using Infragistics.Documents.OfficeOpenXml.Core;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
-using Infragistics.Documents.OfficeOpenXml.Core.Utilities;
 using NamespaceDefinitions = Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
 namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
 {

@@ -27,31 +27,33 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Expressions
 
             // aggregations run over all the rows; the *if forms take a condition first
             add(Aggregation, "sum", 1, false, new[] { "value" });
-            add(Aggregation, "sumif", 2, false, new[] { "condition", "value" });
+            add(Aggregation, "sumif", 2, false, new[] { "if_condition", "value" });
             add(Aggregation, "count", 0, false, new[] { "value" });
-            add(Aggregation, "countif", 1, false, new[] { "condition" });
+            add(Aggregation, "countif", 1, false, new[] { "if_condition" });
             add(Aggregation, "countdistinct", 1, false, new[] { "value" });
             add(Aggregation, "avg", 1, false, new[] { "value" });
             add(Aggregation, "average", 1, false, new[] { "value" });
-            add(Aggregation, "avgif", 2, false, new[] { "condition", "value" });
-            add(Aggregation, "averageif", 2, false, new[] { "condition", "value" });
+            add(Aggregation, "avgif", 2, false, new[] { "if_condition", "value" });
+            add(Aggregation, "averageif", 2, false, new[] { "if_condition", "value" });
             add(Aggregation, "min", 1, false, new[] { "value" });
-            add(Aggregation, "minif", 2, false, new[] { "condition", "value" });
+            add(Aggregation, "minif", 2, false, new[] { "if_condition", "value" });
             add(Aggregation, "max", 1, false, new[] { "value" });
-            add(Aggregation, "maxif", 2, false, new[] { "condition", "value" });
+            add(Aggregation, "maxif", 2, false, new[] { "if_condition", "value" });
             add(Aggregation, "var", 1, false, new[] { "value" });
-            add(Aggregation, "varif", 2, false, new[] { "condition", "value" });
+            add(Aggregation, "varif", 2, false, new[] { "if_condition", "value" });
             add(Aggregation, "stdev", 1, false, new[] { "value" });
-            add(Aggregation, "stdevif", 2, false, new[] { "condition", "value" });
+            add(Aggregation, "stdevif", 2, false, new[] { "if_condition", "value" });
 
-            add("lookupandreference", "previous", 1, false, new[] { "value", "defaultValue" });
+            add("lookupandreference", "previous", 1, false, new[] { "expression", "first_value" });
+            add("lookupandreference", "row", 0, false, new string[0]);
+            add("lookupandreference", "variable", 1, false, new[] { "name" });
 
-            add("logical", "if", 2, false, new[] { "condition", "valueIfTrue", "valueIfFalse" });
-            add("logical", "and", 1, true, new[] { "value1", "value2" });
-            add("logical", "or", 1, true, new[] { "value1", "value2" });
-            add("logical", "not", 1, false, new[] { "value" });
-            add("logical", "true", 0, false, new string[0]);
-            add("logical", "false", 0, false, new string[0]);
+            add("logic", "if", 2, false, new[] { "logical_test", "value_if_true", "value_if_false" });
+            add("logic", "and", 1, true, new[] { "logical1", "logical2" });
+            add("logic", "or", 1, true, new[] { "logical1", "logical2" });
+            add("logic", "not", 1, false, new[] { "logical_test" });
+            add("logic", "true", 0, false, new string[0]);
+            add("logic", "false", 0, false, new string[0]);
 
             add("information", "empty", 0, false, new string[0]);
             add("information", "isempty", 1, false, new[] { "value" });
@@ -61,54 +63,55 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Expressions
             add("information", "isdatetime", 1, false, new[] { "value" });
             add("information", "istime", 1, false, new[] { "value" });
 
-            add("text", "concatenate", 1, true, new[] { "text1", "text2" });
-            add("text", "find", 2, false, new[] { "findText", "withinText", "startNum" });
-            add("text", "len", 1, false, new[] { "text" });
-            add("text", "lower", 1, false, new[] { "text" });
-            add("text", "mid", 3, false, new[] { "text", "startNum", "numChars" });
-            add("text", "replace", 4, false, new[] { "oldText", "startNum", "numChars", "newText" });
-            add("text", "trim", 1, false, new[] { "text" });
-            add("text", "upper", 1, false, new[] { "text" });
+            add("string", "concatenate", 1, true, new[] { "text", "text" });
+            add("string", "find", 2, false, new[] { "find_text", "within_text", "start_number" });
+            add("string", "len", 1, false, new[] { "text" });
+            add("string", "lower", 1, false, new[] { "text" });
+            add("string", "mid", 3, false, new[] { "text", "start", "length" });
+            add("string", "replace", 4, false, new[] { "old_text", "start", "length", "new_text" });
+            add("string", "sortinterval", 2, true, new[] { "value", "value" });
+            add("string", "trim", 1, false, new[] { "text" });
+            add("string", "upper", 1, false, new[] { "text" });
 
-            add("mathandtrig", "abs", 1, false, new[] { "number" });
-            add("mathandtrig", "exp", 1, false, new[] { "number" });
-            add("mathandtrig", "log", 1, false, new[] { "number", "base" });
-            add("mathandtrig", "log10", 1, false, new[] { "number" });
-            add("mathandtrig", "mod", 2, false, new[] { "number", "divisor" });
-            add("mathandtrig", "rand", 0, false, new string[0]);
-            add("mathandtrig", "randbetween", 2, false, new[] { "bottom", "top" });
-            add("mathandtrig", "sign", 1, false, new[] { "number" });
-            add("mathandtrig", "sqrt", 1, false, new[] { "number" });
-            add("mathandtrig", "trunc", 1, false, new[] { "number" });
+            add("math", "abs", 1, false, new[] { "number" });
+            add("math", "exp", 1, false, new[] { "number" });
+            add("math", "log", 1, false, new[] { "number", "log_base" });
+            add("math", "log10", 1, false, new[] { "number" });
+            add("math", "mod", 2, false, new[] { "number", "divisor" });
+            add("math", "rand", 0, false, new string[0]);
+            add("math", "randbetween", 2, false, new[] { "bottom", "top" });
+            add("math", "sign", 1, false, new[] { "number" });
+            add("math", "sqrt", 1, false, new[] { "number" });
+            add("math", "trunc", 1, false, new[] { "number" });
 
-            add("dateandtime", "applytimezone", 2, false, new[] { "date", "timeZone" });
-            add("dateandtime", "date", 1, false, new[] { "year", "month", "day", "hour", "minute", "second" });
-            add("dateandtime", "datediff", 3, false, new[] { "startDate", "endDate", "unit" });
-            add("dateandtime", "datetimefromunixts", 1, false, new[] { "seconds" });
-            add("dateandtime", "datevalue", 1, false, new[] { "text", "format", "locale" });
-            add("dateandtime", "day", 1, false, new[] { "date" });
-            add("dateandtime", "endofmonth", 1, false, new[] { "date" });
-            add("dateandtime", "fmonth2", 2, false, new[] { "date", "fiscalMonth" });
-            add("dateandtime", "formatdate", 2, false, new[] { "date", "format", "locale" });
-            add("dateandtime", "fquarter", 2, false, new[] { "date", "fiscalMonth" });
-            add("dateandtime", "fsemester", 2, false, new[] { "date", "fiscalMonth" });
-            add("dateandtime", "fyear", 2, false, new[] { "date", "fiscalMonth" });
-            add("dateandtime", "fyear2", 2, false, new[] { "date", "fiscalMonth" });
-            add("dateandtime", "hour", 1, false, new[] { "date" });
-            add("dateandtime", "millisecond", 1, false, new[] { "date" });
-            add("dateandtime", "minute", 1, false, new[] { "date" });
-            add("dateandtime", "month", 1, false, new[] { "date" });
-            add("dateandtime", "monthname", 1, false, new[] { "date", "locale" });
-            add("dateandtime", "monthshortname", 1, false, new[] { "date", "locale" });
-            add("dateandtime", "now", 0, false, new string[0]);
-            add("dateandtime", "quarter", 1, false, new[] { "date" });
-            add("dateandtime", "second", 1, false, new[] { "date" });
-            add("dateandtime", "semester", 1, false, new[] { "date" });
-            add("dateandtime", "time", 1, false, new[] { "hour", "minute", "second" });
-            add("dateandtime", "today", 0, false, new string[0]);
-            add("dateandtime", "weekday", 1, false, new[] { "date" });
-            add("dateandtime", "weeknum", 1, false, new[] { "date" });
-            add("dateandtime", "year", 1, false, new[] { "date" });
+            add("date", "applytimezone", 2, false, new[] { "datetime", "name" });
+            add("date", "date", 1, false, new[] { "year", "month", "day", "hour", "minute", "second" });
+            add("date", "datediff", 3, false, new[] { "date", "date", "format" });
+            add("date", "datetimefromunixts", 1, false, new[] { "millis" });
+            add("date", "datevalue", 1, false, new[] { "text", "format", "locale" });
+            add("date", "day", 1, false, new[] { "date" });
+            add("date", "endofmonth", 1, false, new[] { "date" });
+            add("date", "fmonth2", 2, false, new[] { "date", "month" });
+            add("date", "formatdate", 2, false, new[] { "date", "format", "locale" });
+            add("date", "fquarter", 2, false, new[] { "date", "month" });
+            add("date", "fsemester", 2, false, new[] { "date", "month" });
+            add("date", "fyear", 2, false, new[] { "date", "month" });
+            add("date", "fyear2", 2, false, new[] { "date", "month" });
+            add("date", "hour", 1, false, new[] { "date" });
+            add("date", "millisecond", 1, false, new[] { "date" });
+            add("date", "minute", 1, false, new[] { "date" });
+            add("date", "month", 1, false, new[] { "date" });
+            add("date", "monthname", 1, false, new[] { "date", "locale" });
+            add("date", "monthshortname", 1, false, new[] { "date", "locale" });
+            add("date", "now", 0, false, new string[0]);
+            add("date", "quarter", 1, false, new[] { "date" });
+            add("date", "second", 1, false, new[] { "date" });
+            add("date", "semester", 1, false, new[] { "date" });
+            add("date", "time", 1, false, new[] { "hour", "minute", "second" });
+            add("date", "today", 0, false, new string[0]);
+            add("date", "weekday", 1, false, new[] { "date" });
+            add("date", "weeknum", 1, false, new[] { "date" });
+            add("date", "year", 1, false, new[] { "date" });
             return list;
         }
 
@@ -139,7 +142,10 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Expressions
                 string variableName = "_aggregation" + Interlocked.Increment(ref variableCounter);
                 return new ExprAggregationFunctionNode(variableName) { IsConditional = functionName.ToLowerInvariant().EndsWith("if") };
             }
-            return NativeExprUtility.CreateFunction(categoryName, functionName);
+            // Namespaces named Math and String would hide System.Math and System.String in the
+            // expression code, so the classes of those two categories live under other names.
+            string nameSpace = categoryName == "math" ? "mathandtrig" : categoryName == "string" ? "text" : categoryName;
+            return NativeExprUtility.CreateFunction(nameSpace, functionName);
         }
 
         public static bool IsAggregationFunction(string functionName)
@@ -150,11 +156,13 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Expressions
 
         /// <summary>
         /// Functions whose arguments are kept as expressions of their own and evaluated by the
-        /// function itself: the aggregations, over the rows, and previous, on the row before.
+        /// function itself: the aggregations, over the rows, previous, on the row before, and
+        /// variable, whose name gives the type of its result.
         /// </summary>
         public static bool IsDynamicEvaluationFunction(string functionName)
         {
-            return IsAggregationFunction(functionName) || functionName.ToLowerInvariant() == "previous";
+            string name = functionName.ToLowerInvariant();
+            return IsAggregationFunction(functionName) || name == "previous" || name == "variable";
         }
 
         public static int NextVariableNumber()

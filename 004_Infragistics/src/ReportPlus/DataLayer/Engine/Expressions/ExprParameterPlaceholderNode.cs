@@ -16,33 +16,45 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Expressions
 
         private object GetValue(ExprEvaluationContext context)
         {
+            return GetVariableValue(context, this.ParameterName);
+        }
+
+        /// <summary>
+        /// The value of a global variable, or null when there is none of that name.
+        /// </summary>
+        internal static object GetVariableValue(ExprEvaluationContext context, string name)
+        {
             Dictionary<string, object> variables = context.GetRuntimeValue(ExprEvaluationContext.GlobalVariablesKey) as Dictionary<string, object>;
-            if (variables == null || !variables.ContainsKey(this.ParameterName))
+            if (variables == null || name == null || !variables.ContainsKey(name))
             {
                 return null;
             }
-            return NativeDataLayerUtility.UnwrapNull(variables[this.ParameterName]);
+            return NativeDataLayerUtility.UnwrapNull(variables[name]);
+        }
+
+        /// <summary>
+        /// Numbers, dates and times are typed as such; anything else, null included, as String.
+        /// </summary>
+        internal static DashboardDataType GetValueType(object value)
+        {
+            if (NativeDataLayerUtility.IsNumber(value))
+            {
+                return DashboardDataType.Number;
+            }
+            if (value is DateTime)
+            {
+                return DashboardDataType.DateTime;
+            }
+            if (value is TimeValue)
+            {
+                return DashboardDataType.Time;
+            }
+            return DashboardDataType.String;
         }
 
         public override void EvaluateResultType(ExprEvaluationContext context, Stack<object> stack)
         {
-            object value = this.GetValue(context);
-            if (NativeDataLayerUtility.IsNumber(value))
-            {
-                stack.Push(DashboardDataType.Number);
-            }
-            else if (value is DateTime)
-            {
-                stack.Push(DashboardDataType.DateTime);
-            }
-            else if (value is TimeValue)
-            {
-                stack.Push(DashboardDataType.Time);
-            }
-            else
-            {
-                stack.Push(DashboardDataType.String);
-            }
+            stack.Push(GetValueType(this.GetValue(context)));
         }
 
         public override void Evaluate(ExprEvaluationContext context, Stack<object> stack)

@@ -7,8 +7,9 @@ namespace Reveal.Sdk.Data
 	/// <summary>
 	/// A SQLite database file, opened by the SQLite connector through the connection string it
 	/// reads from the model's "ConnectionString" property. A file needs no credentials, so the
-	/// model asks for anonymous access. A source rebuilt from a model keeps the model's provider:
-	/// the tabular connector, or the XMLA pretender over the same file.
+	/// model asks for anonymous access. The file is one database, SQLite's "main". A source
+	/// rebuilt from a model keeps the model's provider: the tabular connector, or the XMLA
+	/// pretender over the same file.
 	/// </summary>
 	public class RVSQLiteDataSource : RVDashboardDataSource
 	{
@@ -30,6 +31,7 @@ namespace Reveal.Sdk.Data
 		{
 			var ds = base.ToModelDataSource();
 			ds.Properties.SetObjectValue("ConnectionString", ConnectionString);
+			ds.Properties.SetObjectValue(EngineConstants.DatabasePropertyName, "main");
 			ds.Properties.SetBoolValue(EngineConstants.UseAnonymousAuthentication, true);
 			return ds;
 		}

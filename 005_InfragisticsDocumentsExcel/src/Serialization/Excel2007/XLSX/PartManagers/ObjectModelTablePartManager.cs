@@ -975,7 +975,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
                 return;
 
             table.SortSettings.CaseSensitive = caseSensitive;
-            table.SortSettings.SortMethod = sortMethod;
+            table.SortSettings.SortMethod = sortMethod.ToSortMethod();
         }
 
         private static void LoadTableElement(XmlPartManagerBase partManager)

@@ -997,14 +997,14 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
                     ? customView.GetFilterSettings(worksheet, true)
                     : worksheet.FilterSettings;
                 fs.SortSettings.CaseSensitive = caseSensitive;
-                fs.SortSettings.SortMethod = sortMethod;
+                fs.SortSettings.SortMethod = sortMethod.ToSortMethod();
                 return;
             }
 
             // columnSort true means sorting left to right, which the model calls a Columns sort.
             worksheet.SortSettings.SortType = columnSort ? WorksheetSortType.Columns : WorksheetSortType.Rows;
             worksheet.SortSettings.CaseSensitive = caseSensitive;
-            worksheet.SortSettings.SortMethod = sortMethod;
+            worksheet.SortSettings.SortMethod = sortMethod.ToSortMethod();
 
             Utilities.ParseRegionAddress(
                 sortRef, wb.CurrentFormat,

@@ -3,8 +3,6 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart;
 using System.Collections.Generic;
 using Infragistics.Documents.Excel;
 using Infragistics.Documents.Excel.Charts;
-using Infragistics.Documents.Excel.Serialization.Persistence.Records;
-using Infragistics.Documents.Excel.Serialization.XLSX.ConditionalFormatting;
 using Infragistics.Documents.OfficeOpenXml.Core;
 using Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;

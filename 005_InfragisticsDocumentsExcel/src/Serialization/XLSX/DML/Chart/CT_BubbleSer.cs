@@ -1,20 +1,12 @@
 using System;
 using System.Collections.Generic;
 using Infragistics.Documents.OfficeOpenXml.Core;
-using Infragistics.Documents.OfficeOpenXml.Core.ContextData;
-using Infragistics.Documents.OfficeOpenXml.Core.SpreadsheetML.Wrappers;
-using Infragistics.Documents.OfficeOpenXml.Core.DrawingML.Wrappers;
-using Infragistics.Documents.OfficeOpenXml.Core.DrawingML;
-using Infragistics.Documents.OfficeOpenXml.Core.Utilities;
-using Infragistics.Documents.OfficeOpenXml.Core.SpreadsheetML;
-using Infragistics.Services.Licensing;
 
 
 
 
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
 using Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
-using Infragistics.Documents.OfficeOpenXml.Core.ObjectModels;
 namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
 {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "2.0.50727.3038")]

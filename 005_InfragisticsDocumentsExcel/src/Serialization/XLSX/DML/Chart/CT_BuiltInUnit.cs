@@ -2,10 +2,8 @@ using Infragistics.Documents.Excel;
 using Infragistics.Documents.Excel.Charts;
 using Infragistics.Documents.OfficeOpenXml;
 using Infragistics.Documents.OfficeOpenXml.Core;
-using Infragistics.Documents.OfficeOpenXml.Core.CommonDomain.Color;
 using Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
-using Infragistics.Documents.OfficeOpenXml.Serialization.General;
 using System;
 using System.Diagnostics.CodeAnalysis;
 

@@ -5,7 +5,6 @@ using Infragistics.Documents.Excel.Charts;
 using Infragistics.Documents.OfficeOpenXml.Core;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
 using System;
-using Infragistics.Documents.OfficeOpenXml.Serialization.General;
 
 namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
 {

@@ -3,7 +3,6 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
 	using Infragistics.Documents.OfficeOpenXml.Core;
 	using Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
 	using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
-	using Infragistics.Documents.OfficeOpenXml.Utilities;
 
 	/// <summary>
 	/// Data table shown under a chart. Each flag stays null when its element is absent, which is

@@ -3,7 +3,6 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
 	using Infragistics.Documents.OfficeOpenXml.Core;
 	using Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
 	using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
-	using Infragistics.Documents.OfficeOpenXml.Utilities;
 
 	/// <summary>
 	/// Holds the blank-cell display mode of a chart element. The static Read and Write work on a

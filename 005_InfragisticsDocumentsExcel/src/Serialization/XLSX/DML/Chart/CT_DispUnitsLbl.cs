@@ -1,5 +1,4 @@
 using System.Diagnostics.CodeAnalysis;
-using Infragistics.Documents.Excel.Serialization.XLSX.DML.Text;
 using Infragistics.Documents.OfficeOpenXml.Core;
 
 namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart 
@@ -16,8 +15,8 @@ using System.ComponentModel;
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace=Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions.NamespaceDefinitions_Chart.Namespace)]
-    [System.Xml.Serialization.XmlRootAttribute(Namespace=Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions.NamespaceDefinitions_Chart.Namespace, IsNullable=false)]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://schemas.openxmlformats.org/drawingml/2006/chart")]
+    [System.Xml.Serialization.XmlRootAttribute(Namespace="http://schemas.openxmlformats.org/drawingml/2006/chart", IsNullable=false)]
     internal partial  class CT_DispUnitsLbl : ISupportSetProperty
     {
         private CT_Layout layoutField;
@@ -28,7 +27,7 @@ using System.ComponentModel;
 
         private CT_TextBody_DML txPrField;
         /// <remarks/>
-        [System.Xml.Serialization.XmlElementAttribute("layout", Form=System.Xml.Schema.XmlSchemaForm.Qualified, Namespace=Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions.NamespaceDefinitions_Chart.Namespace)]
+        [System.Xml.Serialization.XmlElementAttribute("layout", Form=System.Xml.Schema.XmlSchemaForm.Qualified, Namespace="http://schemas.openxmlformats.org/drawingml/2006/chart")]
         public CT_Layout Layout
         {
             get
@@ -42,7 +41,7 @@ using System.ComponentModel;
         }
         
         /// <remarks/>
-        [System.Xml.Serialization.XmlElementAttribute("tx", Form=System.Xml.Schema.XmlSchemaForm.Qualified, Namespace=Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions.NamespaceDefinitions_Chart.Namespace)]
+        [System.Xml.Serialization.XmlElementAttribute("tx", Form=System.Xml.Schema.XmlSchemaForm.Qualified, Namespace="http://schemas.openxmlformats.org/drawingml/2006/chart")]
         public CT_Tx Tx
         {
             get

@@ -1,5 +1,4 @@
 using System;
-using Infragistics.Documents.Excel.DrawingML;
 using Infragistics.Documents.Excel.Serialization.XLSX;
 using Infragistics.Documents.OfficeOpenXml.Core;
 using System.Xml.Serialization;

@@ -3,7 +3,6 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
 	using Infragistics.Documents.OfficeOpenXml.Core;
 	using Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
 	using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
-	using Infragistics.Documents.OfficeOpenXml.Utilities;
 
 	/// <summary>
 	/// Layout wrapper of a chart element. It carries at most one manual layout and an extension

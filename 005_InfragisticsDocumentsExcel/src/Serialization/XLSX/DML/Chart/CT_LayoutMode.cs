@@ -3,7 +3,6 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
 	using Infragistics.Documents.OfficeOpenXml.Core;
 	using Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
 	using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
-	using Infragistics.Documents.OfficeOpenXml.Utilities;
 
 	/// <summary>
 	/// Holds a layout mode value for one coordinate of a manual layout.

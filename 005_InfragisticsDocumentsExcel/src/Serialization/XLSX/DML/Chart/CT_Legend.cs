@@ -3,7 +3,6 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
 	using Infragistics.Documents.OfficeOpenXml.Core;
 	using Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
 	using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
-	using Infragistics.Documents.OfficeOpenXml.Utilities;
 
 	/// <summary>
 	/// Legend of a chart. Child elements arrive one at a time through SetProperty while the XML is

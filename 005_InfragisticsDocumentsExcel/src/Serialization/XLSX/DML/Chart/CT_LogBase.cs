@@ -2,7 +2,6 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
 {
 	using Infragistics.Documents.OfficeOpenXml.Core;
 	using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
-	using Infragistics.Documents.OfficeOpenXml.Utilities;
 
 	/// <summary>
 	/// Logarithm base of an axis scale.

@@ -4,8 +4,6 @@ using System;
 using System.Collections.Generic;
 using Infragistics.Documents.Excel;
 using Infragistics.Documents.Excel.Charts;
-using Infragistics.Documents.Excel.Serialization.Persistence.Records;
-using Infragistics.Documents.Excel.Serialization.XLSX.ConditionalFormatting;
 using Infragistics.Documents.OfficeOpenXml.Core;
 using Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Infragistics.Documents.OfficeOpenXml.Core;
-using Infragistics.Documents.OfficeOpenXml.Core.PartManagers.Excel2007;
 using Infragistics.Documents.Excel.Charts;
 
 

@@ -1,12 +1,5 @@
 using System;
 using Infragistics.Documents.OfficeOpenXml.Core;
-using Infragistics.Documents.OfficeOpenXml.Core.ContextData;
-using Infragistics.Documents.OfficeOpenXml.Core.SpreadsheetML.Wrappers;
-using Infragistics.Documents.OfficeOpenXml.Core.DrawingML.Wrappers;
-using Infragistics.Documents.OfficeOpenXml.Core.DrawingML;
-using Infragistics.Documents.OfficeOpenXml.Core.Utilities;
-using Infragistics.Documents.OfficeOpenXml.Core.SpreadsheetML;
-using Infragistics.Services.Licensing;
 
 namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
 {

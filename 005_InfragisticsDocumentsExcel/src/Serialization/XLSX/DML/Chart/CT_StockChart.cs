@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Infragistics.Documents.OfficeOpenXml.Core;
 using Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
-using Infragistics.Documents.OfficeOpenXml.Core.PartManagers.Excel2007;
 using Infragistics.Documents.Excel.Charts;
 using Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart;
 #endregion // Using directives

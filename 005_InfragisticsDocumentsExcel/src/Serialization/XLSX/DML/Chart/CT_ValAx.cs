@@ -3,7 +3,6 @@ using Infragistics.Documents.OfficeOpenXml.Core;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
 using System;
 using System.Collections.Generic;
-using Infragistics.Documents.OfficeOpenXml.Serialization.General;
 
 namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart 
 {
@@ -14,8 +13,8 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace=Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions.NamespaceDefinitions_Chart.Namespace)]
-    [System.Xml.Serialization.XmlRootAttribute(Namespace=Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions.NamespaceDefinitions_Chart.Namespace, IsNullable=false, ElementName="valAx")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://schemas.openxmlformats.org/drawingml/2006/chart")]
+    [System.Xml.Serialization.XmlRootAttribute(Namespace="http://schemas.openxmlformats.org/drawingml/2006/chart", IsNullable=false, ElementName="valAx")]
     internal partial  class CT_ValAx: ISupportSetProperty, IAxis
     {
         /// <remarks/>
@@ -46,7 +45,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
         }
 
         /// <remarks/>
-        [System.Xml.Serialization.XmlElementAttribute("crossBetween", Form=System.Xml.Schema.XmlSchemaForm.Qualified, Namespace=Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions.NamespaceDefinitions_Chart.Namespace)]
+        [System.Xml.Serialization.XmlElementAttribute("crossBetween", Form=System.Xml.Schema.XmlSchemaForm.Qualified, Namespace="http://schemas.openxmlformats.org/drawingml/2006/chart")]
         public CT_CrossBetween CrossBetween
         {
             get
@@ -60,7 +59,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
         }
 
         /// <remarks/>
-        [System.Xml.Serialization.XmlElementAttribute("majorUnit", Form=System.Xml.Schema.XmlSchemaForm.Qualified, Namespace=Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions.NamespaceDefinitions_Chart.Namespace)]
+        [System.Xml.Serialization.XmlElementAttribute("majorUnit", Form=System.Xml.Schema.XmlSchemaForm.Qualified, Namespace="http://schemas.openxmlformats.org/drawingml/2006/chart")]
         public CT_AxisUnit MajorUnit
         {
             get
@@ -74,7 +73,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
         }
         
         /// <remarks/>
-        [System.Xml.Serialization.XmlElementAttribute("minorUnit", Form=System.Xml.Schema.XmlSchemaForm.Qualified, Namespace=Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions.NamespaceDefinitions_Chart.Namespace)]
+        [System.Xml.Serialization.XmlElementAttribute("minorUnit", Form=System.Xml.Schema.XmlSchemaForm.Qualified, Namespace="http://schemas.openxmlformats.org/drawingml/2006/chart")]
         public CT_AxisUnit MinorUnit
         {
             get
@@ -88,7 +87,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
         }
         
         /// <remarks/>
-        [System.Xml.Serialization.XmlElementAttribute("dispUnits", Form=System.Xml.Schema.XmlSchemaForm.Qualified, Namespace=Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions.NamespaceDefinitions_Chart.Namespace)]
+        [System.Xml.Serialization.XmlElementAttribute("dispUnits", Form=System.Xml.Schema.XmlSchemaForm.Qualified, Namespace="http://schemas.openxmlformats.org/drawingml/2006/chart")]
         public CT_DispUnits DispUnits
         {
             get
@@ -102,7 +101,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
         }
         
         /// <remarks/>
-        [System.Xml.Serialization.XmlElementAttribute("extLst", Form=System.Xml.Schema.XmlSchemaForm.Qualified, Namespace=Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions.NamespaceDefinitions_Chart.Namespace)]
+        [System.Xml.Serialization.XmlElementAttribute("extLst", Form=System.Xml.Schema.XmlSchemaForm.Qualified, Namespace="http://schemas.openxmlformats.org/drawingml/2006/chart")]
         public List<CT_Extension> ExtLst
         {
             get

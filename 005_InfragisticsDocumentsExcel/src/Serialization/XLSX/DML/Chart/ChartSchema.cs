@@ -10,7 +10,6 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
     using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
     using Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
     using Infragistics.Documents.Excel;
-    using Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart2014;
 
     internal class CT_BandFmts : ISupportSetProperty
     {

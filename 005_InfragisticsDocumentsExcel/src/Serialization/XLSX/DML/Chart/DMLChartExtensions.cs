@@ -2,13 +2,8 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.IO;
-using Ig.Web.Utils;
 using Infragistics.Documents.Excel.Charts;
-using Infragistics.Documents.Excel.Serialization.XLSX.Drawing;
-using Infragistics.Documents.Excel.Serialization.XLSX.Drawing.Auto;
 using Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart2012;
-using Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart2014;
-using Infragistics.Documents.Excel.Serialization.XLSX.DML.New.ChartEx;
 using Infragistics.Documents.OfficeOpenXml.Core;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
 

@@ -7,10 +7,7 @@ using Infragistics.Documents.OfficeOpenXml.Excel;
 using Infragistics.Documents.OfficeOpenXml.Core;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
 using Infragistics.Documents.Excel.Serialization.Excel2007;
-using Infragistics.Documents.Excel.Serialization.XLSX.CommonSML;
 using Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart;
-using Infragistics.Documents.Excel.Serialization.XLSX.DML.Main;
-using Infragistics.Documents.Excel.Serialization.XLSX.SML.Main;
 
 namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart2012
 { 

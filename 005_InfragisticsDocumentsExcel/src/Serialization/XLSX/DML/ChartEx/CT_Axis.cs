@@ -3,11 +3,9 @@ using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
 using System.Xml.Serialization;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
-using Infragistics.Documents.OfficeOpenXml.Utilities;
 
 using Infragistics.Documents.OfficeOpenXml.Core;
 using Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
-using Infragistics.Documents.OfficeOpenXml.Serialization.XLSX.DML;
 
 
 namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.ChartEx

@@ -3,10 +3,7 @@ using System.Xml.Serialization;
 using Infragistics.Documents.OfficeOpenXml.Core;
 using Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
-using Infragistics.Documents.OfficeOpenXml.Serialization.XLSX.DML;
-using Infragistics.Documents.OfficeOpenXml.Utilities;
 using System.Collections.Generic;
-using Infragistics.Documents.OfficeOpenXml.Core.Packaging;
 
 namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.ChartEx
 {

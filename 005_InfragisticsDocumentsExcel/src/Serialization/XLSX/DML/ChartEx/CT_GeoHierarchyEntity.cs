@@ -3,9 +3,6 @@ using System.Xml.Serialization;
 using Infragistics.Documents.OfficeOpenXml.Core;
 using Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
-using Infragistics.Documents.OfficeOpenXml.Serialization.XLSX.DML;
-using Infragistics.Documents.OfficeOpenXml.Utilities;
-using Infragistics.Documents.OfficeOpenXml.Core.Packaging;
 
 namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.ChartEx
 {

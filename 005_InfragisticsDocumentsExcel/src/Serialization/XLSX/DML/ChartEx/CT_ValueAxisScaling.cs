@@ -3,8 +3,6 @@ using System.Xml.Serialization;
 using Infragistics.Documents.OfficeOpenXml.Core;
 using Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
-using Infragistics.Documents.OfficeOpenXml.Serialization.XLSX.DML;
-using Infragistics.Documents.OfficeOpenXml.Utilities;
 
 namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.ChartEx
 {

@@ -125,4 +125,31 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Expressions.Text
             return text.Substring(0, from) + TextArg(args, 3) + text.Substring(from + removed);
         }
     }
+    /// <summary>
+    /// SORTINTERVAL(value, limit1, limit2, ...): the label of the interval the value falls in,
+    /// with its index first so the labels sort in order, such as "0[<, 10]", "1[10, 20]" and
+    /// "[>20]". The limits must be ascending.
+    /// </summary>
+    public class ExprFunctionNodeSortinterval : ExprTextFunctionNode
+    {
+        protected override object EvaluateFunction(ExprEvaluationContext context, object[] args)
+        {
+            if (IsMissing(args[0]))
+            {
+                return null;
+            }
+            double value = ToDouble(args[0]);
+            string previous = "<";
+            for (int i = 1; i < args.Length; i++)
+            {
+                string limit = ToText(args[i]);
+                if (value <= ToDouble(args[i]))
+                {
+                    return (i - 1) + "[" + previous + ", " + limit + "]";
+                }
+                previous = limit;
+            }
+            return "[>" + previous + "]";
+        }
+    }
 }

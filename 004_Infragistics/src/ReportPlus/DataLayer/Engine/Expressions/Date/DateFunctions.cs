@@ -4,7 +4,7 @@ using Infragistics.ReportPlus.DataLayer.Api;
 
 // The date and time functions of the formula language. Dates are UTC; an argument that isn't a
 // date, a time or text holding a date gives a missing result.
-namespace Infragistics.ReportPlus.DataLayer.Engine.Expressions.Dateandtime
+namespace Infragistics.ReportPlus.DataLayer.Engine.Expressions.Date
 {
     /// <summary>
     /// A number taken from the date in the first argument.
@@ -375,7 +375,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Expressions.Dateandtime
     }
 
     /// <summary>
-    /// DATETIMEFROMUNIXTS(seconds): the date that many seconds after 1970-01-01 UTC.
+    /// DATETIMEFROMUNIXTS(millis): the date that many milliseconds after 1970-01-01 UTC.
     /// </summary>
     public class ExprFunctionNodeDatetimefromunixts : ExprFunctionNode
     {
@@ -385,7 +385,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Expressions.Dateandtime
             {
                 return null;
             }
-            return new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds(ToDouble(args[0]));
+            return new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddMilliseconds(ToDouble(args[0]));
         }
 
         protected override DashboardDataType? GetResultType(object[] argTypes)

@@ -3,7 +3,7 @@ using Infragistics.ReportPlus.DashboardModel;
 
 // The logical functions of the formula language. Conditions and results are booleans, typed as
 // Number like the comparison operators.
-namespace Infragistics.ReportPlus.DataLayer.Engine.Expressions.Logical
+namespace Infragistics.ReportPlus.DataLayer.Engine.Expressions.Logic
 {
     public class ExprFunctionNodeIf : ExprFunctionNode
     {
