@@ -1614,7 +1614,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                     fillToUse, igSeries.MarkerBorder, igSeries.ChartType );
             }
             else {
-                marker = new Chart.CT_Marker_Chart { Symbol = new Chart.CT_MarkerStyle { Val = XLSX.ST_MarkerStyle.none } };
+                marker = new Chart.CT_Marker_Chart { Symbol = new Chart.CT_MarkerStyle { Val = global::Infragistics.Documents.Excel.Serialization.XLSX.ST_MarkerStyle.none } };
             }
 
             // If there are no markers, Excel sets the line cap to square and uses no fill for the line.

@@ -272,4 +272,38 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
 		perspectiveRelaxed,
 		perspectiveRelaxedModerately,
 	}
+
+	internal enum ST_TextTabAlignType { l, ctr, r, dec }
+
+	internal enum ST_DgmBuildStep { sp, bg }
+
+	internal enum ST_AnimationBuildType { allAtOnce }
+
+	internal enum ST_ChartBuildStep { category, ptInCategory, series, ptInSeries, allPts, gridLegend }
+
+	internal enum ST_TextShapeType
+	{
+		textNoShape, textPlain, textStop, textTriangle, textTriangleInverted, textChevron, textChevronInverted,
+		textRingInside, textRingOutside, textArchUp, textArchDown, textCircle, textButton, textArchUpPour,
+		textArchDownPour, textCirclePour, textButtonPour, textCurveUp, textCurveDown, textCanUp, textCanDown,
+		textWave1, textWave2, textDoubleWave1, textWave4, textInflate, textDeflate, textInflateBottom,
+		textDeflateBottom, textInflateTop, textDeflateTop, textDeflateInflate, textDeflateInflateDeflate,
+		textFadeRight, textFadeLeft, textFadeUp, textFadeDown, textSlantUp, textSlantDown, textCascadeUp,
+		textCascadeDown,
+	}
+
+	internal enum ST_TextAutonumberScheme
+	{
+		alphaLcParenBoth, alphaUcParenBoth, alphaLcParenR, alphaUcParenR, alphaLcPeriod, alphaUcPeriod,
+		arabicParenBoth, arabicParenR, arabicPeriod, arabicPlain, romanLcParenBoth, romanUcParenBoth,
+		romanLcParenR, romanUcParenR, romanLcPeriod, romanUcPeriod, circleNumDbPlain, circleNumWdBlackPlain,
+		circleNumWdWhitePlain, arabicDbPeriod, arabicDbPlain, ea1ChsPeriod, ea1ChsPlain, ea1ChtPeriod,
+		ea1ChtPlain, ea1JpnChsDbPeriod, ea1JpnKorPlain, ea1JpnKorPeriod, arabic1Minus, arabic2Minus,
+		hebrew2Minus, thaiAlphaPeriod, thaiAlphaParenR, thaiAlphaParenBoth, thaiNumPeriod, thaiNumParenR,
+		thaiNumParenBoth, hindiAlphaPeriod, hindiNumPeriod, hindiNumParenR, hindiAlpha1Period,
+	}
+
+	internal enum ST_AnimationDgmOnlyBuildType { one, lvlOne, lvlAtOnce }
+
+	internal enum ST_AnimationChartOnlyBuildType { series, category, seriesEl, categoryEl }
 }
