@@ -542,19 +542,14 @@ namespace Infragistics {
         }
 
         /// <summary>
-        /// Returns the column width in points after scaling by 0.7. It returns -1 when the settings
-        /// are not grid settings or have no column list. A width set on the visualization column
-        /// takes priority. Otherwise the width comes from the type: a String is 200 × 0.7 = 140,
+        /// Returns the column width in points after scaling by 0.7. A width set on the visualization
+        /// column of grid settings takes priority. Otherwise the width comes from the type: a String is 200 × 0.7 = 140,
         /// and a DateTime is 180 × 0.7 = 126. Unlisted types scale a 0 width down to 0.
         /// </summary>
         private static int GetColumnWidth(string columnName, DashboardDataType dataType, VisualizationSettings vizSettings) {
             double result = 0;
             const double WIDTH_MULTIPLIER = 0.7;
-            if (!(vizSettings is GridVisualizationSettings gridVizSettings) || gridVizSettings.VisualizationColumns == null)
-            {
-                return -1;
-            }
-            var vizColumnStyle = gridVizSettings.VisualizationColumns.FirstOrDefault(x => x.ColumnName == columnName);
+            var vizColumnStyle = (vizSettings as GridVisualizationSettings)?.VisualizationColumns?.FirstOrDefault(x => x.ColumnName == columnName);
             result = vizColumnStyle?.Width ?? -1;
             if (result < 0) {
                 switch (dataType) {

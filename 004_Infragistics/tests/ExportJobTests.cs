@@ -66,6 +66,19 @@ namespace Infragistics.Tests
         }
 
         [Fact]
+        public void PdfExportOfATableWithoutGridSettingsSizesColumnsByType()
+        {
+            RPExportDashboardObject export = CreateExport();
+            ((RPExportDataObject)export.Data[0]).VizSettingsObj = new SingleRowVisualizationSettings();
+            string path = TempFile(".pdf");
+
+            PdfExporter.ExportDashboard(export, path);
+
+            string pdf = System.Text.Encoding.Latin1.GetString(File.ReadAllBytes(path));
+            Assert.True(pdf.Split("/Type /Page").Length - 1 - (pdf.Split("/Type /Pages").Length - 1) >= 3);
+        }
+
+        [Fact]
         public void PowerPointExportFillsTheTemplate()
         {
             string path = TempFile(".pptx");

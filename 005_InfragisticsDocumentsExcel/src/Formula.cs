@@ -615,6 +615,14 @@ namespace Infragistics.Documents.Excel
 		}
 
 		/// <summary>
+		/// The text of the formula in <paramref name="cellReferenceMode"/>, written for the current culture.
+		/// </summary>
+		public string ToString(CellReferenceMode cellReferenceMode)
+		{
+			return this.ToString(cellReferenceMode, CultureInfo.CurrentCulture);
+		}
+
+		/// <summary>
 		/// The text of the formula in <paramref name="cellReferenceMode"/>, written for <paramref name="culture"/>.
 		/// </summary>
 		public string ToString(CellReferenceMode cellReferenceMode, CultureInfo culture)

@@ -26,5 +26,6 @@ namespace Infragistics.Documents.Excel
 		Cell = Formula,
 		Normal = Formula,
 		R1C1 = Formula,
+		SimpleArg = Formula,
 	}
 }

@@ -214,7 +214,7 @@ namespace Infragistics.Documents.Excel
 			return this._firstColumnIndex == 0 && this._lastColumnIndex == workbook.MaxColumnCount - 1;
 		}
 
-        public string ToString(bool useRelativeRow, bool useRelativeColumn, WorkbookFormat format, CellReferenceMode cellReferenceMode, string sheetName = null)
+        public string ToString(bool useRelativeRow, bool useRelativeColumn, WorkbookFormat format, CellReferenceMode cellReferenceMode = CellReferenceMode.A1, string sheetName = null)
         {
             if (IsValid == false) return "#REF!";
             // Both corners are passed the first row and column in the same argument positions. The

@@ -128,6 +128,36 @@ namespace Infragistics.Server.Tests
         }
 
         [Fact]
+        public void RestWidgetDataSumsTheJsonThatTheUrlServes()
+        {
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            string root = "http://127.0.0.1:" + ((System.Net.IPEndPoint)probe.LocalEndpoint).Port + "/";
+            probe.Stop();
+            using var listener = new System.Net.HttpListener();
+            listener.Prefixes.Add(root);
+            listener.Start();
+            System.Threading.Tasks.Task.Run(() =>
+            {
+                while (listener.IsListening)
+                {
+                    System.Net.HttpListenerContext c = listener.GetContext();
+                    byte[] data = File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "examples", "sales.json"));
+                    c.Response.OutputStream.Write(data, 0, data.Length);
+                    c.Response.Close();
+                }
+            });
+            // the example requests, with the REST data source pointed at the listener
+            Func<string, string> example = name => File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "examples", "requests", name)).Replace("http://127.0.0.1:8000/", root);
+            server.Call("AddDataSource", example("add-json.json"));
+            server.Call("AddDataSource", example("add-rest.json"));
+
+            JToken result = server.Call("GetDataForWidget", example("widget-rest.json"));
+
+            Assert.Equal(new[] { "East=12.5", "North=7", "West=5", "Grand Total=24.5" }, Sums(result));
+        }
+
+        [Fact]
         public void SqliteWidgetDataSumsAmountByRegion()
         {
             var sqlite = new RVSQLiteDataSource { Id = "sqlite1", Title = "Sales db", ConnectionString = "Data Source=" + Path.Combine(server.DataDirectory, "sales.db") };

@@ -282,11 +282,23 @@ namespace Infragistics.Reveal
             });
         }
 
+        /// <summary>
+        /// The item's data source, resolved as by GetDataSourceOrFail, followed by the data source
+        /// of its resource item when the manager holds one (the built-in local sources are found by
+        /// the data layer without it).
+        /// </summary>
+        private Task<List<BaseDataSource>> GetDataSourcesOrFail(BaseDataSourceItem dataSourceItem, IRequestContext requestContext)
+        {
+            return GetDataSourceOrFail(dataSourceItem.DataSourceId, requestContext).Then(ds =>
+                (dataSourceItem.ResourceItem == null ? Task.FromResult<BaseDataSource>(null) : dataSourceManager.GetDataSource(dataSourceItem.ResourceItem.DataSourceId, requestContext))
+                    .Then(rds => rds == null ? new List<BaseDataSource> { ds } : new List<BaseDataSource> { ds, rds })).Unwrap();
+        }
+
         public Task<Widget> CreateWidget(CreateWidgetRequest request, IRequestContext requestContext)
         {
             SetUserContext(request.Context, requestContext);
 
-            return GetDataSourceOrFail(request.DataSourceItem.DataSourceId, requestContext).Then(resolvedDataSource =>
+            return GetDataSourcesOrFail(request.DataSourceItem, requestContext).Then(resolvedDataSources =>
             {
                 // The widget is built from a JSON copy so the host's preprocessing and the
                 // resolved data source apply only to the copy. The untouched request is passed
@@ -295,9 +307,9 @@ namespace Infragistics.Reveal
                 // The JSON round-trip does not keep the user context, so it has to be set again on
                 // the copy.
                 SetUserContext(requestWithReplacements.Context, requestContext);
-                // The context lists only the data source fetched from the manager, so the item is
+                // The context lists only the data sources fetched from the manager, so the item is
                 // resolved against stored data and not against the one the client sent.
-                requestWithReplacements.Context.DataSources = new List<BaseDataSource> { resolvedDataSource };
+                requestWithReplacements.Context.DataSources = resolvedDataSources;
 
                                
                 return PreProcessDataSourceItems(requestWithReplacements, requestContext).Then(() =>
@@ -366,11 +378,11 @@ namespace Infragistics.Reveal
         {
             SetUserContext(request.Context, requestContext);
 
-            return GetDataSourceOrFail(request.Widget.DataSpec.DataSourceItem.DataSourceId, requestContext).Then(resolvedDataSource =>
+            return GetDataSourcesOrFail(request.Widget.DataSpec.DataSourceItem, requestContext).Then(resolvedDataSources =>
             {
                 // The data source is resolved before preprocessing, because the preprocessor looks
                 // up each item's data source in this list.
-                request.Context.DataSources = new List<BaseDataSource> { resolvedDataSource };
+                request.Context.DataSources = resolvedDataSources;
 
                 var requestDSI = request.Widget.DataSpec.DataSourceItem;
 
@@ -652,11 +664,11 @@ namespace Infragistics.Reveal
         {
             SetUserContext(request.RequestContext, requestContext);
 
-            return GetDataSourceOrFail(request.DataSourceItem.DataSourceId, requestContext).Then(resolvedDataSource =>
+            return GetDataSourcesOrFail(request.DataSourceItem, requestContext).Then(resolvedDataSources =>
             {
                 // The schema is read for the preprocessed item, so host changes such as a
                 // different table show up in the returned fields.
-                request.RequestContext.DataSources = new List<BaseDataSource> { resolvedDataSource };
+                request.RequestContext.DataSources = resolvedDataSources;
 
                 return PreProcessDataSourceItem(request.DataSourceItem, request.RequestContext.DataSources, requestContext).Then(dsi => 
                 {
@@ -679,11 +691,11 @@ namespace Infragistics.Reveal
         {
             SetUserContext(request.Context, requestContext);
 
-            // Only the data source of the filter's own item is resolved. Other global filters are
+            // Only the data sources of the filter's own item are resolved. Other global filters are
             // preprocessed against this same list.
-            return GetDataSourceOrFail(request.GlobalFilter.DataSourceItemX.DataSourceId, requestContext).Then(resolvedDataSource =>
+            return GetDataSourcesOrFail(request.GlobalFilter.DataSourceItemX, requestContext).Then(resolvedDataSources =>
             {
-                request.Context.DataSources = new List<BaseDataSource> { resolvedDataSource };
+                request.Context.DataSources = resolvedDataSources;
 
                 return PreProcessAllDataSourceItems(request, requestContext).Then(() =>
                 {
@@ -802,9 +814,9 @@ namespace Infragistics.Reveal
         {
             SetUserContext(request.Context, requestContext);
 
-            return GetDataSourceOrFail(request.Widget.DataSpec.DataSourceItem.DataSourceId, requestContext).Then(resolvedDataSource =>
+            return GetDataSourcesOrFail(request.Widget.DataSpec.DataSourceItem, requestContext).Then(resolvedDataSources =>
             {
-                request.Context.DataSources = new List<BaseDataSource> { resolvedDataSource };
+                request.Context.DataSources = resolvedDataSources;
                
                 return PreProcessAllDataSourceItems(request, requestContext).Then(() =>
                 {
@@ -826,9 +838,9 @@ namespace Infragistics.Reveal
         {
             SetUserContext(request.Context, requestContext);
 
-            return GetDataSourceOrFail(request.Widget.DataSpec.DataSourceItem.DataSourceId, requestContext).Then(resolvedDataSource =>
+            return GetDataSourcesOrFail(request.Widget.DataSpec.DataSourceItem, requestContext).Then(resolvedDataSources =>
             {
-                request.Context.DataSources = new List<BaseDataSource> { resolvedDataSource };
+                request.Context.DataSources = resolvedDataSources;
                
                 return PreProcessAllDataSourceItems(request, requestContext).Then(() =>
                 {

@@ -979,6 +979,15 @@ namespace Infragistics.Documents.Excel.Serialization
 			return count;
 		}
 
+		/// <summary>Writes the whole content of <paramref name="data"/> (data prepared before the record's own fields).</summary>
+		public void Write(MemoryStream data)
+		{
+			if (data == null)
+				return;
+
+			this.Write(data.ToArray());
+		}
+
 		public void WriteByteArray(byte[] buffer)
 		{
 			if (buffer == null || buffer.Length == 0)

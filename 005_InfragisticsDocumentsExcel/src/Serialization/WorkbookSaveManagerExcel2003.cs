@@ -186,6 +186,16 @@ namespace Infragistics.Documents.Excel.Serialization
 			this.CurrentRecordStream = stream.ParentStream;
 		}
 
+		/// <summary>
+		/// Writes a formula (its token array and extra data) to the current record and returns the
+		/// position of its size field. Writing BIFF8 formulas is part of the .xls save, which this
+		/// version does not implement (see <see cref="SaveBIFF8File"/>).
+		/// </summary>
+		public int SaveFormula(Formula formula, bool writeTokenArraySize, bool isExternalNameFormula, bool writeExtraData)
+		{
+			throw new NotSupportedException(Utilities.GetString("LE_NotSupportedException_SaveFormat"));
+		}
+
 		protected override WorkItem SaveCore()
 		{
 			throw new NotSupportedException(Utilities.GetString("LE_NotSupportedException_SaveFormat"));

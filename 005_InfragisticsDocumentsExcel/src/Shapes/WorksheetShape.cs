@@ -248,6 +248,9 @@ namespace Infragistics.Documents.Excel
 		{
 			Worksheet worksheet = this._worksheet;
 
+			if (worksheet == null && _boundsOnSheetWithoutCells.HasValue)
+				return _boundsOnSheetWithoutCells.Value;
+
 			if (worksheet == null || !this._topLeftCornerCell.IsValid || !this._bottomRightCornerCell.IsValid)
 				return Rectangle.Empty;
 
@@ -258,6 +261,29 @@ namespace Infragistics.Documents.Excel
 
 			return new Rectangle(topLeft.X, topLeft.Y, Math.Max(0, bottomRight.X - topLeft.X), Math.Max(0, bottomRight.Y - topLeft.Y));
 		}
+
+		/// <summary>
+		/// Places the shape on <paramref name="sheet"/> at <paramref name="bounds"/>, given in twips.
+		/// On a worksheet the bounds become cell anchors; on a chartsheet (which has no cells) the
+		/// bounds are kept as they are.
+		/// </summary>
+		public void SetBoundsInTwips(Sheet sheet, Rectangle bounds)
+		{
+			if (sheet == null)
+				throw new ArgumentNullException("sheet");
+
+			Worksheet worksheet = sheet as Worksheet;
+			if (worksheet != null)
+			{
+				this.SetBoundsInTwips(worksheet, bounds, PositioningOptions.None);
+				return;
+			}
+
+			_boundsOnSheetWithoutCells = bounds;
+		}
+
+		/// <summary>The bounds of a shape on a chartsheet (see <see cref="SetBoundsInTwips(Sheet, Rectangle)"/>).</summary>
+		private Rectangle? _boundsOnSheetWithoutCells;
 
 		/// <summary>
 		/// Places the shape on <paramref name="worksheet"/> at <paramref name="bounds"/>, given in twips.
@@ -579,6 +605,108 @@ namespace Infragistics.Documents.Excel
 
 			this._worksheet = cell.Worksheet;
 		}
+
+		#region .xls drawing data
+
+		/// <summary>The data of the shape's OBJ record (.xls files).</summary>
+		internal Serialization.BIFF8.OBJRecords.Obj Obj { get; set; }
+
+		/// <summary>The properties of the shape's Office Drawing property table (OfficeArtFOPT) for .xls files.</summary>
+		internal List<Serialization.BIFF8.EscherRecords.PropertyTableBase_PropertyValue> DrawingProperties1
+		{
+			get
+			{
+				if (_drawingProperties1 == null)
+					_drawingProperties1 = new List<Serialization.BIFF8.EscherRecords.PropertyTableBase_PropertyValue>();
+				return _drawingProperties1;
+			}
+			set { _drawingProperties1 = value; }
+		}
+
+		private List<Serialization.BIFF8.EscherRecords.PropertyTableBase_PropertyValue> _drawingProperties1;
+
+		/// <summary>The properties of the shape's secondary property table (OfficeArtSecondaryFOPT).</summary>
+		internal List<Serialization.BIFF8.EscherRecords.PropertyTableBase_PropertyValue> DrawingProperties2 { get; set; }
+
+		/// <summary>The properties of the shape's tertiary property table (OfficeArtTertiaryFOPT).</summary>
+		internal List<Serialization.BIFF8.EscherRecords.PropertyTableBase_PropertyValue> DrawingProperties3 { get; set; }
+
+		/// <summary>
+		/// Adds a color property (an OfficeArtCOLORREF: 0x00BBGGRR) and, for a translucent color,
+		/// the opacity property (16.16 fixed point, 0x10000 opaque) to the property table.
+		/// </summary>
+		internal void PopulateColorProperties(WorkbookColorInfo colorInfo, Serialization.BIFF8.EscherRecords.PropertyType colorProperty, Serialization.BIFF8.EscherRecords.PropertyType opacityProperty)
+		{
+			if (this.DrawingProperties1 == null)
+				this.DrawingProperties1 = new List<Serialization.BIFF8.EscherRecords.PropertyTableBase_PropertyValue>();
+
+			if (colorInfo == null)
+				return;
+
+			Sheet sheet = this.Sheet;
+			Workbook workbook = sheet == null ? null : sheet.Workbook;
+			Color color = colorInfo.GetResolvedColorInternal(workbook, true, true);
+
+			uint colorRef = (uint)(color.R | (color.G << 8) | (color.B << 16));
+			this.DrawingProperties1.Add(new Serialization.BIFF8.EscherRecords.PropertyTableBase_PropertyValue(colorProperty, colorRef));
+
+			if (color.A < 255)
+			{
+				uint opacity = (uint)Math.Round(color.A * 65536.0 / 255.0);
+				this.DrawingProperties1.Add(new Serialization.BIFF8.EscherRecords.PropertyTableBase_PropertyValue(opacityProperty, opacity));
+			}
+		}
+
+		/// <summary>
+		/// Makes sure the shape has OBJ record data: the common object data with the object type of
+		/// the shape (option flags fLocked, fPrint, fAutoFill and fAutoLine).
+		/// </summary>
+		internal virtual void PopulateObjRecords()
+		{
+			if (this.Obj == null)
+				this.Obj = new Serialization.BIFF8.OBJRecords.Obj();
+
+			if (this.Obj.Cmo == null)
+				this.Obj.Cmo = new Serialization.BIFF8.OBJRecords.FtCmo(this.GetObjectType2003(), 0x6011);
+		}
+
+		/// <summary>The OBJ record object type of the shape.</summary>
+		internal virtual Serialization.BIFF8.OBJRecords.ObjectType GetObjectType2003()
+		{
+			if (this is WorksheetCellComment)
+				return Serialization.BIFF8.OBJRecords.ObjectType.Comment;
+			if (this is WorksheetShapeGroupBase && (this is WorksheetChart) == false)
+				return Serialization.BIFF8.OBJRecords.ObjectType.Group;
+			if (this is WorksheetChart)
+				return Serialization.BIFF8.OBJRecords.ObjectType.Chart;
+			if (this is IWorksheetImage)
+				return Serialization.BIFF8.OBJRecords.ObjectType.Picture;
+
+			ShapeType? type = this.Type2003;
+			if (type.HasValue)
+			{
+				switch (type.Value)
+				{
+					case ShapeType.Line:
+					case ShapeType.StraightConnector1:
+						return Serialization.BIFF8.OBJRecords.ObjectType.Line;
+					case ShapeType.Rectangle:
+						return Serialization.BIFF8.OBJRecords.ObjectType.Rectangle;
+					case ShapeType.Ellipse:
+						return Serialization.BIFF8.OBJRecords.ObjectType.Oval;
+					case ShapeType.TextBox:
+						return Serialization.BIFF8.OBJRecords.ObjectType.Text;
+					case ShapeType.Picture:
+						return Serialization.BIFF8.OBJRecords.ObjectType.Picture;
+					case ShapeType.ChartObject:
+						return Serialization.BIFF8.OBJRecords.ObjectType.Chart;
+				}
+			}
+
+			return Serialization.BIFF8.OBJRecords.ObjectType.MicrosoftOfficeDrawing;
+		}
+
+		#endregion // .xls drawing data
 
 		#endregion // Properties
 	}

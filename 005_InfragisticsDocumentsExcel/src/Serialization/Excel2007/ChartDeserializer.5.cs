@@ -156,7 +156,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             Infragistics.Documents.OfficeOpenXml.Core.ST_HexColorRGB hexColorRGB = new Infragistics.Documents.OfficeOpenXml.Core.ST_HexColorRGB();
             // The hex value is read into a value created here, and the DML wrapper is then built
             // around it.
-            Infragistics.Documents.OfficeOpenXml.Core.CT_SRgbColor.Read(objectModelChartPartManager, ref hexColorRGB);
+            Infragistics.Documents.OfficeOpenXml.Core.CT_SRgbColor.Read(objectModelChartPartManager, out hexColorRGB);
 
             Infragistics.Documents.Excel.Serialization.XLSX.DML.CT_SRgbColor_DML ct_SRgbColor_DML = new Infragistics.Documents.Excel.Serialization.XLSX.DML.CT_SRgbColor_DML() { Val = hexColorRGB };
 

@@ -1071,7 +1071,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                     // that is not defined leaves the formula null.
                     if (data.StrDim.F != null && chartSpace.NamedReferences.TryGetValue(data.StrDim.F.Value, out namedReference))
                     {
-                        formula = namedReference.FormulaInternal;
+                        formula = ChartFormulaHelper.ToSingleTargetFormula(namedReference.FormulaInternal);
                     }
 
                     igSeries.XValues = new XValues(sheet, formula, XValuesDataType.String, (object[])null, null);
@@ -1083,7 +1083,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                     formula = null;
                     if (data.NumDim.F != null && chartSpace.NamedReferences.TryGetValue(data.NumDim.F.Value, out namedReference))
                     {
-                        formula = namedReference.FormulaInternal;
+                        formula = ChartFormulaHelper.ToSingleTargetFormula(namedReference.FormulaInternal);
                     }
 
                     igSeries.Values = new SeriesValues(sheet, formula, null, false);
@@ -1093,7 +1093,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                     formula = null;
                     if (data.StrDimColor.F != null && chartSpace.NamedReferences.TryGetValue(data.StrDimColor.F.Value, out namedReference))
                     {
-                        formula = namedReference.FormulaInternal;
+                        formula = ChartFormulaHelper.ToSingleTargetFormula(namedReference.FormulaInternal);
                     }
 
                     igSeries.Values = new SeriesValues(sheet, formula, null, false);
@@ -1107,7 +1107,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                 formula = null;
                 if (series.Tx.TxData.F != null && series.Tx.TxData.F.Value != null && chartSpace.NamedReferences.TryGetValue(series.Tx.TxData.F.Value, out namedReference))
                 {
-                    formula = namedReference.FormulaInternal;
+                    formula = ChartFormulaHelper.ToSingleTargetFormula(namedReference.FormulaInternal);
                 }
 
                 string name = series.Tx.TxData.V;
@@ -1672,7 +1672,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                 NamedReference namedReference;
                 if (ctFormula != null && chartSpace.NamedReferences.TryGetValue(ctFormula.Value, out namedReference))
                 {
-                    igTitle.FormulaInternal = namedReference.FormulaInternal;
+                    igTitle.FormulaInternal = ChartFormulaHelper.ToSingleTargetFormula(namedReference.FormulaInternal);
                 }
 
                 string text = title.Tx.TxData.V;

@@ -250,6 +250,22 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX
 
         #endregion // Public
 
+        #region True / False
+
+        /// <summary>A new chart-context element with val true (a new instance each time, since elements are mutable).</summary>
+        public static CT_Boolean True
+        {
+            get { return new CT_Boolean(ElementNamespaceContext.Chart) { Val = true }; }
+        }
+
+        /// <summary>A new chart-context element with val false.</summary>
+        public static CT_Boolean False
+        {
+            get { return new CT_Boolean(ElementNamespaceContext.Chart) { Val = false }; }
+        }
+
+        #endregion // True / False
+
         #region Operators
 
         public static implicit operator bool(CT_Boolean instance)

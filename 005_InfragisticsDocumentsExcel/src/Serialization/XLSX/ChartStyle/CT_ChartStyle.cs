@@ -642,7 +642,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.ChartStyle
             {
                 Ln = new CT_LineProperties_DML()
                 {
-                    W = 9525,
+                    W = (ST_Coordinate32Unqualified)9525,
                     Cap = ST_LineCap.flat,
                     Cmpd = ST_CompoundLine.sng,
                     Algn = ST_PenAlignment.ctr,
@@ -790,7 +790,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.ChartStyle
             {
                 Ln = new CT_LineProperties_DML()
                 {
-                    W = 28575,
+                    W = (ST_Coordinate32Unqualified)28575,
                     Cap = ST_LineCap.rnd
                 }
             };
@@ -841,7 +841,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.ChartStyle
             defaultStlye.DataTable.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor,
                 ST_SchemeColorVal.tx1, 65d, 35d);
             defaultStlye.DataTable.SpPr = new CT_ShapeProperties_DML();
-            defaultStlye.DataTable.SpPr.Ln = new CT_LineProperties_DML() { W = 9525 };
+            defaultStlye.DataTable.SpPr.Ln = new CT_LineProperties_DML() { W = (ST_Coordinate32Unqualified)9525 };
             defaultStlye.DataTable.SpPr.Ln.Group_Fill.SolidFill = To_CT_SolidColorFillProperties(ST_SchemeColorVal.tx1, 15, 85);
             defaultStlye.DataTable.DefRPr = new CT_TextCharacterProperties_DML() { Sz = 900 };
 
@@ -886,7 +886,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.ChartStyle
             };
             defaultStlye.GridlineMajor.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.tx1);
             defaultStlye.GridlineMajor.SpPr = new CT_ShapeProperties_DML();
-            defaultStlye.GridlineMajor.SpPr.Ln = new CT_LineProperties_DML() { W = 9525, Cap = ST_LineCap.flat, Cmpd = ST_CompoundLine.sng, Algn = ST_PenAlignment.ctr };
+            defaultStlye.GridlineMajor.SpPr.Ln = new CT_LineProperties_DML() { W = (ST_Coordinate32Unqualified)9525, Cap = ST_LineCap.flat, Cmpd = ST_CompoundLine.sng, Algn = ST_PenAlignment.ctr };
             defaultStlye.GridlineMajor.SpPr.Ln.Group_Fill.SolidFill = To_CT_SolidColorFillProperties(ST_SchemeColorVal.tx1, 15, 85);
             defaultStlye.GridlineMajor.SpPr.Ln.Group_Join.Round = new CT_LineJoinRound();
 
@@ -898,7 +898,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.ChartStyle
             };
             defaultStlye.GridlineMinor.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.tx1);
             defaultStlye.GridlineMinor.SpPr = new CT_ShapeProperties_DML();
-            defaultStlye.GridlineMinor.SpPr.Ln = new CT_LineProperties_DML() { W = 9525, Cap = ST_LineCap.flat, Cmpd = ST_CompoundLine.sng, Algn = ST_PenAlignment.ctr };
+            defaultStlye.GridlineMinor.SpPr.Ln = new CT_LineProperties_DML() { W = (ST_Coordinate32Unqualified)9525, Cap = ST_LineCap.flat, Cmpd = ST_CompoundLine.sng, Algn = ST_PenAlignment.ctr };
             // Minor gridlines use a lighter tint than major ones: luminance 5 and 95 here, against
             // 15 and 85 on the major lines.
             defaultStlye.GridlineMinor.SpPr.Ln.Group_Fill.SolidFill = To_CT_SolidColorFillProperties(ST_SchemeColorVal.tx1, 5, 95);
@@ -967,7 +967,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.ChartStyle
             defaultStlye.SeriesAxis.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.tx1, 65, 35);
             defaultStlye.SeriesAxis.SpPr = new CT_ShapeProperties_DML();
             defaultStlye.SeriesAxis.SpPr.Ln = new CT_LineProperties_DML() {Algn = ST_PenAlignment.ctr,
-                Cap = ST_LineCap.flat, Cmpd = ST_CompoundLine.sng, W = 9525};
+                Cap = ST_LineCap.flat, Cmpd = ST_CompoundLine.sng, W = (ST_Coordinate32Unqualified)9525};
             // The series axis line passes the luminance values in the order 85 then 15. The
             // category axis, gridlines and chart border pass 15 then 85.
             defaultStlye.SeriesAxis.SpPr.Ln.Group_Fill.SolidFill = To_CT_SolidColorFillProperties(ST_SchemeColorVal.tx1, 85, 15);
@@ -982,7 +982,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.ChartStyle
             };
             defaultStlye.SeriesLine.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.tx1, 65, 35);
             defaultStlye.SeriesLine.SpPr = new CT_ShapeProperties_DML();
-            defaultStlye.SeriesLine.SpPr.Ln = new CT_LineProperties_DML() { Cap = ST_LineCap.flat, W = 9525 };
+            defaultStlye.SeriesLine.SpPr.Ln = new CT_LineProperties_DML() { Cap = ST_LineCap.flat, W = (ST_Coordinate32Unqualified)9525 };
             // Series lines are the only entry with a fixed sRGB colour instead of a scheme colour.
             // The fill is built empty first so that its Group exists before SrgbClr is assigned.
             defaultStlye.SeriesLine.SpPr.Ln.Group_Fill.SolidFill = new CT_SolidColorFillProperties();

@@ -85,7 +85,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
 
 		#region Save
 
-		public void Save(XmlPartManagerBase partManager, WorkbookSaveManagerExcel2007 saveManager, XmlWriteManager writer, String elementName)
+		public void Save(XmlPartManagerBase partManager, WorkbookSaveManagerExcel2007 saveManager, XmlWriteManager writer, String elementName = "http://purl.oclc.org/ooxml/drawingml/main/extLst")
 		{
 			// A missing or empty extension list writes nothing, not even the list element itself.
 			if (this.Group.Ext == null || this.Group.Ext.Count == 0)

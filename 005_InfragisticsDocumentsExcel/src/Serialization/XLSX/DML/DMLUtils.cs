@@ -361,10 +361,10 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
             DrawingMLMain.ReadCT_TextFontElement(
                 pm,
                 elementName,
-                ref typeface,
-                ref panose,
-                ref pitchFamily,
-                ref charset,
+                out typeface,
+                out panose,
+                out pitchFamily,
+                out charset,
                 true);
 
             CT_TextFont instance = new CT_TextFont()

@@ -43,7 +43,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
         /// Unlike the other groups, each colour type is saved without an element name, so each
         /// colour type supplies its own tag. elementName is not used.
         /// </summary>
-        public void Save(XmlPartManagerBase partManager, WorkbookSaveManagerExcel2007 saveManager, XmlWriteManager writer, string elementName)
+        public void Save(XmlPartManagerBase partManager, WorkbookSaveManagerExcel2007 saveManager, XmlWriteManager writer, string elementName = null)
         {
             // The output order is hsl, preset, scheme, scRGB, sRGB, system, and it follows only
             // the order of these checks.

@@ -59,7 +59,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
 		/// used, because this group has no wrapping element of its own and its children go straight
 		/// into the caller's element.
 		/// </summary>
-		public void Save(XmlPartManagerBase partManager, WorkbookSaveManagerExcel2007 saveManager, XmlWriteManager writer, string elementName)
+		public void Save(XmlPartManagerBase partManager, WorkbookSaveManagerExcel2007 saveManager, XmlWriteManager writer, string elementName = null)
 		{
 			// The first three children go through DMLUtils helpers that take only the part
 			// manager, while every other child saves itself with the writer and save manager. Keep

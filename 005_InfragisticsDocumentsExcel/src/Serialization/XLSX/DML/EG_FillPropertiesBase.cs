@@ -42,7 +42,7 @@ internal class EG_FillPropertiesBase
     public virtual void Save(XmlPartManagerBase partManager
                              , WorkbookSaveManagerExcel2007 saveManager
                              , XmlWriteManager writer
-                             , string elementName)
+                             , string elementName = null)
     {
         if (this.GradFill != null) {
             this.GradFill.Save(partManager

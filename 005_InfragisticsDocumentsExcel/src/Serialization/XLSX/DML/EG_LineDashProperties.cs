@@ -33,7 +33,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
 		/// Writes custDash before prstDash. If both are set, both are written, since nothing here
 		/// enforces that only one is present.
 		/// </summary>
-		public void Save(XmlPartManagerBase partManager, WorkbookSaveManagerExcel2007 saveManager, XmlWriteManager writer, string elementName)
+		public void Save(XmlPartManagerBase partManager, WorkbookSaveManagerExcel2007 saveManager, XmlWriteManager writer, string elementName = null)
 		{
 			if (this.CustDash != null)
 			{

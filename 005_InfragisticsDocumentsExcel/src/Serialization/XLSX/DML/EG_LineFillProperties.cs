@@ -26,7 +26,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
 		/// Only forwards to the base fill group. The line variant adds no children of its own and
 		/// exists so line properties can refer to a distinct type.
 		/// </summary>
-		public override void Save(XmlPartManagerBase partManager, WorkbookSaveManagerExcel2007 saveManager, XmlWriteManager writer, string elementName)
+		public override void Save(XmlPartManagerBase partManager, WorkbookSaveManagerExcel2007 saveManager, XmlWriteManager writer, string elementName = null)
 		{
 			base.Save(partManager, saveManager, writer, elementName);
 		}

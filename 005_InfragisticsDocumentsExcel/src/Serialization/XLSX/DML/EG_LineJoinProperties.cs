@@ -34,7 +34,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
 		/// The elementName argument is unused because each child is written under its own element
 		/// name.
 		/// </summary>
-		public void Save(XmlPartManagerBase partManager, WorkbookSaveManagerExcel2007 saveManager, XmlWriteManager writer, string elementName)
+		public void Save(XmlPartManagerBase partManager, WorkbookSaveManagerExcel2007 saveManager, XmlWriteManager writer, string elementName = null)
 		{
 			if (this.Bevel != null)
 			{

@@ -28,6 +28,18 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             ChartDeserializer.RegisterElementCallbacks(this);
         }
 
+        /// <summary>The nearest object of type <typeparamref name="T"/> on the context stack (the parent element being loaded).</summary>
+        internal T Get<T>(bool assert = true)
+        {
+            return global::Infragistics.Documents.Excel.Serialization.XLSX.SerializationUtils.Get<T>(this, assert);
+        }
+
+        /// <summary>Pushes the element being loaded so its children can find it.</summary>
+        internal void Push(object context)
+        {
+            this.ContextStack.Push(context);
+        }
+
         /// <summary>
         /// Serializes an Excel2007 part
         /// </summary>

@@ -240,7 +240,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             ST_SheetState sheetState = default(ST_SheetState);
             bool showRuler = false;
 
-            SpreadsheetMLMain.ReadCustomChartSheetViewElement(this, ref guid, ref zoomScale, ref sheetState, ref showRuler);
+            SpreadsheetMLMain.ReadCustomChartSheetViewElement(this, out guid, out zoomScale, out sheetState, out showRuler);
 
             // At the time of loading this element, the custom views must be loaded already, or
             // else the guid will simply not exist, so we should be safe to go ahead and retrieve

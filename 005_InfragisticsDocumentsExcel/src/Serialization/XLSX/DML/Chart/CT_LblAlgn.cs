@@ -17,7 +17,6 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
 	
 	
 	/// <remarks/>
-	[Infragistics.Shared.ExcludeFromCodeCoverage]
 #pragma warning disable CS1591, CS0108, CS1570
 
 	/// <summary>

@@ -71,7 +71,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
         /// <param name="saveManager">Save manager to be used during the save process.</param>
         /// <param name="writer">The writer used to save the content.</param>
         /// <param name="elementName">Unused; there is no element tag for this type.</param>
-        public void Save(XmlPartManagerBase partManager, WorkbookSaveManagerExcel2007 saveManager, XmlWriteManager writer, String elementName)
+        public void Save(XmlPartManagerBase partManager, WorkbookSaveManagerExcel2007 saveManager, XmlWriteManager writer, String elementName = null)
         {
             // http://purl.oclc.org/ooxml/drawingml/chart/wireframe
             if (this.Wireframe != null)

@@ -77,7 +77,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
 		/// <param name="writer">The writer.</param>
 		/// <param name="elementName">Name of the element.</param>
 		public void Save(XmlPartManagerBase partManager, WorkbookSaveManagerExcel2007 saveManager, 
-		                  XmlWriteManager writer, string elementName)
+		                  XmlWriteManager writer, string elementName = null)
 		{
 			
 			// Elements are written in this fixed order: barDir, grouping, varyColors, ser, then
@@ -237,7 +237,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
 		/// <param name="writer">The writer.</param>
 		/// <param name="elementName">Name of the element.</param>
 		public void Save(XmlPartManagerBase partManager, WorkbookSaveManagerExcel2007 saveManager, 
-		                  XmlWriteManager writer, string elementName)
+		                  XmlWriteManager writer, string elementName = null)
 		{
 						
 			// The order is varyColors, ser, then dLbls. The pie group has no barDir or grouping
