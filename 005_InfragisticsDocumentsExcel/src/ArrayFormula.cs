@@ -5,7 +5,7 @@ namespace Infragistics.Documents.Excel
 	/// <summary>
 	/// A formula applied to a region as one: every cell of the region shows one element of its result.
 	/// </summary>
-	public class ArrayFormula : Formula
+	public class ArrayFormula : Formula, IRegionBlockingValue
 	{
 		private WorksheetRegion _cellRange;
 
@@ -55,6 +55,48 @@ namespace Infragistics.Documents.Excel
 		{
 			return new ArrayFormula(this, false);
 		}
+
+		#region IRegionBlockingValue
+
+		WorksheetRegion IRegionBlockingValue.BlockedRegion
+		{
+			get { return this._cellRange; }
+		}
+
+		/// <summary>Clears the cells of the array formula (Excel removes an array formula as a whole).</summary>
+		void IRegionBlockingValue.RemoveFromRegion()
+		{
+			WorksheetRegion region = this._cellRange;
+			if (region == null)
+				return;
+
+			Worksheet worksheet = region.Worksheet;
+			for (int rowIndex = region.FirstRow; rowIndex <= region.LastRow; rowIndex++)
+			{
+				WorksheetRow row = worksheet.Rows[rowIndex];
+				for (int columnIndex = region.FirstColumn; columnIndex <= region.LastColumn; columnIndex++)
+					row.SetCellValueRaw((short)columnIndex, null, true);
+			}
+
+			this._cellRange = null;
+		}
+
+		void IRegionBlockingValue.ThrowBlockingException()
+		{
+			throw new InvalidOperationException(Utilities.GetString("LE_InvalidOperationException_ArrayFormulaBlocking"));
+		}
+
+		void IRegionBlockingValue.ThrowExceptionWhenMergedCellsInRegion()
+		{
+			throw new InvalidOperationException(Utilities.GetString("LE_InvalidOperationException_ArrayFormulaMergedCells"));
+		}
+
+		void IRegionBlockingValue.ThrowExceptionWhenTableInRegion()
+		{
+			throw new InvalidOperationException(Utilities.GetString("LE_InvalidOperationException_ArrayFormulaInTable"));
+		}
+
+		#endregion // IRegionBlockingValue
 
 		/// <summary>
 		/// The region the formula is applied to, or null when it is not applied.

@@ -276,11 +276,18 @@ namespace Infragistics.Documents.Excel
         {
             if (_publicImage is Bitmap)
             {
-                return Utilities.NativeImageToRGBPixelArray((Bitmap)_publicImage, out width, out height);
+                int nativeWidth, nativeHeight;
+                byte[] pixels = Utilities.NativeImageToRGBPixelArray((Bitmap)_publicImage, out nativeWidth, out nativeHeight);
+                width = (ushort)nativeWidth;
+                height = (ushort)nativeHeight;
+                return pixels;
             }
             else if (IsBmp)
             {
-                byte[] rgbValues = Utilities.ImageBytesToRGBPixelArray(this.ImageData, out width, out height);
+                int decodedWidth, decodedHeight;
+                byte[] rgbValues = Utilities.ImageBytesToRGBPixelArray(this.ImageData, out decodedWidth, out decodedHeight);
+                width = (ushort)decodedWidth;
+                height = (ushort)decodedHeight;
 
                 if (rgbValues != null)
                 {
@@ -379,7 +386,7 @@ namespace Infragistics.Documents.Excel
 
                         // If we can successfully save the emf image as is, return otherwise
                         // we will convert it below to a png.
-                        if (BLIP.TrySaveEmfFile(mf, stream))
+                        if (Serialization.BIFF8.EscherRecords.BLIP.TrySaveEmfFile(mf, stream))
                         {
                             stream.Flush();
                             return;

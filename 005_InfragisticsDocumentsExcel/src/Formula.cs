@@ -765,8 +765,14 @@ namespace Infragistics.Documents.Excel
 		/// </summary>
 		internal bool HasHyperlink
 		{
-			get { return this.AnyFunction(function => function.Name == "HYPERLINK"); }
+			get { return _hasHyperlinkLoaded || this.AnyFunction(function => function.Name == "HYPERLINK"); }
+			set { _hasHyperlinkLoaded = value; }
 		}
+
+		// Flags a loader found in the file (the tokens may not name the function, e.g. add-ins).
+		private bool _hasHyperlinkLoaded;
+		private bool _mayUseDynamicReferencesLoaded;
+		private bool _recalculateAlwaysLoaded;
 
 		/// <summary>
 		/// Whether calculating the formula met functions the calculation engine does not support.
@@ -778,7 +784,8 @@ namespace Infragistics.Documents.Excel
 		/// </summary>
 		internal bool MayUseDynamicReferences
 		{
-			get { return this.AnyFunction(function => function.MayUseDynamicReferences); }
+			get { return _mayUseDynamicReferencesLoaded || this.AnyFunction(function => function.MayUseDynamicReferences); }
+			set { _mayUseDynamicReferencesLoaded = value; }
 		}
 
 		/// <summary>
@@ -786,8 +793,12 @@ namespace Infragistics.Documents.Excel
 		/// </summary>
 		internal bool RecalculateAlways
 		{
+			set { _recalculateAlwaysLoaded = value; }
 			get
 			{
+				if (_recalculateAlwaysLoaded)
+					return true;
+
 				foreach (FormulaToken token in this._postfixTokenList)
 				{
 					if (token is AttrVolatileToken || token is AttrSpaceVolitileToken)

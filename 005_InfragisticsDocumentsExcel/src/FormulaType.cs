@@ -27,5 +27,7 @@ namespace Infragistics.Documents.Excel
 		Normal = Formula,
 		R1C1 = Formula,
 		SimpleArg = Formula,
+		SharedFormulaRoot = SharedFormula,
+		Named = NamedReferenceFormula,
 	}
 }

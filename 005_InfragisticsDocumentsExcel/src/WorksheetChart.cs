@@ -2535,7 +2535,7 @@ namespace Infragistics.Documents.Excel
                             var count2 = this.CountCellsWithStrings(xValuesArray.Item1, xValuesArray.Item2);
                             // X values without any strings are treated as numbers, and anything
                             // containing text is treated as category labels.
-                            dataType = count2 == 0 ? XValuesDataType.FixedNumbers : XValuesDataType.String;
+                            dataType = count2 == 0 ? XValuesDataType.Number : XValuesDataType.String;
                             
                             referenceString = Utilities.CreateReferenceString((string)null, xValuesArray.Item1.Name);
                             series.SetXValues(new XValues(xValuesArray.Item1, plotByRows, dataType, referenceString + xValuesArray.Item2.ToString(false, false, sheet.Workbook.CurrentFormat), CellReferenceMode.A1), true);

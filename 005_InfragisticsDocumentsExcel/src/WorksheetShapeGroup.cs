@@ -25,6 +25,23 @@ namespace Infragistics.Documents.Excel
 		internal WorksheetShapeGroup(bool loading) : base( loading )
 		{
 		}
+
+		internal override TResult Accept<TArg, TResult>(IWorksheetShapeVisitor<TArg, TResult> visitor, TArg argument = default(TArg))
+		{
+			return visitor.VisitWorksheetShapeGroup(this, argument);
+		}
+
+		/// <summary>A group is stored as a group shape (msosptNotPrimitive) in .xls files.</summary>
+		internal override ShapeType? Type2003
+		{
+			get { return ShapeType.NotPrimitive; }
+		}
+
+		/// <summary>A group (grpSp) has no preset geometry in .xlsx files.</summary>
+		internal override Infragistics.Documents.OfficeOpenXml.Core.ST_ShapeType? Type2007
+		{
+			get { return null; }
+		}
     } 
     #endregion WorksheetShapeGroup Class
 }

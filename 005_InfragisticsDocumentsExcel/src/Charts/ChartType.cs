@@ -88,4 +88,11 @@ public enum ChartType
 	Doughnut = -4120,
 	Radar = -4151,
 	XYScatter = -4169,
+
+	/// <summary>A gauge chart. Not an Excel chart type: it exists for charts exported from other
+	/// controls and only changes the default chart style (light data label text).</summary>
+	Gauge = 1000,
+
+	/// <summary>A polar radar chart. Not an Excel chart type; see <see cref="Gauge"/>.</summary>
+	PolarRadar = 1001,
 }

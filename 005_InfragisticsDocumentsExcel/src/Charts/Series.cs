@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
-using FileFormatException = Infragistics.Documents.Excel.FileFormat.FileFormatException;
 
 namespace Infragistics.Documents.Excel.Charts
 {
@@ -152,7 +151,7 @@ namespace Infragistics.Documents.Excel.Charts
             switch ( _chartType )
             {
                 case ChartType.PieExploded:
-                case ChartType.PieExploded3d:
+                case ChartType.Pie3DExploded:
                 case ChartType.DoughnutExploded:
                     _explosion = DefaultPieExplosion;
                     break;
@@ -1021,7 +1020,7 @@ namespace Infragistics.Documents.Excel.Charts
                 switch ( this.ChartType )
                 {
                     case ChartType.PieExploded:
-                    case ChartType.PieExploded3d:
+                    case ChartType.Pie3DExploded:
                     case ChartType.DoughnutExploded:
                         return DefaultPieExplosion;
                 }
@@ -1624,8 +1623,8 @@ namespace Infragistics.Documents.Excel.Charts
             {
                 switch ( this.ChartType )
                 {
-                    case ChartType.ScatterSmooth:
-                    case ChartType.ScatterSmoothNoMarkers:
+                    case ChartType.XYScatterSmooth:
+                    case ChartType.XYScatterSmoothNoMarkers:
                         return true;
                 }
 
@@ -1686,7 +1685,7 @@ namespace Infragistics.Documents.Excel.Charts
         {
             get
             {
-                Debug.Assert( _type != SeriesType.None );
+                Debug.Assert( Enum.IsDefined( typeof( SeriesType ), _type ) );
 
                 return _type;
             }

@@ -193,6 +193,45 @@ namespace Infragistics.Documents.Excel.Charts
 				this.RemoveAt(i);
 		}
 
+		/// <summary>
+		/// The series on the axis group with the series type (any type for null), leaving out
+		/// <paramref name="exclude"/>.
+		/// </summary>
+		internal List<Series> Filter(SeriesType? seriesType, AxisGroup axisGroup, Series exclude)
+		{
+			List<Series> result = new List<Series>();
+			foreach (Series series in _series)
+			{
+				if (series == exclude || series.AxisGroup != axisGroup)
+					continue;
+
+				if (seriesType.HasValue && series.Type != seriesType.Value)
+					continue;
+
+				result.Add(series);
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// Gives the chart's legend one entry per series (entries match series by position):
+		/// missing entries are added, extra ones removed from the end.
+		/// </summary>
+		internal void SynchonizeLegendEntries()
+		{
+			WorksheetChart chart = this.Chart;
+			Legend legend = chart == null ? null : chart.Legend;
+			if (legend == null)
+				return;
+
+			LegendEntries entries = legend.LegendEntries;
+			while (entries.Count < _series.Count)
+				entries.Insert(entries.Count);
+
+			while (entries.Count > _series.Count)
+				entries.RemoveAt(entries.Count - 1);
+		}
+
 		/// <summary>Whether a series has the series type.</summary>
 		internal bool HasSeriesOfType(SeriesType type)
 		{
@@ -218,6 +257,22 @@ namespace Infragistics.Documents.Excel.Charts
 
 			foreach (Series series in _series)
 				series.SetChartType(newValue, false);
+		}
+
+		/// <summary>Sets the fill of the line of every series (creating the line where needed).</summary>
+		internal void SetLineFill(ChartFillBase fill)
+		{
+			foreach (Series series in _series)
+			{
+				ChartLine line = series.Line;
+				if (line == null)
+				{
+					line = new ChartLine();
+					series.Line = line;
+				}
+
+				line.Fill = fill;
+			}
 		}
 
 		/// <summary>Sets the marker style of every series.</summary>

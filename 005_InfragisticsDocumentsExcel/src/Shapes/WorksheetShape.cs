@@ -379,6 +379,18 @@ namespace Infragistics.Documents.Excel
 			return new PointF(Math.Max(0f, Math.Min(100f, position.X)), Math.Max(0f, Math.Min(100f, position.Y)));
 		}
 
+		/// <summary>The bounds in twips of anchors on <paramref name="sheet"/> (empty on a sheet without cells).</summary>
+		internal static Rectangle GetBoundsInTwips(Sheet sheet, WorksheetCellAddress topLeftCell, PointF topLeftPosition, WorksheetCellAddress bottomRightCell, PointF bottomRightPosition)
+		{
+			Worksheet worksheet = sheet as Worksheet;
+			if (worksheet == null)
+				return Rectangle.Empty;
+
+			Point topLeft = GetPointInTwips(worksheet, topLeftCell, topLeftPosition, false);
+			Point bottomRight = GetPointInTwips(worksheet, bottomRightCell, bottomRightPosition, false);
+			return new Rectangle(topLeft.X, topLeft.Y, Math.Max(0, bottomRight.X - topLeft.X), Math.Max(0, bottomRight.Y - topLeft.Y));
+		}
+
 		private static Point GetPointInTwips(Worksheet worksheet, WorksheetCellAddress cell, PointF position, bool treatAllAsVisible)
 		{
 			int x = 0;
@@ -571,8 +583,12 @@ namespace Infragistics.Documents.Excel
 		/// <summary>Whether a connector is written with connector shape properties in .xlsx files.</summary>
 		internal bool UseCxnShapePropertiesElement
 		{
-			get { return this.IsConnector; }
+			get { return _useCxnShapePropertiesElement ?? this.IsConnector; }
+			set { _useCxnShapePropertiesElement = value; }
 		}
+
+		/// <summary>Set when a loaded file said which element the shape used; otherwise connectors use cxnSp.</summary>
+		private bool? _useCxnShapePropertiesElement;
 
 		/// <summary>Whether the shape is shown.</summary>
 		public bool Visible

@@ -50,5 +50,20 @@ namespace Infragistics.Documents.Excel.FormulaUtilities.Tokens
 			get { return null; }
 			set { }
 		}
+
+		/// <summary>
+		/// Points a 3-D reference at <paramref name="workbookReference"/>: the sheet reference is
+		/// disconnected from its workbook and connected to the given one (the same sheet names
+		/// in the other workbook).
+		/// </summary>
+		public void SetWorkbookReference(WorkbookReferenceBase workbookReference)
+		{
+			WorksheetReference current = this.WorksheetReference;
+			if (current == null || workbookReference == null)
+				return;
+
+			WorksheetReference disconnected = current.Disconnect();
+			this.WorksheetReference = disconnected == null ? current : disconnected.Connect(workbookReference);
+		}
 	}
 }

@@ -98,6 +98,17 @@ namespace Infragistics.Documents.Excel.FormulaUtilities.Tokens
 		/// <summary>
 		/// The table the reference names.
 		/// </summary>
+		/// <summary>The workbook of the table: the workbook of the referenced table, or null when unknown.</summary>
+		public Serialization.WorkbookReferenceBase WorkbookReference
+		{
+			get
+			{
+				WorksheetTable table = this.TableReference as WorksheetTable;
+				Workbook workbook = table == null || table.Worksheet == null ? null : table.Worksheet.Workbook;
+				return workbook == null ? null : workbook.CurrentWorkbookReference;
+			}
+		}
+
 		public object TableReference
 		{
 			get { return this.tableReference; }

@@ -406,7 +406,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8
         {
             // An inclusive threshold means the icon applies at the threshold value itself, so it
             // maps to greater-or-equal. Otherwise it maps to strictly greater.
-            instance.Comparison = criterion.ThresholdInclusive ? ThresholdComparison.GreaterThanOrEqual : ThresholdComparison.GreaterThan;
+            instance.Comparison = criterion.ThresholdInclusive ? ThresholdComparison.GreaterEqual : ThresholdComparison.Greater;
             instance.InternalConditionValue.InitializeFrom(criterion.Value);
         }
 

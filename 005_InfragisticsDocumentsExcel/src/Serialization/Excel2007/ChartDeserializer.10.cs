@@ -98,7 +98,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 
             // The index is read as optional. A missing value is passed on to SetProperty as
             // whatever the reader returns, and no default is substituted here.
-            CT_UnsignedInt value = CT_UnsignedInt.Read(objPartManager, isRequired: false);
+            CT_UnsignedInt value = CT_UnsignedInt.Read(objPartManager, false);
             // The pivot format id is used for every owner in the type list. Each owner's
             // SetProperty is expected to treat it as its own index property.
             setPropImpl.SetProperty(ElementPropertyIds.CT_PivotFmt_idx, value);

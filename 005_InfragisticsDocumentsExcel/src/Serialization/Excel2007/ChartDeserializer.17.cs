@@ -11,7 +11,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
         /// guide, handle, connection, rect and path list handlers can find it. When no shape
         /// properties object is open, the element is skipped.
         /// </summary>
-        public static void LoadCustGeom(Core.PartManagers.XmlPartManagerBase partManager)
+        public static void LoadCustGeom(global::Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager)
         {
             // Every handler casts the incoming manager to the chart part manager; a different
             // manager type would give null and the lookups below would depend on Get accepting it.
@@ -24,7 +24,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             }
 
             Core.CT_CustomGeometry2D custGeom = new Core.CT_CustomGeometry2D();
-            c.SetProperty(Core.ElementPropertyIds.CustGeom, custGeom);
+            c.SetProperty(global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.CustGeom, custGeom);
 
             Push(pm, custGeom);
         }
@@ -33,7 +33,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
         /// Same pattern as custom geometry: the preset geometry is pushed so its child elements
         /// attach to it.
         /// </summary>
-        public static void LoadPrstGeom(Core.PartManagers.XmlPartManagerBase partManager)
+        public static void LoadPrstGeom(global::Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager)
         {
             XLSX.PartManagers.ObjectModelChartPartManager pm = partManager as XLSX.PartManagers.ObjectModelChartPartManager;
             Serialization.XLSX.DML.CT_ShapeProperties_DML c = Get<Serialization.XLSX.DML.CT_ShapeProperties_DML>(pm, false);
@@ -44,7 +44,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             }
 
             Core.CT_PresetGeometry2D prstGeom = new Core.CT_PresetGeometry2D();
-            c.SetProperty(Core.ElementPropertyIds.PresetGeom, prstGeom);
+            c.SetProperty(global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.PresetGeom, prstGeom);
 
             Push(pm, prstGeom);
         }
@@ -52,7 +52,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
         /// <summary>
         /// The offset is attached only when a transform is open; otherwise the value is dropped.
         /// </summary>
-        public static void LoadOff(Core.PartManagers.XmlPartManagerBase partManager)
+        public static void LoadOff(global::Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager)
         {
             XLSX.PartManagers.ObjectModelChartPartManager pm = partManager as XLSX.PartManagers.ObjectModelChartPartManager;
             Core.CT_Transform2D c = Get<Core.CT_Transform2D>(pm, false);
@@ -70,7 +70,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
         /// Each list is assigned once on the custom geometry; a second list element of the same
         /// kind replaces the first rather than merging.
         /// </summary>
-        public static void LoadGdLst(Core.PartManagers.XmlPartManagerBase partManager)
+        public static void LoadGdLst(global::Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager)
         {
             XLSX.PartManagers.ObjectModelChartPartManager pm = partManager as XLSX.PartManagers.ObjectModelChartPartManager;
             Core.CT_CustomGeometry2D c = Get<Core.CT_CustomGeometry2D>(pm, false);
@@ -86,7 +86,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             Push(pm, gdLst);
         }
 
-        public static void LoadAhLst(Core.PartManagers.XmlPartManagerBase partManager)
+        public static void LoadAhLst(global::Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager)
         {
             XLSX.PartManagers.ObjectModelChartPartManager pm = partManager as XLSX.PartManagers.ObjectModelChartPartManager;
             Core.CT_CustomGeometry2D c = Get<Core.CT_CustomGeometry2D>(pm, false);
@@ -102,7 +102,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             Push(pm, ahLst);
         }
 
-        public static void LoadCxnLst(Core.PartManagers.XmlPartManagerBase partManager)
+        public static void LoadCxnLst(global::Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager)
         {
             XLSX.PartManagers.ObjectModelChartPartManager pm = partManager as XLSX.PartManagers.ObjectModelChartPartManager;
             Core.CT_CustomGeometry2D c = Get<Core.CT_CustomGeometry2D>(pm, false);
@@ -118,7 +118,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             Push(pm, cxnLst);
         }
 
-        public static void LoadRect(Core.PartManagers.XmlPartManagerBase partManager)
+        public static void LoadRect(global::Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager)
         {
             XLSX.PartManagers.ObjectModelChartPartManager pm = partManager as XLSX.PartManagers.ObjectModelChartPartManager;
             Core.CT_CustomGeometry2D c = Get<Core.CT_CustomGeometry2D>(pm, false);
@@ -134,7 +134,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             c.Rect = rect;
         }
 
-        public static void LoadPathLst(Core.PartManagers.XmlPartManagerBase partManager)
+        public static void LoadPathLst(global::Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager)
         {
             XLSX.PartManagers.ObjectModelChartPartManager pm = partManager as XLSX.PartManagers.ObjectModelChartPartManager;
             Core.CT_CustomGeometry2D c = Get<Core.CT_CustomGeometry2D>(pm, false);
@@ -150,7 +150,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             Push(pm, pathLst);
         }
 
-        public static void LoadAhXY(Core.PartManagers.XmlPartManagerBase partManager)
+        public static void LoadAhXY(global::Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager)
         {
             XLSX.PartManagers.ObjectModelChartPartManager pm = partManager as XLSX.PartManagers.ObjectModelChartPartManager;
             Core.CT_AdjustHandleList c = Get<Core.CT_AdjustHandleList>(pm, false);
@@ -168,7 +168,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             Push(pm, xy);
         }
 
-        public static void LoadAhPolar(Core.PartManagers.XmlPartManagerBase partManager)
+        public static void LoadAhPolar(global::Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager)
         {
             XLSX.PartManagers.ObjectModelChartPartManager pm = partManager as XLSX.PartManagers.ObjectModelChartPartManager;
             Core.CT_AdjustHandleList c = Get<Core.CT_AdjustHandleList>(pm, false);
@@ -184,7 +184,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             Push(pm, polar);
         }
 
-        public static void LoadPos(Core.PartManagers.XmlPartManagerBase partManager)
+        public static void LoadPos(global::Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager)
         {
             XLSX.PartManagers.ObjectModelChartPartManager pm = partManager as XLSX.PartManagers.ObjectModelChartPartManager;
             // Pos can belong to an XY handle, a polar handle or a connection site, so the nearest
@@ -199,10 +199,10 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             }
 
             Core.CT_AdjPoint2D pos = Serialization.XLSX.DML.DMLUtils.Read_CT_AdjPoint2D(pm);
-            c.SetProperty(Core.ElementPropertyIds.Pos, pos);
+            c.SetProperty(global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.Pos, pos);
         }
 
-        public static void LoadCxn(Core.PartManagers.XmlPartManagerBase partManager)
+        public static void LoadCxn(global::Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager)
         {
             XLSX.PartManagers.ObjectModelChartPartManager pm = partManager as XLSX.PartManagers.ObjectModelChartPartManager;
             Core.CT_ConnectionSiteList c = Get<Core.CT_ConnectionSiteList>(pm, false);
@@ -220,7 +220,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             Push(pm, cxn);
         }
 
-        public static void LoadClose(Core.PartManagers.XmlPartManagerBase partManager)
+        public static void LoadClose(global::Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager)
         {
             XLSX.PartManagers.ObjectModelChartPartManager pm = partManager as XLSX.PartManagers.ObjectModelChartPartManager;
             Core.CT_Path2D c = Get<Core.CT_Path2D>(pm, false);
@@ -237,7 +237,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             c.Commands.Add(cl);
         }
 
-        public static void LoadMoveTo(Core.PartManagers.XmlPartManagerBase partManager)
+        public static void LoadMoveTo(global::Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager)
         {
             XLSX.PartManagers.ObjectModelChartPartManager pm = partManager as XLSX.PartManagers.ObjectModelChartPartManager;
             Core.CT_Path2D c = Get<Core.CT_Path2D>(pm, false);
@@ -256,7 +256,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             Push(pm, moveTo);
         }
 
-        public static void LoadLnTo(Core.PartManagers.XmlPartManagerBase partManager)
+        public static void LoadLnTo(global::Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager)
         {
             XLSX.PartManagers.ObjectModelChartPartManager pm = partManager as XLSX.PartManagers.ObjectModelChartPartManager;
             Core.CT_Path2D c = Get<Core.CT_Path2D>(pm, false);
@@ -272,7 +272,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             Push(pm, lnTo);
         }
 
-        public static void LoadArcTo(Core.PartManagers.XmlPartManagerBase partManager)
+        public static void LoadArcTo(global::Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager)
         {
             XLSX.PartManagers.ObjectModelChartPartManager pm = partManager as XLSX.PartManagers.ObjectModelChartPartManager;
             Core.CT_Path2D c = Get<Core.CT_Path2D>(pm, false);
@@ -289,7 +289,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             c.Commands.Add(arcTo);
         }
 
-        public static void LoadQuadBezTo(Core.PartManagers.XmlPartManagerBase partManager)
+        public static void LoadQuadBezTo(global::Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager)
         {
             XLSX.PartManagers.ObjectModelChartPartManager pm = partManager as XLSX.PartManagers.ObjectModelChartPartManager;
             Core.CT_Path2D c = Get<Core.CT_Path2D>(pm, false);
@@ -305,7 +305,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             Push(pm, quadBezTo);
         }
 
-        public static void LoadCubicBezTo(Core.PartManagers.XmlPartManagerBase partManager)
+        public static void LoadCubicBezTo(global::Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager)
         {
             XLSX.PartManagers.ObjectModelChartPartManager pm = partManager as XLSX.PartManagers.ObjectModelChartPartManager;
             Core.CT_Path2D c = Get<Core.CT_Path2D>(pm, false);
@@ -323,7 +323,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             Push(pm, cubicBezTo);
         }
 
-        public static void LoadPt_DML(Core.PartManagers.XmlPartManagerBase partManager)
+        public static void LoadPt_DML(global::Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager)
         {
             XLSX.PartManagers.ObjectModelChartPartManager pm = partManager as XLSX.PartManagers.ObjectModelChartPartManager;
             // A point can belong to a move, line, quadratic or cubic Bezier command; arcTo and
@@ -337,13 +337,13 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             }
 
             Core.CT_AdjPoint2D pt = Serialization.XLSX.DML.DMLUtils.Read_CT_AdjPoint2D(pm);
-            c.SetProperty(Core.ElementPropertyIds.Point, pt);
+            c.SetProperty(global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.Point, pt);
         }
 
 
         #region Chart Namespace
 
-        public static void LoadAutoUpdate(Core.PartManagers.XmlPartManagerBase partManager)
+        public static void LoadAutoUpdate(global::Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager)
         {
             XLSX.PartManagers.ObjectModelChartPartManager pm = partManager as XLSX.PartManagers.ObjectModelChartPartManager;
             Serialization.XLSX.DML.Chart.CT_ExternalData c = Get<Serialization.XLSX.DML.Chart.CT_ExternalData>(pm, false);
@@ -358,7 +358,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             c.AutoUpdate = autoUpdate;
         }
 
-        public static void LoadHeaderFooter(Core.PartManagers.XmlPartManagerBase partManager)
+        public static void LoadHeaderFooter(global::Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager)
         {
             XLSX.PartManagers.ObjectModelChartPartManager pm = partManager as XLSX.PartManagers.ObjectModelChartPartManager;
             Serialization.XLSX.DML.Chart.CT_PrintSettings c = Get<Serialization.XLSX.DML.Chart.CT_PrintSettings>(pm, false);
@@ -386,7 +386,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             Push(pm, headerFooter);
         }
 
-        public static void LoadPageMargins(Core.PartManagers.XmlPartManagerBase partManager)
+        public static void LoadPageMargins(global::Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager)
         {
             XLSX.PartManagers.ObjectModelChartPartManager pm = partManager as XLSX.PartManagers.ObjectModelChartPartManager;
             Serialization.XLSX.DML.Chart.CT_PrintSettings c = Get<Serialization.XLSX.DML.Chart.CT_PrintSettings>(pm, false);
@@ -418,7 +418,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             c.PageMargins = pageMargins;
         }
 
-        public static void LoadPageSetup(Core.PartManagers.XmlPartManagerBase partManager)
+        public static void LoadPageSetup(global::Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager)
         {
             XLSX.PartManagers.ObjectModelChartPartManager pm = partManager as XLSX.PartManagers.ObjectModelChartPartManager;
             Serialization.XLSX.DML.Chart.CT_PrintSettings c = Get<Serialization.XLSX.DML.Chart.CT_PrintSettings>(pm, false);
@@ -455,7 +455,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             c.PageSetup = pageSetup;
         }
 
-        public static void LoadLegacyDrawingHF(Core.PartManagers.XmlPartManagerBase partManager)
+        public static void LoadLegacyDrawingHF(global::Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager)
         {
             XLSX.PartManagers.ObjectModelChartPartManager pm = partManager as XLSX.PartManagers.ObjectModelChartPartManager;
             Serialization.XLSX.DML.Chart.CT_PrintSettings c = Get<Serialization.XLSX.DML.Chart.CT_PrintSettings>(pm, false);
@@ -470,7 +470,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             c.LegacyDrawingHF = legacyDrawingHF;
         }
 
-        public static void LoadOddHeader(Core.PartManagers.XmlPartManagerBase partManager)
+        public static void LoadOddHeader(global::Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager)
         {
             XLSX.PartManagers.ObjectModelChartPartManager pm = partManager as XLSX.PartManagers.ObjectModelChartPartManager;
             Serialization.XLSX.DML.Chart.CT_HeaderFooter_Chart c = Get<Serialization.XLSX.DML.Chart.CT_HeaderFooter_Chart>(pm, false);
@@ -486,7 +486,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             c.OddHeader = oddHeader;
         }
 
-        public static void LoadOddFooter(Core.PartManagers.XmlPartManagerBase partManager)
+        public static void LoadOddFooter(global::Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager)
         {
             XLSX.PartManagers.ObjectModelChartPartManager pm = partManager as XLSX.PartManagers.ObjectModelChartPartManager;
             Serialization.XLSX.DML.Chart.CT_HeaderFooter_Chart c = Get<Serialization.XLSX.DML.Chart.CT_HeaderFooter_Chart>(pm, false);
@@ -499,7 +499,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             c.OddFooter = oddFooter;
         }
 
-        public static void LoadEvenHeader(Core.PartManagers.XmlPartManagerBase partManager)
+        public static void LoadEvenHeader(global::Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager)
         {
             XLSX.PartManagers.ObjectModelChartPartManager pm = partManager as XLSX.PartManagers.ObjectModelChartPartManager;
             Serialization.XLSX.DML.Chart.CT_HeaderFooter_Chart c = Get<Serialization.XLSX.DML.Chart.CT_HeaderFooter_Chart>(pm, false);
@@ -512,7 +512,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             c.EvenHeader = evenHeader;
         }
 
-        public static void LoadEvenFooter(Core.PartManagers.XmlPartManagerBase partManager)
+        public static void LoadEvenFooter(global::Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager)
         {
             XLSX.PartManagers.ObjectModelChartPartManager pm = partManager as XLSX.PartManagers.ObjectModelChartPartManager;
             Serialization.XLSX.DML.Chart.CT_HeaderFooter_Chart c = Get<Serialization.XLSX.DML.Chart.CT_HeaderFooter_Chart>(pm, false);
@@ -525,7 +525,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             c.EvenFooter = evenFooter;
         }
 
-        public static void LoadFirstHeader(Core.PartManagers.XmlPartManagerBase partManager)
+        public static void LoadFirstHeader(global::Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager)
         {
             XLSX.PartManagers.ObjectModelChartPartManager pm = partManager as XLSX.PartManagers.ObjectModelChartPartManager;
             Serialization.XLSX.DML.Chart.CT_HeaderFooter_Chart c = Get<Serialization.XLSX.DML.Chart.CT_HeaderFooter_Chart>(pm, false);
@@ -538,7 +538,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             c.FirstHeader = firstHeader;
         }
 
-        public static void LoadFirstFooter(Core.PartManagers.XmlPartManagerBase partManager)
+        public static void LoadFirstFooter(global::Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager)
         {
             XLSX.PartManagers.ObjectModelChartPartManager pm = partManager as XLSX.PartManagers.ObjectModelChartPartManager;
             Serialization.XLSX.DML.Chart.CT_HeaderFooter_Chart c = Get<Serialization.XLSX.DML.Chart.CT_HeaderFooter_Chart>(pm, false);

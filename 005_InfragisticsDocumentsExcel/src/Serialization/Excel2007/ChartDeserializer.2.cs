@@ -1,7 +1,6 @@
 using System;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers; // xmlpartmanagerbase
 using Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers; // workbook part mgr
-using Infragistics.Documents.Excel.Serialization.OPC; //partmanagerprovider
 
 using Infragistics.Documents.Excel; // workbook
 using Infragistics.Documents.Excel.Serialization.XLSX; // XmlPackageDocument

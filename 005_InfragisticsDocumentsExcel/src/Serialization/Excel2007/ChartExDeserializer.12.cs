@@ -4,7 +4,6 @@ using Infragistics.Documents.Excel.Serialization.XLSX;
 using Infragistics.Documents.Excel.Serialization.XLSX.DML;
 using Infragistics.Documents.Excel.Serialization.XLSX.DML.ChartEx;
 using Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart;
-using Enums = Infragistics.Documents.Excel.Enums;
 using Infragistics.Documents.OfficeOpenXml.Core;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
 

@@ -5,7 +5,7 @@ using Infragistics.Documents.Excel.Serialization.XLSX.DML.ChartEx;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
 using Infragistics.Documents.Excel.Charts;
 
-internal class ChartExDeserializer
+internal partial class ChartExDeserializer
 {
 	private static uint GetUint(XmlPartManagerBase partManager, bool assert = true)
 	{
@@ -72,7 +72,7 @@ internal class ChartExDeserializer
 		IntervalClosedSide closedSide = IntervalClosedSide.Right;
 		if (binning.BinSize != null)
 		{
-			binSize = binning.BinSize.Value;
+			binSize = binning.BinSize.Val;
 		}
 		if (binning.BinCount != null)
 		{

@@ -1,13 +1,12 @@
 using System;
 
 using Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers;
+using Infragistics.Documents.Excel.Serialization.XLSX;
 using Infragistics.Documents.Excel.Serialization.XLSX.DML;
 using Infragistics.Documents.Excel.Serialization.XLSX.DML.ChartEx;
 using Infragistics.Documents.OfficeOpenXml.Core;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
 
-using DR = Infragistics.Documents.OfficeOpenXml.Core.DocumentRelationship;
-using DS = Infragistics.Documents.OfficeOpenXml.Core.DocumentSchema;
 
 namespace Infragistics.Documents.Excel.Serialization.Excel2007
 {

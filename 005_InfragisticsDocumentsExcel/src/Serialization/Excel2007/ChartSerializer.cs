@@ -823,7 +823,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             {
                 RotX = new Chart.CT_RotX { Val = 90 },
                 RotY = new Chart.CT_RotY { Val = 0 },
-                RAngAx = new global::Infragistics.Documents.Excel.Serialization.XLSX.CT_Boolean( XLSX.ElementNamespaceContext.Chart ) { Val = false },
+                RAngAx = new global::Infragistics.Documents.Excel.Serialization.XLSX.CT_Boolean( global::Infragistics.Documents.Excel.Serialization.XLSX.ElementNamespaceContext.Chart ) { Val = false },
                 Perspective = new Chart.CT_Perspective { Val = 0 }
             };
 
@@ -1389,7 +1389,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                 return existing;
 
             // There is no equals sign in the XLSX dataLabelsRange/f element, as opposed to nearly all the other upper-level formulas
-            formulaString = XLSX.SerializationUtils.RemoveEqualsSign( formulaString );
+            formulaString = global::Infragistics.Documents.Excel.Serialization.XLSX.SerializationUtils.RemoveEqualsSign( formulaString );
 
             List<global::Infragistics.Documents.Excel.Serialization.XLSX.CT_Extension> list = existing != null ? existing : new List<global::Infragistics.Documents.Excel.Serialization.XLSX.CT_Extension>();
             // The extension is identified by this fixed URI, which a reader uses to recognise the
@@ -1913,7 +1913,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
         #region GetContrastingFill
         public static ChartNamespace.ChartSolidFill GetContrastingFill( ChartNamespace.IChartObject owner, int index )
         {
-            return Utilities.GetContrastingFill( owner, index );
+            return Utilities.GetContrastingFill( owner, index ) as ChartNamespace.ChartSolidFill;
         }
         #endregion //GetContrastingFill
 
@@ -2203,7 +2203,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                     string s = o != null ? o.ToString() : String.Empty;
 
                     // This prevents non-numeric values from being entered into the numCache
-                    if ( !XLSX.SerializationUtils.IsNumber(s) )
+                    if ( !global::Infragistics.Documents.Excel.Serialization.XLSX.SerializationUtils.IsNumber(s) )
                         s = "0";
 
                     numRef.NumCache.Pt.Add( new Chart.CT_NumVal { Idx = (uint)i, V = s } );
@@ -2330,7 +2330,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             // Font height is in twips and is converted to hundredths of a point. For example, 220
             // twips becomes 1100, which is 11pt. Zero or negative leaves the size unset.
             if ( igFont.Height > 0 )
-                rPr.Sz = XLSX.SerializationUtils.TwipsToHundredthPoints( igFont.Height );
+                rPr.Sz = global::Infragistics.Documents.Excel.Serialization.XLSX.SerializationUtils.TwipsToHundredthPoints( igFont.Height );
 
             if ( igFont.Bold != ExcelDefaultableBoolean.Default )
                 rPr.B = igFont.Bold == ExcelDefaultableBoolean.True;

@@ -925,7 +925,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             }
 
             if (instance.ExtLst != null)
-                instance.ExtLst.Save(partManager, saveManager, writer, "http://purl.oclc.org/ooxml/drawingml/chart/extLst");
+                global::Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart.DMLChartExtensions.Save(instance.ExtLst, partManager, saveManager, writer, "http://purl.oclc.org/ooxml/drawingml/chart/extLst");
 
             writer.WriteEndElement();
         }
@@ -946,7 +946,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                 instance.DownBars.Save(partManager, saveManager, writer, "http://purl.oclc.org/ooxml/drawingml/chart/downBars");
 
             if (instance.ExtLst != null)
-                instance.ExtLst.Save(partManager, saveManager, writer, "http://purl.oclc.org/ooxml/drawingml/chart/extLst");
+                global::Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart.DMLChartExtensions.Save(instance.ExtLst, partManager, saveManager, writer, "http://purl.oclc.org/ooxml/drawingml/chart/extLst");
 
             writer.WriteEndElement();
         }

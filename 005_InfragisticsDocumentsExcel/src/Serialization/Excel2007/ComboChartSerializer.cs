@@ -610,9 +610,9 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                         return ChartType.XYScatter;
 
                     case ChartType.Surface:
-                    case ChartType.Surface3D:
-                    case ChartType.Surface3DOutline:
-                    case ChartType.SurfaceContoured:
+                    case ChartType.SurfaceWireframe:
+                    case ChartType.SurfaceTopView:
+                    case ChartType.SurfaceTopViewWireframe:
                         return ChartType.Area;
                 }
             }

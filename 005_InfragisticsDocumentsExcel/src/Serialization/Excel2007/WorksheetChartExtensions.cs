@@ -166,7 +166,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 
                     // rotX
                     if (view3D.RotX != null)
-                        igChart.RotationX = (int)System.Math.Min( view3D.RotX.Val, 359);
+                        igChart.RotationX = (int)System.Math.Min( (int)view3D.RotX.Val, 359);
 
                     // rotY
                     if (view3D.RotY != null)
@@ -2187,7 +2187,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                     igAxis.LogBase = logBase.Val;
                 }
                 // The presence of logBase alone decides a logarithmic scale.
-                igAxis.ScaleType = logBase != null ? ScaleType.Logarithm : ScaleType.Linear;
+                igAxis.ScaleType = logBase != null ? ScaleType.Logarithmic : ScaleType.Linear;
 
                 //min, max
                 igAxis.MinimumScaleIsAuto = true;
@@ -2393,7 +2393,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 
                 if (pPr != null)
                 {
-                    igAxis.TickLabels.ReadingOrder = pPr.Rtl == null ? ReadingOrder.Automatic : (bool)pPr.Rtl ? ReadingOrder.RightToLeft : ReadingOrder.LeftToRight;
+                    igAxis.TickLabels.ReadingOrder = pPr.Rtl == null ? ReadingOrder.Context : (bool)pPr.Rtl ? ReadingOrder.RightToLeft : ReadingOrder.LeftToRight;
                 }
             }
 
@@ -3412,7 +3412,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             if (pPr != null)
             {
                 // rtl
-                igTextArea.ReadingOrder = pPr.Rtl == null ? ReadingOrder.Automatic : (bool)pPr.Rtl ? ReadingOrder.RightToLeft : ReadingOrder.LeftToRight;
+                igTextArea.ReadingOrder = pPr.Rtl == null ? ReadingOrder.Context : (bool)pPr.Rtl ? ReadingOrder.RightToLeft : ReadingOrder.LeftToRight;
 
                 // defRPr
                 if (pPr.DefRPr != null)

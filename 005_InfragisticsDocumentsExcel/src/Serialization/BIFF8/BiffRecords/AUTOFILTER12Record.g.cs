@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Infragistics.Documents.Excel.Filtering;
-using Biff8RecordStream = Infragistics.Documents.Excel.Serialization.Biff8RecordStream;
+using Biff8RecordStream = Infragistics.Documents.Excel.Serialization.BIFF8.Biff8RecordStream;
 
 using Infragistics.Documents.OfficeOpenXml.Excel;
 namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
@@ -205,7 +205,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
                     break;
             }
 
-            filter = DynamicValuesFilter.CreateDynamicValuesFilter( loadManager, filterable, DynamicValuesFilter.FromCft( conditionOneOperator ), dateFilterDouble1, dateFilterDouble2 );
+            filter = DynamicValuesFilter.CreateDynamicValuesFilter( loadManager, filterable, DynamicValuesFilter.FromCft( (int)conditionOneOperator ), dateFilterDouble1, dateFilterDouble2 );
 
 
             // Read the general filters if needed

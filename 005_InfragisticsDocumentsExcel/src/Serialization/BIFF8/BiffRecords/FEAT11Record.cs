@@ -71,7 +71,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 			WorksheetRegion globalRegion = table.WholeTableRegion;
 			saveManager.CurrentRecordStream.WriteFrtHeaderU( globalRegion );
 
-			ushort type = (ushort)SharedFeatureType.FrtList;
+			ushort type = (ushort)SharedFeatureType.List;
 			byte reserved1 = 0;
 			uint reserved2 = 0;
 

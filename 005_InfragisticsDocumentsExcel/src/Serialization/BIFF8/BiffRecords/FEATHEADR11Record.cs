@@ -42,7 +42,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
         {
             saveManager.CurrentRecordStream.WriteFrtHeader();
 
-            ushort sharedType = (ushort)SharedFeatureType.FrtList;
+            ushort sharedType = (ushort)SharedFeatureType.List;
 
             byte reserved1 = 1;
             uint reserved2 = 0;

@@ -3,18 +3,20 @@ using System.Collections.Generic;
 using System.Text;
 using Infragistics.Documents.Core;
 
-namespace Infragistics.Documents.Excel.Serialization.BIFF8.EscherRecords
+namespace Infragistics.Documents.Excel
 {
-	#region IEscherRecord
-
-	/// <summary>An Office Drawing (Escher) record kept by the object model (for example solver rules).</summary>
+	/// <summary>
+	/// An Office Drawing (Escher) record kept by the object model (for example the solver rules of
+	/// a worksheet). In namespace Infragistics.Documents.Excel so the model can hold them.
+	/// </summary>
 	internal interface IEscherRecord
 	{
-		EscherRecordType Type { get; }
+		Serialization.BIFF8.EscherRecords.EscherRecordType Type { get; }
 	}
+}
 
-	#endregion IEscherRecord
-
+namespace Infragistics.Documents.Excel.Serialization.BIFF8.EscherRecords
+{
 	#region EscherRecordBase
 
 	/// <summary>

@@ -1007,7 +1007,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.ChartStyle
                 Sz = 1400,
                 B = false,
                 Kern = 1200,
-                Spc = 0,
+                Spc = new ST_TextPoint(0),
                 Baseline = 0d,
             };
 

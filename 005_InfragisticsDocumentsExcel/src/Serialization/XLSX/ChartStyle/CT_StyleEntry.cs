@@ -4,7 +4,7 @@ using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
 using System;
 using System.Collections.Generic;
 using DISAR = Infragistics.Documents.Excel.Serialization.Excel2007.XLSX;
-using WbMgr = Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.WorkbookLoadManagerExcel2007;
+using WbMgr = Infragistics.Documents.Excel.Serialization.WorkbookLoadManagerExcel2007;
 
 namespace Infragistics.Documents.Excel.Serialization.XLSX.ChartStyle
 {

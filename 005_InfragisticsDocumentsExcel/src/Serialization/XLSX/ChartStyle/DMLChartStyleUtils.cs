@@ -71,7 +71,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.ChartStyle
 		/// idx falls back to 0 when the attribute is absent. uint.Parse throws if the text is not
 		/// an unsigned integer.
 		/// </summary>
-		internal static void Read(Core.PartManagers.XmlPartManagerBase partManager, out uint idx, out ST_StyleReferenceModifierList mods)
+		internal static void Read(global::Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager, out uint idx, out ST_StyleReferenceModifierList mods)
 		{
 			idx = default(uint);
 			mods = null;
@@ -100,7 +100,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.ChartStyle
 		/// Opens the element under the cs prefix and leaves it open for the color child. idx is
 		/// always written, while mods is written only when it is non-null.
 		/// </summary>
-		internal static void Write(Core.PartManagers.XmlPartManagerBase partManager, string elementName, ST_StyleReferenceModifierList mods, uint idx)
+		internal static void Write(global::Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager, string elementName, ST_StyleReferenceModifierList mods, uint idx)
 		{
 			partManager.XmlWriteManager.WriteStartElement(elementName, "cs");
 			string val;
@@ -210,7 +210,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.ChartStyle
 		/// Writes the same way as the style reference, except that idx is written from its enum
 		/// attribute string and not as a number.
 		/// </summary>
-		internal static void Write(Core.PartManagers.XmlPartManagerBase partManager, string elementName, ST_StyleReferenceModifierList mods, ST_FontCollectionIndex idx)
+		internal static void Write(global::Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager, string elementName, ST_StyleReferenceModifierList mods, ST_FontCollectionIndex idx)
 		{
 			partManager.XmlWriteManager.WriteStartElement(elementName, "cs");
 			string val;

@@ -116,7 +116,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
         /// </summary>
         public override void Save(XmlPartManagerBase partManager, WorkbookSaveManagerExcel2007 saveManager, XmlWriteManager writer)
         {
-            writer.WriteStartElement(NamespaceDefinitions.DrawingMLMain.srgbClrSpecNS.NamespaceName, NamespaceDefinitions.DrawingMLMain.aSpecNS.Prefix);
+            writer.WriteStartElement(NamespaceDefinitions.DrawingMLMain.srgbClr, NamespaceDefinitions.DrawingMLMain._NamespacePrefix);
 
             WriteAttributes(partManager, Val);
 
@@ -226,7 +226,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
         {
             // The element name is given as a literal namespaced name, unlike the other colors,
             // which take theirs from NamespaceDefinitions.
-            writer.WriteStartElement("http://purl.oclc.org/ooxml/drawingml/main/scrgbClr", NamespaceDefinitions.DrawingMLMain.aSpecNS.Prefix);
+            writer.WriteStartElement("http://purl.oclc.org/ooxml/drawingml/main/scrgbClr", NamespaceDefinitions.DrawingMLMain._NamespacePrefix);
 
             WriteAttributes(partManager, R, G, B);
 
@@ -306,7 +306,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
 
         public override void Save(XmlPartManagerBase partManager, WorkbookSaveManagerExcel2007 saveManager, XmlWriteManager writer)
         {
-            writer.WriteStartElement(NamespaceDefinitions.DrawingMLMain.hslClrSpecNS.NamespaceName, NamespaceDefinitions.DrawingMLMain.aSpecNS.Prefix);
+            writer.WriteStartElement(NamespaceDefinitions.DrawingMLMain.hslClr, NamespaceDefinitions.DrawingMLMain._NamespacePrefix);
 
             WriteAttributes(partManager, H, S, L);
 
@@ -427,7 +427,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
 
         public override void Save(XmlPartManagerBase partManager, WorkbookSaveManagerExcel2007 saveManager, XmlWriteManager writer)
         {
-            writer.WriteStartElement(NamespaceDefinitions.DrawingMLMain.sysClrSpecNS.NamespaceName, NamespaceDefinitions.DrawingMLMain.aSpecNS.Prefix);
+            writer.WriteStartElement(NamespaceDefinitions.DrawingMLMain.sysClr, NamespaceDefinitions.DrawingMLMain._NamespacePrefix);
 
             WriteAttributes(partManager, Val, LastClr);
 
@@ -502,7 +502,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
 
         public override void Save(XmlPartManagerBase partManager, WorkbookSaveManagerExcel2007 saveManager, XmlWriteManager writer)
         {
-            writer.WriteStartElement(NamespaceDefinitions.DrawingMLMain.schemeClrSpecNS.NamespaceName, NamespaceDefinitions.DrawingMLMain.aSpecNS.Prefix);
+            writer.WriteStartElement(NamespaceDefinitions.DrawingMLMain.schemeClr, NamespaceDefinitions.DrawingMLMain._NamespacePrefix);
 
             WriteAttributes(partManager, Val);
 
@@ -620,7 +620,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
 
         public override void Save(XmlPartManagerBase partManager, WorkbookSaveManagerExcel2007 saveManager, XmlWriteManager writer)
         {
-            writer.WriteStartElement(NamespaceDefinitions.DrawingMLMain.prstClrSpecNS.NamespaceName, NamespaceDefinitions.DrawingMLMain.aSpecNS.Prefix);
+            writer.WriteStartElement(NamespaceDefinitions.DrawingMLMain.prstClr, NamespaceDefinitions.DrawingMLMain._NamespacePrefix);
 
             WriteAttributes(partManager, Val);
 

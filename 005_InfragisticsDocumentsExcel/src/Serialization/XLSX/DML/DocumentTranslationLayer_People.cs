@@ -712,16 +712,16 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
                         marB = int.Parse(av.Value, System.Globalization.CultureInfo.InvariantCulture);
                         break;
                     case "vert":
-                        vert = NamespaceDefinitions.XmlNamespaceDefinitionBase.ParseAttributeEnumValue<TextVerticalType>(av.Value, TextVerticalType.Horizontal);
+                        vert = NamespaceDefinitions.XmlNamespaceDefinitionBase.ParseAttributeEnumValue<TextVerticalType>(av.Value, TextVerticalType.horz);
                         break;
                     case "anchor":
-                        anchor = NamespaceDefinitions.XmlNamespaceDefinitionBase.ParseAttributeEnumValue<TextAnchoringType>(av.Value, TextAnchoringType.Top);
+                        anchor = NamespaceDefinitions.XmlNamespaceDefinitionBase.ParseAttributeEnumValue<TextAnchoringType>(av.Value, TextAnchoringType.t);
                         break;
                     case "anchorCtr":
                         anchorCtr = ST_OnOff.ParseBool(av.Value);
                         break;
                     case "horzOverflow":
-                        horzOverflow = NamespaceDefinitions.XmlNamespaceDefinitionBase.ParseAttributeEnumValue<TextHorzOverflowType>(av.Value, TextHorzOverflowType.Overflow);
+                        horzOverflow = NamespaceDefinitions.XmlNamespaceDefinitionBase.ParseAttributeEnumValue<TextHorzOverflowType>(av.Value, TextHorzOverflowType.overflow);
                         break;
                     default:
                         break;

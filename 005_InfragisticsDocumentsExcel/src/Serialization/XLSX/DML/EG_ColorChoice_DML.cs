@@ -64,31 +64,31 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
         /// <summary>
         /// A mismatched type or null clears that colour slot. Unknown ids are ignored.
         /// </summary>
-        public void SetProperty(Core.ElementPropertyIds propId, object value)
+        public void SetProperty(global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds propId, object value)
         {
             switch (propId)
             {
-                case Core.ElementPropertyIds.HslClr:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.HslClr:
                     this.HslClr = value as CT_HslColor;
                     break;
 
-                case Core.ElementPropertyIds.PrstClr:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.PrstClr:
                     this.PrstClr = value as CT_PresetColor;
                     break;
 
-                case Core.ElementPropertyIds.SchemeClr:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.SchemeClr:
                     this.SchemeClr = value as CT_SchemeColor_DML;
                     break;
 
-                case Core.ElementPropertyIds.ScrgbClr:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.ScrgbClr:
                     this.ScrgbClr = value as CT_ScRgbColor;
                     break;
 
-                case Core.ElementPropertyIds.SrgbClr:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.SrgbClr:
                     this.SrgbClr = value as CT_SRgbColor_DML;
                     break;
 
-                case Core.ElementPropertyIds.SysClr:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.SysClr:
                     this.SysClr = value as CT_SystemColor;
                     break;
 
@@ -99,16 +99,16 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
         /// <summary>
         /// Must list the same ids as SetProperty, so that property routing finds this group.
         /// </summary>
-        public bool HasProperty(Core.ElementPropertyIds propId)
+        public bool HasProperty(global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds propId)
         {
             switch (propId)
             {
-                case Core.ElementPropertyIds.HslClr:
-                case Core.ElementPropertyIds.PrstClr:
-                case Core.ElementPropertyIds.SchemeClr:
-                case Core.ElementPropertyIds.ScrgbClr:
-                case Core.ElementPropertyIds.SrgbClr:
-                case Core.ElementPropertyIds.SysClr:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.HslClr:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.PrstClr:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.SchemeClr:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.ScrgbClr:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.SrgbClr:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.SysClr:
                     return true;
             }
 

@@ -185,129 +185,129 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
         /// value has another type, so a wrong type clears the slot silently and throws nothing.
         /// Passing null clears it the same way. An id this group does not handle is ignored.
         /// </summary>
-        public void SetProperty(Core.ElementPropertyIds propId, object value)
+        public void SetProperty(global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds propId, object value)
         {
             switch (propId)
             {
                 // Cont and Effect come first here, but only the sequence in Save decides the
                 // output order.
-                case Core.ElementPropertyIds.Cont:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.Cont:
                     this.Cont = value as CT_EffectContainer;
                     break;
 
-                case Core.ElementPropertyIds.Effect:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.Effect:
                     this.Effect = value as CT_EffectReference;
                     break;
 
-                case Core.ElementPropertyIds.AlphaBiLevel:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.AlphaBiLevel:
                     this.AlphaBiLevel = value as CT_AlphaBiLevelEffect;
                     break;
 
-                case Core.ElementPropertyIds.AlphaCeiling:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.AlphaCeiling:
                     this.AlphaCeiling = value as CT_AlphaCeilingEffect;
                     break;
 
-                case Core.ElementPropertyIds.AlphaFloor:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.AlphaFloor:
                     this.AlphaFloor = value as CT_AlphaFloorEffect;
                     break;
 
-                case Core.ElementPropertyIds.AlphaInv:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.AlphaInv:
                     this.AlphaInv = value as CT_AlphaInverseEffect;
                     break;
 
-                case Core.ElementPropertyIds.AlphaMod:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.AlphaMod:
                     this.AlphaMod = value as CT_AlphaModulateEffect;
                     break;
 
-                case Core.ElementPropertyIds.AlphaModFix:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.AlphaModFix:
                     this.AlphaModFix = value as CT_AlphaModulateFixedEffect;
                     break;
 
-                case Core.ElementPropertyIds.AlphaOutset:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.AlphaOutset:
                     this.AlphaOutset = value as CT_AlphaOutsetEffect;
                     break;
 
-                case Core.ElementPropertyIds.AlphaRepl:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.AlphaRepl:
                     this.AlphaRepl = value as CT_AlphaReplaceEffect;
                     break;
 
-                case Core.ElementPropertyIds.BiLevel:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.BiLevel:
                     this.BiLevel = value as CT_BiLevelEffect;
                     break;
 
-                case Core.ElementPropertyIds.Blend:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.Blend:
                     this.Blend = value as CT_BlendEffect;
                     break;
 
-                case Core.ElementPropertyIds.Blur:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.Blur:
                     this.Blur = value as CT_BlurEffect;
                     break;
 
-                case Core.ElementPropertyIds.ClrChange:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.ClrChange:
                     this.ClrChange = value as CT_ColorChangeEffect;
                     break;
 
-                case Core.ElementPropertyIds.ClrRepl:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.ClrRepl:
                     this.ClrRepl = value as CT_ColorReplaceEffect;
                     break;
 
-                case Core.ElementPropertyIds.Duotone:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.Duotone:
                     this.Duotone = value as CT_DuotoneEffect;
                     break;
 
-                case Core.ElementPropertyIds.Fill:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.Fill:
                     this.Fill = value as CT_FillEffect;
                     break;
 
-                case Core.ElementPropertyIds.FillOverlay:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.FillOverlay:
                     this.FillOverlay = value as CT_FillOverlayEffect;
                     break;
 
-                case Core.ElementPropertyIds.Glow:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.Glow:
                     this.Glow = value as CT_GlowEffect;
                     break;
 
-                case Core.ElementPropertyIds.Grayscl:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.Grayscl:
                     this.Grayscl = value as CT_GrayscaleEffect;
                     break;
 
-                case Core.ElementPropertyIds.Hsl:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.Hsl:
                     this.Hsl = value as CT_HSLEffect;
                     break;
 
-                case Core.ElementPropertyIds.InnerShdw:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.InnerShdw:
                     this.InnerShdw = value as CT_InnerShadowEffect;
                     break;
 
-                case Core.ElementPropertyIds.Lum:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.Lum:
                     this.Lum = value as CT_LuminanceEffect;
                     break;
 
-                case Core.ElementPropertyIds.OuterShdw:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.OuterShdw:
                     this.OuterShdw = value as CT_OuterShadowEffect;
                     break;
 
-                case Core.ElementPropertyIds.PrstShdw:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.PrstShdw:
                     this.PrstShdw = value as CT_PresetShadowEffect;
                     break;
 
-                case Core.ElementPropertyIds.Reflection:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.Reflection:
                     this.Reflection = value as CT_ReflectionEffect;
                     break;
 
-                case Core.ElementPropertyIds.RelOff:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.RelOff:
                     this.RelOff = value as CT_RelativeOffsetEffect;
                     break;
 
-                case Core.ElementPropertyIds.SoftEdge:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.SoftEdge:
                     this.SoftEdge = value as CT_SoftEdgesEffect;
                     break;
 
-                case Core.ElementPropertyIds.Tint:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.Tint:
                     this.Tint = value as CT_TintEffect;
                     break;
 
-                case Core.ElementPropertyIds.Xfrm:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.Xfrm:
                     this.Xfrm = value as CT_TransformEffect;
                     break;
             }
@@ -318,40 +318,40 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
         /// cases in SetProperty. If an id is added to one and not the other, values are either
         /// dropped or never routed here.
         /// </summary>
-        public bool HasProperty(Core.ElementPropertyIds propId)
+        public bool HasProperty(global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds propId)
         {
             switch (propId)
             {
-                case Core.ElementPropertyIds.Cont:
-                case Core.ElementPropertyIds.Effect:
-                case Core.ElementPropertyIds.AlphaBiLevel:
-                case Core.ElementPropertyIds.AlphaCeiling:
-                case Core.ElementPropertyIds.AlphaFloor:
-                case Core.ElementPropertyIds.AlphaInv:
-                case Core.ElementPropertyIds.AlphaMod:
-                case Core.ElementPropertyIds.AlphaModFix:
-                case Core.ElementPropertyIds.AlphaOutset:
-                case Core.ElementPropertyIds.AlphaRepl:
-                case Core.ElementPropertyIds.BiLevel:
-                case Core.ElementPropertyIds.Blend:
-                case Core.ElementPropertyIds.Blur:
-                case Core.ElementPropertyIds.ClrChange:
-                case Core.ElementPropertyIds.ClrRepl:
-                case Core.ElementPropertyIds.Duotone:
-                case Core.ElementPropertyIds.Fill:
-                case Core.ElementPropertyIds.FillOverlay:
-                case Core.ElementPropertyIds.Glow:
-                case Core.ElementPropertyIds.Grayscl:
-                case Core.ElementPropertyIds.Hsl:
-                case Core.ElementPropertyIds.InnerShdw:
-                case Core.ElementPropertyIds.Lum:
-                case Core.ElementPropertyIds.OuterShdw:
-                case Core.ElementPropertyIds.PrstShdw:
-                case Core.ElementPropertyIds.Reflection:
-                case Core.ElementPropertyIds.RelOff:
-                case Core.ElementPropertyIds.SoftEdge:
-                case Core.ElementPropertyIds.Tint:
-                case Core.ElementPropertyIds.Xfrm:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.Cont:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.Effect:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.AlphaBiLevel:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.AlphaCeiling:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.AlphaFloor:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.AlphaInv:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.AlphaMod:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.AlphaModFix:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.AlphaOutset:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.AlphaRepl:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.BiLevel:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.Blend:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.Blur:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.ClrChange:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.ClrRepl:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.Duotone:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.Fill:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.FillOverlay:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.Glow:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.Grayscl:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.Hsl:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.InnerShdw:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.Lum:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.OuterShdw:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.PrstShdw:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.Reflection:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.RelOff:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.SoftEdge:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.Tint:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.Xfrm:
                     return true;
             }
 

@@ -32,15 +32,15 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
         /// <summary>
         /// A value of the wrong type or null clears the slot. Other ids are ignored.
         /// </summary>
-        public void SetProperty(Core.ElementPropertyIds propId, object value)
+        public void SetProperty(global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds propId, object value)
         {
             switch (propId)
             {
-                case Core.ElementPropertyIds.CustGeom:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.CustGeom:
                     this.CustGeom = value as CT_CustomGeometry2D;
                     break;
 
-                case Core.ElementPropertyIds.PrstGeom:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.PrstGeom:
                     this.PrstGeom = value as CT_PresetGeometry2D;
                     break;
             }
@@ -49,12 +49,12 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
         /// <summary>
         /// Must list the same ids as SetProperty.
         /// </summary>
-        public bool HasProperty(Core.ElementPropertyIds propId)
+        public bool HasProperty(global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds propId)
         {
             switch (propId)
             {
-                case Core.ElementPropertyIds.CustGeom:
-                case Core.ElementPropertyIds.PrstGeom:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.CustGeom:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.PrstGeom:
                     return true;
             }
 

@@ -32,15 +32,15 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
         /// <summary>
         /// A wrong type or null clears the slot. Unknown ids are ignored.
         /// </summary>
-        public void SetProperty(Core.ElementPropertyIds propId, object value)
+        public void SetProperty(global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds propId, object value)
         {
             switch (propId)
             {
-                case Core.ElementPropertyIds.FlatTx:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.FlatTx:
                     this.FlatTx = value as CT_FlatText;
                     break;
 
-                case Core.ElementPropertyIds.Sp3d:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.Sp3d:
                     this.Sp3d = value as CT_Shape3D;
                     break;
             }
@@ -49,13 +49,13 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
         /// <summary>
         /// Must list the same ids as SetProperty.
         /// </summary>
-        public bool HasProperty(Core.ElementPropertyIds propId)
+        public bool HasProperty(global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds propId)
         {
             switch (propId)
             {
 
-                case Core.ElementPropertyIds.FlatTx:
-                case Core.ElementPropertyIds.Sp3d:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.FlatTx:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.Sp3d:
                     return true;
             }
 

@@ -37,19 +37,19 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
         /// The "as" cast sets the slot to null when the type is wrong or the value is null. Other
         /// ids are ignored.
         /// </summary>
-        public void SetProperty(Core.ElementPropertyIds propId, object value)
+        public void SetProperty(global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds propId, object value)
         {
             switch (propId)
             {
-                case Core.ElementPropertyIds.NoAutofit:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.NoAutofit:
                     this.NoAutofit = value as CT_TextNoAutofit;
                     break;
 
-                case Core.ElementPropertyIds.NormAutofit:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.NormAutofit:
                     this.NormAutofit = value as CT_TextNormalAutofit;
                     break;
 
-                case Core.ElementPropertyIds.SpAutoFit:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.SpAutoFit:
                     this.SpAutoFit = value as CT_TextShapeAutofit;
                     break;
             }
@@ -58,13 +58,13 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
         /// <summary>
         /// Must list the same ids as SetProperty.
         /// </summary>
-        public bool HasProperty(Core.ElementPropertyIds propId)
+        public bool HasProperty(global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds propId)
         {
             switch (propId)
             {
-                case Core.ElementPropertyIds.NoAutofit:
-                case Core.ElementPropertyIds.NormAutofit:
-                case Core.ElementPropertyIds.SpAutoFit:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.NoAutofit:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.NormAutofit:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.SpAutoFit:
                     return true;
             }
 

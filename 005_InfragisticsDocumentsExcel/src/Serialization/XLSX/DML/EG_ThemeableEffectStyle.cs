@@ -32,15 +32,15 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
         /// The "as" cast turns a wrong type into null, which clears the slot. Ids outside these two
         /// are ignored.
         /// </summary>
-        public void SetProperty(Core.ElementPropertyIds propId, object value)
+        public void SetProperty(global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds propId, object value)
         {
             switch (propId)
             {
-                case Core.ElementPropertyIds.Effect:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.Effect:
                     this.Effect = value as CT_EffectProperties;
                     break;
 
-                case Core.ElementPropertyIds.EffectRef:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.EffectRef:
                     this.EffectRef = value as CT_StyleMatrixReference_DML;
                     break;
             }
@@ -49,12 +49,12 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
         /// <summary>
         /// Must list the same ids as SetProperty.
         /// </summary>
-        public bool HasProperty(Core.ElementPropertyIds propId)
+        public bool HasProperty(global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds propId)
         {
             switch (propId)
             {
-                case Core.ElementPropertyIds.Effect:
-                case Core.ElementPropertyIds.EffectRef:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.Effect:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.EffectRef:
                     return true;
             }
 

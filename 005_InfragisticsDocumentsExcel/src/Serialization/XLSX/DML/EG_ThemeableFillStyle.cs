@@ -32,15 +32,15 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
         /// <summary>
         /// A mismatched type or null clears the target slot. Unknown ids do nothing.
         /// </summary>
-        public void SetProperty(Core.ElementPropertyIds propId, object value)
+        public void SetProperty(global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds propId, object value)
         {
             switch (propId)
             {
-                case Core.ElementPropertyIds.Fill:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.Fill:
                     this.Fill = value as CT_FillProperties;
                     break;
 
-                case Core.ElementPropertyIds.FillRef:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.FillRef:
                     this.FillRef = value as CT_StyleMatrixReference_DML;
                     break;
             }
@@ -49,12 +49,12 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
         /// <summary>
         /// Must list the same ids as SetProperty.
         /// </summary>
-        public bool HasProperty(Core.ElementPropertyIds propId)
+        public bool HasProperty(global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds propId)
         {
             switch (propId)
             {
-                case Core.ElementPropertyIds.Fill:
-                case Core.ElementPropertyIds.FillRef:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.Fill:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.FillRef:
                     return true;
             }
 

@@ -20,15 +20,15 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
         /// <summary>
         /// A wrong type or null clears the slot. Other ids are ignored.
         /// </summary>
-        public void SetProperty(Core.ElementPropertyIds propId, object value)
+        public void SetProperty(global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds propId, object value)
         {
             switch (propId)
             {
-                case Core.ElementPropertyIds.Font:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.Font:
                     this.Font = value as CT_FontCollection;
                     break;
 
-                case Core.ElementPropertyIds.FontRef:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.FontRef:
                     this.FontRef = value as CT_FontReference;
                     break;
             }
@@ -37,12 +37,12 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
         /// <summary>
         /// Must list the same ids as SetProperty.
         /// </summary>
-        public bool HasProperty(Core.ElementPropertyIds propId)
+        public bool HasProperty(global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds propId)
         {
             switch (propId)
             {
-                case Core.ElementPropertyIds.Font:
-                case Core.ElementPropertyIds.FontRef:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.Font:
+                case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.FontRef:
                     return true;
             }
 

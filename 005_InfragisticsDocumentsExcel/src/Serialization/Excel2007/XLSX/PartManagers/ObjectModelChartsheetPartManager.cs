@@ -31,22 +31,22 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 
         private ObjectModelChartsheetPartManager()
         {
-            this.RegisterOnElementLoadedCallback(SpreadsheetMLMain.ChartsheetElement, LoadChartsheetElement, true);
-            this.RegisterOnChildrenLoadedCallback(SpreadsheetMLMain.ChartsheetElement, LoadChartsheetEndElement, true);
-            this.RegisterOnElementLoadedCallback(SpreadsheetMLMain.CustomSheetViewElement, LoadCustomSheetViewElement, true);
-            this.RegisterOnElementLoadedCallback(SpreadsheetMLMain.CustomSheetViewsElement, LoadCustomSheetViewsElement, true);
-            this.RegisterOnElementLoadedCallback(SpreadsheetMLMain.DrawingElement, LoadDrawingElement, true);
-            this.RegisterOnElementLoadedCallback(SpreadsheetMLMain.HeaderFooterElement, ObjectModelWorksheetPartManager.LoadHeaderFooterElement, true);
-            this.RegisterOnElementLoadedCallback(SpreadsheetMLMain.OddFooterElement, ObjectModelWorksheetPartManager.LoadOddFooterElement, true);
-            this.RegisterOnElementLoadedCallback(SpreadsheetMLMain.OddHeaderElement, ObjectModelWorksheetPartManager.LoadOddHeaderElement, true);
-            this.RegisterOnElementLoadedCallback(SpreadsheetMLMain.PageMarginsElement, ObjectModelWorksheetPartManager.LoadPageMarginsElement, true);
-            this.RegisterOnElementLoadedCallback(SpreadsheetMLMain.PageSetupElement, ObjectModelWorksheetPartManager.LoadPageSetupElement, true);
-            this.RegisterOnElementLoadedCallback(SpreadsheetMLMain.PictureElement, LoadPictureElement, true);
-            this.RegisterOnElementLoadedCallback(SpreadsheetMLMain.SheetPrElement, LoadSheetPrElement, true);
-            this.RegisterOnElementLoadedCallback(SpreadsheetMLMain.SheetProtectionElement, LoadSheetProtectionElement, true);
-            this.RegisterOnElementLoadedCallback(SpreadsheetMLMain.SheetViewElement, LoadSheetViewElement, true);
-            this.RegisterOnElementLoadedCallback(SpreadsheetMLMain.SheetViewsElement, LoadSheetViewsElement, true);
-            this.RegisterOnElementLoadedCallback(SpreadsheetMLMain.TabColorElement, LoadTabColorElement, true);
+            this.RegisterOnElementLoadedCallback(SpreadsheetMLMain.chartsheet, LoadChartsheetElement, true);
+            this.RegisterOnChildrenLoadedCallback(SpreadsheetMLMain.chartsheet, LoadChartsheetEndElement, true);
+            this.RegisterOnElementLoadedCallback(SpreadsheetMLMain.customSheetView, LoadCustomSheetViewElement, true);
+            this.RegisterOnElementLoadedCallback(SpreadsheetMLMain.customSheetViews, LoadCustomSheetViewsElement, true);
+            this.RegisterOnElementLoadedCallback(SpreadsheetMLMain.drawing, LoadDrawingElement, true);
+            this.RegisterOnElementLoadedCallback(SpreadsheetMLMain.headerFooter, ObjectModelWorksheetPartManager.LoadHeaderFooterElement, true);
+            this.RegisterOnElementLoadedCallback(SpreadsheetMLMain.oddFooter, ObjectModelWorksheetPartManager.LoadOddFooterElement, true);
+            this.RegisterOnElementLoadedCallback(SpreadsheetMLMain.oddHeader, ObjectModelWorksheetPartManager.LoadOddHeaderElement, true);
+            this.RegisterOnElementLoadedCallback(SpreadsheetMLMain.pageMargins, ObjectModelWorksheetPartManager.LoadPageMarginsElement, true);
+            this.RegisterOnElementLoadedCallback(SpreadsheetMLMain.pageSetup, ObjectModelWorksheetPartManager.LoadPageSetupElement, true);
+            this.RegisterOnElementLoadedCallback(SpreadsheetMLMain.picture, LoadPictureElement, true);
+            this.RegisterOnElementLoadedCallback(SpreadsheetMLMain.sheetPr, LoadSheetPrElement, true);
+            this.RegisterOnElementLoadedCallback(SpreadsheetMLMain.sheetProtection, LoadSheetProtectionElement, true);
+            this.RegisterOnElementLoadedCallback(SpreadsheetMLMain.sheetView, LoadSheetViewElement, true);
+            this.RegisterOnElementLoadedCallback(SpreadsheetMLMain.sheetViews, LoadSheetViewsElement, true);
+            this.RegisterOnElementLoadedCallback(SpreadsheetMLMain.tabColor, LoadTabColorElement, true);
         }
 
         #endregion Constructors 
@@ -69,7 +69,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             string ext;
 
             // Do not need to load "ext" elements within extLst as these are extensions to a given worksheet.
-            if (strictElementName == SpreadsheetMLMain.ExtElement)
+            if (strictElementName == SpreadsheetMLMain.ext)
             {
                 // The extension is read to move past it, and its children are skipped; the
                 // returned name is not used.

@@ -10,6 +10,7 @@ using Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions;
 using Infragistics.Documents.OfficeOpenXml.Excel.PartManagers;
 using Infragistics.Documents.Excel.FormulaUtilities;
 using Infragistics.Documents.Excel.Filtering;
+using Infragistics.Documents.Excel.Sorting;
 using System.Xml;
 using Infragistics.Documents.OfficeOpenXml.Excel;
 using Infragistics.Documents.Core;

@@ -3,7 +3,6 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
     using Core = Infragistics.Documents.OfficeOpenXml.Core;
     using Core_NamespaceDefinitions = Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
 	using Core_PartManagers = Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
-	using Utilities = Infragistics.Documents.OfficeOpenXml.Utilities;
 
 	/// <summary>
 	/// Axis position value. Read and Write work on a bare ST_AxPos.

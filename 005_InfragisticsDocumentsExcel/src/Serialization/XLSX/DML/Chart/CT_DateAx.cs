@@ -320,7 +320,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
             get { return CategoryType.TimeScale; }
         }
 
-        void IAxis.Save(Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager, Infragistics.Documents.Excel.Serialization.XLSX.WorkbookSaveManagerExcel2007 saveManager, Infragistics.Documents.OfficeOpenXml.Core.XmlWriteManager writer)
+        void IAxis.Save(Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager, Infragistics.Documents.Excel.Serialization.WorkbookSaveManagerExcel2007 saveManager, Infragistics.Documents.OfficeOpenXml.Core.XmlWriteManager writer)
         {
             writer.WriteStartElement("http://purl.oclc.org/ooxml/drawingml/chart/dateAx", null);
 

@@ -55,7 +55,7 @@ using System.ComponentModel;
         }
         
         /// <remarks/>
-        [System.Xml.Serialization.XmlElementAttribute("spPr", Form=System.Xml.Schema.XmlSchemaForm.Qualified, Namespace=Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions.NamespaceDefinitions_Drawingml.Namespace)]
+        [System.Xml.Serialization.XmlElementAttribute("spPr", Form=System.Xml.Schema.XmlSchemaForm.Qualified, Namespace="http://schemas.openxmlformats.org/drawingml/2006/main")]
         public CT_ShapeProperties_DML SpPr
         {
             get
@@ -69,7 +69,7 @@ using System.ComponentModel;
         }
         
         /// <remarks/>
-        [System.Xml.Serialization.XmlElementAttribute("txPr", Form=System.Xml.Schema.XmlSchemaForm.Qualified, Namespace=Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions.NamespaceDefinitions_Drawingml.Namespace)]
+        [System.Xml.Serialization.XmlElementAttribute("txPr", Form=System.Xml.Schema.XmlSchemaForm.Qualified, Namespace="http://schemas.openxmlformats.org/drawingml/2006/main")]
         public CT_TextBody_DML TxPr
         {
             get

@@ -166,7 +166,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
 		/// cannot be told apart. Unknown attributes are ignored, and if one repeats, the last value
 		/// wins.
 		/// </summary>
-		internal static void Read(Core.PartManagers.XmlPartManagerBase partManager, out double l, out double r, out double t, out double b, out double header, out double footer)
+		internal static void Read(global::Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager, out double l, out double r, out double t, out double b, out double header, out double footer)
 		{
 			l = 0.0;
 			r = 0.0;

@@ -205,7 +205,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
 		/// the caller can tell an absent attribute from one that is present. If an attribute
 		/// repeats, the last value wins, and unknown attributes are skipped.
 		/// </summary>
-		internal static void Read(Core.PartManagers.XmlPartManagerBase partManager, out uint? paperSize, out uint? firstPageNumber, out ST_PageSetupOrientation? orientation, out bool? blackAndWhite, out bool? draft, out bool? useFirstPageNumber, out int? horizontalDpi, out int? verticalDpi, out uint? copies)
+		internal static void Read(global::Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager, out uint? paperSize, out uint? firstPageNumber, out ST_PageSetupOrientation? orientation, out bool? blackAndWhite, out bool? draft, out bool? useFirstPageNumber, out int? horizontalDpi, out int? verticalDpi, out uint? copies)
 		{
 			paperSize = null;
 			firstPageNumber = null;
@@ -234,7 +234,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
 					case "orientation":
 						// Unrecognised text falls back to the default member, so a bad orientation
 						// does not throw.
-						orientation = SpreadsheetMLNamespace.ParseAttributeEnumValue<ST_PageSetupOrientation>(attribute.Value, ST_PageSetupOrientation.@default); 
+						orientation = XmlNamespaceDefinitionBase.ParseAttributeEnumValue<ST_PageSetupOrientation>(attribute.Value, ST_PageSetupOrientation.@default); 
 						break;
 					case "blackAndWhite":
 						blackAndWhite = ST_OnOff.ParseBool(attribute.Value); 
@@ -268,7 +268,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
 		/// Writes the start element and then only the attributes that are non-null, in alphabetical
 		/// order. The element is not closed here, so the caller must close it.
 		/// </summary>
-		internal static void Write(Core.PartManagers.XmlPartManagerBase partManager, string elementName, bool? blackAndWhite = null, uint? copies = null, bool? draft = null, uint? firstPageNumber = null, int? horizontalDpi = null, ST_PageSetupOrientation? orientation = null, uint? paperSize = null, bool? useFirstPageNumber = null, int? verticalDpi = null)
+		internal static void Write(global::Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager, string elementName, bool? blackAndWhite = null, uint? copies = null, bool? draft = null, uint? firstPageNumber = null, int? horizontalDpi = null, ST_PageSetupOrientation? orientation = null, uint? paperSize = null, bool? useFirstPageNumber = null, int? verticalDpi = null)
 		{
 			partManager.XmlWriteManager.WriteStartElement(elementName, "c");
 			string valueStr = null;
@@ -309,7 +309,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
 				attrName = "orientation";
 				// Reverses the parsing in Read, so a value read and then written keeps the same
 				// attribute text.
-				valueStr = SpreadsheetMLNamespace.GetEnumAttributeString<ST_PageSetupOrientation>(orientation.Value);
+				valueStr = XmlNamespaceDefinitionBase.GetEnumAttributeString<ST_PageSetupOrientation>(orientation.Value);
 				partManager.XmlWriteManager.WriteAttribute(attrName, valueStr);
 			} 
 			if (paperSize != null)

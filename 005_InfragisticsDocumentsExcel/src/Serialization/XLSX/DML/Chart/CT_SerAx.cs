@@ -6,7 +6,6 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
     using Core = Infragistics.Documents.OfficeOpenXml.Core;
     using Core_NamespaceDefinitions = Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
 	using Core_PartManagers = Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
-	using Utilities = Infragistics.Documents.OfficeOpenXml.Utilities;
 
 	/// <summary>
 	/// Series axis of a chart. Shared axis data lives in the EG_AxShared group, and the IAxis
@@ -45,17 +44,17 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
 		/// Ids other than the skips and the extension list go to the group when it recognises them.
 		/// Others are dropped. Touching Group here creates it.
 		/// </summary>
-		public void SetProperty(Core.ElementPropertyIds propId, object value)
+		public void SetProperty(global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds propId, object value)
 		{
 			switch ( propId )
 			{
-				case Core.ElementPropertyIds.TickLblSkip:
+				case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.TickLblSkip:
 					this.TickLblSkip = value as CT_Skip;
 					break;
-				case Core.ElementPropertyIds.TickMarkSkip:
+				case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.TickMarkSkip:
 					this.TickMarkSkip = value as CT_Skip;
 					break;
-				case Core.ElementPropertyIds.EG_ExtensionList:
+				case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.EG_ExtensionList:
 					this.ExtLst = (value as CT_ExtensionList);
 					break;
 				default:

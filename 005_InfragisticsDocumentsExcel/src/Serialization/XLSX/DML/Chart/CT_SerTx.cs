@@ -15,7 +15,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
         
         private object itemField;
 
-        [System.Xml.Serialization.XmlElementAttribute("strLit", typeof(Infragistics.Documents.Excel.Serialization.XLSX.DML.CT_StrData), Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        [System.Xml.Serialization.XmlElementAttribute("strLit", typeof(Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart.CT_StrData), Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
         [System.Xml.Serialization.XmlElementAttribute("strRef", typeof(CT_StrRef), Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
         public object Item {
             get {

@@ -30,7 +30,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
 		/// Writes the children in a fixed order: grouping, varyColors, each series, dLbls,
 		/// dropLines. Reordering the steps changes the element order in the saved XML.
 		/// </summary>
-		public void Save(Core.PartManagers.XmlPartManagerBase partManager, WorkbookSaveManagerExcel2007 saveManager, XmlWriteManager writer, string elementName = null)
+		public void Save(global::Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager, WorkbookSaveManagerExcel2007 saveManager, XmlWriteManager writer, string elementName = null)
 		{
 			//Optional for Line Charts
 			if (this.Grouping != null)

@@ -210,7 +210,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.ChartDrawing
 		/// Both outputs start as null, so an attribute missing from the element stays null and is
 		/// not defaulted. Attributes that are not known are skipped.
 		/// </summary>
-		internal static void Read(Core.PartManagers.XmlPartManagerBase partManager, out string macro, out Nullable<bool> fPublished)
+		internal static void Read(global::Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager, out string macro, out Nullable<bool> fPublished)
 		{
 			macro = null;
 			fPublished = null;
@@ -237,7 +237,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.ChartDrawing
 		/// Opens the element under the cd prefix and leaves it open, so the caller must write the
 		/// children and close it. Only the attributes that are non-null are written.
 		/// </summary>
-		internal static void Write(Core.PartManagers.XmlPartManagerBase partManager, string elementName, Nullable<bool> fPublished = null, string macro = null)
+		internal static void Write(global::Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager, string elementName, Nullable<bool> fPublished = null, string macro = null)
 		{
 			partManager.XmlWriteManager.WriteStartElement(elementName, DMLChartDrawingUtils.NamespacePrefix);
 			string val;
@@ -416,7 +416,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.ChartDrawing
 		/// Every output stays null unless its attribute appears, so an absent fLocksText is not
 		/// read as its default of true.
 		/// </summary>
-		internal static void Read(Core.PartManagers.XmlPartManagerBase partManager, out string macro, out string textlink, out Nullable<bool> fLocksText, out Nullable<bool> fPublished)
+		internal static void Read(global::Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager, out string macro, out string textlink, out Nullable<bool> fLocksText, out Nullable<bool> fPublished)
 		{
 			macro = null;
 			textlink = null;
@@ -451,7 +451,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.ChartDrawing
 		/// open for the caller. Null arguments are left out entirely and not written with a
 		/// default.
 		/// </summary>
-		internal static void Write(Core.PartManagers.XmlPartManagerBase partManager, string elementName, Nullable<bool> fLocksText = null, Nullable<bool> fPublished = null, string macro = null, string textlink = null)
+		internal static void Write(global::Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager, string elementName, Nullable<bool> fLocksText = null, Nullable<bool> fPublished = null, string macro = null, string textlink = null)
 		{
 			partManager.XmlWriteManager.WriteStartElement(elementName, DMLChartDrawingUtils.NamespacePrefix);
 			string val;
@@ -563,19 +563,19 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.ChartDrawing
 			switch (propId)
 			{
 
-				case Core.ElementPropertyIds.GrpSp:
+				case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.GrpSp:
 					this.GrpSp = value as Core.CT_GroupShape;
 					break;
-				case Core.ElementPropertyIds.CxnSp:
+				case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.CxnSp:
 					this.CxnSp = value as Core.CT_Connector;
 					break;
-				case Core.ElementPropertyIds.GraphicFrame:
+				case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.GraphicFrame:
 					this.GraphicFrame = value as CT_GraphicFrame;
 					break;
-				case Core.ElementPropertyIds.Pic:
+				case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.Pic:
 					this.Pic = value as Core.CT_Picture;
 					break;
-				case Core.ElementPropertyIds.Sp:
+				case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.Sp:
 					this.Sp = value as Core.CT_Shape;
 					break;
 			}
@@ -594,11 +594,11 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.ChartDrawing
 			switch (propId)
 			{
 
-				case Core.ElementPropertyIds.GrpSp:
-				case Core.ElementPropertyIds.CxnSp:
-				case Core.ElementPropertyIds.GraphicFrame:
-				case Core.ElementPropertyIds.Pic:
-				case Core.ElementPropertyIds.Sp:
+				case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.GrpSp:
+				case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.CxnSp:
+				case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.GraphicFrame:
+				case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.Pic:
+				case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.Sp:
 					return true;
 			}
 
@@ -643,10 +643,10 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.ChartDrawing
 		{
 			switch (propId)
 			{
-				case Core.ElementPropertyIds.AbsSizeAnchor:
+				case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.AbsSizeAnchor:
 					this.AbsSizeAnchor = value as CT_AbsSizeAnchor;
 					break;
-				case Core.ElementPropertyIds.RelSizeAnchor:
+				case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.RelSizeAnchor:
 					this.RelSizeAnchor = value as CT_RelSizeAnchor;
 					break;
 			}
@@ -662,8 +662,8 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.ChartDrawing
 		{
 			switch (propId)
 			{
-				case Core.ElementPropertyIds.AbsSizeAnchor:
-				case Core.ElementPropertyIds.RelSizeAnchor:
+				case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.AbsSizeAnchor:
+				case global::Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds.RelSizeAnchor:
 					return true;
 			}
 
