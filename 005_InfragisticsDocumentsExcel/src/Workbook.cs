@@ -834,10 +834,15 @@ namespace Infragistics.Documents.Excel
 		}
 
 		// Hands out the next shape id not reserved by a loaded file.
-		internal void GetNextObjId(ref uint nextObjId)
+		// Moves to the next obj id of a saved shape: ids run from 1 (after 65535 comes 1 again)
+		// and skip the ids kept by loaded OLE objects.
+		internal void GetNextObjId(ref ushort nextObjId)
 		{
-			while (this.ReservedObjIds.Contains(nextObjId))
-				nextObjId++;
+			do
+			{
+				nextObjId = nextObjId == ushort.MaxValue ? (ushort)1 : (ushort)(nextObjId + 1);
+			}
+			while (this.ReservedObjIds.Contains(nextObjId));
 		}
 
 		internal WorkbookReferenceBase GetWorkbookReference(string fileName)
@@ -879,32 +884,46 @@ namespace Infragistics.Documents.Excel
 			_calcEngine.EnsureCalculated(reference, true);
 		}
 
-		// Calls back with every formula of every sheet; when includeNamedReferences is true the
-		// formulas of the defined names are visited too.
-		internal void IterateFormulas(Action<Sheet, Formula> callback, bool includeNamedReferences = false)
+		// Calls back with every formula of the sheets and names; with includeObjectFormulas the
+		// formulas of charts and conditional formats are visited too. An array or shared formula
+		// is visited once.
+		internal void IterateFormulas(Action<Sheet, Formula> callback, bool includeObjectFormulas)
 		{
-			foreach (Sheet sheet in _sheets)
+			List<NamedReferenceBase> names = new List<NamedReferenceBase>();
+			foreach (NamedReferenceCollection collection in new[] { _namedReferences, _hiddenNamedReferences })
+			{
+				if (collection != null)
+					names.AddRange(collection);
+			}
+			this.IterateFormulas(callback, names, _sheets, includeObjectFormulas);
+		}
+
+		internal void IterateFormulas(Action<Sheet, Formula> callback, IEnumerable<NamedReferenceBase> namedReferences, IEnumerable<Sheet> sheets, bool includeObjectFormulas)
+		{
+			HashSet<Formula> visited = new HashSet<Formula>(ReferenceEqualityComparer.Instance);
+			Action<Sheet, Formula> once = (sheet, formula) =>
+			{
+				if (formula != null && visited.Add(formula))
+					callback(sheet, formula);
+			};
+
+			foreach (Sheet sheet in sheets)
 			{
 				Worksheet worksheet = sheet as Worksheet;
 				if (worksheet != null)
-					worksheet.IterateFormulas(callback);
-				else
-					((IChartObject)((Chartsheet)sheet).Chart).IterateFormulas(callback);
+					worksheet.IterateFormulas(once, includeObjectFormulas);
+				else if (includeObjectFormulas && ((Chartsheet)sheet).Chart != null)
+					((IChartObject)((Chartsheet)sheet).Chart).IterateFormulas(once);
 			}
 
-			if (!includeNamedReferences)
+			if (namedReferences == null)
 				return;
 
-			foreach (NamedReferenceCollection names in new[] { _namedReferences, _hiddenNamedReferences })
+			foreach (NamedReferenceBase name in namedReferences)
 			{
-				if (names == null)
-					continue;
-				foreach (NamedReferenceBase name in names)
-				{
-					NamedReference namedReference = name as NamedReference;
-					if (namedReference != null && namedReference.FormulaInternal != null)
-						callback(namedReference.Scope as Sheet, namedReference.FormulaInternal);
-				}
+				NamedReference namedReference = name as NamedReference;
+				if (namedReference != null)
+					once(namedReference.Scope as Sheet, namedReference.FormulaInternal);
 			}
 		}
 

@@ -1001,8 +1001,9 @@ namespace Infragistics.Documents.Excel
 
 		#region Formulas
 
-		// Calls back with every formula of the worksheet's cells and objects.
-		internal void IterateFormulas(Action<Sheet, Formula> callback)
+		// Calls back with every formula of the worksheet's cells and, with includeObjectFormulas,
+		// of its charts and conditional formats.
+		internal void IterateFormulas(Action<Sheet, Formula> callback, bool includeObjectFormulas)
 		{
 			foreach (WorksheetRow row in _rows)
 			{
@@ -1014,6 +1015,9 @@ namespace Infragistics.Documents.Excel
 				}
 			}
 
+			if (!includeObjectFormulas)
+				return;
+
 			if (_shapes != null)
 			{
 				foreach (WorksheetShape shape in _shapes)
@@ -1023,6 +1027,9 @@ namespace Infragistics.Documents.Excel
 						chart.IterateFormulas(callback);
 				}
 			}
+
+			if (_conditionalFormats != null)
+				_conditionalFormats.IterateFormulas((worksheet, formula) => callback(worksheet, formula));
 		}
 
 		// A shared formula of a file covers a region of cells.

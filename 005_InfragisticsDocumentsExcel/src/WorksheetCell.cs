@@ -81,6 +81,12 @@ namespace Infragistics.Documents.Excel
 			set { _row.SetCellCommentInternal(_columnIndex, value); }
 		}
 
+		/// <summary>The formula of the cell, or null.</summary>
+		public Formula Formula
+		{
+			get { return _row.GetCellFormulaInternal(_columnIndex); }
+		}
+
 		/// <summary>The merged region the cell belongs to, or null.</summary>
 		public WorksheetMergedCellsRegion AssociatedMergedCellsRegion
 		{

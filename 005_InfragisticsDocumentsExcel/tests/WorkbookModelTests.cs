@@ -1,13 +1,15 @@
 using System;
 using System.IO;
+using Infragistics.Documents.Core;
 using Infragistics.Documents.Excel;
 using Xunit;
 
 namespace Infragistics.Documents.Excel.Tests
 {
 	/// <summary>
-	/// The workbook model through its public calls: cell values, number formats, rows and
-	/// columns, merged regions and names, kept through .xlsx and .xls files.
+	/// The workbook model through its public calls: cell values, formats, formulas, rows and
+	/// columns, merged regions and names, kept through .xlsx and .xls files and through .xlsx
+	/// encryption.
 	/// </summary>
 	public class WorkbookModelTests
 	{
@@ -41,43 +43,61 @@ namespace Infragistics.Documents.Excel.Tests
 			Assert.Equal(expected, cell.GetText(TextFormatMode.IgnoreCellWidth));
 		}
 
-		[Fact]
-		public void ValuesLayoutAndNamesSurviveXlsx()
+		private static Workbook CreateWorkbook(WorkbookFormat format)
 		{
-			Workbook workbook = new Workbook(WorkbookFormat.Excel2007);
+			Workbook workbook = new Workbook(format);
 			Worksheet sheet = workbook.Worksheets.Add("Data");
 			sheet.Rows[0].SetCellValue(0, "Name");
 			sheet.Rows[1].SetCellValue(0, 42.5);
 			sheet.Rows[2].SetCellValue(0, true);
+			sheet.Rows[3].Cells[0].ApplyFormula("=A2*2+1");
+			WorksheetCell formatted = sheet.Rows[0].Cells[1];
+			formatted.Value = 3.14159;
+			formatted.CellFormat.FormatString = "0.00";
+			formatted.CellFormat.Font.Bold = ExcelDefaultableBoolean.True;
 			sheet.Rows[1].Height = 600;
 			sheet.Columns[0].SetWidth(20, WorksheetColumnWidthUnit.Character);
 			sheet.MergedCellsRegions.Add(4, 0, 5, 2);
 			workbook.NamedReferences.Add("Total", "=Data!$A$2");
+			return workbook;
+		}
 
-			Workbook loaded = SaveAndLoad(workbook);
-			Worksheet loadedSheet = loaded.Worksheets["Data"];
+		[Theory]
+		[InlineData(WorkbookFormat.Excel2007)]
+		[InlineData(WorkbookFormat.Excel97To2003)]
+		public void ValuesFormatsAndFormulasSurviveSaving(WorkbookFormat format)
+		{
+			Worksheet sheet = SaveAndLoad(CreateWorkbook(format)).Worksheets["Data"];
 
-			Assert.Equal("Name", loadedSheet.Rows[0].GetCellValue(0));
-			Assert.Equal(42.5, loadedSheet.Rows[1].GetCellValue(0));
-			Assert.Equal(true, loadedSheet.Rows[2].GetCellValue(0));
-			Assert.Equal(600, loadedSheet.Rows[1].Height);
-			Assert.Equal(20 * 256, loadedSheet.Columns[0].Width);
-			Assert.Single(loadedSheet.MergedCellsRegions);
-			Assert.Equal("Total", loaded.NamedReferences[0].Name);
+			Assert.Equal("Name", sheet.Rows[0].GetCellValue(0));
+			Assert.Equal(42.5, sheet.Rows[1].GetCellValue(0));
+			Assert.Equal(true, sheet.Rows[2].GetCellValue(0));
+			Assert.Equal("=A2*2+1", sheet.Rows[3].Cells[0].Formula.ToString());
+			Assert.Equal(86.0, sheet.Rows[3].GetCellValue(0));
+			WorksheetCell formatted = sheet.Rows[0].Cells[1];
+			Assert.Equal("0.00", formatted.CellFormat.FormatString);
+			Assert.Equal(ExcelDefaultableBoolean.True, formatted.CellFormat.Font.Bold);
+			Assert.Equal("3.14", formatted.GetText(TextFormatMode.IgnoreCellWidth));
+			Assert.Equal(600, sheet.Rows[1].Height);
+			Assert.Equal(20 * 256, sheet.Columns[0].Width);
+			Assert.Single(sheet.MergedCellsRegions);
+			Assert.Equal("Total", sheet.Workbook.NamedReferences[0].Name);
 		}
 
 		[Fact]
-		public void ValuesSurviveXls()
+		public void PasswordProtectedXlsxOpensOnlyWithItsPassword()
 		{
-			Workbook workbook = new Workbook(WorkbookFormat.Excel97To2003);
-			Worksheet sheet = workbook.Worksheets.Add("Sheet1");
-			sheet.Rows[0].SetCellValue(0, "text");
-			sheet.Rows[0].SetCellValue(1, 7.0);
+			Workbook workbook = CreateWorkbook(WorkbookFormat.Excel2007);
+			workbook.SetOpenPassword("secret");
+			MemoryStream stream = new MemoryStream();
+			workbook.Save(stream);
 
-			Worksheet loaded = SaveAndLoad(workbook).Worksheets[0];
+			stream.Position = 0;
+			Workbook opened = Workbook.Load(stream, new WorkbookLoadOptions("secret"));
+			Assert.Equal(42.5, opened.Worksheets["Data"].Rows[1].GetCellValue(0));
 
-			Assert.Equal("text", loaded.Rows[0].GetCellValue(0));
-			Assert.Equal(7.0, loaded.Rows[0].GetCellValue(1));
+			stream.Position = 0;
+			Assert.Throws<InvalidPasswordException>(() => Workbook.Load(stream, new WorkbookLoadOptions("wrong")));
 		}
 
 		[Fact]

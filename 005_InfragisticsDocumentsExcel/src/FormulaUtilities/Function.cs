@@ -123,7 +123,7 @@ namespace Infragistics.Documents.Excel.FormulaUtilities
 		private static readonly Dictionary<int, Function> FunctionsById = new Dictionary<int, Function>();
 
 		private readonly ushort _id;
-		private readonly string _name;
+		private string _name;
 		private readonly byte _minParams;
 		private readonly byte _maxParams;
 		private readonly TokenClass _returnClass;
@@ -317,6 +317,7 @@ namespace Infragistics.Documents.Excel.FormulaUtilities
 		public string Name
 		{
 			get { return this._name; }
+			internal set { this._name = value; }
 		}
 
 		/// <summary>Whether the name of a future function is also the name of an older one, so it needs the conflict prefix.</summary>

@@ -50,6 +50,15 @@ namespace Infragistics.Documents.Excel.Serialization
 		/// <summary>The text that names worksheets of this workbook in formulas, such as Sheet1! or [Book2.xlsx]Sheet1:Sheet3!.</summary>
 		public abstract string GetWorksheetReferenceString(int firstWorksheetIndex, int lastWorksheetIndex, GetFormulaStringInfo getFormulaStringInfo, bool forceIncludeScopeName);
 
+		/// <summary>
+		/// The workbook part of a name of this workbook in formula text (for a DDE or OLE link
+		/// "service|topic!"): the reference string with no particular sheet.
+		/// </summary>
+		public virtual string GetWorkbookReferenceString(GetFormulaStringInfo getFormulaStringInfo, bool forceIncludeScopeName)
+		{
+			return this.GetWorksheetReferenceString(-1, -1, getFormulaStringInfo, forceIncludeScopeName);
+		}
+
 		/// <summary>The file name of the workbook, or null for the workbook itself.</summary>
 		public virtual string FileName
 		{

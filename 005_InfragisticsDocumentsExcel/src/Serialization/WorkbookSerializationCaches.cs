@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Infragistics.Documents.Excel.Serialization.OpenXml;
-using Infragistics.Documents.Excel.Serialization.OpenXml.Imported;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Infragistics.Documents.Excel.Serialization

@@ -9,7 +9,7 @@ namespace Infragistics.Documents.Excel
 	/// <summary>
 	/// The shapes of a worksheet, a chartsheet or a shape group.
 	/// </summary>
-	public class WorksheetShapeCollection : IEnumerable<WorksheetShape>
+	public class WorksheetShapeCollection : ICollection<WorksheetShape>
 	{
 		#region Member Variables
 
@@ -138,6 +138,39 @@ namespace Infragistics.Documents.Excel
 		#region Properties
 
 		/// <summary>The number of shapes.</summary>
+		/// <summary>Removes all the shapes.</summary>
+		public void Clear()
+		{
+			for (int i = this.Count - 1; i >= 0; i--)
+				this.Remove(this[i]);
+		}
+
+		/// <summary>Whether the shape is in the collection.</summary>
+		public bool Contains(WorksheetShape shape)
+		{
+			foreach (WorksheetShape item in this)
+			{
+				if (item == shape)
+					return true;
+			}
+			return false;
+		}
+
+		/// <summary>Copies the shapes to the array.</summary>
+		public void CopyTo(WorksheetShape[] array, int arrayIndex)
+		{
+			if (array == null)
+				throw new ArgumentNullException("array");
+
+			foreach (WorksheetShape item in this)
+				array[arrayIndex++] = item;
+		}
+
+		bool ICollection<WorksheetShape>.IsReadOnly
+		{
+			get { return false; }
+		}
+
 		public int Count
 		{
 			get { return this._shapes.Count; }

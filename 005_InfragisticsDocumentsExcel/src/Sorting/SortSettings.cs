@@ -233,9 +233,22 @@ namespace Infragistics.Documents.Excel.Sorting
 
 					Formula formula = value as Formula;
 					if (formula != null)
+					{
 						formula.ApplyTo(worksheet.Rows[sourceRowIndex], sourceColumnIndex, targetRow, targetColumnIndex, ApplyFormulaFlags.None);
+					}
 					else
+					{
+						// A shared string gets a reference for its new cell (the cell it replaces
+						// drops one), unless it is already there.
+						StringElement element = value as StringElement;
+						if (element != null && worksheet.Workbook != null &&
+							object.ReferenceEquals(targetRow.GetCellValueRaw(targetColumnIndex), element) == false)
+						{
+							value = GenericCacheElement.FindExistingOrAddToCache(element, worksheet.Workbook.SharedStringTable);
+						}
+
 						targetRow.SetCellValueRaw(targetColumnIndex, value, true);
+					}
 
 					WorksheetCellFormatData format = formats[source, cross];
 					if (format != null)

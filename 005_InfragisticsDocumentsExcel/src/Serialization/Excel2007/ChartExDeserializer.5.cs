@@ -51,7 +51,9 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			// on to Read and the lookup unchanged.
 			ObjectModelChartExPartManager chartExPartManager = partManager as ObjectModelChartExPartManager;
 
-            CT_SRgbColor srgb = CT_SRgbColor.Read( chartExPartManager );
+            ST_HexColorRGB srgbValue;
+            CT_SRgbColor.Read( chartExPartManager, out srgbValue );
+            CT_SRgbColor srgb = new CT_SRgbColor { Value = srgbValue };
 
 			// initialize the parent element to this element
 			ISupportSetProperty parentElement = Infragistics.Documents.Excel.Serialization.XLSX.SerializationUtils.GetISupportSetPropertyImpl( chartExPartManager, validTags, false );
@@ -157,7 +159,13 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             };
 
             ObjectModelChartExPartManager chartExPartManager = partManager as ObjectModelChartExPartManager;
-            CT_SchemeColor scheme = CT_SchemeColor.Read( chartExPartManager );
+            string schemeText = global::Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart.ChartValAttribute.Read( chartExPartManager );
+            CT_SchemeColor scheme = new CT_SchemeColor
+            {
+                Value = schemeText == null
+                    ? default( ST_SchemeColorVal )
+                    : global::Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions.XmlNamespaceDefinitionBase.ParseAttributeEnumValue<ST_SchemeColorVal>( schemeText, default( ST_SchemeColorVal ) )
+            };
 
             // initialize the parent element to this element
             ISupportSetProperty parentElement = Infragistics.Documents.Excel.Serialization.XLSX.SerializationUtils.GetISupportSetPropertyImpl( chartExPartManager, validTags, false );

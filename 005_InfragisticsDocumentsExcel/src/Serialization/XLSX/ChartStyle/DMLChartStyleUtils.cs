@@ -210,6 +210,26 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.ChartStyle
 		/// Writes the same way as the style reference, except that idx is written from its enum
 		/// attribute string and not as a number.
 		/// </summary>
+		/// <summary>Reads the idx (major/minor/none font) and mods attributes; idx defaults to none.</summary>
+		internal static void Read(global::Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager, out ST_FontCollectionIndex idx, out ST_StyleReferenceModifierList mods)
+		{
+			idx = ST_FontCollectionIndex.none;
+			mods = null;
+			foreach (Core.AttributeValue attr in partManager.XmlReadManager.CurrentElementAttributes)
+			{
+				switch (attr.AttributeName.GetStrictQualifiedName(partManager.DocumentManager))
+				{
+					case "idx":
+						idx = XmlNamespaceDefinitionBase.ParseAttributeEnumValue<ST_FontCollectionIndex>(attr.Value, idx);
+						break;
+
+					case "mods":
+						mods = ST_StyleReferenceModifierList.Parse(attr.Value);
+						break;
+				}
+			}
+		}
+
 		internal static void Write(global::Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager, string elementName, ST_StyleReferenceModifierList mods, ST_FontCollectionIndex idx)
 		{
 			partManager.XmlWriteManager.WriteStartElement(elementName, "cs");

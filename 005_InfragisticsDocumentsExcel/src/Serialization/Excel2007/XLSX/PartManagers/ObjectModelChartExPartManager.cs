@@ -171,7 +171,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
                 return
                     Async.If(roundtripData.UserShape != null, () =>
                     {
-                        Tuple<IPackageRelationship, XmlSerializableData> shape = roundtripData.UserShape;
+                        var shape = roundtripData.UserShape;
                         return docManager.CreatePart(ObjectModelChartUserShapePartManager.Instance, roundtripData, shape.Item1);
                     })
                     .Then(() =>
@@ -186,7 +186,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
                         // add color style
                         return Async.If(roundtripData.ColorStyle != null, () =>
                         {
-                            Tuple<IPackageRelationship, XmlSerializableData> colorStyle = roundtripData.ColorStyle;
+                            var colorStyle = roundtripData.ColorStyle;
                             return docManager.CreatePart(ObjectModelChartColorStylePartManager.Instance, roundtripData, colorStyle.Item1);
                         });
                     })
@@ -195,7 +195,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
                         // add chart style
                         return Async.If(roundtripData.Style != null, () =>
                         {
-                            Tuple<IPackageRelationship, XmlSerializableData> style = roundtripData.Style;
+                            var style = roundtripData.Style;
                             return docManager.CreatePart(ObjectModelChartStylePartManager.Instance, roundtripData, style.Item1);
                         });
                     })

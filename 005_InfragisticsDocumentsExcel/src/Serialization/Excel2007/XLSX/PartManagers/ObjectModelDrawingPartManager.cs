@@ -744,7 +744,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             var result = new CT_TextBody
             {
                 LstStyle = new CT_TextListStyle(),
-                BodyProperties = CT_TextBodyProperties.GetOrCreate(wsWithText.Text.RoundTrip2007Properties),
+                BodyProperties = CT_TextBodyProperties.GetOrCreate(wsWithText.Text.RoundTrip2007Properties as CT_TextBodyPropertiesBase),
             };
 
             result.BodyProperties.Anchor = wsWithText.Text.VerticalAlignment.ToST_TextAnchoringType();
@@ -965,8 +965,8 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             var colOffsetTwips = positionRatioX * colWidthInTwips;
             var rowOffsetTwips = positionRatioY * rowHeightInTwips;
 
-            colOffsetEmus = Utilities.TwipsToEMU(MathUtilities.MidpointRoundingAwayFromZero(colOffsetTwips));
-            rowOffsetEmus = Utilities.TwipsToEMU(MathUtilities.MidpointRoundingAwayFromZero(rowOffsetTwips));
+            colOffsetEmus = (long)Utilities.TwipsToEMU((long)MathUtilities.MidpointRoundingAwayFromZero(colOffsetTwips));
+            rowOffsetEmus = (long)Utilities.TwipsToEMU((long)MathUtilities.MidpointRoundingAwayFromZero(rowOffsetTwips));
         }
 
         /// <summary>

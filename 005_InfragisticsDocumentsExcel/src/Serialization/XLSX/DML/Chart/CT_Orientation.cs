@@ -20,6 +20,15 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
 		}
 
 		#region Generated methods
+		/// <summary>Reads the val attribute; a missing or unknown value is minMax (the schema default).</summary>
+		internal static void Read( XmlPartManagerBase partManager, out ST_Orientation val )
+		{
+			string text = ChartValAttribute.Read( partManager );
+			val = text == null
+				? ST_Orientation.minMax
+				: XmlNamespaceDefinitionBase.ParseAttributeEnumValue<ST_Orientation>( text, ST_Orientation.minMax );
+		}
+
 		internal static void Write( XmlPartManagerBase partManager, string elementName, ST_Orientation val )
 		{
 			// Opens the element without closing it. The caller ends it.
