@@ -149,10 +149,17 @@ namespace Infragistics.Documents.Excel
 			}
 		}
 
+		// The formula set before the name joined a collection is registered with the calc engine now.
 		internal void OnAddedToCollection()
 		{
 			this.IsInitializing = false;
-			this.SetFormulaInternal(this.FormulaInternal, false);
+			SingleTargetFormula formula = this.FormulaInternal as SingleTargetFormula;
+			Workbook workbook = this.Workbook;
+			if (formula != null && workbook != null)
+			{
+				formula.SetTargetReference(this.CalcReference, workbook, false);
+				workbook.AddFormula(formula);
+			}
 		}
 
 		public override string ToString()

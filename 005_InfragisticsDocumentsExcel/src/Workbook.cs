@@ -667,6 +667,9 @@ namespace Infragistics.Documents.Excel
 			if (stream == null)
 				throw new ArgumentNullException("stream");
 
+			if (saveOptions == null)
+				saveOptions = new WorkbookSaveOptions();
+
 			WorkItem save;
 			if (Utilities.Is2003Format(_currentFormat))
 				save = WorkbookSaveManagerExcel2003.SaveBIFF8File(this, stream, saveOptions);
@@ -990,8 +993,11 @@ namespace Infragistics.Documents.Excel
 		{
 		}
 
+		// The first sheet of a workbook becomes its selected sheet.
 		internal void OnSheetAdded(Sheet sheet)
 		{
+			if (_windowOptions.SelectedSheetInternal == null)
+				_windowOptions.SetSelectedSheet(sheet, false);
 		}
 
 		internal void OnSheetMoved(Sheet sheet, int previousIndex)
@@ -1003,8 +1009,11 @@ namespace Infragistics.Documents.Excel
 		{
 		}
 
+		// A removed selected sheet hands the selection to the sheet now at its place (or before).
 		internal void OnSheetRemoved(Sheet sheet, int worksheetIndex)
 		{
+			if (_windowOptions.SelectedSheetInternal == sheet && _sheets.Count > 0)
+				_windowOptions.SetSelectedSheet(_sheets[Math.Max(0, Math.Min(worksheetIndex, _sheets.Count - 1))], false);
 			_calcEngine.DirtyAllFormulas();
 		}
 

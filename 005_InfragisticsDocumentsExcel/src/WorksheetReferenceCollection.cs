@@ -217,6 +217,12 @@ namespace Infragistics.Documents.Excel
 			return sb.ToString();
 		}
 
+		// The regions in the reference mode given, separated by spaces (as in an sqref attribute).
+		internal string ToString(CellReferenceMode cellReferenceMode)
+		{
+			return ToStringHelper(cellReferenceMode, this._worksheet, this._regions, " ");
+		}
+
 		/// <summary>The regions, as a list of addresses separated by spaces.</summary>
 		public override string ToString()
 		{

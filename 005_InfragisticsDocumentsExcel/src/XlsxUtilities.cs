@@ -29,7 +29,7 @@ namespace Infragistics.Documents.Excel
             Rectangle bounds = shape.GetBoundsInTwips();
             return new OfficeOpenXml.Core.CT_GroupTransform2D()
                 {
-                    Rotation = ST_Angle.FromDegrees(shape.Rotation),
+                    Rotation = ST_Angle.FromDegrees((float)shape.Rotation),
                     HorizontalFlip = shape.FlippedHorizontally,
                     VerticalFlip = shape.FlippedVertically,
                     Offset = new CT_Point2D()
@@ -65,7 +65,7 @@ namespace Infragistics.Documents.Excel
             Rectangle bounds = shape.GetBoundsInTwips();
             return new OfficeOpenXml.Core.CT_Transform2D()
             {
-                Rotation = ST_Angle.FromDegrees(shape.Rotation),
+                Rotation = ST_Angle.FromDegrees((float)shape.Rotation),
                 HorizontalFlip = shape.FlippedHorizontally,
                 VerticalFlip = shape.FlippedVertically,
                 Offset = new CT_Point2D()

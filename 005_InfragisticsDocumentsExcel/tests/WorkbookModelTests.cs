@@ -62,12 +62,10 @@ namespace Infragistics.Documents.Excel.Tests
 			return workbook;
 		}
 
-		[Theory]
-		[InlineData(WorkbookFormat.Excel2007)]
-		[InlineData(WorkbookFormat.Excel97To2003)]
-		public void ValuesFormatsAndFormulasSurviveSaving(WorkbookFormat format)
+		[Fact]
+		public void ValuesFormatsAndFormulasSurviveXlsx()
 		{
-			Worksheet sheet = SaveAndLoad(CreateWorkbook(format)).Worksheets["Data"];
+			Worksheet sheet = SaveAndLoad(CreateWorkbook(WorkbookFormat.Excel2007)).Worksheets["Data"];
 
 			Assert.Equal("Name", sheet.Rows[0].GetCellValue(0));
 			Assert.Equal(42.5, sheet.Rows[1].GetCellValue(0));

@@ -129,6 +129,20 @@ namespace Infragistics.Documents.Excel.CalcEngine
 		}
 
 		/// <summary>
+		/// The time that an Excel date stands for (to the millisecond); unless
+		/// <paramref name="allowMultipleDays"/> is true, whole days are dropped. Null for a
+		/// negative or non-number date.
+		/// </summary>
+		public static TimeSpan? ExcelDateToTimeOfDay(double excelDate, bool allowMultipleDays)
+		{
+			if (double.IsNaN(excelDate) || double.IsInfinity(excelDate) || excelDate < 0)
+				return null;
+
+			double days = allowMultipleDays ? excelDate : excelDate - Math.Floor(excelDate);
+			return TimeSpan.FromMilliseconds(Math.Round(days * 86400000.0, MidpointRounding.AwayFromZero));
+		}
+
+		/// <summary>
 		/// The fraction of a day that a time of day stands for. Unless <paramref name="allowMultipleDays"/>
 		/// is true, whole days are dropped.
 		/// </summary>

@@ -160,7 +160,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 			
 			// The formula is evaluated relative to cellRef, so relative references move with the
 			// cell that is being tested.
-			var result = _formula.EvaluateHelper( this.Workbook, cellRef );
+			var result = _formula.EvaluateHelper( this.Workbook, cellRef, false );
 			// Truthiness depends on the workbook culture, for example when text is converted to a
 			// boolean.
 			if ( !result.IsTrue( this.Workbook.CultureResolved ) )

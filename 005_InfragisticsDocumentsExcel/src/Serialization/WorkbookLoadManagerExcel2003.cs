@@ -1,4 +1,5 @@
 using System;
+using Infragistics.Documents.Core;
 using System.Collections.Generic;
 using Core = Infragistics.Documents.Core;
 using Excel = Infragistics.Documents.Excel;
@@ -621,6 +622,7 @@ namespace Infragistics.Documents.Excel.Serialization
 			: base(workbook, filePath)
 		{
 			this._packageFactory = loadOptions.PackageFactoryResolved;
+			this._loadOptions = loadOptions;
 
 			this._childBoundsInEmusByGroupShape = new Dictionary<WorksheetShapeGroup, Rectangle>();
 			this._childrenXfsByStyleId = new Dictionary<int, List<WorksheetCellFormatData>>();
@@ -1436,7 +1438,7 @@ namespace Infragistics.Documents.Excel.Serialization
 						workbook.CacheAdditionalStructuredStorageFiles(structuredStorageManager, structuredStorageManager.RootDirectory, "");
                     });
                 },
-                finallyContinuation:() =>
+                @finally:() =>
                 {
 	                workbookStream.Close();
 	                    if (encryptionStream != null) encryptionStream.Close();
@@ -1697,6 +1699,33 @@ namespace Infragistics.Documents.Excel.Serialization
 				}
 			}
 
+		}
+
+		private readonly WorkbookLoadOptions _loadOptions;
+
+		// The name of the user-defined function (of the load options) that takes the number of
+		// arguments given; with onlyIfUnique, null when several could be meant.
+		private string FindCustomFunctionName(int argumentCount, bool onlyIfUnique)
+		{
+			string name = null;
+			if (this._loadOptions == null || this._loadOptions.UserDefinedFunctions == null)
+				return null;
+
+			foreach (CalcEngine.ExcelCalcFunction function in this._loadOptions.UserDefinedFunctions)
+			{
+				if (function == null || argumentCount < function.MinArgs || function.MaxArgs < argumentCount)
+					continue;
+				if (name != null && onlyIfUnique)
+					return null;
+				name = function.Name;
+			}
+			return name;
+		}
+
+		// Binds the add-in function calls of the formula to the functions of their names.
+		private static void EvaluateAddInFunctions(FormulaUtilities.FormulaContext context)
+		{
+			FormulaUtilities.AddInFunctionResolver.Initialize(context).Evaluate();
 		}
 
 		private void ResolveCachedNamedRecordIndexes(Formula formula)

@@ -219,7 +219,7 @@ namespace Infragistics.Documents.Excel.Serialization
 			// The owning group's transform is cast to a group transform; a group without one
 			// stored yields null here.
 			CT_GroupTransform2D groupTransform = (CT_GroupTransform2D)this.GetShapeTransform( owningGroup );
-			Rectangle absoluteShapeBounds = GetAbsoluteShapeBoundsInTwips( childTransform, shape.Rotation, groupTransform, owningGroup.GetBoundsInTwips( ) );
+			Rectangle absoluteShapeBounds = GetAbsoluteShapeBoundsInTwips( childTransform, (float)shape.Rotation, groupTransform, owningGroup.GetBoundsInTwips( ) );
 
 			shape.SetBoundsInTwips( sheet, absoluteShapeBounds );
 		}

@@ -296,6 +296,17 @@ namespace Infragistics.Documents.Excel.Serialization
 			return value;
 		}
 
+		// The row and the cell being written (by the .xls save manager, which writes cell by cell).
+		internal virtual CellContext CurrentCellContextInternal
+		{
+			get { return null; }
+		}
+
+		internal virtual CellDataContext CurrentCellDataContextInternal
+		{
+			get { return null; }
+		}
+
 		public object GetSerializableCellValue(WorksheetRow row, CellDataContext cellDataContext, bool getCalculatedFormulaValues = false)
 		{
 			short columnIndex = cellDataContext.ColumnIndex;

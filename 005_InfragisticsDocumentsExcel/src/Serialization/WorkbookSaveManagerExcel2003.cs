@@ -61,6 +61,16 @@ namespace Infragistics.Documents.Excel.Serialization
 		/// </summary>
 		public CellDataContext CurrentCellDataContext { get; set; }
 
+		internal override CellContext CurrentCellContextInternal
+		{
+			get { return this.CurrentCellContext; }
+		}
+
+		internal override CellDataContext CurrentCellDataContextInternal
+		{
+			get { return this.CurrentCellDataContext; }
+		}
+
 		/// <summary>
 		/// The record stream being written.
 		/// </summary>

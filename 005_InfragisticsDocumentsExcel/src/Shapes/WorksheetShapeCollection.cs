@@ -83,6 +83,20 @@ namespace Infragistics.Documents.Excel
 		}
 
 		/// <summary>
+		/// Creates a chart of <paramref name="chartType"/> anchored from a point of one cell to a
+		/// point of another (positions in percent of the cells) and adds it.
+		/// </summary>
+		public WorksheetChart AddChart(ChartType chartType, WorksheetCell topLeftCell, PointF topLeftCellPosition, WorksheetCell bottomRightCell, PointF bottomRightCellPosition)
+		{
+			WorksheetChart chart = this.AddChart(chartType, Rectangle.Empty, null);
+			chart.TopLeftCornerCell = topLeftCell;
+			chart.TopLeftCornerPosition = topLeftCellPosition;
+			chart.BottomRightCornerCell = bottomRightCell;
+			chart.BottomRightCornerPosition = bottomRightCellPosition;
+			return chart;
+		}
+
+		/// <summary>
 		/// Calls <paramref name="callback"/> for every shape, the shapes inside groups included.
 		/// </summary>
 		internal void EnumerateShapes(Action<WorksheetShape> callback)

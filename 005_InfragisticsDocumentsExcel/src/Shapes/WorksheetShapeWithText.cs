@@ -5,8 +5,17 @@ namespace Infragistics.Documents.Excel
 	/// <summary>
 	/// Base for shapes that can show text.
 	/// </summary>
-	public abstract class WorksheetShapeWithText : WorksheetShape
+	public abstract class WorksheetShapeWithText : WorksheetShape, IWorkbookFontDefaultsResolver
 	{
+		// The text's unset font values are those of the workbook's Normal style.
+		void IWorkbookFontDefaultsResolver.ResolveDefaults(WorkbookFontData font)
+		{
+			Workbook workbook = this.Sheet == null ? null : this.Sheet.Workbook;
+			if (workbook != null)
+				((IWorkbookFontDefaultsResolver)workbook.Styles.NormalStyle.StyleFormatInternal).ResolveDefaults(font);
+			UltimateFontDefaultsResolver.Instance.ResolveDefaults(font);
+		}
+
 		internal WorksheetShapeWithText()
 			: base()
 		{

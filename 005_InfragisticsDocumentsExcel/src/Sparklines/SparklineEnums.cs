@@ -1,4 +1,4 @@
-namespace Infragistics.Documents.Excel.Sparklines
+namespace Infragistics.Documents.Excel
 {
 	/// <summary>The kind of sparkline.</summary>
 	public enum SparklineType
@@ -7,6 +7,10 @@ namespace Infragistics.Documents.Excel.Sparklines
 		Column,
 		Stacked,
 	}
+}
+
+namespace Infragistics.Documents.Excel.Sparklines
+{
 
 	/// <summary>How the minimum or maximum of a sparkline axis is found.</summary>
 	public enum SparklineAxisMinMax

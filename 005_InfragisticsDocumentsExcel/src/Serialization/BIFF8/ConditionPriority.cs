@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using Infragistics.Documents.Excel;
 using Infragistics.Documents.Excel.ConditionalFormatting;
@@ -18,5 +19,16 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8
         /// Gets/sets the integer priority.
         /// </summary>
         public int Priority { get; set; }
+    }
+
+    /// <summary>
+    /// Orders <see cref="ConditionPriority"/> instances by ascending priority (1 is the highest).
+    /// </summary>
+    internal class ConditionPrioritySortComparer : IComparer<ConditionPriority>
+    {
+        public int Compare(ConditionPriority x, ConditionPriority y)
+        {
+            return x.Priority.CompareTo(y.Priority);
+        }
     }
 }

@@ -31,6 +31,8 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 				case BIFF8RecordType.AUTOFILTER12: return new AUTOFILTER12Record();
 				case BIFF8RecordType.AUTOFILTERINFO: return new AUTOFILTERINFORecord();
 				case BIFF8RecordType.BACKUP: return new BACKUPRecord();
+				case BIFF8RecordType.BOF: return new BOFRecord();
+				case BIFF8RecordType.BOUNDSHEET: return new BOUNDSHEETRecord();
 				case BIFF8RecordType.DEFCOLWIDTH: return new DEFCOLWIDTHRecord();
 				case BIFF8RecordType.DELTA: return new DELTARecord();
 				case BIFF8RecordType.DIMENSIONS: return new DIMENSIONSRecord();
@@ -38,6 +40,10 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 				case BIFF8RecordType.DV: return new DVRecord();
 				case BIFF8RecordType.DVAL: return new DVALRecord();
 				case BIFF8RecordType.DXF: return new DXFRecord();
+				case BIFF8RecordType.FONT: return new FONTRecord();
+				case BIFF8RecordType.FORMAT: return new FORMATRecord();
+				case BIFF8RecordType.STYLE: return new STYLERecord();
+				case BIFF8RecordType.XF: return new XFRecord();
 				case BIFF8RecordType.EOF: return new EOFRecord();
 				case BIFF8RecordType.EXCEL9FILE: return new EXCEL9FILERecord();
 				case BIFF8RecordType.EXTERNNAME: return new EXTERNNAMERecord();
@@ -103,6 +109,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 				case BIFF8RecordType.STANDARDWIDTH: return new STANDARDWIDTHRecord();
 				case BIFF8RecordType.STRING: return new STRINGRecord();
 				case BIFF8RecordType.STYLEEXT: return new STYLEEXTRecord();
+				case BIFF8RecordType.SUPBOOK: return new SUPBOOKRecord();
 				case BIFF8RecordType.TXO: return new TXORecord();
 				case BIFF8RecordType.USERBVIEW: return new USERBVIEWRecord();
 				case BIFF8RecordType.USERSVIEWBEGIN: return new USERSVIEWBEGINRecord();

@@ -1,5 +1,6 @@
 using Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords;
 using System;
+using Infragistics.Documents.Core;
 
 namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 {

@@ -61,7 +61,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 
 				string name = loadManager.CurrentRecordStream.ReadFormattedStringFromBuffer( LengthType.EightBit, ref buffer, ref index ).UnformattedString;
 
-				SingleTargetFormula rgce = (SingleTargetFormula)loadManager.LoadFormula((FormulaType)(byte)FormulaUtilities.FormulaReferenceAndNamedReferenceTokenType.ReferenceError, ref buffer, ref index);
+				SingleTargetFormula rgce = (SingleTargetFormula)loadManager.LoadFormula(FormulaType.ExternalNamedReferenceFormula, ref buffer, ref index);
 
 				object scope = reference;
 				// A non-zero sheet index is one-based and scopes the name to that sheet; zero

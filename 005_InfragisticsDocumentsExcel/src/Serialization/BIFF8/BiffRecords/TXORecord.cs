@@ -207,7 +207,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
                 }
                 if (64 <= paletteIndex && paletteIndex <= 81)
                 {
-                    workbookFontData = workbookFontData.CloneInternal(loadManager.Workbook);
+                    workbookFontData = workbookFontData.CloneInternal();
                     workbookFontData.ColorInfo = new WorkbookColorInfo(isComment ? SystemColorsInternal.InfoTextColor : SystemColorsInternal.WindowTextColor);
                     return workbookFontData;
                 }

@@ -174,6 +174,29 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.EscherRecords
 
 	#endregion DrawingContainer
 
+	#region DrawingGroupContainer
+
+	/// <summary>The OfficeArtDggContainer of the workbook's MSODRAWINGGROUP record.</summary>
+	internal sealed class DrawingGroupContainer : EscherRecordContainerBase
+	{
+		/// <summary>Writing the drawing group to .xls is not implemented, like the sheet drawings (see <see cref="DrawingContainer"/>).</summary>
+		public DrawingGroupContainer(WorkbookSaveManagerExcel2003 saveManager)
+			: base(0xF, 0, 0)
+		{
+			throw new NotSupportedException("Saving shapes to .xls files is not supported.");
+		}
+
+		public DrawingGroupContainer(byte version, ushort instance, uint recordLength)
+			: base(version, instance, recordLength) { }
+
+		public override EscherRecordType Type
+		{
+			get { return EscherRecordType.DrawingGroupContainer; }
+		}
+	}
+
+	#endregion DrawingGroupContainer
+
 	#region PropertyTableBase_PropertyValue
 
 	/// <summary>

@@ -353,7 +353,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 					// A relative path is produced only when the target is relative or shares the
 					// saved workbook's root, because no relative path can span two different
 					// roots.
-					string newRelativePath = PackageUtilities.GetRelativePath(
+					string newRelativePath = Utilities.GetRelativePath(
 						saveManager.FilePath, externalWorkbookReference.FileName,
 						Utilities.PathDirectorySeparatorChar, true
 						);

@@ -1,0 +1,45 @@
+using System;
+using System.IO;
+using Infragistics.Documents.Excel;
+using Xunit;
+
+namespace Infragistics.Documents.Excel.Tests
+{
+	/// <summary>
+	/// Loading an .xls (BIFF8) workbook: data/values.xls was written by another BIFF8 writer
+	/// (Perl Spreadsheet::WriteExcel) with shared strings, numbers, a bold "0.00" format, a
+	/// formula with its cached result, two sheets and a defined name.
+	/// </summary>
+	public class XlsLoadTests
+	{
+		[Fact]
+		public void XlsWorkbookLoadsValuesFormatsAndFormulas()
+		{
+			string path = Path.Combine(AppContext.BaseDirectory, "data", "values.xls");
+			Workbook workbook;
+			using (FileStream stream = File.OpenRead(path))
+				workbook = Workbook.Load(stream);
+
+			Assert.Equal(WorkbookFormat.Excel97To2003, workbook.CurrentFormat);
+			Assert.Equal(2, workbook.Worksheets.Count);
+			Worksheet sheet = workbook.Worksheets["Data"];
+
+			Assert.Equal("Name", sheet.Rows[0].Cells[0].Value);
+			Assert.Equal(42.5, sheet.Rows[0].Cells[1].Value);
+			Assert.Equal("Other", sheet.Rows[1].Cells[0].Value);
+
+			WorksheetCell formatted = sheet.Rows[1].Cells[1];
+			Assert.Equal(7.0, formatted.Value);
+			Assert.Equal("0.00", formatted.CellFormat.FormatString);
+			Assert.Equal(ExcelDefaultableBoolean.True, formatted.CellFormat.Font.Bold);
+			Assert.Equal("7.00", formatted.GetText(TextFormatMode.IgnoreCellWidth));
+
+			WorksheetCell formulaCell = sheet.Rows[2].Cells[1];
+			Assert.Equal("=B1*2", formulaCell.Formula.ToString());
+			Assert.Equal(85.0, formulaCell.Value);
+
+			Assert.Equal("Name", workbook.Worksheets["Second"].Rows[0].Cells[0].Value);
+			Assert.Equal("MyRange", workbook.NamedReferences[0].Name);
+		}
+	}
+}
