@@ -7,6 +7,7 @@ using Infragistics.ReportPlus.DashboardModel;
 using Infragistics.ReportPlus.DataLayer;
 using Infragistics.ReportPlus.DataLayer.Api;
 using Infragistics.ReportPlus.DataLayer.Engine;
+using Infragistics.ReportPlus.DataLayer.Providers.Excel;
 using Infragistics.ReportPlus.DataLayer.Providers.InMemory;
 using Infragistics.Reveal;
 using Infragistics.Reveal.E2Adapter;
@@ -16,6 +17,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Reveal.Sdk;
 using Reveal.Sdk.Data;
+using Reveal.Sdk.Data.Excel;
 
 namespace Infragistics.Server
 {
@@ -40,6 +42,7 @@ namespace Infragistics.Server
             context.Settings.GetProviderSettings(ProviderKeys.LocalFileProviderKey).SetProperty("RootDirectory", dataDirectory);
             context.RegisterProvider(SQLiteProvider.Create(), new RVSQLiteDataSourceFactory());
             context.RegisterProvider(SQLiteProvider.CreateXmlaPretender(), new RVSQLiteDataSourceFactory());
+            context.RegisterProvider(new AsyncExcelDataProvider(), new RVExcelDataSourceFactory());
             var credentials = new CredentialsManagerImpl(new InMemoryCredentialCatalog(), context.DateTime, oauthSettings, context.TaskExecutor);
             context.SecurityLayer = new DefaultSecurityLayerService(credentials);
             backend = new RevealBackendImpl(editorSupport, new DataSourceManagerImpl(new InMemoryDataSourceCatalog()), credentials, context, dataSourceItems);
@@ -143,7 +146,7 @@ namespace Infragistics.Server
         }
 
         /// <summary>
-        /// Exports the dashboard given as the JSON of an RPExportDashboardObject: pdf, csv, pptx or png.
+        /// Exports the dashboard given as the JSON of an RPExportDashboardObject: pdf, csv, pptx, png or xlsx.
         /// </summary>
         public async Task Export(string format, HttpContext http)
         {
@@ -160,6 +163,7 @@ namespace Infragistics.Server
                             throw new Exception("PowerPoint export failed");
                         break;
                     case "png": ImageExporter.ExportDashboard(export, path); break;
+                    case "xlsx": ExcelExporter.ExportDashboard(export, path); break;
                     default: throw new ArgumentException("Unknown export format " + format);
                 }
                 http.Response.ContentType = format == "png" ? "image/png" : format == "csv" ? "text/csv" : "application/octet-stream";

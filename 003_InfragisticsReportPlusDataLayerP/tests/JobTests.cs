@@ -83,7 +83,9 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.Excel.Tests
         public void ExcelExportWritesTheWidgetTable()
         {
             var data = new CPList();
-            data.Add(new RPExportDataObject(RPExportDataObjectType.DataTable, "Sales by region", ClientDataTable.Copy(SumByRegion()), null, new GridVisualizationSettings()));
+            var table = new RPExportDataObject(RPExportDataObjectType.DataTable, "Sales by region", ClientDataTable.Copy(SumByRegion()), null, null);
+            table.Chart = new RPExportChartObject { Title = "Amount", VisualizationSettings = new ChartVisualizationSettings { ChartType = DashboardChartType.Column } };
+            data.Add(table);
             var export = new RPExportDashboardObject("xlsx", "Sales", "Sales dashboard", data, new CPList(), "UTC");
             string path = Path.Combine(Path.GetTempPath(), "t003x_" + Guid.NewGuid().ToString("N") + ".xlsx");
             ExcelExporter.ExportDashboard(export, path);
@@ -100,6 +102,8 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.Excel.Tests
             Assert.Equal("Sales", cells.Values[0][0]);
             Assert.Contains(cells.Values, row => row.Length > 1 && "East".Equals(row[0]) && 12.5.Equals(row[1]));
             Assert.Contains(cells.Values, row => row.Length > 1 && "West".Equals(row[0]) && 7.0.Equals(row[1]));
+            using (var zip = System.IO.Compression.ZipFile.OpenRead(path))
+                Assert.Contains(zip.Entries, e => e.FullName.StartsWith("xl/charts/chart"));
         }
 
         private class SheetCells : XlsxSheetStreamReaderDelegate

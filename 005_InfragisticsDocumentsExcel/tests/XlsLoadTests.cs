@@ -38,6 +38,9 @@ namespace Infragistics.Documents.Excel.Tests
 			Assert.Equal("=B1*2", formulaCell.Formula.ToString());
 			Assert.Equal(85.0, formulaCell.Value);
 
+			Assert.Equal("A1:B3", sheet.FilterSettings.Region.ToString(CellReferenceMode.A1, false, true, true));
+			Assert.Equal(System.Drawing.Color.FromArgb(255, 0, 0), sheet.DisplayOptions.TabColorInfo.GetResolvedColor(workbook));
+
 			Assert.Equal("Name", workbook.Worksheets["Second"].Rows[0].Cells[0].Value);
 			Assert.Equal("MyRange", workbook.NamedReferences[0].Name);
 		}

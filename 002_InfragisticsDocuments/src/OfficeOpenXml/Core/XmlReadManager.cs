@@ -480,9 +480,10 @@ namespace Infragistics.Documents.OfficeOpenXml.Core
 			}
 		}
 
-		public string NamespaceUriRaw => this._xmlReader.NamespaceURI;
+		// The element whose callback runs; the reader itself has already moved past its start tag.
+		public string NamespaceUriRaw => this.CurrentElementName.NamespaceURI;
 
-		public string NodeLocalName => this._xmlReader.LocalName;
+		public string NodeLocalName => this.CurrentElementName.LocalName;
 
 		public void UseFastLoadingForDescendants()
 		{

@@ -59,7 +59,7 @@ internal sealed class ObjectModelThemeManagerPartManager : ThemeManagerPartManag
     {
         // Nothing is read from the theme manager element itself; its theme data arrives through
         // the separate theme part.
-        Debug.Assert(partManager.XmlReadManager.NodeLocalName == DrawingMLMainNamespacePartManager.ElementName_ThemeManager);
+        Debug.Assert(partManager.XmlReadManager.CurrentElementName.LocalName == DrawingMLMainNamespacePartManager.ElementName_ThemeManager);
     }
 
     #endregion Load Methods

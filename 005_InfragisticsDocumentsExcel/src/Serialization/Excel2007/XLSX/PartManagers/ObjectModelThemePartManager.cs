@@ -226,7 +226,7 @@ internal sealed class ObjectModelThemePartManager : ThemePartManager
 
     private static void LoadAccent1Element(XmlPartManagerBase partManager)
     {
-        Debug.Assert(partManager.XmlReadManager.NodeLocalName == DrawingMLMainNamespacePartManager.ElementName_Accent1);
+        Debug.Assert(partManager.XmlReadManager.CurrentElementName.LocalName == DrawingMLMainNamespacePartManager.ElementName_Accent1);
 
         // The colour type is pushed so the srgbClr or sysClr child that follows knows which theme
         // colour slot it fills.
@@ -235,42 +235,42 @@ internal sealed class ObjectModelThemePartManager : ThemePartManager
 
     private static void LoadAccent2Element(XmlPartManagerBase partManager)
     {
-        Debug.Assert(partManager.XmlReadManager.NodeLocalName == DrawingMLMainNamespacePartManager.ElementName_Accent2);
+        Debug.Assert(partManager.XmlReadManager.CurrentElementName.LocalName == DrawingMLMainNamespacePartManager.ElementName_Accent2);
 
         partManager.ContextStack.Push(WorkbookThemeColorType.Accent2);
     }
 
     private static void LoadAccent3Element(XmlPartManagerBase partManager)
     {
-        Debug.Assert(partManager.XmlReadManager.NodeLocalName == DrawingMLMainNamespacePartManager.ElementName_Accent3);
+        Debug.Assert(partManager.XmlReadManager.CurrentElementName.LocalName == DrawingMLMainNamespacePartManager.ElementName_Accent3);
 
         partManager.ContextStack.Push(WorkbookThemeColorType.Accent3);
     }
 
     private static void LoadAccent4Element(XmlPartManagerBase partManager)
     {
-        Debug.Assert(partManager.XmlReadManager.NodeLocalName == DrawingMLMainNamespacePartManager.ElementName_Accent4);
+        Debug.Assert(partManager.XmlReadManager.CurrentElementName.LocalName == DrawingMLMainNamespacePartManager.ElementName_Accent4);
 
         partManager.ContextStack.Push(WorkbookThemeColorType.Accent4);
     }
 
     private static void LoadAccent5Element(XmlPartManagerBase partManager)
     {
-        Debug.Assert(partManager.XmlReadManager.NodeLocalName == DrawingMLMainNamespacePartManager.ElementName_Accent5);
+        Debug.Assert(partManager.XmlReadManager.CurrentElementName.LocalName == DrawingMLMainNamespacePartManager.ElementName_Accent5);
 
         partManager.ContextStack.Push(WorkbookThemeColorType.Accent5);
     }
 
     private static void LoadAccent6Element(XmlPartManagerBase partManager)
     {
-        Debug.Assert(partManager.XmlReadManager.NodeLocalName == DrawingMLMainNamespacePartManager.ElementName_Accent6);
+        Debug.Assert(partManager.XmlReadManager.CurrentElementName.LocalName == DrawingMLMainNamespacePartManager.ElementName_Accent6);
 
         partManager.ContextStack.Push(WorkbookThemeColorType.Accent6);
     }
 
     private static void LoadClrSchemeElement(XmlPartManagerBase partManager)
     {
-        Debug.Assert(partManager.XmlReadManager.NodeLocalName == DrawingMLMainNamespacePartManager.ElementName_ClrScheme);
+        Debug.Assert(partManager.XmlReadManager.CurrentElementName.LocalName == DrawingMLMainNamespacePartManager.ElementName_ClrScheme);
 
         string name;
         // The scheme name is read so that the reader moves past the element; the name itself is
@@ -280,28 +280,28 @@ internal sealed class ObjectModelThemePartManager : ThemePartManager
 
     private static void LoadDk1Element(XmlPartManagerBase partManager)
     {
-        Debug.Assert(partManager.XmlReadManager.NodeLocalName == DrawingMLMainNamespacePartManager.ElementName_Dk1);
+        Debug.Assert(partManager.XmlReadManager.CurrentElementName.LocalName == DrawingMLMainNamespacePartManager.ElementName_Dk1);
 
         partManager.ContextStack.Push(WorkbookThemeColorType.Dark1);
     }
 
     private static void LoadDk2Element(XmlPartManagerBase partManager)
     {
-        Debug.Assert(partManager.XmlReadManager.NodeLocalName == DrawingMLMainNamespacePartManager.ElementName_Dk2);
+        Debug.Assert(partManager.XmlReadManager.CurrentElementName.LocalName == DrawingMLMainNamespacePartManager.ElementName_Dk2);
 
         partManager.ContextStack.Push(WorkbookThemeColorType.Dark2);
     }
 
     private static void LoadFolHlinkElement(XmlPartManagerBase partManager)
     {
-        Debug.Assert(partManager.XmlReadManager.NodeLocalName == DrawingMLMainNamespacePartManager.ElementName_FolHlink);
+        Debug.Assert(partManager.XmlReadManager.CurrentElementName.LocalName == DrawingMLMainNamespacePartManager.ElementName_FolHlink);
 
         partManager.ContextStack.Push(WorkbookThemeColorType.FollowedHyperlink);
     }
 
     private static void LoadFontElement(XmlPartManagerBase partManager)
     {
-        Debug.Assert(partManager.XmlReadManager.NodeLocalName == DrawingMLMainNamespacePartManager.ElementName_Font);
+        Debug.Assert(partManager.XmlReadManager.CurrentElementName.LocalName == DrawingMLMainNamespacePartManager.ElementName_Font);
 
         // A font element is ignored unless a majorFont or minorFont element has pushed its
         // collection onto the context stack.
@@ -322,7 +322,7 @@ internal sealed class ObjectModelThemePartManager : ThemePartManager
 
     private static void LoadFontSchemeElement(XmlPartManagerBase partManager)
     {
-        Debug.Assert(partManager.XmlReadManager.NodeLocalName == DrawingMLMainNamespacePartManager.ElementName_FontScheme);
+        Debug.Assert(partManager.XmlReadManager.CurrentElementName.LocalName == DrawingMLMainNamespacePartManager.ElementName_FontScheme);
 
         string fontSchemeName;
         // The font scheme name is discarded; only the fonts inside it are kept.
@@ -331,14 +331,14 @@ internal sealed class ObjectModelThemePartManager : ThemePartManager
 
     private static void LoadHlinkElement(XmlPartManagerBase partManager)
     {
-        Debug.Assert(partManager.XmlReadManager.NodeLocalName == DrawingMLMainNamespacePartManager.ElementName_Hlink);
+        Debug.Assert(partManager.XmlReadManager.CurrentElementName.LocalName == DrawingMLMainNamespacePartManager.ElementName_Hlink);
 
         partManager.ContextStack.Push(WorkbookThemeColorType.Hyperlink);
     }
 
     private static void LoadLatinElement(XmlPartManagerBase partManager)
     {
-        Debug.Assert(partManager.XmlReadManager.NodeLocalName == DrawingMLMainNamespacePartManager.ElementName_Latin);
+        Debug.Assert(partManager.XmlReadManager.CurrentElementName.LocalName == DrawingMLMainNamespacePartManager.ElementName_Latin);
 
         var fonts = partManager.ContextStack.Get<WorkbookLoadManagerExcel2007.FontCollection>();
 
@@ -358,21 +358,21 @@ internal sealed class ObjectModelThemePartManager : ThemePartManager
 
     private static void LoadLt1Element(XmlPartManagerBase partManager)
     {
-        Debug.Assert(partManager.XmlReadManager.NodeLocalName == DrawingMLMainNamespacePartManager.ElementName_Lt1);
+        Debug.Assert(partManager.XmlReadManager.CurrentElementName.LocalName == DrawingMLMainNamespacePartManager.ElementName_Lt1);
 
         partManager.ContextStack.Push(WorkbookThemeColorType.Light1);
     }
 
     private static void LoadLt2Element(XmlPartManagerBase partManager)
     {
-        Debug.Assert(partManager.XmlReadManager.NodeLocalName == DrawingMLMainNamespacePartManager.ElementName_Lt2);
+        Debug.Assert(partManager.XmlReadManager.CurrentElementName.LocalName == DrawingMLMainNamespacePartManager.ElementName_Lt2);
 
         partManager.ContextStack.Push(WorkbookThemeColorType.Light2);
     }
 
     private static void LoadMajorFontElement(XmlPartManagerBase partManager)
     {
-        Debug.Assert(partManager.XmlReadManager.NodeLocalName == DrawingMLMainNamespacePartManager.ElementName_MajorFont);
+        Debug.Assert(partManager.XmlReadManager.CurrentElementName.LocalName == DrawingMLMainNamespacePartManager.ElementName_MajorFont);
 
         // The collection pushed here is the target for the latin and font children that follow.
         partManager.ContextStack.Push(GetExcelDocumentManager(partManager).MajorFonts);
@@ -380,7 +380,7 @@ internal sealed class ObjectModelThemePartManager : ThemePartManager
 
     private static void LoadMinorFontElement(XmlPartManagerBase partManager)
     {
-        Debug.Assert(partManager.XmlReadManager.NodeLocalName == DrawingMLMainNamespacePartManager.ElementName_MinorFont);
+        Debug.Assert(partManager.XmlReadManager.CurrentElementName.LocalName == DrawingMLMainNamespacePartManager.ElementName_MinorFont);
 
         partManager.ContextStack.Push(GetExcelDocumentManager(partManager).MinorFonts);
     }
@@ -392,7 +392,7 @@ internal sealed class ObjectModelThemePartManager : ThemePartManager
         if (FormatSchemeDeserializer.LoadSrgbClr(partManager))
             return;
 
-        Debug.Assert(partManager.XmlReadManager.NodeLocalName == DrawingMLMainNamespacePartManager.ElementName_SrgbClr);
+        Debug.Assert(partManager.XmlReadManager.CurrentElementName.LocalName == DrawingMLMainNamespacePartManager.ElementName_SrgbClr);
 
         WorkbookThemeColorType? colorType = partManager.ContextStack.Get<WorkbookThemeColorType?>();
 
@@ -416,7 +416,7 @@ internal sealed class ObjectModelThemePartManager : ThemePartManager
         if (FormatSchemeDeserializer.LoadSysClr(partManager))
             return;
 
-        Debug.Assert(partManager.XmlReadManager.NodeLocalName == DrawingMLMainNamespacePartManager.ElementName_SysClr);
+        Debug.Assert(partManager.XmlReadManager.CurrentElementName.LocalName == DrawingMLMainNamespacePartManager.ElementName_SysClr);
 
         WorkbookThemeColorType? colorType = partManager.ContextStack.Get<WorkbookThemeColorType?>();
 
@@ -434,7 +434,7 @@ internal sealed class ObjectModelThemePartManager : ThemePartManager
 
     private static void LoadThemeElement(XmlPartManagerBase partManager)
     {
-        Debug.Assert(partManager.XmlReadManager.NodeLocalName == DrawingMLMainNamespacePartManager.ElementName_Theme);
+        Debug.Assert(partManager.XmlReadManager.CurrentElementName.LocalName == DrawingMLMainNamespacePartManager.ElementName_Theme);
 
         string name;
         DrawingMLMain.ReadThemeElement(partManager, out name);
@@ -447,7 +447,7 @@ internal sealed class ObjectModelThemePartManager : ThemePartManager
 
     private static void LoadThemeElementsElement(XmlPartManagerBase partManager)
     {
-        Debug.Assert(partManager.XmlReadManager.NodeLocalName == DrawingMLMainNamespacePartManager.ElementName_ThemeElements);
+        Debug.Assert(partManager.XmlReadManager.CurrentElementName.LocalName == DrawingMLMainNamespacePartManager.ElementName_ThemeElements);
 
     }
     #endregion Load Methods
