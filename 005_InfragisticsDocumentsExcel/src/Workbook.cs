@@ -797,9 +797,10 @@ namespace Infragistics.Documents.Excel
 
 		internal NamedReferenceBase GetNormalNamedItem(string name, object scope)
 		{
-			if (_namedReferences == null)
-				return null;
-			return _namedReferences.Find(name, scope);
+			NamedReferenceBase reference = _namedReferences == null ? null : _namedReferences.Find(name, scope);
+			if (reference == null && _hiddenNamedReferences != null)
+				reference = _hiddenNamedReferences.Find(name, scope);
+			return reference;
 		}
 
 		internal void VerifyChartSupport()

@@ -8,7 +8,8 @@ namespace Infragistics.Documents.Excel.Tests
 	/// <summary>
 	/// Loading an .xls (BIFF8) workbook: data/values.xls was written by another BIFF8 writer
 	/// (Perl Spreadsheet::WriteExcel) with shared strings, numbers, a bold "0.00" format, a
-	/// formula with its cached result, two sheets and a defined name.
+	/// formula with its cached result, two sheets, a defined name, an autofilter, a tab color,
+	/// column widths and hyperlinks.
 	/// </summary>
 	public class XlsLoadTests
 	{
@@ -39,7 +40,17 @@ namespace Infragistics.Documents.Excel.Tests
 			Assert.Equal(85.0, formulaCell.Value);
 
 			Assert.Equal("A1:B3", sheet.FilterSettings.Region.ToString(CellReferenceMode.A1, false, true, true));
+			sheet.FilterSettings.ReapplyFilters();
+			Assert.True(sheet.Rows[1].Hidden); // B2 = 7 fails the loaded "greater than 10" filter
+			Assert.False(sheet.Rows[2].Hidden);
 			Assert.Equal(System.Drawing.Color.FromArgb(255, 0, 0), sheet.DisplayOptions.TabColorInfo.GetResolvedColor(workbook));
+
+			Assert.Equal(5302, sheet.Columns[0].Width); // coldx of the file: 20 characters and padding, in 1/256 of a character
+			Assert.True(sheet.Columns[2].Hidden);
+
+			Assert.Equal("http://example.com/", sheet.Hyperlinks[0].Target);
+			Assert.Equal("Example", sheet.Hyperlinks[0].DisplayText);
+			Assert.Same(workbook.Worksheets["Second"].Rows[0].Cells[0], sheet.Hyperlinks[1].Target);
 
 			Assert.Equal("Name", workbook.Worksheets["Second"].Rows[0].Cells[0].Value);
 			Assert.Equal("MyRange", workbook.NamedReferences[0].Name);

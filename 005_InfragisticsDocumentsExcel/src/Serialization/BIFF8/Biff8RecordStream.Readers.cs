@@ -1053,7 +1053,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8
 			table.IsTotalsRowVisible = crwTotals == 1;
 			table.HasTotalsRowEverBeenVisible = Utilities.TestBit(flags, 6);
 			table.IsFilterUIVisible = Utilities.TestBit(flags, 1) && crwHeader == 1;
-			table.Published = Utilities.TestBit(flags, 27);
+			table.Published = Utilities.TestBit(flags, 24);
 
 			int columnCount = address.LastColumnIndex - address.FirstColumnIndex + 1;
 			for (int i = 0; i < columnCount; i++)
@@ -1117,7 +1117,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8
 			Utilities.SetBit(ref flags, table.HasTotalsRowEverBeenVisible || table.IsTotalsRowVisible, 6); // fShownTotalRow
 			Utilities.SetBit(ref flags, filteredColumnData.Count > 0, 11); // fApplyAutoFilter
 			Utilities.AddBits(ref flags, 0x0C, 16, 19); // verXL
-			Utilities.SetBit(ref flags, table.Published, 27); // fPublished
+			Utilities.SetBit(ref flags, table.Published, 24); // fPublished
 
 			this.Write((uint)0); // lt: worksheet range
 			this.Write(table.Id);

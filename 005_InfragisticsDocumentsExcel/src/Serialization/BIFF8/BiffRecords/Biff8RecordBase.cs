@@ -33,6 +33,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 				case BIFF8RecordType.BACKUP: return new BACKUPRecord();
 				case BIFF8RecordType.BOF: return new BOFRecord();
 				case BIFF8RecordType.BOUNDSHEET: return new BOUNDSHEETRecord();
+				case BIFF8RecordType.COLINFO: return new COLINFORecord();
 				case BIFF8RecordType.DEFCOLWIDTH: return new DEFCOLWIDTHRecord();
 				case BIFF8RecordType.DELTA: return new DELTARecord();
 				case BIFF8RecordType.DIMENSIONS: return new DIMENSIONSRecord();
@@ -54,6 +55,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 				case BIFF8RecordType.FEATHEADR11: return new FEATHEADR11Record();
 				case BIFF8RecordType.FILEPASS: return new FILEPASSRecord();
 				case BIFF8RecordType.FILESHARING: return new FILESHARINGRecord();
+				case BIFF8RecordType.HLINK: return new HLINKRecord();
 				case BIFF8RecordType.HLINKTOOLTIP: return new HLINKTOOLTIPRecord();
 				case BIFF8RecordType.HORIZONTALPAGEBREAKS: return new HORIZONTALPAGEBREAKSRecord();
 				case BIFF8RecordType.INDEX: return new INDEXRecord();

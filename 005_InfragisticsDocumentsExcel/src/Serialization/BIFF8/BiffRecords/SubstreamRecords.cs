@@ -82,8 +82,8 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 			saveManager.CurrentRecordStream.Write(isGlobals ? SubstreamTypeGlobals : SubstreamTypeWorksheet);
 			saveManager.CurrentRecordStream.Write((ushort)0x0DBB); // rupBuild
 			saveManager.CurrentRecordStream.Write((ushort)0x07CC); // rupYear
-			saveManager.CurrentRecordStream.Write((uint)0x000100C1); // fWin, fRisc, fBeta, fWinAny..., verLastXLSaved
-			saveManager.CurrentRecordStream.Write((uint)0x00000406); // verLowestBiff, verLastXLSaved
+			saveManager.CurrentRecordStream.Write((uint)0x000100C1); // flags (fWin, fWinAny, fGlJmp, ...) as Excel writes them
+			saveManager.CurrentRecordStream.Write((uint)0x00000406); // verLowestBiff 6, verLastXLSaved
 		}
 
 		public override BIFF8RecordType Type { get { return BIFF8RecordType.BOF; } }
