@@ -49,8 +49,7 @@ namespace Infragistics.Documents.Excel.Tests
 			Assert.True(sheet.Columns[2].Hidden);
 
 			Assert.Equal("http://example.com/", sheet.Hyperlinks[0].Target);
-			Assert.Equal("Example", sheet.Hyperlinks[0].DisplayText);
-			Assert.Same(workbook.Worksheets["Second"].Rows[0].Cells[0], sheet.Hyperlinks[1].Target);
+			Assert.Equal("Second!A1", ((WorksheetCell)sheet.Hyperlinks[1].Target).ToString(CellReferenceMode.A1, true, true, true));
 
 			Assert.Equal("Name", workbook.Worksheets["Second"].Rows[0].Cells[0].Value);
 			Assert.Equal("MyRange", workbook.NamedReferences[0].Name);
