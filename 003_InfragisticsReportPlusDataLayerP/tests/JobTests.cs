@@ -56,8 +56,13 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.Excel.Tests
         /// </summary>
         private static IDataTable SumByRegion()
         {
+            return SumByRegion(SalesSheet(Spreadsheet.Shared));
+        }
+
+        private static IDataTable SumByRegion(DataSourceItem sheet)
+        {
             var spreadsheet = Spreadsheet.Shared;
-            var spec = new TabularDataSpec { DataSourceItem = SalesSheet(spreadsheet) };
+            var spec = new TabularDataSpec { DataSourceItem = sheet };
             spec.Fields.Add(new Field("Region", DashboardDataType.String));
             spec.Fields.Add(new Field("Amount", DashboardDataType.Number));
             spec.SummarizationSpec = new SummarizationSpec();
@@ -77,6 +82,21 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.Excel.Tests
                 sums[Convert.ToString(table.GetValue(r, 0))] = Convert.ToDouble(table.GetValue(r, 1));
             Assert.Equal(12.5, sums["East"]);
             Assert.Equal(7, sums["West"]);
+        }
+
+        /// <summary>
+        /// An .xls file goes through the workbook path instead of the streaming reader.
+        /// </summary>
+        [Fact]
+        public void WidgetSumsAmountByRegionOfAnXlsSheet()
+        {
+            DataSourceItem sheet = Spreadsheet.FileItem("local:sales.xls");
+            sheet.Properties.SetObjectValue("Sheet", "Sales");
+            IDataTable table = SumByRegion(sheet);
+            Assert.Equal("East", table.GetValue(0, 0));
+            Assert.Equal(12.5, Convert.ToDouble(table.GetValue(0, 1)));
+            Assert.Equal("West", table.GetValue(1, 0));
+            Assert.Equal(5.0, Convert.ToDouble(table.GetValue(1, 1)));
         }
 
         [Fact]

@@ -35,14 +35,19 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.Excel.Tests
             string dir = Path.Combine(Path.GetTempPath(), "003tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             File.WriteAllBytes(Path.Combine(dir, "sales.xlsx"), SalesXlsx());
+            // data/sales.xls (BIFF8, written by Perl Spreadsheet::WriteExcel): sheet "Sales" with
+            // Region, Amount and the rows East 10, West 5, East 2.5.
+            File.Copy(Path.Combine(AppContext.BaseDirectory, "data", "sales.xls"), Path.Combine(dir, "sales.xls"));
             Context.Settings.GetProviderSettings(ProviderKeys.LocalFileProviderKey).SetProperty("RootDirectory", dir);
+            // Datasets are cached by item id; a cache of its own keeps other test runs' sheets out.
+            Context.Settings.General.CachePath = Path.Combine(dir, "cache");
             Context.SetCachingService(new CachingService(Context, new InMemoryCacheStorage("tests")));
             Context.RegisterProvider(Provider, new RVExcelDataSourceFactory());
         }
 
-        public static DataSourceItem FileItem()
+        public static DataSourceItem FileItem(string uri = "local:sales.xlsx")
         {
-            return DashboardModelUtils.GetLocalExcelDataSourceItem("local:sales.xlsx");
+            return DashboardModelUtils.GetLocalExcelDataSourceItem(uri);
         }
 
         public Rows Load(BaseDataSourceItem item)

@@ -7,6 +7,7 @@ using System.Text;
 using Infragistics.ReportPlus.DashboardModel;
 using Infragistics.ReportPlus.DataLayer;
 using Infragistics.ReportPlus.DataLayer.Api;
+using Infragistics.ReportPlus.DataLayer.Providers.Excel.XlsxParser;
 using Infragistics.Server;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Data.Sqlite;
@@ -249,6 +250,44 @@ namespace Infragistics.Server.Tests
             Assert.Equal("PK", Encoding.ASCII.GetString(pptx, 0, 2));
             Assert.Equal(40, SKBitmap.Decode(png).Width);
             Assert.True(csv.IsSuccessStatusCode);
+        }
+
+        /// <summary>
+        /// Widget data of the Sales sheet of the example sales.xlsx, and the xlsx export of a
+        /// table with its chart, loaded back as a workbook.
+        /// </summary>
+        [Fact]
+        public void SpreadsheetWidgetDataAndXlsxExport()
+        {
+            File.Copy(Path.Combine(AppContext.BaseDirectory, "examples", "sales.xlsx"), Path.Combine(server.DataDirectory, "book.xlsx"), true);
+            var excelDs = new DataSource { Id = ProviderKeys.ExcelDataSourceKey, Provider = ProviderKeys.ExcelProviderKey };
+            server.Call("AddDataSource", new { DataSource = LocalDs.ToJson() });
+            server.Call("AddDataSource", new { DataSource = excelDs.ToJson() });
+            var file = new DataSourceItem { Id = "local:book.xlsx", DataSourceId = LocalDs.Id, Title = "book.xlsx" };
+            file.Properties.SetObjectValue("URI", file.Id);
+            var sheet = new DataSourceItem { Id = "book.xlsx|Sales", DataSourceId = excelDs.Id, Title = "Sales", HasTabularData = true, ResourceItem = file };
+            sheet.Properties.SetObjectValue("Sheet", "Sales");
+
+            JToken result = server.Call("GetDataForWidget", Request(SumByRegion(sheet), excelDs, LocalDs));
+            Assert.Equal(new[] { "East=12.5", "North=7", "West=5", "Grand Total=24.5" }, Sums(result));
+
+            string export = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "examples", "requests", "export-xlsx.json"));
+            HttpResponseMessage response = server.Send("/export/xlsx", export);
+            Assert.True(response.IsSuccessStatusCode, response.Content.ReadAsStringAsync().Result);
+            byte[] xlsx = response.Content.ReadAsByteArrayAsync().Result;
+            var rows = new SheetRows();
+            XlsxBook book = XlsxBook.CreateFromStream("export.xlsx", null, new MemoryStream(xlsx), null);
+            Assert.True(new XlsxSheetStreamReader(book, book.GetIndexOfSheetWithName("Amount by region"), null, false, false, rows).Start());
+            Assert.Contains(rows.Values, row => "West".Equals(row[0]) && 5.0.Equals(row[1]));
+            using (var zip = new System.IO.Compression.ZipArchive(new MemoryStream(xlsx)))
+                Assert.Contains(zip.Entries, e => e.FullName.StartsWith("xl/charts/chart"));
+        }
+
+        private class SheetRows : XlsxSheetStreamReaderDelegate
+        {
+            public readonly List<object[]> Values = new List<object[]>();
+            public void DidStartSheet(XlsxBiDimRange dimension) { }
+            public void DidFindRow(int rowIndex, object[] rowData) { Values.Add((object[])rowData.Clone()); }
         }
 
         [Fact]
