@@ -12,6 +12,9 @@ using Infragistics.ReportPlus.DataLayer.Providers.Excel;
 using Reveal.Sdk.Data.Excel;
 using Xunit;
 
+// The tests share one data layer (see Spreadsheet.Shared) and its file cache: they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Infragistics.ReportPlus.DataLayer.Providers.Excel.Tests
 {
     /// <summary>
