@@ -82,6 +82,8 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
         public void AddResource(string cacheKey, ResourceInfo resourceInfo, NativeStreamableResource streamableResource, RequestExecutionInformation executionInfo, DataLayerResourceSuccessBlock handler, DataLayerErrorBlock errorHandler)
         {
             long startTime = NativeDateUtility.GetCurrentTime();
+            // Open the storage first: opening a fresh cache clears FileDir, which would take the file saved below.
+            NativeDataLayerUtility.Lock(_dbLock, () => { GetDbStorage(); });
             //save the resource file
             string fileType = GetExtensionForFile(resourceInfo);
             this.context.FileSystem.CacheFileStorage.SaveFile(EngineConstants.DownloadCacheCategory, NativeDataLayerUtility.NewUuid(), fileType, streamableResource.Stream, (fileId) =>
