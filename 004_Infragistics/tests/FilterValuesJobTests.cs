@@ -66,13 +66,15 @@ namespace Infragistics.Tests
         {
             DataSourceItem item = ExpressionJobTests.CsvItem(Sales);
             var widget = new Widget { Id = "w1", DataSpec = Spec(item) };
+            // One context, as the server holds one: a request that joins another's running load reads that context's cache.
+            DataLayerContext context = ExpressionJobTests.Ctx();
             var fieldValues = new System.Threading.Tasks.TaskCompletionSource<ValuesResult>();
-            new EditorSupportService().GetWidgetFieldValues(ExpressionJobTests.Ctx(), new WidgetFieldDataRequest(widget, Context(), "Product"),
+            new EditorSupportService().GetWidgetFieldValues(context, new WidgetFieldDataRequest(widget, Context(), "Product"),
                 v => fieldValues.SetResult(v), e => fieldValues.SetException(new Exception(e.ErrorMessage)));
-            ValuesResult quickFilterValues = Service().GetQuickFilterData(ExpressionJobTests.Ctx(), new QuickFilterDataRequest(widget, new QuickFilter { FieldName = "Product" }, Context())).Result;
+            ValuesResult quickFilterValues = Service().GetQuickFilterData(context, new QuickFilterDataRequest(widget, new QuickFilter { FieldName = "Product" }, Context())).Result;
             var globalFilter = new TabularGlobalFilter { Id = "gf", DataSpec = Spec(item), SelectedFieldName = "Region" };
             var globalContext = new GlobalFilterContext { DataSources = new List<BaseDataSource> { CsvDs, LocalDs }, GlobalFilters = new List<GlobalFilter>() };
-            GlobalFilterValuesResult globalValues = Service().GetGlobalFilterData(ExpressionJobTests.Ctx(), new GlobalFilterDataRequest(globalFilter, globalContext)).Result;
+            GlobalFilterValuesResult globalValues = Service().GetGlobalFilterData(context, new GlobalFilterDataRequest(globalFilter, globalContext)).Result;
 
             Assert.Equal(new[] { "A", "B", "C" }, fieldValues.Task.Result.Values.Select(v => v.Name));
             Assert.Equal(new[] { "A", "B", "C" }, quickFilterValues.Values.Select(v => v.Value));
