@@ -11,7 +11,7 @@ namespace Infragistics.Documents.Reports.PDF
 	/// flipped once at the start, so coordinates are points from the top left corner, y down.
 	/// Shapes build a Path and paint it by PaintMode; text is placed at its top left corner.
 	/// </summary>
-	internal class PdfGraphics : IPdfGraphics
+	internal class PdfGraphics : GraphicsBase, IPdfGraphics
 	{
 		private readonly PdfPage _page;
 		private readonly Semaphore _semaphore;
@@ -21,24 +21,10 @@ namespace Infragistics.Documents.Reports.PDF
 		private readonly ImageOperator _imageOperator;
 
 		private Stack<State> _states;
-		private Graphics.Font _font;
 		private PDF.Font _pdfFont;
-		private Brush _brush;
-		private Pen _pen;
-		private Matrix _matrix;
 		private Path _path;
 		private PaintMode _paintMode;
 		private bool _clipToBounds;
-		private bool _alternateFill;
-		private float _charSpacing;
-		private float _fontAscent;
-		private float _fontDescent;
-		private float _fontHeight;
-		private float _boldFactor;
-		private float _posX;
-		private float _posY;
-		private bool _hyperlinkStarted;
-		private bool _hyperlinkPaused;
 		private Action _hyperlinkAction;
 
 		private class State
@@ -63,9 +49,6 @@ namespace Infragistics.Documents.Reports.PDF
 			_textOperator = new TextOperator();
 			_imageOperator = new ImageOperator();
 			_states = new Stack<State>();
-			_matrix = new Matrix();
-			_alternateFill = true;
-			_boldFactor = 1f;
 
 			// PDF user space has its origin at the bottom left; the report draws from the top left.
 			_semaphore.Select(_stateOperator);
@@ -79,125 +62,52 @@ namespace Infragistics.Documents.Reports.PDF
 			get { return _page; }
 		}
 
-		public bool AlternateFill
+		protected override void LoadFont()
 		{
-			get { return _alternateFill; }
-			set { _alternateFill = value; }
+			_pdfFont = null;
+			if (_font == null)
+				return;
+
+			FontPreferences preferences = _font.Preferences;
+			bool embed = preferences != null && preferences.Embed;
+			bool subset = preferences != null && preferences.Subset;
+			bool cid = preferences == null || preferences.EnableCIDFontRendering;
+			_pdfFont = _page.GetFont(_font, embed, subset, cid);
+			_pdfFont.Name = _font.Name;
+			_pdfFont.Size = _font.Size;
+			_pdfFont.Style = _font.Style;
+			SetFontMetrics(_pdfFont.Ascent, _pdfFont.Descent, _pdfFont.Height, _pdfFont.InternalStyle);
 		}
 
-		public Brush Brush
+		protected override float GlyphWidth(char ch)
 		{
-			get { return _brush; }
-			set { _brush = value; }
-		}
-
-		public float CharSpacing
-		{
-			get { return _charSpacing; }
-			set { _charSpacing = value; }
-		}
-
-		public Graphics.Font Font
-		{
-			get { return _font; }
-			set
-			{
-				_font = value;
-				_pdfFont = null;
-				if (_font == null)
-					return;
-
-				FontPreferences preferences = _font.Preferences;
-				bool embed = preferences != null && preferences.Embed;
-				bool subset = preferences != null && preferences.Subset;
-				bool cid = preferences == null || preferences.EnableCIDFontRendering;
-				_pdfFont = _page.GetFont(_font, embed, subset, cid);
-				_pdfFont.Name = _font.Name;
-				_pdfFont.Size = _font.Size;
-				_pdfFont.Style = _font.Style;
-
-				_fontAscent = _font.Size * _pdfFont.Ascent;
-				_fontDescent = _font.Size * _pdfFont.Descent;
-				_fontHeight = _font.Size * _pdfFont.Height;
-				bool bold = (_font.Style & FontStyle.Bold) == FontStyle.Bold;
-				bool nativeBold = (_pdfFont.InternalStyle & FontStyle.Bold) == FontStyle.Bold;
-				_boldFactor = bold && !nativeBold ? 1.15f : 1f;
-			}
-		}
-
-		public FontMetrics FontMetrics
-		{
-			get { return new FontMetrics(_fontAscent, _fontDescent, _fontHeight); }
-		}
-
-		public bool HyperlinkPaused
-		{
-			get { return _hyperlinkPaused; }
-		}
-
-		public bool HyperlinkStarted
-		{
-			get { return _hyperlinkStarted; }
-		}
-
-		public Pen Pen
-		{
-			get { return _pen; }
-			set { _pen = value; }
-		}
-
-		public Point TextPosition
-		{
-			get { return new Point(_posX, _posY); }
-			set
-			{
-				_posX = value.X;
-				_posY = value.Y;
-			}
-		}
-
-		public Matrix Transformation
-		{
-			get { return _matrix.Clone(); }
+			return _pdfFont.GlyphWidth(ch);
 		}
 
 		#endregion
 
 		#region Hyperlinks
 
-		public void StartHyperlink(string reference)
+		public override void StartHyperlink(string reference)
 		{
 			if (reference == null)
 				throw new ArgumentNullException("reference");
 
 			_hyperlinkAction = _page.Document.GetURI(reference);
-			_hyperlinkStarted = true;
-			_hyperlinkPaused = false;
+			base.StartHyperlink(reference);
 		}
 
-		public void StartHyperlink(int pageIndex, float x, float y)
+		public override void StartHyperlink(int pageIndex, float x, float y)
 		{
 			PdfPage target = _page.Document.Pages[pageIndex];
 			_hyperlinkAction = new GotoAction(new Atoms.Destination(target, x, target.Height - y));
 			_page.Document.Add(_hyperlinkAction);
-			_hyperlinkStarted = true;
-			_hyperlinkPaused = false;
+			base.StartHyperlink(pageIndex, x, y);
 		}
 
-		public void PauseHyperlink()
+		public override void EndHyperlink()
 		{
-			_hyperlinkPaused = true;
-		}
-
-		public void ResumeHyperlink()
-		{
-			_hyperlinkPaused = false;
-		}
-
-		public void EndHyperlink()
-		{
-			_hyperlinkStarted = false;
-			_hyperlinkPaused = false;
+			base.EndHyperlink();
 			_hyperlinkAction = null;
 		}
 
@@ -224,32 +134,7 @@ namespace Infragistics.Documents.Reports.PDF
 
 		#region Text
 
-		public float GetCharWidth(char ch)
-		{
-			if (_pdfFont == null)
-				return 0f;
-			return (_font.Size * _boldFactor * _pdfFont.GlyphWidth(ch) / 1000f) + _charSpacing;
-		}
-
-		public float GetStringWidth(string text)
-		{
-			float width = 0f;
-			for (int i = 0; i < text.Length; i++)
-				width += GetCharWidth(text[i] < ' ' ? ' ' : text[i]);
-			return width;
-		}
-
-		public void DrawSpacing(float width)
-		{
-			_posX += width;
-		}
-
-		public void DrawString(string text)
-		{
-			DrawString(_posX, _posY, text);
-		}
-
-		public void DrawString(float x, float y, string text)
+		public override void DrawString(float x, float y, string text)
 		{
 			if (text == null)
 				throw new ArgumentNullException("text");
@@ -313,22 +198,7 @@ namespace Infragistics.Documents.Reports.PDF
 
 		#region Images
 
-		public void DrawImage(Graphics.Image image, float x, float y, float width, float height)
-		{
-			DrawImage(image, x, y, width, height, null, 1f);
-		}
-
-		public void DrawImage(Graphics.Image image, float x, float y, float width, float height, Color transparentColor)
-		{
-			DrawImage(image, x, y, width, height, transparentColor, 1f);
-		}
-
-		public void DrawImage(Graphics.Image image, float x, float y, float width, float height, float alpha)
-		{
-			DrawImage(image, x, y, width, height, null, alpha);
-		}
-
-		public void DrawImage(Graphics.Image image, float x, float y, float width, float height, Color transparentColor, float alpha)
+		public override void DrawImage(Graphics.Image image, float x, float y, float width, float height, Color transparentColor, float alpha)
 		{
 			if (image == null)
 				throw new ArgumentNullException("image");
@@ -450,12 +320,7 @@ namespace Infragistics.Documents.Reports.PDF
 			}
 		}
 
-		public void StartShape(PaintMode mode)
-		{
-			StartShape(mode, false);
-		}
-
-		public void StartShape(PaintMode mode, bool clipToBounds)
+		public override void StartShape(PaintMode mode, bool clipToBounds)
 		{
 			if (_path != null)
 				return;
@@ -527,12 +392,7 @@ namespace Infragistics.Documents.Reports.PDF
 			EndShape(own, false);
 		}
 
-		public void DrawBeziers(params Point[] points)
-		{
-			DrawBeziers(points, PaintMode.Stroke);
-		}
-
-		public void DrawBeziers(Point[] points, PaintMode mode)
+		public override void DrawBeziers(Point[] points, PaintMode mode)
 		{
 			if (points == null || points.Length < 4)
 				return;
@@ -544,15 +404,10 @@ namespace Infragistics.Documents.Reports.PDF
 			EndShape(own, true);
 		}
 
-		public void DrawArc(float x, float y, float width, float height, float startAngle, float endAngle)
-		{
-			DrawArc(x, y, width, height, startAngle, endAngle, PaintMode.Stroke);
-		}
-
 		/// <summary>
 		/// A filled arc is closed through the centre, as a pie.
 		/// </summary>
-		public void DrawArc(float x, float y, float width, float height, float startAngle, float endAngle, PaintMode mode)
+		public override void DrawArc(float x, float y, float width, float height, float startAngle, float endAngle, PaintMode mode)
 		{
 			if (width <= 0f || height <= 0f || startAngle == endAngle)
 				return;
@@ -570,12 +425,7 @@ namespace Infragistics.Documents.Reports.PDF
 			EndShape(own, true);
 		}
 
-		public void DrawChord(float x, float y, float width, float height, float startAngle, float endAngle)
-		{
-			DrawChord(x, y, width, height, startAngle, endAngle, PaintMode.Stroke);
-		}
-
-		public void DrawChord(float x, float y, float width, float height, float startAngle, float endAngle, PaintMode mode)
+		public override void DrawChord(float x, float y, float width, float height, float startAngle, float endAngle, PaintMode mode)
 		{
 			if (width <= 0f || height <= 0f)
 				return;
@@ -586,12 +436,7 @@ namespace Infragistics.Documents.Reports.PDF
 			EndShape(own, false);
 		}
 
-		public void DrawPie(float x, float y, float width, float height, float startAngle, float endAngle)
-		{
-			DrawPie(x, y, width, height, startAngle, endAngle, PaintMode.Stroke);
-		}
-
-		public void DrawPie(float x, float y, float width, float height, float startAngle, float endAngle, PaintMode mode)
+		public override void DrawPie(float x, float y, float width, float height, float startAngle, float endAngle, PaintMode mode)
 		{
 			if (width <= 0f || height <= 0f)
 				return;
@@ -603,12 +448,7 @@ namespace Infragistics.Documents.Reports.PDF
 			EndShape(own, false);
 		}
 
-		public void DrawEllipse(float x, float y, float width, float height)
-		{
-			DrawEllipse(x, y, width, height, PaintMode.Stroke);
-		}
-
-		public void DrawEllipse(float x, float y, float width, float height, PaintMode mode)
+		public override void DrawEllipse(float x, float y, float width, float height, PaintMode mode)
 		{
 			if (width <= 0f || height <= 0f)
 				return;
@@ -619,12 +459,7 @@ namespace Infragistics.Documents.Reports.PDF
 			EndShape(own, false);
 		}
 
-		public void DrawClosedCurve(Point[] points, float tension)
-		{
-			DrawClosedCurve(points, tension, PaintMode.Stroke);
-		}
-
-		public void DrawClosedCurve(Point[] points, float tension, PaintMode mode)
+		public override void DrawClosedCurve(Point[] points, float tension, PaintMode mode)
 		{
 			if (points == null || points.Length < 2)
 				return;
@@ -644,12 +479,7 @@ namespace Infragistics.Documents.Reports.PDF
 			EndShape(own, false);
 		}
 
-		public void DrawPolygon(Point[] points)
-		{
-			DrawPolygon(points, PaintMode.Stroke);
-		}
-
-		public void DrawPolygon(Point[] points, PaintMode mode)
+		public override void DrawPolygon(Point[] points, PaintMode mode)
 		{
 			if (points == null || points.Length < 2)
 				return;
@@ -662,12 +492,7 @@ namespace Infragistics.Documents.Reports.PDF
 			EndShape(own, false);
 		}
 
-		public void DrawRectangle(float x, float y, float width, float height)
-		{
-			DrawRectangle(x, y, width, height, PaintMode.Stroke);
-		}
-
-		public void DrawRectangle(float x, float y, float width, float height, PaintMode mode)
+		public override void DrawRectangle(float x, float y, float width, float height, PaintMode mode)
 		{
 			bool own = BeginShape(mode);
 			_path.MoveTo(x, y);
@@ -678,57 +503,18 @@ namespace Infragistics.Documents.Reports.PDF
 			EndShape(own, false);
 		}
 
-		public void DrawRoundedRect(float x, float y, float width, float height, float ew, float eh)
-		{
-			DrawRoundedRect(x, y, width, height, ew, eh, PaintMode.Stroke);
-		}
-
-		public void DrawRoundedRect(float x, float y, float width, float height, float ew, float eh, PaintMode mode)
+		public override void DrawRoundedRect(float x, float y, float width, float height, float ew, float eh, PaintMode mode)
 		{
 			bool own = BeginShape(mode);
 			ShapeBuilder.AddRoundedRect(_path, x, y, width, height, ew, eh);
 			EndShape(own, false);
 		}
 
-		public void FillArc(float x, float y, float width, float height, float startAngle, float endAngle) { DrawArc(x, y, width, height, startAngle, endAngle, PaintMode.Fill); }
-		public void FillBeziers(params Point[] points) { DrawBeziers(points, PaintMode.Fill); }
-		public void FillChord(float x, float y, float width, float height, float startAngle, float endAngle) { DrawChord(x, y, width, height, startAngle, endAngle, PaintMode.Fill); }
-		public void FillClosedCurve(Point[] points, float tension) { DrawClosedCurve(points, tension, PaintMode.Fill); }
-		public void FillEllipse(float x, float y, float width, float height) { DrawEllipse(x, y, width, height, PaintMode.Fill); }
-		public void FillPie(float x, float y, float width, float height, float startAngle, float endAngle) { DrawPie(x, y, width, height, startAngle, endAngle, PaintMode.Fill); }
-		public void FillPolygon(Point[] points) { DrawPolygon(points, PaintMode.Fill); }
-		public void FillRectangle(float x, float y, float width, float height) { DrawRectangle(x, y, width, height, PaintMode.Fill); }
-		public void FillRoundedRect(float x, float y, float width, float height, float ew, float eh) { DrawRoundedRect(x, y, width, height, ew, eh, PaintMode.Fill); }
-
-		public void ClipArc(float x, float y, float width, float height, float startAngle, float endAngle) { DrawArc(x, y, width, height, startAngle, endAngle, PaintMode.Clip); }
-		public void ClipBeziers(params Point[] points) { DrawBeziers(points, PaintMode.Clip); }
-		public void ClipChord(float x, float y, float width, float height, float startAngle, float endAngle) { DrawChord(x, y, width, height, startAngle, endAngle, PaintMode.Clip); }
-		public void ClipClosedCurve(Point[] points, float tension) { DrawClosedCurve(points, tension, PaintMode.Clip); }
-		public void ClipEllipse(float x, float y, float width, float height) { DrawEllipse(x, y, width, height, PaintMode.Clip); }
-		public void ClipPie(float x, float y, float width, float height, float startAngle, float endAngle) { DrawPie(x, y, width, height, startAngle, endAngle, PaintMode.Clip); }
-		public void ClipPolygon(Point[] points) { DrawPolygon(points, PaintMode.Clip); }
-		public void ClipRectangle(float x, float y, float width, float height) { DrawRectangle(x, y, width, height, PaintMode.Clip); }
-		public void ClipRoundedRect(float x, float y, float width, float height, float ew, float eh) { DrawRoundedRect(x, y, width, height, ew, eh, PaintMode.Clip); }
-
 		#endregion
 
 		#region State
 
-		/// <summary>
-		/// Saves the graphics state and clips to the rectangle; RestoreClip brings both back.
-		/// </summary>
-		public void SaveClip(float x, float y, float width, float height)
-		{
-			SaveState();
-			DrawRectangle(x, y, width, height, PaintMode.Clip);
-		}
-
-		public void RestoreClip()
-		{
-			RestoreState();
-		}
-
-		public void SaveState()
+		public override void SaveState()
 		{
 			State state = new State();
 			state.Font = _font;
@@ -743,7 +529,7 @@ namespace Infragistics.Documents.Reports.PDF
 			_stateOperator.Save();
 		}
 
-		public void RestoreState()
+		public override void RestoreState()
 		{
 			if (_states.Count == 0)
 				return;
@@ -763,46 +549,15 @@ namespace Infragistics.Documents.Reports.PDF
 			_textOperator.ForceApplyMatrix();
 		}
 
-		public void Transform(Matrix matrix)
+		public override void Transform(Matrix matrix)
 		{
 			if (matrix == null)
 				throw new ArgumentNullException("matrix");
 
-			_matrix.Multiply(matrix, MatrixOrder.Prepend);
+			base.Transform(matrix);
 			_semaphore.Select(_stateOperator);
 			_stateOperator.Transform(matrix);
 			_textOperator.ForceApplyMatrix();
-		}
-
-		public void Translate(float offsetX, float offsetY)
-		{
-			Transform(new Matrix(1f, 0f, 0f, 1f, offsetX, offsetY));
-		}
-
-		public void Scale(float scaleX, float scaleY)
-		{
-			Transform(new Matrix(scaleX, 0f, 0f, scaleY, 0f, 0f));
-		}
-
-		public void Rotate(float centerX, float centerY, float angle)
-		{
-			Matrix matrix = new Matrix();
-			matrix.RotateAt(angle, new Point(centerX, centerY));
-			Transform(matrix);
-		}
-
-		public void Shear(float shearX, float shearY)
-		{
-			Matrix matrix = new Matrix();
-			matrix.Shear(shearX, shearY);
-			Transform(matrix);
-		}
-
-		public void Skew(float skewX, float skewY)
-		{
-			Matrix matrix = new Matrix();
-			matrix.Skew(skewX, skewY);
-			Transform(matrix);
 		}
 
 		/// <summary>
