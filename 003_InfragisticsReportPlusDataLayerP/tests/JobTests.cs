@@ -9,6 +9,7 @@ using Infragistics.ReportPlus.DataLayer.Api;
 using Infragistics.ReportPlus.DataLayer.Engine;
 using Infragistics.ReportPlus.DataLayer.Providers.Excel.XlsxParser;
 using Xunit;
+using XL = Infragistics.Documents.Excel;
 
 namespace Infragistics.ReportPlus.DataLayer.Providers.Excel.Tests
 {
@@ -122,8 +123,20 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.Excel.Tests
             Assert.Equal("Sales", cells.Values[0][0]);
             Assert.Contains(cells.Values, row => row.Length > 1 && "East".Equals(row[0]) && 12.5.Equals(row[1]));
             Assert.Contains(cells.Values, row => row.Length > 1 && "West".Equals(row[0]) && 7.0.Equals(row[1]));
+
+            // The chart's series, read back with the spreadsheet library, take the amounts and
+            // the regions from the table's ranges.
+            XL.Workbook loaded;
+            using (Stream stream = File.OpenRead(path))
+                loaded = XL.Workbook.Load(stream);
+            var chart = Assert.Single(loaded.Worksheets["Sales by region"].Shapes.OfType<XL.WorksheetChart>());
+            var series = Assert.Single(chart.SeriesCollection);
+            Assert.Equal(new object[] { 12.5, 7.0 }, series.Values.GetValues());
+            Assert.Equal(new object[] { "East", "West" }, series.XValues.GetValues());
+            // The file holds the ranges in A1 form, whatever the workbook's reference mode.
             using (var zip = System.IO.Compression.ZipFile.OpenRead(path))
-                Assert.Contains(zip.Entries, e => e.FullName.StartsWith("xl/charts/chart"));
+            using (var reader = new StreamReader(zip.GetEntry("xl/charts/chart1.xml").Open()))
+                Assert.Contains("<c:f>'Sales by region'!$B$5:$B$6</c:f>", reader.ReadToEnd());
         }
 
         private class SheetCells : XlsxSheetStreamReaderDelegate

@@ -237,10 +237,10 @@ namespace Infragistics.Documents.Excel
 			}
 			set
 			{
+				if (value == 0)
+					return;
 				int magnification = value;
 				Utilities.EnsureMagnificationIsValid(ref magnification);
-				if (magnification == 0)
-					return;
 
 				switch (this.View)
 				{

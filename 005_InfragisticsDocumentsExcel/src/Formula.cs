@@ -206,6 +206,23 @@ namespace Infragistics.Documents.Excel
 		/// </summary>
 		internal void ApplyTo(WorksheetRow row, short columnIndex, ApplyFormulaFlags flags)
 		{
+			if (this.IsSharedFormula)
+			{
+				// The relative references of a shared formula are offsets from the cell it is put in.
+				Workbook workbook = row.Worksheet.Workbook;
+				FormulaContext context = new FormulaContext(row.Worksheet, row.Index, columnIndex,
+					workbook == null ? WorkbookFormat.Excel2007 : workbook.CurrentFormat, this,
+					workbook == null ? CultureInfo.CurrentCulture : workbook.CultureResolved, CellReferenceMode.A1);
+				SharedTokenConverter toAbsolute = SharedTokenConverter.Initialize(context, false);
+				SingleTargetFormula cellFormula = new SingleTargetFormula(this._creationCellReferenceModeEncoded, FormulaType.Formula);
+				cellFormula._postfixTokenList = new FormulaToken[this._postfixTokenList.Length];
+				for (int i = 0; i < this._postfixTokenList.Length; i++)
+					cellFormula._postfixTokenList[i] = this._postfixTokenList[i].Accept(toAbsolute);
+
+				row.SetCellValueRaw(columnIndex, cellFormula, true);
+				return;
+			}
+
 			SingleTargetFormula formula = this as SingleTargetFormula;
 
 			if (formula == null || formula.TargetReference != null || this.IsSharedFormula)

@@ -79,10 +79,11 @@ namespace Infragistics.Documents.Excel
 
 		internal bool IsMacroName { get; set; }
 
-		// True for a name whose formula is a single constant or reference.
+		// True for the simple shared names of a BIFF8 file (NAME flag 0x1000, the rest in a NAMEEXT
+		// record); the .xls load skips them, so no name of the model is one.
 		internal bool IsSimple
 		{
-			get { return _formula != null && _formula.PostfixTokenList.Length == 1; }
+			get { return false; }
 		}
 
 		internal Formula FormulaInternal

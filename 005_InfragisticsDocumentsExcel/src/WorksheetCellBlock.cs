@@ -112,7 +112,8 @@ namespace Infragistics.Documents.Excel
 			return dataType == DataType.Encoded && cellValue.DataTypeEncoded == DataTypeEncoded.Formula;
 		}
 
-		// The value last calculated for the formula of the cell.
+		// The value last calculated for the formula of the cell; an error is given as the cell's
+		// ErrorValue, as the cell and its files hold it.
 		public object GetCalculatedValue(WorksheetRow row, short columnIndex, bool resolve)
 		{
 			CellCalcReference reference = row.GetCellCalcReference(columnIndex);
@@ -120,7 +121,9 @@ namespace Infragistics.Documents.Excel
 			ExcelCalcValue value = formula != null ? formula.CalculatedValue : null;
 			if (value == null)
 				return null;
-			return resolve ? value.GetResolvedValue() : value.Value;
+			object result = resolve ? value.GetResolvedValue() : value.Value;
+			ExcelCalcErrorValue error = result as ExcelCalcErrorValue;
+			return error != null ? ErrorValue.FromCalcErrorCode(error.Code) : result;
 		}
 
 		public object GetCellValueRaw(WorksheetRow row, short columnIndex, WorkbookSerializationManager manager)
@@ -169,9 +172,15 @@ namespace Infragistics.Documents.Excel
 			return cellValue.Value as StringBuilder;
 		}
 
-		// Stores the value; the old one is handed back.
+		// Stores the value; the old one is handed back. A string read from a file takes its
+		// reference in the workbook's shared string table, as strings set in code do.
 		public void SetCellValueRaw(WorksheetRow row, short columnIndex, object value, out object oldValue, bool clearFormatting, bool checkForBlockingValues)
 		{
+			Workbook workbook = row.Worksheet.Workbook;
+			StringElement element = value as StringElement;
+			if (element != null && workbook != null && workbook.IsLoading)
+				value = GenericCacheElement.FindExistingOrAddToCache(element, workbook.SharedStringTable);
+
 			int offset = columnIndex % BlockSize;
 			oldValue = _values[offset];
 			_values[offset] = value;

@@ -280,8 +280,7 @@ namespace Infragistics.Documents.Excel
 				if (reference.Formula == null)
 					return null;
 				reference.EnsureCalculated();
-				ExcelCalcValue value = reference.Formula.CalculatedValue;
-				return value == null ? null : value.GetResolvedValue();
+				return this.GetCellBlock((short)columnIndex, false).GetCalculatedValue(this, (short)columnIndex, true);
 			}
 
 			return ToPublicValue(raw);

@@ -51,6 +51,7 @@ namespace Infragistics.Documents.Excel.Tests
 			sheet.Rows[1].SetCellValue(0, 42.5);
 			sheet.Rows[2].SetCellValue(0, true);
 			sheet.Rows[3].Cells[0].ApplyFormula("=A2*2+1");
+			sheet.Rows[7].Cells[0].ApplyFormula("=INDEX({1,2;3,4},1,2)");
 			WorksheetCell formatted = sheet.Rows[0].Cells[1];
 			formatted.Value = 3.14159;
 			formatted.CellFormat.FormatString = "0.00";
@@ -72,6 +73,8 @@ namespace Infragistics.Documents.Excel.Tests
 			Assert.Equal(true, sheet.Rows[2].GetCellValue(0));
 			Assert.Equal("=A2*2+1", sheet.Rows[3].Cells[0].Formula.ToString());
 			Assert.Equal(86.0, sheet.Rows[3].GetCellValue(0));
+			Assert.Equal("=INDEX({1,2;3,4},1,2)", sheet.Rows[7].Cells[0].Formula.ToString());
+			Assert.Equal(2.0, sheet.Rows[7].GetCellValue(0));
 			WorksheetCell formatted = sheet.Rows[0].Cells[1];
 			Assert.Equal("0.00", formatted.CellFormat.FormatString);
 			Assert.Equal(ExcelDefaultableBoolean.True, formatted.CellFormat.Font.Bold);

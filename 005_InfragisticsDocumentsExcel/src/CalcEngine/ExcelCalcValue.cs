@@ -60,6 +60,11 @@ namespace Infragistics.Documents.Excel.CalcEngine
 			{
 				value = null;
 			}
+			else if (value is ExcelCalcValue[,])
+			{
+				// A constant array (ArrayToken.GetCalcValue) is held through its array proxy.
+				value = new CLRArrayProxy((ExcelCalcValue[,])value);
+			}
 
 			this._value = value;
 		}

@@ -672,7 +672,16 @@ namespace Infragistics.Documents.Excel.FormulaUtilities
 					throw this.CreateError("LE_FormulaParseException_InvalidArray");
 			}
 
-			return new ArrayToken(rows.ToArray());
+			// ArrayToken holds its values column by column: values[column][row].
+			Constant[][] columns = new Constant[width][];
+			for (int c = 0; c < width; c++)
+			{
+				columns[c] = new Constant[rows.Count];
+				for (int r = 0; r < rows.Count; r++)
+					columns[c][r] = rows[r][c];
+			}
+
+			return new ArrayToken(columns);
 		}
 
 		private Constant ReadConstant()
@@ -988,10 +997,11 @@ namespace Infragistics.Documents.Excel.FormulaUtilities
 					this._position = afterFirst;
 				}
 
+				// R1C1 text such as R2C3 is no A1 reference and no name, so it is read as R1C1.
 				if (this.IsNameCharacter(this.Peek()))
 				{
 					this._position = start;
-					return false;
+					return this.TryReadR1C1(out cell, out range);
 				}
 
 				cell = first;
@@ -1024,7 +1034,7 @@ namespace Infragistics.Documents.Excel.FormulaUtilities
 			}
 
 			this._position = start;
-			return false;
+			return this.TryReadR1C1(out cell, out range);
 		}
 
 		private CellAddress ReadA1Cell(WorkbookFormat format)

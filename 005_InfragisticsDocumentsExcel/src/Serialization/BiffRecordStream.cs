@@ -355,8 +355,19 @@ namespace Infragistics.Documents.Excel.Serialization
 
 				if (!this._isLoading)
 				{
-					this._underlyingStream.Position = this._endPosition;
-					this.FinishBlock();
+					int lastBlock = this._blockHeaderPositions.Count - 1;
+					if (lastBlock > 0 && this._endPosition == this._currentBlockDataStart)
+					{
+						// A CONTINUE block that nothing was written to is left out.
+						this._endPosition = this._blockHeaderPositions[lastBlock];
+						this._blockHeaderPositions.RemoveAt(lastBlock);
+						this._underlyingStream.Position = this._endPosition;
+					}
+					else
+					{
+						this._underlyingStream.Position = this._endPosition;
+						this.FinishBlock();
+					}
 				}
 
 				this.OnDisposed();
@@ -701,9 +712,10 @@ namespace Infragistics.Documents.Excel.Serialization
 
 		/// <summary>
 		/// Makes sure <paramref name="data"/> holds <paramref name="count"/> bytes from
-		/// <paramref name="dataIndex"/> on. The buffer is a copy of the record from the stream's
-		/// position: when it runs out, the rest of the current block (and further blocks if needed)
-		/// is read into a new buffer. A buffer handed in empty is filled on first use.
+		/// <paramref name="dataIndex"/> on. The buffer is a copy of the record that ends at the
+		/// stream's position: when it runs out, the rest of the current block (and further blocks
+		/// if needed) is appended, so indexes into the buffer stay valid. A buffer handed in empty
+		/// is filled on first use.
 		/// </summary>
 		private void EnsureBuffer(int count, ref byte[] data, ref int dataIndex)
 		{
@@ -718,38 +730,56 @@ namespace Infragistics.Documents.Excel.Serialization
 
 			this.EnsureTransformed();
 
-			// The buffer always ends at the stream's position.
-			int position = this._position - data.Length + dataIndex;
-			position = Math.Max(0, Math.Min(position, this._data.Length));
-
-			int end = this.GetBlockEnd(position);
-			while (end - position < count && end < this._data.Length)
+			int needed = dataIndex + count - data.Length;
+			int end = this.GetBlockEnd(this._position);
+			while (end - this._position < needed && end < this._data.Length)
 				end = this.GetBlockEnd(end);
 
-			byte[] newData = new byte[end - position];
-			Buffer.BlockCopy(this._data, position, newData, 0, newData.Length);
+			this.AppendToBuffer(end - this._position, ref data);
 
-			this._position = end;
-			data = newData;
-			dataIndex = 0;
-
-			if (data.Length < count)
+			if (data.Length < dataIndex + count)
 				throw new EndOfStreamException();
 		}
 
+		// Appends the next count bytes of the record to the buffer and moves the stream past them.
+		private void AppendToBuffer(int count, ref byte[] data)
+		{
+			byte[] newData = new byte[data.Length + count];
+			Buffer.BlockCopy(data, 0, newData, 0, data.Length);
+			Buffer.BlockCopy(this._data, this._position, newData, data.Length, count);
+
+			this._position += count;
+			data = newData;
+		}
+
 		/// <summary>
-		/// Moves the stream to the position that <paramref name="dataIndex"/> stands for and
-		/// empties the buffer, so the next read of the buffer starts from the stream.
+		/// Reads a string at the position that <paramref name="dataIndex"/> stands for through the
+		/// stream (which knows the blocks a string goes on in), then moves the buffer past it.
 		/// </summary>
-		private void SyncStreamToBuffer(ref byte[] data, ref int dataIndex)
+		private StringElement ReadFormattedStringFromBuffer(Func<StringElement> read, ref byte[] data, ref int dataIndex)
 		{
 			if (data == null)
+			{
 				data = new byte[0];
+				dataIndex = 0;
+			}
 
-			int position = this._position - data.Length + dataIndex;
-			this._position = Math.Max(0, Math.Min(position, this._data.Length));
-			data = new byte[0];
-			dataIndex = 0;
+			this.EnsureTransformed();
+
+			int start = this._position - data.Length + dataIndex;
+			this._position = start;
+			StringElement result = read();
+			int consumed = this._position - start;
+
+			// The buffer keeps its bytes up to dataIndex and gets the string's bytes after them.
+			byte[] kept = new byte[dataIndex];
+			Buffer.BlockCopy(data, 0, kept, 0, dataIndex);
+			this._position = start;
+			this.AppendToBuffer(consumed, ref kept);
+
+			data = kept;
+			dataIndex += consumed;
+			return result;
 		}
 
 		public byte ReadByteFromBuffer(ref byte[] data, ref int dataIndex)
@@ -809,14 +839,12 @@ namespace Infragistics.Documents.Excel.Serialization
 
 		public StringElement ReadFormattedStringFromBuffer(LengthType lengthType, ref byte[] data, ref int dataIndex)
 		{
-			this.SyncStreamToBuffer(ref data, ref dataIndex);
-			return this.ReadFormattedString(lengthType);
+			return this.ReadFormattedStringFromBuffer(() => this.ReadFormattedString(lengthType), ref data, ref dataIndex);
 		}
 
 		public StringElement ReadFormattedStringFromBuffer(int length, ref byte[] data, ref int dataIndex)
 		{
-			this.SyncStreamToBuffer(ref data, ref dataIndex);
-			return this.ReadFormattedString(length);
+			return this.ReadFormattedStringFromBuffer(() => this.ReadFormattedString(length), ref data, ref dataIndex);
 		}
 
 		/// <summary>

@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using System.IO;
 using Infragistics.Documents.Core;
 using Infragistics.Documents.Core.MsoCrypto;
+using Infragistics.Documents.Core.StructuredStorage;
+using Infragistics.Documents.Excel.FormulaUtilities;
+using Infragistics.Documents.Excel.FormulaUtilities.Tokens;
 using Infragistics.Documents.Excel.Serialization.BIFF8;
 using Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords;
 
@@ -27,6 +30,318 @@ namespace Infragistics.Documents.Excel.Serialization
 			public long AbsolutePosition;
 			public int OffsetInRecordBlock;
 		}
+
+		#region SaveTokenVisitor Class
+
+		/// <summary>
+		/// Writes each token of a formula's token array as <see cref="WorkbookLoadManagerExcel2003"/>
+		/// reads it: the token id, then the operand bytes. The jump tokens of IF and CHOOSE are
+		/// left out; the functions work without them.
+		/// </summary>
+		private class SaveTokenVisitor : FormulaTokenVisitor
+		{
+			[ThreadStatic]
+			private static SaveTokenVisitor _instance;
+
+			private WorkbookSaveManagerExcel2003 _saveManager;
+			private Biff8RecordStream _stream;
+			private bool _isForExternalNamedReference;
+
+			public override void Reset()
+			{
+				this._saveManager = null;
+				this._stream = null;
+				this._isForExternalNamedReference = false;
+				base.Reset();
+			}
+
+			public override void VisitAll()
+			{
+				foreach (FormulaToken token in this.Context.Formula.PostfixTokenList)
+				{
+					AttrTokenBase attrToken = token as AttrTokenBase;
+					if (attrToken != null)
+					{
+						if (attrToken is AttrIfToken || attrToken is AttrSkipToken || attrToken is AttrChooseToken)
+							continue;
+
+						this._stream.Write((byte)Token.Attr);
+						this._stream.Write((byte)attrToken.Type);
+					}
+					else
+					{
+						this._stream.Write((byte)token.Token);
+					}
+
+					token.Accept(this);
+				}
+
+				this.Reset();
+			}
+
+			public override void VisitArea3DToken(Area3DToken token)
+			{
+				this.Save3DData(token.WorksheetReference);
+				this.VisitAreaToken(token);
+			}
+
+			public override void VisitAreaErrToken(AreaErrToken token)
+			{
+				this._stream.Write((ulong)0);
+			}
+
+			public override void VisitAreaToken(AreaToken token)
+			{
+				this.WriteCellAddress(token.CellAddressRange.TopLeftCellAddress.Row, token.CellAddressRange.BottomRightCellAddress.Row);
+				this.WriteColumn(token.CellAddressRange.TopLeftCellAddress);
+				this.WriteColumn(token.CellAddressRange.BottomRightCellAddress);
+			}
+
+			public override void VisitArrayToken(ArrayToken token)
+			{
+				this._stream.Write(new byte[7]);
+			}
+
+			public override void VisitAttrSpaceToken(AttrSpaceToken token)
+			{
+				this._stream.Write((byte)token.WhitespaceType);
+				this._stream.Write(token.NumberOfWhitespaceChars);
+			}
+
+			public override void VisitAttrSumToken(AttrSumToken token)
+			{
+				this._stream.Write((ushort)0);
+			}
+
+			public override void VisitAttrVolatileToken(AttrVolatileToken token)
+			{
+				this._stream.Write((ushort)0);
+			}
+
+			public override void VisitBoolToken(BoolToken token)
+			{
+				this._stream.Write(token.Value);
+			}
+
+			public override void VisitErrToken(ErrToken token)
+			{
+				this._stream.Write(token.Value.Value);
+			}
+
+			public override void VisitExpToken(ExpToken token)
+			{
+				this._stream.Write((ushort)token.CellAddress.Row);
+				this._stream.Write((ushort)token.CellAddress.Column);
+			}
+
+			public override void VisitFunctionOperator(FunctionOperator token)
+			{
+				this._stream.Write(token.Function.ID);
+			}
+
+			public override void VisitFunctionVOperator(FunctionVOperator token)
+			{
+				// The name of an add-in function is one of the arguments in the file.
+				int argumentCount = token.ArgumentCount;
+				if (token.Function.IsAddIn)
+					argumentCount++;
+
+				this._stream.Write((byte)(argumentCount & 0x7F));
+				this._stream.Write((ushort)(token.Function.ID & 0x7FFF));
+			}
+
+			public override void VisitIntToken(IntToken token)
+			{
+				this._stream.Write(token.Value);
+			}
+
+			public override void VisitMemAreaOperator(MemAreaOperator token)
+			{
+				this._stream.Write((uint)0);
+				this._stream.Write(token.SizeOfRefSubExpression);
+			}
+
+			public override void VisitMemErrOperator(MemErrOperator token)
+			{
+				this._stream.Write((uint)0);
+				this._stream.Write(token.SizeOfRefSubExpression);
+			}
+
+			public override void VisitMemFuncOperator(MemFuncOperator token)
+			{
+				this._stream.Write(token.SizeOfRefSubExpression);
+			}
+
+			public override void VisitMemNoMemOperator(MemNoMemOperator token)
+			{
+				this._stream.Write((uint)0);
+				this._stream.Write(token.SizeOfRefSubExpression);
+			}
+
+			// Name indexes count from 1 in the file.
+			public override void VisitNameToken(NameToken token)
+			{
+				this._stream.Write((ushort)(this._saveManager.Workbook.CurrentWorkbookReference.NamedReferences.IndexOf(token.NamedReference) + 1));
+				this._stream.Write((ushort)0);
+			}
+
+			public override void VisitNameXToken(NameXToken token)
+			{
+				this.Save3DData(token.WorksheetReference);
+				this._stream.Write((ushort)(token.WorksheetReference.WorkbookReference.NamedReferences.IndexOf(token.NamedReference) + 1));
+				this._stream.Write((ushort)0);
+			}
+
+			public override void VisitNumberToken(NumberToken token)
+			{
+				this._stream.Write(token.Value);
+			}
+
+			public override void VisitRef3DToken(Ref3DToken token)
+			{
+				this.Save3DData(token.WorksheetReference);
+				this.VisitRefToken(token);
+			}
+
+			public override void VisitRefErrToken(RefErrToken token)
+			{
+				this._stream.Write((uint)0);
+			}
+
+			public override void VisitRefToken(RefToken token)
+			{
+				if (token.CellAddress == null)
+				{
+					this._stream.Write((uint)0);
+					return;
+				}
+
+				this._stream.Write((ushort)token.CellAddress.Row);
+				this.WriteColumn(token.CellAddress);
+			}
+
+			public override void VisitStrToken(StrToken token)
+			{
+				this._stream.Write(token.Value, LengthType.EightBit);
+			}
+
+			public override void VisitTblToken(TblToken token)
+			{
+				this._stream.Write((ushort)token.CellAddress.Row);
+				this._stream.Write((ushort)token.CellAddress.Column);
+			}
+
+			// The 3D part of a reference: for the formula of an external name the first and last
+			// sheet indexes, otherwise the index of the reference in the EXTERNSHEET record.
+			private void Save3DData(WorksheetReference worksheetReference)
+			{
+				if (this._isForExternalNamedReference)
+				{
+					this._stream.Write((ushort)worksheetReference.FirstWorksheetIndex);
+					this._stream.Write((ushort)worksheetReference.LastWorksheetIndex);
+				}
+				else
+				{
+					this._stream.Write((ushort)this._saveManager.WorksheetReferences.IndexOf(worksheetReference));
+				}
+			}
+
+			private void WriteCellAddress(int firstRow, int lastRow)
+			{
+				this._stream.Write((ushort)firstRow);
+				this._stream.Write((ushort)lastRow);
+			}
+
+			// The column with the relative flags in its two high bits (bit 14 the row, bit 15 the column).
+			private void WriteColumn(CellAddress address)
+			{
+				int column = address.Column & 0x3FFF;
+				if (address.RowAddressIsRelative)
+					column |= 0x4000;
+				if (address.ColumnAddressIsRelative)
+					column |= 0x8000;
+
+				this._stream.Write((ushort)column);
+			}
+
+			public static SaveTokenVisitor Initialize(FormulaContext context, WorkbookSaveManagerExcel2003 saveManager, bool isForExternalNamedReference)
+			{
+				if (_instance == null)
+					_instance = new SaveTokenVisitor();
+
+				_instance.Context = context;
+				_instance._saveManager = saveManager;
+				_instance._stream = saveManager.CurrentRecordStream;
+				_instance._isForExternalNamedReference = isForExternalNamedReference;
+				return _instance;
+			}
+		}
+
+		#endregion // SaveTokenVisitor Class
+
+		#region SaveAdditionalDataTokenVisitor Class
+
+		/// <summary>
+		/// Writes the data stored after the token array: the values of array constants and the
+		/// ranges of mem-area tokens.
+		/// </summary>
+		private class SaveAdditionalDataTokenVisitor : FormulaTokenVisitor
+		{
+			[ThreadStatic]
+			private static SaveAdditionalDataTokenVisitor _instance;
+
+			private Biff8RecordStream _stream;
+
+			public override void Reset()
+			{
+				this._stream = null;
+				base.Reset();
+			}
+
+			public override void VisitArrayToken(ArrayToken token)
+			{
+				int numberOfRows = token.Values.Length;
+				int numberOfColumns = token.Values[0].Length;
+
+				this._stream.Write((byte)(numberOfRows - 1));
+				this._stream.Write((ushort)(numberOfColumns - 1));
+
+				for (int col = 0; col < numberOfColumns; col++)
+				{
+					for (int row = 0; row < numberOfRows; row++)
+					{
+						FormulaUtilities.Constants.Constant constant = token.Values[row][col];
+						this._stream.Write(constant.ConstantCode);
+						constant.Save(this._stream);
+					}
+				}
+			}
+
+			public override void VisitMemAreaOperator(MemAreaOperator token)
+			{
+				this._stream.Write((ushort)token.Ranges.Length);
+
+				foreach (CellAddressRange range in token.Ranges)
+				{
+					this._stream.Write((ushort)range.TopLeftCellAddress.Row);
+					this._stream.Write((ushort)range.BottomRightCellAddress.Row);
+					this._stream.Write((ushort)range.TopLeftCellAddress.Column);
+					this._stream.Write((ushort)range.BottomRightCellAddress.Column);
+				}
+			}
+
+			public static SaveAdditionalDataTokenVisitor Initialize(FormulaContext context, WorkbookSaveManagerExcel2003 saveManager)
+			{
+				if (_instance == null)
+					_instance = new SaveAdditionalDataTokenVisitor();
+
+				_instance.Context = context;
+				_instance._stream = saveManager.CurrentRecordStream;
+				return _instance;
+			}
+		}
+
+		#endregion // SaveAdditionalDataTokenVisitor Class
 
 		#endregion // Nested Types
 
@@ -136,14 +451,14 @@ namespace Infragistics.Documents.Excel.Serialization
 		#region Methods
 
 		/// <summary>
-		/// Saves <paramref name="workbook"/> to <paramref name="stream"/> in the .xls format.
+		/// Saves <paramref name="workbook"/> to <paramref name="stream"/> in the .xls format: the
+		/// records go to the "Workbook" stream of an OLE compound file, which is written to the
+		/// stream when the storage is disposed.
 		/// </summary>
 		public static WorkItem SaveBIFF8File(Workbook workbook, Stream stream, WorkbookSaveOptions saveOptions)
 		{
-			// The compound file container, the record order of the globals and sheet substreams,
-			// and the BOF, BOUNDSHEET, FONT, FORMAT, XF, STYLE and cell records it needs are not
-			// written yet.
-			throw new NotSupportedException(Utilities.GetString("LE_NotSupportedException_SaveFormat"));
+			return Async.Using(new StructuredStorageManager(stream, false), storage =>
+				Async.Using(new WorkbookSaveManagerExcel2003(workbook, storage.AddFile("Workbook"), saveOptions), saveManager => saveManager.Save()));
 		}
 
 		public override ushort GetCellFormatIndex(WorksheetCellFormatData cellFormat)
@@ -164,17 +479,111 @@ namespace Infragistics.Documents.Excel.Serialization
 			return 0;
 		}
 
+		/// <summary>
+		/// Orders the XF records: the style format of the normal style first, padded with it to the
+		/// 15 style XFs that come before the default cell format (XF 15), then the other cell
+		/// formats and the formats of the other styles. The fonts are gathered on the way.
+		/// </summary>
 		public override void InitializeCellFormats()
 		{
+			this.Formats.Clear();
 			this._cellFormatIndexes.Clear();
+			this._styleFormatIndexes.Clear();
 
-			for (int i = 0; i < this.Formats.Count; i++)
+			WorkbookStyle normalStyle = this.Workbook.Styles.NormalStyle;
+			this.AddStyleFormat(normalStyle);
+			while (this.Formats.Count < WorkbookSerializationDataExcel2003.DefaultCellFormatXfId)
+				this.Formats.Add(normalStyle.StyleFormatInternal);
+
+			WorksheetCellFormatCollection cellFormats = this.Workbook.CellFormats;
+			this.AddCellFormat(cellFormats.DefaultElement);
+			List<WorksheetCellFormatData> sortedCellFormats = new List<WorksheetCellFormatData>();
+			foreach (WorksheetCellFormatData cellFormat in cellFormats)
 			{
-				WorksheetCellFormatData format = this.Formats[i];
-
-				if (!this._cellFormatIndexes.ContainsKey(format))
-					this._cellFormatIndexes.Add(format, (ushort)i);
+				if (cellFormat != null && cellFormat != cellFormats.DefaultElement)
+					sortedCellFormats.Add(cellFormat);
 			}
+			sortedCellFormats.Sort((x, y) => x.CollectionVersion.CompareTo(y.CollectionVersion));
+			foreach (WorksheetCellFormatData cellFormat in sortedCellFormats)
+				this.AddCellFormat(cellFormat);
+
+			foreach (WorkbookStyle style in this.Workbook.Styles)
+			{
+				if (style != normalStyle)
+					this.AddStyleFormat(style);
+			}
+		}
+
+		private void AddCellFormat(WorksheetCellFormatData format)
+		{
+			if (this._cellFormatIndexes.ContainsKey(format))
+				return;
+
+			this.AddFont(format.FontInternal, format);
+			this._cellFormatIndexes.Add(format, (ushort)this.Formats.Count);
+			this.Formats.Add(format);
+		}
+
+		private void AddStyleFormat(WorkbookStyle style)
+		{
+			WorksheetCellFormatData format = style.StyleFormatInternal;
+			this.AddFont(format.FontInternal, format);
+			this._styleFormatIndexes.Add(style, (ushort)this.Formats.Count);
+			this.Formats.Add(format);
+		}
+
+		// The XF record of the format at xfId: the font index skips 4, which BIFF8 leaves unused,
+		// and the borders and fill are packed as the record stores them.
+		private XFRecord.XFContext CreateXFContext(WorksheetCellFormatData format, ushort xfId)
+		{
+			XFRecord.XFContext context = new XFRecord.XFContext();
+			context.Format = format;
+			context.XfId = xfId;
+
+			ushort fontIndex = format.FontInternal.SaveIndex.GetValueOrDefault();
+			context.FontIndex = fontIndex >= 4 ? (ushort)(fontIndex + 1) : fontIndex;
+			context.NumberFormatIndex = (ushort)format.FormatStringIndexResolved;
+
+			if (format.Type == WorksheetCellFormatType.StyleFormat)
+				context.ParentXfId = 0xFFF;
+			else
+				context.ParentXfId = this.GetStyleFormatIndex(format.Style ?? this.Workbook.Styles.NormalStyle);
+
+			context.Borders1 =
+				this.GetBorderStyle(format, CellFormatValue.LeftBorderStyle) |
+				(this.GetBorderStyle(format, CellFormatValue.RightBorderStyle) << 4) |
+				(this.GetBorderStyle(format, CellFormatValue.TopBorderStyle) << 8) |
+				(this.GetBorderStyle(format, CellFormatValue.BottomBorderStyle) << 12) |
+				(this.GetColorIndex(format, CellFormatValue.LeftBorderColorInfo) << 16) |
+				(this.GetColorIndex(format, CellFormatValue.RightBorderColorInfo) << 23);
+			context.Borders2 =
+				this.GetColorIndex(format, CellFormatValue.TopBorderColorInfo) |
+				(this.GetColorIndex(format, CellFormatValue.BottomBorderColorInfo) << 7) |
+				(this.GetColorIndex(format, CellFormatValue.DiagonalBorderColorInfo) << 14);
+
+			// A solid fill keeps its color as the foreground color of the record.
+			uint foreground = WorkbookColorPalette.SystemForegroundIndex;
+			uint background = WorkbookColorPalette.SystemBackgroundIndex;
+			CellFillPattern fill = format.FillResolved as CellFillPattern;
+			if (fill != null && fill.PatternStyle > FillPatternStyle.None)
+			{
+				foreground = (uint)this.Workbook.Palette.FindIndex(fill.GetFileFormatForegroundColorInfo(format), ColorableItem.CellBorder) & 0x7F;
+				background = (uint)this.Workbook.Palette.FindIndex(fill.GetFileFormatBackgroundColorInfo(format), ColorableItem.CellFill) & 0x7F;
+				context.Borders2 |= (uint)fill.PatternStyle << 26;
+			}
+			context.Pattern = (ushort)(foreground | (background << 7));
+
+			return context;
+		}
+
+		private uint GetBorderStyle(WorksheetCellFormatData format, CellFormatValue value)
+		{
+			return (uint)Math.Max(0, (int)format.GetResolvedValue(value)) & 0x0F;
+		}
+
+		private uint GetColorIndex(WorksheetCellFormatData format, CellFormatValue value)
+		{
+			return (uint)this.Workbook.Palette.FindIndex((WorkbookColorInfo)format.GetResolvedValue(value), ColorableItem.CellBorder) & 0x7F;
 		}
 
 		/// <summary>
@@ -197,18 +606,234 @@ namespace Infragistics.Documents.Excel.Serialization
 		}
 
 		/// <summary>
-		/// Writes a formula (its token array and extra data) to the current record and returns the
-		/// position of its size field. Writing BIFF8 formulas is part of the .xls save, which this
-		/// version does not implement (see <see cref="SaveBIFF8File"/>).
+		/// Writes a formula to the current record: its token array (after its size when
+		/// <paramref name="writeTokenArraySize"/> is set) and, when <paramref name="writeExtraData"/>
+		/// is set, the data of its array and mem-area tokens. Returns the size of the token array.
 		/// </summary>
 		public int SaveFormula(Formula formula, bool writeTokenArraySize, bool isExternalNameFormula, bool writeExtraData)
 		{
-			throw new NotSupportedException(Utilities.GetString("LE_NotSupportedException_SaveFormat"));
+			Biff8RecordStream stream = this.CurrentRecordStream;
+
+			long sizePosition = stream.Position;
+			if (writeTokenArraySize)
+				stream.Write((ushort)0);
+
+			long start = stream.Position;
+			FormulaContext context = new FormulaContext(this.Workbook, formula);
+			SaveTokenVisitor.Initialize(context, this, isExternalNameFormula).VisitAll();
+			long end = stream.Position;
+			int size = (int)(end - start);
+
+			if (writeTokenArraySize)
+			{
+				stream.Position = sizePosition;
+				stream.Write((ushort)size);
+				stream.Position = end;
+			}
+
+			if (writeExtraData)
+				SaveAdditionalDataTokenVisitor.Initialize(context, this).VisitAll();
+
+			return size;
 		}
 
+		/// <summary>
+		/// Writes the workbook globals substream, then one substream per worksheet, and sets the
+		/// stream position of each sheet in its BOUNDSHEET record.
+		/// </summary>
 		protected override WorkItem SaveCore()
 		{
-			throw new NotSupportedException(Utilities.GetString("LE_NotSupportedException_SaveFormat"));
+			Workbook workbook = this.Workbook;
+			this.ContextStack.Push(workbook);
+
+			this.WriteRecord(BIFF8RecordType.BOF);
+			this.WriteRecord(BIFF8RecordType.WINDOW1);
+			this.WriteRecord(BIFF8RecordType.Record1904);
+
+			foreach (WorkbookFontData font in this.Fonts)
+				this.WriteRecord(BIFF8RecordType.FONT, font);
+
+			HashSet<int> savedNumberFormats = new HashSet<int>();
+			foreach (WorksheetCellFormatData format in this.Formats)
+			{
+				if (format.FormatStringIndexResolved >= WorkbookFormatCollection.FirstCustomIndex && savedNumberFormats.Add(format.FormatStringIndexResolved))
+					this.WriteRecord(BIFF8RecordType.FORMAT, format);
+			}
+
+			for (int i = 0; i < this.Formats.Count; i++)
+				this.WriteRecord(BIFF8RecordType.XF, this.CreateXFContext(this.Formats[i], (ushort)i));
+
+			foreach (WorkbookStyle style in this._styleFormatIndexes.Keys)
+				this.WriteRecord(BIFF8RecordType.STYLE, style);
+
+			List<Worksheet> worksheets = new List<Worksheet>();
+			List<long> boundSheetPositions = new List<long>();
+			foreach (Sheet sheet in this.Sheets)
+			{
+				Worksheet worksheet = sheet as Worksheet;
+				if (worksheet == null)
+					continue;
+
+				worksheets.Add(worksheet);
+				boundSheetPositions.Add(this.WorkbookStream.Position);
+				this.WriteRecord(BIFF8RecordType.BOUNDSHEET, worksheet);
+			}
+
+			if (this.WorksheetReferences.Count > 0)
+			{
+				foreach (WorkbookReferenceBase reference in this.WorkbookReferences)
+				{
+					this.WriteRecord(BIFF8RecordType.SUPBOOK, reference);
+
+					if (reference is CurrentWorkbookReference == false)
+					{
+						foreach (NamedReferenceBase namedReference in reference.NamedReferences)
+							this.WriteRecord(BIFF8RecordType.EXTERNNAME, namedReference);
+					}
+				}
+
+				this.WriteRecord(BIFF8RecordType.EXTERNSHEET);
+			}
+
+			foreach (NamedReferenceBase namedReference in workbook.CurrentWorkbookReference.NamedReferences)
+				this.WriteRecord(BIFF8RecordType.NAME, namedReference);
+
+			Biff8RecordStream sstStream = new Biff8RecordStream(this, BIFF8RecordType.SST);
+			return Async.Try(() => this._commonData.GetBiffRecord(BIFF8RecordType.SST).SaveAsync(this), sstStream.Dispose)
+				.Then(() =>
+				{
+					this.WriteRecord(BIFF8RecordType.EXTSST);
+					this.WriteRecord(BIFF8RecordType.EOF);
+					this.ContextStack.Pop();
+
+					for (int i = 0; i < worksheets.Count; i++)
+					{
+						long position = this.WorkbookStream.Position;
+						this.WriteWorksheet(worksheets[i]);
+
+						long end = this.WorkbookStream.Position;
+						this.WorkbookStream.Position = boundSheetPositions[i] + 4;
+						this.WorkbookStream.Write(BitConverter.GetBytes((uint)position), 0, 4);
+						this.WorkbookStream.Position = end;
+					}
+
+					this.WorkbookStream.Flush();
+				});
+		}
+
+		private void WriteWorksheet(Worksheet worksheet)
+		{
+			this.ContextStack.Push(worksheet.PrintOptions);
+			this.ContextStack.Push(worksheet.DisplayOptions);
+			this.ContextStack.Push(worksheet);
+
+			this.WriteRecord(BIFF8RecordType.BOF);
+			this.WriteRecord(BIFF8RecordType.DEFCOLWIDTH);
+
+			foreach (WorksheetColumnBlock columnBlock in worksheet.ColumnBlocks)
+			{
+				if (columnBlock.Width >= 0)
+					this.WriteRecord(BIFF8RecordType.COLINFO, columnBlock);
+			}
+
+			this.WriteRecord(BIFF8RecordType.DIMENSIONS);
+
+			// The rows go in blocks of up to 32 ROW records, each followed by the cells of its rows.
+			List<WorksheetRow> block = new List<WorksheetRow>();
+			foreach (WorksheetRow row in this.GetRowsToSave(worksheet))
+			{
+				if (this.GetSerializationCache(row) == null)
+					continue;
+
+				if (block.Count == 32)
+				{
+					this.WriteRowBlock(block);
+					block.Clear();
+				}
+
+				block.Add(row);
+			}
+			this.WriteRowBlock(block);
+
+			this.WriteRecord(BIFF8RecordType.WINDOW2);
+
+			if (this.HasMergedCellRegions(worksheet))
+				this.WriteRecord(BIFF8RecordType.MERGEDCELLS);
+
+			this.WriteRecord(BIFF8RecordType.EOF);
+
+			this.ContextStack.Pop();
+			this.ContextStack.Pop();
+			this.ContextStack.Pop();
+		}
+
+		private void WriteRowBlock(List<WorksheetRow> rows)
+		{
+			foreach (WorksheetRow row in rows)
+				this.WriteRecord(BIFF8RecordType.ROW, row);
+
+			foreach (WorksheetRow row in rows)
+			{
+				WorksheetRowSerializationCache rowCache = this.GetSerializationCache(row);
+
+				foreach (CellDataContext cellDataContext in row.GetCellsWithData(0, int.MaxValue, true))
+				{
+					CellContext cellContext = new CellContext(row, rowCache);
+					cellContext.Value = this.GetSerializableCellValue(row, cellDataContext);
+					this.CurrentCellContext = cellContext;
+					this.CurrentCellDataContext = cellDataContext;
+
+					object value = cellContext.Value;
+					if (value is Formula)
+					{
+						this.WriteRecord(BIFF8RecordType.FORMULA);
+
+						ArrayInteriorFormula arrayInteriorFormula = value as ArrayInteriorFormula;
+						if (arrayInteriorFormula != null && arrayInteriorFormula.IsTargetThePrimaryOwnerOfValue)
+							this.WriteRecord(BIFF8RecordType.ARRAY);
+
+						// A string result follows in a STRING record.
+						string result = FORMULARecord.GetStringResult(this.GetSerializableCellValue(row, cellDataContext, true));
+						if (result != null)
+							this.WriteRecord(BIFF8RecordType.STRING, result);
+					}
+					else if (value is StringElementIndex)
+					{
+						this.WriteRecord(BIFF8RecordType.LABELSST);
+						((StringElementIndex)value).Free();
+					}
+					else if (value is bool || value is ErrorValue)
+					{
+						this.WriteRecord(BIFF8RecordType.BOOLERR);
+					}
+					else if (Utilities.IsNumber(value))
+					{
+						uint rkValue;
+						this.WriteRecord(Utilities.TryEncodeRKValue(Convert.ToDouble(value, this.Workbook.CultureResolved), out rkValue) ? BIFF8RecordType.RK : BIFF8RecordType.NUMBER);
+					}
+					else
+					{
+						this.WriteRecord(BIFF8RecordType.BLANK);
+					}
+				}
+			}
+
+			this.CurrentCellContext = null;
+			this.CurrentCellDataContext = null;
+		}
+
+		private void WriteRecord(BIFF8RecordType type, object context)
+		{
+			this.ContextStack.Push(context);
+			this.WriteRecord(type);
+			this.ContextStack.Pop();
+		}
+
+		private void WriteRecord(BIFF8RecordType type)
+		{
+			Biff8RecordBase record = this._commonData.GetBiffRecord(type);
+			using (new Biff8RecordStream(this, type))
+				record.Save(this);
 		}
 
 		#endregion // Methods

@@ -126,8 +126,19 @@ namespace Infragistics.Documents.Excel
 			this.Excel2007GraphicalObjectContent = null;
 		}
 
+		// A new shape is drawn as the style written with it: filled with the theme's Accent1 color
+		// (a connector is not filled) and outlined in Accent1, darkened by half but for connectors.
 		internal virtual void InitializeDefaults()
 		{
+			if (!this.HasFillAndOutlineInitially)
+				return;
+
+			if (!this.IsConnector)
+				this._fill = new ShapeFillSolid(new WorkbookColorInfo(WorkbookThemeColorType.Accent1));
+
+			this._outline = new ShapeOutlineSolid(this.IsConnector
+				? new WorkbookColorInfo(WorkbookThemeColorType.Accent1)
+				: new WorkbookColorInfo(WorkbookThemeColorType.Accent1, -0.5));
 		}
 
 		/// <summary>

@@ -367,7 +367,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			if (target != null)
 			{
 				// Assign property to CT_ChartSpace, or CT_Title, CT_Pivot ... 
-				target.SetProperty(ElementPropertyIds.Shape, spPr);
+				target.SetProperty(ElementPropertyIds.SpPr, spPr);
 			}
 			// The push happens even when there is no target, so that child elements still find a
 			// frame of this type on the stack.
@@ -414,7 +414,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			if (target != null)
 			{
 				// Assign property to CT_ChartSpace, or CT_Title, CT_Pivot ... 
-				target.SetProperty(ElementPropertyIds.Style, txPr);
+				target.SetProperty(ElementPropertyIds.TxPr, txPr);
 			}
 
 			// The text body is pushed even when there is no target, so that its children still

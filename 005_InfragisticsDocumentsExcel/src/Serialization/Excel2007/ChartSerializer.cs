@@ -2038,7 +2038,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             // type was chosen above.
             if( xValues._formula != null )
             {
-                string formula = xValues._formula.ToString( sheet.CellReferenceMode );
+                string formula = xValues._formula.ToString( CellReferenceMode.A1 );
                 formula = Infragistics.Documents.Excel.Serialization.XLSX.SerializationUtils.RemoveEqualsSign(formula);
                 if ( isMultilevelCategory )
                 {
@@ -2080,7 +2080,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 
                 if( yValues._formula != null )
                 {
-                    formula = yValues._formula.ToString( sheet.CellReferenceMode );
+                    formula = yValues._formula.ToString( CellReferenceMode.A1 );
                     formula = Infragistics.Documents.Excel.Serialization.XLSX.SerializationUtils.RemoveEqualsSign(formula);
                     cat.NumRef.F = formula;
                 }
@@ -2104,7 +2104,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 
                 if( yValues._formula != null )
                 {
-                    formula = yValues._formula.ToString( sheet.CellReferenceMode );
+                    formula = yValues._formula.ToString( CellReferenceMode.A1 );
                     formula = Infragistics.Documents.Excel.Serialization.XLSX.SerializationUtils.RemoveEqualsSign(formula);
                     if( cat.StrRef == null )
                         cat.StrRef = new Chart.CT_StrRef( );
@@ -2140,7 +2140,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 
             if ( yValues._formula != null )
             {
-                string formula = yValues._formula.ToString( sheet.CellReferenceMode );
+                string formula = yValues._formula.ToString( CellReferenceMode.A1 );
                 formula = Infragistics.Documents.Excel.Serialization.XLSX.SerializationUtils.RemoveEqualsSign(formula);
                 if ( yObject.NumRef == null )
                     yObject.NumRef = new Chart.CT_NumRef( );
@@ -2431,7 +2431,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             // A formula and rich text may both be written. The formula text is written as-is here,
             // without stripping an equals sign.
             if ( formula != null )
-                tx.StrRef = new Chart.CT_StrRef { F = formula.ToString( sheet.CellReferenceMode ) };
+                tx.StrRef = new Chart.CT_StrRef { F = formula.ToString( CellReferenceMode.A1 ) };
 
             if ( fs != null )
                 tx.Rich = To_CT_TextBody_DML( bodyPr, defaultFont, fs, readingOrder, sheet, null, false );

@@ -40,6 +40,20 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 
 		protected override void SaveCellValue(WorkbookSaveManagerExcel2003 saveManager, MemoryStream initialData)
 		{
+			object value = saveManager.CurrentCellContext.Value;
+			ErrorValue error = value as ErrorValue;
+
+			if (error != null)
+			{
+				initialData.WriteByte(error.Value);
+				initialData.WriteByte(1);
+			}
+			else
+			{
+				initialData.WriteByte((value is bool && (bool)value) ? (byte)1 : (byte)0);
+				initialData.WriteByte(0);
+			}
+
 			saveManager.CurrentRecordStream.Write(initialData);
 		}
 

@@ -93,6 +93,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 				case BIFF8RecordType.PROT4REVPASS: return new PROT4REVPASSRecord();
 				case BIFF8RecordType.PROTECT: return new PROTECTRecord();
 				case BIFF8RecordType.RECALCID: return new RECALCIDRecord();
+				case BIFF8RecordType.Record1904: return new Record1904();
 				case BIFF8RecordType.REFMODE: return new REFMODERecord();
 				case BIFF8RecordType.REFRESHALL: return new REFRESHALLRecord();
 				case BIFF8RecordType.RIGHTMARGIN: return new RIGHTMARGINRecord();

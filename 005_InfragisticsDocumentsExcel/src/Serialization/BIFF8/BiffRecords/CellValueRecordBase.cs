@@ -12,7 +12,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 		/// <summary>Reads the value after the Cell structure from the buffered record data.</summary>
 		protected abstract void LoadCellValue(WorkbookLoadManagerExcel2003 loadManager, ref byte[] data, ref int dataIndex, out object cellValue, out object lastCalculatedCellValue);
 
-		/// <summary>Writes the record: <paramref name="initialData"/> holds the Cell structure and the value bytes prepared by the caller.</summary>
+		/// <summary>Writes the record: <paramref name="initialData"/> holds the Cell structure, to which the record adds its value.</summary>
 		protected abstract void SaveCellValue(WorkbookSaveManagerExcel2003 saveManager, MemoryStream initialData);
 
 		public override void Load(WorkbookLoadManagerExcel2003 loadManager)
@@ -37,13 +37,29 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 			if (formatIndex < loadManager.Formats.Count)
 				row.SetCellFormatWhileLoading(columnIndex, loadManager.Formats[formatIndex]);
 
+			this.SetCellValue(loadManager, row, columnIndex, cellValue, lastCalculatedCellValue);
+		}
+
+		/// <summary>Gives the loaded value to the cell.</summary>
+		protected virtual void SetCellValue(WorkbookLoadManagerExcel2003 loadManager, WorksheetRow row, short columnIndex, object cellValue, object lastCalculatedCellValue)
+		{
 			row.SetCellValueRaw(columnIndex, cellValue, true);
 		}
 
-		/// <summary>Writing cell records is part of the .xls save, which this version does not implement.</summary>
+		/// <summary>Writes the Cell structure of the save manager's current cell, then the value.</summary>
 		public override void Save(WorkbookSaveManagerExcel2003 saveManager)
 		{
-			throw new NotSupportedException(Utilities.GetString("LE_NotSupportedException_SaveFormat"));
+			CellDataContext cellDataContext = saveManager.CurrentCellDataContext;
+			ushort formatIndex = cellDataContext.CellFormatData == null
+				? (ushort)WorkbookSerializationDataExcel2003.DefaultCellFormatXfId
+				: saveManager.GetCellFormatIndex(cellDataContext.CellFormatData);
+
+			MemoryStream initialData = new MemoryStream();
+			initialData.Write(BitConverter.GetBytes((ushort)saveManager.CurrentCellContext.Row.Index), 0, 2);
+			initialData.Write(BitConverter.GetBytes((ushort)cellDataContext.ColumnIndex), 0, 2);
+			initialData.Write(BitConverter.GetBytes(formatIndex), 0, 2);
+
+			this.SaveCellValue(saveManager, initialData);
 		}
 	}
 }

@@ -162,7 +162,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 
 			int fls = (int)((info.borders2 >> 26) & 0x3F);
 			if (fls != 0 && Enum.IsDefined(typeof(FillPatternStyle), fls))
-				format.Fill = new CellFillPattern(Color(workbook, (uint)(info.pattern >> 7)), Color(workbook, info.pattern), (FillPatternStyle)fls);
+				format.Fill = new CellFillPattern(Color(workbook, (uint)(info.pattern >> 7)), Color(workbook, info.pattern), (FillPatternStyle)fls, format, true);
 
 			loadManager.Formats.Add(format);
 		}

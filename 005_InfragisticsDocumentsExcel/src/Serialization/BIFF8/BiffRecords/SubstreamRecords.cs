@@ -154,11 +154,12 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 		public override void Save(WorkbookSaveManagerExcel2003 saveManager)
 		{
 			WorksheetCellFormatData format = saveManager.ContextStack.Get<WorksheetCellFormatData>();
-			if (format == null || format.FormatString == null)
+			if (format == null)
 				return;
 
-			saveManager.CurrentRecordStream.Write((ushort)saveManager.Workbook.Formats.Add(format.FormatString));
-			saveManager.CurrentRecordStream.Write(format.FormatString, LengthType.SixteenBit);
+			int ifmt = format.FormatStringIndexResolved;
+			saveManager.CurrentRecordStream.Write((ushort)ifmt);
+			saveManager.CurrentRecordStream.Write(saveManager.Workbook.Formats.GetFormatForSave(ifmt), LengthType.SixteenBit);
 		}
 
 		public override BIFF8RecordType Type { get { return BIFF8RecordType.FORMAT; } }

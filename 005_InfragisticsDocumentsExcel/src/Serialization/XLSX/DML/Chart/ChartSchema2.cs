@@ -101,7 +101,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
 		{
 			switch (propId)
 			{
-				case ElementPropertyIds.Shape:
+				case ElementPropertyIds.SpPr:
 					this.SpPr = value as CT_ShapeProperties_DML;
 					break;
 
@@ -144,11 +144,11 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
 					this.Idx = value as CT_UnsignedInt;
 					break;
 
-				case ElementPropertyIds.Shape:
+				case ElementPropertyIds.SpPr:
 					this.SpPr = value as CT_ShapeProperties_DML;
 					break;
 
-				case ElementPropertyIds.Style:
+				case ElementPropertyIds.TxPr:
 					this.TxPr = value as CT_TextBody_DML;
 					break;
 

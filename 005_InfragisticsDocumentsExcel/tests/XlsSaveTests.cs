@@ -1,0 +1,83 @@
+using System;
+using System.Drawing;
+using System.IO;
+using Infragistics.Documents.Excel;
+using Xunit;
+
+namespace Infragistics.Documents.Excel.Tests
+{
+	/// <summary>
+	/// A workbook saved as .xls (BIFF8 records in an OLE compound file) and loaded back.
+	/// </summary>
+	public class XlsSaveTests
+	{
+		[Fact]
+		public void ValuesFormatsAndFormulasSurviveXls()
+		{
+			Workbook workbook = new Workbook(WorkbookFormat.Excel97To2003);
+			Worksheet data = workbook.Worksheets.Add("Data");
+			Worksheet other = workbook.Worksheets.Add("Other");
+
+			data.Rows[0].SetCellValue(0, 21.5);
+			data.Rows[1].SetCellValue(0, "Name");
+			data.Rows[2].SetCellValue(0, true);
+			WorksheetCell date = data.Rows[3].Cells[0];
+			date.Value = new DateTime(2024, 3, 5);
+			date.CellFormat.FormatString = "yyyy-mm-dd";
+			WorksheetCell bold = data.Rows[4].Cells[0];
+			bold.Value = 7.0;
+			bold.CellFormat.Font.Bold = ExcelDefaultableBoolean.True;
+			bold.CellFormat.Fill = CellFill.CreateSolidFill(Color.FromArgb(255, 255, 0, 0));
+
+			data.Rows[0].Cells[1].ApplyFormula("=A1*2");
+			data.Rows[1].Cells[1].ApplyFormula("=SUM(A1,A5,3)");
+			data.Rows[2].Cells[1].ApplyFormula("=A2&\"s\"");
+			other.Rows[0].SetCellValue(0, 100.0);
+			data.Rows[3].Cells[1].ApplyFormula("=Other!A1+1");
+
+			MemoryStream stream = new MemoryStream();
+			workbook.Save(stream);
+			stream.Position = 0;
+			Workbook loaded = Workbook.Load(stream);
+
+			Assert.Equal(WorkbookFormat.Excel97To2003, loaded.CurrentFormat);
+			Assert.Equal(2, loaded.Worksheets.Count);
+			Worksheet sheet = loaded.Worksheets["Data"];
+			Assert.Equal(21.5, sheet.Rows[0].GetCellValue(0));
+			Assert.Equal("Name", sheet.Rows[1].GetCellValue(0));
+			Assert.Equal(true, sheet.Rows[2].GetCellValue(0));
+			Assert.Equal("2024-03-05", sheet.Rows[3].Cells[0].GetText(TextFormatMode.IgnoreCellWidth));
+			Assert.Equal(ExcelDefaultableBoolean.True, sheet.Rows[4].Cells[0].CellFormat.Font.Bold);
+			CellFillPattern fill = Assert.IsType<CellFillPattern>(sheet.Rows[4].Cells[0].CellFormat.Fill);
+			Assert.Equal(Color.FromArgb(255, 255, 0, 0), fill.BackgroundColorInfo.GetResolvedColor(loaded));
+
+			Assert.Equal("=A1*2", sheet.Rows[0].Cells[1].Formula.ToString());
+			Assert.Equal(43.0, sheet.Rows[0].GetCellValue(1));
+			Assert.Equal("=SUM(A1,A5,3)", sheet.Rows[1].Cells[1].Formula.ToString());
+			Assert.Equal(31.5, sheet.Rows[1].GetCellValue(1));
+			Assert.Equal("=A2&\"s\"", sheet.Rows[2].Cells[1].Formula.ToString());
+			Assert.Equal("Names", sheet.Rows[2].GetCellValue(1));
+			Assert.Equal("=Other!A1+1", sheet.Rows[3].Cells[1].Formula.ToString());
+			Assert.Equal(101.0, sheet.Rows[3].GetCellValue(1));
+		}
+
+		[Fact]
+		public void SharedFormulasOfAnXlsFileAreLoaded()
+		{
+			// data/shared-formulas.xls was written by LibreOffice from A1:A4 = 1..4, B1 = A1*2 and
+			// B2:B4 = A1+A2 .. A3+A4: a SHRFMLA record after B2, whose relative references are
+			// offsets, and tExp tokens pointing at B2 in B2:B4.
+			Workbook workbook;
+			using (FileStream stream = File.OpenRead(Path.Combine(AppContext.BaseDirectory, "data", "shared-formulas.xls")))
+				workbook = Workbook.Load(stream);
+
+			Worksheet sheet = workbook.Worksheets[0];
+			Assert.Equal("=A1*2", sheet.Rows[0].Cells[1].Formula.ToString());
+			Assert.Equal("=A1+A2", sheet.Rows[1].Cells[1].Formula.ToString());
+			Assert.Equal("=A3+A4", sheet.Rows[3].Cells[1].Formula.ToString());
+			Assert.Equal(7.0, sheet.Rows[3].GetCellValue(1));
+			sheet.Rows[3].Cells[0].Value = 10.0;
+			Assert.Equal(13.0, sheet.Rows[3].GetCellValue(1));
+		}
+	}
+}

@@ -1,0 +1,212 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using Infragistics.Documents.Excel;
+using Infragistics.Documents.Excel.Charts;
+using Infragistics.Documents.Excel.ConditionalFormatting;
+using Infragistics.Documents.Excel.Filtering;
+using Infragistics.Documents.Excel.PredefinedShapes;
+using Infragistics.Documents.Excel.Sorting;
+using Infragistics.Documents.Excel.Sparklines;
+using Xunit;
+
+namespace Infragistics.Documents.Excel.Tests
+{
+	/// <summary>
+	/// Charts, shapes, conditional formats, tables, sparklines and data validation written to
+	/// .xlsx and read back.
+	/// </summary>
+	public class XlsxJobTests
+	{
+		private static Workbook SaveAndLoad(Workbook workbook)
+		{
+			MemoryStream stream = new MemoryStream();
+			workbook.Save(stream);
+			stream.Position = 0;
+			return Workbook.Load(stream);
+		}
+
+		private static Worksheet CreateSheet(out Workbook workbook)
+		{
+			workbook = new Workbook(WorkbookFormat.Excel2007);
+			Worksheet sheet = workbook.Worksheets.Add("Data");
+			sheet.Rows[0].SetCellValue(0, "Item");
+			sheet.Rows[0].SetCellValue(1, "Amount");
+			string[] items = { "b", "d", "a", "c" };
+			double[] amounts = { 20, 5, 30, 12 };
+			for (int i = 0; i < items.Length; i++)
+			{
+				sheet.Rows[i + 1].SetCellValue(0, items[i]);
+				sheet.Rows[i + 1].SetCellValue(1, amounts[i]);
+			}
+			return sheet;
+		}
+
+		private static byte[] ReadPart(Stream package, string extension)
+		{
+			package.Position = 0;
+			using (ZipArchive zip = new ZipArchive(package, ZipArchiveMode.Read, true))
+			using (Stream part = zip.Entries.Single(e => e.FullName.StartsWith("xl/media/") && e.FullName.EndsWith(extension)).Open())
+			{
+				MemoryStream bytes = new MemoryStream();
+				part.CopyTo(bytes);
+				return bytes.ToArray();
+			}
+		}
+
+		[Fact]
+		public void ChartShapeAndImageSurviveXlsx()
+		{
+			// data/image.xlsx was written by another .xlsx writer (LibreOffice) with a PNG image
+			// anchored from A2 to C5.
+			MemoryStream original = new MemoryStream(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "data", "image.xlsx")));
+			Workbook workbook = Workbook.Load(original);
+			Worksheet sheet = workbook.Worksheets[0];
+			sheet.Rows[9].SetCellValue(1, "Amount"); // A10 is blank: row 10 names the series, column A holds the categories
+			for (int i = 0; i < 3; i++)
+			{
+				sheet.Rows[i + 10].SetCellValue(0, "abc".Substring(i, 1));
+				sheet.Rows[i + 10].SetCellValue(1, 10.0 * (i + 1));
+			}
+			WorksheetChart chart = sheet.Shapes.AddChart(ChartType.ColumnClustered, sheet.GetCell("D2"), new PointF(0, 0), sheet.GetCell("J15"), new PointF(100, 100));
+			chart.SetSourceData("Sheet1!A10:B13", false, CellReferenceMode.A1);
+			WorksheetShape shape = WorksheetShape.CreatePredefinedShape(PredefinedShapeType.Ellipse);
+			shape.TopLeftCornerCell = sheet.GetCell("B8");
+			shape.BottomRightCornerCell = sheet.GetCell("C10");
+			sheet.Shapes.Add(shape);
+
+			MemoryStream saved = new MemoryStream();
+			workbook.Save(saved);
+			Assert.Equal(ReadPart(original, ".png"), ReadPart(saved, ".png"));
+			saved.Position = 0;
+			Worksheet loaded = Workbook.Load(saved).Worksheets[0];
+
+			Assert.Equal("picture", loaded.GetCell("A1").Value); // a loaded string is saved again
+			Assert.Equal(3, loaded.Shapes.Count);
+			WorksheetImage image = Assert.IsType<WorksheetImage>(loaded.Shapes[0]);
+			Assert.Equal("A2", image.TopLeftCornerCell.ToString(CellReferenceMode.A1, false));
+			Assert.Equal("C5", image.BottomRightCornerCell.ToString(CellReferenceMode.A1, false));
+			WorksheetChart loadedChart = Assert.IsType<WorksheetChart>(loaded.Shapes[1]);
+			Assert.Equal(ChartType.ColumnClustered, loadedChart.ChartType);
+			Assert.Equal("D2", loadedChart.TopLeftCornerCell.ToString(CellReferenceMode.A1, false));
+			Series series = Assert.Single(loadedChart.SeriesCollection);
+			Assert.Equal("Amount", series.Name.ToString());
+			Assert.Equal(new object[] { 10.0, 20.0, 30.0 }, series.Values.GetValues());
+			Assert.Equal(new object[] { "a", "b", "c" }, series.XValues.GetValues());
+			WorksheetShape loadedShape = loaded.Shapes[2];
+			Assert.IsType<EllipseShape>(loadedShape);
+			Assert.Equal(WorkbookThemeColorType.Accent1, Assert.IsType<ShapeFillSolid>(loadedShape.Fill).ColorInfo.ThemeColorType);
+			Assert.Equal("B8", loadedShape.TopLeftCornerCell.ToString(CellReferenceMode.A1, false));
+			Assert.Equal("C10", loadedShape.BottomRightCornerCell.ToString(CellReferenceMode.A1, false));
+		}
+
+		[Fact]
+		public void ConditionalFormatsSurviveXlsx()
+		{
+			Worksheet sheet = CreateSheet(out Workbook workbook);
+			OperatorConditionalFormat between = sheet.ConditionalFormats.AddOperatorCondition("B2:B5", FormatConditionOperator.Between);
+			between.SetOperand1(10.0);
+			between.SetOperand2(25.0);
+			between.CellFormat.Font.Bold = ExcelDefaultableBoolean.True;
+			sheet.ConditionalFormats.AddFormulaCondition("A2:A5", "=$B2>15").StopIfTrue = true;
+			sheet.ConditionalFormats.AddColorScaleCondition("B2:B5", ColorScaleType.ThreeColor);
+
+			Worksheet loaded = SaveAndLoad(workbook).Worksheets[0];
+
+			// A condition added comes first (priority 1); the priorities are kept.
+			Assert.Equal(3, loaded.ConditionalFormats.Count);
+			ColorScaleConditionalFormat scale = Assert.IsType<ColorScaleConditionalFormat>(loaded.ConditionalFormats[0]);
+			Assert.Equal(ColorScaleType.ThreeColor, scale.ColorScaleType);
+			OperatorConditionalFormat op = Assert.IsType<OperatorConditionalFormat>(loaded.ConditionalFormats[2]);
+			Assert.Equal(FormatConditionOperator.Between, op.Operator);
+			Assert.Equal("=10", op.Operand1.ToString());
+			Assert.Equal("=25", op.Operand2.ToString());
+			Assert.Equal("B2:B5", op.Regions.Single().ToString(CellReferenceMode.A1, false, true, true));
+			Assert.Equal(ExcelDefaultableBoolean.True, op.CellFormat.Font.Bold);
+			FormulaConditionalFormat formula = Assert.IsType<FormulaConditionalFormat>(loaded.ConditionalFormats[1]);
+			Assert.Equal("=$B2>15", formula.Formula.ToString());
+			Assert.True(formula.StopIfTrue);
+			Assert.Equal("A2:A5", formula.Regions.Single().ToString(CellReferenceMode.A1, false, true, true));
+		}
+
+		[Fact]
+		public void TableFilteredAndSortedSurvivesXlsx()
+		{
+			Worksheet sheet = CreateSheet(out Workbook workbook);
+			WorksheetTable table = sheet.Tables.Add("A1:B5", true);
+			table.SortSettings.SortConditions.Add(table.Columns["Amount"], new OrderedSortCondition(SortDirection.Descending));
+
+			Assert.Equal(new object[] { "a", "b", "c", "d" }, Enumerable.Range(1, 4).Select(r => sheet.Rows[r].GetCellValue(0)).ToArray());
+
+			// A column filter comes only from a file: "Amount greater than 10" is put into the
+			// saved table part as another writer would write it.
+			MemoryStream stream = new MemoryStream();
+			workbook.Save(stream);
+			using (ZipArchive zip = new ZipArchive(stream, ZipArchiveMode.Update, true))
+			{
+				ZipArchiveEntry entry = zip.GetEntry("xl/tables/table1.xml");
+				string xml;
+				using (StreamReader reader = new StreamReader(entry.Open()))
+					xml = reader.ReadToEnd();
+				entry.Delete();
+				xml = xml.Replace("<autoFilter ref=\"A1:B5\" />", "<autoFilter ref=\"A1:B5\"><filterColumn colId=\"1\"><customFilters><customFilter operator=\"greaterThan\" val=\"10\" /></customFilters></filterColumn></autoFilter>");
+				using (StreamWriter writer = new StreamWriter(zip.CreateEntry("xl/tables/table1.xml").Open()))
+					writer.Write(xml);
+			}
+			stream.Position = 0;
+			WorksheetTable loaded = SaveAndLoad(Workbook.Load(stream)).Worksheets[0].Tables.Single();
+
+			Assert.Equal("A1:B5", loaded.WholeTableRegion.ToString(CellReferenceMode.A1, false, true, true));
+			var condition = Assert.Single(loaded.SortSettings.SortConditions);
+			Assert.Equal("Amount", condition.Key.Name);
+			Assert.Equal(SortDirection.Descending, condition.Value.SortDirection);
+			Assert.IsType<CustomFilter>(loaded.Columns["Amount"].Filter);
+			loaded.ReapplyFilters();
+			Assert.Equal(new[] { false, false, false, true }, Enumerable.Range(1, 4).Select(r => loaded.Worksheet.Rows[r].Hidden).ToArray());
+		}
+
+		[Fact]
+		public void SparklinesSurviveXlsx()
+		{
+			Worksheet sheet = CreateSheet(out Workbook workbook);
+			sheet.SparklineGroups.Add(SparklineType.Column, "C2:C3", "Data!A2:B3", group =>
+			{
+				group.Markers = true;
+				group.ColorSeries = new WorkbookColorInfo(Color.FromArgb(255, 0, 128, 0));
+			}, CellReferenceMode.A1);
+
+			SparklineGroup loaded = Assert.Single(SaveAndLoad(workbook).Worksheets[0].SparklineGroups);
+
+			Assert.Equal(SparklineType.Column, loaded.Type);
+			Assert.True(loaded.Markers);
+			Assert.Equal(Color.FromArgb(255, 0, 128, 0).ToArgb(), loaded.ColorSeries.Color.Value.ToArgb());
+			Assert.Equal(2, loaded.Sparklines.Count);
+			Assert.Equal("C3", loaded.Sparklines[1].Location.ToString(CellReferenceMode.A1, false, true, true));
+			Assert.Equal("A3:B3", loaded.Sparklines[1].DataRegion.ToString(CellReferenceMode.A1, false, true, true));
+		}
+
+		[Fact]
+		public void DataValidationRulesSurviveXlsx()
+		{
+			Worksheet sheet = CreateSheet(out Workbook workbook);
+			OneConstraintDataValidationRule rule = new OneConstraintDataValidationRule(OneConstraintDataValidationOperator.GreaterThan, DataValidationCriteria.WholeNumber);
+			rule.ErrorStyle = DataValidationErrorStyle.Warning;
+			rule.ErrorMessageTitle = "Too small";
+			sheet.DataValidationRules.Add(rule, sheet.GetRegion("B2:B5"));
+			sheet.DataValidationRules.Add(new ListDataValidationRule(), sheet.GetRegion("A2:A5"));
+
+			Worksheet loaded = SaveAndLoad(workbook).Worksheets[0];
+
+			Assert.Equal(2, loaded.DataValidationRules.Count);
+			OneConstraintDataValidationRule loadedRule = Assert.IsType<OneConstraintDataValidationRule>(loaded.DataValidationRules.FindRule(loaded.GetCell("B4")));
+			Assert.Equal(OneConstraintDataValidationOperator.GreaterThan, loadedRule.ValidationOperator);
+			Assert.Equal(DataValidationCriteria.WholeNumber, loadedRule.ValidationCriteria);
+			Assert.Equal(DataValidationErrorStyle.Warning, loadedRule.ErrorStyle);
+			Assert.Equal("Too small", loadedRule.ErrorMessageTitle);
+			Assert.IsType<ListDataValidationRule>(loaded.DataValidationRules.FindRule(loaded.GetCell("A5")));
+			Assert.Null(loaded.DataValidationRules.FindRule(loaded.GetCell("C2")));
+		}
+	}
+}
