@@ -72,6 +72,7 @@ namespace Infragistics.Documents.Excel.Tests
 			}
 			WorksheetChart chart = sheet.Shapes.AddChart(ChartType.ColumnClustered, sheet.GetCell("D2"), new PointF(0, 0), sheet.GetCell("J15"), new PointF(100, 100));
 			chart.SetSourceData("Sheet1!A10:B13", false, CellReferenceMode.A1);
+			chart.SeriesCollection[0].Fill = new ChartSolidFill(new WorkbookColorInfo(Color.FromArgb(255, 0, 128, 0)));
 			WorksheetShape shape = WorksheetShape.CreatePredefinedShape(PredefinedShapeType.Ellipse);
 			shape.TopLeftCornerCell = sheet.GetCell("B8");
 			shape.BottomRightCornerCell = sheet.GetCell("C10");
@@ -95,6 +96,7 @@ namespace Infragistics.Documents.Excel.Tests
 			Assert.Equal("Amount", series.Name.ToString());
 			Assert.Equal(new object[] { 10.0, 20.0, 30.0 }, series.Values.GetValues());
 			Assert.Equal(new object[] { "a", "b", "c" }, series.XValues.GetValues());
+			Assert.Equal(Color.FromArgb(255, 0, 128, 0).ToArgb(), Assert.IsType<ChartSolidFill>(series.Fill).Color.Color.Value.ToArgb());
 			WorksheetShape loadedShape = loaded.Shapes[2];
 			Assert.IsType<EllipseShape>(loadedShape);
 			Assert.Equal(WorkbookThemeColorType.Accent1, Assert.IsType<ShapeFillSolid>(loadedShape.Fill).ColorInfo.ThemeColorType);
@@ -185,6 +187,19 @@ namespace Infragistics.Documents.Excel.Tests
 			Assert.Equal(2, loaded.Sparklines.Count);
 			Assert.Equal("C3", loaded.Sparklines[1].Location.ToString(CellReferenceMode.A1, false, true, true));
 			Assert.Equal("A3:B3", loaded.Sparklines[1].DataRegion.ToString(CellReferenceMode.A1, false, true, true));
+		}
+
+		[Fact]
+		public void FormulaErrorIsAnErrorValueAndSurvivesXlsx()
+		{
+			Worksheet sheet = CreateSheet(out Workbook workbook);
+			sheet.GetCell("C1").ApplyFormula("=B2/0");
+			Assert.Same(ErrorValue.DivisionByZero, sheet.GetCell("C1").Value);
+
+			WorksheetCell loaded = SaveAndLoad(workbook).Worksheets[0].GetCell("C1");
+
+			Assert.Same(ErrorValue.DivisionByZero, loaded.Value);
+			Assert.Equal("#DIV/0!", loaded.GetText(TextFormatMode.IgnoreCellWidth));
 		}
 
 		[Fact]
