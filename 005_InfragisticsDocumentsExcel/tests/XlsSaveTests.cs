@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using Infragistics.Documents.Core;
 using Infragistics.Documents.Excel;
 using Xunit;
 
@@ -78,6 +79,23 @@ namespace Infragistics.Documents.Excel.Tests
 			Assert.Equal(7.0, sheet.Rows[3].GetCellValue(1));
 			sheet.Rows[3].Cells[0].Value = 10.0;
 			Assert.Equal(13.0, sheet.Rows[3].GetCellValue(1));
+		}
+
+		[Fact]
+		public void PasswordProtectedXlsOpensOnlyWithItsPassword()
+		{
+			Workbook workbook = new Workbook(WorkbookFormat.Excel97To2003);
+			workbook.Worksheets.Add("Data").Rows[1].SetCellValue(0, "Hidden");
+			workbook.SetOpenPassword("secret");
+			MemoryStream stream = new MemoryStream();
+			workbook.Save(stream);
+
+			stream.Position = 0;
+			Workbook opened = Workbook.Load(stream, new WorkbookLoadOptions("secret"));
+			Assert.Equal("Hidden", opened.Worksheets["Data"].Rows[1].GetCellValue(0));
+
+			stream.Position = 0;
+			Assert.Throws<InvalidPasswordException>(() => Workbook.Load(stream, new WorkbookLoadOptions("wrong")));
 		}
 	}
 }

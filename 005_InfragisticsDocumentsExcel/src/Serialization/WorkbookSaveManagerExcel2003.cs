@@ -647,6 +647,11 @@ namespace Infragistics.Documents.Excel.Serialization
 			this.ContextStack.Push(workbook);
 
 			this.WriteRecord(BIFF8RecordType.BOF);
+
+			// The records after FILEPASS are encrypted with the transform it sets.
+			if (workbook.HasOpenPassword && this.IgnoreOpenPassword == false)
+				this.WriteRecord(BIFF8RecordType.FILEPASS);
+
 			this.WriteRecord(BIFF8RecordType.WINDOW1);
 			this.WriteRecord(BIFF8RecordType.Record1904);
 
@@ -832,8 +837,22 @@ namespace Infragistics.Documents.Excel.Serialization
 		private void WriteRecord(BIFF8RecordType type)
 		{
 			Biff8RecordBase record = this._commonData.GetBiffRecord(type);
+			InPlaceTransform suspendedTransform = null;
 			using (new Biff8RecordStream(this, type))
+			{
 				record.Save(this);
+
+				// Records that are never encrypted are written with encryption paused until the
+				// stream, disposed here, has written them. FILEPASS sets the transform in Save.
+				if (record.CanBeEncrypted == false && this.WriteRecordTransform != null)
+				{
+					suspendedTransform = this.WriteRecordTransform;
+					suspendedTransform.SuspendTransformations();
+				}
+			}
+
+			if (suspendedTransform != null)
+				suspendedTransform.ResumeTransformations();
 		}
 
 		#endregion // Methods
