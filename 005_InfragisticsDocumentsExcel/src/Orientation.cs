@@ -5,8 +5,9 @@ namespace Infragistics.Documents.Excel
 	/// </summary>
 	public enum Orientation
 	{
-		Default = 0,
+		// Portrait and Landscape are the BIFF8 SETUP record's fPortrait bit, which the record casts.
+		Default = 2,
 		Portrait = 1,
-		Landscape = 2,
+		Landscape = 0,
 	}
 }

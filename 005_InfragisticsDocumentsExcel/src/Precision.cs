@@ -5,7 +5,8 @@ namespace Infragistics.Documents.Excel
 	/// </summary>
 	public enum Precision
 	{
-		UseRealCellValues = 0,
-		UseCellValuesAsDisplayed = 1,
+		// The values of the BIFF8 PRECISION record, which the record casts: 1 is full precision.
+		UseRealCellValues = 1,
+		UseCellValuesAsDisplayed = 0,
 	}
 }

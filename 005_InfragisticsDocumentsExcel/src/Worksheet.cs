@@ -1335,6 +1335,14 @@ namespace Infragistics.Documents.Excel
 
 		#region Protection
 
+		/// <summary>
+		/// Protects the worksheet with the specified password; <b>null</b> means no password is required to unprotect it.
+		/// </summary>
+		public void Protect(object password)
+		{
+			this.Protection.Protect(password);
+		}
+
 		#endregion // Protection
 	}
 }

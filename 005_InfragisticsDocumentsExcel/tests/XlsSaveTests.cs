@@ -63,6 +63,40 @@ namespace Infragistics.Documents.Excel.Tests
 		}
 
 		[Fact]
+		public void SheetSettingsSurviveXls()
+		{
+			Workbook workbook = new Workbook(WorkbookFormat.Excel97To2003);
+			Worksheet sheet = workbook.Worksheets.Add("Data");
+			sheet.Rows[0].SetCellValue(0, "Name");
+			sheet.Rows[1].SetCellValue(0, "a");
+			sheet.Hyperlinks.Add(new WorksheetHyperlink("B1", "http://example.com/", "Example", "Tip"));
+			sheet.DataValidationRules.Add(new ListDataValidationRule(), sheet.GetRegion("A2:A5"));
+			sheet.DisplayOptions.PanesAreFrozen = true;
+			sheet.DisplayOptions.FrozenPaneSettings.FrozenRows = 1;
+			sheet.DisplayOptions.TabColorInfo = new WorkbookColorInfo(Color.FromArgb(255, 0, 0, 255));
+			sheet.FilterSettings.SetRegion("A1:B5");
+			sheet.PrintOptions.Orientation = Orientation.Landscape;
+			sheet.Protect(null);
+
+			MemoryStream stream = new MemoryStream();
+			workbook.Save(stream);
+			stream.Position = 0;
+			Worksheet loaded = Workbook.Load(stream).Worksheets["Data"];
+
+			WorksheetHyperlink hyperlink = Assert.Single(loaded.Hyperlinks);
+			Assert.Equal("http://example.com/", hyperlink.Target);
+			Assert.Equal("Example", hyperlink.DisplayText);
+			Assert.Equal("Tip", hyperlink.ToolTip);
+			Assert.IsType<ListDataValidationRule>(loaded.DataValidationRules.FindRule(loaded.GetCell("A5")));
+			Assert.True(loaded.DisplayOptions.PanesAreFrozen);
+			Assert.Equal(1, loaded.DisplayOptions.FrozenPaneSettings.FrozenRows);
+			Assert.Equal(Color.FromArgb(255, 0, 0, 255), loaded.DisplayOptions.TabColorInfo.GetResolvedColor(loaded.Workbook));
+			Assert.Equal("A1:B5", loaded.FilterSettings.Region.ToString(CellReferenceMode.A1, false, true, true));
+			Assert.True(loaded.IsProtected);
+			Assert.Equal(Orientation.Landscape, loaded.PrintOptions.Orientation);
+		}
+
+		[Fact]
 		public void SharedFormulasOfAnXlsFileAreLoaded()
 		{
 			// data/shared-formulas.xls was written by LibreOffice from A1:A4 = 1..4, B1 = A1*2 and
@@ -73,6 +107,7 @@ namespace Infragistics.Documents.Excel.Tests
 				workbook = Workbook.Load(stream);
 
 			Worksheet sheet = workbook.Worksheets[0];
+			Assert.Equal(Precision.UseRealCellValues, workbook.Precision); // PRECISION 1: full precision
 			Assert.Equal("=A1*2", sheet.Rows[0].Cells[1].Formula.ToString());
 			Assert.Equal("=A1+A2", sheet.Rows[1].Cells[1].Formula.ToString());
 			Assert.Equal("=A3+A4", sheet.Rows[3].Cells[1].Formula.ToString());

@@ -1725,7 +1725,7 @@ namespace Infragistics.Documents.Excel.Filtering
 
                         if ( shouldAdd )
                         {
-                            workbook.HiddenNamedReferences.Add( namedRef );
+                            workbook.HiddenNamedReferences.AddInternal( namedRef );
                         }
                     }
                 }

@@ -652,8 +652,19 @@ namespace Infragistics.Documents.Excel.Serialization
 			if (workbook.HasOpenPassword && this.IgnoreOpenPassword == false)
 				this.WriteRecord(BIFF8RecordType.FILEPASS);
 
+			if (workbook.IsProtected)
+			{
+				this.WriteRecord(BIFF8RecordType.WINDOWPROTECT);
+				this.WriteRecord(BIFF8RecordType.PROTECT);
+				this.WriteRecord(BIFF8RecordType.PASSWORD);
+			}
+
 			this.WriteRecord(BIFF8RecordType.WINDOW1);
 			this.WriteRecord(BIFF8RecordType.Record1904);
+			this.WriteRecord(BIFF8RecordType.PRECISION);
+
+			if (workbook.RefreshAll)
+				this.WriteRecord(BIFF8RecordType.REFRESHALL);
 
 			foreach (WorkbookFontData font in this.Fonts)
 				this.WriteRecord(BIFF8RecordType.FONT, font);
@@ -732,13 +743,69 @@ namespace Infragistics.Documents.Excel.Serialization
 			this.ContextStack.Push(worksheet.DisplayOptions);
 			this.ContextStack.Push(worksheet);
 
+			PrintOptions printOptions = worksheet.PrintOptions;
+			WorksheetDisplayOptions displayOptions = worksheet.DisplayOptions;
+
+			// The records go in the order of the worksheet substream; those that only hold a
+			// setting the sheet doesn't have are left out.
 			this.WriteRecord(BIFF8RecordType.BOF);
+
+			// The calculation settings of the workbook, repeated in each sheet.
+			this.WriteRecord(BIFF8RecordType.REFMODE);
+			this.WriteRecord(BIFF8RecordType.ITERATION);
+			this.WriteRecord(BIFF8RecordType.DELTA);
+			this.WriteRecord(BIFF8RecordType.SAVERECALC);
+
+			this.WriteRecord(BIFF8RecordType.PRINTHEADERS);
+			this.WriteRecord(BIFF8RecordType.PRINTGRIDLINES);
+			this.WriteRecord(BIFF8RecordType.WSBOOL);
+
+			if (printOptions.HasHorizontalPageBreaks)
+				this.WriteRecord(BIFF8RecordType.HORIZONTALPAGEBREAKS);
+
+			if (printOptions.HasVerticalPageBreaks)
+				this.WriteRecord(BIFF8RecordType.VERTICALPAGEBREAKS);
+
+			this.WriteRecord(BIFF8RecordType.VCENTER);
+			this.WriteRecord(BIFF8RecordType.LEFTMARGIN);
+			this.WriteRecord(BIFF8RecordType.RIGHTMARGIN);
+			this.WriteRecord(BIFF8RecordType.SETUP);
+
+			if (worksheet.IsProtected)
+			{
+				this.WriteRecord(BIFF8RecordType.PROTECT);
+				this.WriteRecord(BIFF8RecordType.SCENPROTECT);
+				this.WriteRecord(BIFF8RecordType.OBJPROTECT);
+
+				// The record has no body without a password.
+				if (worksheet.Protection.PasswordInfo.GetXorPasswordValue().GetValueOrDefault() != 0)
+					this.WriteRecord(BIFF8RecordType.PASSWORD);
+			}
+
 			this.WriteRecord(BIFF8RecordType.DEFCOLWIDTH);
 
 			foreach (WorksheetColumnBlock columnBlock in worksheet.ColumnBlocks)
 			{
 				if (columnBlock.Width >= 0)
 					this.WriteRecord(BIFF8RecordType.COLINFO, columnBlock);
+			}
+
+			// The filter region itself is the hidden _FilterDatabase name of the globals.
+			WorksheetRegion filterRegion = worksheet.FilterSettings.Region;
+			if (filterRegion != null)
+			{
+				this.WriteRecord(BIFF8RecordType.AUTOFILTERINFO);
+
+				for (int i = 0; i < filterRegion.Width; i++)
+				{
+					Filtering.Filter filter = worksheet.FilterSettings.GetFilter(i);
+					if (filter == null)
+						continue;
+
+					TableColumnFilterData filterData = new TableColumnFilterData(i, filter);
+					if (filterData.ShouldSaveIn2003Formats)
+						this.WriteRecord(BIFF8RecordType.AUTOFILTER, filterData);
+				}
 			}
 
 			this.WriteRecord(BIFF8RecordType.DIMENSIONS);
@@ -762,8 +829,56 @@ namespace Infragistics.Documents.Excel.Serialization
 
 			this.WriteRecord(BIFF8RecordType.WINDOW2);
 
+			if (displayOptions.CurrentMagnificationLevel != 100)
+				this.WriteRecord(BIFF8RecordType.SCL);
+
+			PaneSettingsBase paneSettings = displayOptions.PanesAreFrozen ? (PaneSettingsBase)displayOptions.FrozenPaneSettings : displayOptions.UnfrozenPaneSettings;
+			if (paneSettings.HasHorizontalSplit || paneSettings.HasVerticalSplit)
+				this.WriteRecord(BIFF8RecordType.PANE);
+
+			if (displayOptions.HasSelection)
+			{
+				foreach (WorksheetPaneSelection selection in displayOptions.Selection.PaneSelections)
+					this.WriteRecord(BIFF8RecordType.SELECTION, selection);
+			}
+
 			if (this.HasMergedCellRegions(worksheet))
 				this.WriteRecord(BIFF8RecordType.MERGEDCELLS);
+
+			if (worksheet.HasHyperlinks)
+			{
+				foreach (WorksheetHyperlink hyperlink in worksheet.Hyperlinks)
+				{
+					this.WriteRecord(BIFF8RecordType.HLINK, hyperlink);
+
+					if (hyperlink.ToolTip != null)
+						this.WriteRecord(BIFF8RecordType.HLINKTOOLTIP, hyperlink);
+				}
+			}
+
+			// DVAL counts the rules; each DV has one rule and the ranges it applies to.
+			if (worksheet.HasDataValidationRules)
+			{
+				this.WriteRecord(BIFF8RecordType.DVAL);
+
+				foreach (KeyValuePair<DataValidationRule, WorksheetReferenceCollection> pair in worksheet.DataValidationRules)
+				{
+					List<CellAddressRange> ranges = new List<CellAddressRange>();
+					foreach (WorksheetRegion region in pair.Value)
+					{
+						ranges.Add(new CellAddressRange(
+							new CellAddress(region.FirstRow, false, region.FirstColumnInternal, false),
+							new CellAddress(region.LastRow, false, region.LastColumnInternal, false)));
+					}
+
+					this.ContextStack.Push(pair.Key);
+					this.WriteRecord(BIFF8RecordType.DV, ranges);
+					this.ContextStack.Pop();
+				}
+			}
+
+			if (displayOptions.TabColorInfo != null)
+				this.WriteRecord(BIFF8RecordType.SHEETEXT);
 
 			this.WriteRecord(BIFF8RecordType.EOF);
 
