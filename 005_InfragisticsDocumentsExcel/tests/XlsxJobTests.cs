@@ -73,6 +73,11 @@ namespace Infragistics.Documents.Excel.Tests
 			WorksheetChart chart = sheet.Shapes.AddChart(ChartType.ColumnClustered, sheet.GetCell("D2"), new PointF(0, 0), sheet.GetCell("J15"), new PointF(100, 100));
 			chart.SetSourceData("Sheet1!A10:B13", false, CellReferenceMode.A1);
 			chart.SeriesCollection[0].Fill = new ChartSolidFill(new WorkbookColorInfo(Color.FromArgb(255, 0, 128, 0)));
+			chart.SeriesCollection[0].Name = new SeriesName("Total"); // a literal name: <c:tx><c:v>
+			chart.SeriesCollection[0].DataLabels.ShowCategoryName = ExcelDefaultableBoolean.True;
+			chart.SeriesCollection[0].DataLabels.LabelPosition = DataLabelPosition.InsideEnd;
+			chart.SeriesCollection[0].ShowDataLabels = true;
+			chart.GapWidth = 80;
 			WorksheetShape shape = WorksheetShape.CreatePredefinedShape(PredefinedShapeType.Ellipse);
 			shape.TopLeftCornerCell = sheet.GetCell("B8");
 			shape.BottomRightCornerCell = sheet.GetCell("C10");
@@ -93,7 +98,11 @@ namespace Infragistics.Documents.Excel.Tests
 			Assert.Equal(ChartType.ColumnClustered, loadedChart.ChartType);
 			Assert.Equal("D2", loadedChart.TopLeftCornerCell.ToString(CellReferenceMode.A1, false));
 			Series series = Assert.Single(loadedChart.SeriesCollection);
-			Assert.Equal("Amount", series.Name.ToString());
+			Assert.Equal("Total", series.Name.ToString());
+			Assert.Equal(ExcelDefaultableBoolean.True, series.DataLabels.ShowCategoryName);
+			Assert.Equal(ExcelDefaultableBoolean.True, series.DataLabels.ShowValue);
+			Assert.Equal(DataLabelPosition.InsideEnd, series.DataLabels.LabelPosition);
+			Assert.Equal(80, loadedChart.GapWidth);
 			Assert.Equal(new object[] { 10.0, 20.0, 30.0 }, series.Values.GetValues());
 			Assert.Equal(new object[] { "a", "b", "c" }, series.XValues.GetValues());
 			Assert.Equal(Color.FromArgb(255, 0, 128, 0).ToArgb(), Assert.IsType<ChartSolidFill>(series.Fill).Color.Color.Value.ToArgb());

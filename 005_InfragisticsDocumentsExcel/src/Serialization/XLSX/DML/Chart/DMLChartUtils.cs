@@ -1073,8 +1073,10 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
                 return null;
 
             var instance = new CT_SerTx();
-            // A string reference element is always emitted, even with neither formula nor cache,
-            // so a non-null name always produces a strRef.
+            // A name without a formula is written as a literal v, which is what the loader reads;
+            // a strRef needs its formula.
+            if (name._formula == null)
+                return new CT_SerTx { V = name._name };
             instance.StrRef = new CT_StrRef();
             if (name._formula != null)
             {
