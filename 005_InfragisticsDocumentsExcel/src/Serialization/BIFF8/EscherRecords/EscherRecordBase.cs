@@ -156,7 +156,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.EscherRecords
 	/// <summary>The OfficeArtDgContainer of a sheet's MSODRAWING record.</summary>
 	internal sealed class DrawingContainer : EscherRecordContainerBase
 	{
-		/// <summary>Writing the drawing of a sheet to .xls is not implemented (see WorkbookSaveManagerExcel2003).</summary>
+		/// <summary>Writing the drawing of a sheet to .xls is not implemented: WorkbookSaveManagerExcel2003.SaveCore writes no MSODRAWING record, so shapes are left out of an .xls file.</summary>
 		public DrawingContainer(WorkbookSaveManagerExcel2003 saveManager)
 			: base(0xF, 0, 0)
 		{
