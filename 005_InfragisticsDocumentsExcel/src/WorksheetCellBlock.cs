@@ -176,10 +176,13 @@ namespace Infragistics.Documents.Excel
 		// reference in the workbook's shared string table, as strings set in code do.
 		public void SetCellValueRaw(WorksheetRow row, short columnIndex, object value, out object oldValue, bool clearFormatting, bool checkForBlockingValues)
 		{
-			Workbook workbook = row.Worksheet.Workbook;
 			StringElement element = value as StringElement;
-			if (element != null && workbook != null && workbook.IsLoading)
-				value = GenericCacheElement.FindExistingOrAddToCache(element, workbook.SharedStringTable);
+			if (element != null)
+			{
+				Workbook workbook = row.Worksheet.Workbook;
+				if (workbook != null && workbook.IsLoading)
+					value = GenericCacheElement.FindExistingOrAddToCache(element, workbook.SharedStringTable);
+			}
 
 			int offset = columnIndex % BlockSize;
 			oldValue = _values[offset];

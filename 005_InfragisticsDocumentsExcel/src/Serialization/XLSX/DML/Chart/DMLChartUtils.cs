@@ -1072,11 +1072,11 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
             if (name == null)
                 return null;
 
-            var instance = new CT_SerTx();
             // A name without a formula is written as a literal v, which is what the loader reads;
             // a strRef needs its formula.
             if (name._formula == null)
                 return new CT_SerTx { V = name._name };
+            var instance = new CT_SerTx();
             instance.StrRef = new CT_StrRef();
             if (name._formula != null)
             {
