@@ -102,5 +102,27 @@ namespace Infragistics.Tests
 			ListSearchDownloadUpload(Manager(provider, CloudProviderType.SharePoint),
 				(m, ok, fail) => m.SearchFilesWithQuery(new SharePointSearchQuery { Text = "summary", ItemsPerPage = 50 }, ok, fail), "Documents");
 		}
+
+		/// <summary>The web manager lists through the main token of its context, on the service CurrentConfiguration names.</summary>
+		[Fact]
+		public void WebManagerListsFolder()
+		{
+			InfragisticsAPIRequestBase.CurrentConfiguration = new InfragisticsRequestsConfiguration
+			{
+				BaseServiceFabricURL = _stub.Server.BaseUrl + "/web",
+				BaseAuthenticationURL = _stub.Server.BaseUrl + "/web",
+			};
+			CPContextManager.AddRegistrar(new CoreContextRegistrar());
+			CPContextManager.AddRegistrar(new RequestsContextRegistrar());
+			CPContextManager.RegisterContext("web-context");
+			InfragisticsTokenManager.SaveMainToken("web-context", _stub.SignIn(new InfragisticsOAuthProvider("web-context", _stub.ResolveKeys(CloudProviderType.Infragistics)), CloudProviderType.Infragistics));
+			CloudFileManager manager = CloudProviderTypeUtility.CreateFileManagerForProvider("web-context", new ProviderInfragisticsWebProxy());
+
+			CPList root = CloudStub.Run<CPList>((ok, fail) => manager.GetFilesInFolder(null, l => ok(l), fail));
+			Assert.False(Named(root, "data.json").IsFolder);
+			CPList inReports = CloudStub.Run<CPList>((ok, fail) => manager.GetFilesFromCloudFolder(Named(root, "Reports"), l => ok(l), fail));
+			Assert.Equal(30, Named(inReports, "summary.txt").Size);
+			InfragisticsTokenManager.ClearMainToken("web-context");
+		}
 	}
 }

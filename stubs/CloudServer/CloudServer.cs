@@ -1,5 +1,5 @@
 // Stand-in for the cloud services that part 007 talks to (Box, Dropbox, Google Drive, Microsoft
-// Graph/OneDrive, SharePoint, data.world) and for their OAuth sign-in, since the real ones can't be
+// Graph/OneDrive, SharePoint, data.world, the web file manager's service) and for their OAuth sign-in, since the real ones can't be
 // had here. It listens on 127.0.0.1; requests come in as /<original host>/<original path> (see
 // NativeRequestUtility.BaseURLOverride). Every answer is built from the files of one folder on
 // disk; uploads are written into it. Sign-in is a plain stand-in: the authorize endpoint approves
@@ -132,6 +132,9 @@ namespace CloudServerStub
 					break;
 				case "api.data.world":
 					handled = DataWorld(call);
+					break;
+				case "web":
+					handled = Web(call);
 					break;
 				default:
 					handled = SharePoint(call);
