@@ -154,7 +154,17 @@ namespace Infragistics
     InfragisticsLogin,
     GoogleAnalytics4,
     LinkedInOrganic,
-    FacebookOrganic
+    FacebookOrganic,
+    ProviderTypeWorkfront,
+    ProviderTypeNetSuite,
+    ProviderTypeAlibaba,
+    ProviderTypeZendeskSupport,
+    ProviderTypeGitHub,
+    ProviderTypeFlurry,
+    ProviderTypeSmartsheet,
+    ProviderTypeSunrise,
+    ProviderTypeFreshdesk,
+    ProviderTypeTalkdesk
   }
   public enum ContentPropertyType
   {

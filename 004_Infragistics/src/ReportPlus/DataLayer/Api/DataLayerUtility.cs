@@ -38,12 +38,10 @@ namespace Infragistics.ReportPlus.DataLayer.Api
             switch (cpt)
             {
                 case CloudProviderType.Box:
-#if CLOUD_PROVIDER_TYPES_NOT_IN_007 // these provider types are not in CloudProviderType
                 case CloudProviderType.ProviderTypeWorkfront:
                 case CloudProviderType.ProviderTypeNetSuite:
                 case CloudProviderType.ProviderTypeAlibaba:
                 case CloudProviderType.ProviderTypeZendeskSupport:
-#endif
                     if (tokenState.UserInfo != null)
                     {
                         return tokenState.UserInfo.GetEmail();
@@ -53,18 +51,13 @@ namespace Infragistics.ReportPlus.DataLayer.Api
                 case CloudProviderType.Dropbox:
                     // token is of type [CPJSONObject]
                     return ((CPJSONObject)tokenState.Token).ResolveStringForKey("account_id");
-#if CLOUD_PROVIDER_TYPES_NOT_IN_007 // these provider types are not in CloudProviderType
                 case CloudProviderType.ProviderTypeGitHub:
                     // UserInfo is of type [CPJSONObject]
                     return ((CPJSONObject)tokenState.UserInfo).ResolveStringForKey("login");
-#endif
                 case CloudProviderType.Facebook:
-#if CLOUD_PROVIDER_TYPES_NOT_IN_007 // these provider types are not in CloudProviderType
                 case CloudProviderType.ProviderTypeFlurry:
                 case CloudProviderType.ProviderTypeSmartsheet:
-#endif
                     return tokenState.AdditionalIdentifier;
-#if CLOUD_PROVIDER_TYPES_NOT_IN_007 // these provider types are not in CloudProviderType
                 case CloudProviderType.ProviderTypeSunrise:
                     // token is of type [CPJSONObject]
                     return ((CPJSONObject)tokenState.Token).ResolveStringForKey("resource");
@@ -72,7 +65,6 @@ namespace Infragistics.ReportPlus.DataLayer.Api
                     return tokenState.AdditionalIdentifier;
                 case CloudProviderType.ProviderTypeTalkdesk:
                     return tokenState.AdditionalIdentifier;
-#endif
                 case CloudProviderType.QuickBooks:
                     return QuickBooksOAuthProvider.AccountId(tokenState.GetJSON().ConvertToString());
             }
