@@ -104,10 +104,19 @@ namespace Infragistics.Documents.Reports.Tests
         [Fact]
         public void SameReportPublishesPlainText()
         {
-            // The plain text output lists the document information, then the text elements.
-            string text = Encoding.UTF8.GetString(Publish(BuildReport(), FileFormat.PlainText));
+            // The plain text output lists the document information, then the text elements;
+            // a line break starts a line of its own.
+            var report = BuildReport();
+            IText broken = report.AddSection().AddText();
+            broken.AddContent("First line");
+            broken.AddLineBreak();
+            broken.AddContent("Second line");
+            string text = Encoding.UTF8.GetString(Publish(report, FileFormat.PlainText));
             Assert.StartsWith("Title : ", text);
             Assert.Contains("Quarterly summary", text);
+            var lines = text.Split('\n').Select(l => l.TrimEnd('\r')).ToArray();
+            Assert.Contains("First line", lines);
+            Assert.Contains("Second line", lines);
         }
 
         [Fact]

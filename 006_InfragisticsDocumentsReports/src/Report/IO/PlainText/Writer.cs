@@ -95,7 +95,10 @@ namespace Infragistics.Documents.Reports.Report.IO.PlainText
 				{
 					char c = ((Atoms.Char)atom).Value;
 
-					// A lone line feed is widened to CR LF, so "a\nb" is written as "a\r\nb".
+					// A line break (stored as CR) and a lone line feed are widened to CR LF, so
+					// "a\nb" is written as "a\r\nb".
+					if (c == '\r')
+						c = '\n';
 					if (c == '\n')
 						buffer.Add('\r');
 
