@@ -193,6 +193,23 @@ namespace Infragistics.Server.Tests
         }
 
         [Fact]
+        public void XmlaWidgetDataOfASqliteTableSumsAmountByRegion()
+        {
+            var ds = new DataSource { Id = "sqlite3", Provider = Infragistics.Reveal.Providers.SQLite.SQLiteProvider.XmlaProviderKey };
+            ds.Properties.SetObjectValue("ConnectionString", "Data Source=" + Path.Combine(server.DataDirectory, "sales.db"));
+            var item = new DataSourceItem { Id = "sales", DataSourceId = ds.Id, Title = "sales" };
+            item.Properties.SetObjectValue("Table", "sales");
+            server.Call("AddDataSource", new { DataSource = ds.ToJson() });
+            var spec = new XmlaDataSpec { DataSourceItem = item };
+            spec.Rows.Add(new XmlaHierarchy { UniqueName = "Region" });
+            spec.Measures.Add(new XmlaMeasure { UniqueName = "Amount" });
+
+            JToken result = server.Call("GetDataForWidget", Request(new Widget { Id = "w2", Title = "Cube", DataSpec = spec }, ds));
+
+            Assert.Equal(new[] { "East=12.5", "West=5" }, Sums(result));
+        }
+
+        [Fact]
         public void InMemoryWidgetDataSumsAmountByRegion()
         {
             server.Call("AddInMemoryDataset", new

@@ -30,7 +30,7 @@ namespace Infragistics.Reveal.Providers.SQLite
         {
             return new XmlaPretenderAdapter(XmlaProviderKey, SQLiteConnector.sqlDialect, SQLiteConnector.sqlQueryLoader,
                 new SQLiteMdmMetadataProvider(new SQLiteDatabaseMetadataProvider(), DimensionRootName), Create(XmlaProviderKey).GetMetadataProvider(),
-                null, new CPList(), DimensionRootName);
+                item => null, new CPList(), DimensionRootName);
         }
     }
 }
