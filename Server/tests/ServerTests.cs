@@ -210,6 +210,19 @@ namespace Infragistics.Server.Tests
         }
 
         [Fact]
+        public void JsonParameterValuesAnswerAnEmptyList()
+        {
+            var ds = new DataSource { Id = "__JSON", Provider = ProviderKeys.JsonProviderKey };
+            server.Call("AddDataSource", new { DataSource = ds.ToJson() });
+            var item = new DataSourceItem { Id = "sales", DataSourceId = ds.Id, Title = "sales", HasTabularData = true };
+
+            var answer = System.Threading.Tasks.Task.Run(() => server.Call("GetParameterValues", new { DataSource = ds.ToJson(), DataSourceItem = item.ToJson() }));
+
+            Assert.True(answer.Wait(5000), "no answer within 5 seconds");
+            Assert.Empty(answer.Result);
+        }
+
+        [Fact]
         public void InMemoryWidgetDataSumsAmountByRegion()
         {
             server.Call("AddInMemoryDataset", new

@@ -470,7 +470,11 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.JSON
         public TaskHandle GetParameterValues(IDataLayerContext context, MetadataProviderParameterValuesRequest request,
                 DataLayerValueDescriptorListSuccessBlock handler, DataLayerErrorBlock errorHandler)
         {
-            return null;
+            context.TaskExecutor.ExecuteAsync(delegate
+            {
+                handler(new List<ValueDescriptor>());
+            }, errorHandler);
+            return new TaskHandle();
         }
 
         public GroupMetadata GetGroupInfo(IDataLayerContext context, String groupId)
