@@ -1,5 +1,11 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
 using Infragistics.ReportPlus.DashboardModel;
+using Infragistics.ReportPlus.DataLayer;
+using Infragistics.ReportPlus.DataLayer.Api;
+using Infragistics.ReportPlus.DataLayer.Engine;
 using Xunit;
 
 namespace Infragistics.Tests
@@ -23,6 +29,31 @@ namespace Infragistics.Tests
             // each sales row gets the target of its region
             Assert.Equal(200, sums["East"]);
             Assert.Equal(50, sums["West"]);
+        }
+
+        [Fact]
+        public void CompositeDataSourceJoinsTheRowsOfTwoItems()
+        {
+            DataSourceItem sales = ExpressionJobTests.CsvItem("Region,Amount\nEast,10\nWest,5\nNorth,1\n");
+            DataSourceItem targets = ExpressionJobTests.CsvItem("Area,Target\nEast,100\nWest,50\n");
+            DashboardModel model = new CompositeDataSourceBuilder()
+                .Join(sales, "S", new List<Field> { new Field("Region", DashboardDataType.String), new Field("Amount", DashboardDataType.Number) }, null, null, null)
+                .Join(targets, "T", new List<Field> { new Field("Area", DashboardDataType.String), new Field("Target", DashboardDataType.Number) }, "S", "Region", "Area")
+                .Build();
+            var context = new WidgetContext { DataSources = new List<BaseDataSource> { ExpressionJobTests.CsvDs, ExpressionJobTests.LocalDs } };
+            context.DataSources.AddRange(model.DataSources);
+            DataLayerContext dataLayer = ExpressionJobTests.Ctx();
+
+            // as BaseXmlaPretenderProvider asks for a composite's data
+            var rows = new TaskCompletionSource<InMemoryDataTable>();
+            DataLayerErrorBlock error = e => rows.TrySetException(new Exception(e.ErrorMessage));
+            dataLayer.DataLayerService.GetWidgetDataset(dataLayer, new WidgetDataRequest(model.Widgets[0], context),
+                result => ((TransformDataset)result).Dataset.GetTabularData(dataLayer, context, 100, table => rows.SetResult(table), error), error);
+            InMemoryDataTable table = rows.Task.Result;
+
+            Assert.Equal(new[] { "Region", "Amount", "Area", "Target" }, Enumerable.Range(0, table.ColumnCount).Select(c => table.GetDataColumn(c).name));
+            Assert.Equal(new[] { "East 10 East 100", "West 5 West 50", "North 1  NaN" }, Enumerable.Range(0, table.RowCount)
+                .Select(r => string.Join(" ", Enumerable.Range(0, table.ColumnCount).Select(c => table.GetDataColumn(c).GetObjectValue(r)))));
         }
     }
 }

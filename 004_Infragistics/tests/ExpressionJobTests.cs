@@ -14,9 +14,9 @@ namespace Infragistics.Tests
     {
         private static readonly string Root = Path.Combine(Path.GetTempPath(), "t004e_" + Guid.NewGuid().ToString("N"));
 
-        private static readonly DataSource LocalDs = new DataSource { Id = ProviderKeys.LocalDataKey, Provider = ProviderKeys.LocalFileProviderKey };
+        internal static readonly DataSource LocalDs = new DataSource { Id = ProviderKeys.LocalDataKey, Provider = ProviderKeys.LocalFileProviderKey };
 
-        private static readonly DataSource CsvDs = new DataSource { Id = ProviderKeys.CSVDataSourceKey, Provider = ProviderKeys.CSVProviderKey };
+        internal static readonly DataSource CsvDs = new DataSource { Id = ProviderKeys.CSVDataSourceKey, Provider = ProviderKeys.CSVProviderKey };
 
         internal static DataSourceItem CsvItem(string content)
         {
