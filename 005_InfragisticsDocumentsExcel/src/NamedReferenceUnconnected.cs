@@ -60,7 +60,7 @@ namespace Infragistics.Documents.Excel
 
 		internal override WorkbookReferenceBase WorkbookReference
 		{
-			get { return null; }
+			get { return this.ScopeInternal as WorkbookReferenceBase; }
 		}
 
 		public override bool Equals(object obj)

@@ -85,6 +85,32 @@ namespace Infragistics.Documents.Excel.Tests
 			Assert.Equal("Total", sheet.Workbook.NamedReferences[0].Name);
 		}
 
+		[Theory]
+		[InlineData(WorkbookFormat.Excel2007)]
+		[InlineData(WorkbookFormat.Excel97To2003)]
+		public void AddInAndUnknownFunctionsSurviveXlsxAndXls(WorkbookFormat format)
+		{
+			// IFERROR and SUMIFS are add-in functions in .xls: their name goes before their arguments.
+			Workbook workbook = new Workbook(format);
+			Worksheet sheet = workbook.Worksheets.Add("Data");
+			sheet.Rows[0].SetCellValue(0, 1.0);
+			sheet.Rows[1].SetCellValue(0, 2.0);
+			sheet.Rows[0].SetCellValue(1, "a");
+			sheet.Rows[1].SetCellValue(1, "b");
+			sheet.Rows[0].Cells[2].ApplyFormula("=IFERROR(1/0,-7)");
+			sheet.Rows[1].Cells[2].ApplyFormula("=SUMIFS(A1:A2,B1:B2,\"b\")");
+			sheet.Rows[2].Cells[2].ApplyFormula("=MYUDF(1,2)");
+
+			Worksheet loaded = SaveAndLoad(workbook).Worksheets["Data"];
+
+			Assert.Equal("=IFERROR(1/0,-7)", loaded.Rows[0].Cells[2].Formula.ToString());
+			Assert.Equal(-7.0, loaded.Rows[0].GetCellValue(2));
+			Assert.Equal("=SUMIFS(A1:A2,B1:B2,\"b\")", loaded.Rows[1].Cells[2].Formula.ToString());
+			Assert.Equal(2.0, loaded.Rows[1].GetCellValue(2));
+			Assert.Equal("=MYUDF(1,2)", loaded.Rows[2].Cells[2].Formula.ToString());
+			Assert.Same(ErrorValue.WrongFunctionName, loaded.Rows[2].GetCellValue(2));
+		}
+
 		[Fact]
 		public void PasswordProtectedXlsxOpensOnlyWithItsPassword()
 		{

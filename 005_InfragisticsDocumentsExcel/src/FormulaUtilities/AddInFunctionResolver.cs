@@ -31,8 +31,9 @@ namespace Infragistics.Documents.Excel.FormulaUtilities
                 NameToken nameToken = functionName as NameToken;
                 if (nameToken != null && nameToken.Name != null)
                 {
-                    // Replaces the generic add-in marker with the function found by that name.
-                    token.Function = Function.GetFunction(nameToken.Name);
+                    // Replaces the generic add-in marker with the function found by that name, if
+                    // there is one.
+                    token.Function = Function.GetFunction(nameToken.Name) ?? token.Function;
                     NamedReferenceBase namedReferenceBase = nameToken.NamedReference;
                     // Only general names are rebound to the add-in functions workbook, keeping
                     // their name and scope.

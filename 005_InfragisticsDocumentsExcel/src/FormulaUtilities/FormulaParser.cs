@@ -504,9 +504,9 @@ namespace Infragistics.Documents.Excel.FormulaUtilities
 
 			Function function = Function.GetFunction(functionName);
 
-			// A function the format does not know is called as an add-in function: its name goes
-			// before its arguments.
-			if (function == null)
+			// A function the format does not know, or one it stores as an add-in, is called as an
+			// add-in function: its name goes before its arguments.
+			if (function == null || function.IsAddIn)
 				this._tokens.Add(new NameToken(functionName, this._context, NameType.AddInFunctionName, false));
 
 			int argumentCount = 0;
@@ -536,7 +536,7 @@ namespace Infragistics.Documents.Excel.FormulaUtilities
 
 			if (function == null)
 			{
-				this._tokens.Add(new FunctionVOperator(Function.AddInFunction, (byte)(argumentCount + 1)));
+				this._tokens.Add(new FunctionVOperator(Function.AddInFunction, (byte)argumentCount));
 				return;
 			}
 

@@ -57,8 +57,9 @@ namespace Infragistics.Documents.Excel.Serialization
 
 			public override void VisitAll()
 			{
-				foreach (FormulaToken token in this.Context.Formula.PostfixTokenList)
+				foreach (FormulaToken listedToken in this.Context.Formula.PostfixTokenList)
 				{
+					FormulaToken token = this.GetTokenToSave(listedToken);
 					AttrTokenBase attrToken = token as AttrTokenBase;
 					if (attrToken != null)
 					{
@@ -176,6 +177,20 @@ namespace Infragistics.Documents.Excel.Serialization
 			{
 				this._stream.Write((uint)0);
 				this._stream.Write(token.SizeOfRefSubExpression);
+			}
+
+			// The name of an add-in function is a name of the add-in functions' SUPBOOK (tNameX), as
+			// the loader reads it.
+			private FormulaToken GetTokenToSave(FormulaToken token)
+			{
+				NameToken nameToken = token as NameToken;
+				if (nameToken == null || nameToken is NameXToken || nameToken.NamedReference.Type != NameType.AddInFunctionName)
+					return token;
+
+				NameXToken nameXToken = new NameXToken(nameToken.TokenClass, false);
+				nameXToken.NamedReference = nameToken.NamedReference;
+				nameXToken.WorksheetReference = this._saveManager.Workbook.AddInFunctionsWorkbookReference.GetWorksheetReference(-2);
+				return nameXToken;
 			}
 
 			// Name indexes count from 1 in the file.
@@ -477,6 +492,19 @@ namespace Infragistics.Documents.Excel.Serialization
 				return index;
 
 			return 0;
+		}
+
+		/// <summary>
+		/// Formulas reach the names of add-in functions through an EXTERNSHEET entry of the add-in
+		/// functions' SUPBOOK.
+		/// </summary>
+		public override void InitReferences()
+		{
+			base.InitReferences();
+
+			WorksheetReference addIns = this.Workbook.AddInFunctionsWorkbookReference.GetWorksheetReference(-2);
+			if (this.WorkbookReferences.Contains(addIns.WorkbookReference) && !this.WorksheetReferences.Contains(addIns))
+				this.WorksheetReferences.Add(addIns);
 		}
 
 		/// <summary>

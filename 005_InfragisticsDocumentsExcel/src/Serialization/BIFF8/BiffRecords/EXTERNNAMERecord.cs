@@ -89,8 +89,8 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 		public override void Save( WorkbookSaveManagerExcel2003 saveManager )
 		{
 			NamedReferenceBase namedReference = saveManager.ContextStack.Get<NamedReferenceBase>( );
-			// Names without a formula produce no record.
-			if ( namedReference == null || namedReference.FormulaInternal == null )
+			// Names without a formula produce no record, but for add-in functions.
+			if ( namedReference == null || ( namedReference.FormulaInternal == null && namedReference.Type != NameType.AddInFunctionName ) )
 				return;
 
 			bool advise = false;
@@ -182,7 +182,10 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 				saveManager.CurrentRecordStream.Write( (ushort)0 );
 				saveManager.CurrentRecordStream.Write( name, LengthType.EightBit );
 
-				saveManager.SaveFormula( namedReference.FormulaInternal, true, true, true );
+				if ( namedReference.FormulaInternal == null )
+					saveManager.CurrentRecordStream.Write( (ushort)0 );
+				else
+					saveManager.SaveFormula( namedReference.FormulaInternal, true, true, true );
 			}
 		}
 
