@@ -797,11 +797,12 @@ namespace Infragistics.Documents.Excel
 		internal bool HasMissingFunctions { get; set; }
 
 		/// <summary>
-		/// Whether a function of the formula can produce references while calculating.
+		/// Whether a function of the formula can produce references while calculating, or IF and
+		/// CHOOSE jump over arguments whose references are then found only while calculating.
 		/// </summary>
 		internal bool MayUseDynamicReferences
 		{
-			get { return _mayUseDynamicReferencesLoaded || this.AnyFunction(function => function.MayUseDynamicReferences); }
+			get { return _mayUseDynamicReferencesLoaded || this.AnyFunction(function => function.MayUseDynamicReferences) || Array.Exists(this._postfixTokenList, token => token is AttrIfToken || token is AttrChooseToken); }
 			set { _mayUseDynamicReferencesLoaded = value; }
 		}
 

@@ -54,5 +54,25 @@ namespace Infragistics.Documents.Excel.Tests
 			Assert.Equal("Name", workbook.Worksheets["Second"].Rows[0].Cells[0].Value);
 			Assert.Equal("MyRange", workbook.NamedReferences[0].Name);
 		}
+
+		[Fact]
+		public void XlsFormulasWithIfAndChooseLoad()
+		{
+			// data/if-choose.xls was written by LibreOffice from A1 = 3, A2 = 5 and the formulas
+			// below: their IF and CHOOSE carry the jump tokens (tAttrIf, tAttrChoose, tAttrSkip).
+			Workbook workbook;
+			using (FileStream stream = File.OpenRead(Path.Combine(AppContext.BaseDirectory, "data", "if-choose.xls")))
+				workbook = Workbook.Load(stream);
+
+			Worksheet sheet = workbook.Worksheets[0];
+			Assert.Equal("=IF(A1>2,\"big\",\"small\")", sheet.Rows[0].Cells[1].Formula.ToString());
+			Assert.Equal("big", sheet.Rows[0].GetCellValue(1));
+			Assert.Equal("=CHOOSE(2,A1,A2,10)", sheet.Rows[1].Cells[1].Formula.ToString());
+			Assert.Equal(5.0, sheet.Rows[1].GetCellValue(1));
+			Assert.Equal(10.0, sheet.Rows[2].GetCellValue(1));
+			sheet.Rows[0].Cells[0].Value = 1.0;
+			Assert.Equal("small", sheet.Rows[0].GetCellValue(1));
+			Assert.Equal(8.0, sheet.Rows[2].GetCellValue(1));
+		}
 	}
 }

@@ -1512,6 +1512,9 @@ namespace Infragistics.Documents.Excel.Serialization
 
 			formula.PostfixTokenList = tokens.ToArray();
 
+			// The jump tokens of IF and CHOOSE get the indexes of their function and skip tokens.
+			FormulaUtilities.TokenReferenceResolver.Initialize(context).Evaluate();
+
 			data = tokenVisitor.Data;
 			dataIndex = tokenVisitor.DataIndex;
 

@@ -16,6 +16,7 @@ namespace Infragistics.Documents.Excel.FormulaUtilities.CalcEngine
 
 		private ExcelCalcNumberStack _numberStack;
 		private UltraCalcFunctionFactory _functionFactory;
+		private bool _mayUseDynamicReferences;
 
 		/// <summary>
 		/// The token class each operand token is used in, by token index, as the function that
@@ -47,6 +48,7 @@ namespace Infragistics.Documents.Excel.FormulaUtilities.CalcEngine
 
 			Workbook workbook = context.Workbook ?? (targetReference == null ? null : targetReference.Workbook);
 			evaluator._functionFactory = workbook != null ? workbook.CalcEngine.FunctionFactory : UltraCalcFunctionFactory.Default;
+			evaluator._mayUseDynamicReferences = context.Formula.MayUseDynamicReferences;
 
 			evaluator.FindExpectedOperandClasses(context.Formula.PostfixTokenList, CalcUtilities.GetExpectedFormulaResultTokenClass(targetReference));
 			return evaluator;
@@ -146,6 +148,11 @@ namespace Infragistics.Documents.Excel.FormulaUtilities.CalcEngine
 				value = errorValue != null
 					? new ExcelCalcValue(errorValue)
 					: new ExcelCalcValue(resolvedReference);
+
+				// The references in the arguments IF and CHOOSE jump over are no static references
+				// of the formula; they are added as dynamic ones, as the lookup functions add theirs.
+				if (this._mayUseDynamicReferences && errorValue == null && this._numberStack.CurrentFormula != null)
+					this._numberStack.CurrentFormula.AddDynamicReference(resolvedReference, this._numberStack.Workbook.CalcEngine);
 			}
 			else
 			{
