@@ -701,9 +701,10 @@ namespace Infragistics.Documents.Excel
 			_openPassword = null;
 		}
 
-		/// <summary>Recalculates every formula that is dirty.</summary>
+		/// <summary>Calculates every formula of the workbook.</summary>
 		public void Recalculate()
 		{
+			_calcEngine.DirtyAllFormulas();
 			_calcEngine.Recalculate(true, false);
 		}
 
@@ -720,7 +721,7 @@ namespace Infragistics.Documents.Excel
 				return;
 			_suspendCalculationsCount--;
 			if (_suspendCalculationsCount == 0 && _calculationMode == CalculationMode.Automatic)
-				this.Recalculate();
+				_calcEngine.Recalculate(true, false);
 		}
 
 		/// <summary>The number of rows of a worksheet in the given format.</summary>

@@ -212,6 +212,37 @@ namespace Infragistics.Documents.Excel.Tests
 		}
 
 		[Fact]
+		public void FormulasWithoutStoredResultsAreCalculated()
+		{
+			// data/no-values.xlsx is written as openpyxl writes formulas: an empty <v/> (no stored
+			// result) and calcPr fullCalcOnLoad; A1 = 2, A2 = 3.
+			byte[] file = File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "data", "no-values.xlsx"));
+			Worksheet sheet = Workbook.Load(new MemoryStream(file)).Worksheets[0];
+			Assert.Equal(6.0, sheet.GetCell("B1").Value);
+			Assert.Equal(7.0, sheet.GetCell("B2").Value);
+			Assert.Equal("big", sheet.GetCell("B3").Value);
+
+			// Without fullCalcOnLoad the empty results are kept, until Recalculate calculates every formula.
+			MemoryStream withoutFullCalc = new MemoryStream();
+			withoutFullCalc.Write(file, 0, file.Length);
+			using (ZipArchive zip = new ZipArchive(withoutFullCalc, ZipArchiveMode.Update, true))
+			{
+				ZipArchiveEntry entry = zip.GetEntry("xl/workbook.xml");
+				using (Stream part = entry.Open())
+				{
+					string xml = new StreamReader(part).ReadToEnd();
+					part.SetLength(0);
+					using (StreamWriter writer = new StreamWriter(part))
+						writer.Write(xml.Replace(" fullCalcOnLoad=\"1\"", ""));
+				}
+			}
+			withoutFullCalc.Position = 0;
+			Workbook workbook = Workbook.Load(withoutFullCalc);
+			workbook.Recalculate();
+			Assert.Equal(7.0, workbook.Worksheets[0].GetCell("B2").Value);
+		}
+
+		[Fact]
 		public void DataValidationRulesSurviveXlsx()
 		{
 			Worksheet sheet = CreateSheet(out Workbook workbook);

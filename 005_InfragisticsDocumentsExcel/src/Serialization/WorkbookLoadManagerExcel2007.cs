@@ -41,6 +41,8 @@ namespace Infragistics.Documents.Excel.Serialization
 		private readonly Dictionary<int, WorkbookStyle> _stylesByCellStyleXfId = new Dictionary<int, WorkbookStyle>();
 		private readonly Dictionary<string, Sheet> _sheetsByPartName = new Dictionary<string, Sheet>();
 		internal readonly bool IsDuplicateFormulaParsingOptimized;
+		/// <summary>Whether the file asks for every formula to be calculated after loading (calcPr fullCalcOnLoad).</summary>
+		internal bool FullCalcOnLoad;
 
 		#endregion Constants and Variables
 

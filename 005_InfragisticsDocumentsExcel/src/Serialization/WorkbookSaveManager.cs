@@ -457,7 +457,7 @@ namespace Infragistics.Documents.Excel.Serialization
 				if (workbook.CalculationMode == CalculationMode.Automatic)
 				{
 					if (workbook.RecalculateBeforeSave)
-						workbook.Recalculate();
+						workbook.CalcEngine.Recalculate(true, false);
 				}
 
 				this.InitializeCellFormats();

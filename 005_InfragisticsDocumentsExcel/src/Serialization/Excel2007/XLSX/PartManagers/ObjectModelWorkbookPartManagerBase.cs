@@ -349,6 +349,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             // are used.
             workbook.Precision = fullPrecision ? Precision.UseRealCellValues : Precision.UseCellValuesAsDisplayed;
             workbook.RecalculateBeforeSave = calcOnSave;
+            GetExcelDocumentManager( partManager ).LoadManager.FullCalcOnLoad = fullCalcOnLoad;
         }
 
         #endregion LoadCalcPrElement

@@ -147,6 +147,9 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 			Workbook workbook = excelDocumentManager.Workbook;
 			WorksheetCell cellR1 = null, cellR2 = null;
 
+			// With fullCalcOnLoad every formula of the file is calculated after loading.
+			ca |= excelDocumentManager.LoadManager.FullCalcOnLoad;
+
 			if (ref1 != null)
 			{
 				short ref1ColumnIndex;
