@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.IO;
 using Infragistics.Documents.Excel;
@@ -49,6 +50,22 @@ namespace Infragistics.Documents.Excel.Tests
 			Assert.Equal(HorizontalCellAlignment.Center, loaded.Alignment);
 			Assert.Equal(ExcelDefaultableBoolean.True, loaded.WrapText);
 			Assert.Equal("0.00%", loaded.FormatString);
+		}
+
+		[Fact]
+		public void CellFormatsOfAnotherWritersXlsxLoad()
+		{
+			// data/formats.xlsx was written by openpyxl, whose cell xfs carry no apply attributes:
+			// A1 bold, A2 a red solid fill, A3 a thin left border, A5 the date 2020-01-31 as yyyy-mm-dd.
+			Worksheet sheet;
+			using (FileStream stream = File.OpenRead(Path.Combine(AppContext.BaseDirectory, "data", "formats.xlsx")))
+				sheet = Workbook.Load(stream).Worksheets[0];
+
+			Assert.Equal(ExcelDefaultableBoolean.True, sheet.GetCell("A1").CellFormat.Font.Bold);
+			CellFillPattern fill = Assert.IsType<CellFillPattern>(sheet.GetCell("A2").CellFormat.Fill);
+			Assert.Equal(Color.FromArgb(255, 255, 0, 0).ToArgb(), fill.BackgroundColorInfo.Color.Value.ToArgb());
+			Assert.Equal(CellBorderLineStyle.Thin, sheet.GetCell("A3").CellFormat.LeftBorderStyle);
+			Assert.Equal("2020-01-31", sheet.GetCell("A5").GetText(TextFormatMode.IgnoreCellWidth));
 		}
 
 		[Fact]

@@ -903,20 +903,20 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 			// style xfs.
 			bool isStyleXf = (object)formatInfoCollection == (object)documentManager.LoadManager.CellStyleXfs;
 
-			// In the case of a style xf, the absense of these attributes means apply that formatting,
-			// while in the case of a non-style xf, the absense of these means do not apply that formatting.
+			// The absence of applyNumberFormat, applyFont, applyFill or applyBorder means apply the xf's own
+			// number format, font, fill or border, in style and cell xfs alike; the absence of applyAlignment
+			// or applyProtection means apply that formatting in a style xf and not in a cell xf.
+			// SaveXfElement writes the flag wherever it differs from that, so the value round-trips.
 			WorksheetCellFormatOptions formatOptions = WorksheetCellFormatOptions.None;
-			// A missing apply flag defaults to true for style xfs and to false for cell xfs.
-			// SaveXfElement omits the flag in exactly these cases, so the value round-trips.
 			if (applyAlignment.GetValueOrDefault(isStyleXf))
 				formatOptions |= WorksheetCellFormatOptions.ApplyAlignmentFormatting;
-			if (applyBorder.GetValueOrDefault(isStyleXf))
+			if (applyBorder.GetValueOrDefault(true))
 				formatOptions |= WorksheetCellFormatOptions.ApplyBorderFormatting;
-			if (applyFont.GetValueOrDefault(isStyleXf))
+			if (applyFont.GetValueOrDefault(true))
 				formatOptions |= WorksheetCellFormatOptions.ApplyFontFormatting;
-			if (applyNumberFormat.GetValueOrDefault(isStyleXf))
+			if (applyNumberFormat.GetValueOrDefault(true))
 				formatOptions |= WorksheetCellFormatOptions.ApplyNumberFormatting;
-			if (applyFill.GetValueOrDefault(isStyleXf))
+			if (applyFill.GetValueOrDefault(true))
 				formatOptions |= WorksheetCellFormatOptions.ApplyFillFormatting;
 			if (applyProtection.GetValueOrDefault(isStyleXf))
 				formatOptions |= WorksheetCellFormatOptions.ApplyProtectionFormatting;
@@ -1571,12 +1571,13 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 				formatInfo.CellStyleXfId,
 				formatInfo.QuotePrefix,
 				formatInfo.PivotButton,
-				// In the case of a xf style, the absense of these attributes means apply that formatting,
-				// while in the case of a non-style xf, the absense of these means do not apply that formatting.
-				((bool)(applyNumberFormat != isStyleXf) ? (bool?)applyNumberFormat : null),
-				((bool)(applyFont != isStyleXf) ? (bool?)applyFont : null),
-				((bool)(applyFill != isStyleXf) ? (bool?)applyFill : null),
-				((bool)(applyBorder != isStyleXf) ? (bool?)applyBorder : null),
+				// An absent applyNumberFormat, applyFont, applyFill or applyBorder means apply that formatting
+				// (LoadXfElement); cell xfs write them always. An absent applyAlignment or applyProtection
+				// means apply it in a style xf and not in a cell xf.
+				((bool)(applyNumberFormat == false || isStyleXf == false) ? (bool?)applyNumberFormat : null),
+				((bool)(applyFont == false || isStyleXf == false) ? (bool?)applyFont : null),
+				((bool)(applyFill == false || isStyleXf == false) ? (bool?)applyFill : null),
+				((bool)(applyBorder == false || isStyleXf == false) ? (bool?)applyBorder : null),
 				((bool)(applyAlignment != isStyleXf) ? (bool?)applyAlignment : null),
 				((bool)(applyProtection != isStyleXf) ? (bool?)applyProtection : null));
 
