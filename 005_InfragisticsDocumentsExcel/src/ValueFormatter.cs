@@ -126,20 +126,21 @@ namespace Infragistics.Documents.Excel
 			Section section = this.ChooseSection(number, out bool useAbsolute);
 			if (section == null)
 			{
-				result = string.Empty;
+				result = FormatGeneral(number, _culture);
 				return true;
 			}
 
 			return section.TryFormatNumber(useAbsolute ? Math.Abs(number) : number, this, out result);
 		}
 
-		// The section that applies to the number; negative numbers lose their sign in a section of their own.
+		// The section that applies to the number, none in a format of text sections alone (the number shows as in General);
+		// negative numbers lose their sign in a section of their own.
 		private Section ChooseSection(double number, out bool useAbsolute)
 		{
 			useAbsolute = false;
-			List<Section> numberSections = _sections.FindAll(s => !s.IsTextOnly || _sections.Count == 1);
+			List<Section> numberSections = _sections.FindAll(s => !s.IsTextOnly);
 			if (numberSections.Count == 0)
-				return _sections[0];
+				return null;
 
 			bool hasConditions = numberSections.Exists(s => s.Condition != null);
 			if (hasConditions)
@@ -741,9 +742,10 @@ namespace Infragistics.Documents.Excel
 					return false;
 
 				DateTime date = converted ?? DateTime.MinValue;
+				// The fractional seconds follow the "." that digit placeholders follow; any other "." is a literal.
 				int fractionalDigits = 0;
-				int point = _tokens.FindIndex(t => t.Kind == TokenKind.DecimalPoint);
-				if (point >= 0 && point + 1 < _tokens.Count && _tokens[point + 1].Kind == TokenKind.Digits)
+				int point = _tokens.FindIndex(t => t.Kind == TokenKind.Digits) - 1;
+				if (point >= 0 && _tokens[point].Kind == TokenKind.DecimalPoint)
 					fractionalDigits = _tokens[point + 1].Text.Length;
 
 				// Round to the shown precision of the seconds.
@@ -765,13 +767,15 @@ namespace Infragistics.Documents.Excel
 					}
 					if (token.Kind == TokenKind.DecimalPoint)
 					{
-						if (fractionalDigits > 0)
+						if (fractionalDigits > 0 && t == point)
 						{
 							sb.Append(owner._culture.NumberFormat.NumberDecimalSeparator);
 							double fractionSeconds = roundedSeconds - Math.Floor(roundedSeconds);
 							sb.Append(Math.Round(fractionSeconds * Math.Pow(10, fractionalDigits)).ToString(new string('0', fractionalDigits), CultureInfo.InvariantCulture));
 							t++;
 						}
+						else
+							sb.Append(token.Text);
 						continue;
 					}
 					if (token.Kind != TokenKind.Date)

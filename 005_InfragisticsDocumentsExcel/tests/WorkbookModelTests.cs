@@ -43,6 +43,26 @@ namespace Infragistics.Documents.Excel.Tests
 			Assert.Equal(expected, cell.GetText(TextFormatMode.IgnoreCellWidth));
 		}
 
+		[Fact]
+		public void DatesWithDotsAndNumbersUnderTextFormatShowTheirValue()
+		{
+			Workbook workbook = new Workbook(WorkbookFormat.Excel2007);
+			Worksheet sheet = workbook.Worksheets.Add("Sheet1");
+			WorksheetCell date = sheet.GetCell("A1");
+			date.Value = 43591 + (13 * 3600 + 14 * 60 + 15.25) / 86400;
+			date.CellFormat.FormatString = "dd.mm.yyyy hh:mm:ss.00";
+			WorksheetCell number = sheet.GetCell("A2");
+			number.Value = 1234.5678;
+			number.CellFormat.FormatString = "@";
+			sheet.GetCell("B1").ApplyFormula("=TEXT(A1,\"dd.mm.yyyy hh:mm:ss.00\")");
+			sheet.GetCell("B2").ApplyFormula("=TEXT(A2,\"@\")");
+
+			Assert.Equal("06.05.2019 13:14:15.25", date.GetText(TextFormatMode.IgnoreCellWidth));
+			Assert.Equal("1234.5678", number.GetText(TextFormatMode.IgnoreCellWidth));
+			Assert.Equal("06.05.2019 13:14:15.25", sheet.GetCell("B1").Value);
+			Assert.Equal("1234.5678", sheet.GetCell("B2").Value);
+		}
+
 		private static Workbook CreateWorkbook(WorkbookFormat format)
 		{
 			Workbook workbook = new Workbook(format);
