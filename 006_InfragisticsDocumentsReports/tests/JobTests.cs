@@ -178,6 +178,63 @@ namespace Infragistics.Documents.Reports.Tests
             Assert.Equal(255, reader.Colors[1].R);
         }
 
+        [Fact]
+        public void LinksAreasTocResetSaveAndRtfCodePagesWork()
+        {
+            var report = new Infragistics.Documents.Reports.Report.Report();
+            ISection section = report.AddSection();
+            var rectangle = section.AddHeader().Shapes.AddRectangle();
+            rectangle.Pen = new Pen(Colors.Black, 1);
+            rectangle.Width = 50;
+            rectangle.Height = 10;
+            section.AddTOC().AddLevel().Leader = LeaderFormat.Dots;
+            section.AddText().AddContent("Link", new Hyperlink("https://example.com/page"));
+            section.AddQuickText("Quick line");
+            section.AddText().AddContent("Hidden body text");
+            section.AddPageBreak();
+            IText heading = section.AddText();
+            heading.Heading = TextHeading.H1;
+            heading.AddContent("Chapter One");
+
+            // XPS pages are well-formed, and every link area (the TOC page number's too) lies on the 612 pt page.
+            using (var zip = new ZipArchive(new MemoryStream(Publish(report, FileFormat.XPS))))
+            {
+                foreach (var page in zip.Entries.Where(e => e.FullName.EndsWith(".fpage")))
+                {
+                    var xml = System.Xml.Linq.XDocument.Load(page.Open());
+                    foreach (var link in xml.Descendants().Where(e => e.Attribute("FixedPage.NavigateUri") != null))
+                    {
+                        var xs = link.Attribute("Data").Value.Split(' ', 'M', 'L', 'Z').Where(v => v.EndsWith(",")).Select(v => float.Parse(v.TrimEnd(','), System.Globalization.CultureInfo.InvariantCulture));
+                        Assert.True(xs.Max() <= 612, link.ToString());
+                    }
+                }
+            }
+
+            // Areas clip their content: no path of the PDF pages is filled.
+            byte[] pdf = Publish(report, FileFormat.PDF);
+            foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(Encoding.Latin1.GetString(pdf), @"stream\r?\n(.*?)\r?\nendstream", System.Text.RegularExpressions.RegexOptions.Singleline))
+            {
+                var inflated = new MemoryStream();
+                new ZLibStream(new MemoryStream(Encoding.Latin1.GetBytes(m.Groups[1].Value)), CompressionMode.Decompress).CopyTo(inflated);
+                string content = Encoding.Latin1.GetString(inflated.ToArray());
+                if (content.Contains(" Tj"))
+                    Assert.DoesNotMatch(@"(?<![A-Za-z])[fbB]\*?\s", content);
+            }
+
+            section.AddText().AddContent("More");
+            report.Reset();
+            string text = PdfToText(Publish(report, FileFormat.PDF));
+            Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(text, "Chapter One").Count);
+            Assert.Contains("More", text);
+
+            report.Save(new MemoryStream());
+
+            var callback = new RtfCollector();
+            string rtf = @"{\rtf1\ansi\ansicpg1252\deff0{\fonttbl{\f0\fswiss\fcharset0 Arial;}}\f0 caf\'e9}";
+            new Infragistics.Documents.Reports.RTF.Reader(new MemoryStream(Encoding.ASCII.GetBytes(rtf)), callback).Read();
+            Assert.Equal("café", callback.Text.ToString());
+        }
+
         private class RtfCollector : Infragistics.Documents.Reports.RTF.ICallback
         {
             public readonly StringBuilder Text = new StringBuilder();

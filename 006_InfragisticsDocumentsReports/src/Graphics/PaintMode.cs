@@ -1,7 +1,7 @@
 namespace Infragistics.Documents.Reports.Graphics
 {
 	/// <summary>
-	/// Selects how a shape path is painted: filled, stroked, both, or used as the clip. Filling, Stroking, Border and All are the names the projection areas use for the same modes.
+	/// Selects how a shape path is painted: filled, stroked, both, or used as the clip. Filling (the clip of an area's bounds), Stroking, Border and All are the names the projection areas use for the same modes.
 	/// </summary>
 	public enum PaintMode
 	{
@@ -9,7 +9,7 @@ namespace Infragistics.Documents.Reports.Graphics
 		Stroke,
 		FillStroke,
 		Clip,
-		Filling = Fill,
+		Filling = Clip,
 		Stroking = Stroke,
 		Border = Stroke,
 		All = FillStroke

@@ -18,8 +18,9 @@ namespace Infragistics.Documents.Reports.RTF
          _family = FontFamily.Default;
          // Initial buffer capacity for the font name.
          _name = new CharBuffer( 35 );
-         // Every new font starts with charset 238 until a charset value is read for it.
-         _charset = 238;
+         // Every new font starts with charset 1 (the default charset) until a charset value is
+         // read for it.
+         _charset = 1;
       }
 
       public byte Charset

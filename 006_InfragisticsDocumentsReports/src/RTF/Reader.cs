@@ -322,8 +322,9 @@ namespace Infragistics.Documents.Reports.RTF
             // Set so that the receiver reads the initial formatting before any text.
             _state.Changed = true;
 
-            // Charset 238 is the default until the font table or \f selects a different one.
-            _charset = 238;
+            // Charset 1 (the default charset) is used until the font table or \f selects a
+            // different one.
+            _charset = 1;
 
             _fonts = new Dictionary<int, Font>(25);
             _colors = new Dictionary<int, Color>(25);
@@ -382,7 +383,7 @@ namespace Infragistics.Documents.Reports.RTF
 
         private char EncodeChar(int ch)
         {
-            if (ch <= byte.MaxValue && _charset != 238)
+            if (ch <= byte.MaxValue && _charset != 1)
             {
                 ch = TextEncoding.GetEncoding(_charset).Encode((byte)ch);
             }

@@ -663,10 +663,12 @@ namespace Infragistics.Documents.Reports.Report
             if (_toc != null)
             {
                 _toc.Reset();
+                _toc.ClearItems();
             }
             if (_index != null)
             {
                 _index.Reset();
+                _index.ClearItems();
             }
         }
         #endregion //Reset

@@ -26,9 +26,11 @@ namespace Infragistics.Documents.Reports.Utils
 
 		static TextEncoding()
 		{
+			Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
 			_encodings = new Dictionary<byte, TextEncoding>();
 			// Charset 1 maps to code page 0, the system default, and is also the fallback for
 			// unknown charset bytes.
+			_encodings.Add(0, new TextEncoding(1252));
 			_encodings.Add(1, new TextEncoding(0));
 			_encodings.Add(161, new TextEncoding(1253));
 			_encodings.Add(162, new TextEncoding(1254));
@@ -36,7 +38,7 @@ namespace Infragistics.Documents.Reports.Utils
 			_encodings.Add(178, new TextEncoding(710));
 			_encodings.Add(186, new TextEncoding(1257));
 			_encodings.Add(204, new TextEncoding(1251));
-			_encodings.Add(238, new TextEncoding(1252));
+			_encodings.Add(238, new TextEncoding(1250));
 			_encodings.Add(254, new TextEncoding(437));
 		}
 

@@ -240,16 +240,17 @@ namespace Infragistics.Documents.Reports.XPS
 			writer.EndElement();
 			writer.Flush();
 
-			// Fix tail
-			int headerLength = 26;
-			int position = (int)_stream.Length - headerLength;
+			// Fix tail: the paths go before the page's last </Canvas>
+			int position = _stream.ToArray().AsSpan().LastIndexOf("</Canvas>"u8);
+			int headerLength = (int)_stream.Length - position;
 			byte[] header = new byte[headerLength];
 			_stream.Position = position;
 			_stream.Read(header, 0, headerLength);
 			_stream.Position = position;
-			// Skips the first 12 bytes and the last 13 of the generated XML so only the inner
-			// elements are inserted, without the wrapper elements.
-			_stream.Write(stream.ToArray(), 12, (int)stream.Length - 25);
+			// Only the inner elements are inserted, without the wrapper elements.
+			byte[] inner = stream.ToArray();
+			int start = inner.AsSpan().IndexOf("<B>"u8) + 3;
+			_stream.Write(inner, start, inner.AsSpan().LastIndexOf("</B>"u8) - start);
 			_stream.Write(header, 0, headerLength);
 		}
 

@@ -26,7 +26,7 @@ namespace Infragistics.Documents.Reports.Report.Collectors
 		{
 			// A repeat brush keeps its first id, so ids stay dense: 1, 2, 3 for three distinct
 			// brushes however often each appears.
-			if( _brushes.ContainsKey( brush ) == false )
+			if( brush != null && _brushes.ContainsKey( brush ) == false )
 			{
 				_brushes.Add( brush, _brushes.Count + 1 );
 			}

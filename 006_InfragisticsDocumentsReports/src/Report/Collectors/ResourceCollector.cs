@@ -242,7 +242,7 @@ namespace Infragistics.Documents.Reports.Report.Collectors
 		/// </summary>
 		private void ProcessBrush (Format.Brush brush)
 		{
-			switch( brush.Type )
+			switch( brush?.Type )
 			{
 				case Format.BrushType.Texture :
 					AddImage( ((Format.TextureBrush)brush).Image );

@@ -67,6 +67,14 @@ namespace Infragistics.Documents.Reports.Report.Index
 			return item;
 		}
 
+		/// <summary>
+		/// Removes all items and markers; the next layout adds them again from the targets.
+		/// </summary>
+		public void ClearItems()
+		{
+			_content.Clear();
+		}
+
 		public IIndexLevel AddLevel()
 		{
 			IndexLevel level = new IndexLevel();

@@ -58,6 +58,14 @@ namespace Infragistics.Documents.Reports.Report.TOC
 		}
 		
 		/// <summary>
+		/// Removes all items; the next layout adds them again from the headings.
+		/// </summary>
+		public void ClearItems()
+		{
+			_items.Clear();
+		}
+		
+		/// <summary>
 		/// Adds a level into levels.
 		/// </summary>
 		/// <returns>Added item.</returns>

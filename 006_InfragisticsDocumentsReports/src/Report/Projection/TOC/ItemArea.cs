@@ -107,9 +107,12 @@ namespace Infragistics.Documents.Reports.Report.Projection.TOC
 			}
 			point = graphics.GetStringWidth( point_ch.ToString() );
 			width += point;
-			// The leader fills up to the full scene width, since maxWidth had the three-dot
-			// reserve taken off. Example: scene 200, dot 4 → caption limit 188, leader up to 200.
-			maxWidth += pointWidth;
+			// The leader fills up to the page number, which ends at the full scene width; maxWidth
+			// had the three-dot reserve taken off. Example: scene 200, dot 4, number 8 → caption
+			// limit 188, leader up to 192.
+			string number = dest.Page.FormattedNumber();
+			float numberWidth = graphics.GetStringWidth( number );
+			maxWidth += pointWidth - numberWidth;
 			while ( width < maxWidth )
 			{
 				buffer.Add( point_ch );
@@ -119,9 +122,9 @@ namespace Infragistics.Documents.Reports.Report.Projection.TOC
 			graphics.DrawString( buffer.ToString() );
 
 			// 3. Draw page number
-			x += _scene.Width;
+			x += _scene.Width - numberWidth;
 			graphics.StartHyperlink( dest.Page.AbsoluteIndex, dest.X, dest.Y );
-			graphics.DrawString( x, y, dest.Page.FormattedNumber() );
+			graphics.DrawString( x, y, number );
 			graphics.EndHyperlink();
 		}
 	}
