@@ -955,8 +955,8 @@ namespace Infragistics.Documents.Excel
 					foreach (CellDataContext context in new List<CellDataContext>(row.GetCellsWithData(0, int.MaxValue, false)))
 					{
 						Formula formula = row.GetCellFormulaInternal(context.ColumnIndex);
-						if (formula != null && shifted.Add(formula))
-							formula.OnCellsShifted(worksheet, shiftOperation, ReferenceShiftType.MaintainReference);
+						if (formula != null && shifted.Add(formula) && formula.OnCellsShifted(worksheet, shiftOperation, ReferenceShiftType.MaintainReference))
+							Workbook.OnFormulaShifted(formula);
 					}
 				}
 
@@ -975,10 +975,24 @@ namespace Infragistics.Documents.Excel
 				foreach (NamedReferenceBase name in names)
 				{
 					NamedReference namedReference = name as NamedReference;
-					if (namedReference != null && namedReference.FormulaInternal != null && shifted.Add(namedReference.FormulaInternal))
-						namedReference.FormulaInternal.OnCellsShifted(namedReference.Scope as Sheet ?? shiftOperation.Worksheet, shiftOperation, ReferenceShiftType.MaintainReference);
+					if (namedReference != null && namedReference.FormulaInternal != null && shifted.Add(namedReference.FormulaInternal) &&
+						namedReference.FormulaInternal.OnCellsShifted(namedReference.Scope as Sheet ?? shiftOperation.Worksheet, shiftOperation, ReferenceShiftType.MaintainReference))
+						Workbook.OnFormulaShifted(namedReference.FormulaInternal);
 				}
 			}
+		}
+
+		// A formula whose references moved enters the calculations again with them; a name's
+		// formula drops the value (the old cells) it had found.
+		private static void OnFormulaShifted(Formula formula)
+		{
+			SingleTargetFormula singleTargetFormula = formula as SingleTargetFormula;
+			if (singleTargetFormula == null || singleTargetFormula.TargetReference == null)
+				return;
+
+			if (singleTargetFormula.TargetReference is NamedCalcReferenceBase)
+				singleTargetFormula.CalculatedValue = null;
+			singleTargetFormula.TargetReference.SetFormula(singleTargetFormula, false, true, true);
 		}
 
 		internal void OnVolatileFormulasDirtied()

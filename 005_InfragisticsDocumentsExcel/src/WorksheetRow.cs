@@ -628,6 +628,20 @@ namespace Infragistics.Documents.Excel
 				block.SetCellValueRaw(this, cell.Item1, null, out old, true, false);
 			}
 
+			// The formulas of the moved cells leave the calc references of their old columns.
+			if (_calcReferences != null)
+			{
+				Dictionary<short, CellCalcReference> references = new Dictionary<short, CellCalcReference>();
+				foreach (KeyValuePair<short, CellCalcReference> pair in _calcReferences)
+				{
+					if (pair.Key < firstColumn || pair.Key > lastColumn)
+						references[pair.Key] = pair.Value;
+					else if (pair.Value.Formula != null)
+						pair.Value.SetFormula(null, false, false, true);
+				}
+				_calcReferences = references;
+			}
+
 			foreach (Tuple<short, object, WorksheetCellFormatData> cell in moved)
 			{
 				int target = cell.Item1 + amount;
@@ -638,17 +652,10 @@ namespace Infragistics.Documents.Excel
 				object old;
 				block.SetCellValueRaw(this, (short)target, cell.Item2, out old, false, false);
 				block.SetFormat((short)target, cell.Item3);
-			}
 
-			if (_calcReferences != null)
-			{
-				Dictionary<short, CellCalcReference> references = new Dictionary<short, CellCalcReference>();
-				foreach (KeyValuePair<short, CellCalcReference> pair in _calcReferences)
-				{
-					if (pair.Key < firstColumn || pair.Key > lastColumn)
-						references[pair.Key] = pair.Value;
-				}
-				_calcReferences = references;
+				SingleTargetFormula formula = cell.Item2 as SingleTargetFormula;
+				if (formula != null)
+					this.GetCellCalcReference((short)target).SetFormula(formula, false, false, true);
 			}
 		}
 

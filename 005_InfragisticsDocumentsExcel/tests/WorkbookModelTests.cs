@@ -164,6 +164,29 @@ namespace Infragistics.Documents.Excel.Tests
 		}
 
 		[Fact]
+		public void FormulasCalculateAfterColumnsAndRowsAreInserted()
+		{
+			Workbook workbook = new Workbook(WorkbookFormat.Excel2007);
+			Worksheet sheet = workbook.Worksheets.Add("S");
+			double[] values = { 6, 11, 2, 9 };
+			for (int i = 0; i < values.Length; i++)
+				sheet.Rows[i].Cells[0].Value = values[i];
+			sheet.Rows[0].Cells[2].ApplyFormula("=SUM(A1:A4)");
+			sheet.Rows[0].Cells[3].ApplyFormula("=C1*2");
+
+			sheet.Columns.Insert(1, 1);
+			Assert.Equal(28.0, sheet.Rows[0].Cells[3].Value);
+			Assert.Equal(56.0, sheet.Rows[0].Cells[4].Value);
+			sheet.Rows[0].Cells[0].Value = 106.0;
+			Assert.Equal(256.0, sheet.Rows[0].Cells[4].Value);
+
+			workbook.NamedReferences.Add("Vals", "=S!$A$1:$A$4");
+			sheet.Rows[0].Cells[3].ApplyFormula("=SUM(Vals)");
+			sheet.Rows.Insert(1, 2);
+			Assert.Equal(128.0, sheet.Rows[0].Cells[3].Value);
+		}
+
+		[Fact]
 		public void FormatsAreSharedAndCopiedOnChange()
 		{
 			Workbook workbook = new Workbook(WorkbookFormat.Excel2007);
