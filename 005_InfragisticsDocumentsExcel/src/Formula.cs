@@ -357,15 +357,18 @@ namespace Infragistics.Documents.Excel
 
 		/// <summary>
 		/// Moves the formula's references to cells that were shifted by inserting or deleting
-		/// cells; references to deleted cells become #REF!. Returns whether anything changed.
+		/// cells; references to deleted cells become #REF!. Returns whether anything changed, as
+		/// the cells of a table that a structured reference stands for may have.
 		/// </summary>
 		internal bool OnCellsShifted(Sheet sheet, CellShiftOperation shiftOperation, ReferenceShiftType shiftType)
 		{
 			FormulaContext context = this.GetReferenceContext(sheet);
 			FormulaToken[] tokens = null;
+			bool hasTableReference = false;
 
 			for (int i = 0; i < this._postfixTokenList.Length; i++)
 			{
+				hasTableReference |= this._postfixTokenList[i] is StructuredTableReference;
 				CellReferenceToken token = this._postfixTokenList[i] as CellReferenceToken;
 
 				if (token == null || token.IsReferenceError || token.AreRelativeAddressesOffsets)
@@ -430,7 +433,7 @@ namespace Infragistics.Documents.Excel
 			}
 
 			if (tokens == null)
-				return false;
+				return hasTableReference;
 
 			this._postfixTokenList = tokens;
 			return true;

@@ -1133,6 +1133,14 @@ namespace Infragistics.Documents.Excel
 				_sortSettings.ShiftRegion(shiftOperation, operationOverride);
 			if (_sparklineGroups != null)
 				_sparklineGroups.OnShiftRegion(shiftOperation, operationOverride);
+			if (_tables != null)
+			{
+				for (int i = _tables.Count - 1; i >= 0; i--)
+				{
+					if (_tables[i].OnCellsShifted(shiftOperation) == false)
+						_tables.RemoveAt(i);
+				}
+			}
 
 			this.ShiftCellReferences(shiftOperation, operationOverride);
 			this.CleanCachedRegions();

@@ -179,6 +179,31 @@ namespace Infragistics.Documents.Excel.Tests
 		}
 
 		[Fact]
+		public void TableReferencesCalculateAndFollowInsertedRows()
+		{
+			Worksheet sheet = CreateSheet(out Workbook workbook);
+			sheet.Tables.Add("A1:B5", true);
+			sheet.GetCell("D1").ApplyFormula("=SUM(Table1[Amount])");
+			Assert.Equal(67.0, sheet.GetCell("D1").Value);
+
+			// data/table-formula.xlsx is written by openpyxl: Table1 over A1:B4 (Item, Amount:
+			// 10, 20, 30) and D1 =SUM(Table1[Amount]).
+			sheet = Workbook.Load(new MemoryStream(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "data", "table-formula.xlsx")))).Worksheets[0];
+			WorksheetTable table = sheet.Tables.Single();
+			Assert.Equal(60.0, sheet.GetCell("D1").Value);
+
+			sheet.Rows.Insert(2);
+			sheet.GetCell("B3").Value = 5.0;
+			Assert.Equal("A1:B5", table.WholeTableRegion.ToString(CellReferenceMode.A1, false, true, true));
+			Assert.Equal(65.0, sheet.GetCell("D1").Value);
+
+			table.IsTotalsRowVisible = true;
+			table.Columns["Amount"].TotalFormula = Formula.Parse("=SUBTOTAL(109,[Amount])", CellReferenceMode.A1);
+			Assert.Equal(65.0, sheet.GetCell("B6").Value);
+			Assert.Equal("=SUBTOTAL(109,Table1[Amount])", SaveAndLoad(sheet.Workbook).Worksheets[0].GetCell("B6").Formula.ToString());
+		}
+
+		[Fact]
 		public void SparklinesSurviveXlsx()
 		{
 			Worksheet sheet = CreateSheet(out Workbook workbook);

@@ -464,6 +464,14 @@ namespace Infragistics.Documents.Excel.FormulaUtilities
 
 			string name = this.ReadName();
 
+			// A table name, or none for the table of the formula's cell, followed by '[' is a
+			// structured reference.
+			if (this.Peek() == '[')
+			{
+				this._tokens.Add(this.ReadStructuredReference(name));
+				return;
+			}
+
 			if (name.Length == 0)
 				throw this.CreateError("LE_FormulaParseException_UnexpectedText");
 
@@ -716,6 +724,40 @@ namespace Infragistics.Documents.Excel.FormulaUtilities
 				return new BooleanConstant(false);
 
 			throw this.CreateError("LE_FormulaParseException_InvalidArray");
+		}
+
+		/// <summary>
+		/// Reads the brackets of Table1[Amount], Table1[[#Headers],[Amount]], [@Amount] and the
+		/// like, where ' escapes the character after it; '@' is kept as Excel writes it in files,
+		/// [#This Row]. A table not found yet (one of a file still loading) is found when used.
+		/// </summary>
+		private StructuredTableReference ReadStructuredReference(string tableName)
+		{
+			int start = ++this._position;
+
+			for (int depth = 1; depth > 0; this._position++)
+			{
+				if (this._position >= this._text.Length)
+					throw this.CreateError("LE_FormulaParseException_Expected");
+
+				char c = this._text[this._position];
+				if (c == '\'')
+					this._position++;
+				else if (c == '[')
+					depth++;
+				else if (c == ']')
+					depth--;
+			}
+
+			string inner = this._text.Substring(start, this._position - 1 - start);
+			if (inner.StartsWith("@", StringComparison.Ordinal))
+				inner = inner.Length == 1 ? "#This Row" : "[#This Row]," + (inner[1] == '[' ? inner.Substring(1) : "[" + inner.Substring(1) + "]");
+
+			object table = WorksheetTableCollection.FindTable(this._context.Workbook, tableName);
+			if (table == null)
+				table = new NamedReferenceUnconnected(tableName.Length == 0 ? null : tableName, this._context.Format, NameType.Name, false);
+
+			return new StructuredTableReference(table, inner, null, TokenClass.Reference);
 		}
 
 		private string ReadName()

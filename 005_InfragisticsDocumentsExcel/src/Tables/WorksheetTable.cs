@@ -501,6 +501,24 @@ namespace Infragistics.Documents.Excel
 			_worksheet = null;
 		}
 
+		/// <summary>
+		/// Moves the table with the shifted cells: it grows or shrinks by the rows inserted or
+		/// removed inside it. False when all its cells were removed.
+		/// </summary>
+		internal bool OnCellsShifted(CellShiftOperation shiftOperation)
+		{
+			WorksheetRegionAddress address = _wholeTableAddress;
+			ShiftAddressResult result = shiftOperation.ShiftRegionAddress(ref address, false);
+			if (result.IsDeleted)
+				return false;
+
+			// Columns inserted or removed inside the table are not followed: its columns stay.
+			if (result.DidShift && (shiftOperation.IsVertical || address.Width == _wholeTableAddress.Width))
+				_wholeTableAddress = address;
+
+			return true;
+		}
+
 		/// <summary>Whether the cell is in the table.</summary>
 		internal bool Contains(int rowIndex, short columnIndex)
 		{
@@ -536,14 +554,8 @@ namespace Infragistics.Documents.Excel
 			if (_worksheet == null || _isTotalsRowVisible == false)
 				return;
 
-			WorksheetRow totalsRow = _worksheet.Rows[_wholeTableAddress.LastRowIndex];
 			foreach (WorksheetTableColumn column in _columns)
-			{
-				if (column.TotalFormula != null)
-					column.TotalFormula.ApplyTo(totalsRow, column.ColumnIndex, ApplyFormulaFlags.None);
-				else if (column.TotalLabel != null)
-					totalsRow.SetCellValue(column.ColumnIndex, column.TotalLabel);
-			}
+				column.WriteTotalToTotalCell();
 		}
 
 		#endregion Methods
@@ -754,6 +766,8 @@ namespace Infragistics.Documents.Excel
 
 				if (_isSettingTotalFormulaFromFunction == false)
 					_totalRowFunction = value == null ? ST_TotalsRowFunction.none : ST_TotalsRowFunction.custom;
+
+				this.WriteTotalToTotalCell();
 			}
 		}
 
@@ -761,7 +775,11 @@ namespace Infragistics.Documents.Excel
 		public string TotalLabel
 		{
 			get { return _totalLabel; }
-			set { _totalLabel = value; }
+			set
+			{
+				_totalLabel = value;
+				this.WriteTotalToTotalCell();
+			}
 		}
 
 		/// <summary>The id of the column, unique in the table.</summary>
@@ -866,6 +884,19 @@ namespace Infragistics.Documents.Excel
 			WorksheetRegion data = this.DataAreaRegion;
 			if (data != null)
 				formula.ApplyTo(data);
+		}
+
+		/// <summary>Writes the total formula, or else the label, to the total cell while the totals row shows.</summary>
+		internal void WriteTotalToTotalCell()
+		{
+			WorksheetCell totalCell = this.TotalCell;
+			if (totalCell == null || _table.Worksheet.IsLoading)
+				return;
+
+			if (_totalFormula != null)
+				_totalFormula.ApplyTo(totalCell);
+			else if (_totalLabel != null)
+				totalCell.Value = _totalLabel;
 		}
 
 		/// <summary>Takes the name from the header cell, or a default "ColumnN" name.</summary>
