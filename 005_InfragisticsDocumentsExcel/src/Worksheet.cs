@@ -981,9 +981,25 @@ namespace Infragistics.Documents.Excel
 				if (icon == null)
 					icon = result.IconInfo;
 
+				// A colour scale fills the cell with its colour. The formats of all matching rules
+				// apply; where they set the same value, the rule of higher priority wins.
 				ConditionalFormatBase formatCondition = condition as ConditionalFormatBase;
-				if (format == null && formatCondition != null)
-					format = formatCondition.CellFormatData;
+				WorksheetCellFormatData conditionFormat = formatCondition != null ? formatCondition.CellFormatData : null;
+				if (result.Color != null)
+				{
+					conditionFormat = this.Workbook.CreateNewWorksheetCellFormatInternal(WorksheetCellFormatType.DifferentialFormat);
+					conditionFormat.Fill = new CellFillPattern(result.Color, WorkbookColorInfo.Automatic, FillPatternStyle.Solid);
+				}
+				if (format == null && conditionFormat != null)
+					format = conditionFormat.CloneInternal();
+				else if (conditionFormat != null)
+				{
+					foreach (CellFormatValue value in WorksheetCellFormatData.AllValues)
+					{
+						if (!format.IsValueSet(value) && conditionFormat.IsValueSet(value))
+							format.SetValue(value, conditionFormat.GetValue(value));
+					}
+				}
 
 				if (condition.StopIfTrue)
 					break;

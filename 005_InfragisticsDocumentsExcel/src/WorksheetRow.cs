@@ -419,6 +419,10 @@ namespace Infragistics.Documents.Excel
 				if (!object.ReferenceEquals(temporary, reference))
 					temporary.Free();
 			}
+
+			// The conditional formats drop the values they cached from the cells, such as an average.
+			if (workbook != null)
+				this.Worksheet.ConditionalFormats.OnCellChange(this, columnIndex);
 		}
 
 		// The cell keeps its FormattedString, which follows its element itself; nothing is cached here.

@@ -143,6 +143,53 @@ namespace Infragistics.Documents.Excel.Tests
 		}
 
 		[Fact]
+		public void ConditionalFormatsEvaluatePerCell()
+		{
+			// A1:A10 = 1 ... 10 on a sheet per rule; the rows whose cell the rules format.
+			Func<Action<Worksheet>, Worksheet> sheetWith = addRules =>
+			{
+				Worksheet sheet = new Workbook(WorkbookFormat.Excel2007).Worksheets.Add("Data");
+				for (int i = 0; i < 10; i++)
+					sheet.Rows[i].SetCellValue(0, i + 1.0);
+				addRules(sheet);
+				return sheet;
+			};
+			Func<Worksheet, int[]> matching = sheet => Enumerable.Range(0, 10).Where(r => sheet.GetCellConditionalFormat(r, 0).HasConditionFormatting).Select(r => r + 1).ToArray();
+
+			// The relative reference of a formula rule moves with each cell.
+			Assert.Equal(new[] { 6, 7, 8, 9, 10 }, matching(sheetWith(s => s.ConditionalFormats.AddFormulaCondition("A1:A10", "=A1>5"))));
+			Assert.Equal(new[] { 9, 10 }, matching(sheetWith(s => s.ConditionalFormats.AddRankCondition("A1:A10", FormatConditionTopBottom.Top, 20).IsPercent = true)));
+
+			// A colour scale fills the cell with its blended colour: A4 is a third of the way from red to blue.
+			Worksheet scaled = sheetWith(s =>
+			{
+				ColorScaleConditionalFormat scale = s.ConditionalFormats.AddColorScaleCondition("A1:A10", ColorScaleType.TwoColor);
+				scale.MinimumThreshold.FormatColor = new WorkbookColorInfo(Color.Red);
+				scale.MaximumThreshold.FormatColor = new WorkbookColorInfo(Color.Blue);
+			});
+			CellFillPattern fill = Assert.IsType<CellFillPattern>(scaled.GetCellConditionalFormat(3, 0).CellFormat.Fill);
+			Assert.Equal(Color.FromArgb(255, 170, 0, 85).ToArgb(), fill.BackgroundColorInfo.Color.Value.ToArgb());
+
+			// Rules that don't conflict all apply: A7 is bold from the first rule and italic from the second.
+			Worksheet twoRules = sheetWith(s =>
+			{
+				s.ConditionalFormats.AddFormulaCondition("A1:A10", "=TRUE").CellFormat.Font.Bold = ExcelDefaultableBoolean.True;
+				OperatorConditionalFormat greater = s.ConditionalFormats.AddOperatorCondition("A1:A10", FormatConditionOperator.Greater);
+				greater.SetOperand1(5.0);
+				greater.CellFormat.Font.Italic = ExcelDefaultableBoolean.True;
+			});
+			IWorksheetCellFormat both = twoRules.GetCellConditionalFormat(6, 0).CellFormat;
+			Assert.Equal(ExcelDefaultableBoolean.True, both.Font.Bold);
+			Assert.Equal(ExcelDefaultableBoolean.True, both.Font.Italic);
+
+			// A changed cell drops the average the rule had computed: with A1 = 100 the average is 15.4.
+			Worksheet averaged = sheetWith(s => s.ConditionalFormats.AddAverageCondition("A1:A10", FormatConditionAboveBelow.AboveAverage));
+			Assert.Equal(new[] { 6, 7, 8, 9, 10 }, matching(averaged));
+			averaged.Rows[0].SetCellValue(0, 100.0);
+			Assert.Equal(new[] { 1 }, matching(averaged));
+		}
+
+		[Fact]
 		public void TableFilteredAndSortedSurvivesXlsx()
 		{
 			Worksheet sheet = CreateSheet(out Workbook workbook);

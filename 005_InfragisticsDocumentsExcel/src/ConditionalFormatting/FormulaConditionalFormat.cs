@@ -158,9 +158,12 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 			if ( _formula == null )
 				return ConditionMatchResult.NoMatch;
 			
-			// The formula is evaluated relative to cellRef, so relative references move with the
-			// cell that is being tested.
-			var result = _formula.EvaluateHelper( this.Workbook, cellRef, false );
+			// The relative references are written for the upper left cell of the regions. As offsets
+			// from that cell they are evaluated relative to cellRef, so they move with the cell that
+			// is being tested.
+			WorksheetCellAddress upperLeftCell = this.GetUpperLeftCell();
+			var formula = InitializeTargetReference( (SingleTargetFormula)_formula.ToSharedFormula( upperLeftCell.RowIndex, upperLeftCell.ColumnIndex, this.Workbook.CurrentFormat ) );
+			var result = formula.EvaluateHelper( this.Workbook, cellRef, false );
 			// Truthiness depends on the workbook culture, for example when text is converted to a
 			// boolean.
 			if ( !result.IsTrue( this.Workbook.CultureResolved ) )

@@ -75,7 +75,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
             if (this.IsPercent)
             {
                 // Percent mode compares against a percentile of the regions; for example, Top with
-                // Rank 10 uses the 0.10 selector, and Bottom with Rank 10 uses 0.90.
+                // Rank 10 uses the 0.90 selector, and Bottom with Rank 10 uses 0.10.
                 double value = ConditionBase.GetComparableCellValue(this.Workbook, cellValue);
                 if (double.IsNaN(value))
                     return ConditionMatchResult.NoMatch;
@@ -85,7 +85,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
                 if (double.IsNaN(cachedValue))
                 {
                     double thresholdValue = this.Rank / 100d;
-                    double percentileSelector = this.TopBottom == FormatConditionTopBottom.Top ? thresholdValue : 1d - thresholdValue;
+                    double percentileSelector = this.TopBottom == FormatConditionTopBottom.Top ? 1d - thresholdValue : thresholdValue;
                     cachedValue = Utilities.CalculatePercentile(this.Workbook, percentileSelector, this.Regions);
                     this.CachedValue = cachedValue;
                 }
