@@ -139,6 +139,39 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.Excel.Tests
                 Assert.Contains("<c:f>'Sales by region'!$B$5:$B$6</c:f>", reader.ReadToEnd());
         }
 
+        /// <summary>
+        /// A pivot with two measures under each region: the export keeps both header lines (region,
+        /// then measure) though the grand total columns have one line.
+        /// </summary>
+        [Fact]
+        public void ExcelExportWritesBothHeaderLinesOfAPivot()
+        {
+            var spec = new TabularDataSpec { DataSourceItem = SalesSheet(Spreadsheet.Shared), SummarizationSpec = new SummarizationSpec() };
+            spec.Fields.AddRange(new[] { new Field("Region", DashboardDataType.String), new Field("Amount", DashboardDataType.Number), new Field("Day", DashboardDataType.Date) });
+            spec.SummarizationSpec.Rows.Add(new SummarizationDateField { FieldName = "Day", DateAggregationType = DashboardDateAggregationType.Day });
+            spec.SummarizationSpec.Columns.Add(new SummarizationRegularField { FieldName = "Region" });
+            spec.SummarizationSpec.Values.Add(new SummarizationValueField { FieldName = "Amount", AggregationType = DashboardAggregationType.Sum });
+            spec.SummarizationSpec.Values.Add(new SummarizationValueField { FieldName = "Amount", AggregationType = DashboardAggregationType.Max });
+            var request = new WidgetDataRequest(new Widget { Id = "w1", DataSpec = spec },
+                new WidgetContext { DataSources = new List<BaseDataSource> { DashboardModelUtils.GetExcelDataSource(), DashboardModelUtils.GetLocalDataSource() } });
+            IDataTable pivot = ((DataTableResult)new NativeDataLayerService(new DataLayerService()).GetWidgetData(Spreadsheet.Shared.Context, request).Result).Table;
+            var table = new RPExportDataObject(RPExportDataObjectType.DataTable, "Pivot", ClientDataTable.Copy(pivot), null, null);
+            table.Chart = new RPExportChartObject { Title = "Amount", VisualizationSettings = new ChartVisualizationSettings { ChartType = DashboardChartType.Column } };
+            string path = Path.Combine(Path.GetTempPath(), "t003p_" + Guid.NewGuid().ToString("N") + ".xlsx");
+            ExcelExporter.ExportDashboard(new RPExportDashboardObject("xlsx", "Sales", "", new CPList { table }, new CPList(), "UTC"), path);
+
+            var cells = new SheetCells();
+            using (Stream stream = File.OpenRead(path))
+            {
+                XlsxBook book = XlsxBook.CreateFromStream(path, null, stream, null);
+                Assert.True(new XlsxSheetStreamReader(book, book.GetIndexOfSheetWithName("Pivot"), null, false, false, cells).Start());
+            }
+            int header = cells.Values.FindIndex(row => "Day".Equals(row[0]));
+            Assert.Equal(new object[] { "Day", "East", null, "West", null, "Total Amount" }, cells.Values[header].Take(6));
+            Assert.Equal("Amount", cells.Values[header + 1][1]);
+            Assert.Equal(10.5, cells.Values[header + 2][1]);
+        }
+
         private class SheetCells : XlsxSheetStreamReaderDelegate
         {
             public readonly List<object[]> Values = new List<object[]>();

@@ -12,7 +12,7 @@ namespace Infragistics.Tests
 {
     public class AnalyticsJobTests
     {
-        private static IDataTable Transform(string csv, SummarizationDimensionField row, PostTransformation transformation)
+        internal static IDataTable Transform(string csv, SummarizationDimensionField row, PostTransformation transformation)
         {
             var spec = new TabularDataSpec { DataSourceItem = ExpressionJobTests.CsvItem(csv) };
             spec.Fields.Add(new Field(row.FieldName, row is SummarizationDateField ? DashboardDataType.Date : DashboardDataType.String));

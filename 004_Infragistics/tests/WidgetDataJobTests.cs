@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Infragistics.ReportPlus.DashboardModel;
 using Infragistics.ReportPlus.DataLayer;
 using Infragistics.ReportPlus.DataLayer.Api;
@@ -138,6 +139,45 @@ namespace Infragistics.Tests
 
             Assert.Equal(12.5, sums["East"]);
             Assert.Equal(5, sums["West"]);
+        }
+
+        /// <summary>
+        /// StDev and Variance by region run on the cache, leaving out empty values; a date column's
+        /// Grand Total stays in the raw CSV export of the table read back from its JSON; the
+        /// outlier flags have the totals row of the columns beside them.
+        /// </summary>
+        [Fact]
+        public void StDevVarianceDateTotalsAndOutliers()
+        {
+            const string csv = "Region,Date,Amount,Price\nWest,2024-01-15,10,1\nEast,2024-02-15,11,\nEast,2024-03-15,9,4\nWest,2024-04-15,10,3\n"
+                + "East,2024-05-15,12,2\nEast,2024-06-15,100,6\nWest,2024-07-15,10,\nEast,2024-08-15,11,5\nEast,2024-09-15,13,2\nWest,2024-10-15,9,8\nEast,2024-11-15,10,1\nEast,2024-12-15,12,3\n";
+            IDataTable Widget(SummarizationDimensionField row, params SummarizationValueField[] values)
+            {
+                var spec = new TabularDataSpec { DataSourceItem = ExpressionJobTests.CsvItem(csv), SummarizationSpec = new SummarizationSpec() };
+                spec.Fields.AddRange(new[] { new Field("Region", DashboardDataType.String), new Field("Date", DashboardDataType.Date), new Field("Amount", DashboardDataType.Number), new Field("Price", DashboardDataType.Number) });
+                spec.SummarizationSpec.Rows.Add(row);
+                spec.SummarizationSpec.Values.AddRange(values);
+                var request = new WidgetDataRequest(new Widget { Id = "w1", DataSpec = spec }, new WidgetContext { DataSources = new List<BaseDataSource> { ExpressionJobTests.CsvDs, LocalDs } });
+                return ((DataTableResult)new NativeDataLayerService(new DataLayerService()).GetWidgetData(ExpressionJobTests.Ctx(), request).Result).Table;
+            }
+            IDataTable spread = Widget(new SummarizationRegularField { FieldName = "Region" }, new[] { "Amount", "Price" }.SelectMany(field => new[] { DashboardAggregationType.StDev, DashboardAggregationType.Variance }
+                .Select(aggregation => new SummarizationValueField { FieldName = field, AggregationType = aggregation })).ToArray());
+            Assert.Equal("East", spread.GetValue(0, 0));
+            Assert.Equal(new[] { 31.4404198, 988.5, 1.7994708, 3.2380952 }, Enumerable.Range(1, 4).Select(c => Math.Round(Convert.ToDouble(spread.GetValue(0, c)), 7)));
+            Assert.Equal(new[] { 0.5, 0.25, 3.6055513, 13 }, Enumerable.Range(1, 4).Select(c => Math.Round(Convert.ToDouble(spread.GetValue(1, c)), 7)));
+
+            IDataTable quarters = Widget(new SummarizationDateField { FieldName = "Date", DateAggregationType = DashboardDateAggregationType.Quarter },
+                new SummarizationValueField { FieldName = "Amount", AggregationType = DashboardAggregationType.Sum });
+            var data = new CPList();
+            data.Add(new RPExportDataObject(RPExportDataObjectType.DataTable, "Sales", new ClientDataTable(ClientDataTable.Copy(quarters).ToJson()), null, null));
+            string path = Path.Combine(Path.GetTempPath(), "t004c_" + Guid.NewGuid().ToString("N") + ".csv");
+            CsvExporter.ExportDashboard(new RPExportDashboardObject("csv", "Sales", "", data, new CPList(), "UTC") { UseFormattedValuesForCsv = false }, path);
+            Assert.Equal("Grand Total,217", File.ReadAllLines(path).Last());
+
+            IDataTable outliers = AnalyticsJobTests.Transform(csv, new SummarizationDateField { FieldName = "Date", DateAggregationType = DashboardDateAggregationType.Month }, new OutliersTransformation());
+            Assert.Equal(13, outliers.RowCount);
+            Assert.True(outliers.HasTotalsRow());
+            Assert.All(Enumerable.Range(0, outliers.ColumnCount).Select(c => outliers.GetDataColumn(c)), column => Assert.Equal(13, column.values?.Length ?? column.labels.Length));
         }
 }
 }

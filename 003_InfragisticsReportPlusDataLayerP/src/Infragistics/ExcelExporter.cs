@@ -260,9 +260,9 @@ namespace Infragistics
         /// </summary>
         private static Point WriteTableHeaders(Worksheet sheet, int firstRow, IDataTable dataTable, string language)
         {
-            // Extra header rows come from the number of line breaks in the last column's label.
+            // Extra header rows come from the most line breaks of any column's label.
             // For example, "2024\nQ1\nSales" adds 2 rows beneath the first header row.
-            int additionalRowToHeaderCount = dataTable.Columns.Last().Label.Count(c => c == '\n');
+            int additionalRowToHeaderCount = dataTable.Columns.Max(column => (column.Label ?? "").Count(c => c == '\n'));
 
             int currentColumnIdx = 0;
 

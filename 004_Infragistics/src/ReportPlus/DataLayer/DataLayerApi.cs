@@ -829,7 +829,7 @@ public class DataLayerGeneralSettings
 		DatasetCacheMinAge = DownloadCacheMinAge = 120;
 		DatasetCacheSizeLimit = DownloadCacheSizeLimit = 5368709120L;
 		UseTimeZoneFromUserForNamedRanges = true;
-		IsLegacyCacheEnabled = true;
+		IsLegacyCacheEnabled = false;
 
 		// No default password: it is explicitly set to null so that one has to be supplied.
 		CacheEncryptionPassword = null;

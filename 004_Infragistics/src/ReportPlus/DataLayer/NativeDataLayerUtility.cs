@@ -334,7 +334,7 @@ namespace Infragistics.ReportPlus.DataLayer
 
         /// <summary>
         /// Reads a list as an array; with convertingDates, tagged date objects and date strings
-        /// become DateTime values.
+        /// become DateTime values; other strings, such as a total label, stay as they are.
         /// </summary>
         public static object[] GetJsonObjectArray(IReadOnlyDictionary<string, object> json, string name, bool convertingDates)
         {
@@ -350,7 +350,7 @@ namespace Infragistics.ReportPlus.DataLayer
                     if (IsJsonObject(o))
                         o = JsonUtility.LoadJsonObjectUnwrappingDates(o);
                     else if (o is string)
-                        o = DeserializeXmlDateTime((string)o);
+                        o = (object)DeserializeXmlDateTime((string)o) ?? o;
                 }
                 result[i] = o;
             }

@@ -838,11 +838,13 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
 
         /// <summary>
         /// The aggregated operand is popped from the stack, and the function name is emitted as
-        /// stored on the node.
+        /// stored on the node; COUNTDISTINCT is written as COUNT(DISTINCT x).
         /// </summary>
         protected virtual string VisitAggregation(DatasetQueryAggregationNode node, Stack<object> stack, DataLayerErrorBlock errorHandler)
         {
             DatasetQueryNode aggregatedNode = (DatasetQueryNode)stack.Pop();
+            if (node.Function == "COUNTDISTINCT")
+                return "COUNT(DISTINCT " + Visit(aggregatedNode, stack, errorHandler) + ")";
             return node.Function + "(" + Visit(aggregatedNode, stack, errorHandler) + ")";
         }
 

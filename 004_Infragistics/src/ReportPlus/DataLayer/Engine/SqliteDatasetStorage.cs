@@ -278,10 +278,14 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
             RegisterStdDev(mssqlConnection);
             // Mean of sum of squares of differences algorithm from Welford from:
             // https://stackoverflow.com/questions/895929/how-do-i-determine-the-standard-deviation-stddev-of-a-set-of-values
-            mssqlConnection.CreateAggregate<double, ResultAccumulator,double>("variance", new ResultAccumulator(),  (context, value) =>
+            mssqlConnection.CreateAggregate<double?, ResultAccumulator,double>("variance", new ResultAccumulator(),  (context, cell) =>
             {
-                // One ResultAccumulator instance is passed as the seed and shared, so the final
-                // step must reset it or the next group would inherit its sums.
+                // Empty values come as NULL and are left out, as SQL aggregates leave them out.
+                if (cell == null)
+                    return context;
+                double value = cell.Value;
+                // ResultAccumulator is a struct, so each group of each call starts from its own
+                // copy of the seed.
                 context.Count++;
                 var delta = value - context.Mean;
                 context.Mean += delta / context.Count;
@@ -313,8 +317,12 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
         internal static void RegisterStdDev(SqliteConnection mssqlConnection) {
             // Standard deviation using Welford's algoritm from:
             // https://stackoverflow.com/questions/895929/how-do-i-determine-the-standard-deviation-stddev-of-a-set-of-values
-            mssqlConnection.CreateAggregate<double, ResultAccumulator,double>("stdev", new ResultAccumulator(),  (context, value) =>
+            mssqlConnection.CreateAggregate<double?, ResultAccumulator,double>("stdev", new ResultAccumulator(),  (context, cell) =>
             {
+                // Empty values come as NULL and are left out, as SQL aggregates leave them out.
+                if (cell == null)
+                    return context;
+                double value = cell.Value;
                 context.Count++;
                 var delta = value - context.Mean;
                 context.Mean += delta / context.Count;
@@ -492,7 +500,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
         }
     }
 
-    internal class ResultAccumulator
+    internal struct ResultAccumulator
     {
         public int Count;
         public double Mean;

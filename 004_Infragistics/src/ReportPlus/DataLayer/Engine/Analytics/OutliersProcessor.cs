@@ -112,11 +112,14 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Analytics
 							outliersList.Add(values[j]);
 						}
 					}
+					// The source columns keep their totals row, so the flags get an empty one.
+					if (srcTable.HasTotalsRow())
+						outliersList.Add(double.NaN);
 					dataColumns.Add(new DataColumn(new TableSchemaColumn(name, label, DashboardDataType.Number), outliersList.GetBackingArray()));
 					columns.Add(CreateResultNumericColumn(tableColumn, name, label, "FeatureOutliers", tableColumn.Name));
 				} 
 			} 
-			return ClientDataTableFactory.CreateDataTableWithCells(context, widgetContext, columns, dataColumns, rowCount, false, srcTable.Truncated, srcTable.TransposedFields);
+			return ClientDataTableFactory.CreateDataTableWithCells(context, widgetContext, columns, dataColumns, srcTable.RowCount, srcTable.HasTotalsRow(), srcTable.Truncated, srcTable.TransposedFields);
 		}
 
 		private static OutliersResult  GetOutliersResultForColumn(List<Object> outliersResults, int columnIndex)

@@ -931,13 +931,10 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Db
             {
                 if (!initialized)
                 {
-                    // A SQLitePCL provider can be set only once per process, so the choice made by
-                    // the first instance, with or without encryption, holds for all later
-                    // instances.
-                    if (LocalDbManager.IsDbEncryptionEnabled(context))                    
-                        SQLitePCL.raw.SetProvider(new SQLite3Provider_sqlite3mc());                    
-                    else                    
-                        SQLitePCL.raw.SetProvider(new SQLite3Provider_e_sqlite3());
+                    // The provider is the one of the SQLite3MC bundle, which Microsoft.Data.Sqlite
+                    // initializes too: it opens plain and encrypted files alike, and connections
+                    // opened before keep their handles (another native library would crash on them).
+                    SQLitePCL.raw.SetProvider(new SQLite3Provider_sqlite3mc());
                     
                     initialized = true;
                 }

@@ -53,9 +53,6 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Expressions.Aggregation {
 		public override void Evaluate(ExprEvaluationContext context, Stack<object> stack) {
             var function = FunctionName.ToLowerInvariant();
 
-			if(function == "countdistinct")
-				throw new Exception("CountDistinct not implemented in expr. evaluator.");
-
 			// A value already stored under this variable name short-circuits the scan, so the
 			// iterator is consumed at most once per variable in a context.
 			var precomputedValue = context.GetRuntimeValue(variableName);
@@ -63,6 +60,9 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Expressions.Aggregation {
 				stack.Push(precomputedValue);
 				return;
 			}
+
+			if(function == "countdistinct")
+				throw new Exception("CountDistinct not implemented in expr. evaluator.");
 
 			var iterator = context.GetIterator();
 
@@ -258,7 +258,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Expressions.Aggregation {
 				case DashboardAggregationType.Min: return "MIN";
 				case DashboardAggregationType.StDev: return "STDEV";
 				case DashboardAggregationType.Sum: return "SUM";
-				case DashboardAggregationType.Variance: return "VAR";
+				case DashboardAggregationType.Variance: return "VARIANCE";
 				default: return "SUM";
 			}
 		}
