@@ -114,6 +114,18 @@ namespace Infragistics.Documents.Excel.Tests
 		}
 
 		[Fact]
+		public void ShapeOfAnotherWritersXlsxLoads()
+		{
+			// data/shape.xlsx was written by LibreOffice: a rectangle from B2 whose style has a font
+			// reference without a colour (<a:fontRef idx="minor"/>).
+			Worksheet sheet = Workbook.Load(new MemoryStream(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "data", "shape.xlsx")))).Worksheets[0];
+
+			WorksheetShape shape = Assert.Single(sheet.Shapes);
+			Assert.IsType<RectangleShape>(shape);
+			Assert.Equal("B2", shape.TopLeftCornerCell.ToString(CellReferenceMode.A1, false));
+		}
+
+		[Fact]
 		public void ConditionalFormatsSurviveXlsx()
 		{
 			Worksheet sheet = CreateSheet(out Workbook workbook);

@@ -1677,7 +1677,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
                     return null;
                 }
                 var fontReference = style.FontRef;
-                if (fontReference == null)
+                if (fontReference == null || fontReference.Color == null)
                 {
                     return null;
                 }
