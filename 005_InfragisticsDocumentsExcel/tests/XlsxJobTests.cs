@@ -126,6 +126,21 @@ namespace Infragistics.Documents.Excel.Tests
 		}
 
 		[Fact]
+		public void ShapeTextSurvivesXlsx()
+		{
+			Worksheet sheet = CreateSheet(out Workbook workbook);
+			WorksheetShapeWithText shape = (WorksheetShapeWithText)WorksheetShape.CreatePredefinedShape(PredefinedShapeType.Rectangle);
+			shape.TopLeftCornerCell = sheet.GetCell("B2");
+			shape.BottomRightCornerCell = sheet.GetCell("E6");
+			shape.Text = new FormattedText("Hello shape");
+			sheet.Shapes.Add(shape);
+
+			WorksheetShapeWithText loaded = Assert.IsType<RectangleShape>(Assert.Single(SaveAndLoad(workbook).Worksheets[0].Shapes));
+
+			Assert.Equal("Hello shape", loaded.Text.ToString());
+		}
+
+		[Fact]
 		public void ConditionalFormatsSurviveXlsx()
 		{
 			Worksheet sheet = CreateSheet(out Workbook workbook);

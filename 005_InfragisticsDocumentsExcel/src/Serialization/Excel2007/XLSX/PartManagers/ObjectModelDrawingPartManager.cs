@@ -767,7 +767,14 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
                     }
                 };
 
-                foreach (FormattedTextRun run in paragraph.GetFormattingRuns(workbook))
+                // Text before the first run (all of it when there are none) is written as a run without a font.
+                var runs = new List<FormattingRunBase>(paragraph.GetFormattingRuns(workbook));
+                if ((runs.Count == 0 ? paragraph.UnformattedString.Length : runs[0].FirstFormattedCharInOwner) > 0)
+                {
+                    runs.Insert(0, new FormattedTextRun(paragraph, 0));
+                }
+
+                foreach (FormattedTextRun run in runs)
                 {
                     var textRun = new CT_RegularTextRun()
                     {
