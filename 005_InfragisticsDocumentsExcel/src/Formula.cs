@@ -802,7 +802,7 @@ namespace Infragistics.Documents.Excel
 		/// </summary>
 		internal bool MayUseDynamicReferences
 		{
-			get { return _mayUseDynamicReferencesLoaded || this.AnyFunction(function => function.MayUseDynamicReferences) || Array.Exists(this._postfixTokenList, token => token is AttrIfToken || token is AttrChooseToken); }
+			get { return _mayUseDynamicReferencesLoaded || this.AnyFunction(function => function.MayUseDynamicReferences || function.IsOptimizableSelector); }
 			set { _mayUseDynamicReferencesLoaded = value; }
 		}
 
@@ -841,7 +841,7 @@ namespace Infragistics.Documents.Excel
 		}
 
 		/// <summary>
-		/// Whether the formula consists of a single reference (a cell, region or name) and nothing else.
+		/// Whether the formula only points at another formula: a cell of a shared formula or of a data table.
 		/// </summary>
 		internal bool IsReferenceFormula
 		{
@@ -850,7 +850,7 @@ namespace Infragistics.Documents.Excel
 				if (this._postfixTokenList.Length != 1)
 					return false;
 
-				return this._postfixTokenList[0] is ReferenceToken;
+				return this._postfixTokenList[0] is SpecialFormulaToken;
 			}
 		}
 

@@ -105,6 +105,30 @@ namespace Infragistics.Documents.Excel.Tests
 			Assert.Equal("Total", sheet.Workbook.NamedReferences[0].Name);
 		}
 
+		[Fact]
+		public void FormulasOfABareReferenceOrANameFollowTheirCells()
+		{
+			Workbook workbook = new Workbook(WorkbookFormat.Excel2007);
+			Worksheet sheet = workbook.Worksheets.Add("S");
+			workbook.Worksheets.Add("O");
+			workbook.NamedReferences.Add("Cell", "=S!$A$1");
+			sheet.GetCell("C1").ApplyFormula("=A1");
+			sheet.GetCell("C2").ApplyFormula("=O!A1");
+			sheet.GetCell("C3").ApplyFormula("=Cell*2");
+
+			// In the new workbook and in the one loaded from it, each value is read after each change.
+			foreach (Workbook book in new[] { workbook, SaveAndLoad(workbook) })
+			{
+				foreach (double value in new[] { 3.0, 13.0 })
+				{
+					book.Worksheets["S"].GetCell("A1").Value = value;
+					book.Worksheets["O"].GetCell("A1").Value = value;
+					Worksheet s = book.Worksheets["S"];
+					Assert.Equal(new object[] { value, value, value * 2 }, new[] { s.GetCell("C1").Value, s.GetCell("C2").Value, s.GetCell("C3").Value });
+				}
+			}
+		}
+
 		[Theory]
 		[InlineData(WorkbookFormat.Excel2007)]
 		[InlineData(WorkbookFormat.Excel97To2003)]

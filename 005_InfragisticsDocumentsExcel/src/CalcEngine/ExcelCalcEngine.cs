@@ -687,9 +687,13 @@ internal class ExcelCalcEngine
 		// by a circular predecessor) is kept.
 		reference.IsDirty = false;
 
-		// We do not need to re-evalulate name references since their formulas are handled separately.
+		// A name's formula is calculated again when the name is next read, so here its old value is dropped.
 		if (reference is NamedCalcReferenceBase)
+		{
+			if (reference.Formula != null)
+				reference.Formula.CalculatedValue = null;
 			return;
+		}
 
 		SingleTargetFormula formula = reference.Formula;
 		if (formula == null)

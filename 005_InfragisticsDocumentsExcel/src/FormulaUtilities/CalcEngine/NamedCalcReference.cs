@@ -47,6 +47,12 @@ namespace Infragistics.Documents.Excel.FormulaUtilities.CalcEngine
 			get { return this._namedReference.FormulaInternal as SingleTargetFormula; }
 		}
 
+		// The cells of the name's formula come before the name in the calc network, as a cell's do.
+		public override IExcelCalcReferenceCollectionEx Predecessors
+		{
+			get { return (IExcelCalcReferenceCollectionEx)this.Formula ?? base.Predecessors; }
+		}
+
 		public override int GetHashCode()
 		{
 			return this._namedReference.GetHashCode();

@@ -959,7 +959,7 @@ namespace Infragistics.Documents.Excel.FormulaUtilities.CalcEngine
                 {
                     // Passing true records the wrapped reference on the formula owner's formula
                     // whenever the context says the value will be used.
-                    return _baseReference.GetValue(true);
+                    return this.GetValue(true);
                 }
                 // Writes are discarded. A dynamic reference never stores a value.
                 set
