@@ -624,9 +624,9 @@ namespace Infragistics.Documents.Excel.CalcEngine
 		/// </summary>
 		/// <param name="culture">The culture text is parsed with.</param>
 		/// <param name="result">The date.</param>
-		/// <param name="allowNumbers">Whether a number is taken as a serial date.</param>
 		/// <param name="allowStrings">Whether text is parsed as a date.</param>
-		internal bool ToDateTimeHelper(CultureInfo culture, out DateTime result, bool allowNumbers, bool allowStrings)
+		/// <param name="allowNumbers">Whether a number is taken as a serial date.</param>
+		internal bool ToDateTimeHelper(CultureInfo culture, out DateTime result, bool allowStrings, bool allowNumbers)
 		{
 			object value = this.GetScalarValue();
 			result = DateTime.MinValue;

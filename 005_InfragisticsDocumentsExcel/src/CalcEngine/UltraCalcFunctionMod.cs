@@ -45,11 +45,11 @@ namespace Infragistics.Documents.Excel.CalcEngine
             double result = doubleDividend % doubleDivisor;
             int remainderSign = Math.Sign(result);
 
-            // A nonzero remainder whose sign differs from the divisor's is negated here. Example:
-            // -7 % 3 is -1 in C#, which this flips to 1.
+            // A nonzero remainder whose sign differs from the divisor's takes the divisor added.
+            // Example: -7 % 3 is -1 in C#, which this turns into 2.
             if (remainderSign != 0 && remainderSign != Math.Sign(doubleDivisor))
             {
-                result *= -1;
+                result += doubleDivisor;
             }
 
             return new ExcelCalcValue(result);

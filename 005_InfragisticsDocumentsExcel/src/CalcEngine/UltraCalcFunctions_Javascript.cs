@@ -2037,8 +2037,9 @@ namespace Infragistics.Documents.Excel.CalcEngine
 				return new ExcelCalcValue( ( new ExcelCalcErrorValue( ExcelCalcErrorCode.Num ) ) );
 
 			// Both serials are floored before subtracting, so time-of-day fractions are ignored
-			// and the result is end minus start. Example: 45.9 and 40.1 give 45 - 40 = 5.
-			double returnValue = Math.Floor( date2 ) - Math.Floor( date1 );
+			// and the result is end (the first argument) minus start. Example: 45.9 and 40.1 give
+			// 45 - 40 = 5.
+			double returnValue = Math.Floor( date1 ) - Math.Floor( date2 );
 
 			return new ExcelCalcValue( returnValue );
 		}

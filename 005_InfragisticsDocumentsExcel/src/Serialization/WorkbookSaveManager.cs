@@ -330,7 +330,10 @@ namespace Infragistics.Documents.Excel.Serialization
 
 			if (getCalculatedFormulaValues && cellBlock.DoesCellUseCalculations(cellDataContext.DataType, cellDataContext.CellValue))
 			{
-				return WorkbookSaveManager.GetSerializableCellValue(cellBlock.GetCalculatedValue(row, columnIndex, true));
+				object calculatedValue = cellBlock.GetCalculatedValue(row, columnIndex, true);
+				if (calculatedValue is DateTime)
+					calculatedValue = CalcEngine.ExcelCalcValue.DateTimeToExcelDate(this.Workbook, (DateTime)calculatedValue) ?? 0d;
+				return WorkbookSaveManager.GetSerializableCellValue(calculatedValue);
 			}
 			else
 				return WorkbookSaveManager.GetSerializableCellValue(

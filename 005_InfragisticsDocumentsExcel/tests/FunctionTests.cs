@@ -1,0 +1,47 @@
+using System;
+using System.IO;
+using Infragistics.Documents.Excel;
+using Xunit;
+
+namespace Infragistics.Documents.Excel.Tests
+{
+	/// <summary>
+	/// Worksheet functions and formula results, calculated as cells read them and kept through
+	/// saved files.
+	/// </summary>
+	public class FunctionTests
+	{
+		private static object Calculate(Worksheet sheet, string cell, string formula)
+		{
+			sheet.GetCell(cell).ApplyFormula(formula);
+			return sheet.GetCell(cell).Value;
+		}
+
+		[Fact]
+		public void DateFunctionsAndModOfNegativesCalculateAndDateResultsSaveAsNumbers()
+		{
+			Worksheet sheet = new Workbook(WorkbookFormat.Excel2007).Worksheets.Add("S");
+			sheet.GetCell("A1").Value = new DateTime(2019, 1, 1);
+			sheet.GetCell("A2").Value = new DateTime(2019, 5, 6);
+
+			Assert.Equal(new DateTime(2019, 5, 6), Calculate(sheet, "B1", "=DATEVALUE(\"2019-05-06\")"));
+			Assert.Equal(new DateTime(2019, 5, 6), Calculate(sheet, "B2", "=DATEVALUE(\"5/6/2019\")"));
+			Assert.Equal(10.0, Calculate(sheet, "B3", "=DAYS(\"2019-05-16\",\"2019-05-06\")"));
+			Assert.Equal(125.0 / 360, (double)Calculate(sheet, "B4", "=YEARFRAC(43466,43591)"), 12);
+			Assert.Equal(125.0 / 360, (double)Calculate(sheet, "B5", "=YEARFRAC(A1,A2)"), 12);
+			Assert.Equal(2.0, Calculate(sheet, "B6", "=MOD(-7,3)"));
+			Assert.Equal(-2.0, Calculate(sheet, "B7", "=MOD(7,-3)"));
+
+			foreach (WorkbookFormat format in new[] { WorkbookFormat.Excel2007, WorkbookFormat.Excel97To2003 })
+			{
+				Workbook workbook = new Workbook(format);
+				workbook.Worksheets.Add("S").GetCell("A1").ApplyFormula("=DATE(2019,5,6)");
+				MemoryStream stream = new MemoryStream();
+				workbook.Save(stream);
+				stream.Position = 0;
+
+				Assert.Equal(43591.0, Workbook.Load(stream).Worksheets[0].GetCell("A1").Value);
+			}
+		}
+	}
+}
