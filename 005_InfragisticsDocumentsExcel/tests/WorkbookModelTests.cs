@@ -110,7 +110,8 @@ namespace Infragistics.Documents.Excel.Tests
 		[InlineData(WorkbookFormat.Excel97To2003)]
 		public void AddInAndUnknownFunctionsSurviveXlsxAndXls(WorkbookFormat format)
 		{
-			// IFERROR and SUMIFS are add-in functions in .xls: their name goes before their arguments.
+			// IFERROR, SUMIFS and EOMONTH are add-in functions in .xls: their name goes before their
+			// arguments, with the future function prefix for those that Excel 2007 added itself.
 			Workbook workbook = new Workbook(format);
 			Worksheet sheet = workbook.Worksheets.Add("Data");
 			sheet.Rows[0].SetCellValue(0, 1.0);
@@ -120,8 +121,18 @@ namespace Infragistics.Documents.Excel.Tests
 			sheet.Rows[0].Cells[2].ApplyFormula("=IFERROR(1/0,-7)");
 			sheet.Rows[1].Cells[2].ApplyFormula("=SUMIFS(A1:A2,B1:B2,\"b\")");
 			sheet.Rows[2].Cells[2].ApplyFormula("=MYUDF(1,2)");
+			sheet.Rows[3].Cells[2].ApplyFormula("=EOMONTH(45306,1)");
 
-			Worksheet loaded = SaveAndLoad(workbook).Worksheets["Data"];
+			MemoryStream stream = new MemoryStream();
+			workbook.Save(stream);
+			if (format == WorkbookFormat.Excel97To2003)
+			{
+				Func<string, bool> named = name => stream.ToArray().AsSpan().IndexOf(System.Text.Encoding.Unicode.GetBytes(name)) >= 0;
+				Assert.True(named("_xlfn.IFERROR") && named("_xlfn.SUMIFS") && named("EOMONTH"));
+				Assert.False(named("_xlfn.EOMONTH"));
+			}
+			stream.Position = 0;
+			Worksheet loaded = Workbook.Load(stream).Worksheets["Data"];
 
 			Assert.Equal("=IFERROR(1/0,-7)", loaded.Rows[0].Cells[2].Formula.ToString());
 			Assert.Equal(-7.0, loaded.Rows[0].GetCellValue(2));
@@ -129,6 +140,7 @@ namespace Infragistics.Documents.Excel.Tests
 			Assert.Equal(2.0, loaded.Rows[1].GetCellValue(2));
 			Assert.Equal("=MYUDF(1,2)", loaded.Rows[2].Cells[2].Formula.ToString());
 			Assert.Same(ErrorValue.WrongFunctionName, loaded.Rows[2].GetCellValue(2));
+			Assert.Equal("=EOMONTH(45306,1)", loaded.Rows[3].Cells[2].Formula.ToString());
 		}
 
 		[Fact]

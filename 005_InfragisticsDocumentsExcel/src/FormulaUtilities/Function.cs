@@ -29,7 +29,8 @@ namespace Infragistics.Documents.Excel.FormulaUtilities
 		// Each entry: id, name, minimum and maximum argument count, return class, argument classes
 		// (the last repeats for further arguments), and flags: v = volatile, d = may create references
 		// while calculating, s = selector whose unused arguments are skipped, f = needs the future
-		// function prefix in .xlsx, x = an add-in function built into Excel 2007 and later.
+		// function prefix in .xlsx, x = an add-in function built into Excel 2007 and later, b = named with the
+		// future function prefix in .xls (as is every f).
 		// Classes: V value, R reference, A array.
 		private static readonly string[] Table = new string[]
 		{
@@ -84,8 +85,8 @@ namespace Infragistics.Documents.Excel.FormulaUtilities
 			"365|VARPA|1|255|V|R", "366|STDEVA|1|255|V|R", "367|VARA|1|255|V|R",
 
 			// Built into Excel 2007 and later; add-in functions in the binary format.
-			"255|IFERROR|2|2|V|V|x", "255|SUMIFS|3|255|V|RRV|x", "255|COUNTIFS|2|255|V|RV|x", "255|AVERAGEIF|2|3|V|RVR|x",
-			"255|AVERAGEIFS|3|255|V|RRV|x", "255|EDATE|2|2|V|V|x", "255|EOMONTH|2|2|V|V|x", "255|NETWORKDAYS|2|3|V|VVR|x",
+			"255|IFERROR|2|2|V|V|xb", "255|SUMIFS|3|255|V|RRV|xb", "255|COUNTIFS|2|255|V|RV|xb", "255|AVERAGEIF|2|3|V|RVR|xb",
+			"255|AVERAGEIFS|3|255|V|RRV|xb", "255|EDATE|2|2|V|V|x", "255|EOMONTH|2|2|V|V|x", "255|NETWORKDAYS|2|3|V|VVR|x",
 			"255|WORKDAY|2|3|V|VVR|x", "255|WEEKNUM|1|2|V|V|x", "255|YEARFRAC|2|3|V|V|x", "255|CONVERT|3|3|V|V|x",
 			"255|RANDBETWEEN|2|2|V|V|vx", "255|MROUND|2|2|V|V|x", "255|QUOTIENT|2|2|V|V|x", "255|GCD|1|255|V|R|x",
 			"255|LCM|1|255|V|R|x", "255|MULTINOMIAL|1|255|V|R|x", "255|SERIESSUM|4|4|V|VVVR|x", "255|SQRTPI|1|1|V|V|x",
@@ -133,6 +134,7 @@ namespace Infragistics.Documents.Excel.FormulaUtilities
 		private readonly bool _isOptimizableSelector;
 		private readonly bool _needsFutureFunctionPrefix;
 		private readonly bool _isExcel2007OnlyFunction;
+		private readonly bool _needsFutureFunctionPrefixInXls;
 
 		/// <summary>The placeholder for a call of a user-defined add-in function; the name is given by the name token before its arguments.</summary>
 		public static readonly Function AddInFunction;
@@ -159,7 +161,7 @@ namespace Infragistics.Documents.Excel.FormulaUtilities
 					FunctionsById[function._id] = function;
 			}
 
-			AddInFunction = new Function(AddInFunctionId, string.Empty, 0, VariableArguments, TokenClass.Reference, new TokenClass[] { TokenClass.Reference }, true, false, false, false, false);
+			AddInFunction = new Function(AddInFunctionId, string.Empty, 0, VariableArguments, TokenClass.Reference, new TokenClass[] { TokenClass.Reference }, true, false, false, false, false, false);
 			FunctionsById[AddInFunctionId] = AddInFunction;
 
 			ERROR_TYPE = FunctionsByName["ERROR.TYPE"];
@@ -167,7 +169,7 @@ namespace Infragistics.Documents.Excel.FormulaUtilities
 		}
 
 		private Function(ushort id, string name, byte minParams, byte maxParams, TokenClass returnClass, TokenClass[] parameterClasses,
-			bool isVolatile, bool mayUseDynamicReferences, bool isOptimizableSelector, bool needsFutureFunctionPrefix, bool isExcel2007OnlyFunction)
+			bool isVolatile, bool mayUseDynamicReferences, bool isOptimizableSelector, bool needsFutureFunctionPrefix, bool isExcel2007OnlyFunction, bool needsFutureFunctionPrefixInXls)
 		{
 			this._id = id;
 			this._name = name;
@@ -180,6 +182,7 @@ namespace Infragistics.Documents.Excel.FormulaUtilities
 			this._isOptimizableSelector = isOptimizableSelector;
 			this._needsFutureFunctionPrefix = needsFutureFunctionPrefix;
 			this._isExcel2007OnlyFunction = isExcel2007OnlyFunction;
+			this._needsFutureFunctionPrefixInXls = needsFutureFunctionPrefixInXls;
 		}
 
 		private static Function Parse(string entry)
@@ -202,7 +205,8 @@ namespace Infragistics.Documents.Excel.FormulaUtilities
 				flags.IndexOf('d') >= 0,
 				flags.IndexOf('s') >= 0 || parts[1] == "IF",
 				flags.IndexOf('f') >= 0,
-				flags.IndexOf('x') >= 0);
+				flags.IndexOf('x') >= 0,
+				flags.IndexOf('f') >= 0 || flags.IndexOf('b') >= 0);
 		}
 
 		private static TokenClass ToTokenClass(char c)
@@ -330,6 +334,12 @@ namespace Infragistics.Documents.Excel.FormulaUtilities
 		public bool NeedsFutureFunctionPrefix
 		{
 			get { return this._needsFutureFunctionPrefix; }
+		}
+
+		/// <summary>Whether .xls files name the function with the future function prefix.</summary>
+		public bool NeedsFutureFunctionPrefixInXls
+		{
+			get { return this._needsFutureFunctionPrefixInXls; }
 		}
 
 		/// <summary>The token class of the function's result.</summary>

@@ -60,6 +60,8 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 				WorkbookReferenceBase reference = refs[ refs.Count - 1 ];
 
 				string name = loadManager.CurrentRecordStream.ReadFormattedStringFromBuffer( LengthType.EightBit, ref buffer, ref index ).UnformattedString;
+				if ( reference is AddInFunctionsWorkbookReference && name.StartsWith( FormulaUtilities.XLSXFormulaStringGenerator.FutureFunctionNamePrefix ) )
+					name = name.Substring( FormulaUtilities.XLSXFormulaStringGenerator.FutureFunctionNamePrefix.Length );
 
 				SingleTargetFormula rgce = (SingleTargetFormula)loadManager.LoadFormula(FormulaType.ExternalNamedReferenceFormula, ref buffer, ref index);
 
@@ -144,6 +146,10 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 			{
 				name = ( (char)(int)namedReference.BuiltInName ).ToString( );
 			}
+
+			FormulaUtilities.Function function = namedReference.Type == NameType.AddInFunctionName ? FormulaUtilities.Function.GetFunction( name ) : null;
+			if ( function != null && function.NeedsFutureFunctionPrefixInXls )
+				name = FormulaUtilities.XLSXFormulaStringGenerator.FutureFunctionNamePrefix + name;
 
 			ushort flags = 0;
 
