@@ -97,6 +97,102 @@ namespace Infragistics.Documents.Excel.Tests
 		}
 
 		[Fact]
+		public void StringsLinksColorsStylesColumnsAndPageSettingsSurviveXls()
+		{
+			Workbook workbook = new Workbook(WorkbookFormat.Excel97To2003);
+			Worksheet sheet = workbook.Worksheets.Add("Data");
+			for (int i = 0; i < 500; i++)
+				sheet.Rows[i].SetCellValue(0, "Str " + i);
+			sheet.Hyperlinks.Add(new WorksheetHyperlink("B1", "other.xlsx", "Other"));
+			Color green = Color.FromArgb(255, 10, 200, 30);
+			workbook.Palette[2] = green;
+			WorksheetCell colored = sheet.Rows[0].Cells[2];
+			colored.Value = "green";
+			colored.CellFormat.Font.ColorInfo = new WorkbookColorInfo(green);
+			WorksheetCell diagonal = sheet.Rows[1].Cells[2];
+			diagonal.Value = "diagonal";
+			diagonal.CellFormat.DiagonalBorders = DiagonalBorders.DiagonalUp;
+			diagonal.CellFormat.DiagonalBorderStyle = CellBorderLineStyle.Thin;
+			WorkbookStyle style = workbook.Styles.AddUserDefinedStyle(sheet.Rows[9].Cells[9].CellFormat, "Fancy");
+			style.StyleFormat.Font.Bold = ExcelDefaultableBoolean.True;
+			sheet.Rows[2].Cells[2].Value = "styled";
+			sheet.Rows[2].Cells[2].CellFormat.Style = style;
+			sheet.Rows[3].Cells[2].ApplyFormula("='[Other.xlsx]Sheet1'!A1*2");
+			sheet.Columns[4].Hidden = true;
+			sheet.Columns[5].OutlineLevel = 1;
+			sheet.DefaultRowHeight = 400;
+			sheet.PrintOptions.Header = "&CHeader &P";
+			sheet.PrintOptions.TopMargin = 1.0;
+			WorksheetProtectedRange editable = new WorksheetProtectedRange("Editable");
+			editable.Ranges.Add(sheet.GetRegion("G1:G5"));
+			sheet.Protection.AllowedEditRanges.Add(editable);
+			sheet.Protect(null);
+			workbook.CalculationMode = CalculationMode.Manual;
+			workbook.MaxRecursionIterations = 7;
+
+			MemoryStream stream = new MemoryStream();
+			workbook.Save(stream);
+			byte[] file = stream.ToArray();
+			// The HLINK class id, and the file moniker of the relative file target.
+			Assert.True(file.AsSpan().IndexOf(new Guid("79EAC9D0-BAF9-11CE-8C82-00AA004BA90B").ToByteArray()) >= 0);
+			Assert.True(file.AsSpan().IndexOf(new Guid("00000303-0000-0000-C000-000000000046").ToByteArray()) >= 0);
+
+			// The SST record (500 and a few unique strings) and its CONTINUE records: every string's count and
+			// option byte are in one record; characters going on in the next record start it with an
+			// option byte.
+			int position = 0;
+			while (BitConverter.ToUInt16(file, position) != 0xFC || BitConverter.ToInt32(file, position + 8) / 10 != 50)
+				position++;
+			int strings = BitConverter.ToInt32(file, position + 8);
+			int end = position + 4 + BitConverter.ToUInt16(file, position + 2);
+			position += 12;
+			for (int i = 0; i < strings; i++)
+			{
+				if (position == end)
+				{
+					position = end + 4;
+					end = position + BitConverter.ToUInt16(file, end + 2);
+				}
+				Assert.True(end - position >= 3, "string " + i + " starts " + (end - position) + " bytes before its record ends");
+				int characters = BitConverter.ToUInt16(file, position);
+				int characterSize = (file[position + 2] & 1) + 1;
+				for (position += 3; characters > 0; )
+				{
+					if (position == end)
+					{
+						Assert.Equal(0x3C, BitConverter.ToUInt16(file, end));
+						position = end + 4;
+						end = position + BitConverter.ToUInt16(file, end + 2);
+						characterSize = (file[position++] & 1) + 1;
+					}
+					int count = Math.Min(characters, (end - position) / characterSize);
+					position += count * characterSize;
+					characters -= count;
+				}
+			}
+
+			stream.Position = 0;
+			Workbook loaded = Workbook.Load(stream);
+			Worksheet data = loaded.Worksheets["Data"];
+			Assert.Equal("Str 499", data.Rows[499].GetCellValue(0));
+			Assert.Equal("other.xlsx", Assert.Single(data.Hyperlinks).Target);
+			Assert.Equal(green, loaded.Palette[2]);
+			Assert.Equal(green, data.Rows[0].Cells[2].CellFormat.Font.ColorInfo.GetResolvedColor(loaded));
+			Assert.Equal(DiagonalBorders.DiagonalUp, data.Rows[1].Cells[2].CellFormat.DiagonalBorders);
+			Assert.Equal(CellBorderLineStyle.Thin, data.Rows[1].Cells[2].CellFormat.DiagonalBorderStyle);
+			Assert.Equal("Fancy", data.Rows[2].Cells[2].CellFormat.Style.Name);
+			Assert.Equal("='[Other.xlsx]Sheet1'!A1*2", data.Rows[3].Cells[2].Formula.ToString());
+			Assert.True(data.Columns[4].Hidden);
+			Assert.Equal(1, data.Columns[5].OutlineLevel);
+			Assert.Equal(400, data.DefaultRowHeight);
+			Assert.Equal("&CHeader &P", data.PrintOptions.Header);
+			Assert.Equal(1.0, data.PrintOptions.TopMargin);
+			Assert.Equal("G1:G5", Assert.Single(Assert.Single(data.Protection.AllowedEditRanges).Ranges).ToString(CellReferenceMode.A1, false, true, true));
+			Assert.Equal(CalculationMode.Manual, loaded.CalculationMode);
+			Assert.Equal(7, loaded.MaxRecursionIterations);
+		}
+
+		[Fact]
 		public void SharedFormulasOfAnXlsFileAreLoaded()
 		{
 			// data/shared-formulas.xls was written by LibreOffice from A1:A4 = 1..4, B1 = A1*2 and

@@ -979,7 +979,8 @@ namespace Infragistics.Documents.Excel.Serialization
 		/// </summary>
 		public void Write(StringElement value, LengthType lengthType)
 		{
-			this.WriteString(value == null ? string.Empty : value.UnformattedString, lengthType);
+			FormattedStringElement formatted = value as FormattedStringElement;
+			this.WriteString(value == null ? string.Empty : value.UnformattedString, lengthType, formatted != null && formatted.HasFormatting ? formatted.FormattingRuns : null);
 		}
 
 		/// <summary>
@@ -1031,14 +1032,38 @@ namespace Infragistics.Documents.Excel.Serialization
 
 		public void WriteString(string value, LengthType lengthType)
 		{
+			this.WriteString(value, lengthType, null);
+		}
+
+		// The count, option byte, run count and first character go in one block; the formatting
+		// runs (first character, font index, which skips 4) follow the characters.
+		private void WriteString(string value, LengthType lengthType, List<FormattingRunBase> runs)
+		{
 			value = value ?? string.Empty;
+
+			if (this._underlyingStream.Position >= this._endPosition && this.BytesAvailableInCurrentBlock < (lengthType == LengthType.EightBit ? 4 : 5) + (runs == null ? 0 : 2))
+				this.CapCurrentBlock();
 
 			if (lengthType == LengthType.EightBit)
 				this.WriteByte((byte)value.Length);
 			else
 				this.Write((ushort)value.Length);
 
-			this.WriteXLUnicodeStringNoCch(value);
+			if (runs == null)
+			{
+				this.WriteXLUnicodeStringNoCch(value);
+				return;
+			}
+
+			this.WriteByte(0x09);
+			this.Write((ushort)runs.Count);
+			this.WriteCharacters(value);
+			foreach (FormattingRunBase run in runs)
+			{
+				ushort fontIndex = run.HasFont ? run.GetFontInternal(this.SaveManager.Workbook).SaveIndex.GetValueOrDefault() : (ushort)0;
+				this.Write((ushort)run.FirstFormattedCharAbsolute);
+				this.Write((ushort)(fontIndex >= 4 ? fontIndex + 1 : fontIndex));
+			}
 		}
 
 		/// <summary>

@@ -1173,6 +1173,7 @@ namespace Infragistics.Documents.Excel.Serialization
 				this._deferredFONTRecords = null;
 			}
 
+			List<BiffRecords.XFRecordInfo> xfRecords = this._deferredXFRecords;
 			if (this._deferredXFRecords != null)
 			{
 				for (int i = 0; i < this._deferredXFRecords.Count; i++)
@@ -1208,7 +1209,7 @@ namespace Infragistics.Documents.Excel.Serialization
 			{
 				for (int i = 0; i < this._deferredSTYLERecords.Count; i++)
 				{
-					BiffRecords.STYLERecord.LoadHelper(this, this._deferredSTYLERecords[i]);
+					BiffRecords.STYLERecord.LoadHelper(this, this._deferredSTYLERecords[i], xfRecords);
 				}
 
 				this._deferredSTYLERecords = null;

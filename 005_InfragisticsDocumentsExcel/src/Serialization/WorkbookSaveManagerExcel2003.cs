@@ -583,11 +583,13 @@ namespace Infragistics.Documents.Excel.Serialization
 				(this.GetBorderStyle(format, CellFormatValue.TopBorderStyle) << 8) |
 				(this.GetBorderStyle(format, CellFormatValue.BottomBorderStyle) << 12) |
 				(this.GetColorIndex(format, CellFormatValue.LeftBorderColorInfo) << 16) |
-				(this.GetColorIndex(format, CellFormatValue.RightBorderColorInfo) << 23);
+				(this.GetColorIndex(format, CellFormatValue.RightBorderColorInfo) << 23) |
+				((uint)(int)(DiagonalBorders)format.GetResolvedValue(CellFormatValue.DiagonalBorders) >> 1 & 3) << 30;
 			context.Borders2 =
 				this.GetColorIndex(format, CellFormatValue.TopBorderColorInfo) |
 				(this.GetColorIndex(format, CellFormatValue.BottomBorderColorInfo) << 7) |
-				(this.GetColorIndex(format, CellFormatValue.DiagonalBorderColorInfo) << 14);
+				(this.GetColorIndex(format, CellFormatValue.DiagonalBorderColorInfo) << 14) |
+				(this.GetBorderStyle(format, CellFormatValue.DiagonalBorderStyle) << 21);
 
 			// A solid fill keeps its color as the foreground color of the record.
 			uint foreground = WorkbookColorPalette.SystemForegroundIndex;
@@ -710,6 +712,9 @@ namespace Infragistics.Documents.Excel.Serialization
 			foreach (WorkbookStyle style in this._styleFormatIndexes.Keys)
 				this.WriteRecord(BIFF8RecordType.STYLE, style);
 
+			if (workbook.Palette.IsCustom)
+				this.WriteRecord(BIFF8RecordType.PALETTE);
+
 			List<Worksheet> worksheets = new List<Worksheet>();
 			List<long> boundSheetPositions = new List<long>();
 			foreach (Sheet sheet in this.Sheets)
@@ -779,6 +784,8 @@ namespace Infragistics.Documents.Excel.Serialization
 			this.WriteRecord(BIFF8RecordType.BOF);
 
 			// The calculation settings of the workbook, repeated in each sheet.
+			this.WriteRecord(BIFF8RecordType.CALCMODE);
+			this.WriteRecord(BIFF8RecordType.CALCCOUNT);
 			this.WriteRecord(BIFF8RecordType.REFMODE);
 			this.WriteRecord(BIFF8RecordType.ITERATION);
 			this.WriteRecord(BIFF8RecordType.DELTA);
@@ -786,6 +793,7 @@ namespace Infragistics.Documents.Excel.Serialization
 
 			this.WriteRecord(BIFF8RecordType.PRINTHEADERS);
 			this.WriteRecord(BIFF8RecordType.PRINTGRIDLINES);
+			this.WriteRecord(BIFF8RecordType.DEFAULTROWHEIGHT);
 			this.WriteRecord(BIFF8RecordType.WSBOOL);
 
 			if (printOptions.HasHorizontalPageBreaks)
@@ -794,9 +802,13 @@ namespace Infragistics.Documents.Excel.Serialization
 			if (printOptions.HasVerticalPageBreaks)
 				this.WriteRecord(BIFF8RecordType.VERTICALPAGEBREAKS);
 
+			this.WriteRecord(BIFF8RecordType.HEADER);
+			this.WriteRecord(BIFF8RecordType.FOOTER);
 			this.WriteRecord(BIFF8RecordType.VCENTER);
 			this.WriteRecord(BIFF8RecordType.LEFTMARGIN);
 			this.WriteRecord(BIFF8RecordType.RIGHTMARGIN);
+			this.WriteRecord(BIFF8RecordType.TOPMARGIN);
+			this.WriteRecord(BIFF8RecordType.BOTTOMMARGIN);
 			this.WriteRecord(BIFF8RecordType.SETUP);
 
 			if (worksheet.IsProtected)
@@ -814,7 +826,7 @@ namespace Infragistics.Documents.Excel.Serialization
 
 			foreach (WorksheetColumnBlock columnBlock in worksheet.ColumnBlocks)
 			{
-				if (columnBlock.Width >= 0)
+				if (columnBlock.Width >= 0 || columnBlock.Hidden || columnBlock.OutlineLevel > 0)
 					this.WriteRecord(BIFF8RecordType.COLINFO, columnBlock);
 			}
 
@@ -907,6 +919,12 @@ namespace Infragistics.Documents.Excel.Serialization
 
 			if (displayOptions.TabColorInfo != null)
 				this.WriteRecord(BIFF8RecordType.SHEETEXT);
+
+			// The allowed edit ranges are the sheet's protection features.
+			if (worksheet.Protection.AllowedEditRanges.Count > 0)
+				this.WriteRecord(BIFF8RecordType.FEATHEADR);
+			foreach (WorksheetProtectedRange range in worksheet.Protection.AllowedEditRanges)
+				this.WriteRecord(BIFF8RecordType.FEAT, range);
 
 			this.WriteRecord(BIFF8RecordType.EOF);
 

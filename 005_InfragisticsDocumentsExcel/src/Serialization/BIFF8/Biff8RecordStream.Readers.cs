@@ -1198,6 +1198,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8
 		private void AddFormattingRun(FormattedStringElement formattedElement, int firstChar, int fontIndex)
 		{
 			List<WorkbookFontData> fonts = this._loadManager.Fonts;
+			fontIndex = fontIndex >= 4 ? fontIndex - 1 : fontIndex;
 			if (firstChar >= formattedElement.UnformattedString.Length || fontIndex >= fonts.Count)
 				return;
 

@@ -32,8 +32,12 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 				case BIFF8RecordType.AUTOFILTERINFO: return new AUTOFILTERINFORecord();
 				case BIFF8RecordType.BACKUP: return new BACKUPRecord();
 				case BIFF8RecordType.BOF: return new BOFRecord();
+				case BIFF8RecordType.BOTTOMMARGIN: return new BOTTOMMARGINRecord();
 				case BIFF8RecordType.BOUNDSHEET: return new BOUNDSHEETRecord();
+				case BIFF8RecordType.CALCCOUNT: return new CALCCOUNTRecord();
+				case BIFF8RecordType.CALCMODE: return new CALCMODERecord();
 				case BIFF8RecordType.COLINFO: return new COLINFORecord();
+				case BIFF8RecordType.DEFAULTROWHEIGHT: return new DEFAULTROWHEIGHTRecord();
 				case BIFF8RecordType.DEFCOLWIDTH: return new DEFCOLWIDTHRecord();
 				case BIFF8RecordType.DELTA: return new DELTARecord();
 				case BIFF8RecordType.DIMENSIONS: return new DIMENSIONSRecord();
@@ -50,11 +54,15 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 				case BIFF8RecordType.EXTERNNAME: return new EXTERNNAMERecord();
 				case BIFF8RecordType.EXTERNSHEET: return new EXTERNSHEETRecord();
 				case BIFF8RecordType.EXTSST: return new EXTSSTRecord();
+				case BIFF8RecordType.FEAT: return new FEATRecord();
 				case BIFF8RecordType.FEAT11: return new FEAT11Record();
 				case BIFF8RecordType.FEAT12: return new FEAT12Record();
+				case BIFF8RecordType.FEATHEADR: return new FEATHEADRRecord();
 				case BIFF8RecordType.FEATHEADR11: return new FEATHEADR11Record();
 				case BIFF8RecordType.FILEPASS: return new FILEPASSRecord();
 				case BIFF8RecordType.FILESHARING: return new FILESHARINGRecord();
+				case BIFF8RecordType.FOOTER: return new FOOTERRecord();
+				case BIFF8RecordType.HEADER: return new HEADERRecord();
 				case BIFF8RecordType.HLINK: return new HLINKRecord();
 				case BIFF8RecordType.HLINKTOOLTIP: return new HLINKTOOLTIPRecord();
 				case BIFF8RecordType.HORIZONTALPAGEBREAKS: return new HORIZONTALPAGEBREAKSRecord();
@@ -113,6 +121,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 				case BIFF8RecordType.STRING: return new STRINGRecord();
 				case BIFF8RecordType.STYLEEXT: return new STYLEEXTRecord();
 				case BIFF8RecordType.SUPBOOK: return new SUPBOOKRecord();
+				case BIFF8RecordType.TOPMARGIN: return new TOPMARGINRecord();
 				case BIFF8RecordType.TXO: return new TXORecord();
 				case BIFF8RecordType.USERBVIEW: return new USERBVIEWRecord();
 				case BIFF8RecordType.USERSVIEWBEGIN: return new USERSVIEWBEGINRecord();

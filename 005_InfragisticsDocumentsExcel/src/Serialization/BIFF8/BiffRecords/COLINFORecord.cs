@@ -48,12 +48,12 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 
 			ushort flags = 0;
 			Utilities.SetBit(ref flags, block.Hidden, 0);
-			Utilities.SetBit(ref flags, true, 1);
+			Utilities.SetBit(ref flags, block.Width >= 0, 1);
 			Utilities.AddBits(ref flags, block.OutlineLevel, 8, 10);
 
 			saveManager.CurrentRecordStream.Write((ushort)block.FirstColumnIndex);
 			saveManager.CurrentRecordStream.Write((ushort)block.LastColumnIndex);
-			saveManager.CurrentRecordStream.Write((ushort)block.Width);
+			saveManager.CurrentRecordStream.Write((ushort)saveManager.ContextStack.Get<Worksheet>().GetColumnWidthIn256ths(block.FirstColumnIndex, true));
 			saveManager.CurrentRecordStream.Write(saveManager.GetCellFormatIndex(block.CellFormat));
 			saveManager.CurrentRecordStream.Write(flags);
 			saveManager.CurrentRecordStream.Write((ushort)0);

@@ -159,6 +159,12 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 			format.RightBorderColorInfo = Color(workbook, info.borders1 >> 23);
 			format.TopBorderColorInfo = Color(workbook, info.borders2);
 			format.BottomBorderColorInfo = Color(workbook, info.borders2 >> 7);
+			if ((info.borders1 >> 30) != 0)
+			{
+				format.DiagonalBorders = (DiagonalBorders)((info.borders1 >> 30) << 1 | 1);
+				format.DiagonalBorderStyle = BorderStyle(info.borders2, 21);
+				format.DiagonalBorderColorInfo = Color(workbook, info.borders2 >> 14);
+			}
 
 			int fls = (int)((info.borders2 >> 26) & 0x3F);
 			if (fls != 0 && Enum.IsDefined(typeof(FillPatternStyle), fls))
@@ -270,7 +276,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 		}
 
 		// Gives the built-in style the format of its XF, or adds the user style.
-		public static void LoadHelper(WorkbookLoadManagerExcel2003 loadManager, STYLERecordInfo info)
+		public static void LoadHelper(WorkbookLoadManagerExcel2003 loadManager, STYLERecordInfo info, List<XFRecordInfo> xfRecords)
 		{
 			if (info.ixfe >= loadManager.Formats.Count)
 				return;
@@ -290,6 +296,13 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 				style = styles[info.name] ?? styles.AddUserDefinedStyle(format, info.name);
 			}
 			loadManager.LoadedStyles.Add(style);
+
+			// The cell formats whose parent (ixfParent) is the style's XF have the style.
+			for (int i = 0; style != styles.NormalStyle && xfRecords != null && i < xfRecords.Count && i < loadManager.Formats.Count; i++)
+			{
+				if (!xfRecords[i].fStyle && xfRecords[i].ixfParent == info.ixfe)
+					loadManager.Formats[i].Style = style;
+			}
 		}
 
 		public override void Save(WorkbookSaveManagerExcel2003 saveManager)

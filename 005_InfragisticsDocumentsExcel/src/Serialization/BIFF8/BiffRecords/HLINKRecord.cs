@@ -10,7 +10,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 	/// </summary>
 	internal class HLINKRecord : Biff8RecordBase
 	{
-		private static readonly Guid StdLinkClsid = new Guid("79EAC2D0-BAF9-11CE-8C82-00AA004BA90B");
+		private static readonly Guid StdLinkClsid = new Guid("79EAC9D0-BAF9-11CE-8C82-00AA004BA90B");
 		private static readonly Guid UrlMonikerClsid = new Guid("79EAC9E0-BAF9-11CE-8C82-00AA004BA90B");
 		private static readonly Guid FileMonikerClsid = new Guid("00000303-0000-0000-C000-000000000046");
 
@@ -103,7 +103,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 			return null;
 		}
 
-		/// <summary>Writes the hyperlink with a URL moniker for a text target and its location.</summary>
+		/// <summary>Writes the hyperlink with a URL moniker for a URL target, a file moniker for a file, and its location.</summary>
 		public override void Save(WorkbookSaveManagerExcel2003 saveManager)
 		{
 			WorksheetHyperlink hyperlink = saveManager.ContextStack.Get<WorksheetHyperlink>();
@@ -133,9 +133,11 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 						: hyperlink.Target.ToString();
 			}
 
+			Uri uri = null;
+			bool isUrl = target != null && Uri.TryCreate(target, UriKind.Absolute, out uri) && !uri.IsFile;
 			uint flags = 0;
 			if (target != null)
-				flags |= HasMoniker | IsAbsolute;
+				flags |= uri != null ? HasMoniker | IsAbsolute : HasMoniker;
 			if (hyperlink.DisplayText != null)
 				flags |= HasDisplayName;
 			if (location != null)
@@ -150,7 +152,30 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 			if (hyperlink.DisplayText != null)
 				WriteHyperlinkString(stream, hyperlink.DisplayText);
 
-			if (target != null)
+			if (target != null && !isUrl)
+			{
+				// A file moniker: the count of leading "..\", the path in ANSI, then in UTF-16 when it needs it.
+				stream.Write(FileMonikerClsid.ToByteArray());
+				ushort cAnti = 0;
+				for (; target.StartsWith("..\\") || target.StartsWith("../"); cAnti++)
+					target = target.Substring(3);
+				byte[] ansi = Encoding.ASCII.GetBytes(target + "\0");
+				byte[] unicode = Encoding.UTF8.GetByteCount(target) == target.Length ? new byte[0] : Encoding.Unicode.GetBytes(target);
+				stream.Write(cAnti);
+				stream.Write((uint)ansi.Length);
+				stream.Write(ansi);
+				stream.Write((ushort)0xFFFF); // endServer
+				stream.Write((ushort)0xDEAD); // versionNumber
+				stream.Write(new byte[20]);
+				stream.Write((uint)(unicode.Length == 0 ? 0 : unicode.Length + 6));
+				if (unicode.Length > 0)
+				{
+					stream.Write((uint)unicode.Length);
+					stream.Write((ushort)3); // usKeyValue
+					stream.Write(unicode);
+				}
+			}
+			else if (target != null)
 			{
 				stream.Write(UrlMonikerClsid.ToByteArray());
 				byte[] url = Encoding.Unicode.GetBytes(target + "\0");

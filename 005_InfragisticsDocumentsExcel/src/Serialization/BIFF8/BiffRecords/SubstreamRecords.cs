@@ -238,8 +238,10 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 				return;
 			}
 
-			saveManager.CurrentRecordStream.Write((ushort)0);
+			saveManager.CurrentRecordStream.Write((ushort)reference.WorksheetNames.Count);
 			saveManager.CurrentRecordStream.Write(reference.FileName, LengthType.SixteenBit);
+			foreach (string worksheetName in reference.WorksheetNames)
+				saveManager.CurrentRecordStream.WriteXLUnicodeString(worksheetName);
 		}
 
 		public override BIFF8RecordType Type { get { return BIFF8RecordType.SUPBOOK; } }

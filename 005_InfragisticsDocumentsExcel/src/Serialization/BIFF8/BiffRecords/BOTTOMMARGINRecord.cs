@@ -1,0 +1,26 @@
+using System;
+
+namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
+{
+	/// <summary>
+	/// The bottom margin of the printed page, in inches, as an 8-byte double.
+	/// </summary>
+	internal class BOTTOMMARGINRecord : Biff8RecordBase
+	{
+		public override void Load(WorkbookLoadManagerExcel2003 loadManager)
+		{
+			PrintOptions printOptions = loadManager.ContextStack.Get<PrintOptions>();
+			if (printOptions != null)
+				printOptions.BottomMargin = loadManager.CurrentRecordStream.ReadDouble();
+		}
+
+		public override void Save(WorkbookSaveManagerExcel2003 saveManager)
+		{
+			PrintOptions printOptions = saveManager.ContextStack.Get<PrintOptions>();
+			if (printOptions != null)
+				saveManager.CurrentRecordStream.Write(printOptions.BottomMargin);
+		}
+
+		public override BIFF8RecordType Type { get { return BIFF8RecordType.BOTTOMMARGIN; } }
+	}
+}
