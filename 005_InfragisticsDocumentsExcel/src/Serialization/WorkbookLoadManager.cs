@@ -56,6 +56,19 @@ namespace Infragistics.Documents.Excel.Serialization
 					return;
 			}
 
+			// A worksheet's Print_Area and Print_Titles names are its print areas and titles.
+			PrintOptions printOptions = reference.Scope is Worksheet ? ((Worksheet)reference.Scope).PrintOptions : null;
+			if (printOptions != null && reference.BuiltInName == BuiltInName.PrintArea)
+			{
+				NamedReferenceBase.LoadPrintAreas(reference, printOptions);
+				return;
+			}
+			if (printOptions != null && reference.BuiltInName == BuiltInName.PrintTitles)
+			{
+				NamedReferenceBase.LoadPrintTitles(reference, printOptions);
+				return;
+			}
+
 			// The row/col hiding as well as filtering, etc. are persisted as named references.
 			// We need to extract that info out and apply it to the appropriate cv.
 			//

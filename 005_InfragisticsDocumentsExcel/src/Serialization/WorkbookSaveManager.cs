@@ -731,6 +731,20 @@ namespace Infragistics.Documents.Excel.Serialization
 				}
 			}
 
+			// The print areas and titles of each worksheet are its built-in Print_Area and Print_Titles names.
+			foreach (Worksheet worksheet in workbook.Worksheets)
+			{
+				NamedReference printArea = null, printTitles = null;
+				bool usesAmpersands;
+				worksheet.PrintOptions.UpdatePrintAreasNamedReference(workbook, NamedReferenceBase.NameFromBuiltInName(BuiltInName.PrintArea), true, ref printArea, out usesAmpersands);
+				worksheet.PrintOptions.UpdatePrintTitlesNamedReference(workbook, NamedReferenceBase.NameFromBuiltInName(BuiltInName.PrintTitles), true, ref printTitles, out usesAmpersands);
+				foreach (NamedReference printName in new[] { printArea, printTitles })
+				{
+					if (printName != null)
+						workbook.CurrentWorkbookReference.AddNamedReference(printName);
+				}
+			}
+
 			if (workbook.HasHiddenNamedReferences)
 			{
 				foreach (var namedReference in workbook.HiddenNamedReferences)

@@ -8,6 +8,7 @@ using Infragistics.Documents.Excel.FormulaUtilities;
 using Infragistics.Documents.Excel.FormulaUtilities.Tokens;
 using Infragistics.Documents.Excel.Serialization.BIFF8;
 using Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords;
+using Infragistics.Documents.Excel.Serialization.BIFF8.EscherRecords;
 
 namespace Infragistics.Documents.Excel.Serialization
 {
@@ -742,6 +743,9 @@ namespace Infragistics.Documents.Excel.Serialization
 			foreach (NamedReferenceBase namedReference in workbook.CurrentWorkbookReference.NamedReferences)
 				this.WriteRecord(BIFF8RecordType.NAME, namedReference);
 
+			if (worksheets.Exists(worksheet => this.GetDrawingShapes(worksheet).Count > 0))
+				this.WriteRecord(BIFF8RecordType.MSODRAWINGGROUP);
+
 			Biff8RecordStream sstStream = new Biff8RecordStream(this, BIFF8RecordType.SST);
 			return Async.Try(() => this._commonData.GetBiffRecord(BIFF8RecordType.SST).SaveAsync(this), sstStream.Dispose)
 				.Then(() =>
@@ -854,6 +858,7 @@ namespace Infragistics.Documents.Excel.Serialization
 				block.Add(row);
 			}
 			this.WriteRowBlock(block);
+			this.WriteDrawing(worksheet);
 
 			this.WriteRecord(BIFF8RecordType.WINDOW2);
 
@@ -913,6 +918,49 @@ namespace Infragistics.Documents.Excel.Serialization
 			this.ContextStack.Pop();
 			this.ContextStack.Pop();
 			this.ContextStack.Pop();
+		}
+
+		// The shapes written to a worksheet's drawing: those with a drawing shape type (no groups,
+		// charts or images), then the comments.
+		private List<WorksheetShape> GetDrawingShapes(Worksheet worksheet)
+		{
+			List<WorksheetShape> shapes = new List<WorksheetShape>();
+			foreach (WorksheetShape shape in worksheet.Shapes)
+			{
+				if (shape.Type2003.HasValue && this.GetResolvedShape(shape) == shape && (shape is WorksheetShapeGroupBase || shape is WorksheetChart || shape is WorksheetImage) == false)
+					shapes.Add(shape);
+			}
+
+			shapes.AddRange(this.GetSerializationCache(worksheet).CommentShapes);
+			return shapes;
+		}
+
+		// Each shape's part of the drawing is followed by its OBJ record and, for a shape with
+		// text, by its client text box and TXO record; the NOTE records of the comments follow.
+		private void WriteDrawing(Worksheet worksheet)
+		{
+			List<WorksheetShape> shapes = this.GetDrawingShapes(worksheet);
+			if (shapes.Count == 0)
+				return;
+
+			List<byte[]> parts = DrawingContainer.GetRecordParts(this, this.GetSerializationCache(worksheet), shapes);
+			int partIndex = 0;
+			foreach (WorksheetShape shape in shapes)
+			{
+				this.ContextStack.Push(shape);
+				this.WriteRecord(BIFF8RecordType.MSODRAWING, parts[partIndex++]);
+				this.WriteRecord(BIFF8RecordType.OBJ);
+
+				if (shape is WorksheetShapeWithText || shape is WorksheetCellComment)
+				{
+					this.WriteRecord(BIFF8RecordType.MSODRAWING, parts[partIndex++]);
+					this.WriteRecord(BIFF8RecordType.TXO);
+				}
+				this.ContextStack.Pop();
+			}
+
+			foreach (WorksheetCellComment comment in this.GetSerializationCache(worksheet).CommentShapes)
+				this.WriteRecord(BIFF8RecordType.NOTE, comment.Cell);
 		}
 
 		private void WriteRowBlock(List<WorksheetRow> rows)

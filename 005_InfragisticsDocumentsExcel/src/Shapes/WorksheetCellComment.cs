@@ -68,6 +68,27 @@ namespace Infragistics.Documents.Excel
 		internal void OnAddedToCell(WorksheetCell cell)
 		{
 			this._cell = cell;
+
+			// A comment not placed yet is shown beside its cell, as a box over three columns and four rows.
+			if (this.TopLeftCornerCell != null)
+				return;
+
+			Worksheet worksheet = cell.Worksheet;
+			int row = Math.Max(0, cell.RowIndex - 1);
+			short column = (short)Math.Min(cell.ColumnIndex + 1, worksheet.Columns.MaxCount - 1);
+			this.SetAnchors(worksheet, new WorksheetCellAddress(row, column), new System.Drawing.PointF(23, 50),
+				new WorksheetCellAddress(Math.Min(row + 4, worksheet.Rows.MaxCount - 1), (short)Math.Min(column + 2, worksheet.Columns.MaxCount - 1)), new System.Drawing.PointF(23, 20), false);
+		}
+
+		/// <summary>
+		/// A comment's OBJ record has its note structure too.
+		/// </summary>
+		internal override void PopulateObjRecords()
+		{
+			base.PopulateObjRecords();
+
+			if (this.Obj.Nts == null)
+				this.Obj.Nts = new Serialization.BIFF8.OBJRecords.FtNts();
 		}
 
 		/// <summary>

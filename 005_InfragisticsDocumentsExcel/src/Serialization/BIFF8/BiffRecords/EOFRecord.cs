@@ -34,6 +34,10 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
         public override Core.WorkItem LoadAsync(WorkbookLoadManagerExcel2003 loadManager)
         {
 			// The popped context tells whether the globals or a worksheet is ending.
+			// The last shape of a worksheet's drawing is the context of the records after it until here.
+			if ( loadManager.ContextStack.Current is WorksheetShape )
+				loadManager.ContextStack.Pop( );
+
 			object context = loadManager.ContextStack.Pop( );
             return Core.Async.If(context is Workbook, () =>
             {				

@@ -15,8 +15,8 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 
         public override void Save( WorkbookSaveManagerExcel2003 saveManager )
         {
-            DrawingContainer container = new DrawingContainer( saveManager );
-            container.Save( saveManager );
+            // The part of the sheet's drawing this record holds (see DrawingContainer.GetRecordParts).
+            saveManager.CurrentRecordStream.Write( saveManager.ContextStack.Get<byte[]>() );
         }
         #endregion // Methods
 

@@ -25,6 +25,36 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 			Infragistics.Documents.Excel.Serialization.BIFF8.OBJRecords.Obj obj = new Infragistics.Documents.Excel.Serialization.BIFF8.OBJRecords.Obj();
 
 			obj.LoadObj(loadManager);
+
+			// The shape of the drawing record before is the object's: comments, lines, rectangles,
+			// ovals and text boxes are loaded (a comment joins its cell by its NOTE record).
+			WorksheetShape shape = loadManager.ContextStack.Current as WorksheetShape;
+			if (shape == null)
+				return;
+
+			loadManager.ContextStack.Pop();
+			switch (obj.Cmo.Ot)
+			{
+				case ObjectType.Comment:
+					WorksheetCellComment comment = new WorksheetCellComment();
+					comment.SetAnchors(shape.Worksheet, shape.TopLeftCornerCellInternal, shape.TopLeftCornerPosition, shape.BottomRightCornerCellInternal, shape.BottomRightCornerPosition, false);
+					loadManager.LoadedComments.Add(comment);
+					shape = comment;
+					break;
+
+				case ObjectType.Line:
+				case ObjectType.Rectangle:
+				case ObjectType.Oval:
+				case ObjectType.Text:
+					loadManager.ContextStack.Get<Worksheet>().Shapes.Add(shape);
+					break;
+
+				default:
+					return;
+			}
+
+			shape.Obj = obj;
+			loadManager.ContextStack.Push(shape);
 		}
 
 		/// <summary>
@@ -33,6 +63,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 		/// <param name="saveManager">Contains information about the current save context.</param>
 		public override void Save(WorkbookSaveManagerExcel2003 saveManager)
 		{
+			saveManager.ContextStack.Get<WorksheetShape>().Obj.Save(saveManager);
 		}
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Text;
 using Infragistics.Documents.Core;
 
@@ -72,16 +73,56 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.EscherRecords
 
 		/// <summary>
 		/// Reads the drawing data of the current MSODRAWING / MSODRAWINGGROUP /
-		/// MSODRAWINGSELECTION record. The Office Drawing records are not turned into shapes by
-		/// this version: their bytes are consumed so that the records after them are read in
-		/// step, and shapes of .xls files are not loaded.
+		/// MSODRAWINGSELECTION record. In a worksheet each shape record (OfficeArtFSP) other than
+		/// a group's starts a shape of its shape type, which its client anchor places and which
+		/// becomes the current context for the OBJ and TXO records after it; the data of the other
+		/// records is skipped. A container's records follow its header, so they are read in turn.
 		/// </summary>
 		public static void LoadRecord(WorkbookLoadManagerExcel2003 loadManager, EscherRecordContainerBase parent)
 		{
 			BiffRecordStream stream = loadManager.CurrentRecordStream;
-			long remaining = stream.Length - stream.Position;
-			if (remaining > 0)
-				stream.ReadBytes((int)Math.Min(remaining, int.MaxValue));
+			Worksheet worksheet = loadManager.ContextStack.Get<Worksheet>();
+			while (stream.Length - stream.Position >= HeaderLength)
+			{
+				ushort versionAndInstance = stream.ReadUInt16();
+				EscherRecordType type = (EscherRecordType)stream.ReadUInt16();
+				uint length = stream.ReadUInt32();
+				if ((versionAndInstance & 0x0F) == 0x0F)
+					continue;
+
+				long end = Math.Min(stream.Position + length, stream.Length);
+				if (worksheet != null && type == EscherRecordType.Shape)
+				{
+					if (loadManager.ContextStack.Current is WorksheetShape)
+						loadManager.ContextStack.Pop();
+
+					ushort shapeType = (ushort)(versionAndInstance >> 4);
+					stream.ReadUInt32();
+					uint flags = stream.ReadUInt32();
+					if ((flags & 0x5) == 0)
+					{
+						loadManager.ContextStack.Push(Enum.IsDefined(typeof(PredefinedShapeType), (int)shapeType)
+							? WorksheetShape.CreatePredefinedShape((PredefinedShapeType)shapeType)
+							: new UnknownShape((ShapeType)shapeType, flags));
+					}
+				}
+				else if (worksheet != null && type == EscherRecordType.ClientAnchor && loadManager.ContextStack.Current is WorksheetShape)
+				{
+					// The corner offsets are in 1/1024 of the column width and 1/256 of the row height.
+					ushort mode = stream.ReadUInt16();
+					ushort[] anchor = new ushort[8];
+					for (int i = 0; i < anchor.Length; i++)
+						anchor[i] = stream.ReadUInt16();
+
+					WorksheetShape shape = (WorksheetShape)loadManager.ContextStack.Current;
+					shape.PositioningMode = mode == 0 ? ShapePositioningMode.MoveAndSizeWithCells : mode == 2 ? ShapePositioningMode.MoveWithCells : ShapePositioningMode.DontMoveOrSizeWithCells;
+					shape.SetAnchors(worksheet,
+						new WorksheetCellAddress(anchor[2], (short)anchor[0]), new System.Drawing.PointF(anchor[1] * 100f / 1024, anchor[3] * 100f / 256),
+						new WorksheetCellAddress(anchor[6], (short)anchor[4]), new System.Drawing.PointF(anchor[5] * 100f / 1024, anchor[7] * 100f / 256), false);
+				}
+
+				stream.Seek(end - stream.Position, System.IO.SeekOrigin.Current);
+			}
 		}
 
 		public override string ToString()
@@ -156,19 +197,116 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.EscherRecords
 	/// <summary>The OfficeArtDgContainer of a sheet's MSODRAWING record.</summary>
 	internal sealed class DrawingContainer : EscherRecordContainerBase
 	{
-		/// <summary>Writing the drawing of a sheet to .xls is not implemented: WorkbookSaveManagerExcel2003.SaveCore writes no MSODRAWING record, so shapes are left out of an .xls file.</summary>
-		public DrawingContainer(WorkbookSaveManagerExcel2003 saveManager)
-			: base(0xF, 0, 0)
-		{
-			throw new NotSupportedException("Saving shapes to .xls files is not supported.");
-		}
-
 		public DrawingContainer(byte version, ushort instance, uint recordLength)
 			: base(version, instance, recordLength) { }
 
 		public override EscherRecordType Type
 		{
 			get { return EscherRecordType.DrawingContainer; }
+		}
+
+		/// <summary>
+		/// The drawing of a worksheet with <paramref name="shapes"/>, as the data of its MSODRAWING
+		/// records: the first holds the drawing, the group and the patriarch, and each shape's
+		/// container up to its client data, after which the shape's OBJ record goes; a shape with
+		/// text has one more part, its client text box, before its TXO record.
+		/// </summary>
+		public static List<byte[]> GetRecordParts(WorkbookSaveManagerExcel2003 saveManager, SheetSerializationCache cache, List<WorksheetShape> shapes)
+		{
+			List<byte[]> parts = new List<byte[]>();
+			List<uint> lengths = new List<uint>();
+			uint groupLength = 48;
+			foreach (WorksheetShape shape in shapes)
+			{
+				shape.DrawingProperties1 = null;
+				if (shape.Fill != null)
+					shape.Fill.PopulateDrawingProperties2003(shape);
+				if (shape.Outline != null)
+					shape.Outline.PopulateDrawingProperties2003(shape);
+				if (shape is WorksheetCellComment)
+					shape.DrawingProperties1.Add(new PropertyTableBase_PropertyValue(PropertyType.FillStyleColor, 0x08000050u));
+				if (shape.Visible == false)
+					shape.DrawingProperties1.Add(new PropertyTableBase_PropertyValue(PropertyType.GroupShapeBooleanProperties, 0x00020002u));
+				shape.DrawingProperties1.Sort();
+
+				uint length = 16 + 8 + 6 * (uint)shape.DrawingProperties1.Count + 26 + 8 + (shape is WorksheetShapeWithText || shape is WorksheetCellComment ? 8u : 0u);
+				foreach (PropertyTableBase_PropertyValue property in shape.DrawingProperties1)
+					length += property.IsComplex ? (uint)((BinaryData)property.Value).Buffer.Length : 0;
+				lengths.Add(length);
+				groupLength += length + 8;
+			}
+
+			MemoryStream stream = new MemoryStream();
+			BinaryWriter writer = new BinaryWriter(stream);
+			WriteHeader(writer, 0xF, 0, EscherRecordType.DrawingContainer, 16 + 8 + groupLength);
+			WriteHeader(writer, 0, (ushort)(cache.PatriarchShapeId / 1024), EscherRecordType.Drawing, 8);
+			writer.Write(cache.NumberOfShapes);
+			writer.Write(cache.MaxAssignedShapeId);
+			WriteHeader(writer, 0xF, 0, EscherRecordType.GroupContainer, groupLength);
+			WriteHeader(writer, 0xF, 0, EscherRecordType.ShapeContainer, 40);
+			WriteHeader(writer, 1, 0, EscherRecordType.GroupShape, 16);
+			writer.Write(new byte[16]);
+			WriteHeader(writer, 2, 0, EscherRecordType.Shape, 8);
+			writer.Write(cache.PatriarchShapeId);
+			writer.Write(0x5u);
+
+			for (int i = 0; i < shapes.Count; i++)
+			{
+				WorksheetShape shape = shapes[i];
+				WriteHeader(writer, 0xF, 0, EscherRecordType.ShapeContainer, lengths[i]);
+				WriteHeader(writer, 2, (ushort)shape.Type2003.Value, EscherRecordType.Shape, 8);
+				writer.Write(shape.ShapeId);
+				writer.Write(0xA00u);
+
+				// The property table: the fixed parts, then the complex data.
+				List<PropertyTableBase_PropertyValue> properties = shape.DrawingProperties1;
+				uint complexLength = 0;
+				foreach (PropertyTableBase_PropertyValue property in properties)
+					complexLength += property.IsComplex ? (uint)((BinaryData)property.Value).Buffer.Length : 0;
+				WriteHeader(writer, 3, (ushort)properties.Count, EscherRecordType.PropertyTable1, 6 * (uint)properties.Count + complexLength);
+				foreach (PropertyTableBase_PropertyValue property in properties)
+				{
+					writer.Write((ushort)((ushort)property.PropertyType | (property.IsComplex ? 0x8000 : 0) | (property.IsBlipId ? 0x4000 : 0)));
+					writer.Write(property.IsComplex ? (uint)((BinaryData)property.Value).Buffer.Length : (uint)property.Value);
+				}
+				foreach (PropertyTableBase_PropertyValue property in properties)
+				{
+					if (property.IsComplex)
+						writer.Write(((BinaryData)property.Value).Buffer);
+				}
+
+				// The anchor: the cells of the corners, with offsets in 1/1024 of the column
+				// width and 1/256 of the row height.
+				WriteHeader(writer, 0, 0, EscherRecordType.ClientAnchor, 18);
+				writer.Write((ushort)(shape.PositioningMode == ShapePositioningMode.MoveAndSizeWithCells ? 0 : (int)shape.PositioningMode + 1));
+				writer.Write((ushort)shape.TopLeftCornerCellInternal.ColumnIndex);
+				writer.Write((ushort)Math.Round(shape.TopLeftCornerPosition.X * 1024 / 100));
+				writer.Write((ushort)shape.TopLeftCornerCellInternal.RowIndex);
+				writer.Write((ushort)Math.Round(shape.TopLeftCornerPosition.Y * 256 / 100));
+				writer.Write((ushort)shape.BottomRightCornerCellInternal.ColumnIndex);
+				writer.Write((ushort)Math.Round(shape.BottomRightCornerPosition.X * 1024 / 100));
+				writer.Write((ushort)shape.BottomRightCornerCellInternal.RowIndex);
+				writer.Write((ushort)Math.Round(shape.BottomRightCornerPosition.Y * 256 / 100));
+				WriteHeader(writer, 0, 0, EscherRecordType.ClientData, 0);
+				parts.Add(stream.ToArray());
+				stream.SetLength(0);
+
+				if (shape is WorksheetShapeWithText || shape is WorksheetCellComment)
+				{
+					WriteHeader(writer, 0, 0, EscherRecordType.ClientTextbox, 0);
+					parts.Add(stream.ToArray());
+					stream.SetLength(0);
+				}
+			}
+
+			return parts;
+		}
+
+		private static void WriteHeader(BinaryWriter writer, byte version, ushort instance, EscherRecordType type, uint length)
+		{
+			writer.Write((ushort)((version & 0x0F) | (instance << 4)));
+			writer.Write((ushort)type);
+			writer.Write(length);
 		}
 	}
 
@@ -179,11 +317,32 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.EscherRecords
 	/// <summary>The OfficeArtDggContainer of the workbook's MSODRAWINGGROUP record.</summary>
 	internal sealed class DrawingGroupContainer : EscherRecordContainerBase
 	{
-		/// <summary>Writing the drawing group to .xls is not implemented, like the sheet drawings (see <see cref="DrawingContainer"/>).</summary>
+		/// <summary>
+		/// The drawing group of the workbook: its OfficeArtFDGG, with one id cluster of 1024 shape
+		/// ids for each sheet, in which the sheet's drawing has the id of the cluster.
+		/// </summary>
 		public DrawingGroupContainer(WorkbookSaveManagerExcel2003 saveManager)
 			: base(0xF, 0, 0)
 		{
-			throw new NotSupportedException("Saving shapes to .xls files is not supported.");
+			MemoryStream stream = new MemoryStream();
+			BinaryWriter writer = new BinaryWriter(stream);
+			uint shapeCount = 0;
+			foreach (Sheet sheet in saveManager.Sheets)
+			{
+				SheetSerializationCache cache = saveManager.GetSheetSerializationCache(sheet);
+				shapeCount += cache.NumberOfShapes;
+				writer.Write(cache.PatriarchShapeId / 1024);
+				writer.Write(cache.MaxAssignedShapeId % 1024 + 1);
+			}
+
+			byte[] clusters = stream.ToArray();
+			stream.SetLength(0);
+			writer.Write(saveManager.MaxShapeId);
+			writer.Write((uint)saveManager.Sheets.Count + 1);
+			writer.Write(shapeCount);
+			writer.Write((uint)saveManager.Sheets.Count);
+			writer.Write(clusters);
+			this.AddChildRecord(new DrawingGroup(stream.ToArray()));
 		}
 
 		public DrawingGroupContainer(byte version, ushort instance, uint recordLength)
@@ -196,6 +355,35 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.EscherRecords
 	}
 
 	#endregion DrawingGroupContainer
+
+	#region DrawingGroup
+
+	/// <summary>The OfficeArtFDGG of the drawing group, kept as its data.</summary>
+	internal sealed class DrawingGroup : EscherRecordBase
+	{
+		private readonly byte[] _data;
+
+		public DrawingGroup(byte[] data)
+			: base(0, 0, (uint)data.Length)
+		{
+			_data = data;
+		}
+
+		public override EscherRecordType Type
+		{
+			get { return EscherRecordType.DrawingGroup; }
+		}
+
+		public override void Load(WorkbookLoadManagerExcel2003 loadManager) { }
+
+		public override void Save(WorkbookSaveManagerExcel2003 saveManager)
+		{
+			base.Save(saveManager);
+			saveManager.CurrentRecordStream.Write(_data);
+		}
+	}
+
+	#endregion DrawingGroup
 
 	#region PropertyTableBase_PropertyValue
 
