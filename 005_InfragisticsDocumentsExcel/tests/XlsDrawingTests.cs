@@ -1,7 +1,10 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using Infragistics.Documents.Excel;
+using Infragistics.Documents.Excel.ConditionalFormatting;
+using Infragistics.Documents.Excel.PredefinedShapes;
 using Xunit;
 
 namespace Infragistics.Documents.Excel.Tests
@@ -37,6 +40,52 @@ namespace Infragistics.Documents.Excel.Tests
 			// data/comment.xls was written by LibreOffice: A1 = 5 with the comment "Check this".
 			using (FileStream file = File.OpenRead(Path.Combine(AppContext.BaseDirectory, "data", "comment.xls")))
 				Assert.Equal("Check this", Workbook.Load(file).Worksheets["S"].Rows[0].Cells[0].Comment.Text.ToString());
+		}
+
+		[Fact]
+		public void ShapesConditionalFormatsAndTablesSurviveXls()
+		{
+			Workbook workbook = new Workbook(WorkbookFormat.Excel97To2003);
+			Worksheet sheet = workbook.Worksheets.Add("S");
+			sheet.Rows[0].SetCellValue(0, "Name");
+			sheet.Rows[0].SetCellValue(1, "Qty");
+			sheet.Rows[1].SetCellValue(0, "a");
+			sheet.Rows[1].SetCellValue(1, 7.0);
+
+			RectangleShape rectangle = new RectangleShape();
+			rectangle.Text = new FormattedText("Boxed");
+			rectangle.SetBoundsInTwips(sheet, new Rectangle(3000, 1000, 2000, 1000));
+			sheet.Shapes.Add(rectangle);
+			OperatorConditionalFormat condition = sheet.ConditionalFormats.AddOperatorCondition("B2:B9", FormatConditionOperator.Greater);
+			condition.SetOperand1(5.0);
+			condition.CellFormat.Font.Bold = ExcelDefaultableBoolean.True;
+			sheet.Tables.Add("A1:B2", true);
+
+			MemoryStream stream = new MemoryStream();
+			workbook.Save(stream);
+			stream.Position = 0;
+			Worksheet loaded = Workbook.Load(stream).Worksheets["S"];
+
+			RectangleShape loadedRectangle = Assert.IsType<RectangleShape>(loaded.Shapes.Single());
+			Assert.Equal("Boxed", loadedRectangle.Text.ToString());
+			Assert.Equal(rectangle.GetBoundsInTwips(), loadedRectangle.GetBoundsInTwips());
+			OperatorConditionalFormat loadedCondition = Assert.IsType<OperatorConditionalFormat>(loaded.ConditionalFormats.Single());
+			Assert.Equal("B2:B9", loadedCondition.Regions.Single().ToString());
+			Assert.Equal(FormatConditionOperator.Greater, loadedCondition.Operator);
+			Assert.Equal("=5", loadedCondition.Operand1.ToString());
+			Assert.Equal(ExcelDefaultableBoolean.True, loadedCondition.CellFormat.Font.Bold);
+			WorksheetTable table = loaded.Tables.Single();
+			Assert.Equal("A1:B2", table.WholeTableRegion.ToString());
+			Assert.Equal("Qty", table.Columns[1].Name);
+
+			// data/conditional-formats.xls was written by LibreOffice: A1:A10 greater than 5 and
+			// B1:B3 where =A1>2, both bold.
+			using (FileStream file = File.OpenRead(Path.Combine(AppContext.BaseDirectory, "data", "conditional-formats.xls")))
+			{
+				Worksheet other = Workbook.Load(file).Worksheets["S"];
+				Assert.Equal(2, other.ConditionalFormats.Count);
+				Assert.Equal("=A1>2", other.ConditionalFormats.OfType<FormulaConditionalFormat>().Single().Formula.ToString());
+			}
 		}
 	}
 }

@@ -878,6 +878,15 @@ namespace Infragistics.Documents.Excel.Serialization
 			if (this.HasMergedCellRegions(worksheet))
 				this.WriteRecord(BIFF8RecordType.MERGEDCELLS);
 
+			// Each group of conditional formats with the same ranges: a CONDFMT record and its CF records.
+			CFSerializer cfSerializer = CFSerializer.Create(worksheet);
+			foreach (CONDFMTSerializer condFmt in cfSerializer == null ? new CONDFMTSerializer[0] : cfSerializer.CondFmts)
+			{
+				this.WriteRecord(BIFF8RecordType.CONDFMT, condFmt);
+				foreach (ConditionalFormatting.ConditionBase condition in condFmt.Conditions)
+					this.WriteRecord(BIFF8RecordType.CF, condition);
+			}
+
 			if (worksheet.HasHyperlinks)
 			{
 				foreach (WorksheetHyperlink hyperlink in worksheet.Hyperlinks)
@@ -912,6 +921,27 @@ namespace Infragistics.Documents.Excel.Serialization
 
 			if (displayOptions.TabColorInfo != null)
 				this.WriteRecord(BIFF8RecordType.SHEETEXT);
+
+			// The tables: the feature header, then each table's FEAT11 record with its filtered
+			// columns, and its style and name in LIST12 records.
+			if (worksheet.Tables.Count > 0)
+				this.WriteRecord(BIFF8RecordType.FEATHEADR11);
+
+			foreach (WorksheetTable table in worksheet.Tables)
+			{
+				SortedList<int, TableColumnFilterData> filteredColumns = new SortedList<int, TableColumnFilterData>();
+				for (int i = 0; i < table.Columns.Count; i++)
+				{
+					if (table.Columns[i].Filter != null)
+						filteredColumns.Add(i, new TableColumnFilterData(i, table.Columns[i].Filter));
+				}
+
+				this.ContextStack.Push(table);
+				this.WriteRecord(BIFF8RecordType.FEAT11, filteredColumns);
+				this.WriteRecord(BIFF8RecordType.LIST12, LIST12Record.LIST12DataType.StyleInfo);
+				this.WriteRecord(BIFF8RecordType.LIST12, LIST12Record.LIST12DataType.DisplayName);
+				this.ContextStack.Pop();
+			}
 
 			this.WriteRecord(BIFF8RecordType.EOF);
 

@@ -463,6 +463,25 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8
 		/// </summary>
 		public WorksheetCellFormatData ReadDXFN12NoCB()
 		{
+			WorksheetCellFormatData format = this.ReadDXFN();
+
+			// XFExtNoFRT
+			if (this.Position + 8 <= this.Length)
+			{
+				this.ReadUInt16(); // reserved1
+				this.ReadUInt16(); // reserved2
+				this.ReadUInt16(); // reserved3
+				int cexts = this.ReadUInt16();
+				for (int i = 0; i < cexts; i++)
+					this.ReadExtProp().ApplyTo(this._loadManager, format);
+			}
+
+			return format;
+		}
+
+		/// <summary>Reads a DXFN as a differential format: its boldness, font color and pattern fill.</summary>
+		public WorksheetCellFormatData ReadDXFN()
+		{
 			Workbook workbook = this._loadManager.Workbook;
 			WorksheetCellFormatData format = workbook.CreateNewWorksheetCellFormatInternal(WorksheetCellFormatType.DifferentialFormat);
 
@@ -493,6 +512,11 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8
 				uint icvFore = this.ReadUInt32();
 				if (icvFore != 0xFFFFFFFF)
 					format.Font.ColorInfo = new WorkbookColorInfo(workbook, (int)icvFore);
+				this.Position = fontStart + 72;
+				ushort bls = this.ReadUInt16();
+				this.Position = fontStart + 100;
+				if (this.ReadUInt32() == 0) // fBlsNinch
+					format.Font.Bold = bls >= 700 ? ExcelDefaultableBoolean.True : ExcelDefaultableBoolean.False;
 				this.Position = fontStart + DXFFntDSize;
 			}
 
@@ -515,74 +539,15 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8
 			if (Utilities.TestBit(flags, 30)) // ibitAtrProt
 				this.ReadUInt16();
 
-			// XFExtNoFRT
-			if (this.Position + 8 <= this.Length)
-			{
-				this.ReadUInt16(); // reserved1
-				this.ReadUInt16(); // reserved2
-				this.ReadUInt16(); // reserved3
-				int cexts = this.ReadUInt16();
-				for (int i = 0; i < cexts; i++)
-					this.ReadExtProp().ApplyTo(this._loadManager, format);
-			}
-
 			return format;
 		}
 
 		/// <summary>Writes a format as a DXFN12NoCB holding its font color and pattern fill.</summary>
 		public void WriteDXFN12NoCB(WorksheetCellFormatData format)
 		{
-			Workbook workbook = this._saveManager.Workbook;
+			this.WriteDXFN(format);
 			CellFillPattern pattern = format == null ? null : format.Fill as CellFillPattern;
 			WorkbookColorInfo fontColor = format == null ? null : format.Font.ColorInfo;
-
-			uint flags = 0;
-			// Every alignment, border and protection value is unchanged (Ninch).
-			for (int bit = 0; bit <= 15; bit++)
-				Utilities.SetBit(ref flags, true, bit);
-			Utilities.SetBit(ref flags, pattern == null, 16); // flsNinch
-			Utilities.SetBit(ref flags, pattern == null, 17); // icvFNinch
-			Utilities.SetBit(ref flags, pattern == null, 18); // icvBNinch
-			Utilities.SetBit(ref flags, true, 19); // ifmtNinch
-			Utilities.SetBit(ref flags, true, 20); // fIfntNinch
-			Utilities.SetBit(ref flags, fontColor != null, 26); // ibitAtrFnt
-			Utilities.SetBit(ref flags, pattern != null, 29); // ibitAtrPat
-			this.Write(flags);
-			this.Write((ushort)0);
-
-			if (fontColor != null)
-			{
-				this.Write(new byte[64]); // cchFont (0) and stFontName
-				this.Write(unchecked((uint)-1)); // twpHeight
-				this.Write((uint)0); // ts
-				this.Write((ushort)0); // bls
-				this.Write((ushort)0); // sss
-				this.Write((byte)0); // uls
-				this.Write((byte)0); // bFamily
-				this.Write((byte)0); // bCharSet
-				this.Write((byte)0); // unused
-				this.Write((uint)fontColor.GetIndex(workbook, ColorableItem.CellFont));
-				this.Write((uint)0); // reserved
-				this.Write((uint)1); // tsNinch
-				this.Write((uint)1); // fSssNinch
-				this.Write((uint)1); // fUlsNinch
-				this.Write((uint)1); // fBlsNinch
-				this.Write((uint)0); // unused2
-				this.Write(unchecked((uint)-1)); // ich
-				this.Write(unchecked((uint)-1)); // cch
-				this.Write((ushort)1); // iFnt
-			}
-
-			if (pattern != null)
-			{
-				ushort pat1 = 0;
-				Utilities.AddBits(ref pat1, (int)pattern.PatternStyle, 10, 15);
-				ushort pat2 = 0;
-				Utilities.AddBits(ref pat2, pattern.GetFileFormatForegroundColorInfo(format).GetIndex(workbook, ColorableItem.CellFill), 0, 6);
-				Utilities.AddBits(ref pat2, pattern.GetFileFormatBackgroundColorInfo(format).GetIndex(workbook, ColorableItem.CellFill), 7, 13);
-				this.Write(pat1);
-				this.Write(pat2);
-			}
 
 			// XFExtNoFRT with the full colors.
 			List<ExtProp> props = new List<ExtProp>();
@@ -600,6 +565,63 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8
 			this.Write((ushort)props.Count);
 			foreach (ExtProp prop in props)
 				this.WriteExtProp(prop);
+		}
+
+		/// <summary>Writes a format as a DXFN holding its boldness, font color and pattern fill.</summary>
+		public void WriteDXFN(WorksheetCellFormatData format)
+		{
+			Workbook workbook = this._saveManager.Workbook;
+			CellFillPattern pattern = format == null ? null : format.Fill as CellFillPattern;
+			WorkbookColorInfo fontColor = format == null ? null : format.Font.ColorInfo;
+			ExcelDefaultableBoolean bold = format == null ? ExcelDefaultableBoolean.Default : format.Font.Bold;
+
+			uint flags = 0;
+			// Every alignment, border and protection value is unchanged (Ninch).
+			for (int bit = 0; bit <= 15; bit++)
+				Utilities.SetBit(ref flags, true, bit);
+			Utilities.SetBit(ref flags, pattern == null, 16); // flsNinch
+			Utilities.SetBit(ref flags, pattern == null, 17); // icvFNinch
+			Utilities.SetBit(ref flags, pattern == null, 18); // icvBNinch
+			Utilities.SetBit(ref flags, true, 19); // ifmtNinch
+			Utilities.SetBit(ref flags, true, 20); // fIfntNinch
+			Utilities.SetBit(ref flags, fontColor != null || bold != ExcelDefaultableBoolean.Default, 26); // ibitAtrFnt
+			Utilities.SetBit(ref flags, pattern != null, 29); // ibitAtrPat
+			this.Write(flags);
+			this.Write((ushort)0);
+
+			if (fontColor != null || bold != ExcelDefaultableBoolean.Default)
+			{
+				this.Write(new byte[64]); // cchFont (0) and stFontName
+				this.Write(unchecked((uint)-1)); // twpHeight
+				this.Write((uint)0); // ts
+				this.Write((ushort)(bold == ExcelDefaultableBoolean.True ? 700 : bold == ExcelDefaultableBoolean.False ? 400 : 0)); // bls
+				this.Write((ushort)0); // sss
+				this.Write((byte)0); // uls
+				this.Write((byte)0); // bFamily
+				this.Write((byte)0); // bCharSet
+				this.Write((byte)0); // unused
+				this.Write(fontColor == null ? unchecked((uint)-1) : (uint)fontColor.GetIndex(workbook, ColorableItem.CellFont));
+				this.Write((uint)0); // reserved
+				this.Write((uint)1); // tsNinch
+				this.Write((uint)1); // fSssNinch
+				this.Write((uint)1); // fUlsNinch
+				this.Write((uint)(bold == ExcelDefaultableBoolean.Default ? 1 : 0)); // fBlsNinch
+				this.Write((uint)0); // unused2
+				this.Write(unchecked((uint)-1)); // ich
+				this.Write(unchecked((uint)-1)); // cch
+				this.Write((ushort)1); // iFnt
+			}
+
+			if (pattern != null)
+			{
+				ushort pat1 = 0;
+				Utilities.AddBits(ref pat1, (int)pattern.PatternStyle, 10, 15);
+				ushort pat2 = 0;
+				Utilities.AddBits(ref pat2, pattern.GetFileFormatForegroundColorInfo(format).GetIndex(workbook, ColorableItem.CellFill), 0, 6);
+				Utilities.AddBits(ref pat2, pattern.GetFileFormatBackgroundColorInfo(format).GetIndex(workbook, ColorableItem.CellFill), 7, 13);
+				this.Write(pat1);
+				this.Write(pat2);
+			}
 		}
 
 		#endregion DXFN12NoCB

@@ -60,6 +60,10 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8
             Dictionary<string, CONDFMTSerializer> rangeToCondFmtSerializerMap = new Dictionary<string, CONDFMTSerializer>();
             foreach (ConditionBase cf in collection)
             {
+                // A CF record holds a cell value or a formula rule; the other rules need CF12 records.
+                if (cf.ConditionType != FormatConditionType.CellValue && cf.ConditionType != FormatConditionType.Expression)
+                    continue;
+
                 // Rules are grouped by the A1 text of their regions, so only exactly the same
                 // region text shares a group; ranges that overlap but are written differently end
                 // up in separate groups.

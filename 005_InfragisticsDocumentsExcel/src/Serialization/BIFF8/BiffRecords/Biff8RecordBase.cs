@@ -33,7 +33,9 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 				case BIFF8RecordType.BACKUP: return new BACKUPRecord();
 				case BIFF8RecordType.BOF: return new BOFRecord();
 				case BIFF8RecordType.BOUNDSHEET: return new BOUNDSHEETRecord();
+				case BIFF8RecordType.CF: return new CFRecord();
 				case BIFF8RecordType.COLINFO: return new COLINFORecord();
+				case BIFF8RecordType.CONDFMT: return new CONDFMTRecord();
 				case BIFF8RecordType.DEFCOLWIDTH: return new DEFCOLWIDTHRecord();
 				case BIFF8RecordType.DELTA: return new DELTARecord();
 				case BIFF8RecordType.DIMENSIONS: return new DIMENSIONSRecord();

@@ -24,8 +24,8 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 
             uint reserved2 = loadManager.CurrentRecordStream.ReadUInt32();
 
+            // The header data (cbHdrData is 0xFFFFFFFF) is idListNext and two reserved bytes.
             uint cbHdrData = loadManager.CurrentRecordStream.ReadUInt32();
-            uint rgbHdrData = loadManager.CurrentRecordStream.ReadUInt32();
             uint ifmtRecordType = loadManager.CurrentRecordStream.ReadUInt32();
 
             // Set the new table id on the workbook.
@@ -49,7 +49,6 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 
             // Both header data fields are written with all bits set.
             uint cbHdrData = 0xFFFFFFFF;
-            uint rgbHdrData = 0xFFFFFFFF;
             uint ifmtRecordType = saveManager.Workbook.NextTableId;
 
             ushort reserved3 = 0;
@@ -58,8 +57,8 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
             // reserved byte.
             saveManager.CurrentRecordStream.Write(sharedType);
             saveManager.CurrentRecordStream.WriteByte(reserved1);
+            saveManager.CurrentRecordStream.Write(reserved2);
             saveManager.CurrentRecordStream.Write(cbHdrData);
-            saveManager.CurrentRecordStream.Write(rgbHdrData);
             saveManager.CurrentRecordStream.Write(ifmtRecordType);
             saveManager.CurrentRecordStream.Write(reserved3);
         }
