@@ -69,8 +69,9 @@ namespace Infragistics.Documents.Excel
 		{
 			this._cell = cell;
 
-			// A comment not placed yet is shown beside its cell, as a box over three columns and four rows.
-			if (this.TopLeftCornerCell != null)
+			// A comment not placed yet, or placed with no size (as one read without its anchor), is
+			// shown beside its cell, as a box over three columns and four rows.
+			if (this.TopLeftCornerCell != null && this.GetBoundsInTwips().Size.IsEmpty == false)
 				return;
 
 			Worksheet worksheet = cell.Worksheet;
