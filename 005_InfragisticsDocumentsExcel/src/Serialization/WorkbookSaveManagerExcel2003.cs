@@ -8,6 +8,7 @@ using Infragistics.Documents.Excel.FormulaUtilities;
 using Infragistics.Documents.Excel.FormulaUtilities.Tokens;
 using Infragistics.Documents.Excel.Serialization.BIFF8;
 using Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords;
+using Infragistics.Documents.Excel.Serialization.BIFF8.EscherRecords;
 
 namespace Infragistics.Documents.Excel.Serialization
 {
@@ -747,6 +748,9 @@ namespace Infragistics.Documents.Excel.Serialization
 			foreach (NamedReferenceBase namedReference in workbook.CurrentWorkbookReference.NamedReferences)
 				this.WriteRecord(BIFF8RecordType.NAME, namedReference);
 
+			if (worksheets.Exists(worksheet => this.GetDrawingShapes(worksheet).Count > 0))
+				this.WriteRecord(BIFF8RecordType.MSODRAWINGGROUP);
+
 			Biff8RecordStream sstStream = new Biff8RecordStream(this, BIFF8RecordType.SST);
 			return Async.Try(() => this._commonData.GetBiffRecord(BIFF8RecordType.SST).SaveAsync(this), sstStream.Dispose)
 				.Then(() =>
@@ -866,6 +870,7 @@ namespace Infragistics.Documents.Excel.Serialization
 				block.Add(row);
 			}
 			this.WriteRowBlock(block);
+			this.WriteDrawing(worksheet);
 
 			this.WriteRecord(BIFF8RecordType.WINDOW2);
 
@@ -884,6 +889,15 @@ namespace Infragistics.Documents.Excel.Serialization
 
 			if (this.HasMergedCellRegions(worksheet))
 				this.WriteRecord(BIFF8RecordType.MERGEDCELLS);
+
+			// Each group of conditional formats with the same ranges: a CONDFMT record and its CF records.
+			CFSerializer cfSerializer = CFSerializer.Create(worksheet);
+			foreach (CONDFMTSerializer condFmt in cfSerializer == null ? new CONDFMTSerializer[0] : cfSerializer.CondFmts)
+			{
+				this.WriteRecord(BIFF8RecordType.CONDFMT, condFmt);
+				foreach (ConditionalFormatting.ConditionBase condition in condFmt.Conditions)
+					this.WriteRecord(BIFF8RecordType.CF, condition);
+			}
 
 			if (worksheet.HasHyperlinks)
 			{
@@ -926,11 +940,75 @@ namespace Infragistics.Documents.Excel.Serialization
 			foreach (WorksheetProtectedRange range in worksheet.Protection.AllowedEditRanges)
 				this.WriteRecord(BIFF8RecordType.FEAT, range);
 
+			// The tables: the feature header, then each table's FEAT11 record with its filtered
+			// columns, and its style and name in LIST12 records.
+			if (worksheet.Tables.Count > 0)
+				this.WriteRecord(BIFF8RecordType.FEATHEADR11);
+
+			foreach (WorksheetTable table in worksheet.Tables)
+			{
+				SortedList<int, TableColumnFilterData> filteredColumns = new SortedList<int, TableColumnFilterData>();
+				for (int i = 0; i < table.Columns.Count; i++)
+				{
+					if (table.Columns[i].Filter != null)
+						filteredColumns.Add(i, new TableColumnFilterData(i, table.Columns[i].Filter));
+				}
+
+				this.ContextStack.Push(table);
+				this.WriteRecord(BIFF8RecordType.FEAT11, filteredColumns);
+				this.WriteRecord(BIFF8RecordType.LIST12, LIST12Record.LIST12DataType.StyleInfo);
+				this.WriteRecord(BIFF8RecordType.LIST12, LIST12Record.LIST12DataType.DisplayName);
+				this.ContextStack.Pop();
+			}
+
 			this.WriteRecord(BIFF8RecordType.EOF);
 
 			this.ContextStack.Pop();
 			this.ContextStack.Pop();
 			this.ContextStack.Pop();
+		}
+
+		// The shapes written to a worksheet's drawing: those with a drawing shape type (no groups,
+		// charts or images), then the comments.
+		private List<WorksheetShape> GetDrawingShapes(Worksheet worksheet)
+		{
+			List<WorksheetShape> shapes = new List<WorksheetShape>();
+			foreach (WorksheetShape shape in worksheet.Shapes)
+			{
+				if (shape.Type2003.HasValue && this.GetResolvedShape(shape) == shape && (shape is WorksheetShapeGroupBase || shape is WorksheetChart || shape is WorksheetImage) == false)
+					shapes.Add(shape);
+			}
+
+			shapes.AddRange(this.GetSerializationCache(worksheet).CommentShapes);
+			return shapes;
+		}
+
+		// Each shape's part of the drawing is followed by its OBJ record and, for a shape with
+		// text, by its client text box and TXO record; the NOTE records of the comments follow.
+		private void WriteDrawing(Worksheet worksheet)
+		{
+			List<WorksheetShape> shapes = this.GetDrawingShapes(worksheet);
+			if (shapes.Count == 0)
+				return;
+
+			List<byte[]> parts = DrawingContainer.GetRecordParts(this, this.GetSerializationCache(worksheet), shapes);
+			int partIndex = 0;
+			foreach (WorksheetShape shape in shapes)
+			{
+				this.ContextStack.Push(shape);
+				this.WriteRecord(BIFF8RecordType.MSODRAWING, parts[partIndex++]);
+				this.WriteRecord(BIFF8RecordType.OBJ);
+
+				if (shape is WorksheetShapeWithText || shape is WorksheetCellComment)
+				{
+					this.WriteRecord(BIFF8RecordType.MSODRAWING, parts[partIndex++]);
+					this.WriteRecord(BIFF8RecordType.TXO);
+				}
+				this.ContextStack.Pop();
+			}
+
+			foreach (WorksheetCellComment comment in this.GetSerializationCache(worksheet).CommentShapes)
+				this.WriteRecord(BIFF8RecordType.NOTE, comment.Cell);
 		}
 
 		private void WriteRowBlock(List<WorksheetRow> rows)

@@ -36,7 +36,9 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 				case BIFF8RecordType.BOUNDSHEET: return new BOUNDSHEETRecord();
 				case BIFF8RecordType.CALCCOUNT: return new CALCCOUNTRecord();
 				case BIFF8RecordType.CALCMODE: return new CALCMODERecord();
+				case BIFF8RecordType.CF: return new CFRecord();
 				case BIFF8RecordType.COLINFO: return new COLINFORecord();
+				case BIFF8RecordType.CONDFMT: return new CONDFMTRecord();
 				case BIFF8RecordType.DEFAULTROWHEIGHT: return new DEFAULTROWHEIGHTRecord();
 				case BIFF8RecordType.DEFCOLWIDTH: return new DEFCOLWIDTHRecord();
 				case BIFF8RecordType.DELTA: return new DELTARecord();
