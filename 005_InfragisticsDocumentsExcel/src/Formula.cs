@@ -548,6 +548,20 @@ namespace Infragistics.Documents.Excel
 		}
 
 		/// <summary>
+		/// Moves the ends of the formula's 3-D references off the worksheet removed from <paramref name="worksheetIndex"/>.
+		/// </summary>
+		internal void OnWorksheetRemoved(Worksheet worksheet, int worksheetIndex)
+		{
+			foreach (FormulaToken token in this._postfixTokenList)
+			{
+				ReferenceToken referenceToken = token as ReferenceToken;
+				Serialization.WorksheetReferenceMulti multi = referenceToken == null ? null : referenceToken.WorksheetReference as Serialization.WorksheetReferenceMulti;
+				if (multi != null)
+					referenceToken.WorksheetReference = multi.OnWorksheetRemoved(worksheet, worksheetIndex);
+			}
+		}
+
+		/// <summary>
 		/// Makes sure the references of the formula are connected to its workbook before they are used.
 		/// </summary>
 		internal void VerifyTokenReferences()

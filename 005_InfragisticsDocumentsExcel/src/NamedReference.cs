@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using Infragistics.Documents.Excel.FormulaUtilities;
 using Infragistics.Documents.Excel.FormulaUtilities.CalcEngine;
+using Infragistics.Documents.Excel.FormulaUtilities.Tokens;
 using Infragistics.Documents.Excel.Serialization;
 
 namespace Infragistics.Documents.Excel
@@ -160,6 +161,20 @@ namespace Infragistics.Documents.Excel
 				formula.SetTargetReference(this.CalcReference, workbook, false);
 				workbook.AddFormula(formula);
 			}
+
+			// Formulas written before the name was made use it from now on.
+			if (workbook != null)
+				workbook.IterateFormulas((sheet, other) =>
+				{
+					SingleTargetFormula target = other as SingleTargetFormula;
+					if (target == null || !Array.Exists(other.PostfixTokenList, token => token is NameToken &&
+						((NameToken)token).NamedReference is NamedReferenceUnconnected &&
+						string.Equals(((NameToken)token).Name, this.Name, StringComparison.OrdinalIgnoreCase)))
+						return;
+					workbook.RemoveFormula(target);
+					other.ReconnectReferences(workbook);
+					workbook.AddFormula(target);
+				}, false);
 		}
 
 		public override string ToString()

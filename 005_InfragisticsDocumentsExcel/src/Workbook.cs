@@ -1016,6 +1016,9 @@ namespace Infragistics.Documents.Excel
 		{
 			if (_windowOptions.SelectedSheetInternal == sheet && _sheets.Count > 0)
 				_windowOptions.SetSelectedSheet(_sheets[Math.Max(0, Math.Min(worksheetIndex, _sheets.Count - 1))], false);
+			Worksheet worksheet = sheet as Worksheet;
+			if (worksheet != null)
+				this.IterateFormulas((owner, formula) => formula.OnWorksheetRemoved(worksheet, worksheetIndex), true);
 			_calcEngine.DirtyAllFormulas();
 		}
 

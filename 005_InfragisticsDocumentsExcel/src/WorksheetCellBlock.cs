@@ -113,7 +113,7 @@ namespace Infragistics.Documents.Excel
 		}
 
 		// The value last calculated for the formula of the cell; an error is given as the cell's
-		// ErrorValue, as the cell and its files hold it.
+		// ErrorValue, a number as a double and a character as text, as the cell and its files hold them.
 		public object GetCalculatedValue(WorksheetRow row, short columnIndex, bool resolve)
 		{
 			CellCalcReference reference = row.GetCellCalcReference(columnIndex);
@@ -122,6 +122,10 @@ namespace Infragistics.Documents.Excel
 			if (value == null)
 				return null;
 			object result = resolve ? value.GetResolvedValue() : value.Value;
+			if (Utilities.IsNumber(result))
+				return Convert.ToDouble(result);
+			if (result is char)
+				return result.ToString();
 			ExcelCalcErrorValue error = result as ExcelCalcErrorValue;
 			return error != null ? ErrorValue.FromCalcErrorCode(error.Code) : result;
 		}

@@ -279,7 +279,11 @@ namespace Infragistics.Documents.Excel
 				CellCalcReference reference = this.GetCellCalcReference((short)columnIndex);
 				if (reference.Formula == null)
 					return null;
-				reference.EnsureCalculated();
+				// In manual mode or while calculations are suspended a formula keeps its last value.
+				Workbook workbook = this.Worksheet.Workbook;
+				if (reference.Formula.CalculatedValue == null || workbook == null ||
+					(workbook.CalculationMode != CalculationMode.Manual && !workbook.AreCalculationsSuspended))
+					reference.EnsureCalculated();
 				return this.GetCellBlock((short)columnIndex, false).GetCalculatedValue(this, (short)columnIndex, true);
 			}
 

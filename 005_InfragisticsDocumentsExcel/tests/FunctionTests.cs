@@ -43,5 +43,35 @@ namespace Infragistics.Documents.Excel.Tests
 				Assert.Equal(43591.0, Workbook.Load(stream).Worksheets[0].GetCell("A1").Value);
 			}
 		}
+
+		[Fact]
+		public void NewerFunctionsAndRangeArgumentsCalculateAndValuesAreDoubles()
+		{
+			Workbook workbook = new Workbook(WorkbookFormat.Excel2007);
+			Worksheet sheet = workbook.Worksheets.Add("S");
+			double[] values = { 2, 4, 4, 10, 0 };
+			double[] flows = { -1000, 300, 400, 500, 200 };
+			for (int i = 0; i < 5; i++)
+			{
+				sheet.Rows[i].SetCellValue(0, values[i]);
+				sheet.Rows[i].SetCellValue(2, flows[i]);
+			}
+
+			Assert.Equal(Math.Sqrt(12), (double)Calculate(sheet, "D1", "=STDEV.S(A1:A4)"), 12);
+			Assert.Equal(0.153221, (double)Calculate(sheet, "D2", "=IRR(C1:C5)"), 6);
+			Assert.Equal(60.0, Calculate(sheet, "D3", "=DAYS(DATE(2024,3,1),DATE(2024,1,1))"));
+			Assert.Equal(164.0, Calculate(sheet, "D4", "=SERIESSUM(2,1,2,A1:A3)"));
+			Assert.Equal(1.0, Calculate(sheet, "D5", "=FIND(\"\",\"abc\")"));
+			Assert.Equal(3.0, Calculate(sheet, "D6", "=COUNT(A1:A3)"));
+			Assert.Equal("A", Calculate(sheet, "D7", "=CHAR(65)"));
+
+			// In manual mode a formula keeps its value until the workbook is recalculated.
+			workbook.CalculationMode = CalculationMode.Manual;
+			Assert.Equal(12.0, Calculate(sheet, "E1", "=SUM(A1:A2)*2"));
+			sheet.GetCell("A1").Value = 5.0;
+			Assert.Equal(12.0, sheet.GetCell("E1").Value);
+			workbook.Recalculate();
+			Assert.Equal(18.0, sheet.GetCell("E1").Value);
+		}
 	}
 }

@@ -1955,11 +1955,11 @@ namespace Infragistics.Documents.Excel.CalcEngine
 			// The text to look for is the first argument, so it is popped last.
 			string searchFor = numberStack.Pop().ToString();
 
-			// An empty search text always yields 1, whatever start position was given.
+			// An empty search text is found at the start position (1 by default).
 			if (searchFor.Length == 0)
 			{
 				// Special case for empty search string.
-				index = 1;
+				index = startIndex;
 			}
 			else
 			{

@@ -744,7 +744,7 @@ internal class ExcelCalcEngine
 
 	#region IncrementCircularIterationCount
 
-	private void IncrementCircularIterationCount(RefBase reference)
+	internal void IncrementCircularIterationCount(RefBase reference)
 	{
 		ushort count;
 		this._circularIterationCounts.TryGetValue(reference, out count);

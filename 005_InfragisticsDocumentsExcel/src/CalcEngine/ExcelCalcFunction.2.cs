@@ -227,8 +227,8 @@ namespace Infragistics.Documents.Excel.CalcEngine
         /// </summary>
         protected override ExcelCalcValue Evaluate(ExcelCalcNumberStack numberStack, int argumentCount)
         {
-            // The first value popped is the right-hand operand, so Union receives the operands in
-            // reverse order.
+            // The first value popped is the right-hand operand, so Union receives it second and
+            // the areas stay in the order written.
             ExcelCalcValue arg1 = numberStack.Pop();
             if (arg1.IsError)
                 return arg1;
@@ -251,7 +251,7 @@ namespace Infragistics.Documents.Excel.CalcEngine
             if (calcRef1 == null || calcRef2 == null || calcRef1.Worksheet == null || calcRef1.Worksheet != calcRef2.Worksheet)
                 return new ExcelCalcValue(new ExcelCalcErrorValue(ExcelCalcErrorCode.Value));
 
-            return new ExcelCalcValue(Infragistics.Documents.Excel.FormulaUtilities.CalcEngine.RegionGroupCalcReference.Union(calcRef1, calcRef2));
+            return new ExcelCalcValue(Infragistics.Documents.Excel.FormulaUtilities.CalcEngine.RegionGroupCalcReference.Union(calcRef2, calcRef1));
         }
 
         /// <summary>

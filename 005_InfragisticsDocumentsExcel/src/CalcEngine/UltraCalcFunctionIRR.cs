@@ -53,7 +53,7 @@ namespace Infragistics.Documents.Excel.CalcEngine
 
             ExcelCalcValue valuesValue = numberStack.Pop();
             // The cash flows must arrive as an array or range; a single value gives #VALUE.
-            if (!valuesValue.IsArrayRaw)
+            if (!valuesValue.IsArray)
                 return new ExcelCalcValue(new ExcelCalcErrorValue(ExcelCalcErrorCode.Value));
 
 

@@ -13,11 +13,8 @@ namespace Infragistics.Documents.Excel.CalcEngine
 		protected override ExcelCalcValue Evaluate( ExcelCalcNumberStack numberStack, int argumentCount )
 		{
 			// Only the last argument, the coefficients, can expand into several values, so the
-			// count is argumentCount - 3. Reversing them restores left-to-right order.
+			// count is argumentCount - 3; its range or array comes in its own order.
 			ExcelCalcValue[] coefficients = GetArguments( numberStack, argumentCount - 3, true );
-
-			// reverse order
-			Array.Reverse( coefficients );
 
 
 

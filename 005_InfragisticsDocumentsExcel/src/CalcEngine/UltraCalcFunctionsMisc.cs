@@ -77,7 +77,7 @@ namespace Infragistics.Documents.Excel.CalcEngine
 		{
 			ExcelCalcValue value = numberStack.Pop();
 
-			if (value.IsError)
+			if (!value.IsReference && value.IsError)
 				return new ExcelCalcValue(value.ToErrorValue());
 
 			if (!value.IsReference)

@@ -99,7 +99,7 @@ namespace Infragistics.Documents.Excel.FormulaUtilities
 			"255|IMCONJUGATE|1|1|V|V|x", "255|IMCOS|1|1|V|V|x", "255|IMDIV|2|2|V|V|x", "255|IMEXP|1|1|V|V|x",
 			"255|IMLN|1|1|V|V|x", "255|IMLOG10|1|1|V|V|x", "255|IMLOG2|1|1|V|V|x", "255|IMPOWER|2|2|V|V|x",
 			"255|IMPRODUCT|1|255|V|R|x", "255|IMREAL|1|1|V|V|x", "255|IMSIN|1|1|V|V|x", "255|IMSQRT|1|1|V|V|x",
-			"255|IMSUB|2|2|V|V|x", "255|IMSUM|1|255|V|R|x",
+			"255|IMSUB|2|2|V|V|x", "255|IMSUM|1|255|V|R|x", "255|INTRATE|4|5|V|V|x",
 
 			// Added in Excel 2010 and later; written with the future function prefix in .xlsx.
 			"255|IFNA|2|2|V|V|xf", "255|IFS|2|255|V|V|xf", "255|SWITCH|3|255|V|V|xf", "255|MAXIFS|3|255|V|RRV|xf",
@@ -113,6 +113,16 @@ namespace Infragistics.Documents.Excel.FormulaUtilities
 			"255|PHI|1|1|V|V|xf", "255|PDURATION|3|3|V|V|xf", "255|RRI|3|3|V|V|xf", "255|AGGREGATE|3|255|V|VVR|xf",
 			"255|NETWORKDAYS.INTL|2|4|V|VVVR|xf", "255|WORKDAY.INTL|2|4|V|VVVR|xf", "255|CEILING.MATH|1|3|V|V|xf",
 			"255|FLOOR.MATH|1|3|V|V|xf", "255|ERF.PRECISE|1|1|V|V|xf", "255|ERFC.PRECISE|1|1|V|V|xf",
+			"255|STDEV.S|1|255|V|R|xf", "255|STDEV.P|1|255|V|R|xf", "255|VAR.S|1|255|V|R|xf", "255|VAR.P|1|255|V|R|xf",
+			"255|SKEW.P|1|255|V|R|xf", "255|MODE.SNGL|1|255|V|A|xf", "255|MODE.MULT|1|255|A|A|xf",
+			"255|COVARIANCE.P|2|2|V|A|xf", "255|COVARIANCE.S|2|2|V|A|xf", "255|PERCENTILE.INC|2|2|V|RV|xf",
+			"255|PERCENTILE.EXC|2|2|V|RV|xf", "255|PERCENTRANK.INC|2|3|V|RV|xf", "255|PERCENTRANK.EXC|2|3|V|RV|xf",
+			"255|QUARTILE.INC|2|2|V|RV|xf", "255|QUARTILE.EXC|2|2|V|RV|xf", "255|RANK.EQ|2|3|V|VRV|xf",
+			"255|RANK.AVG|2|3|V|VRV|xf", "255|BINOM.DIST|4|4|V|V|xf", "255|BINOM.DIST.RANGE|3|4|V|V|xf",
+			"255|BINOM.INV|3|3|V|V|xf", "255|EXPON.DIST|3|3|V|V|xf", "255|POISSON.DIST|3|3|V|V|xf",
+			"255|WEIBULL.DIST|4|4|V|V|xf", "255|PERMUTATIONA|2|2|V|V|xf", "255|CEILING.PRECISE|1|2|V|V|xf",
+			"255|FLOOR.PRECISE|1|2|V|V|xf", "255|ISO.CEILING|1|2|V|V|x", "255|ARABIC|1|1|V|V|xf",
+			"255|BASE|2|3|V|V|xf", "255|DECIMAL|2|2|V|V|xf",
 		};
 
 		#endregion // Table

@@ -53,6 +53,9 @@ namespace Infragistics.Documents.Excel.Serialization
 			Worksheet first = this._worksheet;
 			Worksheet lastWorksheet = last._worksheet;
 
+			if (first.Workbook == null || lastWorksheet.Workbook == null)
+				return ExcelReferenceError.Instance;
+
 			if (lastWorksheet.Index < first.Index)
 			{
 				Worksheet temp = first;

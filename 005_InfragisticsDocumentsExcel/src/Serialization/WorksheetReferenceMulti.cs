@@ -56,6 +56,29 @@ namespace Infragistics.Documents.Excel.Serialization
 			return null;
 		}
 
+		/// <summary>
+		/// The span after the worksheet that was at <paramref name="worksheetIndex"/> is removed: a
+		/// removed first or last worksheet gives way to the worksheet next to it within the span.
+		/// </summary>
+		internal WorksheetReference OnWorksheetRemoved(Worksheet worksheet, int worksheetIndex)
+		{
+			WorksheetReferenceLocal first = this._first as WorksheetReferenceLocal;
+			WorksheetReferenceLocal last = this._last as WorksheetReferenceLocal;
+			if (first == null || last == null || first.Worksheet == last.Worksheet || (first.Worksheet != worksheet && last.Worksheet != worksheet))
+				return this;
+
+			WorksheetReferenceLocal other = first.Worksheet == worksheet ? last : first;
+			int otherIndex = other.FirstWorksheetIndex;
+			int index = otherIndex < worksheetIndex ? worksheetIndex - 1 : worksheetIndex;
+			if (index == otherIndex)
+				return other;
+
+			WorksheetReferenceSingle end = this.WorkbookReference.CreateWorksheetReference(index);
+			return otherIndex < index
+				? this.WorkbookReference.GetMultiSheetReference(other, end)
+				: this.WorkbookReference.GetMultiSheetReference(end, other);
+		}
+
 		public override string GetReferenceName(GetFormulaStringInfo getFormulaStringInfo, bool forceIncludeScopeName = false)
 		{
 			return this.WorkbookReference.GetWorksheetReferenceString(this.FirstWorksheetIndex, this.LastWorksheetIndex, getFormulaStringInfo, forceIncludeScopeName);

@@ -648,7 +648,10 @@ namespace Infragistics.Documents.Excel.FormulaUtilities.CalcEngine
                 workbook.CalcEngine.VerifyCalcNetwork();
                 // Runs only in auto mode, when calculations are not suspended and the caller
                 // allows the earlier value to be replaced. Otherwise the value stays as it was
-                // until the next calculation. The assignment goes through SetValue.
+                // until the next calculation. The assignment goes through SetValue. In a circular
+                // chain this evaluation is the first iteration.
+                if (this.IsInCircularity)
+                    workbook.CalcEngine.IncrementCircularIterationCount(this);
                 this.Value = newFormula.Evaluate(workbook);
             }
         }
