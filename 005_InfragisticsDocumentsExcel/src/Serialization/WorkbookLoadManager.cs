@@ -56,10 +56,12 @@ namespace Infragistics.Documents.Excel.Serialization
 					return;
 			}
 
-			// A worksheet's Print_Area and Print_Titles names are its print areas and titles.
+			// A worksheet's Print_Area and Print_Titles names are its print areas and titles (the
+			// last of the names a file repeats gives them).
 			PrintOptions printOptions = reference.Scope is Worksheet ? ((Worksheet)reference.Scope).PrintOptions : null;
 			if (printOptions != null && reference.BuiltInName == BuiltInName.PrintArea)
 			{
+				printOptions.PrintAreas.Clear();
 				NamedReferenceBase.LoadPrintAreas(reference, printOptions);
 				return;
 			}
