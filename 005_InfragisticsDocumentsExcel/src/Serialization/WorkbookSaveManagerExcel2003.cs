@@ -973,7 +973,7 @@ namespace Infragistics.Documents.Excel.Serialization
 			if (shapes.Count == 0)
 				return;
 
-			List<byte[]> parts = DrawingContainer.GetRecordParts(this, this.GetSerializationCache(worksheet), shapes);
+			List<byte[]> parts = DrawingContainer.GetRecordParts(this.GetSerializationCache(worksheet), shapes);
 			int partIndex = 0;
 			foreach (WorksheetShape shape in shapes)
 			{

@@ -99,6 +99,8 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.EscherRecords
 					ushort shapeType = (ushort)(versionAndInstance >> 4);
 					stream.ReadUInt32();
 					uint flags = stream.ReadUInt32();
+
+					// Groups and the patriarch (fGroup, fPatriarch) are no shapes of their own here.
 					if ((flags & 0x5) == 0)
 					{
 						loadManager.ContextStack.Push(Enum.IsDefined(typeof(PredefinedShapeType), (int)shapeType)
@@ -211,7 +213,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.EscherRecords
 		/// container up to its client data, after which the shape's OBJ record goes; a shape with
 		/// text has one more part, its client text box, before its TXO record.
 		/// </summary>
-		public static List<byte[]> GetRecordParts(WorkbookSaveManagerExcel2003 saveManager, SheetSerializationCache cache, List<WorksheetShape> shapes)
+		public static List<byte[]> GetRecordParts(SheetSerializationCache cache, List<WorksheetShape> shapes)
 		{
 			List<byte[]> parts = new List<byte[]>();
 			List<uint> lengths = new List<uint>();
