@@ -225,6 +225,9 @@ namespace Infragistics.Documents.Excel
 			}
 
 			namedReference.SetFormula("=" + string.Join(",", parts), CellReferenceMode.A1, CultureInfo.InvariantCulture);
+
+			// The name joins no collection that would connect its formula, so its sheet is connected here.
+			namedReference.FormulaInternal.ReconnectReferences(workbook);
 		}
 
 		#endregion // Methods
