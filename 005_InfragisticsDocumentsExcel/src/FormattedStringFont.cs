@@ -77,7 +77,7 @@ using Infragistics.Documents.Excel.Serialization;
 			FormattedString formattedString = this.FormattedString;
 			FormattedStringElement formattedElement = formattedString.Element as FormattedStringElement;
 
-			if ( formattedElement != null && formattedElement.HasFormatting == true )
+			if ( formattedElement != null )
 				this.GetRunsFromOwnerInRange( formattedElement, workbook, runs, firstCharacterAfterFont, fontDefaultsResolver, ref lastRunEnumerated );
 
 			if ( null == lastRunEnumerated )

@@ -726,11 +726,12 @@ namespace Infragistics.Documents.Excel
 					numerator = 0;
 				}
 
+				// A '?' pads with a space where it has no digit; with no fraction, all of it is spaces.
 				string wholeText = whole > 0 || numerator == 0 ? whole.ToString(CultureInfo.InvariantCulture) : string.Empty;
 				if (numerator == 0)
-					return wholeText;
+					return (integerWritten && number >= 1 ? string.Empty : wholeText) + new string(' ', pattern.Contains("?") ? pattern.Length : 0);
 
-				string fractionText = numerator.ToString(CultureInfo.InvariantCulture) + "/" + denominator.ToString(CultureInfo.InvariantCulture);
+				string fractionText = numerator.ToString(CultureInfo.InvariantCulture).PadLeft(wholePattern.Split('?').Length - 1) + "/" + denominator.ToString(CultureInfo.InvariantCulture).PadRight(denominatorPattern.Split('?').Length - 1);
 				return wholeText.Length > 0 ? wholeText + " " + fractionText : fractionText;
 			}
 

@@ -311,16 +311,14 @@ namespace Infragistics.Documents.Excel
 
 		#region Resolved values
 
-		// The style whose format supplies the values this format leaves at their defaults.
+		// The style whose format supplies the values this format leaves at their defaults (for a
+		// style's own format, the Normal style's).
 		private WorksheetCellFormatData StyleFormatData
 		{
 			get
 			{
-				if (this.type == WorksheetCellFormatType.StyleFormat)
-					return null;
-
-				WorkbookStyle resolvedStyle = this.style;
-				if (resolvedStyle == null && this.type == WorksheetCellFormatType.CellFormat && this.Workbook != null)
+				WorkbookStyle resolvedStyle = this.type == WorksheetCellFormatType.StyleFormat ? null : this.style;
+				if (resolvedStyle == null && this.type != WorksheetCellFormatType.DifferentialFormat && this.Workbook != null)
 					resolvedStyle = this.Workbook.Styles.NormalStyle;
 
 				return resolvedStyle == null ? null : resolvedStyle.StyleFormatInternal;

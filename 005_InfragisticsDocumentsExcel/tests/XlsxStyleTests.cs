@@ -69,6 +69,39 @@ namespace Infragistics.Documents.Excel.Tests
 		}
 
 		[Fact]
+		public void RichTextRunsStyleFontFromNormalAndFractionPadding()
+		{
+			Workbook workbook = new Workbook(WorkbookFormat.Excel2007);
+			Worksheet sheet = workbook.Worksheets.Add("Sheet1");
+			// A run made on a plain string through GetFont.
+			FormattedString text = new FormattedString("Bold then plain");
+			text.GetFont(0, 4).Bold = ExcelDefaultableBoolean.True;
+			sheet.GetCell("A1").Value = text;
+			// A style that leaves its font name and size unset takes those of the Normal style.
+			workbook.Styles.NormalStyle.StyleFormat.Font.Name = "Arial";
+			workbook.Styles.NormalStyle.StyleFormat.Font.Height = 200;
+			WorkbookStyle style = workbook.Styles.AddUserDefinedStyle(sheet.GetCell("J10").CellFormat, "Mine");
+			style.StyleFormat.Font.Bold = ExcelDefaultableBoolean.True;
+			style.StyleFormat.Fill = CellFill.CreateSolidFill(Color.FromArgb(255, 255, 255, 0));
+			sheet.GetCell("B1").Value = 3.5;
+			sheet.GetCell("B1").CellFormat.Style = style;
+			// A '?' of a fraction pads with a space where it has no digit.
+			sheet.GetCell("C1").ApplyFormula("=TEXT(2.5,\"# ??/??\")");
+			Assert.Equal("2  1/2 ", sheet.GetCell("C1").Value);
+
+			Worksheet loaded = SaveAndLoad(workbook).Worksheets[0];
+
+			FormattedString loadedText = Assert.IsType<FormattedString>(loaded.GetCell("A1").Value);
+			Assert.Equal(2, System.Linq.Enumerable.Count(loadedText.GetFormattingRuns()));
+			Assert.Equal(ExcelDefaultableBoolean.True, loadedText.GetFont(0, 4).Bold);
+			Assert.NotEqual(ExcelDefaultableBoolean.True, loadedText.GetFont(4, 11).Bold);
+			IWorkbookFont font = loaded.GetCell("B1").CellFormat.Style.StyleFormat.Font;
+			Assert.Equal("Arial", font.Name);
+			Assert.Equal(200, font.Height);
+			Assert.Equal(ExcelDefaultableBoolean.True, font.Bold);
+		}
+
+		[Fact]
 		public void GradientFillSurvivesXlsxSaveAndLoad()
 		{
 			Workbook workbook = new Workbook(WorkbookFormat.Excel2007);
