@@ -270,6 +270,54 @@ namespace Infragistics.Documents.Excel.Tests
 		}
 
 		[Fact]
+		public void UndefinedNamesChartsheetsGroupsAndOtherWritersCellsSurviveXlsx()
+		{
+			Worksheet sheet = CreateSheet(out Workbook workbook);
+			sheet.GetCell("C1").ApplyFormula("=foo");
+			sheet.ConditionalFormats.AddFormulaCondition("A2:A5", "=foo>1");
+			workbook.Sheets.Add("CS", SheetType.Chartsheet);
+			WorksheetShapeGroup group = new WorksheetShapeGroup(); // no anchor of its own
+			foreach (string[] corners in new[] { new[] { "B7", "C8" }, new[] { "D9", "E11" } })
+			{
+				WorksheetShape shape = WorksheetShape.CreatePredefinedShape(PredefinedShapeType.Rectangle);
+				shape.TopLeftCornerCell = sheet.GetCell(corners[0]);
+				shape.BottomRightCornerCell = sheet.GetCell(corners[1]);
+				group.Shapes.Add(shape);
+			}
+			sheet.Shapes.Add(group);
+
+			Workbook loaded = SaveAndLoad(workbook);
+
+			Worksheet loadedSheet = loaded.Worksheets[0];
+			Assert.Equal("=foo", loadedSheet.GetCell("C1").Formula.ToString());
+			Assert.Same(ErrorValue.WrongFunctionName, loadedSheet.GetCell("C1").Value);
+			Assert.Equal("=foo>1", Assert.IsType<FormulaConditionalFormat>(Assert.Single(loadedSheet.ConditionalFormats)).Formula.ToString());
+			Assert.IsType<Chartsheet>(loaded.Sheets["CS"]);
+			WorksheetShapeGroup loadedGroup = Assert.IsType<WorksheetShapeGroup>(Assert.Single(loadedSheet.Shapes));
+			Assert.Equal(2, loadedGroup.Shapes.Count);
+			Assert.Equal("B7", loadedGroup.TopLeftCornerCell.ToString(CellReferenceMode.A1, false));
+			Assert.Equal("E11", loadedGroup.BottomRightCornerCell.ToString(CellReferenceMode.A1, false));
+
+			// data/other-writer-cells.xlsx was written by openpyxl (no stored results, no zoom of
+			// the page views), then edited: B1 holds the shared formula A1*2 for B1:B3 (A1:A3 =
+			// 1, 2, 3), D1 an inline rich string ("Bold" bold, " plain"), and C1 links to
+			// #Other!A1 through a relationship.
+			Workbook other = Workbook.Load(new MemoryStream(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "data", "other-writer-cells.xlsx"))));
+			Worksheet otherSheet = other.Worksheets[0];
+			Assert.Equal(new object[] { 2.0, 4.0, 6.0 }, Enumerable.Range(0, 3).Select(r => otherSheet.Rows[r].GetCellValue(1)).ToArray());
+			FormattedString rich = Assert.IsType<FormattedString>(otherSheet.GetCell("D1").Value);
+			Assert.Equal("Bold plain", rich.ToString());
+			Assert.Equal(ExcelDefaultableBoolean.True, rich.GetFont(0, 4).Bold);
+
+			Worksheet resaved = SaveAndLoad(SaveAndLoad(other)).Worksheets[0];
+			WorksheetHyperlink link = Assert.Single(resaved.Hyperlinks);
+			Assert.Equal("A1", link.TargetCell.ToString(CellReferenceMode.A1, false));
+			Assert.Equal("Other", link.TargetCell.Worksheet.Name);
+			Assert.Equal(60, resaved.DisplayOptions.MagnificationInPageBreakView);
+			Assert.Equal(100, resaved.DisplayOptions.MagnificationInPageLayoutView);
+		}
+
+		[Fact]
 		public void DataValidationRulesSurviveXlsx()
 		{
 			Worksheet sheet = CreateSheet(out Workbook workbook);

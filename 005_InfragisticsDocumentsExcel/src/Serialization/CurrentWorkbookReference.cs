@@ -47,7 +47,7 @@ namespace Infragistics.Documents.Excel.Serialization
 
 		/// <summary>
 		/// Names are looked up among the workbook's names (a worksheet's names when the scope is a
-		/// worksheet); the names formulas of this workbook use are never created here.
+		/// worksheet), then among those made for formulas, where a missing one is made if asked.
 		/// </summary>
 		public override NamedReferenceBase GetNamedReference(string name, object scope, bool createIfMissing)
 		{
@@ -64,7 +64,7 @@ namespace Infragistics.Documents.Excel.Serialization
 			if (reference != null)
 				return reference;
 
-			return base.GetNamedReference(name, scope, false);
+			return base.GetNamedReference(name, scope, createIfMissing);
 		}
 
 		public override string GetWorksheetName(int worksheetIndex)

@@ -398,8 +398,9 @@ namespace Infragistics.Documents.Excel.Serialization
 		#region PrepareShapeForSerialization
 		/// <summary>
 		/// A group with no shapes that can be written resolves to null, and one with exactly one
-		/// resolves to that shape; a group with two or more stays as it is. The scan stops at the
-		/// second shape because the exact count no longer matters.
+		/// resolves to that shape; a group with two or more stays as it is, placed around its shapes
+		/// when it has no anchor of its own. The scan stops at the second shape because the exact
+		/// count no longer matters.
 		/// </summary>
 		protected virtual void PrepareShapeForSerialization(ref WorksheetShape shape)
 		{
@@ -431,6 +432,8 @@ namespace Infragistics.Documents.Excel.Serialization
 				shape = null;
 			else if (count == 1)
 				shape = foundShape;
+			else if (!group.TopLeftCornerCellInternal.IsValid)
+				group.OnLoadComplete(); // a group placed by its shapes alone takes the bounds around them
 		}
 		#endregion //PrepareShapeForSerialization
 

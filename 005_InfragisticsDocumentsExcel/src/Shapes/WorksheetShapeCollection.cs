@@ -125,13 +125,14 @@ namespace Infragistics.Documents.Excel
 		}
 
 		/// <summary>
-		/// Removes the shapes that were loaded without a place on the sheet.
+		/// Removes the shapes that were loaded without a place on the sheet. On a sheet without
+		/// cells (a chartsheet) the shapes are placed by their bounds, and none is removed.
 		/// </summary>
 		internal void RemoveInvalidShapes()
 		{
 			foreach (WorksheetShape shape in this._shapes.ToArray())
 			{
-				if (!shape.TopLeftCornerCellInternal.IsValid || !shape.BottomRightCornerCellInternal.IsValid)
+				if (this.Sheet is Worksheet && (!shape.TopLeftCornerCellInternal.IsValid || !shape.BottomRightCornerCellInternal.IsValid))
 					this.Remove(shape);
 			}
 		}

@@ -214,6 +214,11 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 					}
 					else if (si != null && pm._sharedFormulas.TryGetValue((int)si, out formula))
 						formula.ApplyTo(formula.OwningCellRow, formula.OwningCellColumnIndex, currentRow, pm._currentColumnIndex, ApplyFormulaFlags.None);
+
+					// The formula put in the cell (the master's as well) is the one that calculates.
+					formula = currentRow.GetCellFormulaInternal(pm._currentColumnIndex);
+					if (ca && formula != null)
+						formula.IsDirtyOnLoad = ca;
 					break;
 
 				case ST_CellFormulaType.normal:
@@ -520,7 +525,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 			ObjectModelWorksheetPartManager pm = (ObjectModelWorksheetPartManager)partManager;
 
 			if (formattedStringElement.HasFormatting)
-				worksheetRow.SetCellValue(pm._currentColumnIndex, formattedStringElement);
+				worksheetRow.SetCellValue(pm._currentColumnIndex, new FormattedString(worksheetRow.Worksheet.Workbook, formattedStringElement));
 			else
 				worksheetRow.SetCellValue(pm._currentColumnIndex, formattedStringElement.UnformattedString);
 		}

@@ -732,18 +732,21 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 
             // ensure that magnification is valid
             int zoom = (int)zoomScaleNormal;
-            // Magnification values in the file may be zero or out of range; each one is clamped
-            // before it is stored.
+            // Magnification values in the file may be out of range; each one is clamped before it
+            // is stored. Zero (or none) means automatic and keeps the view's default.
             Utilities.EnsureMagnificationIsValid(ref zoom);
-            displayOptions.MagnificationInNormalView = zoom;
+            if (zoomScaleNormal != 0)
+                displayOptions.MagnificationInNormalView = zoom;
 
             int zoomPage = (int)zoomScalePageLayoutView;
             Utilities.EnsureMagnificationIsValid(ref zoomPage);
-            displayOptions.MagnificationInPageLayoutView = zoomPage;
+            if (zoomScalePageLayoutView != 0)
+                displayOptions.MagnificationInPageLayoutView = zoomPage;
 
             int zoomLayout = (int)zoomScaleSheetLayoutView;
             Utilities.EnsureMagnificationIsValid(ref zoomLayout);
-            displayOptions.MagnificationInPageBreakView = zoomLayout;
+            if (zoomScaleSheetLayoutView != 0)
+                displayOptions.MagnificationInPageBreakView = zoomLayout;
 
             // The current zoom is stored as read, without being clamped.
             displayOptions.CurrentMagnificationLevel = (int)zoomScale;

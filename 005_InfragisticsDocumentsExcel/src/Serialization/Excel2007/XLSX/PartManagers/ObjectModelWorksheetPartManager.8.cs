@@ -235,8 +235,8 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             var relationshipId = default(string);
 
             // Only an external address gets a relationship; a location inside the workbook is
-            // written as the location attribute without a relationship id.
-            if (address != null)
+            // written as the location attribute without a relationship id (its address is empty).
+            if (!string.IsNullOrEmpty(address))
             {
                 // create a relationship to the external resource
                 relationshipId = this.DocumentManager.CreateExternalRelationship(address,
