@@ -45,6 +45,7 @@ namespace Infragistics.Documents.Excel
 		{
 			this._postfixTokenList = arrayFormula._postfixTokenList;
 			this._isConnected = arrayFormula._isConnected;
+			this._isDirtyOnLoad = arrayFormula._isDirtyOnLoad;
 		}
 
 		/// <summary>

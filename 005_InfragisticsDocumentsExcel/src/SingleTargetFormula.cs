@@ -898,13 +898,18 @@ namespace Infragistics.Documents.Excel
 
 			protected override void OnVisitAllCompleted()
 			{
+				TokenClass resultClass = this.Context.Formula.Type == FormulaType.ArrayFormula ? TokenClass.Array : CalcUtilities.GetExpectedFormulaResultTokenClass(this._formula.TargetReference);
 				if (this._operandIndexStack.Count > 0)
 				{
 					int tokenIndex = this._operandIndexStack.Pop();
 					// What is left on the stack is the formula's result, so it counts as
 					// dereferenced with the class the target expects.
-					this.OnOperandAccessedStatically(tokenIndex, true, CalcUtilities.GetExpectedFormulaResultTokenClass(this._formula.TargetReference));
+					this.OnOperandAccessedStatically(tokenIndex, true, resultClass);
 				}
+
+				// A range in an array position is used whole, as the evaluator uses it.
+				HashSet<int> tokensInArrayPosition = new HashSet<int>();
+				FormulaEvaluator.FindExpectedOperandClasses(this._postfixTokenList, resultClass, new Dictionary<int, TokenClass>(), tokensInArrayPosition);
 
 				for (int tokenIndex = 0; tokenIndex < this._postfixTokenList.Length; tokenIndex++)
 				{
@@ -912,6 +917,9 @@ namespace Infragistics.Documents.Excel
 
 					if (this._staticTokenReferenceIndexesAndClasses.TryGetValue(tokenIndex, out expectedParameterClass))
 					{
+						if (expectedParameterClass == TokenClass.Value && tokensInArrayPosition.Contains(tokenIndex))
+							expectedParameterClass = TokenClass.Array;
+
 						this.AddStaticReference(tokenIndex, expectedParameterClass);
 					}
 				}

@@ -129,6 +129,27 @@ namespace Infragistics.Documents.Excel.Tests
 			}
 		}
 
+		[Fact]
+		public void ArrayExpressionsAndRangeResultsCalculate()
+		{
+			// data/array-formula.xlsx (written by openpyxl, no stored results): A1:A4 = 6, 11, 2, 9,
+			// B1:B4 = p, q, p, p and the array formula {=A1:A4*2} over C1:C4.
+			Workbook workbook = Workbook.Load(new MemoryStream(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "data", "array-formula.xlsx"))));
+			Worksheet sheet = workbook.Worksheets[0];
+			workbook.NamedReferences.Add("Vals", "=S!$A$1:$A$4");
+			sheet.GetCell("D1").ApplyFormula("=SUMPRODUCT((B1:B4=\"p\")*A1:A4)");
+			sheet.GetCell("D2").ApplyFormula("=OFFSET(A1,2,0)");
+			sheet.GetCell("D3").ApplyFormula("=A1:A4*2");
+			sheet.GetCell("E3").ApplyFormula("=Vals*2");
+
+			Assert.Equal(new object[] { 12.0, 22.0, 4.0, 18.0 }, new[] { sheet.GetCell("C1").Value, sheet.GetCell("C2").Value, sheet.GetCell("C3").Value, sheet.GetCell("C4").Value });
+			Assert.Equal(17.0, sheet.GetCell("D1").Value);
+			Assert.Equal(2.0, sheet.GetCell("D2").Value);
+			Assert.Equal("2", sheet.GetCell("D2").GetText(TextFormatMode.IgnoreCellWidth));
+			Assert.Equal(4.0, sheet.GetCell("D3").Value); // the cell of A1:A4 in row 3
+			Assert.Equal(4.0, sheet.GetCell("E3").Value);
+		}
+
 		[Theory]
 		[InlineData(WorkbookFormat.Excel2007)]
 		[InlineData(WorkbookFormat.Excel97To2003)]

@@ -253,7 +253,13 @@ namespace Infragistics.Documents.Excel.FormulaUtilities
 			if (this._parameterClasses.Length == 0)
 				return TokenClass.Value;
 
-			return this._parameterClasses[Math.Min(index, this._parameterClasses.Length - 1)];
+			// Past the list the last class repeats; a list ending in a range and a value (the
+			// criteria pairs of SUMIFS, COUNTIFS, AVERAGEIFS) repeats that pair.
+			int last = this._parameterClasses.Length - 1;
+			if (index > last && last > 0 && this._parameterClasses[last] == TokenClass.Value && this._parameterClasses[last - 1] == TokenClass.Reference)
+				return this._parameterClasses[last - 1 + (index - last + 1) % 2];
+
+			return this._parameterClasses[Math.Min(index, last)];
 		}
 
 		public override string ToString()

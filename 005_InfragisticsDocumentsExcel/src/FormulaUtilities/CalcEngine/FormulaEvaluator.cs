@@ -24,6 +24,13 @@ namespace Infragistics.Documents.Excel.FormulaUtilities.CalcEngine
 		/// </summary>
 		private readonly Dictionary<int, TokenClass> _expectedOperandClasses = new Dictionary<int, TokenClass>();
 
+		/// <summary>
+		/// The tokens in an array position: in an array formula, or under a parameter of class Array.
+		/// </summary>
+		private readonly HashSet<int> _tokensInArrayPosition = new HashSet<int>();
+
+		private TokenClass _resultClass;
+
 		#endregion // Member Variables
 
 		#region Constructor
@@ -50,17 +57,19 @@ namespace Infragistics.Documents.Excel.FormulaUtilities.CalcEngine
 			evaluator._functionFactory = workbook != null ? workbook.CalcEngine.FunctionFactory : UltraCalcFunctionFactory.Default;
 			evaluator._mayUseDynamicReferences = context.Formula.MayUseDynamicReferences;
 
-			evaluator.FindExpectedOperandClasses(context.Formula.PostfixTokenList, CalcUtilities.GetExpectedFormulaResultTokenClass(targetReference));
+			evaluator._resultClass = CalcUtilities.GetExpectedFormulaResultTokenClass(targetReference);
+			FindExpectedOperandClasses(context.Formula.PostfixTokenList, evaluator._resultClass, evaluator._expectedOperandClasses, evaluator._tokensInArrayPosition);
 			return evaluator;
 		}
 
 		/// <summary>
 		/// Walks the tokens with a stack of token indexes, as the evaluation will, to learn the class
-		/// each operand is expected in.
+		/// each operand is expected in, and the tokens in an array position.
 		/// </summary>
-		private void FindExpectedOperandClasses(FormulaToken[] tokens, TokenClass resultClass)
+		internal static void FindExpectedOperandClasses(FormulaToken[] tokens, TokenClass resultClass, Dictionary<int, TokenClass> expectedOperandClasses, HashSet<int> tokensInArrayPosition)
 		{
 			Stack<int> operandIndexes = new Stack<int>();
+			Dictionary<int, int> parentIndexes = new Dictionary<int, int>();
 
 			for (int i = 0; i < tokens.Length; i++)
 			{
@@ -89,14 +98,30 @@ namespace Infragistics.Documents.Excel.FormulaUtilities.CalcEngine
 						break;
 
 					int operandIndex = operandIndexes.Pop();
-					this._expectedOperandClasses[operandIndex] = token.Accept<int, TokenClass>(ExpectedParameterClassVisitor.Instance, argumentIndex);
+					expectedOperandClasses[operandIndex] = token.Accept<int, TokenClass>(ExpectedParameterClassVisitor.Instance, argumentIndex);
+					parentIndexes[operandIndex] = i;
 				}
 
 				operandIndexes.Push(i);
 			}
 
 			if (operandIndexes.Count > 0)
-				this._expectedOperandClasses[operandIndexes.Pop()] = resultClass;
+			{
+				int resultIndex = operandIndexes.Pop();
+				expectedOperandClasses[resultIndex] = resultClass;
+
+				if (resultClass == TokenClass.Array)
+					tokensInArrayPosition.Add(resultIndex);
+			}
+
+			// A function comes after its arguments, so walking back reaches it before them.
+			for (int i = tokens.Length - 1; i >= 0; i--)
+			{
+				int parentIndex;
+				if (parentIndexes.TryGetValue(i, out parentIndex) &&
+					(expectedOperandClasses[i] == TokenClass.Array || tokensInArrayPosition.Contains(parentIndex)))
+					tokensInArrayPosition.Add(i);
+			}
 		}
 
 		#endregion // Initialize
@@ -108,6 +133,7 @@ namespace Infragistics.Documents.Excel.FormulaUtilities.CalcEngine
 			this._numberStack = null;
 			this._functionFactory = null;
 			this._expectedOperandClasses.Clear();
+			this._tokensInArrayPosition.Clear();
 
 			base.Reset();
 		}
@@ -132,6 +158,10 @@ namespace Infragistics.Documents.Excel.FormulaUtilities.CalcEngine
 			TokenClass expectedClass;
 			if (!this._expectedOperandClasses.TryGetValue(this.CurrentTokenIndex, out expectedClass))
 				expectedClass = TokenClass.Value;
+
+			// In an array position a range stays whole, to be used element by element.
+			if (expectedClass == TokenClass.Value && this._tokensInArrayPosition.Contains(this.CurrentTokenIndex))
+				expectedClass = TokenClass.Array;
 
 			CalculationContext calculationContext = new CalculationContext(this._numberStack, expectedClass);
 			calculationContext.WillUseValueInCalculations = true;
@@ -163,6 +193,47 @@ namespace Infragistics.Documents.Excel.FormulaUtilities.CalcEngine
 			this._numberStack.Push(value);
 		}
 
+		/// <summary>
+		/// A cell's formula gives one value: of a range, its cell in line with the formula's cell,
+		/// else #VALUE!; of an array, its first element, or in a cell of an array formula its own.
+		/// </summary>
+		protected override void OnVisitAllCompleted()
+		{
+			CellCalcReference owner = this._numberStack.FormulaOwner as CellCalcReference;
+
+			if (owner != null && this._numberStack.Count() != 0)
+			{
+				ExcelCalcValue result = this._numberStack.Pop();
+				RefBase reference = result.Value as RefBase;
+
+				if (reference != null && this._resultClass == TokenClass.Value)
+				{
+					CalculationContext calculationContext = new CalculationContext(this._numberStack, TokenClass.Value);
+					ExcelCalcErrorValue errorValue;
+					RefBase cell = reference.ResolveReference(ref calculationContext, true, out errorValue);
+
+					if (errorValue != null)
+						result = new ExcelCalcValue(errorValue);
+					else if (cell != reference)
+						result = new ExcelCalcValue(cell) { IsDynamicReference = result.IsDynamicReference, CalculationContext = result.CalculationContext };
+				}
+
+				if (!(result.Value is RefBase) || this._resultClass == TokenClass.Array)
+				{
+					int column = 0, row = 0;
+					if (this._resultClass == TokenClass.Array)
+						owner.GetRelativeAddressesInArrayFormula(out column, out row);
+
+					if (result.IsArray || result.IsArrayGroup)
+						result = GetElement(result.ToArrayProxy(), column, row);
+				}
+
+				this._numberStack.Push(result);
+			}
+
+			base.OnVisitAllCompleted();
+		}
+
 		#endregion // Base Class Overrides
 
 		#region EvaluateFunction
@@ -179,7 +250,69 @@ namespace Infragistics.Documents.Excel.FormulaUtilities.CalcEngine
 				return;
 			}
 
-			function.PerformEvaluation(this._numberStack, argumentCount);
+			ExcelCalcValue[] arguments = new ExcelCalcValue[argumentCount];
+			ArrayProxy[] arrays = new ArrayProxy[argumentCount];
+			int columns = 0, rows = 0;
+
+			for (int i = argumentCount - 1; i >= 0; i--)
+				arguments[i] = this._numberStack.Pop();
+
+			// An array where a parameter takes one value, and no intermediate array, is used
+			// element by element (operators always are); a single value goes with every element.
+			for (int i = 0; i < argumentCount; i++)
+			{
+				ExcelCalcValue argument = arguments[i];
+				if (token.Accept<int, TokenClass>(ExpectedParameterClassVisitor.Instance, i) != TokenClass.Value || !argument.IsArray ||
+					(!function.IsOperator && function.DoesParameterAllowIntermediateResultArray(i, argument.IsReference)))
+					continue;
+
+				arrays[i] = argument.ToArrayProxy();
+				columns = Math.Max(columns, arrays[i].GetLength(0));
+				rows = Math.Max(rows, arrays[i].GetLength(1));
+			}
+
+			if (columns == 0 || rows == 0)
+			{
+				foreach (ExcelCalcValue argument in arguments)
+					this._numberStack.Push(argument);
+
+				function.PerformEvaluation(this._numberStack, argumentCount);
+				return;
+			}
+
+			ExcelCalcValue[,] results = new ExcelCalcValue[columns, rows];
+			for (int column = 0; column < columns; column++)
+			{
+				for (int row = 0; row < rows; row++)
+				{
+					for (int i = 0; i < argumentCount; i++)
+						this._numberStack.Push(arrays[i] == null ? arguments[i] : GetElement(arrays[i], column, row));
+
+					function.PerformEvaluation(this._numberStack, argumentCount);
+					results[column, row] = new ExcelCalcValue(this._numberStack.Pop().GetResolvedValue());
+				}
+			}
+
+			this._numberStack.Push(new ExcelCalcValue(new CLRArrayProxy(results)));
+		}
+
+		/// <summary>
+		/// The element of <paramref name="array"/> at the column and row; an array of one row or
+		/// column repeats along the other, and outside the array it is #N/A.
+		/// </summary>
+		private static ExcelCalcValue GetElement(ArrayProxy array, int column, int row)
+		{
+			int columns = array.GetLength(0), rows = array.GetLength(1);
+
+			if (columns == 1)
+				column = 0;
+			if (rows == 1)
+				row = 0;
+
+			if (column >= columns || row >= rows)
+				return new ExcelCalcValue(new ExcelCalcErrorValue(ExcelCalcErrorCode.NA));
+
+			return array[column, row];
 		}
 
 		#endregion // EvaluateFunction

@@ -53,6 +53,18 @@ namespace Infragistics.Documents.Excel.FormulaUtilities.CalcEngine
 			get { return (IExcelCalcReferenceCollectionEx)this.Formula ?? base.Predecessors; }
 		}
 
+		// A name that stands for a range is narrowed as the range is.
+		public override RefBase ResolveReference(ref CalculationContext context, bool splitArraysForValueParameters, out ExcelCalcErrorValue errorValue)
+		{
+			ExcelCalcValue value = this.Value;
+			RefBase target = value != null && value.IsReference ? ExcelCalcEngine.GetResolvedReference(value.ToReference()) as RefBase : null;
+			if (target == null)
+				return base.ResolveReference(ref context, splitArraysForValueParameters, out errorValue);
+
+			RefBase resolved = target.ResolveReference(ref context, splitArraysForValueParameters, out errorValue);
+			return resolved == target ? this : resolved;
+		}
+
 		public override int GetHashCode()
 		{
 			return this._namedReference.GetHashCode();

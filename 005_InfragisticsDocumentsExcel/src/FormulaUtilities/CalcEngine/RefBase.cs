@@ -580,7 +580,7 @@ namespace Infragistics.Documents.Excel.FormulaUtilities.CalcEngine
         {
             // errorValue is assigned before any return. Array splitting applies only when
             // requested, when a value parameter is expected, and when the owner is a
-            // CellCalcReference with an array formula.
+            // CellCalcReference: with an array formula its cell, else the cell in line.
             errorValue = null;
 
             if (!splitArraysForValueParameters)
@@ -591,10 +591,42 @@ namespace Infragistics.Documents.Excel.FormulaUtilities.CalcEngine
 
             CellCalcReference formulaOwner = CalculationContext.GetFormulaOwner(ref context) as CellCalcReference;
 
-            if (formulaOwner == null || !formulaOwner.HasArrayFormula)
+            if (formulaOwner == null)
                 return this;
 
+            if (!formulaOwner.HasArrayFormula)
+                return GetCellInLine(formulaOwner, out errorValue);
+
             return ResolveReferenceForArrayFormula(formulaOwner, out errorValue);
+        }
+
+        /// <summary>
+        /// The cell of a one-column or one-row range in line with the formula's row or column;
+        /// #VALUE! when none is.
+        /// </summary>
+        private RefBase GetCellInLine(CellCalcReference formulaOwner, out ExcelCalcErrorValue errorValue)
+        {
+            errorValue = null;
+            IList<WorksheetRegion> regions = this.GetRegionGroup();
+
+            if (regions == null || regions.Count == 0 || this is CellCalcReference)
+                return this;
+
+            WorksheetRegion region = regions[0];
+            if (regions.Count == 1 && region.IsSingleCell)
+                return region.Worksheet.Rows[region.FirstRow].GetCellCalcReference((short)region.FirstColumn);
+
+            int rowIndex = formulaOwner.RowIndex;
+            short columnIndex = formulaOwner.ColumnIndex;
+
+            if (regions.Count == 1 && region.FirstColumn == region.LastColumn && region.FirstRow <= rowIndex && rowIndex <= region.LastRow)
+                return region.Worksheet.Rows[rowIndex].GetCellCalcReference((short)region.FirstColumn);
+
+            if (regions.Count == 1 && region.FirstRow == region.LastRow && region.FirstColumn <= columnIndex && columnIndex <= region.LastColumn)
+                return region.Worksheet.Rows[region.FirstRow].GetCellCalcReference(columnIndex);
+
+            errorValue = new ExcelCalcErrorValue(ExcelCalcErrorCode.Value);
+            return this;
         }
 
         #endregion // ResolveReference
