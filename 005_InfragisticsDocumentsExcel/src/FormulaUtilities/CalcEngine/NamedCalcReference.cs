@@ -1,5 +1,6 @@
 using System;
 using Infragistics.Documents.Excel.CalcEngine;
+using Infragistics.Documents.Excel.FormulaUtilities.Tokens;
 
 namespace Infragistics.Documents.Excel.FormulaUtilities.CalcEngine
 {
@@ -56,7 +57,7 @@ namespace Infragistics.Documents.Excel.FormulaUtilities.CalcEngine
 		// A name that stands for a range is narrowed as the range is.
 		public override RefBase ResolveReference(ref CalculationContext context, bool splitArraysForValueParameters, out ExcelCalcErrorValue errorValue)
 		{
-			ExcelCalcValue value = this.Value;
+			ExcelCalcValue value = context.ExpectedTokenClass == TokenClass.Value ? this.Value : null;
 			RefBase target = value != null && value.IsReference ? ExcelCalcEngine.GetResolvedReference(value.ToReference()) as RefBase : null;
 			if (target == null)
 				return base.ResolveReference(ref context, splitArraysForValueParameters, out errorValue);
