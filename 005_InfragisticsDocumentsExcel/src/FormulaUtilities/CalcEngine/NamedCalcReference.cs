@@ -1,5 +1,6 @@
 using System;
 using Infragistics.Documents.Excel.CalcEngine;
+using Infragistics.Documents.Excel.FormulaUtilities.Tokens;
 
 namespace Infragistics.Documents.Excel.FormulaUtilities.CalcEngine
 {
@@ -51,6 +52,18 @@ namespace Infragistics.Documents.Excel.FormulaUtilities.CalcEngine
 		public override IExcelCalcReferenceCollectionEx Predecessors
 		{
 			get { return (IExcelCalcReferenceCollectionEx)this.Formula ?? base.Predecessors; }
+		}
+
+		// A name that stands for a range is narrowed as the range is.
+		public override RefBase ResolveReference(ref CalculationContext context, bool splitArraysForValueParameters, out ExcelCalcErrorValue errorValue)
+		{
+			ExcelCalcValue value = context.ExpectedTokenClass == TokenClass.Value ? this.Value : null;
+			RefBase target = value != null && value.IsReference ? ExcelCalcEngine.GetResolvedReference(value.ToReference()) as RefBase : null;
+			if (target == null)
+				return base.ResolveReference(ref context, splitArraysForValueParameters, out errorValue);
+
+			RefBase resolved = target.ResolveReference(ref context, splitArraysForValueParameters, out errorValue);
+			return resolved == target ? this : resolved;
 		}
 
 		public override int GetHashCode()
