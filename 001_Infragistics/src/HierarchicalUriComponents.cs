@@ -40,7 +40,7 @@ namespace Infragistics
                 case Type.PATH:
                     return IsPchar(c) || c == '/';
                 case Type.QUERY_PARAM:
-                    if (c == '=' || c == '&')
+                    if (c == '=' || c == '&' || c == '+')
                     {
                         return false;
                     }

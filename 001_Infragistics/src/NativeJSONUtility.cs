@@ -87,27 +87,26 @@ namespace Infragistics
     }
 
     /// <summary>
-    /// A top-level array is wrapped as {"results": list}, so callers always get a dictionary.
-    /// Malformed object text yields an empty dictionary, while a malformed array throws, and a null
-    /// val throws from Trim.
+    /// A top-level array is wrapped as {"results": list}, so callers get a dictionary. Text that
+    /// is not valid JSON, object or array, yields null, as does a null val.
     /// </summary>
     public static Dictionary<string, object> Deserialize(string val)
     {
-      if (val.Trim().StartsWith("["))
-      {
-        CPList list = JsonConvert.DeserializeObject<CPList>(val, new DictionaryJsonConverter());
-        Dictionary<string, object> ret = new Dictionary<string, object>();
-        ret["results"] = list;
-        return ret;
-      }
       try
       {
+        if (val.Trim().StartsWith("["))
+        {
+          CPList list = JsonConvert.DeserializeObject<CPList>(val, new DictionaryJsonConverter());
+          Dictionary<string, object> ret = new Dictionary<string, object>();
+          ret["results"] = list;
+          return ret;
+        }
         Dictionary<string, object> rootJson = JsonConvert.DeserializeObject<Dictionary<string, object>>(val, new DictionaryJsonConverter());
         return rootJson;
       }
       catch
       {
-        return new Dictionary<string, object>();
+        return null;
       }
     }
 

@@ -27,8 +27,10 @@ namespace Infragistics.Tests
             Assert.Equal(2, results.Count);
             Assert.IsType<Dictionary<string, object>>(results[1]);
 
-            Assert.Empty(NativeJSONUtility.Deserialize("{\"a\":"));
-            Assert.ThrowsAny<Exception>(() => NativeJSONUtility.Deserialize("[1,"));
+            Assert.Null(NativeJSONUtility.Deserialize("{\"a\":"));
+            Assert.Null(NativeJSONUtility.Deserialize("[1,"));
+            Assert.Null(CPJSONObject.CreateFromString("{bad"));
+            Assert.Null(CPJSONObject.CreateFromString("hello"));
         }
 
         [Fact]

@@ -371,7 +371,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.Excel
 		private ExcelRange GetSuggestedRange(XlsxBook book, string sheetName, int scanLimit)
 		{
 			int sheetIndex = book.GetIndexOfSheetWithName(sheetName);
-			XlsxTabularData data = new XlsxTabularData(book, sheetIndex, false, null, scanLimit);
+			XlsxTabularData data = new XlsxTabularData(book, sheetIndex, false, null, 0);
 
 			if (!data.LoadData(null))
 			{

@@ -48,6 +48,22 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.Excel.Tests
             Assert.Equal("Region", rows.Values[0][0]);
         }
 
+        /// <summary>
+        /// A sheet of an .xlsx whose parts are named from the package root loads, every row of it,
+        /// not only the rows the range detection scans.
+        /// </summary>
+        [Fact]
+        public void OpenpyxlSheetLoadsEveryRow()
+        {
+            DataSourceItem item = Spreadsheet.FileItem("local:types.xlsx");
+            item.Properties.SetObjectValue("Sheet", "Types");
+            Rows rows = Spreadsheet.Shared.Load(item);
+            Assert.Null(rows.Error);
+            Assert.Equal(new[] { "Region", "Amount" }, rows.Columns.Select(c => c.Name));
+            Assert.Equal(150, rows.Values.Count);
+            Assert.Equal(new object[] { "West", 150.0 }, rows.Values[149]);
+        }
+
         [Fact]
         public void MissingSheetIsReported()
         {

@@ -41,6 +41,9 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.Excel.Tests
             // data/sales.xls (BIFF8, written by Perl Spreadsheet::WriteExcel): sheet "Sales" with
             // Region, Amount and the rows East 10, West 5, East 2.5.
             File.Copy(Path.Combine(AppContext.BaseDirectory, "data", "sales.xls"), Path.Combine(dir, "sales.xls"));
+            // data/types.xlsx (written by openpyxl, parts named from the package root): sheet
+            // "Types" with Region, Amount and 150 rows, Amount 1 to 150.
+            File.Copy(Path.Combine(AppContext.BaseDirectory, "data", "types.xlsx"), Path.Combine(dir, "types.xlsx"));
             Context.Settings.GetProviderSettings(ProviderKeys.LocalFileProviderKey).SetProperty("RootDirectory", dir);
             // Datasets are cached by item id; a cache of its own keeps other test runs' sheets out.
             Context.Settings.General.CachePath = Path.Combine(dir, "cache");

@@ -606,6 +606,9 @@ namespace Infragistics
 						{
 							var responseString = await new StreamReader(webResponse.GetResponseStream()).ReadToEndAsync();
 							responseObject = CPJSONObject.CreateFromString(responseString);
+							// Text that is not JSON gives null; an empty answer stays a null result.
+							if (responseObject == null && responseString.Trim().Length > 0)
+								throw new FormatException("The response is not valid JSON");
 						}
 						catch (Exception jsonParseException)
 						{

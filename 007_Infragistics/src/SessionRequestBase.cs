@@ -120,15 +120,14 @@ namespace Infragistics
 	    public virtual String ResolveURL () {
 		    String url = ResolveBaseURL();
 		    String action = ResolveAction();
-		    // A null action returns the base URL alone, with no query string even when params are
-		    // set.
+		    // A null action leaves the base URL as it is; the params are added either way.
 		    if (action != null) {
 			    url += action;
-			    if (ParamsInRequestURL()) {
-				    String queryString = RQHTTPUtils.BuildQueryString(ResolveParams(), URLEncodeParams());
-				    if (queryString != null && queryString.Length > 0) {
-					    url += (CPStringUtility.GetQueryString(url) == null ? "?" : "&") + queryString;
-				    }
+		    }
+		    if (ParamsInRequestURL()) {
+			    String queryString = RQHTTPUtils.BuildQueryString(ResolveParams(), URLEncodeParams());
+			    if (queryString != null && queryString.Length > 0) {
+				    url += (CPStringUtility.GetQueryString(url) == null ? "?" : "&") + queryString;
 			    }
 		    }
 		    return url;

@@ -70,6 +70,15 @@ namespace Infragistics.Tests
 			Assert.Equal(new[] { "doc", "{", "items:", "[", "{", "name:", "'alpha'", "count:", "i1", "}", "{", "name:", "'beta'", "count:", "f2.5", "}", "]", "}", "/doc" }, events.Events);
 		}
 
+		/// <summary>Query parameters go on a URL that no action extends, a space sent as %20 and a + as %2B.</summary>
+		[Fact]
+		public void QueryParametersAreEncodedOnTheUrl()
+		{
+			var request = (SessionRequestBase)HttpRequestBuilder.Create().SetURL("http://127.0.0.1/echo")
+				.AddQueryParameter("q", "a b").AddQueryParameter("plus", "1+1").Build();
+			Assert.Equal("http://127.0.0.1/echo?q=a%20b&plus=1%2B1", request.ResolveURL());
+		}
+
 		[Fact]
 		public void MultipartBodyAndXmlPushParser()
 		{

@@ -216,7 +216,8 @@ public class XlsxBook
 
 		/// <summary>
 		/// Relationship targets are taken as relative to "xl/", so "worksheets/sheet1.xml" becomes
-		/// "xl/worksheets/sheet1.xml". Returns null when the sheet's relationship id has no entry.
+		/// "xl/worksheets/sheet1.xml", and a target starting with "/" from the package root.
+		/// Returns null when the sheet's relationship id has no entry.
 		/// </summary>
 		public XlsxStreamReader GetStreamReader(int sheetIndex)
 		{
@@ -225,7 +226,7 @@ public class XlsxBook
 			{
 				XlsxWorkbookRelationship relationship = (XlsxWorkbookRelationship)_workbookRelationships[sheet.RelationshipId];
 				if (relationship != null)
-					return new XlsxStreamReader(_zipReader, "xl/" + relationship.Target, this);
+					return new XlsxStreamReader(_zipReader, relationship.Target.StartsWith("/") ? relationship.Target.Substring(1) : "xl/" + relationship.Target, this);
 			}
 			return null;
 		}

@@ -107,7 +107,8 @@ namespace Infragistics.Documents.Excel.CalcEngine
 		}
 
 		/// <summary>
-		/// The date of a serial number in the workbook's date system, or null when it is out of range.
+		/// The date of a serial number in the workbook's date system, to the millisecond, or null when
+		/// it is out of range.
 		/// </summary>
 		public static DateTime? ExcelDateToDateTime(Workbook workbook, double excelDate)
 		{
@@ -119,13 +120,13 @@ namespace Infragistics.Documents.Excel.CalcEngine
 			try
 			{
 				if (is1904)
-					return Base1904.AddDays(excelDate);
+					return Base1904.AddMilliseconds(Math.Round(excelDate * 86400000.0, MidpointRounding.AwayFromZero));
 
 				// Serial 60 is the non-existent 1900-02-29; it is shown as the day before March 1st.
 				if (excelDate < 61)
-					return Base1900.AddDays(excelDate < 60 ? excelDate : excelDate - 1);
+					return Base1900.AddMilliseconds(Math.Round((excelDate < 60 ? excelDate : excelDate - 1) * 86400000.0, MidpointRounding.AwayFromZero));
 
-				return Base1900AfterLeapBug.AddDays(excelDate);
+				return Base1900AfterLeapBug.AddMilliseconds(Math.Round(excelDate * 86400000.0, MidpointRounding.AwayFromZero));
 			}
 			catch (ArgumentOutOfRangeException)
 			{
