@@ -268,7 +268,7 @@ namespace Infragistics
             {
                 string key = (string)keyPath[i];
 
-                if (NativeJSONUtility.ContainsKey(lastObject, key))
+                if (lastObject != null && NativeJSONUtility.ContainsKey(lastObject, key))
                 {
                     result = lastObject[key];
 
