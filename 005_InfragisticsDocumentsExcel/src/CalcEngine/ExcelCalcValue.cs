@@ -9,7 +9,7 @@ namespace Infragistics.Documents.Excel.CalcEngine
 	/// </summary>
 	/// <remarks>
 	/// The Is... and To... members look through references: a value holding a single-cell reference
-	/// answers for the value of that cell. <see cref="IsReference"/> and <see cref="IsArrayRaw"/> look at
+	/// answers for the value of that cell. <see cref="IsReference"/> looks at
 	/// the held value itself.
 	/// </remarks>
 	public class ExcelCalcValue
@@ -300,14 +300,6 @@ namespace Infragistics.Documents.Excel.CalcEngine
 		public bool IsArray
 		{
 			get { return this.GetResolvedValue() is ArrayProxy; }
-		}
-
-		/// <summary>
-		/// Whether the value held is itself an array, without looking through references.
-		/// </summary>
-		internal bool IsArrayRaw
-		{
-			get { return this._value is ArrayProxy; }
 		}
 
 		/// <summary>

@@ -217,6 +217,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.EscherRecords
 		{
 			List<byte[]> parts = new List<byte[]>();
 			List<uint> lengths = new List<uint>();
+			List<uint> complexLengths = new List<uint>();
 			uint groupLength = 48;
 			foreach (WorksheetShape shape in shapes)
 			{
@@ -231,9 +232,12 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.EscherRecords
 					shape.DrawingProperties1.Add(new PropertyTableBase_PropertyValue(PropertyType.GroupShapeBooleanProperties, 0x00020002u));
 				shape.DrawingProperties1.Sort();
 
-				uint length = 16 + 8 + 6 * (uint)shape.DrawingProperties1.Count + 26 + 8 + (shape is WorksheetShapeWithText || shape is WorksheetCellComment ? 8u : 0u);
+				uint complexLength = 0;
 				foreach (PropertyTableBase_PropertyValue property in shape.DrawingProperties1)
-					length += property.IsComplex ? (uint)((BinaryData)property.Value).Buffer.Length : 0;
+					complexLength += property.IsComplex ? (uint)((BinaryData)property.Value).Buffer.Length : 0;
+				complexLengths.Add(complexLength);
+
+				uint length = 16 + 8 + 6 * (uint)shape.DrawingProperties1.Count + complexLength + 26 + 8 + (shape is WorksheetShapeWithText || shape is WorksheetCellComment ? 8u : 0u);
 				lengths.Add(length);
 				groupLength += length + 8;
 			}
@@ -262,10 +266,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.EscherRecords
 
 				// The property table: the fixed parts, then the complex data.
 				List<PropertyTableBase_PropertyValue> properties = shape.DrawingProperties1;
-				uint complexLength = 0;
-				foreach (PropertyTableBase_PropertyValue property in properties)
-					complexLength += property.IsComplex ? (uint)((BinaryData)property.Value).Buffer.Length : 0;
-				WriteHeader(writer, 3, (ushort)properties.Count, EscherRecordType.PropertyTable1, 6 * (uint)properties.Count + complexLength);
+				WriteHeader(writer, 3, (ushort)properties.Count, EscherRecordType.PropertyTable1, 6 * (uint)properties.Count + complexLengths[i]);
 				foreach (PropertyTableBase_PropertyValue property in properties)
 				{
 					writer.Write((ushort)((ushort)property.PropertyType | (property.IsComplex ? 0x8000 : 0) | (property.IsBlipId ? 0x4000 : 0)));
