@@ -66,6 +66,19 @@ namespace Infragistics.Documents.Reports.Tests
             }
         }
 
+        /// <summary>
+        /// The PDF's streams, inflated.
+        /// </summary>
+        internal static System.Collections.Generic.IEnumerable<string> PdfStreams(byte[] pdf)
+        {
+            foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(Encoding.Latin1.GetString(pdf), @"stream\r?\n(.*?)\r?\nendstream", System.Text.RegularExpressions.RegexOptions.Singleline))
+            {
+                var inflated = new MemoryStream();
+                new ZLibStream(new MemoryStream(Encoding.Latin1.GetBytes(m.Groups[1].Value)), CompressionMode.Decompress).CopyTo(inflated);
+                yield return Encoding.Latin1.GetString(inflated.ToArray());
+            }
+        }
+
         internal static byte[] Publish(Infragistics.Documents.Reports.Report.Report report, FileFormat format)
         {
             var stream = new MemoryStream();
@@ -131,6 +144,28 @@ namespace Infragistics.Documents.Reports.Tests
             Assert.Contains("Quarterly summary", text);
             Assert.Contains("TableLeft", text);
             Assert.Contains("GridBeta", text);
+        }
+
+        [Fact]
+        public void ReportWithFilledShapeWithoutPenSavesAndLoadsBack()
+        {
+            var report = new Infragistics.Documents.Reports.Report.Report();
+            ISection section = report.AddSection();
+            ISectionHeader header = section.AddHeader();
+            header.Height = 60;
+            var rectangle = header.Shapes.AddRectangle();
+            rectangle.Brush = new SolidColorBrush(Colors.Red);
+            rectangle.Width = 200;
+            rectangle.Height = 40;
+            section.AddText().AddContent("Body");
+
+            var saved = new MemoryStream();
+            report.Save(saved);
+            var loaded = new Infragistics.Documents.Reports.Report.Report();
+            loaded.Load(new MemoryStream(saved.ToArray()));
+            byte[] pdf = Publish(loaded, FileFormat.PDF);
+            Assert.Contains("Body", PdfToText(pdf));
+            Assert.Contains(PdfStreams(pdf), content => content.Contains("1 0 0 rg 0 0 m 200 0 l 200 40 l 0 40 l h f*"));
         }
 
         [Fact]
@@ -211,12 +246,8 @@ namespace Infragistics.Documents.Reports.Tests
             }
 
             // Areas clip their content: no path of the PDF pages is filled.
-            byte[] pdf = Publish(report, FileFormat.PDF);
-            foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(Encoding.Latin1.GetString(pdf), @"stream\r?\n(.*?)\r?\nendstream", System.Text.RegularExpressions.RegexOptions.Singleline))
+            foreach (string content in PdfStreams(Publish(report, FileFormat.PDF)))
             {
-                var inflated = new MemoryStream();
-                new ZLibStream(new MemoryStream(Encoding.Latin1.GetBytes(m.Groups[1].Value)), CompressionMode.Decompress).CopyTo(inflated);
-                string content = Encoding.Latin1.GetString(inflated.ToArray());
                 if (content.Contains(" Tj"))
                     Assert.DoesNotMatch(@"(?<![A-Za-z])[fbB]\*?\s", content);
             }

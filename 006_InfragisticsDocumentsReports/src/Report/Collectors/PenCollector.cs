@@ -73,7 +73,7 @@ namespace Infragistics.Documents.Reports.Report.Collectors
         private void AddPen( Pen pen )
         {
             // Only the first sighting is numbered; e.g. pens A, B, A give A=1, B=2.
-            if( _pens.ContainsKey( pen ) == false )
+            if( pen != null && _pens.ContainsKey( pen ) == false )
             {
                 _pens.Add( pen, _pens.Count + 1 );
             }
