@@ -179,5 +179,25 @@ namespace Infragistics.Tests
             Assert.True(outliers.HasTotalsRow());
             Assert.All(Enumerable.Range(0, outliers.ColumnCount).Select(c => outliers.GetDataColumn(c)), column => Assert.Equal(13, column.values?.Length ?? column.labels.Length));
         }
+
+        /// <summary>
+        /// With the total column hidden, the Grand Total row of a pivot by Region and Product holds
+        /// each product's own total.
+        /// </summary>
+        [Fact]
+        public void PivotWithTotalColumnHiddenTotalsEachColumn()
+        {
+            var spec = new TabularDataSpec { DataSourceItem = ExpressionJobTests.CsvItem("Region,Product,Amount\nEast,Apple,10\nWest,Apple,5\nEast,Banana,2.5\nWest,Cherry,7\n"),
+                SummarizationSpec = new SummarizationSpec { HideGrandTotalCol = true } };
+            spec.Fields.AddRange(new[] { new Field("Region", DashboardDataType.String), new Field("Product", DashboardDataType.String), new Field("Amount", DashboardDataType.Number) });
+            spec.SummarizationSpec.Rows.Add(new SummarizationRegularField { FieldName = "Region" });
+            spec.SummarizationSpec.Columns.Add(new SummarizationRegularField { FieldName = "Product" });
+            spec.SummarizationSpec.Values.Add(new SummarizationValueField { FieldName = "Amount", AggregationType = DashboardAggregationType.Sum });
+            var request = new WidgetDataRequest(new Widget { Id = "w1", DataSpec = spec }, new WidgetContext { DataSources = new List<BaseDataSource> { ExpressionJobTests.CsvDs, LocalDs } });
+            IDataTable table = ((DataTableResult)new NativeDataLayerService(new DataLayerService()).GetWidgetData(ExpressionJobTests.Ctx(), request).Result).Table;
+
+            Assert.Equal("Grand Total", table.GetValue(2, 0));
+            Assert.Equal(new[] { 15, 2.5, 7 }, Enumerable.Range(1, table.ColumnCount - 1).Select(c => Convert.ToDouble(table.GetValue(2, c))));
+        }
 }
 }

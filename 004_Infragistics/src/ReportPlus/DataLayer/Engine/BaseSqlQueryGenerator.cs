@@ -254,10 +254,10 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
                 Boolean includeGrandTotalCol = (!summarization.HideGrandTotalCol || forceTotalColumn) && summarization.Columns.Count > 0;
                 if (includeGrandTotalRow)
                 {
-                    // The total row query is built only when both the grand total row and the
-                    // grand total column are included.
-                    queries.GrandTotalCellsQuery = queryBuilder.GetQueryForGrandTotalCells();
-                    if (includeGrandTotalCol)
+                    // The total row holds the totals by the column fields; the grand total cells
+                    // go where it meets the total column, or make the total row without columns.
+                    queries.GrandTotalCellsQuery = includeGrandTotalCol || summarization.Columns.Count == 0 ? queryBuilder.GetQueryForGrandTotalCells() : null;
+                    if (summarization.Columns.Count > 0)
                     {
                         queries.TotalRowQuery = queryBuilder.GetQueryForTotalRow();
                     }
