@@ -1,8 +1,10 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using Infragistics.Documents.Core;
 using Infragistics.Documents.Excel;
+using Infragistics.Documents.Excel.ConditionalFormatting;
 using Xunit;
 
 namespace Infragistics.Documents.Excel.Tests
@@ -190,6 +192,38 @@ namespace Infragistics.Documents.Excel.Tests
 			Assert.Equal("G1:G5", Assert.Single(Assert.Single(data.Protection.AllowedEditRanges).Ranges).ToString(CellReferenceMode.A1, false, true, true));
 			Assert.Equal(CalculationMode.Manual, loaded.CalculationMode);
 			Assert.Equal(7, loaded.MaxRecursionIterations);
+		}
+
+		[Fact]
+		public void TableReferencesAndItalicRulesSurviveXls()
+		{
+			// .xls has no table references: they are saved as the cells they stand for.
+			Workbook workbook = new Workbook(WorkbookFormat.Excel2007);
+			Worksheet sheet = workbook.Worksheets.Add("Data");
+			sheet.Rows[0].SetCellValue(0, "Item");
+			sheet.Rows[0].SetCellValue(1, "Amount");
+			sheet.Rows[1].SetCellValue(1, 10.0);
+			sheet.Rows[2].SetCellValue(1, 20.0);
+			sheet.Tables.Add("A1:B3", true);
+			sheet.GetCell("D1").ApplyFormula("=SUM(Table1[Amount])");
+			sheet.GetCell("D2").ApplyFormula("=Table1[[#Headers],[Amount]]");
+			workbook.Worksheets.Add("Other").GetCell("A1").ApplyFormula("=SUM(Table1[Amount])");
+			OperatorConditionalFormat condition = sheet.ConditionalFormats.AddOperatorCondition("A1:A10", FormatConditionOperator.Greater);
+			condition.SetOperand1(5.0);
+			condition.CellFormat.Font.Italic = ExcelDefaultableBoolean.True;
+			workbook.SetCurrentFormat(WorkbookFormat.Excel97To2003);
+
+			MemoryStream stream = new MemoryStream();
+			workbook.Save(stream);
+			stream.Position = 0;
+			Worksheet loaded = Workbook.Load(stream).Worksheets["Data"];
+
+			Assert.Equal(30.0, loaded.GetCell("D1").Value);
+			Assert.Equal("Amount", loaded.GetCell("D2").Value);
+			loaded.GetCell("B2").Value = 15.0;
+			Assert.Equal(35.0, loaded.GetCell("D1").Value);
+			Assert.Equal(35.0, loaded.Workbook.Worksheets["Other"].GetCell("A1").Value);
+			Assert.Equal(ExcelDefaultableBoolean.True, Assert.IsType<OperatorConditionalFormat>(loaded.ConditionalFormats.Single()).CellFormat.Font.Italic);
 		}
 
 		[Fact]

@@ -1711,10 +1711,14 @@ namespace Infragistics.Documents.Excel.Serialization
 				RetainWorksheetReference(token.WorksheetReference);
 			}
 
+			// An .xls file saves a table reference to another sheet as a 3-D area of that sheet.
 			public override void VisitStructuredTableReference(StructuredTableReference token)
 			{
 				RetainWorkbookReference(token.WorkbookReference);
 				this.VisitReferenceToken(token);
+				WorksheetRegion region = token.GetRegion(this.Context);
+				if (region != null && region.Worksheet != this.Context.Worksheet)
+					RetainWorksheetReference(_saveManager.Workbook.CurrentWorkbookReference.GetWorksheetReference(region.Worksheet.Index));
 			}
 			#endregion //Base class overrides
 

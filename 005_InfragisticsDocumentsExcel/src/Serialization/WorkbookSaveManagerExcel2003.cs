@@ -181,9 +181,26 @@ namespace Infragistics.Documents.Excel.Serialization
 			}
 
 			// The name of an add-in function is a name of the add-in functions' SUPBOOK (tNameX), as
-			// the loader reads it.
+			// the loader reads it; a table reference, which .xls lacks, is the area it stands for (3-D
+			// when it is on another sheet).
 			private FormulaToken GetTokenToSave(FormulaToken token)
 			{
+				StructuredTableReference tableReference = token as StructuredTableReference;
+				if (tableReference != null)
+				{
+					WorksheetRegion region = tableReference.GetRegion(this.Context);
+					if (region == null)
+						return new AreaErrToken(token.TokenClass);
+
+					CellAddress first = new CellAddress(region.FirstRow, false, region.FirstColumnInternal, false);
+					CellAddress last = new CellAddress(region.LastRow, false, region.LastColumnInternal, false);
+					if (region.Worksheet == this.Context.Worksheet)
+						return first.Equals(last) ? (FormulaToken)new RefToken(first, token.TokenClass) : new AreaToken(new CellAddressRange(first, last), token.TokenClass);
+
+					WorksheetReference sheet = this._saveManager.Workbook.CurrentWorkbookReference.GetWorksheetReference(region.Worksheet.Index);
+					return first.Equals(last) ? (FormulaToken)new Ref3DToken(sheet, first, token.TokenClass) : new Area3DToken(sheet, new CellAddressRange(first, last), token.TokenClass);
+				}
+
 				NameToken nameToken = token as NameToken;
 				if (nameToken == null || nameToken is NameXToken || nameToken.NamedReference.Type != NameType.AddInFunctionName)
 					return token;

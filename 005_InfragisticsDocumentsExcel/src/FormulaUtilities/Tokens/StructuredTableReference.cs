@@ -62,7 +62,7 @@ namespace Infragistics.Documents.Excel.FormulaUtilities.Tokens
 		/// data rows unless #All, #Data, #Headers, #Totals or #This Row (the row of the formula's
 		/// cell) say otherwise, of the columns named, or of all; null when a part is missing.
 		/// </summary>
-		private WorksheetRegion GetRegion(FormulaContext context)
+		internal WorksheetRegion GetRegion(FormulaContext context)
 		{
 			WorksheetTable table = this.GetTable(context);
 			if (table == null)

@@ -479,7 +479,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8
 			return format;
 		}
 
-		/// <summary>Reads a DXFN as a differential format: its boldness, font color and pattern fill.</summary>
+		/// <summary>Reads a DXFN as a differential format: its boldness, italic, font color and pattern fill.</summary>
 		public WorksheetCellFormatData ReadDXFN()
 		{
 			Workbook workbook = this._loadManager.Workbook;
@@ -512,8 +512,12 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8
 				uint icvFore = this.ReadUInt32();
 				if (icvFore != 0xFFFFFFFF)
 					format.Font.ColorInfo = new WorkbookColorInfo(workbook, (int)icvFore);
-				this.Position = fontStart + 72;
+				this.Position = fontStart + 68;
+				uint ts = this.ReadUInt32();
 				ushort bls = this.ReadUInt16();
+				this.Position = fontStart + 88;
+				if (Utilities.TestBit(this.ReadUInt32(), 1) == false) // tsNinch.ftsItalic
+					format.Font.Italic = Utilities.TestBit(ts, 1) ? ExcelDefaultableBoolean.True : ExcelDefaultableBoolean.False;
 				this.Position = fontStart + 100;
 				if (this.ReadUInt32() == 0) // fBlsNinch
 					format.Font.Bold = bls >= 700 ? ExcelDefaultableBoolean.True : ExcelDefaultableBoolean.False;
@@ -567,13 +571,14 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8
 				this.WriteExtProp(prop);
 		}
 
-		/// <summary>Writes a format as a DXFN holding its boldness, font color and pattern fill.</summary>
+		/// <summary>Writes a format as a DXFN holding its boldness, italic, font color and pattern fill.</summary>
 		public void WriteDXFN(WorksheetCellFormatData format)
 		{
 			Workbook workbook = this._saveManager.Workbook;
 			CellFillPattern pattern = format == null ? null : format.Fill as CellFillPattern;
 			WorkbookColorInfo fontColor = format == null ? null : format.Font.ColorInfo;
 			ExcelDefaultableBoolean bold = format == null ? ExcelDefaultableBoolean.Default : format.Font.Bold;
+			ExcelDefaultableBoolean italic = format == null ? ExcelDefaultableBoolean.Default : format.Font.Italic;
 
 			uint flags = 0;
 			// Every alignment, border and protection value is unchanged (Ninch).
@@ -584,16 +589,16 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8
 			Utilities.SetBit(ref flags, pattern == null, 18); // icvBNinch
 			Utilities.SetBit(ref flags, true, 19); // ifmtNinch
 			Utilities.SetBit(ref flags, true, 20); // fIfntNinch
-			Utilities.SetBit(ref flags, fontColor != null || bold != ExcelDefaultableBoolean.Default, 26); // ibitAtrFnt
+			Utilities.SetBit(ref flags, fontColor != null || bold != ExcelDefaultableBoolean.Default || italic != ExcelDefaultableBoolean.Default, 26); // ibitAtrFnt
 			Utilities.SetBit(ref flags, pattern != null, 29); // ibitAtrPat
 			this.Write(flags);
 			this.Write((ushort)0);
 
-			if (fontColor != null || bold != ExcelDefaultableBoolean.Default)
+			if (fontColor != null || bold != ExcelDefaultableBoolean.Default || italic != ExcelDefaultableBoolean.Default)
 			{
 				this.Write(new byte[64]); // cchFont (0) and stFontName
 				this.Write(unchecked((uint)-1)); // twpHeight
-				this.Write((uint)0); // ts
+				this.Write((uint)(italic == ExcelDefaultableBoolean.True ? 2 : 0)); // ts: ftsItalic
 				this.Write((ushort)(bold == ExcelDefaultableBoolean.True ? 700 : bold == ExcelDefaultableBoolean.False ? 400 : 0)); // bls
 				this.Write((ushort)0); // sss
 				this.Write((byte)0); // uls
@@ -602,7 +607,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8
 				this.Write((byte)0); // unused
 				this.Write(fontColor == null ? unchecked((uint)-1) : (uint)fontColor.GetIndex(workbook, ColorableItem.CellFont));
 				this.Write((uint)0); // reserved
-				this.Write((uint)1); // tsNinch
+				this.Write((uint)(italic == ExcelDefaultableBoolean.Default ? 3 : 1)); // tsNinch: ftsItalic when italic is unchanged
 				this.Write((uint)1); // fSssNinch
 				this.Write((uint)1); // fUlsNinch
 				this.Write((uint)(bold == ExcelDefaultableBoolean.Default ? 1 : 0)); // fBlsNinch
