@@ -171,9 +171,7 @@ namespace Infragistics.Documents.Excel
 						((NameToken)token).NamedReference is NamedReferenceUnconnected &&
 						string.Equals(((NameToken)token).Name, this.Name, StringComparison.OrdinalIgnoreCase)))
 						return;
-					workbook.RemoveFormula(target);
-					other.ReconnectReferences(workbook);
-					workbook.AddFormula(target);
+					target.TargetReference.SetFormula(target, false, true);
 				}, false);
 		}
 

@@ -278,6 +278,32 @@ namespace Infragistics.Documents.Excel.Tests
 		}
 
 		[Fact]
+		public void LoadedTableFormulasAndFormulasOverALaterNameFollowTheirCells()
+		{
+			Worksheet sheet = CreateSheet(out Workbook workbook);
+			sheet.Tables.Add("A1:C5", true);
+			sheet.GetCell("C2").ApplyFormula("=[@Amount]*2");
+			sheet.GetCell("D1").ApplyFormula("=SUM(Table1[Amount])");
+			sheet = SaveAndLoad(workbook).Worksheets[0];
+			workbook = sheet.Workbook;
+			sheet.GetCell("B2").Value = 15.0;
+			Assert.Equal(30.0, sheet.GetCell("C2").Value);
+			Assert.Equal(62.0, sheet.GetCell("D1").Value);
+
+			sheet.GetCell("E1").ApplyFormula("=Later+1");
+			workbook.NamedReferences.Add("Later", "=Data!$B$3");
+			workbook.Recalculate();
+			sheet.GetCell("B3").Value = 7.0;
+			Assert.Equal(8.0, sheet.GetCell("E1").Value);
+
+			// One iteration is one evaluation.
+			workbook.IterativeCalculationsEnabled = true;
+			workbook.MaxRecursionIterations = 1;
+			sheet.GetCell("F1").ApplyFormula("=F1+1");
+			Assert.Equal(1.0, sheet.GetCell("F1").Value);
+		}
+
+		[Fact]
 		public void SparklinesSurviveXlsx()
 		{
 			Worksheet sheet = CreateSheet(out Workbook workbook);

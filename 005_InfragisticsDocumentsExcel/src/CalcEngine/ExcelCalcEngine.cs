@@ -719,6 +719,10 @@ internal class ExcelCalcEngine
 				evaluatedValue = new ExcelCalcValue(new ExcelCalcErrorValue(ExcelCalcErrorCode.Circularity));
 			}
 		}
+		// A circular reference already evaluated MaxRecursionIterations times (the first time
+		// perhaps when its formula was applied) keeps its value.
+		else if (reference.IsInCircularity && this.GetCircularIterationCount(reference) >= this._workbook.MaxRecursionIterations)
+			return;
 		else
 		{
 			evaluatedValue = formula.Evaluate(this._workbook);
