@@ -139,6 +139,14 @@ namespace Infragistics.Documents.Excel.Serialization
 				this.Workbook.Office2010ExtensibilityCache = this.DocumentManager.Office2010Extensibility;
 				this.Workbook.MajorFontName = this.MajorFonts.DefaultFontName;
 				this.Workbook.MinorFontName = this.MinorFonts.DefaultFontName;
+
+				// Cell formulas are loaded before their sheet's tables, so their table references found
+				// no cells; once every table is loaded they are connected to them.
+				this.Workbook.IterateFormulas((sheet, formula) =>
+				{
+					if (Array.Exists(formula.PostfixTokenList, token => token is StructuredTableReference))
+						formula.RefreshInCalcNetwork();
+				}, false);
 			});
 		}
 

@@ -791,13 +791,6 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
                 return;
 
             this._worksheet.Tables.InternalAdd(table);
-
-            // Formulas loaded before the table found none of its cells; they are connected to them now.
-            this._worksheet.Workbook.IterateFormulas((sheet, formula) =>
-            {
-                if (Array.Exists(formula.PostfixTokenList, token => token is FormulaUtilities.Tokens.StructuredTableReference))
-                    formula.RefreshInCalcNetwork();
-            }, false);
         }
 
         #endregion //LoadTablePartElement
