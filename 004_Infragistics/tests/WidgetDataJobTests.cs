@@ -118,6 +118,28 @@ namespace Infragistics.Tests
             Assert.Equal(12.5, sums["East"]);
             Assert.Equal(5, sums["West"]);
         }
+
+        /// <summary>
+        /// The schema gives the ISO date column an ISO8601Date dateFormat; its values are still read as dates.
+        /// </summary>
+        [Fact]
+        public void JsonWidgetWithIsoDatesSumsAmountByYear()
+        {
+            var context = CreateContext(Root);
+            var jsonDs = new DataSource { Id = "__JSON", Provider = ProviderKeys.JsonProviderKey };
+            var file = CreateFile("dates.json", "[{\"Date\":\"2024-08-04\",\"Amount\":10},{\"Date\":\"2025-03-11\",\"Amount\":5},{\"Date\":\"2024-01-20\",\"Amount\":2.5}]");
+            var item = new DataSourceItem { Id = Guid.NewGuid().ToString(), DataSourceId = jsonDs.Id, Title = "dates", HasTabularData = true, ResourceItem = file };
+            Assert.Equal(DashboardDataType.Date, GetSchema(context, item, jsonDs, LocalDs).Find(f => f.FieldName == "Date").FieldType);
+            var spec = new TabularDataSpec { DataSourceItem = item, SummarizationSpec = new SummarizationSpec() };
+            spec.Fields.AddRange(new[] { new Field("Date", DashboardDataType.Date), new Field("Amount", DashboardDataType.Number) });
+            spec.SummarizationSpec.Rows.Add(new SummarizationDateField { FieldName = "Date", DateAggregationType = DashboardDateAggregationType.Year });
+            spec.SummarizationSpec.Values.Add(new SummarizationValueField { FieldName = "Amount", AggregationType = DashboardAggregationType.Sum });
+            var request = new WidgetDataRequest(new Widget { Id = "w1", DataSpec = spec }, new WidgetContext { DataSources = new List<BaseDataSource> { jsonDs, LocalDs } });
+
+            IDataTable table = ((DataTableResult)new NativeDataLayerService(new DataLayerService()).GetWidgetData(context, request).Result).Table;
+
+            Assert.Equal(new object[] { new DateTime(2024, 1, 1), 12.5, new DateTime(2025, 1, 1), 5.0 }, new[] { table.GetValue(0, 0), table.GetValue(0, 1), table.GetValue(1, 0), table.GetValue(1, 1) });
+        }
     
         [Fact]
         public void InMemoryWidgetSumsAmountByRegion()

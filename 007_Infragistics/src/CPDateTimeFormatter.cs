@@ -6,7 +6,8 @@ namespace Infragistics
 {
 	/// <summary>
 	/// Formats and parses dates with one fixed pattern, culture-invariant. Patterns use the .NET
-	/// custom format letters; "S" (fraction of a second, as in "ss.SSS") is read as "f".
+	/// custom format letters; "S" (fraction of a second, as in "ss.SSS") is read as "f". A
+	/// pattern that is one of the ISO8601DateParser type constants parses with ISO8601DateParser.
 	/// </summary>
 	public class CPDateTimeFormatter
 	{
@@ -31,6 +32,8 @@ namespace Infragistics
 		public DateTime? TryParse(string text)
 		{
 			DateTime result;
+			if (Pattern == ISO8601DateParser.DATE_TIME_TYPE || Pattern == ISO8601DateParser.DATE_TYPE || Pattern == ISO8601DateParser.TIME_TYPE)
+				return (DateTime?)ISO8601DateParser.TryParse(text);
 			if (text != null && DateTime.TryParseExact(text, _netPattern, CultureInfo.InvariantCulture, DateTimeStyles.AllowWhiteSpaces, out result))
 				return result;
 			return null;
