@@ -211,6 +211,9 @@ namespace Infragistics.Documents.Excel.Tests
 			OperatorConditionalFormat condition = sheet.ConditionalFormats.AddOperatorCondition("A1:A10", FormatConditionOperator.Greater);
 			condition.SetOperand1(5.0);
 			condition.CellFormat.Font.Italic = ExcelDefaultableBoolean.True;
+			OperatorConditionalFormat boldRule = sheet.ConditionalFormats.AddOperatorCondition("C1:C10", FormatConditionOperator.Greater);
+			boldRule.SetOperand1(5.0);
+			boldRule.CellFormat.Font.Bold = ExcelDefaultableBoolean.True;
 			workbook.SetCurrentFormat(WorkbookFormat.Excel97To2003);
 
 			MemoryStream stream = new MemoryStream();
@@ -223,7 +226,9 @@ namespace Infragistics.Documents.Excel.Tests
 			loaded.GetCell("B2").Value = 15.0;
 			Assert.Equal(35.0, loaded.GetCell("D1").Value);
 			Assert.Equal(35.0, loaded.Workbook.Worksheets["Other"].GetCell("A1").Value);
-			Assert.Equal(ExcelDefaultableBoolean.True, Assert.IsType<OperatorConditionalFormat>(loaded.ConditionalFormats.Single()).CellFormat.Font.Italic);
+			Assert.Equal(ExcelDefaultableBoolean.True, Assert.IsType<OperatorConditionalFormat>(loaded.ConditionalFormats[1]).CellFormat.Font.Italic);
+			IWorkbookFont boldFont = Assert.IsType<OperatorConditionalFormat>(loaded.ConditionalFormats[0]).CellFormat.Font;
+			Assert.Equal((ExcelDefaultableBoolean.True, ExcelDefaultableBoolean.False), (boldFont.Bold, boldFont.Italic)); // the newest rule comes first; its style is written beside the weight
 		}
 
 		[Fact]

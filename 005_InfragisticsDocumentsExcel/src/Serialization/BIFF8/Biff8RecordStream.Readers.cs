@@ -607,7 +607,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8
 				this.Write((byte)0); // unused
 				this.Write(fontColor == null ? unchecked((uint)-1) : (uint)fontColor.GetIndex(workbook, ColorableItem.CellFont));
 				this.Write((uint)0); // reserved
-				this.Write((uint)(italic == ExcelDefaultableBoolean.Default ? 3 : 1)); // tsNinch: ftsItalic when italic is unchanged
+				this.Write((uint)(italic == ExcelDefaultableBoolean.Default && bold == ExcelDefaultableBoolean.Default ? 3 : 1)); // tsNinch: ftsItalic when italic and boldness are unchanged
 				this.Write((uint)1); // fSssNinch
 				this.Write((uint)1); // fUlsNinch
 				this.Write((uint)(bold == ExcelDefaultableBoolean.Default ? 1 : 0)); // fBlsNinch
