@@ -599,7 +599,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8
 				this.Write(new byte[64]); // cchFont (0) and stFontName
 				this.Write(unchecked((uint)-1)); // twpHeight
 				this.Write((uint)(italic == ExcelDefaultableBoolean.True ? 2 : 0)); // ts: ftsItalic
-				this.Write((ushort)(bold == ExcelDefaultableBoolean.True ? 700 : bold == ExcelDefaultableBoolean.False ? 400 : 0)); // bls
+				this.Write((ushort)(bold == ExcelDefaultableBoolean.True ? 700 : 400)); // bls
 				this.Write((ushort)0); // sss
 				this.Write((byte)0); // uls
 				this.Write((byte)0); // bFamily
