@@ -599,7 +599,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8
 				this.Write(new byte[64]); // cchFont (0) and stFontName
 				this.Write(unchecked((uint)-1)); // twpHeight
 				this.Write((uint)(italic == ExcelDefaultableBoolean.True ? 2 : 0)); // ts: ftsItalic
-				this.Write((ushort)(bold == ExcelDefaultableBoolean.True ? 700 : bold == ExcelDefaultableBoolean.False ? 400 : 0)); // bls
+				this.Write((ushort)(bold == ExcelDefaultableBoolean.True ? 700 : 400)); // bls
 				this.Write((ushort)0); // sss
 				this.Write((byte)0); // uls
 				this.Write((byte)0); // bFamily
@@ -607,7 +607,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8
 				this.Write((byte)0); // unused
 				this.Write(fontColor == null ? unchecked((uint)-1) : (uint)fontColor.GetIndex(workbook, ColorableItem.CellFont));
 				this.Write((uint)0); // reserved
-				this.Write((uint)(italic == ExcelDefaultableBoolean.Default ? 3 : 1)); // tsNinch: ftsItalic when italic is unchanged
+				this.Write((uint)(italic == ExcelDefaultableBoolean.Default && bold == ExcelDefaultableBoolean.Default ? 3 : 1)); // tsNinch: ftsItalic when italic and boldness are unchanged
 				this.Write((uint)1); // fSssNinch
 				this.Write((uint)1); // fUlsNinch
 				this.Write((uint)(bold == ExcelDefaultableBoolean.Default ? 1 : 0)); // fBlsNinch
