@@ -199,5 +199,43 @@ namespace Infragistics.Tests
             Assert.Equal("Grand Total", table.GetValue(2, 0));
             Assert.Equal(new[] { 15, 2.5, 7 }, Enumerable.Range(1, table.ColumnCount - 1).Select(c => Convert.ToDouble(table.GetValue(2, c))));
         }
+
+        /// <summary>
+        /// With the second engine, a count-distinct calculated field, a pivot's Grand Total row with
+        /// the total column hidden and a Top 2 value filter give what the rows give.
+        /// </summary>
+        [Fact]
+        public void SecondEngineCountsDistinctTotalsColumnsAndFiltersValues()
+        {
+            DataSourceItem item = ExpressionJobTests.CsvItem("Region,Product,Amount\nEast,Apple,10\nWest,Apple,5\nEast,Banana,2.5\nWest,Cherry,7\nNorth,Banana,4\nSouth,Cherry,1\n");
+            IDataTable Widget(Action<SummarizationSpec> configure, params Field[] calculated)
+            {
+                var spec = new TabularDataSpec { DataSourceItem = item, SummarizationSpec = new SummarizationSpec() };
+                spec.Fields.AddRange(new[] { new Field("Region", DashboardDataType.String), new Field("Product", DashboardDataType.String), new Field("Amount", DashboardDataType.Number) }.Concat(calculated));
+                spec.SummarizationSpec.Rows.Add(new SummarizationRegularField { FieldName = "Region" });
+                configure(spec.SummarizationSpec);
+                DataLayerContext context = ExpressionJobTests.Ctx();
+                context.Settings.General.NewLocalProcessingEnabled = true;
+                var request = new WidgetDataRequest(new Widget { Id = "w1", DataSpec = spec }, new WidgetContext { DataSources = new List<BaseDataSource> { ExpressionJobTests.CsvDs, LocalDs } });
+                return ((DataTableResult)new NativeDataLayerService(new DataLayerService()).GetWidgetData(context, request).Result).Table;
+            }
+
+            IDataTable regions = Widget(s => s.Values.Add(new SummarizationValueField { FieldName = "Regions", AggregationType = DashboardAggregationType.Max }),
+                new Field("Regions", DashboardDataType.Number) { IsCalculated = true, Expression = "countdistinct([Region])" });
+            Assert.Equal(4, Convert.ToDouble(regions.GetValue(regions.RowCount - 1, 1)));
+
+            IDataTable pivot = Widget(s =>
+            {
+                s.HideGrandTotalCol = true;
+                s.Columns.Add(new SummarizationRegularField { FieldName = "Product" });
+                s.Values.Add(new SummarizationValueField { FieldName = "Amount", AggregationType = DashboardAggregationType.Sum });
+            });
+            Assert.Equal("Grand Total", pivot.GetValue(4, 0));
+            Assert.Equal(new[] { 15, 6.5, 8 }, Enumerable.Range(1, pivot.ColumnCount - 1).Select(c => Convert.ToDouble(pivot.GetValue(4, c))));
+
+            IDataTable top = Widget(s => s.Values.Add(new SummarizationValueField { FieldName = "Amount", AggregationType = DashboardAggregationType.Sum,
+                Filter = new NumberFilter { FilterType = DashboardFilterEnumType.FilterByRule, RuleType = DashboardNumberRuleType.TopItems, Value = 2 } }));
+            Assert.Equal(new Dictionary<string, double> { ["East"] = 12.5, ["West"] = 12 }, ExpressionJobTests.ToDictionary(top));
+        }
 }
 }

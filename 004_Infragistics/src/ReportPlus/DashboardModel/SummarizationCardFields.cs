@@ -8,7 +8,7 @@ namespace Infragistics.ReportPlus.DashboardModel
 	/// Root of the summarization fields. FromJson uses the "_type" tag to decide which concrete
 	/// subclass to build.
 	/// </summary>
-	public abstract class SummarizationBaseField: IJSONSerializable
+	public abstract class SummarizationBaseField: IDashboardModelObject
 	{
 		/// <summary>
 		/// Name of the dimension, measure or calculated field

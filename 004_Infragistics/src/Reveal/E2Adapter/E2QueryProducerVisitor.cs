@@ -218,7 +218,7 @@ namespace Infragistics.Reveal.E2Adapter
             if (ExprAggregationFunctionInExpressionNode.IsAggFunctionInExpr(node.FunctionName))
             {
                 String strippedFnName = ExprAggregationFunctionInExpressionNode.RemovePrefix(node.FunctionName).ToUpperInvariant();
-                Boolean isCountFn = strippedFnName.StartsWith("COUNT");
+                Boolean isCountFn = strippedFnName == "COUNT" || strippedFnName == "COUNTIF";
                 ExpressionNode argExpressionNode;
                 if (strippedFnName.EndsWith("IF"))
                 {

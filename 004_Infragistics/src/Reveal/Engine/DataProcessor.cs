@@ -211,10 +211,11 @@ namespace Infragistics.Reveal.Engine
 					// Both axes are removed, leaving a single aggregate row for the bottom-right
 					// grand total cells.
 					tdsForGrandTotalCellsQuery.SummarizationSpec = specForQueries.CopyRemovingAxes(true, true);
-					summQueries.GrandTotalCellsQuery = new DummyQuery(tdsForGrandTotalCellsQuery, null, false);
+					// The total row holds the totals by the column fields; the grand total cells go
+					// where it meets the total column, or make the total row without columns.
+					summQueries.GrandTotalCellsQuery = needGrandTotalColumn || summarization.Columns.Count == 0 ? new DummyQuery(tdsForGrandTotalCellsQuery, null, false) : null;
 
-					// If there is no vertical grand total totals column, there is no need to get the totals for columns.
-					if (needGrandTotalColumn)
+					if (summarization.Columns.Count > 0)
 					{
 						TabularDataSpec tdsForTotalRowQuery = new TabularDataSpec(tdsForGrandTotalCellsQuery);
 						// Rows are removed and columns kept, giving the per-column totals shown in
