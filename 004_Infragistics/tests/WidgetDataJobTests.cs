@@ -181,6 +181,33 @@ namespace Infragistics.Tests
         }
 
         /// <summary>
+        /// With the new local processing, Variance (a query with a parameter) and a grouping by
+        /// the month of a CSV date run on the cache.
+        /// </summary>
+        [Fact]
+        public void NewLocalProcessingVarianceAndCsvMonths()
+        {
+            var context = CreateContext(Root);
+            context.Settings.General.NewLocalProcessingEnabled = true;
+            var csvDs = new DataSource { Id = ProviderKeys.CSVDataSourceKey, Provider = ProviderKeys.CSVProviderKey };
+            var file = CreateFile("sales.csv", "Region,Date,Amount\nEast,2024-01-15,10\nWest,2024-01-20,5\nEast,2024-02-10,2.5\nWest,2024-03-05,7\nEast,2024-03-20,4\n");
+            double[] Column(SummarizationDimensionField row, DashboardAggregationType aggregation)
+            {
+                var spec = new TabularDataSpec { DataSourceItem = new DataSourceItem { Id = Guid.NewGuid().ToString(), DataSourceId = csvDs.Id, Title = "sales", HasTabularData = true, ResourceItem = file },
+                    SummarizationSpec = new SummarizationSpec { HideGrandTotalRow = true } };
+                spec.Fields.AddRange(new[] { new Field("Region", DashboardDataType.String), new Field("Date", DashboardDataType.Date), new Field("Amount", DashboardDataType.Number) });
+                spec.SummarizationSpec.Rows.Add(row);
+                spec.SummarizationSpec.Values.Add(new SummarizationValueField { FieldName = "Amount", AggregationType = aggregation });
+                var request = new WidgetDataRequest(new Widget { Id = "w1", DataSpec = spec }, new WidgetContext { DataSources = new List<BaseDataSource> { csvDs, LocalDs } });
+                IDataTable table = ((DataTableResult)new NativeDataLayerService(new DataLayerService()).GetWidgetData(context, request).Result).Table;
+                return Enumerable.Range(0, table.RowCount).Select(r => Math.Round(Convert.ToDouble(table.GetValue(r, 1)), 7)).ToArray();
+            }
+
+            Assert.Equal(new[] { 15.75, 2 }, Column(new SummarizationRegularField { FieldName = "Region" }, DashboardAggregationType.Variance));
+            Assert.Equal(new[] { 15, 2.5, 11 }, Column(new SummarizationDateField { FieldName = "Date", DateAggregationType = DashboardDateAggregationType.Month }, DashboardAggregationType.Sum));
+        }
+
+        /// <summary>
         /// With the total column hidden, the Grand Total row of a pivot by Region and Product holds
         /// each product's own total.
         /// </summary>

@@ -123,6 +123,8 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
             {
                 if (value is DateTime)
                     parameter.Value = DateTimeValueSubSecondsResolution(value);
+                else if (value is long)
+                    parameter.Value = (double)(long)value;
                 else
                     parameter.Value = DBNull.Value;
             }
@@ -477,9 +479,6 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
 
         protected override void AddParameters(DbCommand cmd, CPDictionary parameters)
         {
-            // This assumes a System.Data.SQLite command; a Microsoft.Data.Sqlite command would
-            // throw InvalidCastException here.
-            var c = (SQLiteCommand)cmd;
             foreach (var p in parameters)
             {
                 var value = p.Value;
@@ -495,7 +494,10 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
                 {
                     finalValue = value;
                 }                       
-                c.Parameters.AddWithValue(p.Key, finalValue);
+                var parameter = cmd.CreateParameter();
+                parameter.ParameterName = p.Key;
+                parameter.Value = finalValue;
+                cmd.Parameters.Add(parameter);
             }
         }
     }
