@@ -208,6 +208,31 @@ namespace Infragistics.Tests
         }
 
         /// <summary>
+        /// With the legacy cache, StDev and Variance by region run on the cache, leaving out empty
+        /// values.
+        /// </summary>
+        [Fact]
+        public void LegacyCacheStDevAndVarianceByRegion()
+        {
+            var context = CreateContext(Root);
+            context.Settings.General.IsLegacyCacheEnabled = true;
+            // A cache folder made by the other provider is emptied on opening, so the legacy cache has its own.
+            context.Settings.General.CachePath = Path.Combine(Root, "legacy-cache");
+            var csvDs = new DataSource { Id = ProviderKeys.CSVDataSourceKey, Provider = ProviderKeys.CSVProviderKey };
+            var file = CreateFile("sales.csv", "Region,Amount\nEast,10\nWest,5\nEast,2.5\nWest,7\nEast,4\nWest,\n");
+            var spec = new TabularDataSpec { DataSourceItem = new DataSourceItem { Id = Guid.NewGuid().ToString(), DataSourceId = csvDs.Id, Title = "sales", HasTabularData = true, ResourceItem = file },
+                SummarizationSpec = new SummarizationSpec { HideGrandTotalRow = true } };
+            spec.Fields.AddRange(new[] { new Field("Region", DashboardDataType.String), new Field("Amount", DashboardDataType.Number) });
+            spec.SummarizationSpec.Rows.Add(new SummarizationRegularField { FieldName = "Region" });
+            spec.SummarizationSpec.Values.Add(new SummarizationValueField { FieldName = "Amount", AggregationType = DashboardAggregationType.StDev });
+            spec.SummarizationSpec.Values.Add(new SummarizationValueField { FieldName = "Amount", AggregationType = DashboardAggregationType.Variance });
+            var request = new WidgetDataRequest(new Widget { Id = "w1", DataSpec = spec }, new WidgetContext { DataSources = new List<BaseDataSource> { csvDs, LocalDs } });
+            IDataTable table = ((DataTableResult)new NativeDataLayerService(new DataLayerService()).GetWidgetData(context, request).Result).Table;
+
+            Assert.Equal(new[] { 3.968627, 15.75, 1.4142136, 2 }, new[] { 0, 1 }.SelectMany(r => new[] { 1, 2 }.Select(c => Math.Round(Convert.ToDouble(table.GetValue(r, c)), 7))));
+        }
+
+        /// <summary>
         /// With the total column hidden, the Grand Total row of a pivot by Region and Product holds
         /// each product's own total.
         /// </summary>

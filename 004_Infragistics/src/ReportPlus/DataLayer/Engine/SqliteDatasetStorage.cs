@@ -245,9 +245,12 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
             if(fileCreated)
                 connection.StateChange += Connection_StateChange;
             connection.Open();
-            // The time-zone function is registered globally through System.Data.SQLite; the
-            // Microsoft provider path uses RegisterUserDefinedFunctions instead.
+            // The time-zone function and the STDEV and VARIANCE aggregates are registered
+            // globally through System.Data.SQLite; the Microsoft provider path uses
+            // RegisterUserDefinedFunctions instead.
             SQLiteFunction.RegisterFunction(typeof(ApplyTimeZoneFunction));
+            SQLiteFunction.RegisterFunction(typeof(StDevFunction));
+            SQLiteFunction.RegisterFunction(typeof(VarianceFunction));
 
             if(!context.Settings.General.IsLegacyCacheEnabled){
                 // Required pragmas to ensure sustained performance after batching with a large lunch of records

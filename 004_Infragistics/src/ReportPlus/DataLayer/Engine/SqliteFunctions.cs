@@ -104,4 +104,45 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
             return NativeExprUtility.GetMonthshortname(SqliteDatasetStorage.date1970.AddSeconds(v), locale);
         }
     }
+
+    /// <summary>
+    /// Sample variance of the values of a group, as the Microsoft.Data.Sqlite "variance" aggregate
+    /// computes it (Welford's algorithm); empty values are left out, and fewer than two values
+    /// give 0.
+    /// </summary>
+    [SQLiteFunction(Name = "VARIANCE", Arguments = 1, FuncType = FunctionType.Aggregate)]
+    public class VarianceFunction : SQLiteFunction
+    {
+        public override void Step(object[] args, int stepNumber, ref object contextData)
+        {
+            if (args[0] == null || args[0] is DBNull)
+                return;
+            var context = (ResultAccumulator)(contextData ?? new ResultAccumulator());
+            double value = Convert.ToDouble(args[0]);
+            context.Count++;
+            var delta = value - context.Mean;
+            context.Mean += delta / context.Count;
+            context.SquareOfDistances += delta * (value - context.Mean);
+            contextData = context;
+        }
+
+        public override object Final(object contextData)
+        {
+            var context = (ResultAccumulator)(contextData ?? new ResultAccumulator());
+            return context.Count < 2 ? 0d : context.SquareOfDistances / (context.Count - 1);
+        }
+    }
+
+    /// <summary>
+    /// Sample standard deviation of the values of a group, as the Microsoft.Data.Sqlite "stdev"
+    /// aggregate computes it: the square root of VARIANCE.
+    /// </summary>
+    [SQLiteFunction(Name = "STDEV", Arguments = 1, FuncType = FunctionType.Aggregate)]
+    public class StDevFunction : VarianceFunction
+    {
+        public override object Final(object contextData)
+        {
+            return Math.Sqrt((double)base.Final(contextData));
+        }
+    }
 }
