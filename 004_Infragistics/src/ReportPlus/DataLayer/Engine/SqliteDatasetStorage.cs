@@ -123,6 +123,8 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
             {
                 if (value is DateTime)
                     parameter.Value = DateTimeValueSubSecondsResolution(value);
+                else if (value is long)
+                    parameter.Value = (double)(long)value;
                 else
                     parameter.Value = DBNull.Value;
             }
@@ -243,9 +245,12 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
             if(fileCreated)
                 connection.StateChange += Connection_StateChange;
             connection.Open();
-            // The time-zone function is registered globally through System.Data.SQLite; the
-            // Microsoft provider path uses RegisterUserDefinedFunctions instead.
+            // The time-zone function and the STDEV and VARIANCE aggregates are registered
+            // globally through System.Data.SQLite; the Microsoft provider path uses
+            // RegisterUserDefinedFunctions instead.
             SQLiteFunction.RegisterFunction(typeof(ApplyTimeZoneFunction));
+            SQLiteFunction.RegisterFunction(typeof(StDevFunction));
+            SQLiteFunction.RegisterFunction(typeof(VarianceFunction));
 
             if(!context.Settings.General.IsLegacyCacheEnabled){
                 // Required pragmas to ensure sustained performance after batching with a large lunch of records
@@ -477,9 +482,6 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
 
         protected override void AddParameters(DbCommand cmd, CPDictionary parameters)
         {
-            // This assumes a System.Data.SQLite command; a Microsoft.Data.Sqlite command would
-            // throw InvalidCastException here.
-            var c = (SQLiteCommand)cmd;
             foreach (var p in parameters)
             {
                 var value = p.Value;
@@ -495,7 +497,10 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
                 {
                     finalValue = value;
                 }                       
-                c.Parameters.AddWithValue(p.Key, finalValue);
+                var parameter = cmd.CreateParameter();
+                parameter.ParameterName = p.Key;
+                parameter.Value = finalValue;
+                cmd.Parameters.Add(parameter);
             }
         }
     }
