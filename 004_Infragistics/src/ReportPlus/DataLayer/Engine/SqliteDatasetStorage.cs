@@ -291,10 +291,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
                 double value = cell.Value;
                 // ResultAccumulator is a struct, so each group of each call starts from its own
                 // copy of the seed.
-                context.Count++;
-                var delta = value - context.Mean;
-                context.Mean += delta / context.Count;
-                context.SquareOfDistances += delta * (value - context.Mean);
+                context.Add(value);
                 return context;
             }, (context) => {
                 // Returns 0 for the samples we don't have enough data, here will be the place to change that behavior.
@@ -328,10 +325,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
                 if (cell == null)
                     return context;
                 double value = cell.Value;
-                context.Count++;
-                var delta = value - context.Mean;
-                context.Mean += delta / context.Count;
-                context.SquareOfDistances += delta * (value - context.Mean);
+                context.Add(value);
                 return context;
             }, (context) => {
                 // Returns 0 for the samples we don't have enough data, here will be the place to change that behavior.
@@ -516,6 +510,15 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
             Count = 0;
             Mean = 0;
             SquareOfDistances = 0;
+        }
+
+        /// <summary>Adds a value to the count, mean and sum of squared distances (Welford).</summary>
+        public void Add(double value)
+        {
+            Count++;
+            var delta = value - Mean;
+            Mean += delta / Count;
+            SquareOfDistances += delta * (value - Mean);
         }
     }
 }

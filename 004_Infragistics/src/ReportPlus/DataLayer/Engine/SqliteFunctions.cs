@@ -118,11 +118,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
             if (args[0] == null || args[0] is DBNull)
                 return;
             var context = (ResultAccumulator)(contextData ?? new ResultAccumulator());
-            double value = Convert.ToDouble(args[0]);
-            context.Count++;
-            var delta = value - context.Mean;
-            context.Mean += delta / context.Count;
-            context.SquareOfDistances += delta * (value - context.Mean);
+            context.Add(Convert.ToDouble(args[0]));
             contextData = context;
         }
 
