@@ -948,7 +948,7 @@ namespace Infragistics
             ActivityTrackingBackingStore root = PartialDocument;
             // Cloning lets the caller keep the result while later edits continue to change the
             // live partial document.
-            if (clonePartialDocument)
+            if (clonePartialDocument && root != null)
             {
                 // The clone is made from the partial document's JSON, not from the full document.
                 root = CreateNewBackingStoreObject(((BackingStoreObjectBase)root).CloneJSON());
