@@ -65,13 +65,13 @@ namespace Infragistics
             _isDone = false;
             _currentDuration = _delegate.AnimationDuration();
 
-            // Uses the remaining fraction as the time already done. For example, duration 400 and
-            // percent 0.25 give 400 * 0.75 = 300, so elapsed time starts at 300. At 0 or 1 it
+            // Uses the current percent as the fraction of time already done. For example, duration 400 and
+            // percent 0.25 give 400 * 0.25 = 100, so elapsed time starts at 100. At 0 or 1 it
             // restarts from the beginning.
             double alreadyDoneTime = _currentDuration * (
                 _percent == 0 || _percent == 1 
                     ? 0 
-                    : 1 - _percent);
+                    : _percent);
 
             // A finished animation restarts from zero rather than staying at 1.
             if(_percent == 1)
