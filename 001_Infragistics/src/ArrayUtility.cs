@@ -647,10 +647,10 @@ namespace Infragistics
         {
             int n = list.Count;
             RandomNumberGenerator rng = new RandomNumberGenerator();
-            for (int i = 0; i < n - 2; i++)
+            for (int i = 0; i < n - 1; i++)
             {
-                int swapTo = rng.Next(i, n-1);
-                SwapData(list, i, swapTo);
+                int swapTo = rng.Next(i, n);
+                SwapData(list, swapTo, i);
             }
         }
 
