@@ -598,8 +598,13 @@ namespace Infragistics
                 return 0;
             }
 
-            // Unlike ResolveDoubleForKey, integer values here are not converted and the unboxing
-            // throws unless the value is a double.
+            if (val is long)
+            {
+                return (long)val;
+            }
+
+            // Unlike ResolveDoubleForKey, other integer values here are not converted and the
+            // unboxing throws unless the value is a double.
             return (double)val;
         }
 
