@@ -144,6 +144,7 @@ namespace Infragistics
                         keyedObj.Value = new CPWeakObject(callback);
                     }
 
+                    _keyLookup[key] = "";
                     addedKey = true;
                 }
                 else
