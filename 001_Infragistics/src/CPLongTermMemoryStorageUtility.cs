@@ -157,6 +157,7 @@ namespace Infragistics
             // stays null for them.
             if (UserKey is not null && _userCache is not null)
             {
+                EnsureGlobal();
                 _globalCache.SetJSONForKey(UserKey, _userCache);
                 string cacheContent = _globalCache.ConvertToString();
                 NativeLongTermStorageUtility.SaveItemForKey(GlobalJSonKey, cacheContent);
@@ -374,7 +375,10 @@ namespace Infragistics
             // _userCache.
             if (_globalCache.ContainsKey(userKey))
             {
-                _userCache = new CPJSONObject();
+                if (CPStringUtility.AreStringsEqual(userKey, UserKey))
+                {
+                    _userCache = new CPJSONObject();
+                }
                 _globalCache.RemoveForKey(userKey);
 
                 string cacheContent = _globalCache.ConvertToString();
