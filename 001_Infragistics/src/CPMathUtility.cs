@@ -553,9 +553,13 @@ namespace Infragistics
 
             if (_start > _end)
             {
-                // A range that wraps, such as 350 to 10, becomes -10 to 10; degree itself is not
-                // normalized here.
+                // A range that wraps, such as 350 to 10, becomes -10 to 10; degree is shifted
+                // into the same representation.
                 _start -= 360f;
+                if (degree > _end)
+                {
+                    degree -= 360f;
+                }
             }
 
             return _start <= degree && _end >= degree;
