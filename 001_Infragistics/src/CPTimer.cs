@@ -128,6 +128,7 @@ namespace Infragistics
 			this._startTime = this.GetCurrentTime();
 			if ( frameDelay <= 0 )
 			{
+				this._duration = 0;
 				this._timer = this.NextTimer();
 			}
 			else
