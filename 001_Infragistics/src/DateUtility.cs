@@ -119,7 +119,7 @@ namespace Infragistics
 				return null;
 			}
 
-			return NativeDateUtility.GetStringForDate(dateTime.Value, GetRFC3339FormatString(), false);
+			return NativeDateUtility.GetStringForDate(dateTime.Value, GetRFC3339FormatString(), true);
 		}
 
 		public static DateTime AddToDate(DateTime date, int years, int months, int days, int hours, int minutes)
