@@ -236,6 +236,7 @@ namespace Infragistics
       catch (System.Net.WebException)
       {
         error?.Invoke();
+        return;
       }
       success?.Invoke(json);
     }
