@@ -107,6 +107,7 @@ public class NumericDoublePropertySortComparer : IComparer<object>
         {
             return two == 0 ? 0 : -1;
         }
+        if (two == 0) return 1;
 
         return one.CompareTo(two);
     }
@@ -131,6 +132,7 @@ public class NumericLongPropertySortComparer : IComparer<object>
         {
             return two == 0 ? 0 : -1;
         }
+        if (two == 0) return 1;
 
         return one.CompareTo(two);
     }
