@@ -389,10 +389,7 @@ namespace Infragistics
         private static bool IsWellFormedUrl(string url)
         {
             UriKind urlKind = UriKind.Absolute;
-            if (Uri.IsWellFormedUriString(url, urlKind))
-                return true;
-
-            if (!Uri.TryCreate(url, urlKind, out Uri? u))
+            if (!Uri.IsWellFormedUriString(url, urlKind) && !Uri.TryCreate(url, urlKind, out Uri? u))
                 return false;
 
             // test to see if it's a file scheme - it may pass thru the steps above
