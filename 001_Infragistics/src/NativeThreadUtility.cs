@@ -29,13 +29,17 @@ namespace Infragistics
         }
 
         /// <summary>
-        /// With no dispatcher installed, the block runs at once on the calling thread.
+        /// With no dispatcher installed, the block is posted to the saved UI context when called off it;
+        /// otherwise it runs at once on the calling thread.
         /// </summary>
         public static void ExecuteOnMainThread(ExecutionBlock block)
         {
             if (ExecuteOnMainThreadBlock != null)
             {
                 ExecuteOnMainThreadBlock(block);
+            } else if (_synchronizationContext != null && System.Threading.SynchronizationContext.Current != _synchronizationContext)
+            {
+                _synchronizationContext.Post(delegate (object state) { block(); }, null);
             } else
             {            
                 block();
