@@ -722,7 +722,7 @@ namespace Infragistics
 		{
 			get
 			{
-				return Format( GetRFC3339FormatString() );
+				return CloneAsUTC().Format( GetRFC3339FormatString() );
 			}
 		}
 	
