@@ -11,6 +11,7 @@ namespace Infragistics
         private bool _hasErrors;
         private CPList _children;
         private OperationObserver _parent;
+        private bool _holdReleased;
 
         public OperationObserver(ExecutionBoolBlock onComplete) : this(onComplete, null)
         {
@@ -94,8 +95,9 @@ namespace Infragistics
                 // This releases the step that was forwarded to the parent when this child entered.
                 this._parent.ExitStep(wasError);
 
-                if (isComplete)
+                if (isComplete && !this._holdReleased)
                 {
+                    this._holdReleased = true;
                     // The child is removed before its own step is released, so that step can bring
                     // the parent to completion.
                     this._parent._children.Remove(this);
