@@ -201,9 +201,9 @@ namespace Infragistics.Documents.Core.MsoCrypto
                                 break;
                             }
 
-                            // The list is sorted by start, so an earlier range's start is never
-                            // greater.
-                            range.Start = _encryptionRangesSorted[j].Start;
+                            // The write may start before the earlier range, so the smaller start
+                            // is kept.
+                            range.Start = Math.Min(range.Start, _encryptionRangesSorted[j].Start);
                             _encryptionRangesSorted.RemoveAt(j);
 
                             i--;
