@@ -608,8 +608,17 @@ namespace Infragistics.Documents.Core
 		{
 			if (stream.CanSeek)
 			{
-				var arr = new byte[stream.Length];
-				stream.Read(arr, 0, arr.Length);
+				var arr = new byte[stream.Length - stream.Position];
+				var total = 0;
+				while (total < arr.Length)
+				{
+					var count = stream.Read(arr, total, arr.Length - total);
+					if (count <= 0)
+						break;
+					total += count;
+				}
+				if (total < arr.Length)
+					Array.Resize(ref arr, total);
 				return arr;
 			}
 
