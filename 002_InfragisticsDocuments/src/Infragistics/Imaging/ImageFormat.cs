@@ -25,7 +25,7 @@ namespace Infragistics.Imaging
         /// <summary>
         /// Microsoft Windows BMP image format guid.
         /// </summary>
-        public static readonly Guid BmpGuid = new Guid("B96B3CAA-0728-11D3-9D7B-0000F81EF32E");
+        public static readonly Guid BmpGuid = new Guid("B96B3CAB-0728-11D3-9D7B-0000F81EF32E");
 
         /// <summary>
         /// DIB image format guid.
