@@ -53,7 +53,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Core.PartManagers
         {
             // Maps the stored link type to the target conformance. This relies on the document
             // manager passed to the constructor, not the one held by the base class.
-            return this._documentManager.GetTargetRelationshipType(conformance, this._relationType);
+            return this._documentManager.GetTargetRelationshipType(conformance, this._relationType) ?? this._relationType;
         }
 
         #region ContentType
