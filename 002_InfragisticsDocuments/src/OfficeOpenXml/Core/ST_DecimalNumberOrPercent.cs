@@ -54,9 +54,9 @@ namespace Infragistics.Documents.OfficeOpenXml.Core
 			if ( _isDecimal )
 			{
 				System.Diagnostics.Debug.Assert( conformance == ST_ConformanceClass.transitional );
-				// Uses the current culture, so the decimal separator depends on the machine
+				// Uses the invariant culture, so the decimal separator does not depend on the machine
 				// locale.
-				return ( (double)_value ).ToString();
+				return ( (double)_value ).ToString( System.Globalization.CultureInfo.InvariantCulture );
 			}
 			return ((ST_Percentage)_value).ToString( conformance );
 		}
