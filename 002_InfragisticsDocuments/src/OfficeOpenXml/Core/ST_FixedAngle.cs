@@ -15,9 +15,8 @@ namespace Infragistics.Documents.OfficeOpenXml.Core
 		/// </summary>
 		public ST_FixedAngle(ST_Angle value)
 		{
-			// The range is checked in degrees against MinValue and MaxValue, not against the
-			// angle's stored units.
-			Utilities.VerifyValueInRange<ST_FixedAngle>( value.ToDegrees(), "value", MinValue, MaxValue );
+			// The range is checked in 60000ths of a degree, the units of MinValue and MaxValue.
+			Utilities.VerifyValueInRange<ST_FixedAngle>( value.ToDegrees() * 60000f, "value", MinValue, MaxValue );
 			_value = value;
 		}
 
