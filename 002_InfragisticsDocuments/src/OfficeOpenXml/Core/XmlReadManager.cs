@@ -827,7 +827,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Core
 			{
 				// Skips the rejected Choice's children, and the whitespace between them, up to its
 				// end tag; the Read below moves past that tag.
-				while ( _xmlReader.NodeType == XmlNodeType.Element )
+				while ( !isEmptyElement && _xmlReader.NodeType == XmlNodeType.Element )
 				{
 					_xmlReader.Skip();
 					if ( _xmlReader.NodeType == XmlNodeType.Whitespace )
@@ -846,18 +846,18 @@ namespace Infragistics.Documents.OfficeOpenXml.Core
 				{
 					_alternateContentChoiceContexts.Push( new AlternateContentChoiceContext() );
 
-					var wi = this.LoadChildElementsHelper( this._loadChildContextStack.Count );
-
+					return this.LoadChildElementsHelper( this._loadChildContextStack.Count );
+				} )
+				.Then( () =>
+				{
 					// A descendant may mark the Choice unsupported through
 					// MarkCurrentAlternateContentChoiceUnsupported while it loads. The Choice is
 					// then reported as not taken, so a later Fallback can still load.
-					if ( _alternateContentChoiceContexts.Pop().IsUnsupported )
+					if ( !isEmptyElement && _alternateContentChoiceContexts.Pop().IsUnsupported )
 					{
 						_xmlReader.Read();
 						result = false;
 					}
-
-					return wi;
 				} )
 				.Then( () => result );
 		}
