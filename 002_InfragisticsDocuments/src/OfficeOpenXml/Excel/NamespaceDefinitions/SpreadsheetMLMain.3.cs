@@ -216,7 +216,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions
         /// The workbookViewId attribute is always written. The boolean attributes are written only
         /// when they are true.
         /// </summary>
-        public static void WriteChartsheetViewElement(XmlPartManagerBase partManager, uint workbookViewIdValue, bool tabSelectedValue = false, uint zoomScaleValue = 100, bool zoomToFitValue = true)
+        public static void WriteChartsheetViewElement(XmlPartManagerBase partManager, uint workbookViewIdValue, bool tabSelectedValue = false, uint zoomScaleValue = 100, bool zoomToFitValue = false)
         {
             partManager.XmlWriteManager.WriteStartElement(sheetView, null);
             string attributeStringValue;
