@@ -27,9 +27,9 @@ namespace Infragistics.Documents.OfficeOpenXml.Excel.PartManagers
     public const string RelationshipTypeValueTransitional = "http://schemas.openxmlformats.org/officeDocument/2006/relationships/chartUserShapes";
 
     /// <summary>
-    /// http://purl.oclc.org/ooxml/officeDocument/relationships/chart
+    /// http://purl.oclc.org/ooxml/officeDocument/relationships/chartUserShapes
     /// </summary>
-    public const string RelationshipTypeValueStrict = "http://purl.oclc.org/ooxml/officeDocument/relationships" + "/chart";
+    public const string RelationshipTypeValueStrict = "http://purl.oclc.org/ooxml/officeDocument/relationships" + "/chartUserShapes";
     #endregion
 
     #region Methods
