@@ -51,9 +51,9 @@ namespace Infragistics.Documents.OfficeOpenXml.Excel.PartManagers
         }
 
         /// <summary>
-        /// Not numbered. The part name is the constant above.
+        /// Numbered. The part name is built from the constant above.
         /// </summary>
-        public sealed override bool IsNumbered { get => false; }
+        public sealed override bool IsNumbered { get => true; }
 
     }
 }
