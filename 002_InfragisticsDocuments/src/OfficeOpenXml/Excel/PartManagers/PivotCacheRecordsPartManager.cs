@@ -10,7 +10,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Excel.PartManagers
     internal abstract class PivotCacheRecordsPartManager : XmlPartManagerBase
     {
 
-        public const string BasePartNameInExcel = "/xl/pivotCache/pivotCacheDefinition.xml";
+        public const string BasePartNameInExcel = "/xl/pivotCache/pivotCacheRecords.xml";
         public const string ContentTypeValue = "application/vnd.openxmlformats-officedocument.spreadsheetml.pivotCacheRecords+xml";
         public const string RelationshipTypeValueTransitional = "http://schemas.openxmlformats.org/officeDocument/2006/relationships/pivotCacheRecords";
         public const string RelationshipTypeValueStrict = "http://purl.oclc.org/ooxml/officeDocument/relationships/pivotCacheRecords";
