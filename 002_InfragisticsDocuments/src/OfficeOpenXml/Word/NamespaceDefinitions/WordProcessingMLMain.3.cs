@@ -517,7 +517,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Word.NamespaceDefinitions
                     // This case matches the fully qualified strict-namespace name, not a short
                     // constant, so the anchorLock value is only picked up when the qualified name
                     // resolves to exactly this string.
-                    case "http://purl.oclc.org/ooxml/wordprocessingml/main/anchor":
+                    case "http://purl.oclc.org/ooxml/wordprocessingml/main/anchorLock":
                         anchorLockValue = ST_OnOff.ParseBool(attrValue.Value);
                         break;
 
