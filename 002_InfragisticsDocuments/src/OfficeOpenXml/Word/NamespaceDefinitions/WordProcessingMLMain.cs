@@ -202,7 +202,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Word.NamespaceDefinitions
 		public const string afterAutospacing = "http://purl.oclc.org/ooxml/wordprocessingml/main/afterAutospacing";
 		public const string afterLines = "http://purl.oclc.org/ooxml/wordprocessingml/main/afterLines";
 		public const string anchor = "http://purl.oclc.org/ooxml/wordprocessingml/main/anchor";
-		public const string anchorLock = "http://purl.oclc.org/ooxml/wordprocessingml/main/anchor";
+		public const string anchorLock = "http://purl.oclc.org/ooxml/wordprocessingml/main/anchorLock";
 		public const string ascii = "http://purl.oclc.org/ooxml/wordprocessingml/main/ascii";
 		public const string asciiTheme = "http://purl.oclc.org/ooxml/wordprocessingml/main/asciiTheme";
 		public const string author = "http://purl.oclc.org/ooxml/wordprocessingml/main/author";
