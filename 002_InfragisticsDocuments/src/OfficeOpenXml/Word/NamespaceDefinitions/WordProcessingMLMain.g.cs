@@ -103,7 +103,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Word.NamespaceDefinitions
 				if ( anchorLockValue.HasValue )
 				{
 					textValue = ST_OnOff.ToString( anchorLockValue.Value );
-					partManager.XmlWriteManager.WriteAttribute( "http://purl.oclc.org/ooxml/wordprocessingml/main/anchor", textValue );
+					partManager.XmlWriteManager.WriteAttribute( "http://purl.oclc.org/ooxml/wordprocessingml/main/anchorLock", textValue );
 				}
 		}
 		#endregion //WriteFramePrElement
@@ -661,7 +661,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Word.NamespaceDefinitions
 		
 			if ( dateValue.HasValue )
 			{
-				valueText = dateValue.Value.ToString( System.Globalization.CultureInfo.InvariantCulture );
+				valueText = dateValue.Value.ToString( "s", System.Globalization.CultureInfo.InvariantCulture );
 				partManager.XmlWriteManager.WriteAttribute( WordProcessingMLMain.date, valueText );
 			}
 
