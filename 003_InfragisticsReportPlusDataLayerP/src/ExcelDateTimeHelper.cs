@@ -20,8 +20,13 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.Excel
 
         public static bool TryParseTime(string value, string excelFormatString, out TimeSpan dateTime)
         {
-            return TimeSpan.TryParseExact(value, ConvertToPlatformFormat(excelFormatString), CultureInfo.InvariantCulture,
+            return TimeSpan.TryParseExact(value, ToTimeSpanFormat(ConvertToPlatformFormat(excelFormatString)), CultureInfo.InvariantCulture,
                 out dateTime);
+        }
+
+        private static string ToTimeSpanFormat(string platformFormat)
+        {
+            return string.Concat(platformFormat.Select(c => c == 'H' ? "h" : char.IsLetter(c) ? c.ToString() : "\\" + c));
         }
 
         /// <summary>
