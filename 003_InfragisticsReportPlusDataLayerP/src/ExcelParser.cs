@@ -508,7 +508,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.Excel
             if (workbook == null)
                 return new List<ExcelRangeWithName>();
 
-            return workbook.NamedReferences.Select(w => new ExcelRangeWithName()
+            return workbook.NamedReferences.Where(w => w.ReferencedRegion != null || (w.ReferencedRegions != null && w.ReferencedRegions.Any())).Select(w => new ExcelRangeWithName()
                 {
                     Name = w.Name,
                     ExcelRange = w.ReferencedRegion != null ? this.CreateExcelRange(w.ReferencedRegion).Swap() : this.CreateExcelRange(w.ReferencedRegions.First()).Swap()
