@@ -891,6 +891,10 @@ namespace Infragistics
             string dataSheetName;
             int curResultCol;
 
+            // Rows on the data sheet are shifted past any title and description rows above the header.
+            int dataRowOffset = dataSheet.DisplayOptions.FrozenPaneSettings.FrozenRows - 1;
+            int resultRowOffset = chartSheet == dataSheet ? dataRowOffset : 0;
+
             if (chartSheet == dataSheet)
             {
                 dataSheetName = null;
@@ -905,7 +909,7 @@ namespace Infragistics
                 // of the data sheet.
                 for (var curRow = 1; curRow <= rowCount + 1; curRow++)
                 {
-                    var cellOnDataSheetRC = CreateR1C1CellRef(dataSheetName, curRow, 1);
+                    var cellOnDataSheetRC = CreateR1C1CellRef(dataSheetName, curRow + dataRowOffset, 1);
                     chartSheet.GetCell(CreateR1C1CellRef(curRow, curResultCol), CellReferenceMode.A1).ApplyFormula("=" + cellOnDataSheetRC);
                 }
 
@@ -919,7 +923,7 @@ namespace Infragistics
                     {
                         for (var curRow = 1; curRow <= rowCount + 1; curRow++)
                         {
-                            string dataCellOnDataSheetRC = CreateR1C1CellRef(dataSheetName, curRow, curCol);
+                            string dataCellOnDataSheetRC = CreateR1C1CellRef(dataSheetName, curRow + dataRowOffset, curCol);
                             chartSheet.GetCell(CreateR1C1CellRef(curRow, curResultCol), CellReferenceMode.A1).ApplyFormula("=" + dataCellOnDataSheetRC);
                         }
                         curResultCol++;
@@ -929,12 +933,12 @@ namespace Infragistics
 
             if (vizSettings.ShowDifference)
             {
-                chartSheet.GetCell(CreateR1C1CellRef(1, curResultCol), CellReferenceMode.A1).Value = exportObject.Chart.SparklineDifferenceLabel;
+                chartSheet.GetCell(CreateR1C1CellRef(1 + resultRowOffset, curResultCol), CellReferenceMode.A1).Value = exportObject.Chart.SparklineDifferenceLabel;
                 for (int curRow = 2; curRow <= rowCount + 1; curRow++)
                 {
-                    var cell = chartSheet.GetCell(CreateR1C1CellRef(curRow, curResultCol), CellReferenceMode.A1);
-                    var column1Ref = CreateR1C1CellRef(dataSheetName, curRow, lastNumericRef - 1);
-                    var column2Ref = CreateR1C1CellRef(dataSheetName, curRow, lastNumericRef);
+                    var cell = chartSheet.GetCell(CreateR1C1CellRef(curRow + resultRowOffset, curResultCol), CellReferenceMode.A1);
+                    var column1Ref = CreateR1C1CellRef(dataSheetName, curRow + dataRowOffset, lastNumericRef - 1);
+                    var column2Ref = CreateR1C1CellRef(dataSheetName, curRow + dataRowOffset, lastNumericRef);
                     // Relative change from the second-to-last column to the last, for example 100
                     // then 120 gives 20%. It is blank when either cell is empty.
                     var formula = string.Format("=IF(OR(ISBLANK({0}),ISBLANK({1})), \"\", ({1} - {0}) / {0})", column1Ref, column2Ref);
@@ -979,10 +983,10 @@ namespace Infragistics
             chartSheet.GetCell(CreateR1C1CellRef(1, curResultCol), CellReferenceMode.A1).Value = exportObject.Chart.SparklineNoticeText;
 
             // Setup Group (as we do support only one sparkline visualization in one sparkline DataView, there will be only one group)
-            string sparklineLocationRange = CreateR1C1Range(null, 2, curResultCol, rowCount, 1);
+            string sparklineLocationRange = CreateR1C1Range(null, 2 + resultRowOffset, curResultCol, rowCount, 1);
             // Data starts at column 2 and spans colCount - 1 columns. It skips the label column
             // and excludes trailing total columns.
-            string sparklineDataRange = CreateR1C1Range(dataSheetName, 2, 2, rowCount, colCount - 1);
+            string sparklineDataRange = CreateR1C1Range(dataSheetName, 2 + dataRowOffset, 2, rowCount, colCount - 1);
 
             Action<SparklineGroup> configureGroup = group =>
                 {
@@ -999,7 +1003,7 @@ namespace Infragistics
             // Setup row heights and column width
             for (var i = 1; i < rowCount + 1; i++)
             {
-                chartSheet.Rows[i].Height = 30 * TWIPS_PER_POINT;
+                chartSheet.Rows[i + resultRowOffset].Height = 30 * TWIPS_PER_POINT;
             }
 
             chartSheet.Columns[curResultCol - 1].SetWidth(200, WorksheetColumnWidthUnit.Point);
@@ -1064,8 +1068,8 @@ namespace Infragistics
         {
             if (chart.ChartType == ChartType.XYScatter || chart.ChartType == ChartType.Bubble)
             {
-                string sheetName = "'" + dataSheet.Name + "'!";
-                int firstValueRow = 2; //start from after the header
+                string sheetName = "'" + dataSheet.Name.Replace("'", "''") + "'!";
+                int firstValueRow = dataSheet.DisplayOptions.FrozenPaneSettings.FrozenRows + 1; //start from after the header
                 int lastRow = firstValueRow + GetDataRowCount(exportObject.Data) - 1;
 
                 int cols = (chart.ChartType == ChartType.XYScatter) ? 2 : 3;
@@ -1318,7 +1322,7 @@ namespace Infragistics
             string topLeftCellAddress = "R" + firstSheetRow + "C" + (firstSheetCol + 1);
             string bottomRightCellAddress = "R" + (firstSheetRow + rowCount) + "C" + (firstSheetCol + columnsToInclude);
 
-            return "'" + dataSheetName + "'!" + topLeftCellAddress + ":" + bottomRightCellAddress;
+            return "'" + dataSheetName.Replace("'", "''") + "'!" + topLeftCellAddress + ":" + bottomRightCellAddress;
         }
 
         private static string GetLabelsDataRange(IDataTable dataTable, int originSheetRow, int originSheetCol, string dataSheetName)
@@ -1332,7 +1336,7 @@ namespace Infragistics
             string topLeftCellAddress = "R" + (firstSheetRow + 1) + "C" + (firstSheetCol);
             string bottomRightCellAddress = "R" + (firstSheetRow + rowCount) + "C" + (firstSheetCol);
 
-            return "'" + dataSheetName + "'!" + topLeftCellAddress + ":" + bottomRightCellAddress;
+            return "'" + dataSheetName.Replace("'", "''") + "'!" + topLeftCellAddress + ":" + bottomRightCellAddress;
         }
 
         private static string CreateR1C1Range(string sheetName, int firstRow, int firstCol, int rowCount, int colCount)
@@ -1340,7 +1344,7 @@ namespace Infragistics
             var sheetRefComponent = "";
             if (sheetName != null)
             {
-                sheetRefComponent = '\'' + sheetName + "'!";
+                sheetRefComponent = '\'' + sheetName.Replace("'", "''") + "'!";
             }
 
             // The far corner is inclusive. For example, firstRow 2 with rowCount 3 ends at row 4.
@@ -1352,7 +1356,7 @@ namespace Infragistics
             var sheetRefComponent = "";
             if (sheetName != null)
             {
-                sheetRefComponent = '\'' + sheetName + "'!";
+                sheetRefComponent = '\'' + sheetName.Replace("'", "''") + "'!";
             }
 
             return sheetRefComponent + "R" + row + "C" + col;
