@@ -237,7 +237,7 @@ public class XlsxBook
 		/// </summary>
 		public bool IsStandardDateFormatCellStyle(int xfIndex)
 		{
-			if (xfIndex == -1 || xfIndex >= _xfIndexToNumFmtId.Count)
+			if (_xfIndexToNumFmtId == null || xfIndex == -1 || xfIndex >= _xfIndexToNumFmtId.Count)
 				return false;
 
 			return XlsxUtility.IsStandardDateFormatCellStyle(this.GetFormatId(xfIndex));
@@ -245,7 +245,7 @@ public class XlsxBook
 
 		public bool IsStandardDateTimeFormatCellStyle(int xfIndex)
 		{
-			if (xfIndex == -1 || xfIndex >= _xfIndexToNumFmtId.Count)
+			if (_xfIndexToNumFmtId == null || xfIndex == -1 || xfIndex >= _xfIndexToNumFmtId.Count)
 				return false;
 
 			return XlsxUtility.IsStandardDateTimeFormatCellStyle(this.GetFormatId(xfIndex));
@@ -253,7 +253,7 @@ public class XlsxBook
 
 		public bool IsCustomDateFormatCellStyle(int xfIndex)
 		{
-			if (xfIndex == -1 || xfIndex >= _xfIndexToNumFmtId.Count)
+			if (_xfIndexToNumFmtId == null || xfIndex == -1 || xfIndex >= _xfIndexToNumFmtId.Count)
 				return false;
 
 			// Results are cached as "1"/"0" strings keyed by the index text, because CPDictionary
@@ -280,7 +280,7 @@ public class XlsxBook
 
 		public string GetCustomDateFormatWithCellStyle(int xfIndex)
 		{
-			if (xfIndex == -1 || xfIndex >= _xfIndexToNumFmtId.Count)
+			if (_xfIndexToNumFmtId == null || xfIndex == -1 || xfIndex >= _xfIndexToNumFmtId.Count)
 				return null;
 
 			string numFmtId = (string)_xfIndexToNumFmtId[xfIndex];
@@ -292,7 +292,7 @@ public class XlsxBook
 		/// </summary>
 		public int GetFormatId(int xfIndex)
 		{
-			if (xfIndex >= 0 && xfIndex < _xfIndexToNumFmtId.Count)
+			if (_xfIndexToNumFmtId != null && xfIndex >= 0 && xfIndex < _xfIndexToNumFmtId.Count)
 				return NativeStringUtility.ConvertToInt((string)_xfIndexToNumFmtId[xfIndex], FormatIdNotFound);
 
 			return FormatIdNotFound;
