@@ -36,13 +36,13 @@ public class XlsxDateParser
 		/// <summary>
 		/// Whole days are counted from 1970, and the fraction gives the time of day. For example,
 		/// 25569.5 gives 1970-01-01 12:00:00. The fraction is rounded to the nearest millisecond. A
-		/// value below 1 (time only) is added to 2000-01-01, with 0 days in the 1900 system.
+		/// value below 1 (time only) is added to 2000-01-01 with 0 days, in either date system.
 		/// </summary>
 		public DateTime GetDateFromDouble(double dateValue)
 		{
 			int intValue = (int)dateValue;
 			int days;
-			if (dateValue == 0)
+			if (intValue == 0)
 			{
 				days = 0;
 			}
