@@ -76,7 +76,13 @@ public class XlsxSheetStreamReader : XlsxStreamReaderDelegate
 		/// </summary>
 		public void DidStartSheet(string sheetName, XlsxBiDimRange dimension)
 		{
-			if (_requestedBiRange != null)
+			if (dimension == null)
+			{
+				// The sheet part could not be read. The read stops as failed rather than aborted,
+				// so Start returns false with the read error.
+				_streamReader.AbortReading();
+			}
+			else if (_requestedBiRange != null)
 			{
 				_instBiRange = _requestedBiRange.IntersectWithBiRange(dimension);
 				if (_instBiRange == null)
