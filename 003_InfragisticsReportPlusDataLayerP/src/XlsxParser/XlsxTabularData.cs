@@ -43,6 +43,11 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.Excel.XlsxParser
         {
             _sheetStreamReader = new XlsxSheetStreamReader(_book, _sheetIndex, _range, true, true, this);
             var result = _sheetStreamReader.Start();
+            // With labels but no first row delivered, fall back to generated names.
+            if (_firstRowContainsLabels && _columnNames.Count == 0)
+            {
+                this.ResolveHeaders(null);
+            }
             // An aborted read counts as success because it is how the row cap stops the stream
             // early.
             if (result || _sheetStreamReader.IsAborted)
