@@ -406,9 +406,8 @@ namespace Infragistics.ReportPlus.DashboardModel
 				if (filter is DateGlobalFilter)
 				{
 					DateGlobalFilter dateFilter = (DateGlobalFilter)filter;
-					// The direct cast throws if a date filter's title matches a filter of another
-					// kind.
-					DateGlobalFilter foundFilter = (DateGlobalFilter)this.FindFilterByTitle(filter.Title);
+					// A filter of another kind whose title matches is skipped.
+					DateGlobalFilter foundFilter = this.FindFilterByTitle(filter.Title) as DateGlobalFilter;
 
 					if (foundFilter != null)
 					{
