@@ -57,6 +57,7 @@ namespace Infragistics.ReportPlus.DashboardModel
 			this.Id = identifier;
 			this.DataSourceId = dsId;
 			this.HasTabularData = hasTabularData;
+			this.Properties = properties;
 			this.Subtitle = subTitle;
 			this.Title = subTitle;
 		}
