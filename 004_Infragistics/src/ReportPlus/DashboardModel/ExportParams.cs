@@ -27,9 +27,9 @@ namespace Infragistics.ReportPlus.DashboardModel
         /// </summary>
         public ExportParams(
             IReadOnlyDictionary<string, object> json) {
-            IReadOnlyDictionary<string, object> data = json.ContainsKey("Data") ? NativeDataLayerUtility.GetJsonObject(json["Data"]) : NativeDataLayerUtility.GetJsonObject(json["_data"]);
+            IReadOnlyDictionary<string, object> data = json.ContainsKey("Data") ? NativeDataLayerUtility.GetJsonObject(json["Data"]) : (json.ContainsKey("_data") ? NativeDataLayerUtility.GetJsonObject(json["_data"]) : null);
             string error = (json).ContainsKey("Error") ? JsonUtility.LoadString(json, "Error") : JsonUtility.LoadString(json, "_error");
-            IReadOnlyDictionary<string, object> resource = (json).ContainsKey("Resource") ? NativeDataLayerUtility.GetJsonObject(json["Resource"]) : NativeDataLayerUtility.GetJsonObject(json["_resource"]);
+            IReadOnlyDictionary<string, object> resource = (json).ContainsKey("Resource") ? NativeDataLayerUtility.GetJsonObject(json["Resource"]) : ((json).ContainsKey("_resource") ? NativeDataLayerUtility.GetJsonObject(json["_resource"]) : null);
             if (data != null) {
                 this.Data = new Dictionary<string, object>();
                 this.Data = data;
