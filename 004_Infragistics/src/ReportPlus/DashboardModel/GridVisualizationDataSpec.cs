@@ -71,7 +71,7 @@ namespace Infragistics.ReportPlus.DashboardModel
         }
 
         /// <summary>
-        /// Builds a table that holds only the columns whose spec is not hidden, in their original
+        /// Builds a table that holds only the columns that no spec marks hidden, in their original
         /// order. Row count, totals row, truncation and transposed fields carry over unchanged.
         /// Each table column is matched to a spec by Name against FieldName.
         /// </summary>
@@ -86,7 +86,7 @@ namespace Infragistics.ReportPlus.DashboardModel
             {
                 var column = table.Columns[i];
                 TabularColumnSpec columnSpec = GetColumn(column.Name);
-                if (!columnSpec.IsHidden)
+                if (columnSpec == null || !columnSpec.IsHidden)
                 {
                     newTableColumns.Add(table.Columns[i]);
                     // Data is taken by the original index i, so each header stays paired with its
