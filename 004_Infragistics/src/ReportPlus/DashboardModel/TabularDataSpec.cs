@@ -328,6 +328,7 @@ namespace Infragistics.ReportPlus.DashboardModel
 			foreach (SummarizationValueField summarizationValueField in this.SummarizationSpec.CalculatedValueFields)
 			{
 				if (ExpressionParser.GetReferencedColumns(summarizationValueField.Expression, errorHandler) == null) return null;
+				if (summarizationValueField == oldField) continue;
 				// Other calculated fields that referred to the old name are pointed at the new
 				// name.
 				summarizationValueField.Expression = ExprEvaluator.ReplaceReference(summarizationValueField.Expression, valueFieldName, oldField.FieldName);
