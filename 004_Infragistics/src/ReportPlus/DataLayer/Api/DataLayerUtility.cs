@@ -237,8 +237,8 @@ namespace Infragistics.ReportPlus.DataLayer.Api
                             // fields contributes several lines.
                             foreach (String key in values.GetAllKeys())
                             {
-                                // Throws if a field value is null.
-                                String descriptionString = key + " = " + values.GetObjectValue(key).ToString();
+                                // A null field value is shown as empty text.
+                                String descriptionString = key + " = " + values.GetObjectValue(key);
                                 resultDescriptionStringList.Add(descriptionString);
                             }
                         }
