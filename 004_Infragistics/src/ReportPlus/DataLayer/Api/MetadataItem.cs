@@ -105,12 +105,13 @@ namespace Infragistics.ReportPlus.DataLayer.Api
             InitAdditionalProperties();
         }
         /// <summary>
-        /// This constructor never runs InitAdditionalProperties, so ShowIcon stays false after
-        /// loading and Expiration falls back to 0 when the key is absent.
+        /// This constructor runs InitAdditionalProperties first, so ShowIcon is true after
+        /// loading and Expiration falls back to 1440 when the key is absent.
         /// </summary>
         public MetadataItem(Dictionary<String, Object> json)
         {
             Id = JsonUtility.LoadString(json, "Id");
+            InitAdditionalProperties();
             AdditionalPropertiesFromJson(json);
             DisplayName = JsonUtility.LoadString(json, "DisplayName");
             Description = JsonUtility.LoadString(json, "Description");
