@@ -113,7 +113,7 @@ namespace Infragistics.ReportPlus.DataLayer
 		/// </summary>
 		public CompositeDataSourceBuilder AddMoreFields(string alias, List<Field> fields)
 		{
-			((TabularDataSpec) ds.DataSetItemForAlias(alias).DataSpec).Fields.AddRange(fields);
+			((TabularDataSpec) ds.DataSetItemForAlias(alias).DataSpec).Fields.AddRange(RemoveFilters(fields));
 			AddFieldsToProjection(alias, fields);
 			return this;
 		}
