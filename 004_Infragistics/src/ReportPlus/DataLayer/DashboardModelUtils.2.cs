@@ -321,7 +321,7 @@ namespace Infragistics.ReportPlus.DataLayer
 			// toward Minute.
 			if (type != Infragistics.ReportPlus.DashboardModel.DashboardDataType.Time)
 			{
-				while (agg != Infragistics.ReportPlus.DashboardModel.DashboardDateAggregationType.Day)
+				while (agg != Infragistics.ReportPlus.DashboardModel.DashboardDateAggregationType.Day && Infragistics.ReportPlus.DataLayer.DashboardModelUtils.GetNextMigrationDateAggregation(type, agg) != agg)
 				{
 					agg = Infragistics.ReportPlus.DataLayer.DashboardModelUtils.GetNextMigrationDateAggregation(type, agg);
 					hierarchy.Add(Infragistics.ReportPlus.DataLayer.DashboardModelUtils.GetDateSummarizationRowCopy(dateSf, agg));
@@ -329,7 +329,7 @@ namespace Infragistics.ReportPlus.DataLayer
 			}
 			if (type != Infragistics.ReportPlus.DashboardModel.DashboardDataType.Date)
 			{
-				while (agg != Infragistics.ReportPlus.DashboardModel.DashboardDateAggregationType.Minute)
+				while (agg != Infragistics.ReportPlus.DashboardModel.DashboardDateAggregationType.Minute && Infragistics.ReportPlus.DataLayer.DashboardModelUtils.GetNextMigrationDateAggregation(type, agg) != agg)
 				{
 					agg = Infragistics.ReportPlus.DataLayer.DashboardModelUtils.GetNextMigrationDateAggregation(type, agg);
 					hierarchy.Add(Infragistics.ReportPlus.DataLayer.DashboardModelUtils.GetDateSummarizationRowCopy(dateSf, agg));
