@@ -137,6 +137,11 @@ namespace Infragistics.ReportPlus.DataLayer
                     }
                     
                     List<Object> widgets = GetSuggestedWidgets(request.DataSource, request.DataSourceItem, stats, true);
+                    if (widgets.Count == 0)
+                    {
+                        handler();
+                        return;
+                    }
                     task.AddInternalTask(GetWidgetsData(context, service, request, (List<Object>)widgets, 0, widgetHandler, handler, errorHandler));
                 },
                 errorHandler
@@ -164,12 +169,19 @@ namespace Infragistics.ReportPlus.DataLayer
             task.AddInternalTask(service.GetWidgetData(context, widgetRequest,
                 data =>
                 {
-                    // Every split result is cast to WidgetDataResult, which a table of two columns
-                    // or fewer does not give.
+                    // A table of two columns or fewer comes back raw and is wrapped with the
+                    // original widget.
                     List<Object> splitResults = SplitSummarizaredData(context, widget, data.Table);
                     for (int i = 0, count = splitResults.Count; i < count; i++)
                     {
-                        widgetHandler((WidgetDataResult) splitResults[i]);
+                        WidgetDataResult splitResult = splitResults[i] as WidgetDataResult;
+                        if (splitResult == null)
+                        {
+                            splitResult = new WidgetDataResult();
+                            splitResult.Result = new DataTableResult(widget.Id, data.Table, null);
+                            splitResult.Widget = widget;
+                        }
+                        widgetHandler(splitResult);
                     }
 
                     int nextPos = pos + 1;
