@@ -33,9 +33,10 @@ namespace Infragistics.ReportPlus.DataLayer {
         public static bool MutateToDigestibleWidget(Widget widgetClone, List<BaseDataSource> newCompositeDataSources, DataLayerErrorBlock errorBlock) {
             LogModel(widgetClone, newCompositeDataSources, "before");
             var widgetDataSpec = (TabularDataSpec)widgetClone.DataSpec;
-            var transformer = new DataBlendingModelTransformer(widgetClone.Id, widgetDataSpec, newCompositeDataSources);
+            DataBlendingModelTransformer transformer = null;
             return NativeDataLayerUtility.TryCatch(
                 delegate {
+                    transformer = new DataBlendingModelTransformer(widgetClone.Id, widgetDataSpec, newCompositeDataSources);
                     transformer.SetMainTable();
                     transformer.AddAllTables();
                     // Runs after AddAllTables, so _currentComposite is the outermost composite and
@@ -46,7 +47,7 @@ namespace Infragistics.ReportPlus.DataLayer {
                     LogModel(widgetClone, newCompositeDataSources, "after");
                 },
                 delegate (ReportPlusError e) {
-                    if (transformer._errorMessage != null) {
+                    if (transformer != null && transformer._errorMessage != null) {
                         errorBlock(new ReportPlusError(transformer._errorMessage));
                     } else {
                         errorBlock(e);
