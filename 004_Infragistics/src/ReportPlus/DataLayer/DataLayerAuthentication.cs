@@ -399,8 +399,8 @@ namespace Infragistics.ReportPlus.DataLayer
     }
 
     /// <summary>
-    /// Loads key, secret and session token from JSON, but with no ToJson override it writes only
-    /// the type. AuthenticationPersonalAccessToken, AuthenticationMicrosoftEntraID and
+    /// Loads key, secret and session token from JSON, and ToJson writes them back with the
+    /// type. AuthenticationPersonalAccessToken, AuthenticationMicrosoftEntraID and
     /// AuthenticationKeyPair behave the same way.
     /// </summary>
     public class AuthenticationAws : AuthenticationInfo
@@ -431,6 +431,15 @@ namespace Infragistics.ReportPlus.DataLayer
             this.SessionToken = JsonUtility.LoadString(json, SESSION_TOKEN);
         }
 
+        public override Dictionary<string, object> ToJson()
+        {
+            var json = base.ToJson();
+            JsonUtility.SaveObject(json, KEY, Key);
+            JsonUtility.SaveObject(json, SECRET, Secret);
+            JsonUtility.SaveObject(json, SESSION_TOKEN, SessionToken);
+            return json;
+        }
+
         protected override string GetJsonType()
         {
             return AuthenticationAws.TYPE;
@@ -449,6 +458,12 @@ namespace Infragistics.ReportPlus.DataLayer
         public AuthenticationPersonalAccessToken(Dictionary<string, object> json) : base(json)
         {
             this.Token = JsonUtility.LoadString(json, TOKEN);
+        }
+        public override Dictionary<string, object> ToJson()
+        {
+            var json = base.ToJson();
+            JsonUtility.SaveObject(json, TOKEN, Token);
+            return json;
         }
         protected override string GetJsonType()
         {
@@ -484,6 +499,15 @@ namespace Infragistics.ReportPlus.DataLayer
             this.ClientSecret = JsonUtility.LoadString(json, CLIENT_SECRET);
         }
 
+        public override Dictionary<string, object> ToJson()
+        {
+            var json = base.ToJson();
+            JsonUtility.SaveObject(json, TENANT_ID, TenantId);
+            JsonUtility.SaveObject(json, CLIENT_ID, ClientId);
+            JsonUtility.SaveObject(json, CLIENT_SECRET, ClientSecret);
+            return json;
+        }
+
         protected override string GetJsonType()
         {
             return AuthenticationMicrosoftEntraID.TYPE;
@@ -512,6 +536,14 @@ namespace Infragistics.ReportPlus.DataLayer
         {
             this.User = JsonUtility.LoadString(json, USER);
             this.PrivateKey = JsonUtility.LoadString(json, PRIVATE_KEY);
+        }
+
+        public override Dictionary<string, object> ToJson()
+        {
+            var json = base.ToJson();
+            JsonUtility.SaveObject(json, USER, User);
+            JsonUtility.SaveObject(json, PRIVATE_KEY, PrivateKey);
+            return json;
         }
 
         protected override string GetJsonType()
