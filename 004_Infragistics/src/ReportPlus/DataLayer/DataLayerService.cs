@@ -140,7 +140,15 @@ namespace Infragistics.ReportPlus.DataLayer
                     // Any binding column, or a resource data spec, sends the whole request to
                     // VisualizationDataService. None of the timing, cancellation or
                     // post-transformation wrapping below applies on that path.
-                    return visualizationDataService.GetWidgetData(context, originalRequest, handlerDatatableOrig, errorHandlerOrig);
+                    DataLayerWidgetSuccessBlock visHandler = handlerDatatableOrig;
+                    if (visHandler == null && handlerDatasetOrig != null)
+                    {
+                        visHandler = delegate (IDataTableResult visResult)
+                        {
+                            ConvertTableToDataset(context, originalRequest.Context, visResult.Table, handlerDatasetOrig, errorHandlerOrig);
+                        };
+                    }
+                    return visualizationDataService.GetWidgetData(context, originalRequest, visHandler, errorHandlerOrig);
                 }
             }
 
@@ -961,7 +969,7 @@ namespace Infragistics.ReportPlus.DataLayer
 
                      // The preprocessing result is ignored. Any tabular rewrite is picked up from
                      // request.Widget, which PreProcessDataSpec replaces in place.
-                     task.AddInternalTask(PreProcessDataSpec(context, request, false, null, delegate (bool b)
+                     task.AddInternalTask(PreProcessDataSpec(context, request, false, new CPDictionary(), delegate (bool b)
                      {
                          task.AddInternalTask(GetQuickFilterDataForSpec(context, request, request.Widget.DataSpec, handler, errorHandler));
                      }, errorHandler));
