@@ -30,7 +30,7 @@ namespace Infragistics.ReportPlus.DataLayer
 		private readonly int[] columnMapping;
 
 		/// <summary>
-		/// Starts at the source's count and is lowered once for each hidden column.
+		/// Starts at the source's count and is lowered once for each hidden dimension column.
 		/// </summary>
 		private readonly int dimensionColumnCount;
 
@@ -163,7 +163,10 @@ namespace Infragistics.ReportPlus.DataLayer
 				value = (int)cPList[i];
 				tableColumnList.RemoveAt(value);
 				dataColumnList.RemoveAt(value);
-				dimensionColumnCount--;
+				if (value < dataTable.GetDimensionColumnCount())
+				{
+					dimensionColumnCount--;
+				}
 			}
 		}
 
