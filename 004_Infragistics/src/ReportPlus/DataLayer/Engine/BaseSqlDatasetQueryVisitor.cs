@@ -405,8 +405,8 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
 
         /// <summary>
         /// Pops ParameterCount nodes. parameters[0] is the last argument in the formula. A
-        /// parameter that fails to translate is added as the literal NULL rather than stopping the
-        /// visit, so this overload never returns null. Its error has still gone to errorHandler.
+        /// parameter that fails to translate stops the visit, and this overload returns null. Its
+        /// error has already gone to errorHandler.
         /// </summary>
         protected List<string> ProcessParameters(DatasetQueryFunctionNode node, Stack<object> stack, DataLayerErrorBlock errorHandler)
         {
@@ -420,7 +420,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
                 var paramSql = Visit(param, stack, errorHandler);
                 if (paramSql == null)
                 {
-                    parameters.Add("NULL");
+                    return null;
                 }
                 else
                 {
@@ -469,7 +469,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
                 var param2Sql = Visit(param2, stack, errorHandler);
                 if (param2Sql == null)
                 {
-                    parameters.Add("NULL");
+                    return null;
                 }
                 else
                 {
@@ -985,7 +985,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
             }
             var smallestPossibleResult = parameters[0];
             var highestPossibleResult = parameters[1];
-            return "FLOOR((" + highestPossibleResult + ") + RAND() * ((" + smallestPossibleResult + ")-(" + highestPossibleResult + ")))";
+            return "FLOOR((" + highestPossibleResult + ") + RAND() * ((" + smallestPossibleResult + ")-(" + highestPossibleResult + ")+1))";
         }
 
 
