@@ -48,7 +48,10 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
                             return;
                         }));
                         return;
-                    }), errorHandler);
+                    }), new DataLayerErrorBlock( (ReportPlusError lookupError) => {
+                        block(false, lookupError);
+                        return;
+                    }));
                     return;
                 }), successBlock, new ObjectBlock( (object e) => {
                     errorHandler((ReportPlusError)e);
