@@ -34,9 +34,8 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
 
 
         /// <summary>
-        /// The secondary-loader and dataset operations throw. SupportsSecondaryLoaders still
-        /// forwards to the wrapped loader, so it can report support that this adapter does not
-        /// provide.
+        /// The secondary-loader and dataset operations throw, so SupportsSecondaryLoaders
+        /// reports no support.
         /// </summary>
         public IDataLoader CreateSecondaryLoader()
         {
@@ -91,7 +90,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
 
         public bool SupportsSecondaryLoaders()
         {
-            return wrapped.SupportsSecondaryLoaders();
+            return false;
         }
 
     }
