@@ -144,6 +144,10 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
                                 }
                             } else
                             {
+                                if (_dateTimeParsers[index] == null)
+                                {
+                                    _dateTimeParsers[index] = new NativeDateTimeParser();
+                                }
                                 date = _dateTimeParsers[index].ParseDateTime((String) value);
                             }
                             if (date == null)
