@@ -164,7 +164,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Db
 
         /// <summary>
         /// Timestamp field names are replaced with null for both stores. The success handler is
-        /// never called, even when both updates succeed.
+        /// called once both updates succeed.
         /// </summary>
         public void UpdateRecord(string table, string keyFieldName, string currentKeyValue, Dictionary<string, object> values, string lastUpdatedFieldName, string lastAccessedFieldName, DataLayerSuccessBlock handler, DataLayerErrorBlock errorHandler)
         {
@@ -172,7 +172,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Db
             {
                 this.dbMem.UpdateRecord(table, keyFieldName, currentKeyValue, values, null, null, () =>
                 {
-
+                    handler();
                 }, (ReportPlusError e) =>
                 {
                     HandleInconsistency(errorHandler, e);
