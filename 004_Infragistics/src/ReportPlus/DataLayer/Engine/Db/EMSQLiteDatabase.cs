@@ -20,9 +20,14 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Db
 
 		public EMSQLiteDatabaseConnection OpenConnection()
 		{
-			// Only the path goes into the connection string; every call opens a new connection
+			// The path and, when set, the password go into the connection string; every call opens a new connection
 			// that the caller must close.
-			EMSQLiteDatabaseConnection conn = new EMSQLiteDatabaseConnection(new Microsoft.Data.Sqlite.SqliteConnection(String.Format("Data Source={0};", this._dbPath)));
+			var builder = new Microsoft.Data.Sqlite.SqliteConnectionStringBuilder { DataSource = this._dbPath };
+			if (!String.IsNullOrEmpty(this._password))
+			{
+				builder.Password = this._password;
+			}
+			EMSQLiteDatabaseConnection conn = new EMSQLiteDatabaseConnection(new Microsoft.Data.Sqlite.SqliteConnection(builder.ToString()));
 			conn.Open();
 			return conn;
 		}
