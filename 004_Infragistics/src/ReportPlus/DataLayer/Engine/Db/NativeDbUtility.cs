@@ -55,6 +55,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Db
                             NativeDbUtility oldInstance = instances[path];
                             if (oldInstance.connection != null)
                                 oldInstance.connection.Close();
+                            instances.Remove(path);
 
                         }
                         else
@@ -773,7 +774,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Db
 
             }
 
-            return reader[col];
+            return isNull ? null : reader[col];
         }
 
         private static string GetSelectClause(DatasetMetadata metadata, bool includeKey)
@@ -858,10 +859,16 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Db
 
                 ExecuteNonQuery(query);
                 // SELECT * copies columns by position, so both tables need the same columns in the
-                // same order. If the insert fails, DETACH is skipped and "other" stays attached,
-                // so the next ATTACH under that name fails.
-                ExecuteNonQuery(string.Format("INSERT INTO {0} SELECT * FROM other.{0}", tableName));
-                ExecuteNonQuery("DETACH DATABASE other");
+                // same order. If the insert fails, DETACH still runs, so the next ATTACH under
+                // that name can succeed.
+                try
+                {
+                    ExecuteNonQuery(string.Format("INSERT INTO {0} SELECT * FROM other.{0}", tableName));
+                }
+                finally
+                {
+                    ExecuteNonQuery("DETACH DATABASE other");
+                }
                 return true;
 
             }
