@@ -201,7 +201,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
                         if (buffer[bufferPos] >= '0' && buffer[bufferPos] <= '9')
                         {
                             // for each exponent
-                            while (buffer[bufferPos] >= '0' && buffer[bufferPos] <= '9' && bufferPos <= last)
+                            while (bufferPos <= last && buffer[bufferPos] >= '0' && buffer[bufferPos] <= '9')
                             {
                                 intExponent = intExponent * 10 + (buffer[bufferPos] - '0');
                                 bufferPos += 1;
