@@ -17,11 +17,13 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Expressions
         public static ExprParsedExpression ParseExpression(String expressionText)
         {
             ICharStream inputStream = new AntlrInputStream(expressionText);
-            ITokenSource tokenSource = new ExprLexer(inputStream);
+            ExprLexer lexer = new ExprLexer(inputStream);
+            ITokenSource tokenSource = lexer;
             ITokenStream tokenStream = new CommonTokenStream(tokenSource);
 
             ExprParser parser = new ExprParser(tokenStream);
             ParseErrorListener errorListener = new ParseErrorListener();
+            lexer.AddErrorListener(errorListener);
             parser.AddErrorListener(errorListener);
 
             try
@@ -96,12 +98,18 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Expressions
     /// Collects syntax errors from the parser. Each new error replaces the previous one, so only
     /// the last message and location remain.
     /// </summary>
-    class ParseErrorListener : IAntlrErrorListener<IToken>
+    class ParseErrorListener : IAntlrErrorListener<IToken>, IAntlrErrorListener<int>
     {
         public string LastErrorMessage { get; set; }
         public ParsingErrorLocation LastErrorLocation { get; set; }
 
         public void SyntaxError(System.IO.TextWriter output, IRecognizer recognizer, IToken offendingSymbol, int line, int charPositionInLine, string msg, RecognitionException e)
+        {
+            LastErrorMessage = msg;
+            LastErrorLocation = new ParsingErrorLocation(line, charPositionInLine);
+        }
+
+        public void SyntaxError(System.IO.TextWriter output, IRecognizer recognizer, int offendingSymbol, int line, int charPositionInLine, string msg, RecognitionException e)
         {
             LastErrorMessage = msg;
             LastErrorLocation = new ParsingErrorLocation(line, charPositionInLine);
