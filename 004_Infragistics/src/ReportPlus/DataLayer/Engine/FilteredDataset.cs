@@ -40,10 +40,12 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
                 loader = context.Dataset.GetNewDataLoader(false, false, requestContext.UserContext);
                 ((IInMemoryDataset) source).CopyToLoader(context, requestContext, loader, new DataLayerSuccessBlock(() =>
                 {
-                    // dataset is only assigned inside this callback. The query below assumes the
-                    // copy completed synchronously; otherwise dataset would still be null.
+                    // dataset is only assigned inside this callback, so the query runs here once the
+                    // copy has completed.
                     dataset = (IDbDataset)loader.GetDataset();
+                    dataset.RunTabularDataQuery(context, requestContext, dataset.GetQueryGenerator().GenerateFiltersQuery(selectedFields, filters, context, requestContext), maxRows, handler, errorHandler);
                 }), errorHandler);
+                return;
             }
             else
             {
@@ -64,7 +66,13 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
                 ((IInMemoryDataset) source).CopyToLoader(context, requestContext, loader, new DataLayerSuccessBlock(() =>
                 {
                     dataset = (IDbDataset)loader.GetDataset();
+                    IQuery copiedQuery = dataset.GetQueryGenerator().GenerateDistinctValuesQuery(fieldName, fieldType, additionalSelectedFields, keepOriginalOrdering, maxRows, filters, context, requestContext, errorHandler);
+                    if (copiedQuery != null)
+                    {
+                        dataset.RunTabularDataQuery(context, requestContext, copiedQuery, 0, handler, errorHandler);
+                    }
                 }), errorHandler);
+                return;
             }
             else
             {
