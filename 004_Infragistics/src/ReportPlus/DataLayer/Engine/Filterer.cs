@@ -265,9 +265,9 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
             switch (numberFilter.RuleType)
             {
                 case DashboardNumberRuleType.AboveAverage:
-                    return CreateCompareFilter(DashboardNumberRuleType.AboveValue, GetColumnAverage(dataColumn.values));
+                    return CreateCompareFilter(DashboardNumberRuleType.AboveValue, GetColumnAverage(ExcludeTotals(dataColumn.values, hasTotals)));
                 case DashboardNumberRuleType.BelowAverage:
-                    return CreateCompareFilter(DashboardNumberRuleType.BelowValue, GetColumnAverage(dataColumn.values));
+                    return CreateCompareFilter(DashboardNumberRuleType.BelowValue, GetColumnAverage(ExcludeTotals(dataColumn.values, hasTotals)));
                 case DashboardNumberRuleType.BottomItems:
                     return CreateCompareFilter(DashboardNumberRuleType.BelowEqualsValue, GetColumnItemsReferenceValue(true, dataColumn.values, numberFilter.Value, hasTotals));
                 case DashboardNumberRuleType.BottomPercent:
@@ -279,6 +279,15 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
                 default:
                     return filter;
             }
+        }
+
+        private static double[] ExcludeTotals(double[] values, bool hasTotals)
+        {
+            if (!hasTotals || values.Length == 0)
+                return values;
+            double[] res = new double[values.Length - 1];
+            Array.Copy(values, res, res.Length);
+            return res;
         }
 
         private static Filter CreateCompareFilter(DashboardNumberRuleType ruleType, double value)
@@ -293,7 +302,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
 
         /// <summary>
         /// NaN entries are ignored. An all-NaN or empty column averages to 0. The whole array is
-        /// used, so a totals row is included in the average.
+        /// used, so callers drop a totals row before averaging.
         /// </summary>
         private static double GetColumnAverage(double[] values)
         {
