@@ -48,9 +48,9 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
             object dataValue = row.MainValue;
             if (dataValue == null || (dataValue is string && (string)dataValue == "")) //We cannot rely on ==null, because it may be NativeString.Null here
             {
-                // Only a calculated measure keeps one empty value; for every other field type all
-                // empty rows are dropped.
-                if (alreadyHasNullOrEmptyFilterValue ||
+                // A calculated measure keeps every empty row; every other field type keeps a
+                // single empty value.
+                if (alreadyHasNullOrEmptyFilterValue &&
                     !mainField.IsCalculated)
                 {
                     return true; // we don't need multiple empty values (but only for simple cube fields). Return true to continue with other rows if any.
