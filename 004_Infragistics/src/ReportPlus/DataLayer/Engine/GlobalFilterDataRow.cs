@@ -35,12 +35,11 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
         }
 
         /// <summary>
-        /// Values are not reset between rows, so a column that gets no value this row keeps the
-        /// previous row's value.
+        /// Values are reset between rows, so a column that gets no value this row holds no entry.
         /// </summary>
         public void Clear()
         {
-            //no op
+            Values = new NativeTypedDictionary();
         }
 
         public void SetDateValue(int field, DateTime v)
@@ -53,8 +52,8 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
         }
 
         /// <summary>
-        /// Nulls are not written into Values, so for non-main columns the previous row's value
-        /// stays in place.
+        /// Nulls are not written into Values: the column's entry is removed, so a row that reuses
+        /// this one without Clear does not keep the previous row's value.
         /// </summary>
         public void SetNullValue(int field)
         {
@@ -62,6 +61,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
             {
                 MainValue = null;
             }
+            Values.RemoveKey(schema[field].Name);
         }
 
         public void SetNumericValue(int field, double v)
