@@ -39,6 +39,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
                     ((HierarchicalGlobalFilterValue)value).LevelName = level;
                 }
                 value.Values = new NativeTypedDictionary();
+                bool skipRow = false;
                 for (int columnIndex = 0; columnIndex < colCount; columnIndex++)
                 {
                     DataColumn column = (DataColumn)columns[columnIndex];
@@ -61,12 +62,13 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
                         if (dataValue == null || (dataValue is string && "" == (string)dataValue)) //We cannot rely on ==null, because it may be NativeString.Null here
                         {
                             // Only String columns keep a single "<Empty>" entry; empty cells in
-                            // other column types, and any later empty string cells, are left out
-                            // of the row.
+                            // other column types, and any later empty string cells, cause the
+                            // whole row to be skipped.
                             if (nullFilterValueAdded ||
                                 column.type != DashboardDataType.String) //we don't need multiple "<Empty>" items (but only for string fields)
                             {
-                                continue; //with the next column
+                                skipRow = true;
+                                break; //with the next row
                             }
                             nullFilterValueAdded = true;
                             dataValue = "";
@@ -76,9 +78,8 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
 
                     value.Values.SetObjectValue(column.name, dataValue);
                 }
-                // A row is dropped only if every column was skipped, which can only happen for
-                // rows holding nothing but the skipped main column.
-                if (value.Values.Count > 0)
+                // A row is dropped when its main value was skipped or when it holds no columns.
+                if (!skipRow && value.Values.Count > 0)
                 {
                     result.Add(value);
                 }
