@@ -428,17 +428,13 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.ML
                             //# shrink all the values towards the best point, keep best
                             if (i != lo)
                             {
-                                // Shrinks toward the best vertex, but only hi and i2 are
-                                // re-evaluated afterwards. With four vertices, the remaining
-                                // vertex keeps a cached value that is out of date.
+                                // Shrinks toward the best vertex and re-evaluates every moved
+                                // vertex so that its cached value stays current.
                                 s[i] = Add((double[])s[lo], Scale(Sub((double[])s[i], (double[])s[lo]), .5));
+                                evaluations++;
+                                Fv[i] = f(s[i]);
                             }
                         }
-                        evaluations++;
-                        Fv[hi] = f(s[hi]);
-
-                        evaluations++;
-                        Fv[i2] = f(s[i2]);
 
                     }
                 }
