@@ -26,16 +26,26 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.ML
                 xValues = GetIncrementalValues(predictionCount, 0);
             }
 
-            int n = valueCount;
+            int n = 0;
+            double[] fx = new double[valueCount], fy = new double[valueCount];
+            for (int i = 0; i < valueCount; i++)
+            {
+                if (!double.IsNaN(xValues[i]) && !double.IsNaN(yValues[i]))
+                {
+                    fx[n] = xValues[i];
+                    fy[n] = yValues[i];
+                    n++;
+                }
+            }
 
-            double sxy = SumXY(xValues, yValues, n);
-            double sx = Sum(xValues, n);
-            double sy = Sum(yValues, n);
+            double sxy = SumXY(fx, fy, n);
+            double sx = Sum(fx, n);
+            double sy = Sum(fy, n);
 
-            double sxx = SumSq(xValues, n);
+            double sxx = SumSq(fx, n);
 
-            double xmean = Sum(xValues, n) / n; // avg x
-            double ymean = Sum(yValues, n) / n; // avg y
+            double xmean = Sum(fx, n) / n; // avg x
+            double ymean = Sum(fy, n) / n; // avg y
             // Closed-form least squares. For x=0,1,2 and y=1,3,5 the slope is (3*13-3*9)/(3*5-9)=2
             // and the intercept is 1. When all x are equal the denominator is 0.
             double slope = ((n * sxy) - (sx * sy)) / (n * sxx - sx * sx); //#coValues for beta
@@ -91,8 +101,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.ML
             {
                 double val = values[i];
                 
-                // Sums skip NaN, but the means still divide by n, and SumXY drops a whole pair
-                // when either value is NaN.
+                // Sums skip NaN; LinearRegression passes only the pairs where neither value is NaN.
                 if(!double.IsNaN(val)) {
                     sum += values[i];
                 }
