@@ -185,6 +185,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.ML
 			List<TableColumn> columns = new List<TableColumn>();
 			for (int i = 0; i < count; i++)
 			{
+				if (srcTable.GetDataColumn(i).name == "_rp_rowid") continue;
 				columns.Add(srcTable.GetColumn(i));
 			}
 			{
