@@ -403,9 +403,9 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.ML
                     {
                         outputFile.Write(",");
                     }
-                    // Column names are not stripped of commas, so a comma in a name shifts the
-                    // header against the data.
-                    outputFile.Write(data.GetColumn(j).Name.Replace("../", ""));
+                    // Commas in column names become spaces, so the header stays aligned with the
+                    // data.
+                    outputFile.Write(data.GetColumn(j).Name.Replace("../", "").Replace(',', ' '));
                 }
                 outputFile.WriteLine();
 
@@ -427,9 +427,9 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.ML
                         }
                         if (data.GetColumn(j).Type == DashboardDataType.Number)
                         {
-                            // Numbers use ToString with the current culture, so a culture with a
-                            // comma decimal separator would split the value across two CSV fields.
-                            outputFile.Write(data.GetValue(i, j).ToString());
+                            // Numbers use the invariant culture, so the decimal separator never
+                            // splits a value across two CSV fields.
+                            outputFile.Write(Convert.ToString(data.GetValue(i, j), System.Globalization.CultureInfo.InvariantCulture));
                         }
                         else
                         {
@@ -443,8 +443,8 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.ML
         }
 
         /// <summary>
-        /// Completes with null on success or the collected error text. Standard error is read only
-        /// after exit, so a process that fills the stderr pipe buffer before exiting could stall.
+        /// Completes with null on success or the collected error text. Standard error is drained
+        /// while the process runs and parsed after exit.
         /// </summary>
         private static void RunProcessAsync(ProcessStartInfo startInfo, StringBlock completion)
         {
@@ -453,12 +453,14 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.ML
             startInfo.CreateNoWindow = true;
             startInfo.WindowStyle = ProcessWindowStyle.Hidden;
             Process process = new Process { StartInfo = startInfo, EnableRaisingEvents = true };
+            var errorText = new System.Threading.Tasks.TaskCompletionSource<string>();
             process.Exited += (sender, args) =>
             {
+                StringReader errorReader = new StringReader(errorText.Task.Result);
                 string errorOutput = "";
                 bool lastWasError = false;
                 string errorLine;
-                while ((errorLine = process.StandardError.ReadLine()) != null)
+                while ((errorLine = errorReader.ReadLine()) != null)
                 {
                     // Takes lines starting with "Error:" or "Error ". A line ending in ":" also
                     // pulls in the next line, which holds the message.
@@ -475,7 +477,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.ML
                     }
                     else if (errorLine.Trim().StartsWith("File "))
                     { // long message mean we just capture everything since hex encoded emojis are hard to capture
-                        errorOutput = errorLine + Environment.NewLine + process.StandardError.ReadToEnd();
+                        errorOutput = errorLine + Environment.NewLine + errorReader.ReadToEnd();
                         break;
                     }
                 }
@@ -496,6 +498,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.ML
             try
             {
                 process.Start();
+                process.StandardError.ReadToEndAsync().ContinueWith(t => errorText.SetResult(t.Status == System.Threading.Tasks.TaskStatus.RanToCompletion ? t.Result : ""));
             }
             catch (Exception e)
             {
