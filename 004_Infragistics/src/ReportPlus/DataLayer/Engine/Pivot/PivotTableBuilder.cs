@@ -501,9 +501,9 @@ public class PivotTableBuilder
                     SummarizationDimensionField fieldSpec = summarization.Rows[i];
                     Field dataSpecField = DashboardModelUtils.GetField(dataSpecFields, fieldSpec.FieldName);
                     TableSchemaColumn field = new TableSchemaColumn();
-                    field.Type = dataSpecField.FieldType;
-                    field.Name = dataSpecField.FieldName;
-                    field.Label = DashboardModelUtils.GetFieldDisplayName(dataSpecField);
+                    field.Type = dataSpecField != null ? dataSpecField.FieldType : schema[rowsMapping[i]].Type;
+                    field.Name = dataSpecField != null ? dataSpecField.FieldName : fieldSpec.FieldName;
+                    field.Label = dataSpecField != null ? DashboardModelUtils.GetFieldDisplayName(dataSpecField) : fieldSpec.FieldName;
                     DataColumn dataColumn = new DataColumn(field, ((ObjectArrayBackedList)columnsData[i]).GetBackingArray());
                     resultTableSchema.Add(dataColumn);
                 }
