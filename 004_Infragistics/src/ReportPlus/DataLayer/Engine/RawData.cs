@@ -79,7 +79,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
             CPList rowData = (CPList)data[row];
             // A null row counts as empty; cells are cast to string, so a non-string cell value
             // throws here.
-            return rowData == null || string.IsNullOrEmpty((string)rowData[col]);
+            return rowData == null || col >= rowData.Count || string.IsNullOrEmpty((string)rowData[col]);
         }
 
         /// <summary>
