@@ -93,10 +93,11 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
                     entry = new TaskLockEntry();
                     locks[key] = entry;
                 }
+                Monitor.Enter(entry.executionLock);
             }
 
             // This blocks the calling thread until no other task with the same key is running.
-            lock (entry.executionLock)
+            try
             {
                 int counter = 0;
                 while (entry.running)
@@ -117,14 +118,22 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
                 }
                 entry.running = true;
             }
+            finally
+            {
+                Monitor.Exit(entry.executionLock);
+            }
 
             // Takes the dictionary lock first, then the entry lock, so entries are only removed
             // while no waiter holds a reference to them.
+            bool ended = false;
             DataLayerBlock endBlock = () =>
             {
                 lock(locks){
                     lock (entry.executionLock)
                     {
+                        if (ended)
+                            return;
+                        ended = true;
                         entry.running = false;
                         // The entry is removed only when no one is waiting; waiters keep it alive
                         // so they wake up on the same lock object.
@@ -145,7 +154,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
                 {
                     _logger.Error("Catched exception. We are recovering by invoking one error handler we have at hand, but expect weird things to have happened, as some calls may not be balanced with their matching callback. Exception {}", ex);
                     // endBlock can run more than once, through this path, the error handler or the
-                    // returned handle; each run only clears running and wakes the waiters.
+                    // returned handle; only the first run clears running and wakes the waiters.
                     endBlock();
                     errorHandler(ReportPlusError.CreateError(ex));
                 }
