@@ -73,9 +73,13 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Transformations {
                 string resultColumnName = inputField.ResultColumnName;
                 string inputColumnName = inputField.InputColumnName;
                 // Adds an alias only when the result and input names differ, and starts with ", "
-                // even if no field came before.
+                // only if a field came before.
                 if (resultColumnName != null && inputColumnName != null && resultColumnName != inputColumnName) {
-                    builder.Append(", ");
+                    if (firstField) {
+                        firstField = false;
+                    } else {
+                        builder.Append(", ");
+                    }
                     builder.Append(DelimitIdentifier(resultColumnName));
                     builder.Append(" AS ");
                     builder.Append(DelimitIdentifier(inputColumnName));
