@@ -234,7 +234,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Transformations
                                     // Hands back whatever the cache returns rather than the
                                     // dataset just built, so every caller receives the cached
                                     // instance.
-                                    handler.Invoke((TransformDataset) cachedDataset);
+                                    handler.Invoke(new TransformDataset(((TransformDataset) cachedDataset).Dataset, transformDataset.TransposedFields));
                                 },
                                 errorHandler);
                         }),
