@@ -166,7 +166,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Transformations
                 bool slicedFieldIsAdhoc = adhocFieldCount > 1;
                 // When more than one ad hoc field is present, the leading ad hoc rows are skipped
                 // and only the last one is formatted.
-                int startIndex = slicedFieldIsAdhoc ? adhocFieldCount : 0;
+                int startIndex = slicedFieldIsAdhoc ? adhocFieldCount - 1 : 0;
 
                 int j = summarization.Rows.Count;
                 for (int i = startIndex; i < j; ++i)
