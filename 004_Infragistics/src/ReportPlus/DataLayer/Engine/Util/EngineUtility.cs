@@ -336,11 +336,11 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Util
                     // through, giving the text between the brackets from a null value.
                     return "[" + (identifier == null ? identifier : identifier.Replace("]", "]]")) + "]";
 				case SqlIdentifierDelimiterType.DoubleQuote:
-					// Double quotes are escaped with a backslash, not by doubling.
-					return "\"" + NativeStringUtility.Replace(identifier, "\"", "\\\"") + "\"";
+					// Double quotes inside the name are escaped by doubling.
+					return "\"" + NativeStringUtility.Replace(identifier, "\"", "\"\"") + "\"";
 				case SqlIdentifierDelimiterType.BackTick:
-                    // Back ticks are added without escaping anything inside the name.
-                    return "`" + identifier + "`";
+                    // Back ticks inside the name are escaped by doubling.
+                    return "`" + (identifier == null ? identifier : identifier.Replace("`", "``")) + "`";
                 case SqlIdentifierDelimiterType.None:
                     return identifier;
                 default:
