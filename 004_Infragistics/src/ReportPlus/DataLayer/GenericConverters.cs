@@ -21,6 +21,7 @@ namespace Infragistics.ReportPlus.DataLayer
 
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
+            if (reader.TokenType == JsonToken.Null) return null;
             var jsonObject = JObject.Load(reader);
             var result = ConvertJObjectToDictionary(jsonObject, serializer);
             return result;
@@ -72,6 +73,7 @@ namespace Infragistics.ReportPlus.DataLayer
 
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
+            if (reader.TokenType == JsonToken.Null) return null;
             var jsonArray = JArray.Load(reader);
             List<object> list = new List<object>(jsonArray.Count);
             foreach (var item in jsonArray)
