@@ -180,9 +180,9 @@ namespace Infragistics.ReportPlus.DataLayer
                         continue;
                     }
                     int type = -1;
-                    // Reads row r directly, so the step only bounds the loop and the sample is the
-                    // first rows explored.
-                    object value = data.GetDataAt(r, c);
+                    // Reads the row at the scaled position, so the sample is spread over the
+                    // whole table.
+                    object value = data.GetDataAt((int)(r * step), c);
                     // Empty cells and values starting with "#" are counted but give no type
                     // evidence.
                     if (NativeDataLayerUtility.IsEmptyValue(value) || IsExpressionError(value))
