@@ -12,15 +12,11 @@ namespace Infragistics.ReportPlus.DataLayer
         protected static string dbPassword;
         private static readonly CPList locker;
         private static readonly CPList dbPasswordLocker;
-        private static readonly int MinGeneratedKey;
-        private static readonly int MaxGeneratedKey;
 
         #region Public Static Methods
 
         static LocalDbManager()
         {
-            MinGeneratedKey = 1000;
-            MaxGeneratedKey = 999999;
             locker = new CPList();
             dbPasswordLocker = new CPList();
         }
@@ -70,15 +66,16 @@ namespace Infragistics.ReportPlus.DataLayer
                         string keybase = NativeEncodingSupport.LoadEncryptionKey(context);
                         if (keybase == null)
                         {
-                            // The upper bound of GetInt32 is exclusive, so keys fall in
-                            // 1000..999998.
-                            int key = System.Security.Cryptography.RandomNumberGenerator.GetInt32(MinGeneratedKey, MaxGeneratedKey);
+                            // The key is 32 random bytes written as hexadecimal text.
+                            byte[] keyBytes = new byte[32];
+                            System.Security.Cryptography.RandomNumberGenerator.Fill(keyBytes);
+                            string key = System.BitConverter.ToString(keyBytes).Replace("-", "");
                             // The key is used only if it was saved, so the same password can be
                             // derived after a restart. If saving fails, the result stays null and
                             // the next call tries again.
-                            if (NativeEncodingSupport.SaveEncryptionKey(context, NativeDataLayerUtility.IntToString(key)))
+                            if (NativeEncodingSupport.SaveEncryptionKey(context, key))
                             {
-                                keybase = NativeDataLayerUtility.IntToString(key);
+                                keybase = key;
                             }
                         }
 
@@ -108,7 +105,7 @@ namespace Infragistics.ReportPlus.DataLayer
                 int numKey = NativeDataLayerUtility.ToInt(keybase, -1);
                 if (numKey != -1)
                 {
-                    // The largest generated key, 999998 × 43 = 42999914, stays within int range.
+                    // The largest numeric key, 999998 × 43 = 42999914, stays within int range.
                     generated = NativeDataLayerUtility.IntToString(numKey * 43);
                 }
             }
