@@ -53,7 +53,7 @@ namespace Infragistics.ReportPlus.DataLayer.PowerPoint
 
     private void ReplaceToken(DocumentFormat.OpenXml.Drawing.Paragraph p, string token, string newText)
     {
-      foreach (DocumentFormat.OpenXml.Drawing.Text text in p.Descendants<DocumentFormat.OpenXml.Drawing.Text>())
+      foreach (DocumentFormat.OpenXml.Drawing.Text text in p.Descendants<DocumentFormat.OpenXml.Drawing.Text>().ToList())
       {
         // Only tokens inside one text run are found; a token split over several runs is left
         // unchanged.
