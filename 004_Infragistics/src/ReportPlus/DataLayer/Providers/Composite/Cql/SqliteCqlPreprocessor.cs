@@ -80,11 +80,10 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.Composite.Cql
 
         private static JoinSourceData FirstOffendingJoinInSingleSource(CqlSingleSourceNode singleSource)
         {
-            // A nested join source is reported at position 0 without checking its join types; it
-            // is then handled as an offending join.
+            // A nested join source is searched for offending joins in the same way as the top level.
             if (singleSource is CqlJoinSourceNode)
             {
-                return new JoinSourceData((CqlJoinSourceNode)singleSource, 0);
+                return FirstOffendingJoinInJoinSource((CqlJoinSourceNode)singleSource);
             }
             else
             {
@@ -237,7 +236,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.Composite.Cql
                 }                
                 partialBaseSource = partialBaseSourceJoin;
             }
-            CqlJoinSourceNode source = new CqlJoinSourceNode();
+            CqlJoinSourceNode source = FirstOffendingJoinInSelectCore(result).JoinSource;
             source.Source = offendingJoin.Source;
             List<object> joins = new List<object>();
             CqlJoinNode baseJoinExtra = new CqlJoinNode();
@@ -252,7 +251,6 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.Composite.Cql
                     ((CqlJoinNode)joinData.JoinSource.Joins[pos]).Clone());
             }
             source.Joins = joins;
-            result.Source = source;
             return result;
         }
 
