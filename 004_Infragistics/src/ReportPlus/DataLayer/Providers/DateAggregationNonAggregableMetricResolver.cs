@@ -209,6 +209,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers
             DateTime currentRangeTo = NativeDataLayerUtility.CompareDates(periodEnd, fullRangeTo) < 0 ? periodEnd : fullRangeTo;
 
             // the data service caps the number of rows to return
+            var maxRowsBeforePeriod = customRequest.MaxRows;
             if (!NativeNullableUtility.IsNullInt(customRequest.MaxRows))
             {
                 // Reduces the row cap by the rows already appended, so the total across all
@@ -228,6 +229,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers
             th.InternalTask = performLoadData(context, customRequest, customLoader,
                 () =>
                         {                                            
+                            customRequest.MaxRows = maxRowsBeforePeriod;
                             ProcessNextRange(context, currentRangeTo, fullRangeTo, dateAggregationType, customLoader, 
                                 customRequest, th, handler, errorHandler, performLoadData);
                         }, errorHandler);
