@@ -74,10 +74,10 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.InMemory
         {
             TaskHandle task = new TaskHandle();
             List<TableSchemaColumn> schema = dataIterator == null ? null : dataIterator.Schema;
-            // A null iterator or schema ends the work without calling either the success or the
-            // error callback.
+            // A null iterator or schema is reported through the error callback.
             if (NativeDataLayerUtility.IsNull(schema) || NativeDataLayerUtility.IsNull(dataIterator))
             {
+                errorHandler(new ReportPlusError("In-memory data iterator or schema not available"));
                 return task;
             }
             context.TaskExecutor.ExecuteAsync(
