@@ -18,14 +18,14 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.InMemory
         }
 
         /// <summary>
-        /// Uses the same identifier for both the id and the provider of the in-memory data source.
+        /// Uses the data source identifier for the id and the provider identifier for the provider of the in-memory data source.
         /// </summary>
         public static DataSource GetInMemoryDataSource()
         {
             return new DataSource
             {
                 Id = InMemoryDataSourceId,
-                Provider = InMemoryDataSourceId
+                Provider = InMemoryProviderId
             };
         }
 
