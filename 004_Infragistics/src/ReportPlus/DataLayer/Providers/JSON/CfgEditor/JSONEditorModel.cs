@@ -34,7 +34,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.JSON.CfgEditor
             // The tree is rebuilt from its JSON and each projection is cloned, so editing the copy
             // does not change the source's columns. Paths are shared references; edits replace
             // them rather than mutate them.
-            _tree = new JSONTree(tree.ToJson());
+            _tree = tree != null ? new JSONTree(tree.ToJson()) : null;
             _projectionInfos = new CPList();
             for (var i = 0; i < projectionInfos.Count; i++)
             {
@@ -433,8 +433,8 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.JSON.CfgEditor
 
         public string ColumnRelativePathString(JSONPathExpression path)
         {
-            // For a root-level iteration the string starts at segment 0 rather than -1.
-            int firstSeg = (IterationDepth > -1 ? IterationDepth : 0);
+            // The relative path already starts below the row level, so the string starts at its segment 0.
+            int firstSeg = 0;
             return StringPath(ColumnRelativePath(path), firstSeg, ".", false);
         }
 
