@@ -152,14 +152,14 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.JSON.CfgEditor
         }
 
         /// <summary>
-        /// The node counts as fully loaded when no lazy count is set or when more entries are
-        /// loaded than the declared count.
+        /// The node counts as fully loaded when no lazy count is set or when at least the declared
+        /// count of entries is loaded.
         /// </summary>
         private bool IsFullyLoaded
         {
             get
             {
-                return (_childCountLazyLoad == -1) || _childCountLazyLoad < _orderedEntries.Count;
+                return (_childCountLazyLoad == -1) || _childCountLazyLoad <= _orderedEntries.Count;
             }
         }
 
