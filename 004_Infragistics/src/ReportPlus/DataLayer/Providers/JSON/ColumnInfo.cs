@@ -82,7 +82,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.JSON
 				// We should favor stringy types when possible. That is, if we have a ISO8601 date in the string
 				// and we previously had a GuessedDateTime we should be able to just fall back to string.
 				else if ((this._jsonType == JsonType.String && ColumnInfo.IsGuessedDateTime(jsonType)) ||
-					((jsonType == JsonType.String || ColumnInfo.IsGuessedDateTime(this._jsonType))))
+					((jsonType == JsonType.String && ColumnInfo.IsGuessedDateTime(this._jsonType))))
 				{
 					this._jsonType = JsonType.String;
 				}
