@@ -48,9 +48,12 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.JSON
     	public CPList GetColumnsConfig()
     	{
         	CPList res = new CPList();
-        	// Unlike GetTableSchemaColumns, a missing "columnsConfig" is not checked here before
-        	// Count is read.
+        	// As in GetTableSchemaColumns, a missing "columnsConfig" yields an empty list.
         	var columnsConfig = (CPList)JsonUtility.LoadObject(json, "columnsConfig");
+        	if (columnsConfig == null)
+        	{
+            	return res;
+        	}
         	for (int i = 0; i < columnsConfig.Count; i++)
         	{
             	var json = NativeDataLayerUtility.GetJsonObject(columnsConfig[i]);
@@ -304,7 +307,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.JSON
                 	object value;
                 	// A quoted value stays a string with its quotes stripped; anything else is
                 	// compared as a double.
-                	if (NativeStringUtility.StartsWith(value2, "'")) {
+                	if (NativeStringUtility.StartsWith(value2, "'") || NativeStringUtility.StartsWith(value2, "\"")) {
                     	value = NativeStringUtility.SubstringToIndex(value2, 1, value2.Length - 1);
                 	}
                 	else {
