@@ -245,10 +245,10 @@ namespace Infragistics.ReportPlus.DataLayer.Providers
             {
                 untrustedCredentialKey = EscapeData(untrustedCredentialKey);
                 string uniqueUserId = EscapeData(context.SecurityLayer.GetUserId(context, requestContext));
-                // Doubling "#" before joining keeps the key unambiguous. User "a#" with id "b"
-                // gives "a##" + "#" + "b" = "a####b", which cannot match user "a" with id "#b"
-                // ("a###b").
-                untrustedCredentialKey = untrustedCredentialKey + ESCAPE_CHAR + uniqueUserId;
+                // Doubling "#" and joining with "#|" keeps the key unambiguous. User "a#" with id "b"
+                // gives "a##" + "#|" + "b" = "a###|b", which cannot match user "a" with id "#b"
+                // ("a#|##b").
+                untrustedCredentialKey = untrustedCredentialKey + ESCAPE_CHAR + "|" + uniqueUserId;
             }
 
             return untrustedCredentialKey;
