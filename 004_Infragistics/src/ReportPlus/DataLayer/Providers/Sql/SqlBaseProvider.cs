@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Infragistics.ReportPlus.DataLayer.Engine.Blending;
 using Infragistics.ReportPlus.DataLayer.Engine.Transformations;
 using Infragistics.ReportPlus.DataLayer.Engine.Util;
@@ -103,7 +104,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.Sql {
         }
         case PropertyDescriptorType.Double: {
           if (NativeDataLayerUtility.IsNumber(value)) {
-            return NativeDataLayerUtility.FormatDecimal(NativeDataLayerUtility.ToDouble(value), 0, 2);
+            return NativeDataLayerUtility.ToDouble(value).ToString("R", CultureInfo.InvariantCulture);
           } else if (value == null) {
             return "NULL";
           }
