@@ -396,7 +396,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers
             // ORDER BY is left out of the inner query whenever an outer query or a WITH definition
             // wraps it, since ordering inside a subquery is not kept. Post-order clauses are
             // appended after the outer query instead.
-            if (generateOrderBy && postOrderByClauses == null && withClausePart == null) {
+            if (generateOrderBy && postOrderByClauses == null && withClausePart == null && postWhereClauses == null) {
                 AppendClause("ORDER BY", orderByClauses, ", ", query);
             }
 
@@ -436,6 +436,9 @@ namespace Infragistics.ReportPlus.DataLayer.Providers
                 query.Append(preQuery);
                 query.Append(" ");
                 AppendClause("WHERE", postWhereClauses, " AND ", query);
+                if (generateOrderBy && postOrderByClauses == null && withClausePart == null) {
+                    AppendClause("ORDER BY", orderByClauses, ", ", query);
+                }
             }
 
             if (postOrderByClauses != null) {
@@ -765,8 +768,11 @@ namespace Infragistics.ReportPlus.DataLayer.Providers
                                     }
                                 }
                             }
-                            // If every selected value serializes to null, this emits "IN ()",
-                            // which is not valid SQL.
+                            // Without a null branch, if every selected value serializes to null,
+                            // this emits "IN ()", which is not valid SQL.
+                            if (first && hasNullFilter) {
+                                query.Append("NULL");
+                            }
                             query.Append(")");
                             if (hasNullFilter) {
                                 query.Append(")");
@@ -886,8 +892,8 @@ namespace Infragistics.ReportPlus.DataLayer.Providers
                     break;
                 case DashboardNumberRuleType.BottomItems:
                     if (!NativeDataLayerUtility.IsNullDouble(filter.Value)) {
-                        whereClauses.Add(columnIdentifier + " IN (" + GetTopBottomQuery(columnIdentifier, true,
-                                (int)NativeDataLayerUtility.UnwrapDouble(filter.Value)) + ")");
+                        whereClauses.Add(columnIdentifier + " IN (" + (shouldNestSubquery ? "SELECT * FROM (" : "") + GetTopBottomQuery(columnIdentifier, true,
+                                (int)NativeDataLayerUtility.UnwrapDouble(filter.Value)) + ")" + (shouldNestSubquery ? " SUBQUERY)" : ""));
                     }
                     break;
                 case DashboardNumberRuleType.BottomPercent:
@@ -1239,6 +1245,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers
                                         return;
                                     }
                                     usedExpressions.Add(orderByForRowHeader);
+                                    usedOrdinalColumns.Add(orderByForRowHeader);
                                 }
                             }
 
@@ -1326,8 +1333,8 @@ namespace Infragistics.ReportPlus.DataLayer.Providers
             }
 
             // The helper lowered-case columns are appended after all dimension and aggregate
-            // columns, so that the ordinal arithmetic above holds. Each one is grouped either by
-            // its alias or by its final select position.
+            // columns, so that the ordinal arithmetic above holds. Each one is grouped by its
+            // alias, by its expression or by its final select position.
             int size = usedExpressions.Count;
             for (int i = 0; i < size; i++) {
                 String clause = usedExpressions[i];
