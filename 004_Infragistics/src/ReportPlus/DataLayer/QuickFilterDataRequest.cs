@@ -98,7 +98,7 @@ namespace Infragistics.ReportPlus.DataLayer
         }
         /// <summary>
         /// The copy carries the filters, search term, expand value and row and cell limits over to
-        /// the new widget. ReturnSelectedValuesOnly is not copied and stays false.
+        /// the new widget. ReturnSelectedValuesOnly is copied as well.
         /// </summary>
         protected override WidgetDataRequest CopyWithWidget(Widget w, WidgetContext wc)
         {
@@ -108,6 +108,7 @@ namespace Infragistics.ReportPlus.DataLayer
             req.MaxCells = this.MaxCells;
             req.SearchTerm = this.SearchTerm;
             req.ValueToExpand = this.ValueToExpand;
+            req.ReturnSelectedValuesOnly = this.ReturnSelectedValuesOnly;
 
             return req;
         }
