@@ -161,8 +161,8 @@ namespace Infragistics.ReportPlus.DataLayer
         }
 
         /// <summary>
-        /// Reads settings written by ToJson. "Data" must be present, since its list is used without
-        /// a null check; Filters, Captures, CreatedBy, PoweredBy and Logo stay null when their keys
+        /// Reads settings written by ToJson. A missing "Data" key leaves Data as an empty list;
+        /// Filters, Captures, CreatedBy, PoweredBy and Logo stay null when their keys
         /// are absent.
         /// </summary>
         public RPExportDashboardObjectBase(IReadOnlyDictionary<string, object> json)
@@ -174,7 +174,7 @@ namespace Infragistics.ReportPlus.DataLayer
 
             Data = new CPList();
             CPList dataList = (CPList)JsonUtility.LoadObject(json, "Data");
-            for(int i = 0; i < dataList.Count; i++)
+            for(int i = 0; dataList != null && i < dataList.Count; i++)
             {
                 Data.Add(CreateExportDataObject((Dictionary<string, object>)dataList[i]));
             }
