@@ -160,8 +160,9 @@ namespace Infragistics.ReportPlus.DataLayer
             MaxRows = other.MaxRows;
             MaxCells = other.MaxCells;
             WidgetRequest = other.WidgetRequest;
-            // GlobalFilterDataRequest is not copied, so a clone of a global filter request loses
-            // it and is routed to the agent as a widget request.
+            // GlobalFilterDataRequest is copied too, so a clone of a global filter request is
+            // still routed to the agent as a global filter request.
+            GlobalFilterDataRequest = other.GlobalFilterDataRequest;
             AggregateInMemory = other.AggregateInMemory;
         }
     }
