@@ -442,9 +442,9 @@ namespace Infragistics.ReportPlus.DataLayer {
 					retVal = retVal && AddSummarizationField(summarizationSpec.Columns, treeMapVizSpec.Labels[hierarchyDepth], errorHandler);
                 }
 				retVal = retVal && AddSummarizationValue(summarizationSpec.Values, treeMapVizSpec.Value, errorHandler);
-				if (retVal) {
-					// This is reached only when retVal is true. It assumes Values is non-empty,
-					// which fails if the treemap Value list was empty.
+				if (retVal && summarizationSpec.Values.Count > 0) {
+					// This is reached only when retVal is true and the treemap Value list added
+					// at least one value.
 					summarizationSpec.Values[0].Sorting = DashboardSortingType.Desc;
 				}
 				summarizationSpec.HideGrandTotalCol = false;
@@ -1530,8 +1530,8 @@ namespace Infragistics.ReportPlus.DataLayer {
 				case DashboardIndicatorVisualizationType.LastMonths :
 					return DashboardDateAggregationType.Month ;
 				case DashboardIndicatorVisualizationType.LastQuarters :
-					// Quarters are grouped by month here; the filter still covers whole quarters.
-					return DashboardDateAggregationType.Month ;
+					// Quarters are grouped by quarter; the filter covers whole quarters.
+					return DashboardDateAggregationType.Quarter ;
 				case DashboardIndicatorVisualizationType.LastYears :
 					return DashboardDateAggregationType.Year ;
 			}
