@@ -245,8 +245,8 @@ namespace Infragistics.Reveal.Core.Sql
                 }
                 else
                 {
-                    // Numbers and other values use ToString, which depends on the current culture.
-                    this.currentExpression = value.ToString();
+                    // Numbers and other values are formatted with the invariant culture.
+                    this.currentExpression = Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
                 }
             }
         }
@@ -669,8 +669,8 @@ namespace Infragistics.Reveal.Core.Sql
         /// <summary>
         /// Dialects that cannot order by an expression must sort by ordinal. So each sort key
         /// missing from the projection is appended to it. For example, SELECT a ORDER BY b becomes
-        /// SELECT a, b ... ORDER BY 2. Contains matches by value equality, but FindOrdinal later
-        /// matches by reference, so the appended items must be the same sort key nodes.
+        /// SELECT a, b ... ORDER BY 2. Contains matches by reference, as FindOrdinal later does,
+        /// so the appended items must be the same sort key nodes.
         /// </summary>
         void VisitBaseTableExpression(BaseTableNode node)
         {
