@@ -127,6 +127,10 @@ namespace Infragistics.Reveal
                                     callback(true, credentials); // actual op, got the credentials
                                 }
                             }
+                            else
+                            {
+                                callback(false, new ReportPlusError("The credentials request was cancelled."));
+                            }
                         });
                     }, (result) =>
                     {
