@@ -188,10 +188,11 @@ namespace Infragistics.Documents.Excel.CalcEngine
 			if (!argument.ToDouble(out d))
 				return new ExcelCalcValue(new ExcelCalcErrorValue(ExcelCalcErrorCode.Value));
 
-			// Math.Log(0) is negative infinity. The check below turns that case into #NUM!.
+			// Math.Log(0) is negative infinity and a negative number's is NaN. The check below turns
+			// both into #NUM!.
 			double result = Math.Log(d);
 
-			if (double.IsInfinity(result))
+			if (double.IsInfinity(result) || double.IsNaN(result))
 				return new ExcelCalcValue(new ExcelCalcErrorValue(ExcelCalcErrorCode.Num));
 
 			return new ExcelCalcValue(result);
@@ -261,9 +262,9 @@ namespace Infragistics.Documents.Excel.CalcEngine
 			if (!argument.ToDouble(out d))
 				return new ExcelCalcValue(new ExcelCalcErrorValue(ExcelCalcErrorCode.Value));
 
-			// Math.Log10(0) would be negative infinity, so zero is reported as #NUM! before the
-			// call.
-			if (d == 0)
+			// Math.Log10 of zero would be negative infinity and of a negative number NaN, so both
+			// are reported as #NUM! before the call.
+			if (d <= 0)
 				return new ExcelCalcValue(new ExcelCalcErrorValue(ExcelCalcErrorCode.Num));
 
 			return new ExcelCalcValue(Math.Log10(d));
@@ -358,8 +359,9 @@ namespace Infragistics.Documents.Excel.CalcEngine
 			if (!number.ToDouble(out d))
 				return new ExcelCalcValue(new ExcelCalcErrorValue(ExcelCalcErrorCode.Value));
 
-			// A zero number is reported as #NUM! because its logarithm would be negative infinity.
-			if (d == 0)
+			// A number or base of zero or less, or a base of 1, is reported as #NUM! because the
+			// logarithm would be infinite or NaN.
+			if (d <= 0 || baseUsed <= 0 || baseUsed == 1)
 				return new ExcelCalcValue(new ExcelCalcErrorValue(ExcelCalcErrorCode.Num));
 
 			// Math.Log(d, base) divides natural logarithms. For example, LOG(8, 2) is ln 8 / ln 2
@@ -781,7 +783,7 @@ namespace Infragistics.Documents.Excel.CalcEngine
 
 			// A nonzero t is turned into a per-period amount by the same rate factor used for p.
 			// For beginning-of-period payments it is also divided by (1 + r). When r is 0 this
-			// step is skipped, and t is subtracted as it stands in the zero-rate branch.
+			// step is skipped, and t is added to p before both are divided by b in the zero-rate branch.
 			if (t != 0 && r != 0)
 				t = option == 0 ? t * r / (1 - Math.Pow(r + 1, b)) : t * r / (1 - Math.Pow(r + 1, b)) / (r + 1);
 
@@ -802,7 +804,7 @@ namespace Infragistics.Documents.Excel.CalcEngine
 			{
 				// Excel implementation:
 				//--> ((B3 / (B2) - IF(B4 = 0, 0, B3) + B5) * (-1)
-				return new ExcelCalcValue(((p / b) - t) * (-1));
+				return new ExcelCalcValue(((p + t) / b) * (-1));
 			}
 
 		}
