@@ -193,7 +193,7 @@ namespace Infragistics.Documents.Excel.CalcEngine
                         // This is the position inside the group of four, which picks ten, hundred
                         // or thousand; 0 is the units of the group.
                         int subOffset = (placementNumber - 5) % 4;
-                        if (subOffset > 0 || (!isMyriad && digit == 1))
+                        if (subOffset > 0 || (!isMyriad && digit == 1 && useZeroBasedIndex))
                         {
                             digits.Insert(0, nativeFactors[subOffset]);
                         }
