@@ -280,8 +280,8 @@ namespace Infragistics.Documents.Excel.CalcEngine
 							return false;
 						}
 
-						// An array argument whose elements hold an error reports the error of the
-						// whole argument (resolvedArg), not the error of that element.
+						// An array argument whose elements hold an error reports the error of
+						// that element.
 						if( resolvedArg.IsArray || resolvedArg.IsArrayGroup )
 						{
 							ArrayProxy[] group = resolvedArg.ToArrayProxyGroup();
@@ -294,7 +294,7 @@ namespace Infragistics.Documents.Excel.CalcEngine
 
 									if( checkForExceptions && v.IsError )
 									{
-										error = resolvedArg.ToErrorValue();
+										error = v.ToErrorValue();
 										return false;
 									}
 
