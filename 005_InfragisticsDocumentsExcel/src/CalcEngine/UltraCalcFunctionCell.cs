@@ -236,9 +236,8 @@ namespace Infragistics.Documents.Excel.CalcEngine
                                                 resultObj = "^";
                                                 break;
                                             case HorizontalCellAlignment.Right:
-                                                // Right alignment maps to the same prefix as left
-                                                // alignment.
-                                                resultObj = "'";
+                                                // Right alignment maps to the double-quote prefix.
+                                                resultObj = "\"";
                                                 break;
                                             case HorizontalCellAlignment.Fill:
                                                 resultObj = "\\";
