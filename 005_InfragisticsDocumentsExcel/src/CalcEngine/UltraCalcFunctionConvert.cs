@@ -141,10 +141,11 @@ namespace Infragistics.Documents.Excel.CalcEngine
 
             // Rounding to whole seconds makes seconds - iSec fall between -0.5 and 0.5, so the
             // millisecond part can be negative and adds back the fraction with millisecond
-            // precision. The int casts overflow for spans beyond about 68 years in seconds.
-            int iSec = (int)Math.Round(seconds, 0);
+            // precision. The whole seconds are held in a long, as an int would overflow for spans
+            // beyond about 68 years.
+            long iSec = (long)Math.Round(seconds, 0);
             int iMilliSec = (int)((seconds - iSec) * 1000);
-            TimeSpan span = new TimeSpan(0, 0, 0, iSec, iMilliSec);
+            TimeSpan span = new TimeSpan(iSec * TimeSpan.TicksPerSecond + iMilliSec * TimeSpan.TicksPerMillisecond);
 
             // PASS 2: CONVERT TIMESPAN TO TAKEN UNIT            
             switch (toUnit)
