@@ -24,8 +24,15 @@ namespace Infragistics.Documents.Excel.CalcEngine
 			if (!complexNumber.IsValid)
 				return new ExcelCalcValue(new ExcelCalcErrorValue(ExcelCalcErrorCode.Num));
 
-			// For "0" Argument throws DivideByZeroException instead of returning an error value.
-			return new ExcelCalcValue(complexNumber.Argument());
+			// For "0" Argument throws DivideByZeroException, which is returned as a #DIV/0! error value.
+			try
+			{
+				return new ExcelCalcValue(complexNumber.Argument());
+			}
+			catch (System.DivideByZeroException)
+			{
+				return new ExcelCalcValue(new ExcelCalcErrorValue(ExcelCalcErrorCode.Div));
+			}
 		}
 
 		public override string Name
