@@ -66,6 +66,11 @@ namespace Infragistics.Documents.Excel.CalcEngine
 			int colNum = (colNumValue == null ? 1 : colNumValue.ToInt32()) - 1;
 			int areaNum = (areaNumValue == null ? 1 : areaNumValue.ToInt32()) - 1;
 
+			if (areaNum < 0)
+			{
+				return new ExcelCalcValue(new ExcelCalcErrorValue(ExcelCalcErrorCode.Value));
+			}
+
 			// convert to arrayproxies
 			//
 			ArrayProxy[] areas = refValue.ToArrayProxyGroup(false);
