@@ -9,9 +9,9 @@ namespace Infragistics.Documents.Excel.CalcEngine
         {
             decimal value = numberStack.Pop().ToDecimal();
             
-            // Floor is taken on decimal, then the result is cast to int, so values outside the int
-            // range do not fit.
-            return new ExcelCalcValue((int) decimal.Floor(value));
+            // Floor is taken on decimal and the result is kept as decimal, so values outside the int
+            // range still fit.
+            return new ExcelCalcValue(decimal.Floor(value));
         }
 
         public override string Name
