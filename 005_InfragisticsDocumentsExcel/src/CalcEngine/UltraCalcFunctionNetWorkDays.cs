@@ -74,11 +74,12 @@ namespace Infragistics.Documents.Excel.CalcEngine
 
                 if (holidaysHash != null)
                 {
-                    // Each holiday inside the range counts off one day, including holidays on
-                    // weekends; duplicates were merged into dictionary keys.
+                    // Each weekday holiday inside the range counts off one day; weekend
+                    // holidays were already removed; duplicates were merged into dictionary keys.
                     foreach (DateTime dt in holidaysHash.Keys)
                     {
-                        if (dt >= startDate && dt <= endDate)
+                        if (dt >= startDate && dt <= endDate &&
+                            dt.DayOfWeek != DayOfWeek.Saturday && dt.DayOfWeek != DayOfWeek.Sunday)
                             numWorkDays--;
                     }
                 }
