@@ -63,10 +63,6 @@ namespace Infragistics.Documents.Excel.CalcEngine
             {
                 if (k == 0 || k < 0)
                     break;
-                // When k exceeds half of n it is replaced by n - k before any multiplication.
-                if (k > n / 2)
-                    k = n - k;
-                else
                 {
                     // Multiplies the descending terms n, n-1, ... k times; for n = 5, k = 2 this
                     // gives 5 * 4 = 20.
