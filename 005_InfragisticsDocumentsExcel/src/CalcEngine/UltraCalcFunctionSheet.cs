@@ -48,7 +48,7 @@ namespace Infragistics.Documents.Excel.CalcEngine
                 if (!numberStack.Workbook.Worksheets.Exists(sheetName))
                     return new ExcelCalcValue(new ExcelCalcErrorValue(ExcelCalcErrorCode.NA));
 
-                sheet = argRef.Workbook.Worksheets[sheetName];
+                sheet = numberStack.Workbook.Worksheets[sheetName];
             }
             else if (argRef.IsError)
             {
