@@ -458,15 +458,17 @@ namespace Infragistics.Documents.Excel.CalcEngine
 				// A month above 12 carries whole years: month 14 gives one carried year and month
 				// 2.
 				int overflow = datePart1 / 12;
-				if (overflow > 0)
+				if (datePart1 % 12 < 0)
+					overflow--;
+				if (overflow != 0)
 				{
 					iy += overflow;
-                    im = datePart1 % 12 + 1;
+                    im = datePart1 - overflow * 12 + 1;
 				}
 
 				// The year is checked before DaysInMonth, which throws for years outside 1 through
 				// 9999.
-				if (10000 <= iy)
+				if (10000 <= iy || iy < 1)
 					return new ExcelCalcValue(new ExcelCalcErrorValue(ExcelCalcErrorCode.Num));
 
                 int daysInMonth = DateTime.DaysInMonth(iy, im);
@@ -478,14 +480,26 @@ namespace Infragistics.Documents.Excel.CalcEngine
                     id -= daysInMonth;
                     im++;
                 }
+                else if (id < 1)
+                {
+                    im--;
+                    if (im < 1)
+                    {
+                        im = 12;
+                        iy--;
+                    }
+                    if (iy < 1)
+                        return new ExcelCalcValue(new ExcelCalcErrorValue(ExcelCalcErrorCode.Num));
+                    id += DateTime.DaysInMonth(iy, im);
+                }
                 else
                 {
                     break;
                 }
             }
 
-			// Months or days of zero or less are not rolled backward and still reach the DateTime
-			// constructor.
+			// Months or days of zero or less have been rolled backward into earlier months and
+			// years above.
 			if (iy < 1900)
 				return new ExcelCalcValue(new ExcelCalcErrorValue(ExcelCalcErrorCode.Num));
 
