@@ -154,8 +154,8 @@ namespace Infragistics.Documents.Excel
         }
 
         /// <summary>
-        /// Reuses the thread's cached instance when present. The cleared-format flag is not reset,
-        /// so a reused instance keeps it from earlier use.
+        /// Reuses the thread's cached instance when present. The cleared-format flag is reset,
+        /// so a reused instance does not keep it from earlier use.
         /// </summary>
         internal static CellDataContext GetOrCreate(
             short columnIndex, WorksheetCellBlock cellBlock, WorksheetCellFormatData cellFormatData,
@@ -170,6 +170,7 @@ namespace Infragistics.Documents.Excel
                 cachedItem.columnIndex = columnIndex;
                 cachedItem.cellBlock = cellBlock;
                 cachedItem.cellFormatData = cellFormatData;
+                cachedItem.cellFormatDataWasCleared = false;
                 cachedItem.hasFormat = hasFormat;
                 cachedItem.cellValue = cellValue;
                 cachedItem.dataType = dataType;
