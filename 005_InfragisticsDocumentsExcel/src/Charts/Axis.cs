@@ -498,7 +498,7 @@ namespace Infragistics.Documents.Excel.Charts
 				bool primaryGroup = this.AxisGroup == AxisGroup.Primary;
 				bool secondaryGroup = !primaryGroup;
 				bool categoryType = (this.Type == AxisType.Category);
-				bool valueType = !categoryType;
+				bool valueType = !categoryType && !isSeriesAxis;
 
 				// do not call accessor
 				Axis primaryCategory = axisCol[AxisType.Category, AxisGroup.Primary];
@@ -511,8 +511,8 @@ namespace Infragistics.Documents.Excel.Charts
 
 				Axis result = null;
 
-				// A series axis has Type SeriesAxis, which is not Category, so the valueType
-				// branches below run too and overwrite this result.
+				// A series axis has Type SeriesAxis, which counts as neither category nor value,
+				// so the branches below leave this result alone.
 				if (isSeriesAxis)
 				{		
 					result = primaryValue != null ? primaryValue :
