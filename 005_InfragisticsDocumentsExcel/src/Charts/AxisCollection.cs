@@ -52,6 +52,8 @@ namespace Infragistics.Documents.Excel.Charts
 
 		internal override void IterateFormulasImpl( Action<Sheet, Formula> callback )
 		{
+			this.SynchronizeAxisList( );
+
 			for ( int i = 0; i < _axisList.Count; i++ )
 			{
 				Axis axis = _axisList[i];
@@ -61,6 +63,8 @@ namespace Infragistics.Documents.Excel.Charts
 
 		internal override bool IsReferencingAnythingInRegionImpl( Worksheet ws, WorksheetRegionAddress region )
 		{
+			this.SynchronizeAxisList( );
+
 			for ( int i = 0; i < _axisList.Count; i++ )
 			{
 				Axis axis = _axisList[i];
@@ -77,6 +81,8 @@ namespace Infragistics.Documents.Excel.Charts
 			CellShiftOperation shiftOperation, 
 			ICellShiftOperationOverride operationOverride )
 		{
+			this.SynchronizeAxisList( );
+
 			for ( int i = 0; i < _axisList.Count; i++ )
 			{
 				Axis axis = _axisList[i];
@@ -86,6 +92,8 @@ namespace Infragistics.Documents.Excel.Charts
 
 		internal override void VerifyFormulasImpl( Worksheet removedWorksheet )
 		{
+			this.SynchronizeAxisList( );
+
 			for ( int i = 0; i < _axisList.Count; i++ )
 			{
 				Axis axis = _axisList[i];
