@@ -10,8 +10,8 @@ namespace Infragistics.Documents.Excel.Charts
         internal const bool DefaultShowMeanMarkers = true;
         internal const bool DefaultShowMeanLine = false;
         /// <summary>
-        /// This default is never used by the constructor below, which defaults quartileCalculation
-        /// to ExclusiveMedian.
+        /// This default is used by the constructor below, which defaults quartileCalculation
+        /// to InclusiveMedian.
         /// </summary>
         internal const QuartileCalculation DefaultQuartileCalculation = QuartileCalculation.InclusiveMedian;
 
@@ -32,7 +32,7 @@ namespace Infragistics.Documents.Excel.Charts
             bool showOutlierPoints = DefaultShowOutlierPoints,
             bool showMeanMarkers = DefaultShowMeanMarkers,
             bool showMeanLine = DefaultShowMeanLine,
-            QuartileCalculation quartileCalculation = QuartileCalculation.ExclusiveMedian)
+            QuartileCalculation quartileCalculation = DefaultQuartileCalculation)
         {
             // All properties are set only here, so an instance never changes after it is
             // constructed.
