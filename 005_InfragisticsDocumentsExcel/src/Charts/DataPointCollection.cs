@@ -508,7 +508,7 @@ namespace Infragistics.Documents.Excel.Charts
 
                     if (priorVal != null && j < topLevelIndex)
                     {
-                        var priorItem = priorVal.StringArrayValue[j];
+                        var priorItem = j == 0 ? FindPriorFirstValue(xvalsInfo.Values, i - 1) : priorVal.StringArrayValue[j];
 
                         var isSame = string.Equals(item, priorItem, StringComparison.InvariantCulture);
 
