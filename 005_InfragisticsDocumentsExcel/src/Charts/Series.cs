@@ -1426,7 +1426,7 @@ namespace Infragistics.Documents.Excel.Charts
                         {
                             if ( chart.ChartType != ChartType.Pareto || this.ChartType != ChartType.Pareto )
                                 message = Utilities.GetString( "LE_Series_OwningSeries_NotParetoLine" );
-                            else if ( value.ChartType != ChartType.ColumnClustered )
+                            else if ( value != null && value.ChartType != ChartType.ColumnClustered )
                                 message = Utilities.GetString( "LE_Series_OwningSeries_NotClusteredColumn" );
                         }
                     }
