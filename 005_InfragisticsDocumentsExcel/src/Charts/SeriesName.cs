@@ -28,8 +28,12 @@ namespace Infragistics.Documents.Excel.Charts
         /// <exception cref="ArgumentNullException"><paramref name="name"/> is <b>null</b>. Use <see cref="ClearName()"/> method instead.</exception>
         public SeriesName( string name )
 		{
-			// No length check is made here, so a name longer than 255 characters or a null name is
-			// stored as given.
+			// A null name or a name longer than 255 characters is rejected.
+			Infragistics.Documents.Core.Utilities.VerifyNotNull(name, "name");
+
+			if (name.Length > 255)
+				throw new ArgumentException("The name cannot be longer than 255 characters.", "name");
+
 			this._name = name;
 		}
 
@@ -130,7 +134,8 @@ namespace Infragistics.Documents.Excel.Charts
                 if (string.IsNullOrEmpty(serializedValue))
 					return null;
 
-				return new SeriesName(serializedValue);
+				// A name read from a file is kept as stored; the length check is for new names only.
+				return new SeriesName(string.Empty) { _name = serializedValue };
             }
             else
             {
@@ -234,7 +239,7 @@ namespace Infragistics.Documents.Excel.Charts
 		#region Private Members
 
 		// expecting either this or the chart/sheet/formula
-		internal readonly string _name;
+		internal string _name;
 		/// <summary>
 		/// This is set only by the formula constructors. When it is null, _name is used instead.
 		/// </summary>
