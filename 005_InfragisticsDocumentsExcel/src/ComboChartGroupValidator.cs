@@ -354,7 +354,7 @@ namespace Infragistics.Documents.Excel
         }
 
         /// <summary>
-        /// Group compatibility is checked first. When both types map to the same series type, they
+        /// Group compatibility is checked first. When evaluateStackedness is set and both types map to the same series type, they
         /// must also share a stacking style, because one axis cannot mix stacked and unstacked
         /// versions of the same kind. Types whose stacking style is NotApplicable skip that check.
         /// </summary>
@@ -363,7 +363,7 @@ namespace Infragistics.Documents.Excel
             SeriesChartTypeGroup instanceGroup = ComboChartGroup.ToSeriesChartTypeGroup(instance);
             SeriesChartTypeGroup valueGroup = ComboChartGroup.ToSeriesChartTypeGroup(value);
             bool result = instanceGroup.CanExistOnSameAxis(valueGroup);
-            if (result)
+            if (result && evaluateStackedness)
             {
                 SeriesType instanceSeriesType = Utilities.ToSeriesType(instance);
                 SeriesType valueSeriesType = Utilities.ToSeriesType(value);
