@@ -170,6 +170,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 				if ( value != this._aboveBelow )
 				{
 					this._aboveBelow = value;
+					this.CachedValue = double.NaN;
 					
 				}
 			}
@@ -200,6 +201,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 				if ( value != this._numericStandardDeviation )
 				{
 					this._numericStandardDeviation = value;
+					this.CachedValue = double.NaN;
 					
 				}
 			}
