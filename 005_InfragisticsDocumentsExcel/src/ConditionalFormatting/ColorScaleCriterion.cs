@@ -94,7 +94,9 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 				if (value != this._formatColor)
 				{
 					this._formatColor = value;
-					
+
+					if (this._owner != null)
+						this._owner.OnCriterionPropertyChange(this, FormatColorPropertyName);
 				}
 			}
 		}
