@@ -1142,7 +1142,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 								// Check if the LastRowIndex of the newAddressContent has exceeded maxRows, then it should
 								// also be clipped . Below code handles that case.
 								if (address.LastRowIndex >= maxRows)
-									newAddressContent = newAddressContent.Value.WithFirstRowIndex(unchecked((int)maxRows) - 1);
+									newAddressContent = newAddressContent.Value.WithLastRowIndex(unchecked((int)maxRows) - 1);
 							}
 							else
 							{
@@ -1156,7 +1156,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 								// Check if the LastColumnIndex of the newAddressContent has exceeded maxColumns, then it should
 								// also be clipped . Below code handles that case.
 								if (address.LastColumnIndex >= maxColumns)
-									newAddressContent = newAddressContent.Value.WithFirstColumnIndex(unchecked((short)(maxColumns - 1)));
+									newAddressContent = newAddressContent.Value.WithLastColumnIndex(unchecked((short)(maxColumns - 1)));
 							}
 
 							tempRegionWorkList.Add(this.Worksheet.GetCachedRegion(newAddressContent.Value));
