@@ -300,8 +300,8 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
                                 Utilities.GetString(key, value));
                         }
 
-                        // The initialize path writes the field directly. Both branches currently
-                        // store the same thing and neither raises a notification.
+                        // The initialize path writes the field directly. Both branches store the
+                        // same thing, but only the public path raises a notification.
                         if (calledFromInitialize)
                         {
                             _valueInfo = new ConditionValueInfo(value, valueType);
@@ -309,6 +309,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
                         else
                         {
                             this.ValueInternal = new ConditionValueInfo(value, valueType);
+                            OnPropertyChanged(ConditionValue.ValuePropertyName);
                         }
                     }
                     break;
@@ -332,6 +333,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
                         else
                         {
                             this.ValueInternal = new ConditionValueInfo(double.NaN, valueType);
+                            OnPropertyChanged(ConditionValue.ValueTypePropertyName);
                         }
                     }
                     break;
