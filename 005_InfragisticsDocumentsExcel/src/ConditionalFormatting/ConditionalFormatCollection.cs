@@ -682,6 +682,8 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 			// cell, and never for A1, which has no cell above or to the left.
 			if (list.Count > 1 || (rowIndex == 0 && columnIndex == 0))
 				return false;
+
+			list.Clear();
 			
 			// the initial value of a general formatted cell is derived from a condition if the cells in the
 			// row and column preceding it, up to 3 cells, were of the same condition
@@ -698,8 +700,8 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 
 			while (currColumn >= maxColumn && currRow >= maxRow)
 			{
-				// GetFormatsForCell appends to the list, so it still holds any conditions found
-				// for the original cell alongside this neighbour's matches.
+				// GetFormatsForCell appends to the list, which was emptied after the original
+				// cell was checked, so it holds only this neighbour's matches.
 				this.GetFormatsForCell(list, currRow, currColumn);
 
 				if (list.Count > 0)
