@@ -101,10 +101,10 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
             base.InitializeFrom(source, keepSourceFormatting);
             DataBarConditionalFormat s = source as DataBarConditionalFormat;
 
-            this._axisColor = keepSourceFormatting ? s._axisColor.ToResolved(this.Workbook) : s._axisColor;
+            this._axisColor = keepSourceFormatting && s._axisColor != null ? s._axisColor.ToResolved(this.Workbook) : s._axisColor;
             this._axisPosition = s._axisPosition;
-            this._barBorderColor = keepSourceFormatting ? s._barBorderColor.ToResolved(this.Workbook) : s._barBorderColor;
-            this._barColor = keepSourceFormatting ? s._barColor.ToResolved(this.Workbook) : s._barColor;
+            this._barBorderColor = keepSourceFormatting && s._barBorderColor != null ? s._barBorderColor.ToResolved(this.Workbook) : s._barBorderColor;
+            this._barColor = keepSourceFormatting && s._barColor != null ? s._barColor.ToResolved(this.Workbook) : s._barColor;
             this._barFillType = s._barFillType;
             this._direction = s._direction;
             this._fillPercentMax = s._fillPercentMax;
@@ -714,10 +714,10 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
                             {
                                 barActual = double.NaN;
                                 barLeft = 0;
-                                // The min fill is added halved here, while the None axis adds it
-                                // whole. With min 0, max 10, val 5 and fill 20..100, this gives
-                                // 0.4 + 0.1 = 0.5.
-                                barWidth = ((val - minValueResolved) / (maxValueResolved - minValueResolved) * ((fillPercentMaxAdjusted - fillPercentMinAdjusted) / 100.0)) + fillPercentMinAdjusted / 200.0;
+                                // The min fill is added whole here, as the None axis does. With
+                                // min 0, max 10, val 5 and fill 20..100, this gives
+                                // 0.4 + 0.2 = 0.6.
+                                barWidth = ((val - minValueResolved) / (maxValueResolved - minValueResolved) * ((fillPercentMaxAdjusted - fillPercentMinAdjusted) / 100.0)) + fillPercentMinAdjusted / 100.0;
                             }
                         }
                         break;
