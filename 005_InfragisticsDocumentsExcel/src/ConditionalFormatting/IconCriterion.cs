@@ -62,6 +62,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 				if ( value != _comparison )
 				{
 					_comparison = value;					
+					_owner.OnCriterionPropertyChanged( this, ThresholdComparisonPropertyName );
 				}
 			}
 		}
@@ -110,6 +111,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 				if ( value != _iconInfo )
 				{
 					_iconInfo = value;
+					_owner.OnCriterionPropertyChanged( this, IconPropertyName );
 				}
 			}
 		}
