@@ -83,16 +83,16 @@ namespace Infragistics
 
 		public static string ConvertDateToRFC3339(DateTime date)
 		{
-			return NativeDateUtility.GetStringForDate(date, GetRFC3339FormatString(), false);
+			return NativeDateUtility.GetStringForDate(date, GetRFC3339FormatString(), true);
 		}
 
 		/// <summary>
-		/// The hours are added before formatting, and the 'Z' suffix is literal text, not a
-		/// conversion.
+		/// The hours are added before formatting, and the date is converted to UTC for the 'Z'
+		/// suffix.
 		/// </summary>
 		public static string ConvertDateToRFC3339(DateTime date, int hoursToAdd)
 		{
-			return NativeDateUtility.GetStringForDate(NativeDateUtility.AddToDate(date, 0, 0, 0, hoursToAdd, 0), GetRFC3339FormatString(), false);
+			return NativeDateUtility.GetStringForDate(NativeDateUtility.AddToDate(date, 0, 0, 0, hoursToAdd, 0), GetRFC3339FormatString(), true);
 		}
 
 		public static DateTime ConvertLocalTimeToUTC(DateTime local)
