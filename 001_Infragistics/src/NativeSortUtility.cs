@@ -183,6 +183,7 @@ public class DatePropertySortComparer : IComparer<object>
             {
                 return -1;
             }
+            if (two == 0) return 1;
         }
         return one.CompareTo(two);
     }
