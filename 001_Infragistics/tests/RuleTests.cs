@@ -219,6 +219,30 @@ namespace Infragistics.Tests
         }
 
         [Fact]
+        public void WholeNumberIsReadAsDoubleByKeyPath()
+        {
+            CPJSONObject json = CPJSONObject.CreateFromString("{\"a\":{\"n\":2}}");
+            Assert.Equal(2.0, json.ResolveDoubleForKeyPath(ArrayUtility.ToList(new[] { "a", "n" })));
+        }
+
+        [Fact]
+        public void ZeroSortsBeforeNegativeNumbers()
+        {
+            var converter = new CPObjectSortConverter(null, o => (int)o, o => (int)o);
+            var doubles = new CPList(new object[] { 3, 0, -5, 0, -2, 7 });
+            var longs = new CPList(doubles);
+            Assert.Equal(new object[] { 0, 0, -5, -2, 3, 7 }, NativeSortUtility.SortListNumericDouble(converter, doubles, true));
+            Assert.Equal(new object[] { 0, 0, -5, -2, 3, 7 }, NativeSortUtility.SortListNumericLong(converter, longs, true));
+        }
+
+        [Fact]
+        public void FileAddressIsNotAValidUrl()
+        {
+            Assert.True(NativeStringUtility.IsValidUrl("http://127.0.0.1:8000/sales.json"));
+            Assert.False(NativeStringUtility.IsValidUrl("file:///tmp/sales.json"));
+        }
+
+        [Fact]
         public void MissingZipEntryReportsError()
         {
             var zip = new MemoryStream();
