@@ -60,7 +60,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.Excel.Tests
             return SumByRegion(SalesSheet(Spreadsheet.Shared));
         }
 
-        private static IDataTable SumByRegion(DataSourceItem sheet)
+        private static IDataTable SumByRegion(DataSourceItem sheet, bool withMax = false)
         {
             var spreadsheet = Spreadsheet.Shared;
             var spec = new TabularDataSpec { DataSourceItem = sheet };
@@ -69,6 +69,8 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.Excel.Tests
             spec.SummarizationSpec = new SummarizationSpec();
             spec.SummarizationSpec.Rows.Add(new SummarizationRegularField { FieldName = "Region" });
             spec.SummarizationSpec.Values.Add(new SummarizationValueField { FieldName = "Amount", AggregationType = DashboardAggregationType.Sum });
+            if (withMax)
+                spec.SummarizationSpec.Values.Add(new SummarizationValueField { FieldName = "Amount", AggregationType = DashboardAggregationType.Max });
             var request = new WidgetDataRequest(new Widget { Id = "w1", DataSpec = spec },
                 new WidgetContext { DataSources = new List<BaseDataSource> { DashboardModelUtils.GetExcelDataSource(), DashboardModelUtils.GetLocalDataSource() } });
             return ((DataTableResult)new NativeDataLayerService(new DataLayerService()).GetWidgetData(spreadsheet.Context, request).Result).Table;
@@ -137,6 +139,32 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.Excel.Tests
             using (var zip = System.IO.Compression.ZipFile.OpenRead(path))
             using (var reader = new StreamReader(zip.GetEntry("xl/charts/chart1.xml").Open()))
                 Assert.Contains("<c:f>'Sales by region'!$B$5:$B$6</c:f>", reader.ReadToEnd());
+        }
+
+        /// <summary>
+        /// Charts of views whose titles hold an apostrophe: a column chart and a scatter chart (sum
+        /// as X, max as Y) take their series from the data rows below the title and header.
+        /// </summary>
+        [Fact]
+        public void ExcelExportChartsReadTheDataRowsOfQuotedSheets()
+        {
+            var column = new RPExportDataObject(RPExportDataObjectType.DataTable, "Region's sales", ClientDataTable.Copy(SumByRegion()), null, null);
+            column.Chart = new RPExportChartObject { VisualizationSettings = new ChartVisualizationSettings { ChartType = DashboardChartType.Column } };
+            var scatter = new RPExportDataObject(RPExportDataObjectType.DataTable, "Region's spread", ClientDataTable.Copy(SumByRegion(SalesSheet(Spreadsheet.Shared), true)), null, null);
+            scatter.Chart = new RPExportChartObject { VisualizationSettings = new ChartVisualizationSettings { ChartType = DashboardChartType.Scatter } };
+            string path = Path.Combine(Path.GetTempPath(), "t003q_" + Guid.NewGuid().ToString("N") + ".xlsx");
+            ExcelExporter.ExportDashboard(new RPExportDashboardObject("xlsx", "Sales", "Sales dashboard", new CPList { column, scatter }, new CPList(), "UTC"), path);
+
+            XL.Workbook loaded;
+            using (Stream stream = File.OpenRead(path))
+                loaded = XL.Workbook.Load(stream);
+            var series = Assert.Single(Assert.Single(loaded.Worksheets["Region's sales"].Shapes.OfType<XL.WorksheetChart>()).SeriesCollection);
+            Assert.Equal(new object[] { 12.5, 7.0 }, series.Values.GetValues());
+            series = Assert.Single(Assert.Single(loaded.Worksheets["Region's spread"].Shapes.OfType<XL.WorksheetChart>()).SeriesCollection);
+            Assert.Equal(new object[] { 10.5, 7.0 }, series.Values.GetValues());
+            using (var zip = System.IO.Compression.ZipFile.OpenRead(path))
+            using (var reader = new StreamReader(zip.GetEntry("xl/charts/chart2.xml").Open()))
+                Assert.Contains("<c:f>'Region''s spread'!$B$5:$B$6</c:f>", reader.ReadToEnd());
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Infragistics.ReportPlus.DashboardModel;
+using Infragistics.ReportPlus.DataLayer.Providers.Excel.XlsxParser;
 using Xunit;
 
 namespace Infragistics.ReportPlus.DataLayer.Providers.Excel.Tests
@@ -36,6 +37,24 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.Excel.Tests
             Rows rows = Spreadsheet.Shared.Load(item);
             Assert.Equal(new[] { "Region", "Amount" }, rows.Columns.Select(c => c.Name));
             Assert.Equal(new object[] { "East", 10.5 }, Assert.Single(rows.Values));
+        }
+
+        [Fact]
+        public void StoredRangeStartingOnABlankRowGetsColumnNames()
+        {
+            DataSourceItem item = Item("Sheet", "Sales");
+            // Rows 2 to 4, columns B and C; row 2 holds no cell.
+            item.Properties.SetObjectValue("Range", new ExcelRange { LocationX = 1, LengthX = 3, LocationY = 1, LengthY = 2 });
+            Rows rows = Spreadsheet.Shared.Load(item);
+            Assert.Null(rows.Error);
+            Assert.Equal(new[] { "COL 0", "COL 1" }, rows.Columns.Select(c => c.Name));
+            Assert.Equal(new object[] { "Region", "Amount" }, rows.Values[0]);
+        }
+
+        [Fact]
+        public void TimeOnlySerialKeepsItsTime()
+        {
+            Assert.Equal(new DateTime(2000, 1, 1, 12, 0, 0), new XlsxDateParser(false).GetDateFromDouble(0.5));
         }
 
         [Fact]
