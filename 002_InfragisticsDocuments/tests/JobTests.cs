@@ -6,6 +6,9 @@ using Infragistics.Documents.Core;
 using Infragistics.Documents.Core.MsoCrypto;
 using Infragistics.Documents.Core.Packaging;
 using Infragistics.Documents.Core.StructuredStorage;
+using Infragistics.Documents.OfficeOpenXml.Core;
+using Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
+using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
 using Xunit;
 
 namespace Infragistics.Documents.Tests
@@ -116,6 +119,49 @@ namespace Infragistics.Documents.Tests
 			Assert.Equal(mode, loadedMode);
 
 			Assert.Throws<InvalidPasswordException>(() => decrypt(Encoding.Unicode.GetBytes("secret1")).GetResult());
+		}
+
+		// The Fallback loads when the Choice is rejected, and when a descendant that loads after a
+		// nested AlternateContent marks the Choice unsupported.
+		[Theory]
+		[InlineData("<mc:Choice Requires='u'/>")]
+		[InlineData("<mc:Choice Requires='t'><mc:AlternateContent><mc:Choice Requires='t'><a/></mc:Choice></mc:AlternateContent><x/></mc:Choice>")]
+		internal void AlternateContentFallbackLoadsWhenTheChoiceIsNotTaken(string choice)
+		{
+			string xml = "<r xmlns='urn:t' xmlns:t='urn:t' xmlns:u='urn:u' xmlns:mc='http://schemas.openxmlformats.org/markup-compatibility/2006'>" +
+				"<mc:AlternateContent>" + choice + "<mc:Fallback><f/></mc:Fallback></mc:AlternateContent><b/></r>";
+			var loaded = new StringBuilder();
+			var part = new TestPartManager(loaded).CloneForSerialization(new TestDocumentManager(), new MemoryStream(Encoding.UTF8.GetBytes(xml)));
+			part.Load().GetResult();
+
+			Assert.EndsWith("fb", loaded.ToString());
+		}
+
+		private sealed class TestDocumentManager : OfficeDocumentManager
+		{
+			public TestDocumentManager() : base(null, null, true, ST_ConformanceClass.transitional) { }
+			public override OfficeApplication Application { get { return OfficeApplication.Excel; } }
+			public override DrawingNamespaceDefinitionBase DrawingPropertiesNamespace { get { return null; } }
+			protected override ST_ConformanceClass GetConformance() { return ST_ConformanceClass.transitional; }
+			protected override WorkItem SaveCore() { return null; }
+		}
+
+		// Records the loaded elements; x marks the Choice it is in unsupported, as a shape that
+		// cannot be loaded does.
+		private sealed class TestPartManager : XmlPartManagerBase
+		{
+			public TestPartManager(StringBuilder loaded)
+			{
+				foreach (string name in new[] { "r", "a", "b", "f" })
+					RegisterOnElementLoadedCallback("urn:t/" + name, pm => loaded.Append(name));
+				RegisterOnElementLoadedCallback("urn:t/x", pm => pm.XmlReadManager.MarkCurrentAlternateContentChoiceUnsupported());
+			}
+			public override bool ShouldLoadAlternateContentChoice(string requiresAttributeValue) { return requiresAttributeValue == "t"; }
+			public override string ContentType { get { return "application/xml"; } }
+			public override bool IsNumbered { get { return false; } }
+			public override string GetPartName(OfficeApplication application) { return null; }
+			public override string GetRelationshipType(ST_ConformanceClass conformance) { return null; }
+			protected override WorkItem SaveCore(object context) { return null; }
 		}
 
 		internal static byte[] ReadAll(Stream stream)
