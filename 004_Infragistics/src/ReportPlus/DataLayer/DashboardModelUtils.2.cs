@@ -241,10 +241,10 @@ namespace Infragistics.ReportPlus.DataLayer
 					return;
 				}
 				// No expansion happens if the hierarchy already exists (more than one ad hoc
-				// field), if the date is already at its finest level, or if it starts at Quarter
-				// or Semester, because GetNextMigrationDateAggregation only steps from Year,
+				// field), if the date is already at its finest level, or if it starts at Quarter,
+				// Semester or Week, because GetNextMigrationDateAggregation only steps from Year,
 				// Month, Day and Hour.
-				if (adHocFields > 1 || Infragistics.ReportPlus.DataLayer.DashboardModelUtils.IsLastDateAggregation(field.FieldType, dsf.DateAggregationType) || dsf.DateAggregationType == DashboardDateAggregationType.Quarter || dsf.DateAggregationType == DashboardDateAggregationType.Semester)
+				if (adHocFields > 1 || Infragistics.ReportPlus.DataLayer.DashboardModelUtils.IsLastDateAggregation(field.FieldType, dsf.DateAggregationType) || dsf.DateAggregationType == DashboardDateAggregationType.Quarter || dsf.DateAggregationType == DashboardDateAggregationType.Semester || dsf.DateAggregationType == DashboardDateAggregationType.Week)
 				{
 					return;
 				}
