@@ -75,5 +75,26 @@ namespace Infragistics.Tests
             Assert.Equal(newId, loaded.Widgets[0].DataSpec.Bindings.Bindings[0].Target.GlobalFilterId);
             Assert.Equal(DashboardModel.CURRENT_FORMAT_VERSION, loaded.FormatVersion);
         }
+
+        [Fact]
+        public void Version6FileWithADrilledQuarterRowLoads()
+        {
+            DashboardModel dashboard = CreateDashboard();
+            var summarization = ((TabularDataSpec)dashboard.Widgets[0].DataSpec).SummarizationSpec;
+            summarization.AdHocFields = null;
+            var quarter = new SummarizationDateField { FieldName = "Date", DateAggregationType = DashboardDateAggregationType.Quarter };
+            quarter.DrillDownElements.Add("2024-Q1");
+            summarization.Rows.Insert(0, quarter);
+            Dictionary<string, object> json = dashboard.ToJson();
+            json["FormatVersion"] = 6;
+            byte[] text = System.Text.Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(json));
+
+            var load = System.Threading.Tasks.Task.Run(() => new DashboardModel(DashboardSerializationHelper.DeserializeDashboardFromJsonStream(new MemoryStream(text))));
+
+            Assert.True(load.Wait(System.TimeSpan.FromSeconds(10)), "loading did not finish");
+            var rows = ((TabularDataSpec)load.Result.Widgets[0].DataSpec).SummarizationSpec.Rows;
+            Assert.Equal(DashboardDateAggregationType.Quarter, ((SummarizationDateField)rows[0]).DateAggregationType);
+            Assert.Equal(2, rows.Count);
+        }
     }
 }
