@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Infragistics.ReportPlus.DashboardModel;
+using Infragistics.ReportPlus.DataLayer;
 using Infragistics.ReportPlus.DataLayer.Api;
 using Infragistics.ReportPlus.DataLayer.Engine;
 using Infragistics.Reveal.Providers.SQLite;
@@ -45,6 +47,33 @@ namespace Infragistics.Tests
 
             Assert.Equal(12.5, sums["East"]);
             Assert.Equal(5, sums["West"]);
+        }
+
+        [Fact]
+        public void SqliteGlobalFilterHasOneEmptyValue()
+        {
+            string path = CreateDatabase();
+            using (var connection = new SqliteConnection("Data Source=" + path))
+            {
+                connection.Open();
+                var command = connection.CreateCommand();
+                command.CommandText = "INSERT INTO sales VALUES (NULL, 'A', 1), ('', 'C', 3);";
+                command.ExecuteNonQuery();
+            }
+            SqliteConnection.ClearAllPools();
+            DataLayerContext context = ExpressionJobTests.Ctx();
+            context.RegisterProvider(SQLiteProvider.Create(), new RVSQLiteDataSourceFactory());
+            BaseDataSource ds = new RVSQLiteDataSource { Id = "sqlite1", Title = "Sales db", ConnectionString = "Data Source=" + path }.CreateModelDataSource();
+            var item = new DataSourceItem { Id = "sales", DataSourceId = ds.Id, Title = "sales", HasTabularData = true };
+            item.Properties.SetObjectValue("Table", "sales");
+            var spec = new TabularDataSpec { DataSourceItem = item };
+            spec.Fields.Add(new Field("Region", DashboardDataType.String));
+            var globalFilter = new TabularGlobalFilter { Id = "gf", DataSpec = spec, SelectedFieldName = "Region" };
+            var globalContext = new GlobalFilterContext { DataSources = new List<BaseDataSource> { ds }, GlobalFilters = new List<GlobalFilter>() };
+
+            GlobalFilterValuesResult values = new NativeDataLayerService(new DataLayerService()).GetGlobalFilterData(context, new GlobalFilterDataRequest(globalFilter, globalContext)).Result;
+
+            Assert.Equal(new[] { QuickFilterDataRequest.nullOrEmpty, "East", "West" }, values.Values.Select(v => v.Label).OrderBy(l => l, StringComparer.Ordinal));
         }
     }
 }
