@@ -145,5 +145,11 @@ namespace Infragistics.Tests
                 return 0;
             }
         }
+
+        [Fact]
+        public void EditorRejectsAFormulaWithAStrayCharacter()
+        {
+            Assert.NotNull(new EditorSupportService().ValidateExpression("[Amount] *$ 2"));
+        }
     }
 }
