@@ -173,7 +173,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Transformations
                 {
                     var summarizationRow = summarization.Rows[i];
                     var rowField = DashboardModelUtils.GetField(fields, summarizationRow.FieldName);
-                    var fieldType = rowField.FieldType;
+                    var fieldType = rowField == null ? DashboardDataType.String : rowField.FieldType;
                     if (summarizationRow is SummarizationDateField)
                     {
                         if (fieldType == DashboardDataType.Date || fieldType == DashboardDataType.DateTime || fieldType == DashboardDataType.Time)
