@@ -65,5 +65,15 @@ namespace Infragistics.Tests
             var outliers = Enumerable.Range(0, table.RowCount).Where(r => !IsEmpty(table.GetValue(r, 2))).Select(r => table.GetValue(r, 0));
             Assert.Equal(new object[] { "F" }, outliers);
         }
+
+        [Fact]
+        public void RegressionLeavesOutMissingValues()
+        {
+            IDataTable table = Transform("Region,Amount\nA,1\nB,\nC,3\nD,4\nE,5\n",
+                new SummarizationRegularField { FieldName = "Region" }, new LinearRegressionTransformation());
+
+            // the known points lie on y = x + 1
+            Assert.Equal(new[] { 1.0, 2, 3, 4, 5 }, Enumerable.Range(0, 5).Select(r => Math.Round(Convert.ToDouble(table.GetValue(r, 2)), 7)));
+        }
     }
 }
