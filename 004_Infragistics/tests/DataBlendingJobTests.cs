@@ -40,20 +40,44 @@ namespace Infragistics.Tests
                 .Join(sales, "S", new List<Field> { new Field("Region", DashboardDataType.String), new Field("Amount", DashboardDataType.Number) }, null, null, null)
                 .Join(targets, "T", new List<Field> { new Field("Area", DashboardDataType.String), new Field("Target", DashboardDataType.Number) }, "S", "Region", "Area")
                 .Build();
-            var context = new WidgetContext { DataSources = new List<BaseDataSource> { ExpressionJobTests.CsvDs, ExpressionJobTests.LocalDs } };
-            context.DataSources.AddRange(model.DataSources);
-            DataLayerContext dataLayer = ExpressionJobTests.Ctx();
-
-            // as BaseXmlaPretenderProvider asks for a composite's data
-            var rows = new TaskCompletionSource<InMemoryDataTable>();
-            DataLayerErrorBlock error = e => rows.TrySetException(new Exception(e.ErrorMessage));
-            dataLayer.DataLayerService.GetWidgetDataset(dataLayer, new WidgetDataRequest(model.Widgets[0], context),
-                result => ((TransformDataset)result).Dataset.GetTabularData(dataLayer, context, 100, table => rows.SetResult(table), error), error);
-            InMemoryDataTable table = rows.Task.Result;
+            InMemoryDataTable table = CompositeTable(model);
 
             Assert.Equal(new[] { "Region", "Amount", "Area", "Target" }, Enumerable.Range(0, table.ColumnCount).Select(c => table.GetDataColumn(c).name));
             Assert.Equal(new[] { "East 10 East 100", "West 5 West 50", "North 1  NaN" }, Enumerable.Range(0, table.RowCount)
                 .Select(r => string.Join(" ", Enumerable.Range(0, table.ColumnCount).Select(c => table.GetDataColumn(c).GetObjectValue(r)))));
+        }
+
+        [Fact]
+        public void CompositeRightJoinAfterAnInnerJoinKeepsEveryTable()
+        {
+            DataSourceItem sales = ExpressionJobTests.CsvItem("Region,Amount\nEast,10\nWest,5\n");
+            DataSourceItem targets = ExpressionJobTests.CsvItem("Area,Target\nEast,100\nWest,50\n");
+            DataSourceItem regions = ExpressionJobTests.CsvItem("Name\nEast\nNorth\n");
+            DashboardModel model = new CompositeDataSourceBuilder()
+                .Join(sales, "S", new List<Field> { new Field("Region", DashboardDataType.String), new Field("Amount", DashboardDataType.Number) }, null, null, null)
+                .Join(targets, "T", new List<Field> { new Field("Area", DashboardDataType.String), new Field("Target", DashboardDataType.Number) }, "S", "Region", "Area")
+                .Join(regions, "R", new List<Field> { new Field("Name", DashboardDataType.String) }, "S", "Region", "Name")
+                .Build();
+            ((CompositeDataSource)model.DataSources[0]).JoinExpression = "SELECT S.[Region] AS [Region], S.[Amount] AS [Amount], T.[Area] AS [Area], T.[Target] AS [Target], R.[Name] AS [Name] "
+                + "FROM S INNER JOIN T ON S.[Region] = T.[Area] RIGHT JOIN R ON S.[Region] = R.[Name]";
+            InMemoryDataTable table = CompositeTable(model);
+
+            // every row of R, each with the sales and target of its region where there are any
+            Assert.Equal(new[] { "East 10 East 100 East", " NaN  NaN North" }, Enumerable.Range(0, table.RowCount)
+                .Select(r => string.Join(" ", Enumerable.Range(0, table.ColumnCount).Select(c => table.GetDataColumn(c).GetObjectValue(r)))));
+        }
+
+        // the composite's rows, as BaseXmlaPretenderProvider asks for a composite's data
+        static InMemoryDataTable CompositeTable(DashboardModel model)
+        {
+            var context = new WidgetContext { DataSources = new List<BaseDataSource> { ExpressionJobTests.CsvDs, ExpressionJobTests.LocalDs } };
+            context.DataSources.AddRange(model.DataSources);
+            DataLayerContext dataLayer = ExpressionJobTests.Ctx();
+            var rows = new TaskCompletionSource<InMemoryDataTable>();
+            DataLayerErrorBlock error = e => rows.TrySetException(new Exception(e.ErrorMessage));
+            dataLayer.DataLayerService.GetWidgetDataset(dataLayer, new WidgetDataRequest(model.Widgets[0], context),
+                result => ((TransformDataset)result).Dataset.GetTabularData(dataLayer, context, 100, table => rows.SetResult(table), error), error);
+            return rows.Task.Result;
         }
     }
 }
