@@ -311,5 +311,21 @@ namespace Infragistics.Tests
                 Filter = new NumberFilter { FilterType = DashboardFilterEnumType.FilterByRule, RuleType = DashboardNumberRuleType.TopItems, Value = 2 } }));
             Assert.Equal(new Dictionary<string, double> { ["East"] = 12.5, ["West"] = 12 }, ExpressionJobTests.ToDictionary(top));
         }
+
+        /// <summary>
+        /// Types are inferred from rows spread over the whole file, so a region column holding
+        /// numbers in its first thousand rows and names after them stays text.
+        /// </summary>
+        [Fact]
+        public void CsvTypesAreInferredFromTheWholeFile()
+        {
+            var csvDs = new DataSource { Id = ProviderKeys.CSVDataSourceKey, Provider = ProviderKeys.CSVProviderKey };
+            var file = CreateFile("sales.csv", "Region,Amount\n" + string.Concat(Enumerable.Range(0, 2000).Select(i => (i < 1000 ? "1" : "East") + ",1\n")));
+            var item = new DataSourceItem { Id = Guid.NewGuid().ToString(), DataSourceId = csvDs.Id, Title = "sales", HasTabularData = true, ResourceItem = file };
+
+            var sums = SumByRegion(CreateContext(Root), item, csvDs, LocalDs);
+
+            Assert.Equal(1000, sums["East"]);
+        }
 }
 }
