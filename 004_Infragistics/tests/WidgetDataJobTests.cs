@@ -327,5 +327,25 @@ namespace Infragistics.Tests
 
             Assert.Equal(1000, sums["East"]);
         }
+
+        /// <summary>
+        /// A last-quarters indicator sums each of the last two whole quarters.
+        /// </summary>
+        [Fact]
+        public void LastQuartersIndicatorSumsEachQuarter()
+        {
+            DateTime quarter = new DateTime(DateTime.UtcNow.Year, (DateTime.UtcNow.Month - 1) / 3 * 3 + 1, 1);
+            var spec = new TabularDataSpec { DataSourceItem = ExpressionJobTests.CsvItem("Date,Amount\n"
+                + string.Concat(Enumerable.Range(1, 6).Select(m => quarter.AddMonths(m - 7).AddDays(14).ToString("yyyy-MM-dd") + "," + m + "\n"))) };
+            spec.Fields.AddRange(new[] { new Field("Date", DashboardDataType.Date), new Field("Amount", DashboardDataType.Number) });
+            var indicator = new IndicatorVisualizationDataSpec { IndicatorType = DashboardIndicatorVisualizationType.LastQuarters,
+                Date = new DimensionColumnSpec { SummarizationField = new SummarizationDateField { FieldName = "Date" } },
+                Value = new List<MeasureColumnSpec> { new MeasureColumnSpec { SummarizationField = new SummarizationValueField { FieldName = "Amount", AggregationType = DashboardAggregationType.Sum } } } };
+            var request = new WidgetDataRequest(new Widget { Id = "w1", DataSpec = spec, VisualizationDataSpec = indicator }, new WidgetContext { DataSources = new List<BaseDataSource> { ExpressionJobTests.CsvDs, LocalDs } });
+
+            IDataTable table = ((DataTableResult)new NativeDataLayerService(new DataLayerService()).GetWidgetData(ExpressionJobTests.Ctx(), request).Result).Table;
+
+            Assert.Equal(new[] { 6.0, 15 }, Enumerable.Range(0, table.ColumnCount).Select(c => Convert.ToDouble(table.GetValue(0, c))));
+        }
 }
 }
