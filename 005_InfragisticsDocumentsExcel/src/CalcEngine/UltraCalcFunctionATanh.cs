@@ -35,6 +35,10 @@ namespace Infragistics.Documents.Excel.CalcEngine
             else
                 result = (Math.Log((1 + temp) / (1 - temp)) / 2);
 
+            // Outside -1 to 1 the logarithm's argument is negative; its NaN is reported as #NUM!.
+            if (double.IsNaN(result))
+                return new ExcelCalcValue(new ExcelCalcErrorValue(ExcelCalcErrorCode.Num));
+
             return new ExcelCalcValue(result);
         }
 		
