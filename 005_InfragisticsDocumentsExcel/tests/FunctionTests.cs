@@ -73,5 +73,22 @@ namespace Infragistics.Documents.Excel.Tests
 			workbook.Recalculate();
 			Assert.Equal(18.0, sheet.GetCell("E1").Value);
 		}
+
+		[Fact]
+		public void FunctionsGiveSpreadsheetResultsAtTheEdgesOfTheirInput()
+		{
+			Worksheet sheet = new Workbook(WorkbookFormat.Excel2007).Worksheets.Add("S");
+			sheet.GetCell("A1").Value = 1.0;
+
+			Assert.Equal(new DateTime(2024, 2, 29), Calculate(sheet, "B1", "=DATE(2024,3,0)"));
+			Assert.Equal(new DateTime(2023, 12, 1), Calculate(sheet, "B2", "=DATE(2024,0,1)"));
+			Assert.Same(ErrorValue.ArgumentOrFunctionNotAvailable, Calculate(sheet, "B3", "=1+MEDIAN({1,#N/A,3})"));
+			Assert.Same(ErrorValue.WrongOperandType, Calculate(sheet, "B4", "=INDEX(A1:A2,1,1,0)"));
+			Assert.Equal(60.0, Calculate(sheet, "B5", "=PERMUT(5,3)"));
+			Assert.Equal(23.0, Calculate(sheet, "B6", "=NETWORKDAYS(DATE(2024,1,1),DATE(2024,1,31),DATE(2024,1,6))"));
+			Assert.Equal(-15.0, Calculate(sheet, "B7", "=PMT(0,10,100,50)"));
+			Assert.Equal(3000000000.0, Calculate(sheet, "B8", "=INT(3000000000.5)"));
+			Assert.Same(ErrorValue.ValueRangeOverflow, Calculate(sheet, "B9", "=LN(-1)"));
+		}
 	}
 }
