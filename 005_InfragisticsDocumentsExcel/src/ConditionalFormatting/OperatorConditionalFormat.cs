@@ -278,10 +278,13 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
             get { return this._operator; }
             set
             {
-                // Changing the operator does not clear the cached operator functions;
-                // DirtyCachedValues must run before the new operator takes effect.
+                // Changing the operator clears the cached operator functions, so the new
+                // operator takes effect at the next evaluation.
                 if (value != this._operator)
+                {
                     this._operator = value;
+                    this.DirtyCachedValues();
+                }
             }
         }
         #endregion //Operator
@@ -307,6 +310,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
                         InitializeTargetReference(value);
 
                     this._operandFormula1 = value;
+                    this.DirtyCachedValues();
                 }
             }
         }
@@ -331,6 +335,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
                         InitializeTargetReference(value);
 
                     this._operandFormula2 = value;
+                    this.DirtyCachedValues();
                 }
             }
         }

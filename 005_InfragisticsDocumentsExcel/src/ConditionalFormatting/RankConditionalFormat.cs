@@ -169,7 +169,10 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
             set
             {
                 if (value != _isPercent)
+                {
                     _isPercent = value;
+                    this.DirtyCachedValues();
+                }
             }
         }
         #endregion //IsPercent
@@ -190,7 +193,10 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
             set
             {
                 if (value != _rank)
+                {
                     _rank = value;
+                    this.DirtyCachedValues();
+                }
             }
         }
         #endregion //Rank
@@ -204,7 +210,10 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
             set
             {
                 if (value != _topBottom)
+                {
                     _topBottom = value;
+                    this.DirtyCachedValues();
+                }
             }
         }
         #endregion //TopBottom

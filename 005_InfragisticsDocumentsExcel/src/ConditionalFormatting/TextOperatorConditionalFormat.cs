@@ -66,7 +66,10 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
             set
             {
                 if (value != this._text)
+                {
                     this._text = value;
+                    this.DirtyCachedValues();
+                }
             }
         }
         #endregion //Text
@@ -137,8 +140,8 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
                 else
                 {
                     System.Globalization.CultureInfo culture = this.Workbook.CultureResolved;
-                    // The lowered search text is cached and cleared by DirtyCachedValues; if Text
-                    // changes, the cache must be cleared.
+                    // The lowered search text is cached and cleared by DirtyCachedValues, which
+                    // also runs when Text changes.
                     if (this._textLowered == null)
                         this._textLowered = this._text.ToLower(culture);
                     string txtLowered = txt.ToLower(culture);
