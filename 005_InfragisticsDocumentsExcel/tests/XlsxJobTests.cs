@@ -214,6 +214,23 @@ namespace Infragistics.Documents.Excel.Tests
 			Assert.Equal(new[] { 6, 7, 8, 9, 10 }, matching(averaged));
 			averaged.Rows[0].SetCellValue(0, 100.0);
 			Assert.Equal(new[] { 1 }, matching(averaged));
+
+			// So does a changed setting: one standard deviation (about 3) above 5.5, then two.
+			AverageConditionalFormat deviations = null;
+			Worksheet deviated = sheetWith(s => deviations = s.ConditionalFormats.AddAverageCondition("A1:A10", FormatConditionAboveBelow.AboveAverage));
+			deviations.NumericStandardDeviation = 1;
+			Assert.Equal(new[] { 6, 7, 8, 9, 10 }, matching(deviated));
+			deviations.AboveBelow = FormatConditionAboveBelow.AboveStandardDeviation;
+			Assert.Equal(new[] { 9, 10 }, matching(deviated));
+			deviations.NumericStandardDeviation = 2;
+			Assert.Empty(matching(deviated));
+
+			// And a rank rule's: the top 50 % instead of the top 20 %.
+			RankConditionalFormat top = null;
+			Worksheet ranked = sheetWith(s => (top = s.ConditionalFormats.AddRankCondition("A1:A10", FormatConditionTopBottom.Top, 20)).IsPercent = true);
+			Assert.Equal(new[] { 9, 10 }, matching(ranked));
+			top.Rank = 50;
+			Assert.Equal(new[] { 6, 7, 8, 9, 10 }, matching(ranked));
 		}
 
 		[Fact]
@@ -435,6 +452,31 @@ namespace Infragistics.Documents.Excel.Tests
 			Assert.Equal("Too small", loadedRule.ErrorMessageTitle);
 			Assert.IsType<ListDataValidationRule>(loaded.DataValidationRules.FindRule(loaded.GetCell("A5")));
 			Assert.Null(loaded.DataValidationRules.FindRule(loaded.GetCell("C2")));
+		}
+
+		[Fact]
+		public void ParetoLineAndAxisTitleFollowTheirChart()
+		{
+			Worksheet sheet = CreateSheet(out Workbook workbook);
+
+			// Removing the column series of a Pareto chart leaves its line without an owner.
+			WorksheetChart pareto = sheet.Shapes.AddChart(ChartType.Pareto, sheet.GetCell("D2"), new PointF(0, 0), sheet.GetCell("J15"), new PointF(100, 100));
+			Series columns = pareto.SeriesCollection.Add();
+			columns.ChartType = ChartType.ColumnClustered;
+			Series line = pareto.SeriesCollection.Add();
+			line.ChartType = ChartType.Pareto;
+			line.OwningSeries = columns;
+			pareto.SeriesCollection.Remove(columns);
+			Assert.Null(Assert.Single(pareto.SeriesCollection).OwningSeries);
+
+			// An axis title that refers to a cell follows it down when a row is inserted above.
+			WorksheetChart chart = sheet.Shapes.AddChart(ChartType.ColumnClustered, sheet.GetCell("D20"), new PointF(0, 0), sheet.GetCell("J30"), new PointF(100, 100));
+			chart.SetSourceData("Data!A1:B5", false, CellReferenceMode.A1);
+			Axis axis = chart.AxisCollection[AxisType.Value];
+			axis.AxisTitle = new ChartTitle();
+			axis.AxisTitle.SetFormula("=Data!B1");
+			sheet.Rows.Insert(0);
+			Assert.Equal("=Data!B2", axis.AxisTitle.Formula.ToString());
 		}
 	}
 }
