@@ -311,5 +311,41 @@ namespace Infragistics.Tests
                 Filter = new NumberFilter { FilterType = DashboardFilterEnumType.FilterByRule, RuleType = DashboardNumberRuleType.TopItems, Value = 2 } }));
             Assert.Equal(new Dictionary<string, double> { ["East"] = 12.5, ["West"] = 12 }, ExpressionJobTests.ToDictionary(top));
         }
+
+        /// <summary>
+        /// Types are inferred from rows spread over the whole file, so a region column holding
+        /// numbers in its first thousand rows and names after them stays text.
+        /// </summary>
+        [Fact]
+        public void CsvTypesAreInferredFromTheWholeFile()
+        {
+            var csvDs = new DataSource { Id = ProviderKeys.CSVDataSourceKey, Provider = ProviderKeys.CSVProviderKey };
+            var file = CreateFile("sales.csv", "Region,Amount\n" + string.Concat(Enumerable.Range(0, 2000).Select(i => (i < 1000 ? "1" : "East") + ",1\n")));
+            var item = new DataSourceItem { Id = Guid.NewGuid().ToString(), DataSourceId = csvDs.Id, Title = "sales", HasTabularData = true, ResourceItem = file };
+
+            var sums = SumByRegion(CreateContext(Root), item, csvDs, LocalDs);
+
+            Assert.Equal(1000, sums["East"]);
+        }
+
+        /// <summary>
+        /// A last-quarters indicator sums each of the last two whole quarters.
+        /// </summary>
+        [Fact]
+        public void LastQuartersIndicatorSumsEachQuarter()
+        {
+            DateTime quarter = new DateTime(DateTime.UtcNow.Year, (DateTime.UtcNow.Month - 1) / 3 * 3 + 1, 1);
+            var spec = new TabularDataSpec { DataSourceItem = ExpressionJobTests.CsvItem("Date,Amount\n"
+                + string.Concat(Enumerable.Range(1, 6).Select(m => quarter.AddMonths(m - 7).AddDays(14).ToString("yyyy-MM-dd") + "," + m + "\n"))) };
+            spec.Fields.AddRange(new[] { new Field("Date", DashboardDataType.Date), new Field("Amount", DashboardDataType.Number) });
+            var indicator = new IndicatorVisualizationDataSpec { IndicatorType = DashboardIndicatorVisualizationType.LastQuarters,
+                Date = new DimensionColumnSpec { SummarizationField = new SummarizationDateField { FieldName = "Date" } },
+                Value = new List<MeasureColumnSpec> { new MeasureColumnSpec { SummarizationField = new SummarizationValueField { FieldName = "Amount", AggregationType = DashboardAggregationType.Sum } } } };
+            var request = new WidgetDataRequest(new Widget { Id = "w1", DataSpec = spec, VisualizationDataSpec = indicator }, new WidgetContext { DataSources = new List<BaseDataSource> { ExpressionJobTests.CsvDs, LocalDs } });
+
+            IDataTable table = ((DataTableResult)new NativeDataLayerService(new DataLayerService()).GetWidgetData(ExpressionJobTests.Ctx(), request).Result).Table;
+
+            Assert.Equal(new[] { 6.0, 15 }, Enumerable.Range(0, table.ColumnCount).Select(c => Convert.ToDouble(table.GetValue(0, c))));
+        }
 }
 }
