@@ -26,70 +26,49 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
 
         public string CacheKey { get; set; }
 
-        /// <summary>
-        /// An in-memory source is first copied into a new loader so the query can run against the
-        /// database dataset that loader produces.
-        /// </summary>
         public void GetTabularData(IDataLayerContext context, IDataLayerRequestContext requestContext, int maxRows, DataLayerInMemoryTableSuccessBlock handler, DataLayerErrorBlock errorHandler)
         {
-            // For now, we only know how to handle db datasets
-            IDataLoader loader;
-            IDbDataset dataset = null;
-            if (source.IsMemoryDataset())
+            WithDbDataset(context, requestContext, dataset =>
             {
-                loader = context.Dataset.GetNewDataLoader(false, false, requestContext.UserContext);
-                ((IInMemoryDataset) source).CopyToLoader(context, requestContext, loader, new DataLayerSuccessBlock(() =>
-                {
-                    // dataset is only assigned inside this callback, so the query runs here once the
-                    // copy has completed.
-                    dataset = (IDbDataset)loader.GetDataset();
-                    dataset.RunTabularDataQuery(context, requestContext, dataset.GetQueryGenerator().GenerateFiltersQuery(selectedFields, filters, context, requestContext), maxRows, handler, errorHandler);
-                }), errorHandler);
-                return;
-            }
-            else
-            {
-                dataset = (IDbDataset) source;
-            }
-
-            IQuery query = dataset.GetQueryGenerator().GenerateFiltersQuery(selectedFields, filters, context, requestContext);
-            dataset.RunTabularDataQuery(context, requestContext, query, maxRows, handler, errorHandler);
+                IQuery query = dataset.GetQueryGenerator().GenerateFiltersQuery(selectedFields, filters, context, requestContext);
+                dataset.RunTabularDataQuery(context, requestContext, query, maxRows, handler, errorHandler);
+            }, errorHandler);
         }
 
         public void GetFieldDistinctValues(IDataLayerContext context, IDataLayerRequestContext requestContext, string fieldName, DashboardDataType fieldType, List<string> additionalSelectedFields, bool keepOriginalOrdering, int? maxRows, DataLayerInMemoryTableSuccessBlock handler, DataLayerErrorBlock errorHandler)
         {
-            IDataLoader loader;
-            IDbDataset dataset = null;
+            WithDbDataset(context, requestContext, dataset =>
+            {
+                // A null query means generation failed and errorHandler has already been notified, so
+                // nothing else is run.
+                IQuery query = dataset.GetQueryGenerator().GenerateDistinctValuesQuery(fieldName, fieldType, additionalSelectedFields, keepOriginalOrdering, maxRows, filters, context, requestContext, errorHandler);
+                if (query == null)
+                {
+                    return;
+                }
+
+                // A limit of 0 is passed here; the row cap is carried by maxRows inside the generated
+                // query.
+                dataset.RunTabularDataQuery(context, requestContext, query, 0, handler, errorHandler);
+            }, errorHandler);
+        }
+
+        /// <summary>
+        /// An in-memory source is first copied into a new loader so the query can run against the
+        /// database dataset that loader produces, once the copy has completed.
+        /// </summary>
+        private void WithDbDataset(IDataLayerContext context, IDataLayerRequestContext requestContext, System.Action<IDbDataset> runQuery, DataLayerErrorBlock errorHandler)
+        {
+            // For now, we only know how to handle db datasets
             if (source.IsMemoryDataset())
             {
-                loader = context.Dataset.GetNewDataLoader(false, false, requestContext.UserContext);
-                ((IInMemoryDataset) source).CopyToLoader(context, requestContext, loader, new DataLayerSuccessBlock(() =>
-                {
-                    dataset = (IDbDataset)loader.GetDataset();
-                    IQuery copiedQuery = dataset.GetQueryGenerator().GenerateDistinctValuesQuery(fieldName, fieldType, additionalSelectedFields, keepOriginalOrdering, maxRows, filters, context, requestContext, errorHandler);
-                    if (copiedQuery != null)
-                    {
-                        dataset.RunTabularDataQuery(context, requestContext, copiedQuery, 0, handler, errorHandler);
-                    }
-                }), errorHandler);
-                return;
+                IDataLoader loader = context.Dataset.GetNewDataLoader(false, false, requestContext.UserContext);
+                ((IInMemoryDataset) source).CopyToLoader(context, requestContext, loader, new DataLayerSuccessBlock(() => runQuery((IDbDataset)loader.GetDataset())), errorHandler);
             }
             else
             {
-                dataset = (IDbDataset) source;
+                runQuery((IDbDataset) source);
             }
-
-            // A null query means generation failed and errorHandler has already been notified, so
-            // nothing else is run.
-            IQuery query = dataset.GetQueryGenerator().GenerateDistinctValuesQuery(fieldName, fieldType, additionalSelectedFields, keepOriginalOrdering, maxRows, filters, context, requestContext, errorHandler);
-            if (query == null)
-            {
-                return;
-            }
-
-            // A limit of 0 is passed here; the row cap is carried by maxRows inside the generated
-            // query.
-            dataset.RunTabularDataQuery(context, requestContext, query, 0, handler, errorHandler);
         }
 
         public bool IsMemoryDataset()
