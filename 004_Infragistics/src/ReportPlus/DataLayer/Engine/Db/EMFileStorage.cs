@@ -162,26 +162,16 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Db
 
 		/// <summary>
 		/// fs.db goes with the folder, so pooled connections, which would keep reading the deleted
-		/// file, are released first, and the folder and an empty files table are made again.
+		/// file, are released first, and the next use sets the folder and an empty files table up again.
 		/// </summary>
 		public void ClearCache()
 		{
 			lock (_lock)
 			{
-				EMSQLiteDatabase db = GetDB();
 				Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
 				NativeFileUtility.DeleteDirectory(_storageBasePath);
 				_fileMappingLazy = null;
-				NativeFileUtility.CreateDirectory(_storageBasePath);
-				db.ExecuteWithConnection((EMSQLiteDatabaseConnection conn) =>
-				{
-					conn.ExecuteInTransaction(() =>
-					{
-						CreateDatabaseSchemaInTx(conn);
-						conn.SetUserVersion(1);
-					});
-					return true;
-				});
+				ResetDB();
 			}
 		}
 

@@ -31,6 +31,14 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Db
             return this._dbLazy;
         }
 
+        /// <summary>
+        /// The next GetDB sets the database up again, folder and schema included.
+        /// </summary>
+        protected void ResetDB()
+        {
+            _dbLazy = null;
+        }
+
         private EMSQLiteDatabase SetupDb()
         {
             // SQLite does not create missing parent folders, so the folder must exist first.
