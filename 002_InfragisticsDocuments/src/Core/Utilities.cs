@@ -609,14 +609,7 @@ namespace Infragistics.Documents.Core
 			if (stream.CanSeek)
 			{
 				var arr = new byte[stream.Length - stream.Position];
-				var total = 0;
-				while (total < arr.Length)
-				{
-					var count = stream.Read(arr, total, arr.Length - total);
-					if (count <= 0)
-						break;
-					total += count;
-				}
+				var total = stream.ReadAtLeast(arr, arr.Length, false);
 				if (total < arr.Length)
 					Array.Resize(ref arr, total);
 				return arr;
