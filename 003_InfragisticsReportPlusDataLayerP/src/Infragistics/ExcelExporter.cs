@@ -1068,7 +1068,7 @@ namespace Infragistics
         {
             if (chart.ChartType == ChartType.XYScatter || chart.ChartType == ChartType.Bubble)
             {
-                string sheetName = "'" + dataSheet.Name.Replace("'", "''") + "'!";
+                string sheetName = SheetReference(dataSheet.Name);
                 int firstValueRow = dataSheet.DisplayOptions.FrozenPaneSettings.FrozenRows + 1; //start from after the header
                 int lastRow = firstValueRow + GetDataRowCount(exportObject.Data) - 1;
 
@@ -1322,7 +1322,7 @@ namespace Infragistics
             string topLeftCellAddress = "R" + firstSheetRow + "C" + (firstSheetCol + 1);
             string bottomRightCellAddress = "R" + (firstSheetRow + rowCount) + "C" + (firstSheetCol + columnsToInclude);
 
-            return "'" + dataSheetName.Replace("'", "''") + "'!" + topLeftCellAddress + ":" + bottomRightCellAddress;
+            return SheetReference(dataSheetName) + topLeftCellAddress + ":" + bottomRightCellAddress;
         }
 
         private static string GetLabelsDataRange(IDataTable dataTable, int originSheetRow, int originSheetCol, string dataSheetName)
@@ -1336,7 +1336,7 @@ namespace Infragistics
             string topLeftCellAddress = "R" + (firstSheetRow + 1) + "C" + (firstSheetCol);
             string bottomRightCellAddress = "R" + (firstSheetRow + rowCount) + "C" + (firstSheetCol);
 
-            return "'" + dataSheetName.Replace("'", "''") + "'!" + topLeftCellAddress + ":" + bottomRightCellAddress;
+            return SheetReference(dataSheetName) + topLeftCellAddress + ":" + bottomRightCellAddress;
         }
 
         private static string CreateR1C1Range(string sheetName, int firstRow, int firstCol, int rowCount, int colCount)
@@ -1344,7 +1344,7 @@ namespace Infragistics
             var sheetRefComponent = "";
             if (sheetName != null)
             {
-                sheetRefComponent = '\'' + sheetName.Replace("'", "''") + "'!";
+                sheetRefComponent = SheetReference(sheetName);
             }
 
             // The far corner is inclusive. For example, firstRow 2 with rowCount 3 ends at row 4.
@@ -1356,7 +1356,7 @@ namespace Infragistics
             var sheetRefComponent = "";
             if (sheetName != null)
             {
-                sheetRefComponent = '\'' + sheetName.Replace("'", "''") + "'!";
+                sheetRefComponent = SheetReference(sheetName);
             }
 
             return sheetRefComponent + "R" + row + "C" + col;
@@ -1365,6 +1365,13 @@ namespace Infragistics
         private static string CreateR1C1CellRef(int row, int col)
         {
             return CreateR1C1CellRef(null, row, col);
+        }
+
+        // The quoted sheet name and "!" that start a reference to another sheet; a quote inside
+        // the name is doubled.
+        private static string SheetReference(string sheetName)
+        {
+            return "'" + sheetName.Replace("'", "''") + "'!";
         }
 
         /// <summary>
