@@ -16,16 +16,16 @@ namespace Infragistics.Tests
     public class SqliteJobTests
     {
         /// <summary>
-        /// A new database file with the table sales (Region, Product, Amount).
+        /// A new database file with the table sales (Region, Product, Amount), and moreRows after its three rows.
         /// </summary>
-        internal static string CreateDatabase()
+        internal static string CreateDatabase(string moreRows = "")
         {
             string path = Path.Combine(Path.GetTempPath(), "t004s_" + Guid.NewGuid().ToString("N") + ".db");
             using (var connection = new SqliteConnection("Data Source=" + path))
             {
                 connection.Open();
                 var command = connection.CreateCommand();
-                command.CommandText = "CREATE TABLE sales (Region TEXT, Product TEXT, Amount REAL); INSERT INTO sales VALUES ('East', 'A', 10), ('West', 'B', 5), ('East', 'B', 2.5);";
+                command.CommandText = "CREATE TABLE sales (Region TEXT, Product TEXT, Amount REAL); INSERT INTO sales VALUES ('East', 'A', 10), ('West', 'B', 5), ('East', 'B', 2.5)" + moreRows + ";";
                 command.ExecuteNonQuery();
             }
             SqliteConnection.ClearAllPools();
@@ -52,15 +52,7 @@ namespace Infragistics.Tests
         [Fact]
         public void SqliteGlobalFilterHasOneEmptyValue()
         {
-            string path = CreateDatabase();
-            using (var connection = new SqliteConnection("Data Source=" + path))
-            {
-                connection.Open();
-                var command = connection.CreateCommand();
-                command.CommandText = "INSERT INTO sales VALUES (NULL, 'A', 1), ('', 'C', 3);";
-                command.ExecuteNonQuery();
-            }
-            SqliteConnection.ClearAllPools();
+            string path = CreateDatabase(", (NULL, 'A', 1), ('', 'C', 3)");
             DataLayerContext context = ExpressionJobTests.Ctx();
             context.RegisterProvider(SQLiteProvider.Create(), new RVSQLiteDataSourceFactory());
             BaseDataSource ds = new RVSQLiteDataSource { Id = "sqlite1", Title = "Sales db", ConnectionString = "Data Source=" + path }.CreateModelDataSource();
