@@ -72,12 +72,14 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
         public DataBarNegativeBarColorType BarBorderColorType
         {
             get { return _barBorderColorType; }
-            // Unlike other property setters in this library, these setters do not call the
-            // property-change callback.
+            // These setters call the property-change callback so the owner is notified.
             set
             {
                 if (value != _barBorderColorType)
+                {
                     _barBorderColorType = value;
+                    this.RaisePropertyChangedNotification(BorderColorTypePropertyName);
+                }
             }
         }
 
@@ -94,7 +96,10 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
             set
             {
                 if (value != _barColorType)
+                {
                     _barColorType = value;
+                    this.RaisePropertyChangedNotification(BarColorTypePropertyName);
+                }
             }
         }
 
@@ -114,7 +119,10 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
             set
             {
                 if (value != _barBorderColor)
+                {
                     _barBorderColor = value;
+                    this.RaisePropertyChangedNotification(BorderColorPropertyName);
+                }
             }
         }
 
@@ -166,7 +174,10 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
             set
             {
                 if (value != _barColor)
+                {
                     _barColor = value;
+                    this.RaisePropertyChangedNotification(BarColorPropertyName);
+                }
             }
         }
 
