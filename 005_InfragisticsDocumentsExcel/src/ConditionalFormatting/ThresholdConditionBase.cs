@@ -49,7 +49,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
             ThresholdConditionBase typedSource = source as ThresholdConditionBase;
 
             if (typedSource._formula != null)
-                this._formula = source.InitializeTargetReference(typedSource._formula.Clone() as SingleTargetFormula);
+                this._formula = this.InitializeTargetReference(typedSource._formula.Clone() as SingleTargetFormula);
         }
         #endregion //InitializeFrom
         #region IterateFormulas
