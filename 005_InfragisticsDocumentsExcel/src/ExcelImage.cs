@@ -158,7 +158,7 @@ namespace Infragistics.Documents.Excel
                 if (excelImage == null)
                 {
                     excelImage = new ExcelImage(image);
-                    _cachedImages.Add(image, new WeakReference(excelImage));
+                    _cachedImages.AddOrUpdate(image, new WeakReference(excelImage));
                 }
             }
 
@@ -291,10 +291,13 @@ namespace Infragistics.Documents.Excel
 
                 if (rgbValues != null)
                 {
-                    // The size from the pixel decode is replaced by the stored size. Values above
+                    // When a stored size is known, it replaces the size from the pixel decode. Values above
                     // 65535 wrap, so a width of 70000 becomes 4464.
-                    width = (ushort)Width;
-                    height = (ushort)Height;
+                    if (Width != 0 && Height != 0)
+                    {
+                        width = (ushort)Width;
+                        height = (ushort)Height;
+                    }
 
                     return rgbValues;
                 }
