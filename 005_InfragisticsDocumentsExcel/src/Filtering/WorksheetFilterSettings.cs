@@ -1445,7 +1445,7 @@ namespace Infragistics.Documents.Excel.Filtering
             // The sort column is relative to the region. The header row is left out, so with
             // region D2:J6 and index 1 the result is E3:E6.
             short columnIndex = (short)( this._regionAddress.Value.FirstColumnIndex + index.Index );
-            short firstRowIndex = (short)( this._regionAddress.Value.FirstRowIndex + 1 );
+            int firstRowIndex = this._regionAddress.Value.FirstRowIndex + 1;
             WorksheetRegionAddress sortRegionAddress = new WorksheetRegionAddress( firstRowIndex, this._regionAddress.Value.LastRowIndex, columnIndex, columnIndex );
 
             return _owner.GetCachedRegion( sortRegionAddress );
