@@ -96,9 +96,9 @@ public class YearToDateFilter : DateRangeFilter
 			// The end is exclusive, so it is set to the next midnight to include all of today. For
 			// example, on March 5 the range is January 1 up to March 6 at midnight.
 			end   = referenceDate.AddDays( 1 );
-			// The year is taken from end, so on December 31 the next day falls in the following
-			// year and the range starts on January 1 of that year.
-			start = new System.DateTime( end.Year, 1, 1 );
+			// The year is taken from today, so on December 31 the range still starts on January 1
+			// of the current year.
+			start = new System.DateTime( referenceDate.Year, 1, 1 );
 		}
 
 				#endregion 	// ReinitializeRangeHelper
