@@ -124,15 +124,15 @@ namespace Infragistics.Documents.Excel.FormulaUtilities.CalcEngine
 
 			return  this.firstWorksheetReference == reference.firstWorksheetReference &&
 					this.lastWorksheetReference == reference.lastWorksheetReference &&
-					this.regionGroup == reference.regionGroup;
+					this.regionAddress.Equals(reference.regionAddress);
 		}
 		#endregion //EqualsReferenceHelper
     
 		#region GetHashCode
 		public override int GetHashCode()
 		{
-			// Shifts bind tighter than XOR, so this is first ^ (last << 1) ^ (group << 2).
-			return this.firstWorksheetReference.GetHashCode() ^ this.lastWorksheetReference.GetHashCode() << 1 ^ this.regionGroup.GetHashCode() << 2;
+			// Shifts bind tighter than XOR, so this is first ^ (last << 1) ^ (address << 2).
+			return this.firstWorksheetReference.GetHashCode() ^ this.lastWorksheetReference.GetHashCode() << 1 ^ this.regionAddress.GetHashCode() << 2;
 		}
 		#endregion //GetHashCode
 
