@@ -48,7 +48,7 @@ namespace Infragistics.Documents.Excel.FormulaUtilities.Tokens
         {
             get
             {
-                return (Token)((int)this.Token - 1);
+                return unchecked( (Token)( -1 ) );
             }
         }
 
