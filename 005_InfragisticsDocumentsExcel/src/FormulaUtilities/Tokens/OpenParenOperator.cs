@@ -38,7 +38,7 @@ namespace Infragistics.Documents.Excel.FormulaUtilities.Tokens
 
         public override Token Token
         {
-            get { return Token - 1; }
+            get { return unchecked((Token)(-1)); }
         }
 
         public override TokenClass TokenClass
