@@ -173,10 +173,11 @@ namespace Infragistics.Documents.Excel.FormulaUtilities.Tokens
 
 				// The data table is looked up through the resolved cell's row, so the text shown
 				// comes from the table rather than from this token.
-				return dataTable.GetDisplayFormula();
+				if ( dataTable != null )
+					return dataTable.GetDisplayFormula();
 			}
 
-			// Reached when the address cannot be resolved or there is no worksheet. This text is
+			// Reached when the address cannot be resolved, there is no worksheet or no data table. This text is
 			// for display and cannot be parsed back as a formula.
 			return "<Data Table Interior, Source: " + this.cellAddress.ToString( context, false ) + ">";
 		}
