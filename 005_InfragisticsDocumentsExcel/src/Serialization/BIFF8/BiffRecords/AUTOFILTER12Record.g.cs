@@ -42,7 +42,6 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
             uint iMac = loadManager.CurrentRecordStream.ReadUInt32( );
             uint grbitCriteriaType = loadManager.CurrentRecordStream.ReadUInt32( );
             uint conditionOneOperator = loadManager.CurrentRecordStream.ReadUInt32( );
-            uint conditionTwoOperator = loadManager.CurrentRecordStream.ReadUInt32( );
             uint cobj = loadManager.CurrentRecordStream.ReadUInt32( );
             uint citmFormula = loadManager.CurrentRecordStream.ReadUInt32( );
 
