@@ -53,8 +53,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 
             ushort reserved3 = 0;
 
-            // The 32-bit reserved field is not written on save, though Load reads one after the
-            // reserved byte.
+            // The 32-bit reserved field is written after the reserved byte, as Load reads it.
             saveManager.CurrentRecordStream.Write(sharedType);
             saveManager.CurrentRecordStream.WriteByte(reserved1);
             saveManager.CurrentRecordStream.Write(reserved2);
