@@ -63,8 +63,10 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
             }
             else
             {
+                long position = loadManager.CurrentRecordStream.Position;
                 loadManager.CurrentRecordStream.Position = loadManager.CurrentRecordStream.Length - 2;
                 lastColumn = loadManager.CurrentRecordStream.ReadUInt16();
+                loadManager.CurrentRecordStream.Position = position;
             }
 
             // The cell count is inclusive. For example, columns 3 through 7 give 7 - 3 + 1 = 5
