@@ -267,5 +267,73 @@ namespace Infragistics.Documents.Excel.Tests
 			stream.Position = 0;
 			Assert.Throws<InvalidPasswordException>(() => Workbook.Load(stream, new WorkbookLoadOptions("wrong")));
 		}
+
+		[Fact]
+		public void ManualCalculationRecalculatesBeforeSavingXls()
+		{
+			Workbook workbook = new Workbook(WorkbookFormat.Excel97To2003);
+			Worksheet sheet = workbook.Worksheets.Add("Data");
+			sheet.GetCell("A1").Value = 2.0;
+			sheet.GetCell("B1").ApplyFormula("=A1*2");
+			Assert.Equal(4.0, sheet.GetCell("B1").Value);
+			workbook.CalculationMode = CalculationMode.Manual;
+			sheet.GetCell("A1").Value = 5.0;
+
+			MemoryStream stream = new MemoryStream();
+			workbook.Save(stream);
+			stream.Position = 0;
+
+			// RecalculateBeforeSave is on by default, so the saved value is current.
+			Assert.Equal(10.0, Workbook.Load(stream).Worksheets["Data"].GetCell("B1").Value);
+		}
+
+		[Fact]
+		public void ArrayConstantsSurviveXls()
+		{
+			Workbook workbook = new Workbook(WorkbookFormat.Excel97To2003);
+			workbook.Worksheets.Add("Data").GetCell("A1").ApplyFormula("=INDEX({1,2,3;4,5,6},2,1)");
+			MemoryStream stream = new MemoryStream();
+			workbook.Save(stream);
+
+			// The column count less one as a byte, the row count less one as a word, then the values row by row.
+			byte[] layout = new byte[] { 2, 1, 0, 1 }.Concat(BitConverter.GetBytes(1.0)).Concat(new byte[] { 1 }).Concat(BitConverter.GetBytes(2.0)).ToArray();
+			Assert.True(stream.ToArray().AsSpan().IndexOf(layout) >= 0);
+
+			stream.Position = 0;
+			Assert.Equal("=INDEX({1,2,3;4,5,6},2,1)", Workbook.Load(stream).Worksheets["Data"].GetCell("A1").Formula.ToString());
+		}
+
+		[Fact]
+		public void TextWithALoneCarriageReturnSurvivesXls()
+		{
+			Workbook workbook = new Workbook(WorkbookFormat.Excel97To2003);
+			Worksheet sheet = workbook.Worksheets.Add("Data");
+			sheet.GetCell("A1").Value = "a\rb";
+
+			MemoryStream stream = new MemoryStream();
+			workbook.Save(stream);
+			stream.Position = 0;
+
+			// The file gets a line feed for the carriage return; the workbook keeps its own text.
+			Assert.Equal("a\nb", Workbook.Load(stream).Worksheets["Data"].GetCell("A1").Value);
+			Assert.Equal("a\rb", sheet.GetCell("A1").Value);
+		}
+
+		[Fact]
+		public void ShapeWithoutTextSurvivesXls()
+		{
+			Workbook workbook = new Workbook(WorkbookFormat.Excel97To2003);
+			Worksheet sheet = workbook.Worksheets.Add("Data");
+			WorksheetShape shape = WorksheetShape.CreatePredefinedShape(PredefinedShapeType.Rectangle);
+			shape.TopLeftCornerCell = sheet.GetCell("B2");
+			shape.BottomRightCornerCell = sheet.GetCell("D5");
+			sheet.Shapes.Add(shape);
+
+			MemoryStream stream = new MemoryStream();
+			workbook.Save(stream);
+			stream.Position = 0;
+
+			Assert.Equal("B2", Assert.Single(Workbook.Load(stream).Worksheets["Data"].Shapes).TopLeftCornerCell.ToString(CellReferenceMode.A1, false));
+		}
 	}
 }

@@ -93,10 +93,9 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
                             ushort firstChar = loadManager.CurrentRecordStream.ReadUInt16();
                             ushort fontIndex = loadManager.CurrentRecordStream.ReadUInt16();
                             loadManager.CurrentRecordStream.Seek(4L, System.IO.SeekOrigin.Current);
-                            // Only one paragraph boundary is crossed per run. If a run skips
-                            // several paragraphs, it lands in the next paragraph and its offset
-                            // there can end up outside that paragraph.
-                            if (nextParagraph != null && nextParagraph.StartIndex <= (int)firstChar)
+                            // Every paragraph boundary up to the run's first character is crossed,
+                            // so the run lands in the paragraph that contains it.
+                            while (nextParagraph != null && nextParagraph.StartIndex <= (int)firstChar)
                             {
                                 // When a paragraph starts in the middle of a run, the formatting
                                 // of the previous run is copied to the start of that paragraph so
@@ -309,9 +308,11 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
             {
                 if (worksheetShapeWithText.Text == null)
                 {
-                    // A text box with no text writes only a zero text length and leaves out the
-                    // run length and the trailing four bytes that SaveText writes.
+                    // A text box with no text writes a zero text length, a zero run length and
+                    // the trailing four bytes, as SaveText does for empty text.
                     saveManager.CurrentRecordStream.Write((ushort)0);
+                    saveManager.CurrentRecordStream.Write((ushort)0);
+                    saveManager.CurrentRecordStream.Write(new byte[4]);
                     return;
                 }
                 System.Collections.Generic.List <FormattingRunBase> list2 = new System.Collections.Generic.List <FormattingRunBase>();
