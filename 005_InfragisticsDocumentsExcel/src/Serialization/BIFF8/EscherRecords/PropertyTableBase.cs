@@ -90,14 +90,14 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.EscherRecords
                 this.properties.Add(property);
             }
 
-            // The complex data after the fixed entries is consumed in list order after this sort.
-            // The sort therefore decides which blob each complex property receives. Save writes
-            // blobs in this same list order.
+            // The complex data after the fixed entries follows entry order, so it is consumed from
+            // a copy taken before this sort. Save writes entries and blobs in the sorted list order.
+            List<PropertyTableBase_PropertyValue> entryOrder = new List<PropertyTableBase_PropertyValue>(this.properties);
             this.properties.Sort();
 
             long streamLength = loadManager.CurrentRecordStream.Length;
 
-            foreach (PropertyTableBase_PropertyValue property in this.properties)
+            foreach (PropertyTableBase_PropertyValue property in entryOrder)
             {
                 if (property.IsComplex)
                 {
