@@ -996,12 +996,12 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.OBJRecords
 
 			ObjectParsedFormula objParsedFormula = new ObjectParsedFormula();
 
-			// The low bits of cce give the rgce byte length. The mask 0xEFFF clears only bit 12,
-			// so bit 15 (tested on the next line) stays in the length. Example: 0x8005 gives
-			// 0x8005, not 5.
+			// The low bits of cce give the rgce byte length. The mask 0x7FFF clears only bit 15,
+			// so bit 15 (tested on the next line) stays out of the length. Example: 0x8005 gives
+			// 5.
 			ushort cce = stream.ReadUInt16();
 
-			ushort cchFormulaLength = (ushort)( cce & 0xEFFF );
+			ushort cchFormulaLength = (ushort)( cce & 0x7FFF );
 			byte fIsExternNameOrSheet = (byte)( cce & 0x8000 );
 
 			objParsedFormula.unused = stream.ReadUInt32();
