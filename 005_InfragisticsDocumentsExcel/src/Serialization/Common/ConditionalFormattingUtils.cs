@@ -100,9 +100,9 @@ namespace Infragistics.Documents.Excel.Serialization.Common
             }
 
             string formula = null;
-            // Null text is treated as empty. The text is placed verbatim between double quotes in
-            // the formula.
-            string text = condition.Text != null ? condition.Text : string.Empty;
+            // Null text is treated as empty. The text is placed between double quotes in the
+            // formula, with each double quote in it doubled.
+            string text = condition.Text != null ? condition.Text.Replace("\"", "\"\"") : string.Empty;
             switch (condition.TextOperator)
             {
                 case FormatConditionTextOperator.Contains:
