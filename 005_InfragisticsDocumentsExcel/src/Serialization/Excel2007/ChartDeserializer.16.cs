@@ -26,6 +26,8 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             // SetProperty receives the id and the value, so one reader serves all four axis kinds
             // without knowing which one it is talking to.
             ISupportSetProperty propertySupported = Xlsx.SerializationUtils.GetISupportSetPropertyImpl(manager, objectTypes, false);
+            if (propertySupported == null)
+                return;
             Xlsx.CT_Double val = Xlsx.CT_Double.Read(manager);
             propertySupported.SetProperty(ElementPropertyIds.CrossesAt, val);
         }
@@ -44,6 +46,8 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                 typeof(Chart.CT_SerAx)
             };
             ISupportSetProperty propertySupported = Xlsx.SerializationUtils.GetISupportSetPropertyImpl(manager, objectTypes, false);
+            if (propertySupported == null)
+                return;
             Chart.ST_CrossBetween value;
             Chart.CT_CrossBetween.Read(manager, out value);
 
