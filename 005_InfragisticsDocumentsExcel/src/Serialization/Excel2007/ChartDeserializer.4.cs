@@ -229,7 +229,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                 FontScale = fontScale,
                 LnSpcReduction = lnSpcReduction
             };
-            parent.SetProperty(ElementPropertyIds.NoAutofit, normAutofit);
+            parent.SetProperty(ElementPropertyIds.NormAutofit, normAutofit);
         }
         #endregion normAutofit
         #region spAutoFit
@@ -268,13 +268,13 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             ObjectModelChartPartManager pm = partManager as ObjectModelChartPartManager;
             long? z = null; long? extrusionH = null; long? contourW = null; ST_PresetMaterialType? prstMaterial = null;
             CT_Shape3D.Read(partManager, out z, out extrusionH, out contourW, out prstMaterial);
-            CT_Shape3D sp3d = new CT_Shape3D() { Z = z, ExtrusionH = extrusionH, ContourW = contourW };
+            CT_Shape3D sp3d = new CT_Shape3D() { Z = z, ExtrusionH = extrusionH, ContourW = contourW, PrstMaterial = prstMaterial };
 
             Type[] types = new Type[] { typeof(CT_TextBodyProperties_DML), typeof(CT_ShapeProperties_DML) };
             ISupportSetProperty parent = SerializationUtils.GetISupportSetPropertyImpl(pm, types, false);
             if (parent == null)
                 return;
-            parent.SetProperty(ElementPropertyIds.Scene3D, sp3d);
+            parent.SetProperty(ElementPropertyIds.Sp3d, sp3d);
 
             Push(pm, sp3d);
         }
