@@ -283,6 +283,8 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 
             Infragistics.Documents.Excel.Serialization.XLSX.DML.CT_PresetColor ct_PresetColor = Infragistics.Documents.Excel.Serialization.XLSX.DML.CT_PresetColor.Read(objectModelChartPartManager);
             property.SetProperty(OfficeOpenXml.Core.ElementPropertyIds.CT_PresetColor_DML, ct_PresetColor);
+            // Pushed so that nested adjustments attach to this colour.
+            objectModelChartPartManager.Push(ct_PresetColor);
         }
 
         public static void LoadTint(Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager)
