@@ -142,7 +142,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			CT_TextFont font = DMLUtils.Read_CT_TextFont(mgr,
 				"http://purl.oclc.org/ooxml/drawingml/main/sym");
 
-			txCharProps.Latin = font;
+			txCharProps.Sym = font;
 		}
 
 		#endregion // a:sym
@@ -254,6 +254,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			// context stack.  We don't want that to hurt anything, so push on an new
 			// instance of the 'a:round'.
 			CT_LineJoinRound lineJoin = new CT_LineJoinRound();
+			lineProps.SetProperty(ElementPropertyIds.Round, lineJoin);
 			Push(mgr, lineJoin);
 		}
 
