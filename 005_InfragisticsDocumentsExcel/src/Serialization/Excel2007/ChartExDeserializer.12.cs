@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers;
 using Infragistics.Documents.Excel.Serialization.XLSX;
 using Infragistics.Documents.Excel.Serialization.XLSX.DML;
@@ -609,9 +610,9 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             // The value is taken from the element the reader is positioned on when this is called.
             string valueString = partManager.XmlReadManager.CurrentElementValue;
             double value;
-            // TryParse without a culture argument uses the current culture. When the text does not
+            // TryParse uses the invariant culture, as XML numbers are written. When the text does not
             // parse, value is left at 0 and that 0 is what gets returned.
-            if (!double.TryParse(valueString, out value))
+            if (!double.TryParse(valueString, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value))
             {
             }
 
