@@ -343,7 +343,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             ST_LightRigType rig; ST_LightRigDirection dir; CT_LightRig.Read( me, out rig, out dir );
             // --------------------------------
 
-            var newItem = new CT_LightRig();
+            var newItem = new CT_LightRig() { Rig = rig, Dir = dir };
             parent.LightRig = newItem;
             // The light rig is pushed so a nested rot element can find it.
             Push( me, newItem );
