@@ -238,8 +238,8 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			};
 
 			ObjectModelChartExPartManager chartExPartManager = partManager as ObjectModelChartExPartManager;
-			// This is a new, default percentage; no value is read from the part manager here.
-			CT_PositiveFixedPercentage percentage = new CT_PositiveFixedPercentage();
+			// The percentage is read from the part manager.
+			CT_PositiveFixedPercentage percentage = DMLUtils.Read_CT_PositiveFixedPercentage( chartExPartManager );
 
 			// initialize the parent element to this element
 			ISupportSetProperty parentElement = Infragistics.Documents.Excel.Serialization.XLSX.SerializationUtils.GetISupportSetPropertyImpl( chartExPartManager, validTags, false );
@@ -273,8 +273,8 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			};
 
 			ObjectModelChartExPartManager chartExPartManager = partManager as ObjectModelChartExPartManager;
-			// This is a new, default percentage; no value is read from the part manager here.
-			CT_PositiveFixedPercentage percentage = new CT_PositiveFixedPercentage();	
+			// The percentage is read from the part manager.
+			CT_PositiveFixedPercentage percentage = DMLUtils.Read_CT_PositiveFixedPercentage( chartExPartManager );
 
 			// initialize the parent element to this element
 			ISupportSetProperty parentElement = Infragistics.Documents.Excel.Serialization.XLSX.SerializationUtils.GetISupportSetPropertyImpl( chartExPartManager, validTags, false );
