@@ -977,7 +977,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             legend.Overlay = igLegend.Overlay;
 
             //Set ShapeProperties
-            if( igLegend.Fill != null )
+            if( igLegend.Fill != null || igLegend.Border != null )
                 legend.SpPr = ChartSerializer.To_CT_ShapeProperties_DML( sheet, igLegend.Fill, igLegend.Border );
 
             //Set TextProperties
