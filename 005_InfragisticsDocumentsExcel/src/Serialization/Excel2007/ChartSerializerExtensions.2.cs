@@ -701,10 +701,12 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                     trendline.Save(partManager, saveManager, writer, "http://purl.oclc.org/ooxml/drawingml/chart/trendline");
             }
 
-            // Only the first error-bar entry is written; any further entries in the list are
-            // dropped from the output.
-            if (instance.ErrBars != null && instance.ErrBars.Count > 0)
-                instance.ErrBars[0].Save(partManager, saveManager, writer, "http://purl.oclc.org/ooxml/drawingml/chart/errBars");
+            // Each error-bar entry is written in list order.
+            if (instance.ErrBars != null)
+            {
+                foreach (var errBars in instance.ErrBars)
+                    errBars.Save(partManager, saveManager, writer, "http://purl.oclc.org/ooxml/drawingml/chart/errBars");
+            }
 
             if (instance.XVal != null)
                 instance.XVal.Save(partManager, saveManager, writer, "http://purl.oclc.org/ooxml/drawingml/chart/xVal");
