@@ -190,7 +190,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                 // threshold of the condition's icon set is generated, with Ids counting from 0.
                 if (criteriaCount == 0)
                 {
-                    if (instanceToUse.IconSet.Custom.Value == false)
+                    if (instanceToUse.IconSet.Custom != true)
                     {
                         int count = Excel.ConditionalFormatting.IconCriterion.GetThresholdCount(condition.IconSet);
                         for (int i = 0; i < count; ++i)
@@ -208,7 +208,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                 // The loop runs over the cfvo values, not over the criteria count.
                 for (int i = 0; i < valuesCount; ++i)
                 {
-                    collectionToPopulate[i].InitializeFrom(rule.IconSet.Criteria[i], rule.Values[i]);
+                    collectionToPopulate[i].InitializeFrom(instanceToUse.IconSet.Criteria[i], rule.Values[i]);
                 }
 
                 return;
