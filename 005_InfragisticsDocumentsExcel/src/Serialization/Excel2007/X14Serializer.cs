@@ -249,10 +249,6 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                 showValue,
                 isCustom );
 
-            // Called again with condition.Formula even though the formula may already have been
-            // written above.
-            ConditionalFormattingSerializer.WriteFElement( partManager, saveManager, writer, condition.Formula );
-
             Worksheet ws = condition.Worksheet;
 
             // now the CFVO subelements
