@@ -228,7 +228,10 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX
                 if ( isBmp )
                     partManager = BmpPartManager.BmpInstance;
                 else
+                {
                     partManager = PngPartManager.Instance;
+                    preferredFormat = Imaging.ImageFormat.Png;
+                }
             }
 
             // The image is encoded fully into memory before the part is created; the array from
