@@ -478,5 +478,23 @@ namespace Infragistics.Documents.Excel.Tests
 			sheet.Rows.Insert(0);
 			Assert.Equal("=Data!B2", axis.AxisTitle.Formula.ToString());
 		}
+
+		[Fact]
+		public void CommentsKeepTheirAuthorsThroughXlsx()
+		{
+			Worksheet sheet = CreateSheet(out Workbook workbook);
+			foreach (string[] note in new[] { new[] { "A2", "Bob" }, new[] { "A3", "Ann" } })
+			{
+				WorksheetCellComment comment = new WorksheetCellComment();
+				comment.Author = note[1];
+				comment.Text = new FormattedString("note by " + note[1]);
+				sheet.GetCell(note[0]).Comment = comment;
+			}
+
+			Worksheet loaded = SaveAndLoad(workbook).Worksheets[0];
+
+			Assert.Equal("Bob", loaded.GetCell("A2").Comment.Author);
+			Assert.Equal("Ann", loaded.GetCell("A3").Comment.Author);
+		}
 	}
 }

@@ -81,27 +81,25 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 
             List<WorksheetCellCommentData> commentDataList = new List<WorksheetCellCommentData>();
             List<string> authorsList = new List<string>();
-            // Authors are kept sorted and without duplicates by a binary search and insert. Each
-            // comment takes the author's current index.
+            // Authors are kept in first-seen order and without duplicates. Each comment takes the
+            // author's index.
             foreach (WorksheetCellComment comment in cache.CommentShapes)
             {
-                int index = authorsList.BinarySearch(comment.Author);
+                int index = authorsList.IndexOf(comment.Author);
                 if (index < 0)
                 {
-                    index = ~index;
-                    // Inserting can shift later authors up, which changes indexes already given to
-                    // earlier comments. For example, with authors "B" then "A", the comment by B
-                    // is given 0, then A is inserted at 0 and B moves to 1.
-                    authorsList.Insert(index, comment.Author);
+                    index = authorsList.Count;
+                    // Appending never moves existing authors, so indexes already given to earlier
+                    // comments stay valid.
+                    authorsList.Add(comment.Author);
                 }
 
-                // A single comment on a detached cell drops the whole part, including any comments
-                // that are still valid.
+                // A comment on a detached cell is skipped; the other comments are still saved.
                 if (comment.Cell.Worksheet == null)
                 {
-                    // The cell has been removed from the worksheet, so the comment list can't be
-                    // serialized and the comments part is left out of the document.
-                    return null;
+                    // The cell has been removed from the worksheet, so this comment can't be
+                    // serialized and is left out of the document.
+                    continue;
                 }
 
                 // The column is narrowed to short. This assumes column indexes fit in 16 bits.
