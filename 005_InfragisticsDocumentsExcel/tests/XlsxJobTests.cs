@@ -496,5 +496,30 @@ namespace Infragistics.Documents.Excel.Tests
 			Assert.Equal("Bob", loaded.GetCell("A2").Comment.Author);
 			Assert.Equal("Ann", loaded.GetCell("A3").Comment.Author);
 		}
+
+		[Fact]
+		public void CachedValueOfAnExternalWorkbookIsReadIntoItsRow()
+		{
+			Workbook workbook = new Workbook(WorkbookFormat.Excel2007);
+			workbook.Worksheets.Add("S").GetCell("A1").ApplyFormula("='[Other.xlsx]Sheet1'!A1*2");
+			MemoryStream stream = new MemoryStream();
+			workbook.Save(stream);
+			// The saved external link has an empty row 1; Other.xlsx's A1 is given the value 5 there.
+			using (ZipArchive zip = new ZipArchive(stream, ZipArchiveMode.Update, true))
+			{
+				ZipArchiveEntry entry = zip.GetEntry("xl/externalLinks/externalLink1.xml");
+				string xml;
+				using (StreamReader reader = new StreamReader(entry.Open()))
+					xml = reader.ReadToEnd();
+				entry.Delete();
+				using (StreamWriter writer = new StreamWriter(zip.CreateEntry(entry.FullName).Open()))
+					writer.Write(xml.Replace("<row r=\"1\" />", "<row r=\"1\"><cell r=\"A1\"><v>5</v></cell></row>"));
+			}
+			stream.Position = 0;
+			Workbook loaded = Workbook.Load(stream);
+			loaded.Recalculate();
+
+			Assert.Equal(10.0, loaded.Worksheets[0].GetCell("A1").Value);
+		}
 	}
 }

@@ -198,7 +198,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 
 			// Pushes the row's cached values so the cell and v children of this row store into
 			// them.
-			partManager.ContextStack.Push(worksheetReference.GetRowValues((int)rowIndex));
+			partManager.ContextStack.Push(worksheetReference.GetRowValues((int)rowIndex - 1));
 		}
 
 		private static void LoadOleItemElement(XmlPartManagerBase partManager, bool is2009Schema)
