@@ -193,7 +193,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 				dxfInfo.Border = borderInfo;
 			else if (documentManager.LoadManager.Borders.Count == 0)
 			{
-				BorderInfo defaultBorderInfo = new BorderInfo();
+				BorderInfo defaultBorderInfo = borderInfo;
 				defaultBorderInfo.Bottom.BorderStyle = CellBorderLineStyle.None;
 				defaultBorderInfo.Diagonal.BorderStyle = CellBorderLineStyle.None;
 				defaultBorderInfo.Left.BorderStyle = CellBorderLineStyle.None;
