@@ -116,7 +116,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 		public bool? RowHidden;
 
 		//Sel element
-		public int Sel;
+		public int? Sel;
 
 		//SelType attribute
 		public string SelType;

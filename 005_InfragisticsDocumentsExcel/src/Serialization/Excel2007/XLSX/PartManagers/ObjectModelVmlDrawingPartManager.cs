@@ -1107,11 +1107,10 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 		/// <summary>
 		/// Child order follows the order in which these elements are written here. Each optional
 		/// child is skipped when its value is null or empty, and the path, lock and cached text box
-		/// come before the Excel client data values.
+		/// are written under the shape before the client data element.
 		/// </summary>
 		private void SaveClientDataElement( WorkbookSaveManagerExcel2007 saveManager, LegacyShapeData shapeData )
 		{
-			OXE.NamespaceDefinitions.ExcelNamespace.WriteClientDataElement( this, shapeData.ObjectType );
 			this.SavePathElement( shapeData.PathElement );
 			this.SaveLockElement( shapeData.LockElement );
 
@@ -1119,6 +1118,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 			if ( shapeData.TextBoxCache != null )
 				this.XmlWriteManager.WriteUnknownStructure( shapeData.TextBoxCache );
 
+			OXE.NamespaceDefinitions.ExcelNamespace.WriteClientDataElement( this, shapeData.ObjectType );
 			this.SaveMoveWithCellsElement( shapeData );
 			this.SaveSizeWithCellsElement( shapeData );
 			this.SaveAnchorElement( shapeData );
@@ -1370,10 +1370,10 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 
 		private void SaveSelElement( LegacyShapeData shapeData )
 		{
-			if ( string.IsNullOrEmpty( shapeData.SelType ) )
+			if ( !shapeData.Sel.HasValue )
 				return;
 
-			OXE.NamespaceDefinitions.ExcelNamespace.WriteSelElement( this, shapeData.Sel );
+			OXE.NamespaceDefinitions.ExcelNamespace.WriteSelElement( this, shapeData.Sel.Value );
 			this.XmlWriteManager.WriteEndElement();
 		}
 
