@@ -641,7 +641,8 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 					ApplyLegacyShapeData(shape, shapeData);
 					// This is indexed by shape id so that later lookups by id find this shape.
 					excelDocumentManager.LoadManager.LoadedLegacyShapesByShapeId[shape.ShapeId] = shape;
-					shapes.Add(shape);
+					if (shape != existingShape)
+						shapes.Add(shape);
 				}
 			}
 		}
