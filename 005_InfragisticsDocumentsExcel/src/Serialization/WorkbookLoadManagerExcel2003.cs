@@ -68,8 +68,9 @@ namespace Infragistics.Documents.Excel.Serialization
 			{
 				BiffRecordStream stream = this._loadManager.CurrentRecordStream;
 
-				// The stored counts are one less than the real size, so a stored row byte of 0
-				// means one row and a stored column value of 0 means one column.
+				// The stored counts are one less than the real size: a byte of columns, then a
+				// word of rows. The token's values are indexed [column][row], so numberOfRows here
+				// counts its outer (column) arrays and numberOfColumns the entries of each.
 				int numberOfRows = stream.ReadByteFromBuffer(ref this.Data, ref this.DataIndex) + 1;
 				int numberOfColumns = stream.ReadUInt16FromBuffer(ref this.Data, ref this.DataIndex) + 1;
 				token.Values = new FormulaUtilities.Constants.Constant[numberOfRows][];
@@ -79,8 +80,8 @@ namespace Infragistics.Documents.Excel.Serialization
 					token.Values[i] = new FormulaUtilities.Constants.Constant[numberOfColumns];
 				}
 
-				// The constants are stored column by column. The outer loop has to run over
-				// columns so that each value lands in the right [row][col] cell.
+				// The constants are stored row by row of the array, so the outer loop runs over
+				// the entries of each column array and the inner one across the column arrays.
 				for (int col = 0; col < numberOfColumns; col++)
 				{
 					for (int row = 0; row < numberOfRows; row++)
@@ -365,7 +366,7 @@ namespace Infragistics.Documents.Excel.Serialization
                 // A reference to a sheet-scoped name in this workbook is swapped for the first
                 // real internal worksheet reference whose scope matches the name. If no such
                 // reference is found, the -2 reference stays as it is.
-                if (this._isForExternalNamedReference == false && token.WorksheetReference.FirstWorksheetIndex == IndexIndicatingLocalSheet && token.NamedReference.ScopeInternal is Worksheet)
+                if (this._isForExternalNamedReference == false && token.WorksheetReference.FirstWorksheetIndex == IndexIndicatingLocalSheet && token.NamedReference != null && token.NamedReference.ScopeInternal is Worksheet)
                 {
                     foreach (var reference in this._loadManager.WorksheetReferences)
                     {
