@@ -80,7 +80,7 @@ namespace Infragistics.Documents.Excel.Serialization
 
 			// Use the overridden IPackageFactory if it was specified.
 			_commonData = new WorkbookSerializationDataExcel2007(
-				new ObjectModelExcelDocumentManager( this, packageFactoryOverride ?? loadOptions.PackageFactoryResolved, stream, conformance ) );
+				new ObjectModelExcelDocumentManager( this, packageFactoryOverride ?? ( loadOptions ?? new WorkbookLoadOptions( ) ).PackageFactoryResolved, stream, conformance ) );
 		}
 
 		#endregion // Excel2007
