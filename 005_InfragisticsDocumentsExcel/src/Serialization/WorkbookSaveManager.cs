@@ -460,11 +460,8 @@ namespace Infragistics.Documents.Excel.Serialization
 			{
 				// Recalculation runs before any caches are built, so calculated values and string
 				// builders are current.
-				if (workbook.CalculationMode == CalculationMode.Automatic)
-				{
-					if (workbook.RecalculateBeforeSave)
-						workbook.CalcEngine.Recalculate(true, false);
-				}
+				if (workbook.RecalculateBeforeSave)
+					workbook.CalcEngine.Recalculate(true, false);
 
 				this.InitializeCellFormats();
 				this.InitStrings();
