@@ -195,16 +195,16 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.ChartStyle
       // effect
       if (fmtScheme != null && this.EffectRef != null && this.EffectRef.Idx > 0)
       {
-        // Effect and line indexes are taken straight from Idx with no adjustment, unlike fill
-        // indexes.
-        idx = (int)this.EffectRef.Idx;
+        // Effect and line indexes are one-based, so one is subtracted from Idx; fill indexes are
+        // adjusted by AdjustIndex instead.
+        idx = (int)this.EffectRef.Idx - 1;
         this.Effect = fmtScheme.EffectStyleLst.EffectStyle[idx];
       }
 
       // line
       if (fmtScheme != null && this.LnRef != null && this.LnRef.Idx > 0)
       {
-        idx = (int)this.LnRef.Idx;
+        idx = (int)this.LnRef.Idx - 1;
         this.LineProperties = fmtScheme.LnStyleLst.Ln[idx];
       }
 
