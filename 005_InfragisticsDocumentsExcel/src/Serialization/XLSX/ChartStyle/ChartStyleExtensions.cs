@@ -24,10 +24,6 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.ChartStyle
             // children share the declaration.
             writer.WriteNamespaceDeclaration(DrawingMLMain.Instance, false);
 
-            if (instance.ExtLst != null)
-            {
-                instance.ExtLst.Save(partManager,saveManager, writer,"http://schemas.microsoft.com/office/drawing/2012/chartStyle/extLst");
-            }
             // The order of these blocks is the order of the child elements in the output. A null
             // collection writes nothing, and an empty one writes no children.
             if (instance.Colors != null)
@@ -46,7 +42,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.ChartStyle
             }
             if (instance.ExtLst != null)
             {
-                instance.ExtLst.Save(partManager,saveManager, writer);
+                instance.ExtLst.Save(partManager,saveManager, writer,"http://schemas.microsoft.com/office/drawing/2012/chartStyle/extLst");
             }
             
             writer.WriteEndElement();        
