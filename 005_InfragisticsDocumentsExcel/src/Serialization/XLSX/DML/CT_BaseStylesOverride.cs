@@ -127,12 +127,13 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
     {
 
         /// <summary>
-        /// The constructor does not create this list, so it starts as null.
+        /// The constructor creates this list, so it starts empty.
         /// </summary>
         private System.Collections.Generic.List<CT_ColorSchemeAndMapping> extraClrSchemeField;
 
         public CT_ColorSchemeList()
         {
+            this.extraClrSchemeField = new System.Collections.Generic.List<CT_ColorSchemeAndMapping>();
         }
 
         public System.Collections.Generic.List<CT_ColorSchemeAndMapping> ExtraClrScheme
@@ -154,10 +155,8 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
             switch (propId)
             {
                 case OfficeOpenXml.Core.ElementPropertyIds.DrawingColorSchemeAndMapping:
-                    // Calls Add on ExtraClrScheme directly, so ExtraClrScheme must be assigned a
-                    // list before the first DrawingColorSchemeAndMapping value arrives, or this
-                    // throws NullReferenceException. A value of the wrong type is added as a null
-                    // entry.
+                    // Adds to the list the constructor creates. A value of the wrong type is added
+                    // as a null entry.
                     this.ExtraClrScheme.Add(value as CT_ColorSchemeAndMapping);
                     break;
             }
