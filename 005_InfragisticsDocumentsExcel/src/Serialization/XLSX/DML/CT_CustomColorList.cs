@@ -14,6 +14,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
         private List<CT_CustomColor> custClrField;
         public CT_CustomColorList()
         {
+            custClrField = new List<CT_CustomColor>();
         }
         public List<CT_CustomColor> CustClr { get { return custClrField; } set { custClrField = value; } }
         public void SetProperty(Infragistics.Documents.OfficeOpenXml.Core.ElementPropertyIds propId, object value)
@@ -21,8 +22,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
             switch (propId)
             {
                 case ElementPropertyIds.CustClr:
-                    // Adds to the existing list and does not create one: CustClr must be assigned
-                    // before the first custom color arrives, or this throws. An item of the wrong
+                    // Adds to the existing list, which the constructor creates. An item of the wrong
                     // type is added as null.
                     this.CustClr.Add(value as CT_CustomColor);
                 break;
