@@ -188,6 +188,11 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
 				if ( null != value )
 				value.Save(partManager, saveManager, writer, "http://purl.oclc.org/ooxml/drawingml/main/pattFill");
 			}
+			{
+				var value = this.Group.SolidFill;
+				if ( null != value )
+				value.Save(partManager, saveManager, writer, "http://purl.oclc.org/ooxml/drawingml/main/solidFill");
+			}
 			// Closes the element opened by Write. Leaving it out would nest every following
 			// sibling inside this overlay.
 			writer.WriteEndElement();
