@@ -38,8 +38,10 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
                 break;
                                     
                 case ElementPropertyIds.Font:
-                    // Font must already hold a list, since this only adds to it; a value of the
+                    // The list is created on the first supplemental font; a value of the
                     // wrong type is added as null.
+                    if (this.Font == null)
+                        this.Font = new List<CT_SupplementalFont>();
                     this.Font.Add(value as CT_SupplementalFont);
                 break;
                 
