@@ -399,10 +399,11 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
 
 			if ( this.TabLst != null)
 			{
-				// Each tab stop is saved with the tabLst name passed in, and no other element is
-				// written around them here.
+				// The tab stops are saved as tab elements inside a single tabLst element.
+				writer.WriteStartElement( "http://purl.oclc.org/ooxml/drawingml/main/tabLst", "a" );
 				foreach( CT_TextTabStop textTabStop in this.TabLst)
-					textTabStop.Save(partManager, saveManager, writer, "http://purl.oclc.org/ooxml/drawingml/main/tabLst");
+					textTabStop.Save(partManager, saveManager, writer, "http://purl.oclc.org/ooxml/drawingml/main/tab");
+				writer.WriteEndElement();
 			}
 
 			// Only a DefRPr of the DML type is written; any other character property type is
