@@ -1,8 +1,10 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using Infragistics.Documents.Excel;
+using Infragistics.Documents.Excel.Charts;
 using Infragistics.Documents.Excel.ConditionalFormatting;
 using Infragistics.Documents.Excel.PredefinedShapes;
 using Xunit;
@@ -86,6 +88,44 @@ namespace Infragistics.Documents.Excel.Tests
 				Assert.Equal(2, other.ConditionalFormats.Count);
 				Assert.Equal("=A1>2", other.ConditionalFormats.OfType<FormulaConditionalFormat>().Single().Formula.ToString());
 			}
+		}
+
+		[Fact]
+		public void Column3DChartWithoutShapeLoadsAsColumn3D()
+		{
+			// The bar3DChart's shape element is optional; a writer may leave it out.
+			WorksheetChart chart = LoadWithChartPartEdited(ChartType.Column3D, "<c:shape val=\"box\" />", "");
+			Assert.Equal(ChartType.Column3D, chart.ChartType);
+		}
+
+		/// <summary>
+		/// Saves a chart of the given type over A1:A2, replaces text in its chart part, and loads the chart back.
+		/// </summary>
+		private static WorksheetChart LoadWithChartPartEdited(ChartType chartType, string oldText, string newText)
+		{
+			Workbook workbook = new Workbook(WorkbookFormat.Excel2007);
+			Worksheet sheet = workbook.Worksheets.Add("S");
+			sheet.Rows[0].SetCellValue(0, 5.0);
+			sheet.Rows[1].SetCellValue(0, 7.0);
+			sheet.Shapes.AddChart(chartType, sheet.GetCell("C2"), new PointF(0, 0), sheet.GetCell("H12"), new PointF(0, 0)).SetSourceData("S!A1:A2", false, CellReferenceMode.A1);
+			MemoryStream stream = new MemoryStream();
+			workbook.Save(stream);
+			using (ZipArchive zip = new ZipArchive(stream, ZipArchiveMode.Update, true))
+			{
+				ZipArchiveEntry entry = zip.GetEntry("xl/charts/chart1.xml");
+				string xml;
+				using (StreamReader reader = new StreamReader(entry.Open()))
+					xml = reader.ReadToEnd();
+				Assert.Contains(oldText, xml);
+				using (Stream part = entry.Open())
+				using (StreamWriter writer = new StreamWriter(part))
+				{
+					part.SetLength(0);
+					writer.Write(xml.Replace(oldText, newText));
+				}
+			}
+			stream.Position = 0;
+			return (WorksheetChart)Workbook.Load(stream).Worksheets["S"].Shapes.Single();
 		}
 	}
 }

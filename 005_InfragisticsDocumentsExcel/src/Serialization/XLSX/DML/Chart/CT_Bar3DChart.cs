@@ -281,7 +281,7 @@ internal class CT_Bar3DChart : ISupportSetProperty, IChart, IChart3D
                             return isColumn ? ChartType.CylinderCol : ChartType.Bar3DStacked;
                     }
                 }
-                return isColumn ? ChartType.Column3DStacked100 : ChartType.Bar3DStacked100;
+                return isColumn ? ChartType.Column3D : ChartType.Bar3DStacked;
         }
 
         // This is reached only for grouping values that none of the cases match.
