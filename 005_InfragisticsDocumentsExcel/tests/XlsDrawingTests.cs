@@ -98,6 +98,14 @@ namespace Infragistics.Documents.Excel.Tests
 			Assert.Equal(ChartType.Column3D, chart.ChartType);
 		}
 
+		[Fact]
+		public void BarDirectionWithoutValueLoadsAsColumn()
+		{
+			// A barDir element without val means col, the schema default.
+			WorksheetChart chart = LoadWithChartPartEdited(ChartType.ColumnClustered, "<c:barDir val=\"col\" />", "<c:barDir />");
+			Assert.Equal(ChartType.ColumnClustered, chart.ChartType);
+		}
+
 		/// <summary>
 		/// Saves a chart of the given type over A1:A2, replaces text in its chart part, and loads the chart back.
 		/// </summary>

@@ -199,7 +199,7 @@ internal class CT_Bar3DChart : ISupportSetProperty, IChart, IChart3D
         ST_BarGrouping grouping = this.Group?.Grouping.Val ?? ST_BarGrouping.standard;
         ST_Shape? shape = this.Shape?.Val;
         ST_BarDir? barDir = this.Group.BarDir?.Val;
-        // Only an explicit col direction yields a column type. A missing direction element counts
+        // Only a col direction yields a column type. A missing direction element counts
         // as bar.
         bool isColumn = barDir.HasValue && barDir.Value == ST_BarDir.col;
 

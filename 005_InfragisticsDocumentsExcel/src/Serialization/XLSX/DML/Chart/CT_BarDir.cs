@@ -56,7 +56,7 @@ internal class CT_BarDir
     internal static void Read(XmlPartManagerBase partManager, out ST_BarDir val)
     {
         // This is the value the out parameter keeps when no val attribute is present.
-        val = ST_BarDir.bar;
+        val = CT_BarDir.DefaultVal;
 
         foreach (AttributeValue attribute in partManager.XmlReadManager.CurrentElementAttributes)
         {
@@ -67,9 +67,9 @@ internal class CT_BarDir
             switch (strictQualifiedName)
             {
                 case XmlNamespaceDefinitionBase.Val:
-                    // A value that cannot be parsed falls back to bar, the same as a missing
+                    // A value that cannot be parsed falls back to the schema default, the same as a missing
                     // attribute.
-                    val = XmlNamespaceDefinitionBase.ParseAttributeEnumValue(attribute.Value, ST_BarDir.bar);
+                    val = XmlNamespaceDefinitionBase.ParseAttributeEnumValue(attribute.Value, CT_BarDir.DefaultVal);
                     break;
 
                 default:

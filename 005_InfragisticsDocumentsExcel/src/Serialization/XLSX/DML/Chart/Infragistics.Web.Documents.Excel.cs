@@ -255,8 +255,8 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
             // in the local above.
             var barDir = Group.BarDir;
             var dir = barDir?.Val;
-            // Only an explicit col direction counts as vertical. A missing barDir element or a
-            // missing value gives the horizontal Bar types.
+            // Only a col direction counts as vertical. A missing barDir element gives the
+            // horizontal Bar types.
             var isVertical = dir.HasValue && dir.Value == ST_BarDir.col;
 
             switch (val)
