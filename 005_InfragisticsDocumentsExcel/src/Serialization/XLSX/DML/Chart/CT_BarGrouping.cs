@@ -56,7 +56,7 @@ internal class CT_BarGrouping
     internal static void Read(XmlPartManagerBase partManager, out ST_BarGrouping val)
     {
         // This is the value the out parameter keeps when no val attribute is present.
-        val = ST_BarGrouping.percentStacked;
+        val = DefaultVal;
 
         foreach (AttributeValue attribute in partManager.XmlReadManager.CurrentElementAttributes)
         {
@@ -69,7 +69,7 @@ internal class CT_BarGrouping
                 case XmlNamespaceDefinitionBase.Val:
                     // A value that cannot be parsed falls back to the same value used for a
                     // missing attribute.
-                    val = XmlNamespaceDefinitionBase.ParseAttributeEnumValue(attribute.Value, ST_BarGrouping.percentStacked);
+                    val = XmlNamespaceDefinitionBase.ParseAttributeEnumValue(attribute.Value, DefaultVal);
                     break;
 
                 default:
