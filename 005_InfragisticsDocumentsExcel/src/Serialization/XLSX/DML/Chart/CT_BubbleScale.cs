@@ -67,8 +67,8 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
         internal static void Read(XmlPartManagerBase partManager,
             out uint val)
         {
-            // A missing val reads as 0, not DefaultVal.
-            val = 0;
+            // A missing val reads as DefaultVal.
+            val = DefaultVal;
 
             foreach (AttributeValue attrValue in partManager.XmlReadManager.CurrentElementAttributes)
             {
