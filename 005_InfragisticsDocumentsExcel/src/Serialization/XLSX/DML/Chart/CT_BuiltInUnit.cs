@@ -41,8 +41,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
     internal class CT_BuiltInUnit
     {
         /// <summary>
-        /// The declared default is thousands, but Read falls back to hundreds, so the two do not
-        /// agree for a missing or unknown val.
+        /// The declared default is thousands; Read uses it for a missing or unknown val.
         /// </summary>
         internal const ST_BuiltInUnit DefaultVal = ST_BuiltInUnit.thousands;
 
@@ -72,8 +71,8 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
         internal static void Read(XmlPartManagerBase partManager,
             out ST_BuiltInUnit val)
         {
-            // A missing val attribute reads as hundreds, not DefaultVal.
-            val = ST_BuiltInUnit.hundreds;
+            // A missing val attribute reads as DefaultVal.
+            val = DefaultVal;
 
             foreach (AttributeValue attrValue in partManager.XmlReadManager.CurrentElementAttributes)
             {
@@ -81,8 +80,8 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
                 switch (attrName)
                 {
                     case "val":
-                        // An unrecognized string also falls back to hundreds instead of throwing.
-                        val = XmlNamespaceDefinitionBase.ParseAttributeEnumValue<ST_BuiltInUnit>(attrValue.Value, ST_BuiltInUnit.hundreds);
+                        // An unrecognized string also falls back to DefaultVal instead of throwing.
+                        val = XmlNamespaceDefinitionBase.ParseAttributeEnumValue<ST_BuiltInUnit>(attrValue.Value, DefaultVal);
                         break;
                 }
             }
