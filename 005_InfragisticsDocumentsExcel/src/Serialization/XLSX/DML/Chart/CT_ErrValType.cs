@@ -16,7 +16,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
 	internal class CT_ErrValType
 	{
 		/// <summary>
-		/// Value this type treats as the default. Read does not use it; it starts from cust.
+		/// Value this type treats as the default. Read starts from it.
 		/// </summary>
 		internal const ST_ErrValType DefaultVal = ST_ErrValType.fixedVal;
 
@@ -32,13 +32,13 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
 		#region Internal Methods
 
 		/// <summary>
-		/// Returns the parsed val attribute, or cust when the attribute is absent.
+		/// Returns the parsed val attribute, or DefaultVal when the attribute is absent.
 		/// </summary>
 		internal static void Read(
 			XmlPartManagerBase partManager,
 			out ST_ErrValType val)
 		{
-			val = ST_ErrValType.cust;
+			val = DefaultVal;
 
 			foreach (AttributeValue attribute in partManager.XmlReadManager.CurrentElementAttributes)
 			{
@@ -46,8 +46,8 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
 				switch (attributeName)
 				{
 					case XmlConstantsDocument.val:
-						// Text that does not parse as the enum also gives cust.
-						val = XmlNamespaceDefinitionBase.ParseAttributeEnumValue(attribute.Value, ST_ErrValType.cust);
+						// Text that does not parse as the enum also gives DefaultVal.
+						val = XmlNamespaceDefinitionBase.ParseAttributeEnumValue(attribute.Value, DefaultVal);
 						break;
 				}
 			}
