@@ -55,8 +55,8 @@ internal class CT_GapAmount
     /// <param name="val">The 'val' attribute out value.</param>
     internal static void Read(XmlPartManagerBase partManager, out ushort val)
     {
-        // When no val attribute is present, the out value stays at the ushort default.
-        val = default;
+        // When no val attribute is present, the out value stays at the schema default.
+        val = DefaultVal;
 
         foreach (AttributeValue attribute in partManager.XmlReadManager.CurrentElementAttributes)
         {
