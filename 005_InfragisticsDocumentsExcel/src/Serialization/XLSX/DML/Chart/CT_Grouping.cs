@@ -61,8 +61,8 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
         /// </summary>
         internal static void Read(XmlPartManagerBase partManager, out ST_Grouping val)
         {
-            // If no val attribute is present, percentStacked is what gets returned.
-            val = ST_Grouping.percentStacked;// default
+            // If no val attribute is present, DefaultVal is what gets returned.
+            val = DefaultVal;// default
 
             //Get Attributes
             foreach (AttributeValue item in partManager.XmlReadManager.CurrentElementAttributes)
@@ -71,9 +71,9 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
 
                 if (attrName == "val") //  required, enum, 1 occurs
                 {
-                    // A value that cannot be parsed also falls back to percentStacked.
+                    // A value that cannot be parsed also falls back to DefaultVal.
                     val = XmlNamespaceDefinitionBase.ParseAttributeEnumValue<ST_Grouping>(item.Value, 
-                        ST_Grouping.percentStacked);
+                        DefaultVal);
                 }
             }            
         }
