@@ -56,7 +56,7 @@ internal class CT_Shape_Chart
     internal static void Read(XmlPartManagerBase partManager, out ST_Shape val)
     {
         // This is the value the out parameter keeps when no val attribute is present.
-        val = ST_Shape.cone;
+        val = CT_Shape_Chart.DefaultVal;
 
         foreach (AttributeValue attribute in partManager.XmlReadManager.CurrentElementAttributes)
         {
@@ -69,7 +69,7 @@ internal class CT_Shape_Chart
                 case XmlNamespaceDefinitionBase.Val:
                     // A value that cannot be parsed falls back to the same value used for a
                     // missing attribute.
-                    val = XmlNamespaceDefinitionBase.ParseAttributeEnumValue(attribute.Value, ST_Shape.cone);
+                    val = XmlNamespaceDefinitionBase.ParseAttributeEnumValue(attribute.Value, CT_Shape_Chart.DefaultVal);
                     break;
 
                 default:
