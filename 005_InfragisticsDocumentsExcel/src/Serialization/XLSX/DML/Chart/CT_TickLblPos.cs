@@ -70,7 +70,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
 
 			internal static void Read(XmlPartManagerBase partManager, out ST_TickLblPos val)
 			{
-				val = ST_TickLblPos.high;
+				val = DefaultVal;
 
 				System.Collections.IEnumerator enumerator = partManager.XmlReadManager.CurrentElementAttributes.GetEnumerator();
 				while (enumerator.MoveNext())
@@ -80,7 +80,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
 					string qualifiedName = attributeName.GetStrictQualifiedName(partManager.DocumentManager);
 					if (qualifiedName == "val")
 					{
-						val = XmlNamespaceDefinitionBase.ParseAttributeEnumValue<ST_TickLblPos>(attribute.Value, ST_TickLblPos.high);
+						val = XmlNamespaceDefinitionBase.ParseAttributeEnumValue<ST_TickLblPos>(attribute.Value, DefaultVal);
 					}
 				}
             }
