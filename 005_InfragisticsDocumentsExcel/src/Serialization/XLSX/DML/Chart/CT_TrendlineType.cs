@@ -17,7 +17,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
 	internal class CT_TrendlineType
 	{
 		/// <summary>
-		/// Value this type treats as the default. Read does not use it; it starts from exp instead.
+		/// Value this type treats as the default. Read starts from it.
 		/// </summary>
 		internal const ST_TrendlineType DefaultVal = ST_TrendlineType.linear;
 
@@ -34,13 +34,13 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
 
 		/// <summary>
 		/// Scans the current element's attributes and returns the parsed val. If val is absent, the
-		/// result stays exp.
+		/// result stays the default.
 		/// </summary>
 		internal static void Read(
 			XmlPartManagerBase partManager,
 			out ST_TrendlineType val)
 		{
-			val = ST_TrendlineType.exp;
+			val = DefaultVal;
 
 			foreach (AttributeValue attribute in partManager.XmlReadManager.CurrentElementAttributes)
 			{
@@ -50,9 +50,9 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
 				switch (attributeName)
 				{
 					case XmlConstantsDocument.val:
-						// Text that does not parse as the enum falls back to exp, so a bad value
+						// Text that does not parse as the enum falls back to the default, so a bad value
 						// does not stop the load.
-						val = XmlNamespaceDefinitionBase.ParseAttributeEnumValue(attribute.Value, ST_TrendlineType.exp);
+						val = XmlNamespaceDefinitionBase.ParseAttributeEnumValue(attribute.Value, DefaultVal);
 						break;
 				}
 			}
