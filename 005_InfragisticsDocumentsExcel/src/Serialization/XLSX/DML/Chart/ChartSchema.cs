@@ -660,7 +660,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
             switch (propId)
             {                
                 case ElementPropertyIds.XclnShowLegendKey:
-                    ShowLeaderLines = value as CT_Boolean;
+                    ShowDataLabelsRange = value as CT_Boolean;
                     break;
                 case ElementPropertyIds.GShowLeaderLines:
                     ShowLeaderLines = value as CT_Boolean;
