@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.IO;
 using Infragistics.Documents.Excel;
+using Infragistics.Documents.Excel.Charts;
 using Infragistics.Documents.Excel.ConditionalFormatting;
 using Xunit;
 
@@ -135,6 +136,23 @@ namespace Infragistics.Documents.Excel.Tests
 			CellFillPattern fill = Assert.IsType<CellFillPattern>(((ConditionalFormatBase)loaded).CellFormat.Fill);
 			Assert.Equal(FillPatternStyle.Solid, fill.PatternStyle);
 			Assert.Equal(Color.FromArgb(255, 255, 255, 0).ToArgb(), fill.BackgroundColorInfo.Color.Value.ToArgb());
+		}
+
+		[Fact]
+		public void AboveLabelPositionOfALineChartSurvivesXlsx()
+		{
+			Workbook workbook = new Workbook(WorkbookFormat.Excel2007);
+			Worksheet sheet = workbook.Worksheets.Add("Sheet1");
+			sheet.GetCell("A1").Value = 1.0;
+			sheet.GetCell("A2").Value = 2.0;
+			WorksheetChart chart = sheet.Shapes.AddChart(ChartType.Line, sheet.GetCell("C1"), new PointF(0, 0), sheet.GetCell("H10"), new PointF(0, 0));
+			chart.SetSourceData("Sheet1!A1:A2", false, CellReferenceMode.A1);
+			chart.SeriesCollection[0].ShowDataLabels = true;
+			chart.SeriesCollection[0].DataLabels.LabelPosition = DataLabelPosition.Above;
+
+			WorksheetChart loaded = Assert.IsType<WorksheetChart>(SaveAndLoad(workbook).Worksheets[0].Shapes[0]);
+
+			Assert.Equal(DataLabelPosition.Above, loaded.SeriesCollection[0].DataLabels.LabelPosition);
 		}
 	}
 }

@@ -1567,9 +1567,9 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
 
             if (WorksheetChart.IsLineChart(chartType, ChartTypeContext.Default) || WorksheetChart.IsScatterOrBubbleChart(chartType))
             {
-                // Line, scatter and bubble charts accept the side positions and Center. Above is
-                // not in this set, so it becomes Default.
-                if (instance == DataLabelPosition.Right ||
+                // Line, scatter and bubble charts accept the side positions, Above and Center.
+                if (instance == DataLabelPosition.Above ||
+                    instance == DataLabelPosition.Right ||
                     instance == DataLabelPosition.Left ||
                     instance == DataLabelPosition.Below ||
                     instance == DataLabelPosition.Center)
@@ -2100,10 +2100,15 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
                     trend.Save(partManager, saveManager, writer, "http://purl.oclc.org/ooxml/drawingml/chart/trendline");
             }
 
-            // Only the first error bar entry is written. A non-null list must therefore hold at
-            // least one item, or the index throws.
-            if (instance.ErrBars != null && instance.ErrBars[0] != null)
-                instance.ErrBars[0].Save(partManager, saveManager, writer, "http://purl.oclc.org/ooxml/drawingml/chart/errBars");
+            // Every error bar entry is written, so x and y error bars are both kept.
+            if (instance.ErrBars != null)
+            {
+                foreach (CT_ErrBars errBar in instance.ErrBars)
+                {
+                    if (errBar != null)
+                        errBar.Save(partManager, saveManager, writer, "http://purl.oclc.org/ooxml/drawingml/chart/errBars");
+                }
+            }
 
             // Scatter series use xVal and yVal instead of cat and val.
             if (instance.XVal != null)
@@ -4485,15 +4490,14 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
 			if (instance.PPr != null)
 				instance.PPr.Save(partManager, saveManager, writer, "http://purl.oclc.org/ooxml/drawingml/main/pPr");
 
-			// endParaRPr is written ahead of the runs here, so a change to child order affects
-			// every paragraph written by this method.
-			if (instance.EndParaRPr != null)
-				instance.EndParaRPr.Save(partManager, saveManager, writer, "http://purl.oclc.org/ooxml/drawingml/main/endParaRPr");
-
 			// Each run picks its own element name, such as r, br or fld, so null is passed.
 			if (instance.Runs != null)
 				foreach (var run in instance.Runs)
 					run.Save(partManager, saveManager, writer, null);
+
+			// endParaRPr follows the runs, as the schema orders a paragraph's children.
+			if (instance.EndParaRPr != null)
+				instance.EndParaRPr.Save(partManager, saveManager, writer, "http://purl.oclc.org/ooxml/drawingml/main/endParaRPr");
 
 			writer.WriteEndElement();
 		} 
