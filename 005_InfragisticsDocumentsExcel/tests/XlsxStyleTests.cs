@@ -154,5 +154,22 @@ namespace Infragistics.Documents.Excel.Tests
 
 			Assert.Equal(DataLabelPosition.Above, loaded.SeriesCollection[0].DataLabels.LabelPosition);
 		}
+
+		[Fact]
+		public void SystemColorFillOfAChartSeriesSurvivesXlsx()
+		{
+			Workbook workbook = new Workbook(WorkbookFormat.Excel2007);
+			Worksheet sheet = workbook.Worksheets.Add("Sheet1");
+			sheet.GetCell("A1").Value = 1.0;
+			sheet.GetCell("A2").Value = 2.0;
+			WorksheetChart chart = sheet.Shapes.AddChart(ChartType.ColumnClustered, sheet.GetCell("C1"), new PointF(0, 0), sheet.GetCell("H10"), new PointF(0, 0));
+			chart.SetSourceData("Sheet1!A1:A2", false, CellReferenceMode.A1);
+			chart.SeriesCollection[0].Fill = new ChartSolidFill(new WorkbookColorInfo(SystemColors.WindowText));
+
+			WorksheetChart loaded = Assert.IsType<WorksheetChart>(SaveAndLoad(workbook).Worksheets[0].Shapes[0]);
+
+			ChartSolidFill fill = Assert.IsType<ChartSolidFill>(loaded.SeriesCollection[0].Fill);
+			Assert.Equal(SystemColors.WindowText.ToArgb(), fill.Color.Color.Value.ToArgb());
+		}
 	}
 }

@@ -862,9 +862,9 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
                 foreach (var dp in numData.Pt)
                 {
                     double val = 0;
-                    // Parsing uses the current culture, so a decimal separator that does not match
-                    // the culture can fail the parse or read the value wrongly.
-                    if (dp.V != null && Double.TryParse(dp.V, out val))
+                    // Parsing uses the invariant culture, matching the decimal separator used in
+                    // the stored markup.
+                    if (dp.V != null && Double.TryParse(dp.V, NumberStyles.Float, CultureInfo.InvariantCulture, out val))
                         dataPoints.Add(val);
                 }
             }
@@ -1373,7 +1373,10 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
                 sysColorVal = XlsxUtilities.ToST_SystemColorVal(color);
 
                 if (sysColorVal != null)
+                {
+                    sysClr = new CT_SystemColor() { Val = sysColorVal.Value };
                     return;
+                }
             }
 
             // This is reached for non-system colours and for system colours with no matching
