@@ -250,7 +250,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
             // the null checks on it always take the non-null branch.
             var group = Group;
             var grouping = group?.Grouping;
-            var val = group == null ? ST_BarGrouping.standard : grouping.Val;
+            var val = grouping == null ? ST_BarGrouping.standard : grouping.Val;
             // This reads the Group property again and gets the same lazily created instance held
             // in the local above.
             var barDir = Group.BarDir;
