@@ -22,7 +22,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart2012
 		/// <summary>
 		/// The order in this list is the order in which exceptions were read.
 		/// </summary>
-		private List<CT_CategoryFilterException> categoryFilterExceptionField;
+		private List<CT_CategoryFilterException> categoryFilterExceptionField = new List<CT_CategoryFilterException>();
 		
 		/// <summary>
 		/// Gets and sets the value for the CategoryFilterException property
