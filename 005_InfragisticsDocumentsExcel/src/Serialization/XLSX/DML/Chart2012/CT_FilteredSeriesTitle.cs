@@ -43,9 +43,10 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart2012
 		{
 			switch (propId)
 			{
-				// Only the SeriesFilteredTitle id sets Tx. Other ids, including the general text
-				// id, are ignored.
+				// The SeriesFilteredTitle id and the general text id set Tx. Other ids
+				// are ignored.
 				case ElementPropertyIds.SeriesFilteredTitle:
+				case ElementPropertyIds.Tx:
 				this.Tx = value as CT_Tx;
 				
 				break;	
