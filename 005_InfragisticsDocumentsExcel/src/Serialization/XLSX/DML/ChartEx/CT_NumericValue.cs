@@ -47,7 +47,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.ChartEx
                 QualifiedNameInfo aname = a.AttributeName;
                 switch (aname.GetStrictQualifiedName(partManager.DocumentManager))
                 {
-                    case "type":
+                    case "idx":
                         idx = uint.Parse(a.Value);
                         break;
                 }
@@ -62,7 +62,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.ChartEx
         internal static void Write(XmlPartManagerBase partManager, uint idx, string elementName)
         {
             partManager.XmlWriteManager.WriteStartElement(elementName, "cx");
-            partManager.XmlWriteManager.WriteAttribute("http://schemas.microsoft.com/office/drawing/2014/chartex/idx",
+            partManager.XmlWriteManager.WriteAttribute("idx",
                 idx.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
         }
