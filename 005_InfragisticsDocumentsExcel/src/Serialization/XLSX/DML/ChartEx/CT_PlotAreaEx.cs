@@ -75,6 +75,8 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.ChartEx
                     this.SpPr = value as CT_ShapeProperties_DML;
                     break;
                 case ElementPropertyIds.ExtLst:
+                    if (this.ExtLst == null)
+                        this.ExtLst = new List<CT_Extension>();
                     this.ExtLst.Add(value as CT_Extension);
                     break;
                 
