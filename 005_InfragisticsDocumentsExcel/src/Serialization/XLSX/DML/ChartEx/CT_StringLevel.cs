@@ -111,6 +111,8 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.ChartEx
             switch (propId)
             {
                 case ElementPropertyIds.Pt:
+                    if (this.ptField == null)
+                        this.ptField = new List<CT_StringValue>();
                     this.Pt.Add(value as CT_StringValue);
                     break;
             }
