@@ -58,7 +58,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.ChartEx
         internal static void Write(XmlPartManagerBase partManager, uint idx, string elementName)
         {
             partManager.XmlWriteManager.WriteStartElement(elementName, "cx");
-            partManager.XmlWriteManager.WriteAttribute("http://schemas.microsoft.com/office/drawing/2014/chartex/idx",
+            partManager.XmlWriteManager.WriteAttribute("idx",
                 idx.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		}
     }
