@@ -2007,6 +2007,10 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.ChartEx
 			// by the other elements.
 			if ( null != instance.ExtLst )
 				instance.ExtLst.Save( partManager, saveManager, writer, "http://purl.oclc.org/ooxml/drawingml/main/extLst" );
+
+			// End the element.
+			//
+			writer.WriteEndElement();
 		}
 
 		#endregion //CT_ColorMapping
