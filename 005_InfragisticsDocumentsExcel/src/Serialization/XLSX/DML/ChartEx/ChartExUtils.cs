@@ -12,11 +12,12 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.ChartEx
         /// </summary>
         public static bool SerializeAxes(ChartType chartType)
         {
-            // BoxAndWhisker, Funnel and RegionMap write no built-in axes; every other chart type,
+            // Sunburst, Treemap, Funnel and RegionMap write no built-in axes; every other chart type,
             // including types that are not chart-ex types, answers true.
             switch (chartType)
             {
-                case ChartType.BoxAndWhisker:
+                case ChartType.Sunburst:
+                case ChartType.Treemap:
                 case ChartType.Funnel:
                 case ChartType.RegionMap:
                     return false;
@@ -31,11 +32,12 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.ChartEx
         /// </summary>
         public static bool SerializeAxisIds(ChartType chartType)
         {
-            // Uses the same three exclusions as SerializeAxes, so the axis ids and the axes they
+            // Uses the same four exclusions as SerializeAxes, so the axis ids and the axes they
             // point to are written or skipped together.
             switch (chartType)
             {
-                case ChartType.BoxAndWhisker:
+                case ChartType.Sunburst:
+                case ChartType.Treemap:
                 case ChartType.Funnel:
                 case ChartType.RegionMap:
                     return false;
