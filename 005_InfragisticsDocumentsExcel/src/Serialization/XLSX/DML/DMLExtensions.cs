@@ -39,10 +39,8 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
             if (instance == null)
                 return;
 
-            writer.WriteStartElement(elementName, "a");
-
-            // CT_Blip_DML.Write is passed the same element name that was just opened above,
-            // together with the blip's CState.
+            // CT_Blip_DML.Write opens the element under elementName, together with the blip's
+            // CState.
             CT_Blip_DML.Write(partManager, elementName, instance.CState);
 
             if (instance.AlphaBiLevel != null)
@@ -145,10 +143,10 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
             if (instance == null)
                 return;
 
-            // The optional colour group is written inside alphaInv under the hslClr name.
+            // The optional colour group is written inside alphaInv under its own element name.
             writer.WriteStartElement(elementName, "a");
             if (instance.Group != null)
-                instance.Group.Save(partManager, saveManager, writer, "http://purl.oclc.org/ooxml/drawingml/main/hslClr");
+                instance.Group.Save(partManager, saveManager, writer, null);
             writer.WriteEndElement();
         }
 
@@ -265,7 +263,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
             if (instance.List != null)
             {
                 foreach (var item in instance.List)
-                    item.Save(partManager, writer, elementName, saveManager);
+                    item.Save(partManager, writer, item.ElementName, saveManager);
             }
             writer.WriteEndElement();
         }
@@ -970,18 +968,18 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
         public static void Save(this CT_TextParagraph_DML instance, XmlPartManagerBase partManager, WorkbookSaveManagerExcel2007 saveManager, XmlWriteManager writer, string elementName)
         {
             writer.WriteStartElement(elementName);
-            // Paragraph properties are written before the end-of-paragraph run properties and the
-            // runs. Changing this order changes the element order in the output.
+            // Paragraph properties are written before the runs, and the end-of-paragraph run
+            // properties come last. Changing this order changes the element order in the output.
             if (instance.PPr != null)
                 instance.PPr.Save(partManager, saveManager, writer, "http://purl.oclc.org/ooxml/drawingml/main/pPr");
-            if (instance.EndParaRPr != null)
-                instance.EndParaRPr.Save(partManager, saveManager, writer, "http://purl.oclc.org/ooxml/drawingml/main/endParaRPr");
             if (instance.Runs != null)
             {
                 // Runs are passed a null element name, so each run type chooses its own element.
                 foreach (var item in instance.Runs)
                     item.Save(partManager, saveManager, writer, null);
             }
+            if (instance.EndParaRPr != null)
+                instance.EndParaRPr.Save(partManager, saveManager, writer, "http://purl.oclc.org/ooxml/drawingml/main/endParaRPr");
             writer.WriteEndElement();
         }
 
