@@ -581,9 +581,9 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
                         builtIn = ST_OnOff.ParseBool(attributeInfo.Value);
                         break;
 
-                    // This key is the namespace URI and local name joined by a colon, which is the
-                    // form the strict qualified name takes for a namespaced attribute.
-                    case "http://schemas.openxmlformats.org/officeDocument/2006/relationships:embed":
+                    // This key is the strict namespace URI and local name joined by a slash, which
+                    // is the form the strict qualified name takes for a namespaced attribute.
+                    case "http://purl.oclc.org/ooxml/officeDocument/relationships/embed":
                         embed = attributeInfo.Value;
                         break;
                     case "name":
