@@ -1,5 +1,6 @@
 using Infragistics.Documents.OfficeOpenXml.Core;
 using Infragistics.Documents.OfficeOpenXml.Core.PartManagers;
+using Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart;
 using NamespaceDefinitions = Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions;
 
 namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
@@ -51,13 +52,16 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
 		#region Save
 
 		/// <summary>
-		/// Only the regular run is written; a line break or field loaded into Br or Fld is not
-		/// written back out by this method.
+		/// Writes whichever of the regular run, line break or field is set.
 		/// </summary>
 		public void Save(XmlPartManagerBase partManager, WorkbookSaveManagerExcel2007 saveManager, XmlWriteManager writer, string elementName)
 		{
 			if (this.R != null)
 				this.R.Save(partManager, saveManager, writer, "http://purl.oclc.org/ooxml/drawingml/main/r");
+			if (this.Br != null)
+				this.Br.Save(partManager, saveManager, writer, "http://purl.oclc.org/ooxml/drawingml/main/br");
+			if (this.Fld != null)
+				this.Fld.Save(partManager, saveManager, writer, "http://purl.oclc.org/ooxml/drawingml/main/fld");
 		}
 
 		#endregion Save
