@@ -73,7 +73,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.SML
 		#region Read
 
 		/// <summary>
-		/// Attributes that are absent stay null, except percent, which becomes false.
+		/// Attributes that are absent stay null, except percent, which becomes DefaultPercent.
 		/// </summary>
 		internal static void Read(
 			Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager,
@@ -84,9 +84,9 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.SML
 		{
 			iconSet = default;
 			showValue = default;
-			// This is false, not DefaultPercent (true), so a file that leaves out percent reads
-			// back as false here.
-			percent = false;
+			// This is DefaultPercent (true), so a file that leaves out percent reads
+			// back as true here.
+			percent = DefaultPercent;
 			reverse = default;
 			foreach (Infragistics.Documents.OfficeOpenXml.Core.AttributeValue item in partManager.XmlReadManager.CurrentElementAttributes)
 			{
