@@ -25,22 +25,22 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.SML
 
 		#region Read
 		/// <summary>
-		/// type and the boolean flags start at none and false, not at the Default constants below.
-		/// So a missing dataOnly or outline attribute reads as false, even though DefaultDataOnly
-		/// and DefaultOutline are true.
+		/// type, dataOnly and outline start at the Default constants below; the other boolean flags start at false.
+		/// So a missing dataOnly or outline attribute reads as true, matching DefaultDataOnly
+		/// and DefaultOutline.
 		/// </summary>
 		internal static void Read( XmlPartManagerBase partManager, out int? field, out ST_PivotAreaType type, out bool dataOnly, out bool labelOnly, out bool grandRow, out bool grandCol, out bool cacheIndex, out bool outline, out string offset, out bool collapsedLevelsAreSubtotals, out ST_Axis? axis, out uint? fieldPosition )
 		{
 			// set all out variables to their defaults
 			//
 			field = null;
-			type = ST_PivotAreaType.none;
-			dataOnly = false;
+			type = DefaultType;
+			dataOnly = DefaultDataOnly;
 			labelOnly = false;
 			grandRow = false;
 			grandCol = false;
 			cacheIndex = false;
-			outline = false;
+			outline = DefaultOutline;
 			offset = null;
 			collapsedLevelsAreSubtotals = false;
 			axis = null;
@@ -61,8 +61,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.SML
 						break;
 
 					case "type" :
-						// An unrecognised type value falls back to none, which is the same as when
-						// the attribute is absent.
+						// An unrecognised type value falls back to none.
 						type = XmlNamespaceDefinitionBase.ParseAttributeEnumValue<ST_PivotAreaType>(nextAttribute.Value, ST_PivotAreaType.none);
 						break;
 
@@ -188,7 +187,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.SML
 			attributeValue = ST_OnOff.ToString(outline);
 			partManager.XmlWriteManager.WriteAttribute( attributeName, attributeValue );
 
-			// A type of none, which Read gives for a missing attribute, is still written out using
+			// A type of none is still written out using
 			// the enum's attribute string.
 			attributeName = "type";
 			attributeValue = XmlNamespaceDefinitionBase.GetEnumAttributeString<ST_PivotAreaType>(type);
@@ -456,8 +455,8 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.SML
 		internal const bool DefaultDataOnly = true;
 
 		/// <summary>
-		/// Read starts type at none and not at this value, so a missing type attribute does not
-		/// become normal.
+		/// Read starts type at this value, so a missing type attribute
+		/// becomes normal.
 		/// </summary>
 		internal const ST_PivotAreaType DefaultType = ST_PivotAreaType.normal;
 		private CT_PivotAreaReferences referencesField;
