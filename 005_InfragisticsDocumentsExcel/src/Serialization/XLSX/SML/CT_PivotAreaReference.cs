@@ -56,8 +56,8 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.SML
         internal const bool DefaultRelative = false;
         internal const bool DefaultByPosition = false;
         /// <summary>
-        /// Selected is the only default that is true, yet Read starts it at false. A missing
-        /// "selected" attribute therefore reads as false, not as this default.
+        /// Selected is the only default that is true, and Read starts it at this value. A missing
+        /// "selected" attribute therefore reads as this default.
         /// </summary>
         internal const bool DefaultSelected = true;
 
@@ -69,10 +69,10 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.SML
         {
             // Every out value is given a starting value first because the loop below sets only
             // those attributes that are present. Field stays null when there is no "field"
-            // attribute, and every flag stays false.
+            // attribute, and every flag stays at its default.
             field = null;
             count = 0;
-            selected = false;
+            selected = DefaultSelected;
             byPosition = false;
             relative = false;
             defaultSubtotal = false;
