@@ -85,9 +85,10 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.SML
 		{
 			switch( propId )
 			{
-				// PivotArea is never created in this class, so Add throws a NullReferenceException
-				// unless a list has been assigned to PivotArea first.
+				// PivotArea is created here when no list has been assigned to it yet.
 				case ElementPropertyIds.PivotArea:
+					if (this.PivotArea == null)
+						this.PivotArea = new List<CT_PivotArea>();
 					this.PivotArea.Add(value as CT_PivotArea);
 					break;
 			}
