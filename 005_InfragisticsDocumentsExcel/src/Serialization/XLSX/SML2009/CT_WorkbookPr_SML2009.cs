@@ -65,9 +65,9 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.SML2009
 		/// </summary>
 		internal static void Read(XmlPartManagerBase partManager, out uint defaultImageDpi, out bool discardImageEditData, out uint accuracyVersion)
 		{
-			// The dpi starts at 0 rather than DefaultDefaultImageDpi, which is 220, so a missing
-			// defaultImageDpi attribute reads back as 0.
-			defaultImageDpi = 0;
+			// The dpi starts at DefaultDefaultImageDpi, which is 220, so a missing
+			// defaultImageDpi attribute reads back as 220.
+			defaultImageDpi = CT_WorkbookPr_SML2009.DefaultDefaultImageDpi;
 			discardImageEditData = CT_WorkbookPr_SML2009.DefaultDiscardImageEditData;
 			accuracyVersion = CT_WorkbookPr_SML2009.DefaultAccuracyVersion;
 
