@@ -680,9 +680,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX
                 return;
 
             CT_GrayscaleEffect ele = new CT_GrayscaleEffect();
-            // The grayscale effect is stored under the FillOverlay property id, so on a parent
-            // that dispatches by id it occupies the fillOverlay slot.
-            instance.SetProperty(ElementPropertyIds.CT_Transform_FillOverlay, ele);
+            instance.SetProperty(ElementPropertyIds.GrayscaleEffect, ele);
             pm.ContextStack.Push(ele);
         }
 
