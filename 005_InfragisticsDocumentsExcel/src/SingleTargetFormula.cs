@@ -306,10 +306,9 @@ namespace Infragistics.Documents.Excel
 				// Other reference
 
 				int totalCount = this._references.Count;
-				// Here i starts at the end of the split block while j counts from 0. j is passed
-				// to OnDynamicReferenceUsed as a dynamic index, so it matches the real position
-				// only when there are no static or split references.
-				for (int j = 0; i < totalCount; i++, j++)
+				// Here i starts at the end of the split block and j is the dynamic index of i,
+				// which is passed to OnDynamicReferenceUsed.
+				for (int j = this.GetDynamicIndex(i); i < totalCount; i++, j++)
 				{
 					IExcelCalcReference reference2 = this._references[i];
 
@@ -600,6 +599,7 @@ namespace Infragistics.Documents.Excel
 			}
 
 			this._references.Clear();
+			this._splitReferenceCount = 0;
 
 			if (this._dynamicReferencesAreUsedFlags != null)
 				this._dynamicReferencesAreUsedFlags.SetAll(false);
