@@ -1,7 +1,9 @@
 using System;
 using System.IO;
+using System.Linq;
 using Infragistics.Documents.Core;
 using Infragistics.Documents.Excel;
+using Infragistics.Documents.Excel.Sorting;
 using Xunit;
 
 namespace Infragistics.Documents.Excel.Tests
@@ -269,6 +271,27 @@ namespace Infragistics.Documents.Excel.Tests
 			Assert.Throws<ArgumentOutOfRangeException>(() => sheet.Rows[Workbook.GetMaxRowCount(WorkbookFormat.Excel2007)]);
 			Assert.Throws<InvalidOperationException>(() => sheet.MergedCellsRegions.Add(0, 0, 0, 0));
 			Assert.Throws<NotSupportedException>(() => sheet.Rows[0].SetCellValue(0, new object()));
+		}
+
+		[Fact]
+		public void FilterSortConditionsFollowInsertedAndDeletedColumns()
+		{
+			Workbook workbook = new Workbook(WorkbookFormat.Excel2007);
+			Worksheet sheet = workbook.Worksheets.Add("Sheet1");
+			sheet.FilterSettings.SetRegion("E1:J5");
+			var conditions = sheet.FilterSettings.SortSettings.SortConditions;
+			conditions.Add(new RelativeIndex(1), new OrderedSortCondition(SortDirection.Ascending));
+			conditions.Add(new RelativeIndex(2), new OrderedSortCondition(SortDirection.Descending));
+
+			// A column inserted at F moves both conditions right by one.
+			sheet.Columns.Insert(5, 1);
+			Assert.Equal(new[] { "2 Ascending", "3 Descending" }, conditions.Select(c => c.Key.Index + " " + c.Value.SortDirection));
+
+			// Deleting C:E takes the region's first column, so the region starts at C and the
+			// conditions move left by one.
+			sheet.Columns.Remove(2, 3);
+			Assert.Equal("C1:H5", sheet.FilterSettings.Region.ToString(CellReferenceMode.A1, false, true, true));
+			Assert.Equal(new[] { "1 Ascending", "2 Descending" }, conditions.Select(c => c.Key.Index + " " + c.Value.SortDirection));
 		}
 	}
 }

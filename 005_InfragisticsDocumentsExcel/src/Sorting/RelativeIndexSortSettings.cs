@@ -145,7 +145,7 @@ namespace Infragistics.Documents.Excel.Sorting
 			// The deletion straddles the region's start, so the start moves as well. Only the
 			// deleted cells that lay inside the region move the keys. With a shift amount of -4,
 			// deleting 2–5 when oldLeft is 4 gives -4 + (4 - 2) = -2.
-			if (0 <= deletedLeft && deletedLeft < oldLeft && oldLeft < deletedRight)
+			if (0 <= deletedLeft && deletedLeft < oldLeft && oldLeft <= deletedRight)
 				indexShiftAmount = shiftOperation.ShiftAmount + (oldLeft - deletedLeft);
 
 			// The part of the shift already taken up by moving the region's start is subtracted.
@@ -217,10 +217,12 @@ namespace Infragistics.Documents.Excel.Sorting
 				if (changedSortConditions.Count > 0)
 				{
 					foreach (var sc in changedSortConditions)
-					{
 						this.SortConditions.Remove(sc.Key);
-						// The key is the index, so the condition is removed and re-added. The new
-						// index is clamped at 0.
+
+					foreach (var sc in changedSortConditions)
+					{
+						// The key is the index, so every changed condition is removed before any is
+						// re-added. The new index is clamped at 0.
 						this.SortConditions.Add(new RelativeIndex(Math.Max(0, sc.Key.Index + shiftAmountForChangedConditions)), sc.Value, false);
 					}
 
