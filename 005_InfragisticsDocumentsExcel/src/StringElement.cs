@@ -343,6 +343,7 @@ namespace Infragistics.Documents.Excel
 
             // Otherwise, clone this so as not to change the original
             StringElement newElement = (StringElement)this.Clone( workbook );
+            newElement.unformattedStringUTF8 = (byte[])this.unformattedStringUTF8.Clone();
             FormattedStringElement newFormattedElement = newElement as FormattedStringElement;
             // Counts the runs that start at or before a removed index so later passes skip them.
             // This relies on FormattingRuns being ordered by start.
