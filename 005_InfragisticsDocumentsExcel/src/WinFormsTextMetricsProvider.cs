@@ -407,6 +407,10 @@ namespace Infragistics.Documents.Excel
             }
 
             StringFormat sf = new StringFormat();
+            if ((flags & TextFormatFlags.SingleLine) != 0)
+            {
+                sf.FormatFlags |= StringFormatFlags.NoWrap;
+            }
             // A single range spans the whole text, so regions holds one entry whose bounds cover
             // all of it.
             sf.SetMeasurableCharacterRanges(new[]{new CharacterRange(0, text.Length)});
