@@ -401,7 +401,7 @@ namespace Infragistics.Documents.Excel
 			{
 				if (this.tabBarWidth != value)
 				{
-					if (this.tabBarWidth < 0 || 1000 < this.tabBarWidth)
+					if (value < 0 || 1000 < value)
 						throw Utilities.CreateArgumentOutOfRangeException("value", value, Utilities.GetString("LE_ArgumentOutOfRangeException_TabBarWidth"));
 
 					this.tabBarWidth = value;
