@@ -14,7 +14,7 @@ namespace Infragistics.Documents.Excel
         /// <summary>
         /// The style always ends up owning a WorksheetCellFormatData. A data object is used as is,
         /// and a proxy contributes its element. Any other implementation has its settings copied
-        /// onto the workbook's default element.
+        /// onto a copy of the workbook's default element.
         /// </summary>
         internal WorkbookStyle(Workbook workbook, IWorksheetCellFormat styleFormat)
         {
@@ -31,7 +31,7 @@ namespace Infragistics.Documents.Excel
                 }
                 else
                 {
-                    facade = workbook.CellFormats.DefaultElement;
+                    facade = workbook.CellFormats.DefaultElement.CloneInternal(workbook, false);
                     facade.SetFormatting(styleFormat);
                 }
             }

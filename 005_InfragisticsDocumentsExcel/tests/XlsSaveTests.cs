@@ -335,5 +335,24 @@ namespace Infragistics.Documents.Excel.Tests
 
 			Assert.Equal("B2", Assert.Single(Workbook.Load(stream).Worksheets["Data"].Shapes).TopLeftCornerCell.ToString(CellReferenceMode.A1, false));
 		}
+
+		[Fact]
+		public void StyleMadeFromARegionFormatLeavesOtherCellsAloneInXls()
+		{
+			Workbook workbook = new Workbook(WorkbookFormat.Excel97To2003);
+			Worksheet sheet = workbook.Worksheets.Add("Data");
+			WorksheetRegion region = sheet.GetRegion("A1:B2");
+			region.CellFormat.Font.Bold = ExcelDefaultableBoolean.True;
+			workbook.Styles.AddUserDefinedStyle(region.CellFormat, "Bold");
+			sheet.GetCell("D4").Value = 1.0;
+
+			MemoryStream stream = new MemoryStream();
+			workbook.Save(stream);
+			stream.Position = 0;
+			Workbook loaded = Workbook.Load(stream);
+
+			Assert.Equal(ExcelDefaultableBoolean.True, loaded.Styles["Bold"].StyleFormat.Font.Bold);
+			Assert.NotEqual(ExcelDefaultableBoolean.True, loaded.Worksheets["Data"].GetCell("D4").CellFormat.Font.Bold);
+		}
 	}
 }
