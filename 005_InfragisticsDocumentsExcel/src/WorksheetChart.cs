@@ -624,8 +624,9 @@ namespace Infragistics.Documents.Excel
                 }
 
                 // The legend is stored directly rather than through SetProperty. Replacing it
-                // neither checks mutability nor clears the round-trip data.
+                // does not check mutability, but it does clear the round-trip data.
                 _legend = value;
+                ( this as IChartObject ).OnPropertyChanged();
                 // Legend entries are rebuilt from the current series, but only if the series
                 // collection already exists.
                 if (_legend != null && _seriesCollection != null)
@@ -1228,7 +1229,7 @@ namespace Infragistics.Documents.Excel
                 }
 
                 // Likewise, treat leading splits that hold enough text as series name headers.
-                if (categoryLineCount == 0 && seriesHeaderLineCount == 0)
+                if (seriesHeaderLineCount == 0)
                 {
                     var firstSplit = splits[0];
                     WorksheetRegionAddress firstAddress = firstSplit.Item2;
@@ -1237,7 +1238,7 @@ namespace Infragistics.Documents.Excel
                         : firstAddress.WithFirstRowIndex(firstAddress.FirstRowIndex + categoryLineCount);
                     // lineLength is the number of data cells left in each split once the category
                     // header lines are excluded.
-                    int lineLength = plotByRows ? dataArea.Width - categoryLineCount : dataArea.Height - categoryLineCount;
+                    int lineLength = plotByRows ? dataArea.Width : dataArea.Height;
 
                     if (lineLength > 0)
                     {
@@ -2553,8 +2554,16 @@ namespace Infragistics.Documents.Excel
 
                         if (valuesArray != null)
                         {
+                            WorksheetRegionAddress valuesAddress = valuesArray.Item2;
+                            if (headerLineCount > 0)
+                            {
+                                if (plotByRows)
+                                    valuesAddress = valuesAddress.WithFirstColumnIndex((short)( valuesAddress.FirstColumnIndex + headerLineCount ));
+                                else
+                                    valuesAddress = valuesAddress.WithFirstRowIndex(valuesAddress.FirstRowIndex + headerLineCount);
+                            }
                             referenceString = Utilities.CreateReferenceString((string)null, valuesArray.Item1.Name);
-                            series.Values = new SeriesValues(valuesArray.Item1, (referenceString + address2.ToString(false, false, sheet.Workbook.CurrentFormat)), CellReferenceMode.A1, Charts.SeriesValuesColorBy.NumericalValue);
+                            series.Values = new SeriesValues(valuesArray.Item1, (referenceString + valuesAddress.ToString(false, false, sheet.Workbook.CurrentFormat)), CellReferenceMode.A1, Charts.SeriesValuesColorBy.NumericalValue);
                         }
 
                         if (bubbleSizesArray != null)
@@ -2660,6 +2669,7 @@ namespace Infragistics.Documents.Excel
                     int firstRowIndex = address_first.FirstRowIndex;
                     int lastRowIndex = address_last.LastRowIndex;
                     dateAddress = new WorksheetRegionAddress(firstRowIndex, lastRowIndex, firstColumnIndex, lastColumnIndex);
+                    dateRegionWorksheet = splits[dateAddress_first.Value].Item1;
                     dateAddress_ref = splits[dateAddress_last.Value].Item3;
                 }
             }
