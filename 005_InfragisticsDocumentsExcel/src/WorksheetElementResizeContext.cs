@@ -1213,6 +1213,8 @@ namespace Infragistics.Documents.Excel
                 else
                 {
                     int newExtent = this.GetCurrentNativeExtent(firstIndex, lastIndex);
+                    if (_index < firstIndex || lastIndex < _index)
+                        return newExtent;
                     // Only _index differs from the original layout. The range's original extent is
                     // its current extent minus that one element's growth. For example, 900 now
                     // with index 4 grown from 200 to 300 gives 800.
