@@ -698,11 +698,14 @@ namespace Infragistics.Documents.Excel
             //
             if (this.SourceAddress == value)
             {
-                // An equal address is not re-resolved, but the cached region and cell are dropped
-                // so the SetWorksheet call re-resolves them.
+                // An equal address is not re-resolved; when detached, the cached region and cell
+                // are dropped so the SetWorksheet call re-resolves them.
                 this._isSourceSpecifiedAsString = true;
-                this._sourceCell = null;
-                this._sourceRegion = null;
+                if (this._worksheet == null)
+                {
+                    this._sourceCell = null;
+                    this._sourceRegion = null;
+                }
                 return;
             }
 
@@ -878,6 +881,7 @@ namespace Infragistics.Documents.Excel
 
             // remember the region
             this._sourceRegion = value;
+            this._sourceCell = null;
             // Style removal above had to use the old region, so it runs before this assignment.
             this._sourceAddress = this.GetSourceAddress(_sourceRegion);
 
