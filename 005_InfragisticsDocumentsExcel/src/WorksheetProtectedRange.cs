@@ -187,7 +187,7 @@ namespace Infragistics.Documents.Excel
 
 			// The capacity is only a hint. Entries are inserted in the caller's order with no
 			// canonical reordering.
-			var dacl = new RawAcl(0, permissions.Length);
+			var dacl = new RawAcl(GenericAcl.AclRevision, permissions.Length);
 			for (int i = 0; i < permissions.Length; i++)
 			{
 				var permission = permissions[i];
