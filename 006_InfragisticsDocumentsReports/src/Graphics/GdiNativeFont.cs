@@ -16,6 +16,8 @@ namespace Infragistics.Documents.Reports.Graphics
 
         private GdiPrivateFontCollection _pfc;
 
+        private System.IntPtr _fontPtr;
+
         public readonly System.Drawing.Font Font;
 
         public GdiNativeFont(System.Drawing.Font font, GdiPrivateFontCollection pfc = null)
@@ -35,6 +37,16 @@ namespace Infragistics.Documents.Reports.Graphics
             _ascent = _size * cellAscent / emHeight;
             _descent = _size * cellDescent / emHeight;
             _height = _size * cellHeight / emHeight;
+        }
+
+        ~GdiNativeFont()
+        {
+            if (_fontPtr != System.IntPtr.Zero)
+            {
+                _pfc?.Dispose();
+                MarshalProxy.FreeHGlobal(_fontPtr);
+                _fontPtr = System.IntPtr.Zero;
+            }
         }
 
         public float Ascent
@@ -121,21 +133,22 @@ namespace Infragistics.Documents.Reports.Graphics
 
             byte[] data = publicFont.Data;
             GdiPrivateFontCollection pfc = null;
+            System.IntPtr fontPtr = System.IntPtr.Zero;
             if (data != null)
             {
                 int dataLength = data.Length;
                 // The font bytes are copied to unmanaged memory because AddMemoryFont takes a
                 // pointer.
-                var fontPtr = MarshalProxy.AllocHGlobal(Marshal.SizeOf(typeof(byte)) * dataLength);
+                fontPtr = MarshalProxy.AllocHGlobal(Marshal.SizeOf(typeof(byte)) * dataLength);
 
                 Marshal.Copy(data, 0, fontPtr, dataLength);
 
                 pfc = new GdiPrivateFontCollection();
                 pfc.AddMemoryFont(fontPtr, dataLength);
 
-                // The memory is freed right after the font is added; the collection is kept alive
-                // in the wrapper alongside the font.
-                MarshalProxy.FreeHGlobal(fontPtr);
+                // The memory must stay valid while the collection is in use; the collection and
+                // the memory are kept alive in the wrapper alongside the font and released when
+                // the wrapper is finalized.
 
                 // Only the first family in the loaded data is used.
                 nativeFont = new GdiFont(pfc.Families[0], size, style);
@@ -145,7 +158,9 @@ namespace Infragistics.Documents.Reports.Graphics
                 nativeFont = new GdiFont(publicFont.Name, size, style);
             }
 
-            return new GdiNativeFont(nativeFont, pfc);
+            var result = new GdiNativeFont(nativeFont, pfc);
+            result._fontPtr = fontPtr;
+            return result;
         }
     }
 }
