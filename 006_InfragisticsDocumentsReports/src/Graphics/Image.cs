@@ -394,6 +394,7 @@ namespace Infragistics.Documents.Reports.Graphics {
 			}
 			// Pixels are stored row by row at 3 bytes each. At Width 10, pixel (2,1) is index 12
 			// and starts at byte 36. Coordinates are not checked.
+			GetData();
 			int pixelPosition = x + y * Width;
 			int pos = pixelPosition * 3;
 			byte alpha = AlphaChannel != null ? AlphaChannel[pixelPosition] : (byte)255;
@@ -410,6 +411,7 @@ namespace Infragistics.Documents.Reports.Graphics {
 			if (_marker != null) {
 				throw new Exception("Image is attached to a temporary file storage.");
 			}
+			GetData();
 			int pixelPosition = x + y * Width;
 			int pos = pixelPosition * 3;
 			if (AlphaChannel != null) {
@@ -421,6 +423,7 @@ namespace Infragistics.Documents.Reports.Graphics {
 
 			// Clears the cached native image so the next ToNative call picks up the change.
 			_nativeImage = null;
+			_original = null;
 		}
 		[SupportedOSPlatform("windows")]
 		public static ImageCodecInfo GetEncoderInfo(string mimeType) {
