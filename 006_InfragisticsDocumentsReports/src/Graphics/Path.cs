@@ -54,10 +54,10 @@ namespace Infragistics.Documents.Reports.Graphics
             while (src < count)
             {
                 cmd = types[src];
-                // The low 7 bits of a GDI+ point type give its kind: 0 start, 1 line, 3 Bezier.
+                // The low 3 bits of a GDI+ point type give its kind: 0 start, 1 line, 3 Bezier.
                 // The 0x80 flag marks the last point of a closed subpath. Other kinds are ignored
                 // and do not advance src.
-                switch (cmd & 0x7f)
+                switch (cmd & 0x07)
                 {
                     case 0:
                         p0 = points[src++];
@@ -68,11 +68,12 @@ namespace Infragistics.Documents.Reports.Graphics
                         this.LineTo(p0.X, p0.Y);
                         break;
                     // A Bezier segment takes three consecutive points, and each of them also
-                    // carries type 3. The close flag is read from the first of the three.
+                    // carries type 3. The close flag is read from the last of the three.
                     case 3:
                         p0 = points[src++];
                         p1 = points[src++];
                         p2 = points[src++];
+                        cmd = types[src - 1];
                         this.CurveTo(p0.X, p0.Y, p1.X, p1.Y, p2.X, p2.Y);
                         break;
                 }
@@ -336,15 +337,15 @@ namespace Infragistics.Documents.Reports.Graphics
                 {
                     case CommandType.MoveTo:
                         MoveToCommand moveTo = (MoveToCommand)command;
-                        // Later MoveTo commands within an open figure only move the current
-                        // position; no new figure starts and no segment is added.
+                        // Later MoveTo commands within an open figure keep the figure's start
+                        // point; they begin a new GDI+ figure but add no segment.
                         if (!_isOperational)
                         {
                             x_moveto = moveTo.X;
                             y_moveto = moveTo.Y;
-                            native.StartFigure();
                             _isOperational = true;
                         }
+                        native.StartFigure();
                         x_curpos = moveTo.X;
                         y_curpos = moveTo.Y;
                         break;
