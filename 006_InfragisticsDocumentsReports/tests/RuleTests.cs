@@ -34,5 +34,38 @@ namespace Infragistics.Documents.Reports.Tests
             Assert.DoesNotContain("Quarterly", JobTests.PdfToText(pdf));
             Assert.Contains("Quarterly summary", JobTests.PdfToText(pdf, "pw"));
         }
+
+        [Fact]
+        public void OutlineCountsEveryOpenBookmark()
+        {
+            var report = new Infragistics.Documents.Reports.Report.Report();
+            var section = report.AddSection();
+            foreach (var heading in new[] { TextHeading.H1, TextHeading.H2, TextHeading.H3 })
+            {
+                report.Bookmarks.AddLevel(true);
+                var text = section.AddText();
+                text.Heading = heading;
+                text.AddContent(heading.ToString());
+            }
+            string pdf = Encoding.Latin1.GetString(JobTests.Publish(report, FileFormat.PDF));
+            Assert.Matches(@"/Type /Outlines[^>]*/Count 3\b", pdf);
+        }
+
+        [Fact]
+        public void PolygonWithNegativePointsLoadsBack()
+        {
+            var report = new Infragistics.Documents.Reports.Report.Report();
+            var header = report.AddSection().AddHeader();
+            header.Height = 60;
+            var polygon = header.Shapes.AddPolygon();
+            polygon.Brush = new SolidColorBrush(Colors.Red);
+            polygon.Points = new[] { new Point(10, 10), new Point(60, -5), new Point(60, 40) };
+
+            var saved = new System.IO.MemoryStream();
+            report.Save(saved);
+            var loaded = new Infragistics.Documents.Reports.Report.Report();
+            loaded.Load(new System.IO.MemoryStream(saved.ToArray()));
+            Assert.Contains(JobTests.PdfStreams(JobTests.Publish(loaded, FileFormat.PDF)), content => content.Contains("10 10 m 60 -5 l 60 40 l h f*"));
+        }
     }
 }

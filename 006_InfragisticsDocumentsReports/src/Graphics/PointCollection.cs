@@ -28,6 +28,12 @@ namespace Infragistics.Documents.Reports.Graphics {
 			foreach (char c in data) {
 				if (Char.IsDigit(c) || c == '.') {
 					buffer.Add(c);
+				} else if (c == '-') {
+					if (buffer.Count > 0) {
+						coord.Add(Convert.ToSingle(buffer.ToString(), Converter.NumberFormatInfo));
+						buffer.Clear();
+					}
+					buffer.Add(c);
 				} else if (buffer.Count > 0) {
 					coord.Add(Convert.ToSingle(buffer.ToString(), Converter.NumberFormatInfo));
 					buffer.Clear();
