@@ -72,9 +72,15 @@ namespace Infragistics.Documents.Reports.Graphics {
 		#endregion
 
 		public override Brush Clone() {
-			// The clone keeps only blend and angle; center, focus, radii and Circular go back to
-			// their defaults. The blend object is shared, not copied.
-			return new RadialGradientBrush(Blend, Angle);
+			// The clone keeps blend, angle, center, focus, radii and Circular. The blend object is
+			// shared, not copied.
+			RadialGradientBrush clone = new RadialGradientBrush(Blend, Angle);
+			clone._center = new Point(_center.X, _center.Y);
+			clone._focus = new Point(_focus.X, _focus.Y);
+			clone._radiusX = _radiusX;
+			clone._radiusY = _radiusY;
+			clone._circular = _circular;
+			return clone;
 		}
 
 		public override void Seal() {
@@ -151,9 +157,9 @@ namespace Infragistics.Documents.Reports.Graphics {
 			Matrix matrix = new Matrix();
 			// With Prepend, the net effect moves the center to the origin, rotates by the angle,
 			// then moves it back, so the rotation turns about circleCenter.
-			matrix.Multiply(new Matrix(1, 0, 0, 1, -circleCenter.X, -circleCenter.Y), MatrixOrder.Prepend);
-			matrix.Multiply(new Matrix(c, s, -s, c, 0, 0), MatrixOrder.Prepend);
 			matrix.Multiply(new Matrix(1, 0, 0, 1, circleCenter.X, circleCenter.Y), MatrixOrder.Prepend);
+			matrix.Multiply(new Matrix(c, s, -s, c, 0, 0), MatrixOrder.Prepend);
+			matrix.Multiply(new Matrix(1, 0, 0, 1, -circleCenter.X, -circleCenter.Y), MatrixOrder.Prepend);
 			RadialGradientDirectBrush brush = new RadialGradientDirectBrush(colorBlend, circleCenter, circleRadius, circleRadius * sizeRatio, focusCenter, matrix);
 			brush.Circular = Circular;
 			return brush;
