@@ -68,7 +68,7 @@ namespace Infragistics.Documents.Reports.PDF.Atoms
                 // value's Kind.
                 DateTime now = DateTime.Now;
 
-                TimeSpan offset = now.Subtract(DateTime.UtcNow);
+                TimeSpan offset = TimeZone.CurrentTimeZone.GetUtcOffset(now);
 
                 // A zero offset is written as Z; otherwise the form is +HH'mm' or -HH'mm'. For
                 // example, -5:30 gives -05'30'.
@@ -154,7 +154,7 @@ namespace Infragistics.Documents.Reports.PDF.Atoms
 
                 DateTime now = DateTime.Now;
 
-                TimeSpan offset = now.Subtract(DateTime.UtcNow);
+                TimeSpan offset = TimeZone.CurrentTimeZone.GetUtcOffset(now);
 
                 if (offset.Hours == 0 && offset.Minutes == 0)
                 {
