@@ -2,6 +2,7 @@ using System.Linq;
 using System.Text;
 using Infragistics.Documents.Reports.Graphics;
 using Infragistics.Documents.Reports.Report;
+using Infragistics.Documents.Reports.Report.Text;
 using Xunit;
 
 namespace Infragistics.Documents.Reports.Tests

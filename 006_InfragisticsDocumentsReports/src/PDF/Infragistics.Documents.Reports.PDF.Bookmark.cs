@@ -43,7 +43,7 @@ namespace Infragistics.Documents.Reports.PDF
 		#region Count
 		/// <summary>
 		/// Number of visible descendants: a closed node or a leaf counts as 1, an open node with
-		/// children adds its own Count. The sign is negated when this node is closed.
+		/// children counts as 1 plus its own Count. The sign is negated when this node is closed.
 		/// </summary>
 		private int Count
 		{
@@ -64,7 +64,7 @@ namespace Infragistics.Documents.Reports.PDF
 					}
 					else
 					{
-						total += bookmark.Count;
+						total += 1 + bookmark.Count;
 					}
 				}
 
