@@ -56,7 +56,7 @@ namespace Infragistics.Documents.Reports.PDF
 			}
 			else
 			{
-				w2.Write("/CIDSystemInfo <</Registry (" + _fontReference.Font.ResourceName() + "+0) /Supplement 0 >> def");
+				w2.Write("/CIDSystemInfo <</Registry (" + _fontReference.Font.ResourceName() + "+0) /Ordering (UCS) /Supplement 0 >> def");
 			}
             w2.Write((byte)'\n');
 
