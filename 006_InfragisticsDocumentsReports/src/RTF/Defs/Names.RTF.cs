@@ -130,11 +130,10 @@ namespace Infragistics.Documents.Reports.RTF.Defs {
         public const string QR = "qr";
         public const string QD = "qd";
         /// <summary>
-        /// The member names and the string values of FI and LI are crossed over, so compare by
-        /// value rather than by member name.
+        /// FI is the first-line indent and LI is the left indent, matching their member names.
         /// </summary>
-        public const string FI = "li";
-        public const string LI = "fi";
+        public const string FI = "fi";
+        public const string LI = "li";
         public const string RI = "ri";
         public const string TX = "tx";
         public const string ROW = "row";
