@@ -833,12 +833,14 @@ namespace Infragistics.Documents.Reports.Report.Band
 									else
 									{
 										// The first element did not fit even on a fresh page;
-										// breaking again here keeps the band waiting for more
-										// room.
+										// it is forced in with a flush so layout cannot loop
+										// forever.
 										if (_marker == marker && result == MeasureResult.BreakBefore)
 										{
-											state = _state = MeasureState.FreshBreak;
-											return MeasureResult.BreakBefore;
+											element.Measure(body, graphics, MeasureMode.Flush);
+											marker++;
+											all = marker < count;
+											continue;
 										}
 									}
 									all = true;
