@@ -1615,13 +1615,12 @@ namespace Infragistics.Documents.Reports.Report
                 }
                 case MeasureState.CheckOffset:
                 {
-                    // Fit is tested on the content height alone; h is then widened by the top and
-                    // bottom margins, and this widened h is the one given to the area and to
-                    // ActiveHeight.
+                    // Fit is tested on the content height plus the top and bottom margins; h
+                    // itself stays the content height given to the area.
                     float capacity = h;
                     if (_margins != null)
                     {
-                        h = capacity + _margins.Top + _margins.Bottom;
+                        capacity = h + _margins.Top + _margins.Bottom;
                     }
                     // Too little room left: request a break and come back in FreshBreak on the
                     // next call, so the check runs again in the fresh space.
@@ -1684,8 +1683,7 @@ namespace Infragistics.Documents.Reports.Report
                         composition.ActiveHeight += h;
                         if (_margins != null)
                         {
-                            // h already holds the margins when it came through the room check, so
-                            // on that path the margins are counted twice here.
+                            // h holds the content height only, so the margins are added here.
                             composition.ActiveHeight += _margins.Top + _margins.Bottom;
                         }
                     }
