@@ -14,7 +14,7 @@ namespace Infragistics.Documents.Reports.Report
         #region Predefined Alignments
 
         /// <summary>
-        /// Shared predefined instances; each has the given horizontal alignment with vertical Top.
+        /// Predefined alignments, handed out as copies; each has the given horizontal alignment with vertical Top.
         /// </summary>
         private static ContentAlignment _alignmentLeft = new ContentAlignment(
             Alignment.Left
@@ -139,7 +139,7 @@ namespace Infragistics.Documents.Reports.Report
         {
             get
             {
-                return _alignmentCenter;
+                return new ContentAlignment(_alignmentCenter.Horizontal, _alignmentCenter.Vertical);
             }
         }
 
@@ -147,7 +147,7 @@ namespace Infragistics.Documents.Reports.Report
         {
             get
             {
-                return _alignmentJustify;
+                return new ContentAlignment(_alignmentJustify.Horizontal, _alignmentJustify.Vertical);
             }
         }
 
@@ -155,7 +155,7 @@ namespace Infragistics.Documents.Reports.Report
         {
             get
             {
-                return _alignmentLeft;
+                return new ContentAlignment(_alignmentLeft.Horizontal, _alignmentLeft.Vertical);
             }
         }
 
@@ -163,7 +163,7 @@ namespace Infragistics.Documents.Reports.Report
         {
             get
             {
-                return _alignmentRight;
+                return new ContentAlignment(_alignmentRight.Horizontal, _alignmentRight.Vertical);
             }
         }
 
