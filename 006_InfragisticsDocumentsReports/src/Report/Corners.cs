@@ -41,12 +41,14 @@ namespace Infragistics.Documents.Reports.Report {
 
 		/// <summary>
 		/// All shares a single Corner instance across the four corners, so changing one changes
-		/// them all. Unlike the single-corner setters, it skips the sealed check.
+		/// them all. Like the single-corner setters, it checks that the object is not sealed.
 		/// </summary>
 		public Corner All
 
 		{
 			set	{
+
+				SealableBase.VerifyNotSealed (this);
 
 				if (value == null)
 				{
