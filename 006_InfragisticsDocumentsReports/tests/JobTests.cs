@@ -318,5 +318,56 @@ namespace Infragistics.Documents.Reports.Tests
             f.Flush();
             return file.ToArray();
         }
+
+        /// <summary>
+        /// Publishes as PDF, failing instead of waiting for ever when layout does not end.
+        /// </summary>
+        internal static string PublishedText(Infragistics.Documents.Reports.Report.Report report)
+        {
+            var publish = System.Threading.Tasks.Task.Run(() => Publish(report, FileFormat.PDF));
+            Assert.True(publish.Wait(TimeSpan.FromSeconds(30)), "layout does not end");
+            return PdfToText(publish.Result);
+        }
+
+        [Fact]
+        public void SiteOnExplicitPageIsPlaced()
+        {
+            var report = new Infragistics.Documents.Reports.Report.Report();
+            ISection section = report.AddSection();
+            section.AddPage(PageSizes.Letter).AddSite(20, 20).AddText(10, 10).AddContent("Placed site");
+            Assert.Contains("Placed site", PublishedText(report));
+        }
+
+        [Fact]
+        public void FlowMovesAnImageThatDoesNotFitToTheNextPage()
+        {
+            var report = new Infragistics.Documents.Reports.Report.Report();
+            ISection section = report.AddSection();
+            for (int i = 0; i < 30; i++)
+                section.AddText().AddContent("Line " + i);
+            var flow = section.AddFlow();
+            IImage image = flow.AddImage(new Image(8, 8, new byte[8 * 8 * 3]));
+            image.Width = new FixedWidth(100);
+            image.Height = new FixedHeight(400);
+            flow.AddText().AddContent("Beside the image");
+            Assert.Contains("Beside the image", PublishedText(report));
+        }
+
+        [Fact]
+        public void KeptSolidFlowEndingWithPageBreakPublishes()
+        {
+            var report = new Infragistics.Documents.Reports.Report.Report();
+            ISection section = report.AddSection();
+            for (int i = 0; i < 40; i++)
+                section.AddText().AddContent("Line " + i);
+            var flow = section.AddFlow();
+            flow.KeepSolid = true;
+            flow.AddText().AddContent("Flow text");
+            flow.AddPageBreak();
+            section.AddText().AddContent("After the flow");
+            string text = PublishedText(report);
+            Assert.Contains("Flow text", text);
+            Assert.Contains("After the flow", text);
+        }
     }
 }

@@ -968,7 +968,7 @@ namespace Infragistics.Documents.Reports.Report.Flow
                                         // Every element touched on this page, from the starting
                                         // marker through the one that broke, is reset. The next
                                         // page then measures them from the beginning.
-                                        for (int j = this._marker; j <= iterator; j++)
+                                        for (int j = this._marker; (j <= iterator) && (j < this._content.Count); j++)
                                         {
                                             Element element4 = this._content[j];
                                             element4.Reset();
@@ -1325,10 +1325,10 @@ namespace Infragistics.Documents.Reports.Report.Flow
                         MeasureResult result = element.Measure(body2, graphics, mode);
                         if (result != MeasureResult.Ok)
                         {
-                            // A content or page break inside a row undoes the whole row: its body
+                            // A content, page or before break inside a row undoes the whole row: its body
                             // is removed and every element from the row start to here is reset, so
                             // the row is measured again from scratch later.
-                            if ((result == MeasureResult.ContentBreak) || (result == MeasureResult.PageBreak))
+                            if ((result == MeasureResult.ContentBreak) || (result == MeasureResult.PageBreak) || (result == MeasureResult.BreakBefore))
                             {
                                 body.Content.RemoveAt(body.Content.Count - 1);
                                 for (int i = marker; i <= num5; i++)
