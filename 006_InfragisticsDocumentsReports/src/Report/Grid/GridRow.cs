@@ -381,9 +381,9 @@ namespace Infragistics.Documents.Reports.Report.Grid
 			while (true)
 				switch (_state)
 				{
-					// The next call starts again from Create, skipping the offset check.
+					// The next call starts again from Start, including the offset check.
 					case MeasureState.End:
-						_state = MeasureState.Create;
+						_state = MeasureState.Start;
 						return MeasureResult.Ok;
 					case MeasureState.Start:
 						_freshBreak = false;
