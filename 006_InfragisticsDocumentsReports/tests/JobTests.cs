@@ -369,5 +369,20 @@ namespace Infragistics.Documents.Reports.Tests
             Assert.Contains("Flow text", text);
             Assert.Contains("After the flow", text);
         }
+
+        [Fact]
+        public void KeptSolidGroupStartingWithAnImageTallerThanAPageKeepsTheRest()
+        {
+            var report = new Infragistics.Documents.Reports.Report.Report();
+            ISection section = report.AddSection();
+            section.AddText().AddContent("Before the group");
+            IGroup group = section.AddGroup();
+            group.KeepSolid = true;
+            IImage image = group.AddImage(new Image(8, 8, new byte[8 * 8 * 3]));
+            image.Width = new FixedWidth(100);
+            image.Height = new FixedHeight(2000);
+            group.AddText().AddContent("Under the image");
+            Assert.Contains("Under the image", PublishedText(report));
+        }
     }
 }

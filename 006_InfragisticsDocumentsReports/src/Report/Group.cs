@@ -689,8 +689,12 @@ namespace Infragistics.Documents.Reports.Report
                                             }
                                             else if ((_marker == i) && (result == MeasureResult.BreakBefore))
                                             {
-                                                _state = MeasureState.FreshBreak;
-                                                return MeasureResult.BreakBefore;
+                                                element.Measure(group, graphics, MeasureMode.Flush);
+                                                i++;
+                                                if (i < count)
+                                                {
+                                                    exit = true;
+                                                }
                                             }
                                             else
                                             {
@@ -830,6 +834,7 @@ namespace Infragistics.Documents.Reports.Report
                                     // place as an empty cell, so its siblings keep their columns.
                                     if (element.Measured == false)
                                     {
+                                        int content = group.Content.Count;
                                         switch (element.Measure(group, graphics, MeasureMode.Normal))
                                         {
                                             case MeasureResult.BreakBefore:
@@ -839,7 +844,7 @@ namespace Infragistics.Documents.Reports.Report
                                                 contentBreak = true;
                                                 break;
                                         }
-                                        if (breakBefore == false)
+                                        if ((breakBefore == false) && (content < group.Content.Count))
                                         {
                                             // The last area added is taken to be the one this
                                             // child just produced.
