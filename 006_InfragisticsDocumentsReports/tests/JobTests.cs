@@ -384,5 +384,21 @@ namespace Infragistics.Documents.Reports.Tests
             group.AddText().AddContent("Under the image");
             Assert.Contains("Under the image", PublishedText(report));
         }
+
+        [Fact]
+        public void RoundedCornersWithoutCornerPensAreSavedAndLoaded()
+        {
+            var report = new Infragistics.Documents.Reports.Report.Report();
+            IGroup group = report.AddSection().AddGroup();
+            group.Borders = new Borders(new Pen(Colors.Black, 1));
+            group.Borders.Corners.All = new Corner(null, 10);
+            group.AddText().AddContent("Rounded");
+
+            var saved = new MemoryStream();
+            report.Save(saved);
+            var loaded = new Infragistics.Documents.Reports.Report.Report();
+            loaded.Load(new MemoryStream(saved.ToArray()));
+            Assert.Contains(PdfStreams(Publish(loaded, FileFormat.PDF)), content => System.Text.RegularExpressions.Regex.IsMatch(content, @"\d c\s"));
+        }
     }
 }

@@ -246,12 +246,11 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 		#region Corners
 		private static bool CheckDefault(Corners corners)
 		{
-            // A missing corner counts as default, the same as a corner with no pen. Radius is not
-            // checked here, so rounded corners with no pens still count as default.
-            if ((!corners.HasTopLeft    || corners.TopLeft.Pen == null)     &&
-                (!corners.HasTopRight   || corners.TopRight.Pen == null)    &&
-                (!corners.HasBottomLeft || corners.BottomLeft.Pen == null)  &&
-                (!corners.HasBottomRight || corners.BottomRight.Pen == null))
+            // A missing corner counts as default, the same as a corner with no pen and no radius.
+            if ((!corners.HasTopLeft    || (corners.TopLeft.Pen == null && corners.TopLeft.Radius == 0))     &&
+                (!corners.HasTopRight   || (corners.TopRight.Pen == null && corners.TopRight.Radius == 0))    &&
+                (!corners.HasBottomLeft || (corners.BottomLeft.Pen == null && corners.BottomLeft.Radius == 0))  &&
+                (!corners.HasBottomRight || (corners.BottomRight.Pen == null && corners.BottomRight.Radius == 0)))
 				return true;
 
 			return false;
@@ -958,8 +957,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 		#region SaveCornersAsAttribute
 		/// <summary>
 		/// Writes corners as one attribute when all four exist and share one pen and one radius,
-		/// using the same value rules as SaveBordersAsAttribute. Returns false otherwise, and the
-		/// caller writes a Corners element later.
+		/// using the same value rules as SaveBordersAsAttribute. The value starts with the pen, so
+		/// corners without a pen return false too, and the caller writes a Corners element later.
 		/// </summary>
 		private bool SaveCornersAsAttribute(string name, Corners corners)
 		{
@@ -968,7 +967,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 
             string value = null;
 
-			if (corners.HasAll &&
+			if (corners.HasAll && corners.TopLeft.Pen != null &&
 				corners.TopLeft.Radius == corners.TopRight.Radius && 
 				corners.TopLeft.Radius == corners.BottomLeft.Radius && 
 				corners.TopLeft.Radius == corners.BottomRight.Radius && 
