@@ -404,8 +404,9 @@ namespace Infragistics.Documents.Reports.Report {
 						}
 						
 						// If the image plus its vertical margins does not fit the remaining
-						// height, it asks for a break before itself. The image is never split.
-						if (composition.ResidualHeight < temporaryHeight) {
+						// height, it asks for a break before itself unless a break was just
+						// taken. The image is never split.
+						if (composition.ResidualHeight < temporaryHeight && !this._freshBreak) {
 							this._state = MeasureState.FreshBreak;
 							return MeasureResult.BreakBefore;
 						}
