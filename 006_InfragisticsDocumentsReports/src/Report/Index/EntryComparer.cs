@@ -32,7 +32,7 @@ namespace Infragistics.Documents.Reports.Report.Index
 
 				if (c_a != c_b)
 				{
-					if (c_a < c_b || c_a == ':')
+					if ((c_a < c_b && c_b != ':') || c_a == ':')
 						return -1;
 					else
 						return +1;
