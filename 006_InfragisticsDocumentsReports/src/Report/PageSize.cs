@@ -189,19 +189,19 @@ namespace Infragistics.Documents.Reports.Report
 					// so a multi-character separator is cut to its first character.
 					string[] parts = txt.Split(sep[0]);
 					// Exactly two parts are required; "8" or "8, 11, 2" fails here rather than in
-					// the int parse.
+					// the number parse.
 					if (parts.Length != 2) {
 						throw new ArgumentException(
 							string.Format("Unable to parse text '{0}' into a PageSize. Expected format is 'Width, Height'",
 								txt));
 					}
 
-					TypeConverter intConv = TypeDescriptor.GetConverter(typeof(int));
-                    int[] dims = new int[2];
+					TypeConverter floatConv = TypeDescriptor.GetConverter(typeof(float));
+                    float[] dims = new float[2];
 					for (int i = 0; i < dims.Length; i++) {
-						// Each part is parsed as an int even though the constructor takes floats,
-						// so text such as "8.5, 11" is not accepted here.
-						dims[i] = (int)intConv.ConvertFromString(parts[i]);
+						// Each part is parsed as a float to match the constructor, so text such
+						// as "8.5, 11" is accepted here.
+						dims[i] = (float)floatConv.ConvertFromString(parts[i]);
 					}
 					return new PageSize(dims[0], dims[1]);
 				}
