@@ -53,7 +53,7 @@ namespace Infragistics.Documents.Reports.Report.Projection.Index
 				float width = graphics.GetStringWidth( page_num );
 				// A page number that would run past the scene width goes to the next line,
 				// indented by the width of five spaces from the caption's left edge.
-				if ( graphics.TextPosition.X + width > this.Scene.Width )
+				if ( graphics.TextPosition.X + width > o_x + this.Scene.Width )
 				{
 					float lineHeight = graphics.FontMetrics.Height;
 					float d_y = graphics.TextPosition.Y + lineHeight;
