@@ -265,8 +265,19 @@ namespace Infragistics.Documents.Reports.Report.QuickList
 
 							if ( result == MeasureResult.BreakBefore )
 							{
-								_state = MeasureState.FreshBreak;
-								return MeasureResult.BreakBefore;
+								if ( _freshBreak )
+								{
+									// On a fresh page the item is composed again with forcing on.
+									c.Lines.Clear( );
+
+									QuickText.QuickText.ComposeBody(	
+										c, graphics, _units, 0.0f, 0.0f, ref markerValue, true );
+								}
+								else
+								{
+									_state = MeasureState.FreshBreak;
+									return MeasureResult.BreakBefore;
+								}
 							}
 									
 							if ( result == MeasureResult.ContentBreak )
