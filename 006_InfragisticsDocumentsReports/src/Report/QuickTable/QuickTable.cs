@@ -389,15 +389,19 @@ namespace Infragistics.Documents.Reports.Report.QuickTable
                                     else
                                     {
                                         // If the very first row on a fresh page still does not
-                                        // fit, break again. The loop ends without placing anything
-                                        // on this page.
+                                        // fit, it is flushed here so it uses the remaining space
+                                        // instead of breaking on every page without end.
                                         if ((_marker == i) && (rowResult == MeasureResult.BreakBefore))
                                         {
-                                            _state = MeasureState.FreshBreak;
-                                            return MeasureResult.BreakBefore;
+                                            row.Measure(table, graphics, MeasureMode.Flush);
+                                            lastRow = row;
+                                            i++;
+                                            chunk = (i < n);
                                         }
-
-                                        chunk = true;
+                                        else
+                                        {
+                                            chunk = true;
+                                        }
                                     }
                                 }
                                 else if (rowResult == MeasureResult.Ok)
