@@ -332,6 +332,9 @@ namespace Infragistics.Documents.Reports.Report.QuickTable
                             }
                             else
                             {
+                                composition.SaveScene();
+                                composition.Scene.Top += composition.ActiveHeight;
+                                composition.Scene.Height = composition.ResidualHeight;
                                 _state = MeasureState.Flush;
                             }
                         }
