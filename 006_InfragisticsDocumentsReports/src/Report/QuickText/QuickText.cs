@@ -794,6 +794,7 @@ namespace Infragistics.Documents.Reports.Report.QuickText
             UnitCollection units = new UnitCollection();
 
             Word word = null;
+            char prev = '\0';
             foreach (char ch in content)
             {
                 // Every char is measured, even line ends, whose measured width is not used.
@@ -803,6 +804,9 @@ namespace Infragistics.Documents.Reports.Report.QuickText
                     case '\n':
                     case '\r': // EOL adding
                         {
+                            // A carriage return followed by a line feed makes a single line end.
+                            if (ch == '\n' && prev == '\r')
+                                break;
                             EOL eol = new EOL();
                             // Line ends get a fixed width of 10, not a measured width.
                             eol.Width = 10;
@@ -833,6 +837,7 @@ namespace Infragistics.Documents.Reports.Report.QuickText
                         word.Text.Add(ch);
                         break;
                 }
+                prev = ch;
             }
 
             // Empty content still gives one empty word, so one line with a real height is laid
