@@ -27,7 +27,7 @@ namespace Infragistics.Documents.Reports.Report.Section
         public PageNumbering()
         {
             // Default style copies the font and brush of the text default style.
-            _style = DefaultStyle;
+            _style = new Style(DefaultStyle.Font, DefaultStyle.Brush);
 
             _format = PageNumberFormat.Decimal;
             _alignment = new PageNumberAlignment();
@@ -188,7 +188,7 @@ namespace Infragistics.Documents.Reports.Report.Section
 
 
         /// <summary>
-        /// Shared by all instances created with the default constructor.
+        /// Font and brush copied by each instance created with the default constructor.
         /// </summary>
         static Style DefaultStyle = new Style(Text.Text.DefaultStyle.Font, Text.Text.DefaultStyle.Brush);
     }
