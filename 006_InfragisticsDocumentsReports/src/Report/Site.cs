@@ -337,11 +337,10 @@ namespace Infragistics.Documents.Reports.Report
 								break;
 							}
 
-							// MasterFlush leaves _state unchanged, so if the site is at Start or
-							// FreshBreak in this mode the loop never ends.
+							// MasterFlush creates the area at once, without checking the height
+							// left on the page.
 							case MeasureMode.MasterFlush: {
-								// this does nothing, it is just to be in the code
-								// to assure the completeness of the switch section
+								_state = MeasureState.Create;
 								break;
 							}
 						}
@@ -368,8 +367,7 @@ namespace Infragistics.Documents.Reports.Report
 							}
 
 							case MeasureMode.MasterFlush: {
-								// this does nothing, it is just to be in the code
-								// to assure the completeness of the switch section
+								_state = MeasureState.Create;
 								break;
 							}
 						}
@@ -425,9 +423,9 @@ namespace Infragistics.Documents.Reports.Report
 						}
 						else {
 							PropertyCollection attr = _panel.AttachedProperties[this];
-							fragment.Left += attr.GetValue("Left", 0);
-							fragment.Top += attr.GetValue("Top", 0);
-							fragment.RotationAngle = attr.GetValue("Angle", 0);
+							fragment.Left += attr.GetValue("Left", 0f);
+							fragment.Top += attr.GetValue("Top", 0f);
+							fragment.RotationAngle = attr.GetValue("Angle", 0f);
 						}
 
 						// The scene is reset after position and size are final so that children
