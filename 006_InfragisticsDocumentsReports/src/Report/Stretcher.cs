@@ -112,6 +112,13 @@ namespace Infragistics.Documents.Reports.Report
                         // still leave that much room.
                         if (composition.ResidualHeight < _clearance)
                         {
+                            if (_freshBreak)
+                            {
+                                _state = MeasureState.End;
+
+                                break;
+                            }
+
                             _state = MeasureState.FreshBreak;
 
                             return MeasureResult.BreakBefore;
