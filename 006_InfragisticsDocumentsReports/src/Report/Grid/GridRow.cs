@@ -593,6 +593,9 @@ namespace Infragistics.Documents.Reports.Report.Grid
 								return MeasureResult.BreakBefore;
 							}
 
+							composition.SaveScene();
+							composition.Scene.Top += composition.ActiveHeight + MarginsResolved.Top;
+							composition.Scene.Height = composition.ResidualHeight - MarginsResolved.Top - MarginsResolved.Bottom;
 							_state = MeasureState.Flush;
 						} 
 						else

@@ -399,6 +399,9 @@ namespace Infragistics.Documents.Reports.Report.Table
                                 this._state = MeasureState.FreshBreak;
                                 return MeasureResult.BreakBefore;
                             }
+                            composition.SaveScene();
+                            composition.Scene.Top += composition.ActiveHeight + this.MarginsResolved.Top;
+                            composition.Scene.Height = composition.ResidualHeight - this.MarginsResolved.Top - this.MarginsResolved.Bottom;
                             this._state = MeasureState.Flush;
                             continue;
                         }
