@@ -729,14 +729,22 @@ namespace Infragistics
                                                     else
                                                     {
                                                         // Already on a fresh page: if even the first pending
-                                                        // item refuses, break before again, and the parent
-                                                        // decides whether it can break again. Otherwise
-                                                        // split here.
+                                                        // item refuses, it is forced in with Flush, as in a
+                                                        // non-solid list. Otherwise split here.
                                                         if ( ( _marker == m ) && ( result == MeasureResult.BreakBefore ) )
                                                         {
-                                                            _state = MeasureState.FreshBreak;
+                                                            current.Measure ( c,
+                                                                              graphics,
+                                                                              MeasureMode.Flush );
 
-                                                            return MeasureResult.BreakBefore;
+                                                            ++m;
+
+                                                            if ( m < ct )
+                                                            {
+                                                                c.ActiveHeight += _interval;
+
+                                                                stop = true;
+                                                            }
                                                         }
                                                         else
                                                         {

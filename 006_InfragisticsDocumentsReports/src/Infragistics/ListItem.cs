@@ -936,15 +936,21 @@ namespace Infragistics
                                                     else
                                                     {
                                                         // On a fresh page, a refusal by the very first
-                                                        // pending child is passed up as a break. Whether the
-                                                        // parent may break again is decided above, where it
-                                                        // checks its own fresh-page flag. Any other break
-                                                        // splits the item here.
+                                                        // pending child is forced in with Flush, as in a
+                                                        // non-solid item. Any other break splits the item
+                                                        // here.
                                                         if ( ( _marker == m ) && ( result == MeasureResult.BreakBefore ) )
                                                         {
-                                                            _state = MeasureState.FreshBreak;
+                                                            current.Measure ( item,
+                                                                              graphics,
+                                                                              MeasureMode.Flush );
 
-                                                            return MeasureResult.BreakBefore;
+                                                            ++m;
+
+                                                            if ( m < ct )
+                                                            {
+                                                                stop = true;
+                                                            }
                                                         }
                                                         else
                                                         {

@@ -514,13 +514,29 @@ namespace Infragistics.Documents.Reports.Report.Tree
 											return MeasureResult.BreakBefore;
 										}
 
+										// At a fresh page top the first element that refuses to
+										// fit is forced with Flush, as in a node that is not solid.
 										if ( _marker == marker && result == MeasureResult.BreakBefore )
 										{
-											_state = MeasureState.FreshBreak;
-											return MeasureResult.BreakBefore;
-										}
+											element.Measure( body, graphics, MeasureMode.Flush );
 
-										stop = true;
+											marker++;
+
+											if ( marker == 1 )
+											{
+												Update( body, _lines, _indent );
+											}
+
+											if ( marker < count )
+											{
+												body.ActiveHeight += _interval;
+												stop = true;
+											}
+										}
+										else
+										{
+											stop = true;
+										}
 									}
 									else if ( result == MeasureResult.Ok )
 									{
