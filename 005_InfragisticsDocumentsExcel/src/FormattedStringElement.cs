@@ -69,11 +69,11 @@ namespace Infragistics.Documents.Excel
 
         /// <summary>
         /// Each run is cloned against the new element so its owner is the clone. The text bytes are
-        /// shared with this element, not copied.
+        /// copied, so setting the clone's text in place leaves this element unchanged.
         /// </summary>
         public override object Clone( Workbook workbook )
         {
-            FormattedStringElement clonedElement = new FormattedStringElement( this.UnformattedStringUTF8 );
+            FormattedStringElement clonedElement = new FormattedStringElement( (byte[])this.UnformattedStringUTF8.Clone() );
 
 			if ( HasFormatting )
 			{
