@@ -200,9 +200,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             };
 
             ObjectModelChartExPartManager chartExPartManager = partManager as ObjectModelChartExPartManager;
-            // Unlike the other colour loaders, this one builds a new instance and reads nothing
-            // through the part manager.
-            CT_PresetColor prst = new CT_PresetColor();
+            CT_PresetColor prst = CT_PresetColor.Read( chartExPartManager );
 
             // initialize the parent element to this element
             ISupportSetProperty parentElement = Infragistics.Documents.Excel.Serialization.XLSX.SerializationUtils.GetISupportSetPropertyImpl( chartExPartManager, validTags, false );
