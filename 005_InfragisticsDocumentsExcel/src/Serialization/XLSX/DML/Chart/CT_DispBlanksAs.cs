@@ -23,18 +23,17 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
 		#region Generated methods
 		internal static void Read( XmlPartManagerBase partManager, out ST_DispBlanksAs val )
 		{
-			// Read falls back to span when the element has no "val" attribute, which differs from
-			// DefaultVal (zero). Changing either one alters how a missing attribute is reported.
-			val = ST_DispBlanksAs.span; 
+			// Read falls back to DefaultVal when the element has no "val" attribute.
+			val = DefaultVal;
 			foreach ( AttributeValue attributeValue in partManager.XmlReadManager.CurrentElementAttributes )
 			{
 				string name;
 				name = attributeValue.AttributeName.GetStrictQualifiedName( partManager.DocumentManager );
 				if ( name == "val" )
 				{
-					// A value that does not parse also yields span, so unknown text and a missing
+					// A value that does not parse also yields DefaultVal, so unknown text and a missing
 					// attribute read the same way.
-					val = XmlNamespaceDefinitionBase.ParseAttributeEnumValue<ST_DispBlanksAs>( attributeValue.Value, ST_DispBlanksAs.span );
+					val = XmlNamespaceDefinitionBase.ParseAttributeEnumValue<ST_DispBlanksAs>( attributeValue.Value, DefaultVal );
 				}
 			}
 		}

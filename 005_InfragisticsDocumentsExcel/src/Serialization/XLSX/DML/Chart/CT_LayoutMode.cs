@@ -22,17 +22,16 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
 		#region Generated methods
 		internal static void Read( XmlPartManagerBase partManager, out ST_LayoutMode val )
 		{
-			// A missing "val" reads as edge, whereas DefaultVal is factor. Keep them apart when
-			// testing for absence.
-			val = ST_LayoutMode.edge; 
+			// A missing "val" reads as DefaultVal.
+			val = DefaultVal;
 			foreach ( AttributeValue attributeValue in partManager.XmlReadManager.CurrentElementAttributes )
 			{
 				string name;
 				name = attributeValue.AttributeName.GetStrictQualifiedName( partManager.DocumentManager );
 				if ( name == "val" )
 				{
-					// Text that fails to parse also gives edge.
-					val = XmlNamespaceDefinitionBase.ParseAttributeEnumValue<ST_LayoutMode>( attributeValue.Value, ST_LayoutMode.edge );
+					// Text that fails to parse also gives DefaultVal.
+					val = XmlNamespaceDefinitionBase.ParseAttributeEnumValue<ST_LayoutMode>( attributeValue.Value, DefaultVal );
 				}
 			}
 		}

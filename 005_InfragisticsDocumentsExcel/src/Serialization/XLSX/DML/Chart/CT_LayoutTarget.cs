@@ -22,17 +22,16 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
 		#region Generated methods
 		internal static void Read( XmlPartManagerBase partManager, out ST_LayoutTarget val )
 		{
-			// A missing "val" reads as inner, while DefaultVal is outer. The two defaults are not
-			// interchangeable.
-			val = ST_LayoutTarget.inner; 
+			// A missing "val" reads as DefaultVal.
+			val = DefaultVal;
 			foreach ( AttributeValue attributeValue in partManager.XmlReadManager.CurrentElementAttributes )
 			{
 				string name;
 				name = attributeValue.AttributeName.GetStrictQualifiedName( partManager.DocumentManager );
 				if ( name == "val" )
 				{
-					// Unparseable text also becomes inner rather than raising an error.
-					val = XmlNamespaceDefinitionBase.ParseAttributeEnumValue<ST_LayoutTarget>( attributeValue.Value, ST_LayoutTarget.inner );
+					// Unparseable text also becomes DefaultVal rather than raising an error.
+					val = XmlNamespaceDefinitionBase.ParseAttributeEnumValue<ST_LayoutTarget>( attributeValue.Value, DefaultVal );
 				}
 			}
 		}

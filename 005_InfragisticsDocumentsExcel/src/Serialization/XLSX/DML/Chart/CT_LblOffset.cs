@@ -71,7 +71,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
 
 			internal static void Read(XmlPartManagerBase partManager, out ushort val)
 			{
-				val = 0;
+				val = DefaultVal;
 
 				System.Collections.IEnumerator enumerator = partManager.XmlReadManager.CurrentElementAttributes.GetEnumerator();
 				while (enumerator.MoveNext())

@@ -22,16 +22,15 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
 		#region Generated methods
 		internal static void Read( XmlPartManagerBase partManager, out ST_LegendPos val )
 		{
-			// A missing or unparseable "val" reads as b, not as DefaultVal (r). Callers that rely
-			// on DefaultVal for absent attributes will see a different value.
-			val = ST_LegendPos.b; 
+			// A missing or unparseable "val" reads as DefaultVal (r).
+			val = DefaultVal;
 			foreach ( AttributeValue attributeValue in partManager.XmlReadManager.CurrentElementAttributes )
 			{
 				string name;
 				name = attributeValue.AttributeName.GetStrictQualifiedName( partManager.DocumentManager );
 				if ( name == "val" )
 				{
-					val = XmlNamespaceDefinitionBase.ParseAttributeEnumValue<ST_LegendPos>( attributeValue.Value, ST_LegendPos.b );
+					val = XmlNamespaceDefinitionBase.ParseAttributeEnumValue<ST_LegendPos>( attributeValue.Value, DefaultVal );
 				}
 			}
 		}

@@ -29,7 +29,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
         }
         internal static void Read(XmlPartManagerBase partManager, out byte val)
         {
-            val = 0;
+            val = DefaultVal;
             foreach (AttributeValue attVal in partManager.XmlReadManager.CurrentElementAttributes)
             {
                 string name = attVal.AttributeName.GetStrictQualifiedName(partManager.DocumentManager);

@@ -16,7 +16,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
 	internal class CT_Order
 	{
 		/// <summary>
-		/// Value this type treats as the default. Read does not use it; it starts from 0.
+		/// Value this type treats as the default. Read starts from it.
 		/// </summary>
 		internal const byte DefaultVal = 2;
 
@@ -32,13 +32,13 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
 		#region Internal Methods
 
 		/// <summary>
-		/// Returns the parsed val attribute, or 0 when the attribute is absent.
+		/// Returns the parsed val attribute, or DefaultVal when the attribute is absent.
 		/// </summary>
 		internal static void Read(
 			XmlPartManagerBase partManager,
 			out byte val)
 		{
-			val = 0;
+			val = DefaultVal;
 
 			foreach (AttributeValue attribute in partManager.XmlReadManager.CurrentElementAttributes)
 			{

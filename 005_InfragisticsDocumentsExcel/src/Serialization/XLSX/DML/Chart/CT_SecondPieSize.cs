@@ -50,11 +50,11 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
 
 		/// <summary>
 		/// Reads only the val attribute, with invariant culture. If the attribute is missing, val
-		/// stays 0, not DefaultVal. A value outside the ushort range makes Parse throw.
+		/// stays DefaultVal. A value outside the ushort range makes Parse throw.
 		/// </summary>
 		internal static void Read( XmlPartManagerBase partManager, out ushort val )
 		{
-			val = 0;
+			val = DefaultVal;
 
 			List<AttributeValue> atts = partManager.XmlReadManager.CurrentElementAttributes;
 			foreach ( AttributeValue att in atts )

@@ -332,8 +332,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
     internal class CT_HoleSize
     {
         /// <summary>
-        /// DefaultVal is 10, but Read yields 0 when the val attribute is absent. The two are not
-        /// tied together in this class.
+        /// DefaultVal is 10, which Read yields when the val attribute is absent.
         /// </summary>
         internal const System.Byte DefaultVal = 10;
         private System.Byte valField;
@@ -366,8 +365,8 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
         #region Internal Methods
         internal static void Read(Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager, out System.Byte val)
         {
-            // An absent attribute gives 0 here and not DefaultVal.
-            val = 0; // Default values
+            // An absent attribute gives DefaultVal.
+            val = DefaultVal; // Default values
             string localName;
             foreach (Infragistics.Documents.OfficeOpenXml.Core.AttributeValue attribute in partManager.XmlReadManager.CurrentElementAttributes)
             {
@@ -1280,9 +1279,9 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
         #region Internal Methods
         internal static void Read(Infragistics.Documents.OfficeOpenXml.Core.PartManagers.XmlPartManagerBase partManager, out ST_ScatterStyle val)
         {
-            // When the val attribute is absent, the result is none rather than DefaultVal
-            // (marker). An unrecognised string also gives none through the fallback argument.
-            val = ST_ScatterStyle.none; // Default values
+            // When the val attribute is absent, the result is DefaultVal (marker). An unrecognised
+            // string also gives DefaultVal through the fallback argument.
+            val = DefaultVal; // Default values
             string localName;
             foreach (Infragistics.Documents.OfficeOpenXml.Core.AttributeValue attribute in partManager.XmlReadManager.CurrentElementAttributes)
             {
@@ -1290,9 +1289,9 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
                 switch (localName)
                 {
                     case "val":
-                        // The enum is parsed from its attribute string form, and none is the
+                        // The enum is parsed from its attribute string form, and DefaultVal is the
                         // fallback for values that cannot be matched.
-                        val = Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions.XmlNamespaceDefinitionBase.ParseAttributeEnumValue<ST_ScatterStyle>(attribute.Value, ST_ScatterStyle.none);
+                        val = Infragistics.Documents.OfficeOpenXml.Core.NamespaceDefinitions.XmlNamespaceDefinitionBase.ParseAttributeEnumValue<ST_ScatterStyle>(attribute.Value, DefaultVal);
                         break;
                 }
             }
