@@ -196,7 +196,7 @@ internal class CT_Bar3DChart : ISupportSetProperty, IChart, IChart3D
     ChartType IChart.GetChartType(CT_ChartSpace chartSpace, ISeries ser)
     {
         // A missing grouping element counts as standard.
-        ST_BarGrouping grouping = this.Group?.Grouping.Val ?? ST_BarGrouping.standard;
+        ST_BarGrouping grouping = this.Group?.Grouping?.Val ?? ST_BarGrouping.standard;
         ST_Shape? shape = this.Shape?.Val;
         ST_BarDir? barDir = this.Group.BarDir?.Val;
         // Only a col direction yields a column type. A missing direction element counts
