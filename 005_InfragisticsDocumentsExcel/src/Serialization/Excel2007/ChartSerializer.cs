@@ -2200,7 +2200,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                 for ( int i = 0; i < values.Length; i++ )
                 {
                     object o = values[i];
-                    string s = o != null ? o.ToString() : String.Empty;
+                    string s = o != null ? Convert.ToString( o, System.Globalization.CultureInfo.InvariantCulture ) : String.Empty;
 
                     // This prevents non-numeric values from being entered into the numCache
                     if ( !global::Infragistics.Documents.Excel.Serialization.XLSX.SerializationUtils.IsNumber(s) )

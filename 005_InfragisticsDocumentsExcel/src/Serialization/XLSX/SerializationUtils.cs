@@ -1500,10 +1500,9 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX
             int testInt;
             if (!String.IsNullOrEmpty(s))
             {
-                // TryParse uses the current culture, so whether "1,5" counts as a number depends
-                // on the thread culture. Every string that int.TryParse accepts is also accepted
-                // by double.TryParse.
-                if (double.TryParse(s, out testDouble))
+                // TryParse uses the invariant culture, as numbers are written in the markup.
+                // Every string that int.TryParse accepts is also accepted by double.TryParse.
+                if (double.TryParse(s, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out testDouble))
                     return true;
                 else if (int.TryParse(s, out testInt))
                     return true;
