@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.IO;
-using System.IO.Compression;
 using System.Linq;
 using Infragistics.Documents.Excel;
 using Infragistics.Documents.Excel.Charts;
@@ -116,24 +115,12 @@ namespace Infragistics.Documents.Excel.Tests
 			sheet.Rows[0].SetCellValue(0, 5.0);
 			sheet.Rows[1].SetCellValue(0, 7.0);
 			sheet.Shapes.AddChart(chartType, sheet.GetCell("C2"), new PointF(0, 0), sheet.GetCell("H12"), new PointF(0, 0)).SetSourceData("S!A1:A2", false, CellReferenceMode.A1);
-			MemoryStream stream = new MemoryStream();
-			workbook.Save(stream);
-			using (ZipArchive zip = new ZipArchive(stream, ZipArchiveMode.Update, true))
+			Workbook loaded = XlsxJobTests.SaveWithPartEdited(workbook, "xl/charts/chart1.xml", xml =>
 			{
-				ZipArchiveEntry entry = zip.GetEntry("xl/charts/chart1.xml");
-				string xml;
-				using (StreamReader reader = new StreamReader(entry.Open()))
-					xml = reader.ReadToEnd();
 				Assert.Contains(oldText, xml);
-				using (Stream part = entry.Open())
-				using (StreamWriter writer = new StreamWriter(part))
-				{
-					part.SetLength(0);
-					writer.Write(xml.Replace(oldText, newText));
-				}
-			}
-			stream.Position = 0;
-			return (WorksheetChart)Workbook.Load(stream).Worksheets["S"].Shapes.Single();
+				return xml.Replace(oldText, newText);
+			});
+			return (WorksheetChart)loaded.Worksheets["S"].Shapes.Single();
 		}
 	}
 }

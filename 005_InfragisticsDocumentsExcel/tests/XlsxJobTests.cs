@@ -28,6 +28,28 @@ namespace Infragistics.Documents.Excel.Tests
 			return Workbook.Load(stream);
 		}
 
+		/// <summary>
+		/// Saves the workbook, passes the text of one part of the package through edit, as another
+		/// writer would have written that part, and loads the package back.
+		/// </summary>
+		internal static Workbook SaveWithPartEdited(Workbook workbook, string partName, Func<string, string> edit)
+		{
+			MemoryStream stream = new MemoryStream();
+			workbook.Save(stream);
+			using (ZipArchive zip = new ZipArchive(stream, ZipArchiveMode.Update, true))
+			{
+				ZipArchiveEntry entry = zip.GetEntry(partName);
+				string xml;
+				using (StreamReader reader = new StreamReader(entry.Open()))
+					xml = reader.ReadToEnd();
+				entry.Delete();
+				using (StreamWriter writer = new StreamWriter(zip.CreateEntry(partName).Open()))
+					writer.Write(edit(xml));
+			}
+			stream.Position = 0;
+			return Workbook.Load(stream);
+		}
+
 		private static Worksheet CreateSheet(out Workbook workbook)
 		{
 			workbook = new Workbook(WorkbookFormat.Excel2007);
@@ -244,21 +266,8 @@ namespace Infragistics.Documents.Excel.Tests
 
 			// A column filter comes only from a file: "Amount greater than 10" is put into the
 			// saved table part as another writer would write it.
-			MemoryStream stream = new MemoryStream();
-			workbook.Save(stream);
-			using (ZipArchive zip = new ZipArchive(stream, ZipArchiveMode.Update, true))
-			{
-				ZipArchiveEntry entry = zip.GetEntry("xl/tables/table1.xml");
-				string xml;
-				using (StreamReader reader = new StreamReader(entry.Open()))
-					xml = reader.ReadToEnd();
-				entry.Delete();
-				xml = xml.Replace("<autoFilter ref=\"A1:B5\" />", "<autoFilter ref=\"A1:B5\"><filterColumn colId=\"1\"><customFilters><customFilter operator=\"greaterThan\" val=\"10\" /></customFilters></filterColumn></autoFilter>");
-				using (StreamWriter writer = new StreamWriter(zip.CreateEntry("xl/tables/table1.xml").Open()))
-					writer.Write(xml);
-			}
-			stream.Position = 0;
-			WorksheetTable loaded = SaveAndLoad(Workbook.Load(stream)).Worksheets[0].Tables.Single();
+			Workbook edited = SaveWithPartEdited(workbook, "xl/tables/table1.xml", xml => xml.Replace("<autoFilter ref=\"A1:B5\" />", "<autoFilter ref=\"A1:B5\"><filterColumn colId=\"1\"><customFilters><customFilter operator=\"greaterThan\" val=\"10\" /></customFilters></filterColumn></autoFilter>"));
+			WorksheetTable loaded = SaveAndLoad(edited).Worksheets[0].Tables.Single();
 
 			Assert.Equal("A1:B5", loaded.WholeTableRegion.ToString(CellReferenceMode.A1, false, true, true));
 			var condition = Assert.Single(loaded.SortSettings.SortConditions);
@@ -502,21 +511,8 @@ namespace Infragistics.Documents.Excel.Tests
 		{
 			Workbook workbook = new Workbook(WorkbookFormat.Excel2007);
 			workbook.Worksheets.Add("S").GetCell("A1").ApplyFormula("='[Other.xlsx]Sheet1'!A1*2");
-			MemoryStream stream = new MemoryStream();
-			workbook.Save(stream);
 			// The saved external link has an empty row 1; Other.xlsx's A1 is given the value 5 there.
-			using (ZipArchive zip = new ZipArchive(stream, ZipArchiveMode.Update, true))
-			{
-				ZipArchiveEntry entry = zip.GetEntry("xl/externalLinks/externalLink1.xml");
-				string xml;
-				using (StreamReader reader = new StreamReader(entry.Open()))
-					xml = reader.ReadToEnd();
-				entry.Delete();
-				using (StreamWriter writer = new StreamWriter(zip.CreateEntry(entry.FullName).Open()))
-					writer.Write(xml.Replace("<row r=\"1\" />", "<row r=\"1\"><cell r=\"A1\"><v>5</v></cell></row>"));
-			}
-			stream.Position = 0;
-			Workbook loaded = Workbook.Load(stream);
+			Workbook loaded = SaveWithPartEdited(workbook, "xl/externalLinks/externalLink1.xml", xml => xml.Replace("<row r=\"1\" />", "<row r=\"1\"><cell r=\"A1\"><v>5</v></cell></row>"));
 			loaded.Recalculate();
 
 			Assert.Equal(10.0, loaded.Worksheets[0].GetCell("A1").Value);

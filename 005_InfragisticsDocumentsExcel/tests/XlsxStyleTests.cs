@@ -138,19 +138,28 @@ namespace Infragistics.Documents.Excel.Tests
 			Assert.Equal(Color.FromArgb(255, 255, 255, 0).ToArgb(), fill.BackgroundColorInfo.Color.Value.ToArgb());
 		}
 
-		[Fact]
-		public void AboveLabelPositionOfALineChartSurvivesXlsx()
+		/// <summary>
+		/// Adds a chart of the given type over Sheet1!A1:A2 (the values 1 and 2) to a new workbook.
+		/// </summary>
+		private static WorksheetChart AddChart(ChartType chartType)
 		{
 			Workbook workbook = new Workbook(WorkbookFormat.Excel2007);
 			Worksheet sheet = workbook.Worksheets.Add("Sheet1");
 			sheet.GetCell("A1").Value = 1.0;
 			sheet.GetCell("A2").Value = 2.0;
-			WorksheetChart chart = sheet.Shapes.AddChart(ChartType.Line, sheet.GetCell("C1"), new PointF(0, 0), sheet.GetCell("H10"), new PointF(0, 0));
+			WorksheetChart chart = sheet.Shapes.AddChart(chartType, sheet.GetCell("C1"), new PointF(0, 0), sheet.GetCell("H10"), new PointF(0, 0));
 			chart.SetSourceData("Sheet1!A1:A2", false, CellReferenceMode.A1);
+			return chart;
+		}
+
+		[Fact]
+		public void AboveLabelPositionOfALineChartSurvivesXlsx()
+		{
+			WorksheetChart chart = AddChart(ChartType.Line);
 			chart.SeriesCollection[0].ShowDataLabels = true;
 			chart.SeriesCollection[0].DataLabels.LabelPosition = DataLabelPosition.Above;
 
-			WorksheetChart loaded = Assert.IsType<WorksheetChart>(SaveAndLoad(workbook).Worksheets[0].Shapes[0]);
+			WorksheetChart loaded = Assert.IsType<WorksheetChart>(SaveAndLoad(chart.Worksheet.Workbook).Worksheets[0].Shapes[0]);
 
 			Assert.Equal(DataLabelPosition.Above, loaded.SeriesCollection[0].DataLabels.LabelPosition);
 		}
@@ -158,15 +167,10 @@ namespace Infragistics.Documents.Excel.Tests
 		[Fact]
 		public void SystemColorFillOfAChartSeriesSurvivesXlsx()
 		{
-			Workbook workbook = new Workbook(WorkbookFormat.Excel2007);
-			Worksheet sheet = workbook.Worksheets.Add("Sheet1");
-			sheet.GetCell("A1").Value = 1.0;
-			sheet.GetCell("A2").Value = 2.0;
-			WorksheetChart chart = sheet.Shapes.AddChart(ChartType.ColumnClustered, sheet.GetCell("C1"), new PointF(0, 0), sheet.GetCell("H10"), new PointF(0, 0));
-			chart.SetSourceData("Sheet1!A1:A2", false, CellReferenceMode.A1);
+			WorksheetChart chart = AddChart(ChartType.ColumnClustered);
 			chart.SeriesCollection[0].Fill = new ChartSolidFill(new WorkbookColorInfo(SystemColors.WindowText));
 
-			WorksheetChart loaded = Assert.IsType<WorksheetChart>(SaveAndLoad(workbook).Worksheets[0].Shapes[0]);
+			WorksheetChart loaded = Assert.IsType<WorksheetChart>(SaveAndLoad(chart.Worksheet.Workbook).Worksheets[0].Shapes[0]);
 
 			ChartSolidFill fill = Assert.IsType<ChartSolidFill>(loaded.SeriesCollection[0].Fill);
 			Assert.Equal(SystemColors.WindowText.ToArgb(), fill.Color.Color.Value.ToArgb());
