@@ -3,6 +3,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using Infragistics.Documents.Excel;
+using Infragistics.Documents.Excel.Charts;
 using Infragistics.Documents.Excel.ConditionalFormatting;
 using Infragistics.Documents.Excel.PredefinedShapes;
 using Xunit;
@@ -86,6 +87,40 @@ namespace Infragistics.Documents.Excel.Tests
 				Assert.Equal(2, other.ConditionalFormats.Count);
 				Assert.Equal("=A1>2", other.ConditionalFormats.OfType<FormulaConditionalFormat>().Single().Formula.ToString());
 			}
+		}
+
+		[Fact]
+		public void Column3DChartWithoutShapeLoadsAsColumn3D()
+		{
+			// The bar3DChart's shape element is optional; a writer may leave it out.
+			WorksheetChart chart = LoadWithChartPartEdited(ChartType.Column3D, "<c:shape val=\"box\" />", "");
+			Assert.Equal(ChartType.Column3D, chart.ChartType);
+		}
+
+		[Fact]
+		public void BarDirectionWithoutValueLoadsAsColumn()
+		{
+			// A barDir element without val means col, the schema default.
+			WorksheetChart chart = LoadWithChartPartEdited(ChartType.ColumnClustered, "<c:barDir val=\"col\" />", "<c:barDir />");
+			Assert.Equal(ChartType.ColumnClustered, chart.ChartType);
+		}
+
+		/// <summary>
+		/// Saves a chart of the given type over A1:A2, replaces text in its chart part, and loads the chart back.
+		/// </summary>
+		private static WorksheetChart LoadWithChartPartEdited(ChartType chartType, string oldText, string newText)
+		{
+			Workbook workbook = new Workbook(WorkbookFormat.Excel2007);
+			Worksheet sheet = workbook.Worksheets.Add("S");
+			sheet.Rows[0].SetCellValue(0, 5.0);
+			sheet.Rows[1].SetCellValue(0, 7.0);
+			sheet.Shapes.AddChart(chartType, sheet.GetCell("C2"), new PointF(0, 0), sheet.GetCell("H12"), new PointF(0, 0)).SetSourceData("S!A1:A2", false, CellReferenceMode.A1);
+			Workbook loaded = XlsxJobTests.SaveWithPartEdited(workbook, "xl/charts/chart1.xml", xml =>
+			{
+				Assert.Contains(oldText, xml);
+				return xml.Replace(oldText, newText);
+			});
+			return (WorksheetChart)loaded.Worksheets["S"].Shapes.Single();
 		}
 	}
 }

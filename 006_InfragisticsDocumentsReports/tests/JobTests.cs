@@ -318,5 +318,87 @@ namespace Infragistics.Documents.Reports.Tests
             f.Flush();
             return file.ToArray();
         }
+
+        /// <summary>
+        /// Publishes as PDF, failing instead of waiting for ever when layout does not end.
+        /// </summary>
+        internal static string PublishedText(Infragistics.Documents.Reports.Report.Report report)
+        {
+            var publish = System.Threading.Tasks.Task.Run(() => Publish(report, FileFormat.PDF));
+            Assert.True(publish.Wait(TimeSpan.FromSeconds(30)), "layout does not end");
+            return PdfToText(publish.Result);
+        }
+
+        [Fact]
+        public void SiteOnExplicitPageIsPlaced()
+        {
+            var report = new Infragistics.Documents.Reports.Report.Report();
+            ISection section = report.AddSection();
+            section.AddPage(PageSizes.Letter).AddSite(20, 20).AddText(10, 10).AddContent("Placed site");
+            Assert.Contains("Placed site", PublishedText(report));
+        }
+
+        [Fact]
+        public void FlowMovesAnImageThatDoesNotFitToTheNextPage()
+        {
+            var report = new Infragistics.Documents.Reports.Report.Report();
+            ISection section = report.AddSection();
+            for (int i = 0; i < 30; i++)
+                section.AddText().AddContent("Line " + i);
+            var flow = section.AddFlow();
+            IImage image = flow.AddImage(new Image(8, 8, new byte[8 * 8 * 3]));
+            image.Width = new FixedWidth(100);
+            image.Height = new FixedHeight(400);
+            flow.AddText().AddContent("Beside the image");
+            Assert.Contains("Beside the image", PublishedText(report));
+        }
+
+        [Fact]
+        public void KeptSolidFlowEndingWithPageBreakPublishes()
+        {
+            var report = new Infragistics.Documents.Reports.Report.Report();
+            ISection section = report.AddSection();
+            for (int i = 0; i < 40; i++)
+                section.AddText().AddContent("Line " + i);
+            var flow = section.AddFlow();
+            flow.KeepSolid = true;
+            flow.AddText().AddContent("Flow text");
+            flow.AddPageBreak();
+            section.AddText().AddContent("After the flow");
+            string text = PublishedText(report);
+            Assert.Contains("Flow text", text);
+            Assert.Contains("After the flow", text);
+        }
+
+        [Fact]
+        public void KeptSolidGroupStartingWithAnImageTallerThanAPageKeepsTheRest()
+        {
+            var report = new Infragistics.Documents.Reports.Report.Report();
+            ISection section = report.AddSection();
+            section.AddText().AddContent("Before the group");
+            IGroup group = section.AddGroup();
+            group.KeepSolid = true;
+            IImage image = group.AddImage(new Image(8, 8, new byte[8 * 8 * 3]));
+            image.Width = new FixedWidth(100);
+            image.Height = new FixedHeight(2000);
+            group.AddText().AddContent("Under the image");
+            Assert.Contains("Under the image", PublishedText(report));
+        }
+
+        [Fact]
+        public void RoundedCornersWithoutCornerPensAreSavedAndLoaded()
+        {
+            var report = new Infragistics.Documents.Reports.Report.Report();
+            IGroup group = report.AddSection().AddGroup();
+            group.Borders = new Borders(new Pen(Colors.Black, 1));
+            group.Borders.Corners.All = new Corner(null, 10);
+            group.AddText().AddContent("Rounded");
+
+            var saved = new MemoryStream();
+            report.Save(saved);
+            var loaded = new Infragistics.Documents.Reports.Report.Report();
+            loaded.Load(new MemoryStream(saved.ToArray()));
+            Assert.Contains(PdfStreams(Publish(loaded, FileFormat.PDF)), content => System.Text.RegularExpressions.Regex.IsMatch(content, @"\d c\s"));
+        }
     }
 }

@@ -381,9 +381,9 @@ namespace Infragistics.Documents.Reports.Report.Grid
 			while (true)
 				switch (_state)
 				{
-					// The next call starts again from Create, skipping the offset check.
+					// The next call starts again from Start, including the offset check.
 					case MeasureState.End:
-						_state = MeasureState.Create;
+						_state = MeasureState.Start;
 						return MeasureResult.Ok;
 					case MeasureState.Start:
 						_freshBreak = false;
@@ -593,6 +593,9 @@ namespace Infragistics.Documents.Reports.Report.Grid
 								return MeasureResult.BreakBefore;
 							}
 
+							composition.SaveScene();
+							composition.Scene.Top += composition.ActiveHeight + MarginsResolved.Top;
+							composition.Scene.Height = composition.ResidualHeight - MarginsResolved.Top - MarginsResolved.Bottom;
 							_state = MeasureState.Flush;
 						} 
 						else

@@ -196,10 +196,10 @@ internal class CT_Bar3DChart : ISupportSetProperty, IChart, IChart3D
     ChartType IChart.GetChartType(CT_ChartSpace chartSpace, ISeries ser)
     {
         // A missing grouping element counts as standard.
-        ST_BarGrouping grouping = this.Group?.Grouping.Val ?? ST_BarGrouping.standard;
+        ST_BarGrouping grouping = this.Group?.Grouping?.Val ?? ST_BarGrouping.standard;
         ST_Shape? shape = this.Shape?.Val;
         ST_BarDir? barDir = this.Group.BarDir?.Val;
-        // Only an explicit col direction yields a column type. A missing direction element counts
+        // Only a col direction yields a column type. A missing direction element counts
         // as bar.
         bool isColumn = barDir.HasValue && barDir.Value == ST_BarDir.col;
 
@@ -281,7 +281,7 @@ internal class CT_Bar3DChart : ISupportSetProperty, IChart, IChart3D
                             return isColumn ? ChartType.CylinderCol : ChartType.Bar3DStacked;
                     }
                 }
-                return isColumn ? ChartType.Column3DStacked100 : ChartType.Bar3DStacked100;
+                return isColumn ? ChartType.Column3D : ChartType.Bar3DStacked;
         }
 
         // This is reached only for grouping values that none of the cases match.
