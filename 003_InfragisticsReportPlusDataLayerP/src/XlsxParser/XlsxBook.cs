@@ -25,7 +25,8 @@ public class XlsxBook
 		private CPDictionary _workbookRelationships;
 		
 
-		private CPList _xfIndexToNumFmtId;
+		// Empty until the styles part is read, so a book without one treats every cell as unstyled.
+		private CPList _xfIndexToNumFmtId = new CPList();
 
 		private CPDictionary _formatCodes;
 
@@ -237,7 +238,7 @@ public class XlsxBook
 		/// </summary>
 		public bool IsStandardDateFormatCellStyle(int xfIndex)
 		{
-			if (_xfIndexToNumFmtId == null || xfIndex == -1 || xfIndex >= _xfIndexToNumFmtId.Count)
+			if (xfIndex == -1 || xfIndex >= _xfIndexToNumFmtId.Count)
 				return false;
 
 			return XlsxUtility.IsStandardDateFormatCellStyle(this.GetFormatId(xfIndex));
@@ -245,7 +246,7 @@ public class XlsxBook
 
 		public bool IsStandardDateTimeFormatCellStyle(int xfIndex)
 		{
-			if (_xfIndexToNumFmtId == null || xfIndex == -1 || xfIndex >= _xfIndexToNumFmtId.Count)
+			if (xfIndex == -1 || xfIndex >= _xfIndexToNumFmtId.Count)
 				return false;
 
 			return XlsxUtility.IsStandardDateTimeFormatCellStyle(this.GetFormatId(xfIndex));
@@ -253,7 +254,7 @@ public class XlsxBook
 
 		public bool IsCustomDateFormatCellStyle(int xfIndex)
 		{
-			if (_xfIndexToNumFmtId == null || xfIndex == -1 || xfIndex >= _xfIndexToNumFmtId.Count)
+			if (xfIndex == -1 || xfIndex >= _xfIndexToNumFmtId.Count)
 				return false;
 
 			// Results are cached as "1"/"0" strings keyed by the index text, because CPDictionary
@@ -280,7 +281,7 @@ public class XlsxBook
 
 		public string GetCustomDateFormatWithCellStyle(int xfIndex)
 		{
-			if (_xfIndexToNumFmtId == null || xfIndex == -1 || xfIndex >= _xfIndexToNumFmtId.Count)
+			if (xfIndex == -1 || xfIndex >= _xfIndexToNumFmtId.Count)
 				return null;
 
 			string numFmtId = (string)_xfIndexToNumFmtId[xfIndex];
@@ -292,7 +293,7 @@ public class XlsxBook
 		/// </summary>
 		public int GetFormatId(int xfIndex)
 		{
-			if (_xfIndexToNumFmtId != null && xfIndex >= 0 && xfIndex < _xfIndexToNumFmtId.Count)
+			if (xfIndex >= 0 && xfIndex < _xfIndexToNumFmtId.Count)
 				return NativeStringUtility.ConvertToInt((string)_xfIndexToNumFmtId[xfIndex], FormatIdNotFound);
 
 			return FormatIdNotFound;
