@@ -395,8 +395,10 @@ namespace Infragistics.ReportPlus.DataLayer.Providers
 
             // ORDER BY is left out of the inner query whenever an outer query or a WITH definition
             // wraps it, since ordering inside a subquery is not kept. Post-order clauses are
-            // appended after the outer query instead.
-            if (generateOrderBy && postOrderByClauses == null && withClausePart == null && postWhereClauses == null) {
+            // appended after the outer query instead; under post-where clauses the ORDER BY goes
+            // on the outer select.
+            bool orderByClausesApply = generateOrderBy && postOrderByClauses == null && withClausePart == null;
+            if (orderByClausesApply && postWhereClauses == null) {
                 AppendClause("ORDER BY", orderByClauses, ", ", query);
             }
 
@@ -436,7 +438,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers
                 query.Append(preQuery);
                 query.Append(" ");
                 AppendClause("WHERE", postWhereClauses, " AND ", query);
-                if (generateOrderBy && postOrderByClauses == null && withClausePart == null) {
+                if (orderByClausesApply) {
                     AppendClause("ORDER BY", orderByClauses, ", ", query);
                 }
             }
