@@ -80,6 +80,15 @@ namespace Infragistics.Tests
 
         private static readonly DataSource LocalDs = new DataSource { Id = ProviderKeys.LocalDataKey, Provider = ProviderKeys.LocalFileProviderKey };
 
+        /// <summary>
+        /// The table of a widget over dataSource, with the local files data source beside it.
+        /// </summary>
+        private static IDataTable GetWidgetTable(DataLayerContext context, Widget widget, BaseDataSource dataSource)
+        {
+            var request = new WidgetDataRequest(widget, new WidgetContext { DataSources = new List<BaseDataSource> { dataSource, LocalDs } });
+            return ((DataTableResult)new NativeDataLayerService(new DataLayerService()).GetWidgetData(context, request).Result).Table;
+        }
+
         private static DataSourceItem FileItem(string fileName)
         {
             // As the local directory metadata provider makes it.
@@ -92,11 +101,10 @@ namespace Infragistics.Tests
         public void CsvWidgetSumsAmountByRegion()
         {
             var context = CreateContext(Root);
-            var csvDs = new DataSource { Id = ProviderKeys.CSVDataSourceKey, Provider = ProviderKeys.CSVProviderKey };
             var file = CreateFile("sales.csv", "Region,Amount\nEast,10\nWest,5\nEast,2.5\n");
-            var item = new DataSourceItem { Id = Guid.NewGuid().ToString(), DataSourceId = csvDs.Id, Title = "sales", HasTabularData = true, ResourceItem = file };
+            var item = new DataSourceItem { Id = Guid.NewGuid().ToString(), DataSourceId = ExpressionJobTests.CsvDs.Id, Title = "sales", HasTabularData = true, ResourceItem = file };
 
-            var sums = SumByRegion(context, item, csvDs, LocalDs);
+            var sums = SumByRegion(context, item, ExpressionJobTests.CsvDs, LocalDs);
 
             Assert.Equal(12.5, sums["East"]);
             Assert.Equal(5, sums["West"]);
@@ -134,9 +142,8 @@ namespace Infragistics.Tests
             spec.Fields.AddRange(new[] { new Field("Date", DashboardDataType.Date), new Field("Amount", DashboardDataType.Number) });
             spec.SummarizationSpec.Rows.Add(new SummarizationDateField { FieldName = "Date", DateAggregationType = DashboardDateAggregationType.Year });
             spec.SummarizationSpec.Values.Add(new SummarizationValueField { FieldName = "Amount", AggregationType = DashboardAggregationType.Sum });
-            var request = new WidgetDataRequest(new Widget { Id = "w1", DataSpec = spec }, new WidgetContext { DataSources = new List<BaseDataSource> { jsonDs, LocalDs } });
 
-            IDataTable table = ((DataTableResult)new NativeDataLayerService(new DataLayerService()).GetWidgetData(context, request).Result).Table;
+            IDataTable table = GetWidgetTable(context, new Widget { Id = "w1", DataSpec = spec }, jsonDs);
 
             Assert.Equal(new object[] { new DateTime(2024, 1, 1), 12.5, new DateTime(2025, 1, 1), 5.0 }, new[] { table.GetValue(0, 0), table.GetValue(0, 1), table.GetValue(1, 0), table.GetValue(1, 1) });
         }
@@ -179,8 +186,7 @@ namespace Infragistics.Tests
                 spec.Fields.AddRange(new[] { new Field("Region", DashboardDataType.String), new Field("Date", DashboardDataType.Date), new Field("Amount", DashboardDataType.Number), new Field("Price", DashboardDataType.Number) });
                 spec.SummarizationSpec.Rows.Add(row);
                 spec.SummarizationSpec.Values.AddRange(values);
-                var request = new WidgetDataRequest(new Widget { Id = "w1", DataSpec = spec }, new WidgetContext { DataSources = new List<BaseDataSource> { ExpressionJobTests.CsvDs, LocalDs } });
-                return ((DataTableResult)new NativeDataLayerService(new DataLayerService()).GetWidgetData(ExpressionJobTests.Ctx(), request).Result).Table;
+                return GetWidgetTable(ExpressionJobTests.Ctx(), new Widget { Id = "w1", DataSpec = spec }, ExpressionJobTests.CsvDs);
             }
             IDataTable spread = Widget(new SummarizationRegularField { FieldName = "Region" }, new[] { "Amount", "Price" }.SelectMany(field => new[] { DashboardAggregationType.StDev, DashboardAggregationType.Variance }
                 .Select(aggregation => new SummarizationValueField { FieldName = field, AggregationType = aggregation })).ToArray());
@@ -211,17 +217,15 @@ namespace Infragistics.Tests
         {
             var context = CreateContext(Root);
             context.Settings.General.NewLocalProcessingEnabled = true;
-            var csvDs = new DataSource { Id = ProviderKeys.CSVDataSourceKey, Provider = ProviderKeys.CSVProviderKey };
             var file = CreateFile("sales.csv", "Region,Date,Amount\nEast,2024-01-15,10\nWest,2024-01-20,5\nEast,2024-02-10,2.5\nWest,2024-03-05,7\nEast,2024-03-20,4\n");
             double[] Column(SummarizationDimensionField row, DashboardAggregationType aggregation)
             {
-                var spec = new TabularDataSpec { DataSourceItem = new DataSourceItem { Id = Guid.NewGuid().ToString(), DataSourceId = csvDs.Id, Title = "sales", HasTabularData = true, ResourceItem = file },
+                var spec = new TabularDataSpec { DataSourceItem = new DataSourceItem { Id = Guid.NewGuid().ToString(), DataSourceId = ExpressionJobTests.CsvDs.Id, Title = "sales", HasTabularData = true, ResourceItem = file },
                     SummarizationSpec = new SummarizationSpec { HideGrandTotalRow = true } };
                 spec.Fields.AddRange(new[] { new Field("Region", DashboardDataType.String), new Field("Date", DashboardDataType.Date), new Field("Amount", DashboardDataType.Number) });
                 spec.SummarizationSpec.Rows.Add(row);
                 spec.SummarizationSpec.Values.Add(new SummarizationValueField { FieldName = "Amount", AggregationType = aggregation });
-                var request = new WidgetDataRequest(new Widget { Id = "w1", DataSpec = spec }, new WidgetContext { DataSources = new List<BaseDataSource> { csvDs, LocalDs } });
-                IDataTable table = ((DataTableResult)new NativeDataLayerService(new DataLayerService()).GetWidgetData(context, request).Result).Table;
+                IDataTable table = GetWidgetTable(context, new Widget { Id = "w1", DataSpec = spec }, ExpressionJobTests.CsvDs);
                 return Enumerable.Range(0, table.RowCount).Select(r => Math.Round(Convert.ToDouble(table.GetValue(r, 1)), 7)).ToArray();
             }
 
@@ -240,16 +244,14 @@ namespace Infragistics.Tests
             context.Settings.General.IsLegacyCacheEnabled = true;
             // A cache folder made by the other provider is emptied on opening, so the legacy cache has its own.
             context.Settings.General.CachePath = Path.Combine(Root, "legacy-cache");
-            var csvDs = new DataSource { Id = ProviderKeys.CSVDataSourceKey, Provider = ProviderKeys.CSVProviderKey };
             var file = CreateFile("sales.csv", "Region,Amount\nEast,10\nWest,5\nEast,2.5\nWest,7\nEast,4\nWest,\n");
-            var spec = new TabularDataSpec { DataSourceItem = new DataSourceItem { Id = Guid.NewGuid().ToString(), DataSourceId = csvDs.Id, Title = "sales", HasTabularData = true, ResourceItem = file },
+            var spec = new TabularDataSpec { DataSourceItem = new DataSourceItem { Id = Guid.NewGuid().ToString(), DataSourceId = ExpressionJobTests.CsvDs.Id, Title = "sales", HasTabularData = true, ResourceItem = file },
                 SummarizationSpec = new SummarizationSpec { HideGrandTotalRow = true } };
             spec.Fields.AddRange(new[] { new Field("Region", DashboardDataType.String), new Field("Amount", DashboardDataType.Number) });
             spec.SummarizationSpec.Rows.Add(new SummarizationRegularField { FieldName = "Region" });
             spec.SummarizationSpec.Values.Add(new SummarizationValueField { FieldName = "Amount", AggregationType = DashboardAggregationType.StDev });
             spec.SummarizationSpec.Values.Add(new SummarizationValueField { FieldName = "Amount", AggregationType = DashboardAggregationType.Variance });
-            var request = new WidgetDataRequest(new Widget { Id = "w1", DataSpec = spec }, new WidgetContext { DataSources = new List<BaseDataSource> { csvDs, LocalDs } });
-            IDataTable table = ((DataTableResult)new NativeDataLayerService(new DataLayerService()).GetWidgetData(context, request).Result).Table;
+            IDataTable table = GetWidgetTable(context, new Widget { Id = "w1", DataSpec = spec }, ExpressionJobTests.CsvDs);
 
             Assert.Equal(new[] { 3.968627, 15.75, 1.4142136, 2 }, new[] { 0, 1 }.SelectMany(r => new[] { 1, 2 }.Select(c => Math.Round(Convert.ToDouble(table.GetValue(r, c)), 7))));
         }
@@ -267,8 +269,7 @@ namespace Infragistics.Tests
             spec.SummarizationSpec.Rows.Add(new SummarizationRegularField { FieldName = "Region" });
             spec.SummarizationSpec.Columns.Add(new SummarizationRegularField { FieldName = "Product" });
             spec.SummarizationSpec.Values.Add(new SummarizationValueField { FieldName = "Amount", AggregationType = DashboardAggregationType.Sum });
-            var request = new WidgetDataRequest(new Widget { Id = "w1", DataSpec = spec }, new WidgetContext { DataSources = new List<BaseDataSource> { ExpressionJobTests.CsvDs, LocalDs } });
-            IDataTable table = ((DataTableResult)new NativeDataLayerService(new DataLayerService()).GetWidgetData(ExpressionJobTests.Ctx(), request).Result).Table;
+            IDataTable table = GetWidgetTable(ExpressionJobTests.Ctx(), new Widget { Id = "w1", DataSpec = spec }, ExpressionJobTests.CsvDs);
 
             Assert.Equal("Grand Total", table.GetValue(2, 0));
             Assert.Equal(new[] { 15, 2.5, 7 }, Enumerable.Range(1, table.ColumnCount - 1).Select(c => Convert.ToDouble(table.GetValue(2, c))));
@@ -290,8 +291,7 @@ namespace Infragistics.Tests
                 configure(spec.SummarizationSpec);
                 DataLayerContext context = ExpressionJobTests.Ctx();
                 context.Settings.General.NewLocalProcessingEnabled = true;
-                var request = new WidgetDataRequest(new Widget { Id = "w1", DataSpec = spec }, new WidgetContext { DataSources = new List<BaseDataSource> { ExpressionJobTests.CsvDs, LocalDs } });
-                return ((DataTableResult)new NativeDataLayerService(new DataLayerService()).GetWidgetData(context, request).Result).Table;
+                return GetWidgetTable(context, new Widget { Id = "w1", DataSpec = spec }, ExpressionJobTests.CsvDs);
             }
 
             IDataTable regions = Widget(s => s.Values.Add(new SummarizationValueField { FieldName = "Regions", AggregationType = DashboardAggregationType.Max }),
@@ -319,11 +319,10 @@ namespace Infragistics.Tests
         [Fact]
         public void CsvTypesAreInferredFromTheWholeFile()
         {
-            var csvDs = new DataSource { Id = ProviderKeys.CSVDataSourceKey, Provider = ProviderKeys.CSVProviderKey };
             var file = CreateFile("sales.csv", "Region,Amount\n" + string.Concat(Enumerable.Range(0, 2000).Select(i => (i < 1000 ? "1" : "East") + ",1\n")));
-            var item = new DataSourceItem { Id = Guid.NewGuid().ToString(), DataSourceId = csvDs.Id, Title = "sales", HasTabularData = true, ResourceItem = file };
+            var item = new DataSourceItem { Id = Guid.NewGuid().ToString(), DataSourceId = ExpressionJobTests.CsvDs.Id, Title = "sales", HasTabularData = true, ResourceItem = file };
 
-            var sums = SumByRegion(CreateContext(Root), item, csvDs, LocalDs);
+            var sums = SumByRegion(CreateContext(Root), item, ExpressionJobTests.CsvDs, LocalDs);
 
             Assert.Equal(1000, sums["East"]);
         }
@@ -341,9 +340,8 @@ namespace Infragistics.Tests
             var indicator = new IndicatorVisualizationDataSpec { IndicatorType = DashboardIndicatorVisualizationType.LastQuarters,
                 Date = new DimensionColumnSpec { SummarizationField = new SummarizationDateField { FieldName = "Date" } },
                 Value = new List<MeasureColumnSpec> { new MeasureColumnSpec { SummarizationField = new SummarizationValueField { FieldName = "Amount", AggregationType = DashboardAggregationType.Sum } } } };
-            var request = new WidgetDataRequest(new Widget { Id = "w1", DataSpec = spec, VisualizationDataSpec = indicator }, new WidgetContext { DataSources = new List<BaseDataSource> { ExpressionJobTests.CsvDs, LocalDs } });
 
-            IDataTable table = ((DataTableResult)new NativeDataLayerService(new DataLayerService()).GetWidgetData(ExpressionJobTests.Ctx(), request).Result).Table;
+            IDataTable table = GetWidgetTable(ExpressionJobTests.Ctx(), new Widget { Id = "w1", DataSpec = spec, VisualizationDataSpec = indicator }, ExpressionJobTests.CsvDs);
 
             Assert.Equal(new[] { 6.0, 15 }, Enumerable.Range(0, table.ColumnCount).Select(c => Convert.ToDouble(table.GetValue(0, c))));
         }
