@@ -14,6 +14,14 @@ namespace Infragistics.Documents.Excel.Tests
 	/// </summary>
 	public class XlsSaveTests
 	{
+		private static Workbook SaveAndLoad(Workbook workbook)
+		{
+			MemoryStream stream = new MemoryStream();
+			workbook.Save(stream);
+			stream.Position = 0;
+			return Workbook.Load(stream);
+		}
+
 		[Fact]
 		public void ValuesFormatsAndFormulasSurviveXls()
 		{
@@ -38,10 +46,7 @@ namespace Infragistics.Documents.Excel.Tests
 			other.Rows[0].SetCellValue(0, 100.0);
 			data.Rows[3].Cells[1].ApplyFormula("=Other!A1+1");
 
-			MemoryStream stream = new MemoryStream();
-			workbook.Save(stream);
-			stream.Position = 0;
-			Workbook loaded = Workbook.Load(stream);
+			Workbook loaded = SaveAndLoad(workbook);
 
 			Assert.Equal(WorkbookFormat.Excel97To2003, loaded.CurrentFormat);
 			Assert.Equal(2, loaded.Worksheets.Count);
@@ -80,10 +85,7 @@ namespace Infragistics.Documents.Excel.Tests
 			sheet.PrintOptions.Orientation = Orientation.Landscape;
 			sheet.Protect(null);
 
-			MemoryStream stream = new MemoryStream();
-			workbook.Save(stream);
-			stream.Position = 0;
-			Worksheet loaded = Workbook.Load(stream).Worksheets["Data"];
+			Worksheet loaded = SaveAndLoad(workbook).Worksheets["Data"];
 
 			WorksheetHyperlink hyperlink = Assert.Single(loaded.Hyperlinks);
 			Assert.Equal("http://example.com/", hyperlink.Target);
@@ -216,10 +218,7 @@ namespace Infragistics.Documents.Excel.Tests
 			boldRule.CellFormat.Font.Bold = ExcelDefaultableBoolean.True;
 			workbook.SetCurrentFormat(WorkbookFormat.Excel97To2003);
 
-			MemoryStream stream = new MemoryStream();
-			workbook.Save(stream);
-			stream.Position = 0;
-			Worksheet loaded = Workbook.Load(stream).Worksheets["Data"];
+			Worksheet loaded = SaveAndLoad(workbook).Worksheets["Data"];
 
 			Assert.Equal(30.0, loaded.GetCell("D1").Value);
 			Assert.Equal("Amount", loaded.GetCell("D2").Value);
@@ -279,12 +278,8 @@ namespace Infragistics.Documents.Excel.Tests
 			workbook.CalculationMode = CalculationMode.Manual;
 			sheet.GetCell("A1").Value = 5.0;
 
-			MemoryStream stream = new MemoryStream();
-			workbook.Save(stream);
-			stream.Position = 0;
-
 			// RecalculateBeforeSave is on by default, so the saved value is current.
-			Assert.Equal(10.0, Workbook.Load(stream).Worksheets["Data"].GetCell("B1").Value);
+			Assert.Equal(10.0, SaveAndLoad(workbook).Worksheets["Data"].GetCell("B1").Value);
 		}
 
 		[Fact]
@@ -310,12 +305,8 @@ namespace Infragistics.Documents.Excel.Tests
 			Worksheet sheet = workbook.Worksheets.Add("Data");
 			sheet.GetCell("A1").Value = "a\rb";
 
-			MemoryStream stream = new MemoryStream();
-			workbook.Save(stream);
-			stream.Position = 0;
-
 			// The file gets a line feed for the carriage return; the workbook keeps its own text.
-			Assert.Equal("a\nb", Workbook.Load(stream).Worksheets["Data"].GetCell("A1").Value);
+			Assert.Equal("a\nb", SaveAndLoad(workbook).Worksheets["Data"].GetCell("A1").Value);
 			Assert.Equal("a\rb", sheet.GetCell("A1").Value);
 		}
 
@@ -329,11 +320,7 @@ namespace Infragistics.Documents.Excel.Tests
 			shape.BottomRightCornerCell = sheet.GetCell("D5");
 			sheet.Shapes.Add(shape);
 
-			MemoryStream stream = new MemoryStream();
-			workbook.Save(stream);
-			stream.Position = 0;
-
-			Assert.Equal("B2", Assert.Single(Workbook.Load(stream).Worksheets["Data"].Shapes).TopLeftCornerCell.ToString(CellReferenceMode.A1, false));
+			Assert.Equal("B2", Assert.Single(SaveAndLoad(workbook).Worksheets["Data"].Shapes).TopLeftCornerCell.ToString(CellReferenceMode.A1, false));
 		}
 
 		[Fact]
@@ -346,10 +333,7 @@ namespace Infragistics.Documents.Excel.Tests
 			workbook.Styles.AddUserDefinedStyle(region.CellFormat, "Bold");
 			sheet.GetCell("D4").Value = 1.0;
 
-			MemoryStream stream = new MemoryStream();
-			workbook.Save(stream);
-			stream.Position = 0;
-			Workbook loaded = Workbook.Load(stream);
+			Workbook loaded = SaveAndLoad(workbook);
 
 			Assert.Equal(ExcelDefaultableBoolean.True, loaded.Styles["Bold"].StyleFormat.Font.Bold);
 			Assert.NotEqual(ExcelDefaultableBoolean.True, loaded.Worksheets["Data"].GetCell("D4").CellFormat.Font.Bold);
