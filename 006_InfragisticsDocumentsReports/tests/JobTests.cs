@@ -132,15 +132,22 @@ namespace Infragistics.Documents.Reports.Tests
             Assert.Contains("Second line", lines);
         }
 
+        /// <summary>
+        /// The report saved as report XML and loaded into a new report.
+        /// </summary>
+        internal static Infragistics.Documents.Reports.Report.Report SavedAndLoaded(Infragistics.Documents.Reports.Report.Report report)
+        {
+            var saved = new MemoryStream();
+            report.Save(saved);
+            var loaded = new Infragistics.Documents.Reports.Report.Report();
+            loaded.Load(new MemoryStream(saved.ToArray()));
+            return loaded;
+        }
+
         [Fact]
         public void ReportSavedAsXmlLoadsBack()
         {
-            var saved = new MemoryStream();
-            BuildReport().Save(saved);
-
-            var loaded = new Infragistics.Documents.Reports.Report.Report();
-            loaded.Load(new MemoryStream(saved.ToArray()));
-            string text = PdfToText(Publish(loaded, FileFormat.PDF));
+            string text = PdfToText(Publish(SavedAndLoaded(BuildReport()), FileFormat.PDF));
             Assert.Contains("Quarterly summary", text);
             Assert.Contains("TableLeft", text);
             Assert.Contains("GridBeta", text);
@@ -159,11 +166,7 @@ namespace Infragistics.Documents.Reports.Tests
             rectangle.Height = 40;
             section.AddText().AddContent("Body");
 
-            var saved = new MemoryStream();
-            report.Save(saved);
-            var loaded = new Infragistics.Documents.Reports.Report.Report();
-            loaded.Load(new MemoryStream(saved.ToArray()));
-            byte[] pdf = Publish(loaded, FileFormat.PDF);
+            byte[] pdf = Publish(SavedAndLoaded(report), FileFormat.PDF);
             Assert.Contains("Body", PdfToText(pdf));
             Assert.Contains(PdfStreams(pdf), content => content.Contains("1 0 0 rg 0 0 m 200 0 l 200 40 l 0 40 l h f*"));
         }
@@ -394,11 +397,7 @@ namespace Infragistics.Documents.Reports.Tests
             group.Borders.Corners.All = new Corner(null, 10);
             group.AddText().AddContent("Rounded");
 
-            var saved = new MemoryStream();
-            report.Save(saved);
-            var loaded = new Infragistics.Documents.Reports.Report.Report();
-            loaded.Load(new MemoryStream(saved.ToArray()));
-            Assert.Contains(PdfStreams(Publish(loaded, FileFormat.PDF)), content => System.Text.RegularExpressions.Regex.IsMatch(content, @"\d c\s"));
+            Assert.Contains(PdfStreams(Publish(SavedAndLoaded(report), FileFormat.PDF)), content => System.Text.RegularExpressions.Regex.IsMatch(content, @"\d c\s"));
         }
     }
 }

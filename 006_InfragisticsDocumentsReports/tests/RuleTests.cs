@@ -62,11 +62,7 @@ namespace Infragistics.Documents.Reports.Tests
             polygon.Brush = new SolidColorBrush(Colors.Red);
             polygon.Points = new[] { new Point(10, 10), new Point(60, -5), new Point(60, 40) };
 
-            var saved = new System.IO.MemoryStream();
-            report.Save(saved);
-            var loaded = new Infragistics.Documents.Reports.Report.Report();
-            loaded.Load(new System.IO.MemoryStream(saved.ToArray()));
-            Assert.Contains(JobTests.PdfStreams(JobTests.Publish(loaded, FileFormat.PDF)), content => content.Contains("10 10 m 60 -5 l 60 40 l h f*"));
+            Assert.Contains(JobTests.PdfStreams(JobTests.Publish(JobTests.SavedAndLoaded(report), FileFormat.PDF)), content => content.Contains("10 10 m 60 -5 l 60 40 l h f*"));
         }
     }
 }
