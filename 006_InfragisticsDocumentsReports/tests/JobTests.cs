@@ -399,5 +399,41 @@ namespace Infragistics.Documents.Reports.Tests
 
             Assert.Contains(PdfStreams(Publish(SavedAndLoaded(report), FileFormat.PDF)), content => System.Text.RegularExpressions.Regex.IsMatch(content, @"\d c\s"));
         }
+
+        [Fact]
+        public void GlyphMadeOfAnotherCompositeKeepsItsOutlinesInTheSubset()
+        {
+            // U+01C4 is built from the composite U+017D (Z with caron) and D.
+            var report = new Infragistics.Documents.Reports.Report.Report();
+            IText text = report.AddSection().AddText();
+            text.Style = new Style(new Font("DejaVu Sans", 14, FontStyle.Regular, DejaVu), new SolidColorBrush(Colors.Black));
+            text.AddContent("\u01C4");
+            int composites = 0;
+            foreach (string font in PdfStreams(Publish(report, FileFormat.PDF)).Where(content => content.StartsWith("\0\u0001\0\0", StringComparison.Ordinal)))
+            {
+                byte[] f = Encoding.Latin1.GetBytes(font);
+                int U16(int p) => f[p] << 8 | f[p + 1];
+                int U32(int p) => U16(p) << 16 | U16(p + 2);
+                var tables = Enumerable.Range(0, U16(4)).ToDictionary(i => Encoding.ASCII.GetString(f, 12 + 16 * i, 4), i => (Offset: U32(20 + 16 * i), Length: U32(24 + 16 * i)));
+                bool shortLoca = U16(tables["head"].Offset + 50) == 0;
+                int Start(int g) => shortLoca ? 2 * U16(tables["loca"].Offset + 2 * g) : U32(tables["loca"].Offset + 4 * g);
+                int glyf = tables["glyf"].Offset;
+                for (int g = 0; g < tables["loca"].Length / (shortLoca ? 2 : 4) - 1; g++)
+                {
+                    if (Start(g + 1) == Start(g) || (short)U16(glyf + Start(g)) >= 0)
+                        continue;
+                    composites++;
+                    int flags, p = glyf + Start(g) + 10;
+                    do
+                    {
+                        flags = U16(p);
+                        int component = U16(p + 2);
+                        Assert.True(Start(component + 1) > Start(component), "component " + component + " of glyph " + g + " is empty");
+                        p += 4 + ((flags & 1) != 0 ? 4 : 2) + ((flags & 8) != 0 ? 2 : (flags & 64) != 0 ? 4 : (flags & 128) != 0 ? 8 : 0);
+                    } while ((flags & 32) != 0);
+                }
+            }
+            Assert.Equal(2, composites);
+        }
     }
 }

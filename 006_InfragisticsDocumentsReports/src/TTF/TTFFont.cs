@@ -676,7 +676,7 @@ namespace Infragistics.Documents.Reports.TTF
 			this._stream.Position = (long)((ulong)glyfOffset);
 			int i = 0;
 			int count = items.Count;
-			while (i < count)
+			while (i < items.Count)
 			{
 				glyphId = items[i];
 				if (this.GlyphLength(glyphId) != 0u)
