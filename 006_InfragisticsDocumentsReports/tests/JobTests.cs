@@ -435,5 +435,31 @@ namespace Infragistics.Documents.Reports.Tests
             }
             Assert.Equal(2, composites);
         }
+
+        [Fact]
+        public void UnderlinedCanvasTextKeepsPlaceAndUnderlineInXps()
+        {
+            // A string joining the underlined one before it stays where it is drawn, and text
+            // after a restored state with the same font is still underlined.
+            var report = new Infragistics.Documents.Reports.Report.Report();
+            ICanvas canvas = report.AddSection().AddCanvas();
+            canvas.Font = new Font("DejaVu Sans", 14, FontStyle.Underline, DejaVu);
+            canvas.Brush = new SolidColorBrush(Colors.Black);
+            canvas.DrawString(20, 10, "Alpha");
+            canvas.DrawString(20 + canvas.GetStringWidth("Alpha") + canvas.GetCharWidth(' '), 10, "Beta");
+            canvas.SaveState();
+            canvas.RestoreState();
+            canvas.DrawString(20, 40, "Gamma");
+            using (var zip = new ZipArchive(new MemoryStream(Publish(report, FileFormat.XPS))))
+            {
+                var xml = System.Xml.Linq.XDocument.Load(zip.Entries.First(e => e.FullName.EndsWith(".fpage")).Open());
+                var glyphs = xml.Descendants().Where(e => e.Name.LocalName == "Glyphs").ToDictionary(e => e.Attribute("UnicodeString").Value.Trim(), e => e);
+                Assert.True(float.Parse(glyphs["Beta"].Attribute("OriginX").Value, System.Globalization.CultureInfo.InvariantCulture) > 60);
+                float gammaY = float.Parse(glyphs["Gamma"].Attribute("OriginY").Value, System.Globalization.CultureInfo.InvariantCulture);
+                var lineYs = xml.Descendants().Where(e => e.Name.LocalName == "Path" && e.Attribute("Stroke") != null)
+                    .Select(e => float.Parse(e.Attribute("Data").Value.Split(' ')[2], System.Globalization.CultureInfo.InvariantCulture));
+                Assert.Contains(lineYs, y => y > gammaY && y < gammaY + 5);
+            }
+        }
     }
 }

@@ -1542,6 +1542,8 @@ namespace Infragistics.Documents.Reports.XPS
 			// units, joins the same Glyphs run with a space between. For example, a buffered run
 			// at x=10 with width 20 and space 2.5 accepts a next string at x=32.5. Any other start
 			// flushes the run first.
+			SetTextPosition( x, y );
+
 			if ( _textState.Buffer.Count > 0 )
 			{
 				// Positions are compared as whole hundredths, so differences of about 0.01 count
@@ -1566,7 +1568,6 @@ namespace Infragistics.Documents.Reports.XPS
 				_textState.Y = y;
 			}
 
-			SetTextPosition( x, y );
 			_posX = x + GetStringWidth( text );
 			_posY = y;
 			_textState.Buffer.Add( text );
@@ -2213,6 +2214,13 @@ namespace Infragistics.Documents.Reports.XPS
 					// flushed and underline and strikeout are started again for the restored font.
 					// _matrix and _charSpacing are written directly.
 					Font = rs.Font;
+
+					if ( _font != null && ( ( _font.Style & FontStyle.Underline ) == FontStyle.Underline || ( _font.Style & FontStyle.DoubleUnderline ) == FontStyle.DoubleUnderline ) )
+						StartUnderline();
+
+					if ( _font != null && ( ( _font.Style & FontStyle.Strikeout ) == FontStyle.Strikeout || ( _font.Style & FontStyle.DoubleStrikeout ) == FontStyle.DoubleStrikeout ) )
+						StartStrikeout();
+
 					Brush = rs.Brush;
 					Pen = rs.Pen;
 					_matrix = rs.Matrix;
