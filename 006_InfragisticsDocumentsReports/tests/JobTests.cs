@@ -461,5 +461,24 @@ namespace Infragistics.Documents.Reports.Tests
                 Assert.Contains(lineYs, y => y > gammaY && y < gammaY + 5);
             }
         }
+
+        [Fact]
+        public void XpsCreationDateIsWrittenInTheInvariantForm()
+        {
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            try
+            {
+                System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("th-TH");
+                var report = new Infragistics.Documents.Reports.Report.Report();
+                report.AddSection().AddText().AddContent("Dated");
+                report.Info.Created = new DateTime(2024, 5, 6, 7, 8, 9, DateTimeKind.Utc);
+                using (var zip = new ZipArchive(new MemoryStream(Publish(report, FileFormat.XPS))))
+                    Assert.Contains(">2024-05-06T07:08:09Z<", new StreamReader(zip.GetEntry("docProps/core.xml").Open()).ReadToEnd());
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+            }
+        }
     }
 }

@@ -142,7 +142,7 @@ namespace Infragistics.Documents.Reports.XPS
 		/// </summary>
 		public virtual void WriteContent(DateTime value)
 		{
-			_writer.WriteString(value.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ssZ"));
+			_writer.WriteString(value.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ssZ", System.Globalization.CultureInfo.InvariantCulture));
 		}
 
 	#endregion // Public methods.
