@@ -659,7 +659,7 @@ namespace Infragistics.Documents.Reports.XPS
 				writer.StartElement( "Relationship" );
 				writer.SetAttribute( "Id", "rId3" );
 				writer.SetAttribute( "Type", "http://schemas.openxmlformats.org/package/2006/relationships/metadata/thumbnail" );
-				writer.SetAttribute( "Target", "docProps/thumbnail.png" );
+				writer.SetAttribute( "Target", "docProps/thumbnail" + ImageFactory.Create( 0, 0, _thumbnail, null ).GetExtension() );
 				writer.EndElement();
 			}
 
@@ -702,7 +702,7 @@ namespace Infragistics.Documents.Reports.XPS
 				// 2 images, page 1 gets rId6.
 				writer.SetAttribute( "Id", "rId" + ( _indexes[ 0 ] + _indexes[ 1 ] + pageNo ).ToString() );
 				writer.SetAttribute( "Type", "http://schemas.openxmlformats.org/package/2006/relationships/metadata/thumbnail" );
-				writer.SetAttribute( "Target", "../Resources/Thumbnails/thumbnail" + pageNo.ToString() + ".png" );
+				writer.SetAttribute( "Target", "../Resources/Thumbnails/thumbnail" + pageNo.ToString() + ImageFactory.Create( 0, 0, page.Thumbnail, null ).GetExtension() );
 				writer.EndElement();
 			}
 
