@@ -290,7 +290,7 @@ namespace Infragistics
                 }
             });
             request.FileName = fileName;
-            request.FolderId = BoxFile.ExtractItemId(remoteFolderId);
+            request.FolderId = (remoteFolderId == null) ? "0" : BoxFile.ExtractItemId(remoteFolderId);
             request.FileSize = (ulong) fileSize;
             requestWrapper.Request = request;
             return requestWrapper;
