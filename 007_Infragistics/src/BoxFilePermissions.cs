@@ -32,7 +32,7 @@ namespace Infragistics
                     var name = _owner.ResolveStringForKey("name");
                     if (login != null && name != null)
                     {
-                        SetMemberInfo(login, name, _userId, OwnerKey, _userId);    
+                        SetMemberInfo(login, name, _owner.ResolveStringForKey("id"), OwnerKey, _owner.ResolveStringForKey("id"));    
                     }
                 }
             }
