@@ -375,7 +375,7 @@ namespace Infragistics {
         }        
         public override string ResolveBaseURL()
         {
-            return "https://upload.box.com/api/2.1/";
+            return "https://upload.box.com/api/2.0/";
         }        
         public override string ResolveAction()
         {
@@ -650,7 +650,7 @@ namespace Infragistics {
             dic["Digest"]= ("sha=" + base64String);
             // Content-Type is given here because ResolveContentType returns None.
             dic["Content-Type"]  = "application/octet-stream";
-            dic["Content-Range"]  = "bytes" + (RangeStart.ToString() + "-" + RangeEnd).ToString() + "/" + TotalSize.ToString();
+            dic["Content-Range"]  = "bytes " + (RangeStart.ToString() + "-" + RangeEnd).ToString() + "/" + TotalSize.ToString();
             return dic;
         }
         /// <summary>

@@ -74,6 +74,24 @@ namespace Infragistics.Tests
 				(m, ok, fail) => m.SearchFiles("summary", ok, fail));
 		}
 
+		/// <summary>A file over 50 MB goes up in parts through an upload session; a null folder is the root.</summary>
+		[Fact]
+		public void BoxLargeUploadToRoot()
+		{
+			CloudFileManager manager = Manager(new BoxOAuthProvider(_stub.ResolveKeys(CloudProviderType.Box)), CloudProviderType.Box);
+			string local = _stub.LocalFile("");
+			using (FileStream stream = File.OpenWrite(local))
+				stream.SetLength(50 * 1024 * 1024 + 1);
+			string uploadId = Guid.NewGuid().ToString("N");
+			manager.InitializeFileUpload(uploadId);
+			CloudFile uploaded = CloudStub.Run<CloudFile>((ok, fail) =>
+				manager.UploadFile(uploadId, "large.bin", local, null, (b, t) => { }, f => ok(f), fail));
+			Assert.Equal("large.bin", uploaded.Name);
+			Assert.Equal(50 * 1024 * 1024 + 1, new FileInfo(Path.Combine(_stub.Root, "large.bin")).Length);
+			File.Delete(Path.Combine(_stub.Root, "large.bin"));
+			File.Delete(local);
+		}
+
 		[Fact]
 		public void Dropbox()
 		{

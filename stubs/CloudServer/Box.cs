@@ -1,10 +1,13 @@
-// Stand-in for the Box API (api.box.com/2.0, upload.box.com): folder listing, search, download and
-// multipart upload, answered from the files of the server's folder. Ids are the hex of the
-// relative path; the root folder is "0".
+// Stand-in for the Box API (api.box.com/2.0, upload.box.com/api/2.0): folder listing, search,
+// download, multipart upload and chunked upload sessions, answered from the files of the server's
+// folder. Ids are the hex of the relative path; the root folder is "0".
 using System;
+using System.IO;
 using System.Linq;
+using System.Security.Cryptography;
 using System.Text;
 using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
 
 namespace CloudServerStub
 {
@@ -53,8 +56,8 @@ namespace CloudServerStub
 			string[] p = call.Path.Trim('/').Split('/');
 			if (call.Host == "upload.box.com")
 			{
-				// /api/2.x/files/content : multipart with parent_id, name and the file part.
-				if (call.Method == "POST" && p.Length == 4 && p[2] == "files" && p[3] == "content")
+				// /api/2.0/files/content : multipart with parent_id, name and the file part.
+				if (call.Method == "POST" && p.Length == 4 && p[1] == "2.0" && p[2] == "files" && p[3] == "content")
 				{
 					Multipart form = Multipart.Parse(call.Request.ContentType, call.Body);
 					Entry parent = BoxFind(form.Text("parent_id") ?? "0");
@@ -70,6 +73,8 @@ namespace CloudServerStub
 						call.Json(201, BoxJson(written));
 					return true;
 				}
+				if (p.Length >= 4 && p[1] == "2.0" && p[2] == "files" && p[3] == "upload_sessions")
+					return BoxUploadSession(call, p);
 				return false;
 			}
 			if (p.Length < 2 || p[0] != "2.0" || call.Method != "GET")
@@ -102,6 +107,66 @@ namespace CloudServerStub
 			else
 				return false;
 			return true;
+		}
+
+		/// <summary>
+		/// /api/2.0/files/upload_sessions: create with folder_id, file_name and file_size; PUT
+		/// /&lt;id&gt; sends one part with "Content-Range: bytes a-b/total", in order; POST
+		/// /&lt;id&gt;/commit writes the file.
+		/// </summary>
+		private bool BoxUploadSession(Call call, string[] p)
+		{
+			const long partSize = 8388608;
+			if (call.Method == "POST" && p.Length == 4)
+			{
+				JsonObject meta = call.BodyJson;
+				string folderId = (string)meta["folder_id"];
+				Entry parent = folderId == null ? null : BoxFind(folderId);
+				if (parent == null || !parent.IsFolder)
+				{
+					call.Json(folderId == null ? 400 : 404, new JsonObject { ["type"] = "error", ["code"] = folderId == null ? "bad_request" : "not_found" });
+					return true;
+				}
+				string created = NewId();
+				_uploads[created] = new MemoryStream();
+				_uploadTargets[created] = parent.Rel + "\n" + (string)meta["file_name"];
+				call.Json(201, new JsonObject { ["type"] = "upload_session", ["id"] = created, ["part_size"] = partSize,
+					["total_parts"] = ((long)meta["file_size"] + partSize - 1) / partSize, ["num_parts_processed"] = 0 });
+				return true;
+			}
+			string session = p.Length >= 5 ? p[4] : null;
+			if (session == null || !_uploads.ContainsKey(session))
+			{
+				call.Json(404, new JsonObject { ["type"] = "error", ["code"] = "not_found" });
+				return true;
+			}
+			MemoryStream buffer = _uploads[session];
+			if (call.Method == "PUT" && p.Length == 5)
+			{
+				Match range = Regex.Match(call.Header("Content-Range") ?? "", @"^bytes (\d+)-(\d+)/\d+$");
+				if (!range.Success || long.Parse(range.Groups[1].Value) != buffer.Length || long.Parse(range.Groups[2].Value) + 1 - buffer.Length != call.Body.Length)
+				{
+					call.Json(416, new JsonObject { ["type"] = "error", ["code"] = "range_not_satisfiable" });
+					return true;
+				}
+				long offset = buffer.Length;
+				buffer.Write(call.Body, 0, call.Body.Length);
+				call.Json(200, new JsonObject { ["part"] = new JsonObject { ["part_id"] = NewId().Substring(0, 8).ToUpperInvariant(), ["offset"] = offset,
+					["size"] = call.Body.Length, ["sha1"] = Convert.ToHexString(SHA1.HashData(call.Body)).ToLowerInvariant() } });
+				return true;
+			}
+			if (call.Method == "POST" && p.Length == 6 && p[5] == "commit")
+			{
+				string[] target = _uploadTargets[session].Split('\n');
+				Entry written = Write(target[0], target[1], buffer.ToArray(), false);
+				_uploads.TryRemove(session, out _);
+				if (written == null)
+					call.Json(409, new JsonObject { ["type"] = "error", ["code"] = "item_name_in_use" });
+				else
+					call.Json(201, new JsonObject { ["total_count"] = 1, ["entries"] = new JsonArray(BoxJson(written)) });
+				return true;
+			}
+			return false;
 		}
 	}
 }
