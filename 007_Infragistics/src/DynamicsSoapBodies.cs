@@ -40,13 +40,13 @@ public static class DynamicsSoapBodies {
 		body += NativeStringUtility.Format(@"<o:UsernameToken u:Id=""uuid-{0:s}-1"">", new CPDictionary {
 				{ "{0:s}", CPStringUtility.GenerateUniquieID() }
 		});
-		// Username and password are inserted as given, without XML escaping, so characters such as
-		// '<' or '&' change the envelope.
+		// Username and password are encoded before insertion, so characters such as
+		// '<' or '&' do not change the envelope.
 		body += NativeStringUtility.Format(@"<o:Username>{0:s}</o:Username>", new CPDictionary {
-				{ "{0:s}", username }
+				{ "{0:s}", NativeRequestUtility.Utility().HTMLEncodeString(username) }
 		});
 		body += NativeStringUtility.Format(@"<o:Password>{0:s}</o:Password>", new CPDictionary {
-				{ "{0:s}", password }
+				{ "{0:s}", NativeRequestUtility.Utility().HTMLEncodeString(password) }
 		});
 		body += 
 			@"</o:UsernameToken>" 

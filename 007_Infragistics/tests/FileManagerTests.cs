@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Xml;
 using Infragistics;
 using Xunit;
 
@@ -90,6 +91,16 @@ namespace Infragistics.Tests
 			Assert.Equal(50 * 1024 * 1024 + 1, new FileInfo(Path.Combine(_stub.Root, "large.bin")).Length);
 			File.Delete(Path.Combine(_stub.Root, "large.bin"));
 			File.Delete(local);
+		}
+
+		/// <summary>The Dynamics sign-in envelope stays well-formed and carries the password as typed.</summary>
+		[Fact]
+		public void DynamicsSignInEnvelopeCarriesPassword()
+		{
+			XmlDocument envelope = new XmlDocument();
+			envelope.LoadXml(DynamicsSoapBodies.GetAuthorizationEnvelope("https://org.crm.dynamics.com", "ann@contoso.com", "Tom&Jerry<3é"));
+			Assert.Equal("ann@contoso.com", envelope.GetElementsByTagName("o:Username")[0].InnerText);
+			Assert.Equal("Tom&Jerry<3é", envelope.GetElementsByTagName("o:Password")[0].InnerText);
 		}
 
 		[Fact]
