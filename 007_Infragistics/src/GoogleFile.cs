@@ -36,9 +36,9 @@ namespace Infragistics
             {
                 SetValueForKey("mimeType", GoogleMimeTypeDriveRoot);
                 SetValueForKey(CloudFile.FileNameKey, NativeRequestLocalizeUtil.Localize(RequestsLocalizationKeys.MyDrive));
-                // The id is set to the mime type string, not "root", so PathIdentifier on this
-                // object no longer equals GoogleDriveRootId.
-                SetValueForKey("id", GoogleMimeTypeDriveRoot);
+                // The id is set to "root", so PathIdentifier on this object equals
+                // GoogleDriveRootId.
+                SetValueForKey("id", GoogleDriveRootId);
             }
         }
 
@@ -170,7 +170,7 @@ namespace Infragistics
 
         /// <summary>
         /// Only the literal "root" id matches. The rewritten My Drive object and the virtual My
-        /// Drive both have other ids.
+        /// Drive both carry that id.
         /// </summary>
         public static bool IsRootFolder(CloudFile file)
         {
