@@ -945,13 +945,25 @@ public class GoogleFileManager : CloudFileManager
         {
             CPJSONObject obj = (CPJSONObject)o;
             CPList permissions = obj.ResolveListForKey("permissions");
+            // The deletes answer on other threads, so the count and the flag change atomically.
+            int pending = 1;
+            int failed = 0;
+            RequestSuccessBlock itemSuccess = (r2, o2) =>
+            {
+                if (System.Threading.Interlocked.Decrement(ref pending) == 0 && failed == 0) successHandler(r, o);
+            };
+            RequestErrorBlock itemError = (r2, e2) =>
+            {
+                if (System.Threading.Interlocked.Exchange(ref failed, 1) == 0 && errorHandler != null) errorHandler(r2, e2);
+            };
             for (int i = 0; i < permissions.Count; i++)
             {
                 CPJSONObject item = CPJSONObject.CreateFromJSONObject(permissions[i]);
-                DeletePermission(fileId, successHandler, errorHandler, item);
+                if ("user".Equals(item.ResolveStringForKey("type"))) System.Threading.Interlocked.Increment(ref pending);
+                DeletePermission(fileId, itemSuccess, itemError, item);
             }
-            // This success call comes after the delete requests start, not after they finish.
-            successHandler(r, o);
+            // Success is reported once, after every delete request has finished without error.
+            itemSuccess(r, o);
         }, errorHandler);
         request.FileId = GoogleFile.ExtractId(fileId);
         return request;  
