@@ -24,7 +24,7 @@ namespace Infragistics
 
 		public override string ResolveBaseURL()
 		{
-			return "https://www.googleapis.com";
+			return "https://www.googleapis.com/";
 		}
 
 		public override string ResolveAction()
