@@ -79,7 +79,10 @@ namespace Infragistics
 			// second reference is taken.
 			if (NativeDictionaryUtility.ContainsKey(_quickChildLookup, itemId))
 			{
-				((System.Collections.Generic.List<object>)_childIds).Remove(itemId);
+				if (_newDocumentsAddedToBeginning || !HasMorePages)
+				{
+					((System.Collections.Generic.List<object>)_childIds).Remove(itemId);
+				}
 			}
 			else 
 			{
@@ -104,7 +107,7 @@ namespace Infragistics
 				else
 				{
 					// Returns before AddRefToDoc and NotifyDocument, so nothing about this item
-					// changes, not even the removal of a repeated id done above.
+					// changes; a repeated id keeps its current place.
 					return false;
 				}
 			}

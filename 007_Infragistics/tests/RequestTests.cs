@@ -79,6 +79,34 @@ namespace Infragistics.Tests
 			Assert.Equal("http://127.0.0.1/echo?q=a%20b&plus=1%2B1", request.ResolveURL());
 		}
 
+		private sealed class Doc : LinkedDocument
+		{
+			public Doc(CPJSONObject json) : base(json) { }
+			public Doc(string id) : this(CPJSONObject.CreateFromString("{\"id\": \"" + id + "\"}")) { }
+			protected override string FallbackDocType => "doc";
+			public override CPList ChildDocumentIdsForKey(string key) => null;
+			protected override ActivityTrackingBackingStore CreateNewBackingStoreObject(CPJSONObject json) => new Doc(json);
+			protected override ActivityTrackingBackingStore CreateNewBackingStoreObjectWithId(string identifier) => new Doc(identifier);
+		}
+
+		private sealed class Pager : LinkedDocumentChildPagingInfo
+		{
+			public Pager() : base(null, "doc", "parent", "children", false, false) { }
+			protected override LinkedDocument ResolveDocument(LinkedDocument original, CPJSONObject store) => new Doc(store);
+		}
+
+		/// <summary>Appending while more pages remain, a child posted again keeps its place in the list.</summary>
+		[Fact]
+		public void RepostedChildStaysListedWhileMorePagesRemain()
+		{
+			Pager pager = new Pager();
+			CPList page = new CPList(Enumerable.Range(0, pager.PageSize).Select(i => (object)CPJSONObject.CreateFromString("{\"id\": \"c" + i + "\"}").JSONObject));
+			pager.PageReceived(new Doc("parent"), page, false);
+
+			Assert.False(pager.ItemAdded(new Doc("c3")));
+			Assert.Equal(Enumerable.Range(0, pager.PageSize).Select(i => "c" + i), pager.ChildIds.Cast<string>());
+		}
+
 		[Fact]
 		public void MultipartBodyAndXmlPushParser()
 		{
