@@ -29,7 +29,8 @@ namespace Infragistics
 
         public override string ResolvePostContent()
         {
-            return "{\"parentReference\": {\"id\": \"" + DestinationPath + "\", \"driveId\": \"" + DestinationDriveId + "\"}}";
+            string driveIdPart = string.IsNullOrEmpty(DestinationDriveId) ? "" : ", \"driveId\": \"" + DestinationDriveId + "\"";
+            return "{\"parentReference\": {\"id\": \"" + DestinationPath + "\"" + driveIdPart + "}}";
         }
     }
 }
