@@ -333,13 +333,12 @@ namespace Infragistics
 				{
 					return 0;
 				}
-				// Reads "childCount" from the file root after finding it inside "folder"; a root
-				// without the key gives whatever ResolveIntegerForKey returns for a missing key.
+				// Reads "childCount" from inside "folder"; 0 when the key is absent there.
 				if (!folder.ContainsKey("childCount"))
 				{
 					return 0;
 				}
-				return ResolveIntegerForKey("childCount");
+				return folder.ResolveIntegerForKey("childCount");
 			}
 		}
 		
