@@ -886,9 +886,9 @@ namespace Infragistics
 
 		private void ResolveSharedLink(string sharedLink, string fileId, StringBlock successHandler, CloudErrorBlock errorHandler)
 		{
-			// A new link is created only when an anonymous link already exists; otherwise null is
-			// returned, so links are refreshed rather than first created here.
-			if (!(CPStringUtility.IsNullOrEmpty(sharedLink)))
+			// An existing anonymous link is returned as is; a new link is created only when none
+			// exists yet.
+			if (CPStringUtility.IsNullOrEmpty(sharedLink))
 			{
 				Request request = CreateSharedLink(fileId, new CloudFileBlock(delegate (CloudFile updatedFile)
 				{
@@ -904,7 +904,7 @@ namespace Infragistics
 			{
 				if (successHandler != null)
 				{
-					successHandler.Invoke(null);
+					successHandler.Invoke(sharedLink);
 				}
 			}
 		}

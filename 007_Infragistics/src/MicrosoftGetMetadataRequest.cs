@@ -25,7 +25,7 @@ namespace Infragistics
                 // "drive/root:/Docs/a.txt".
                 return "drive/root:/" + FilePath;
             }
-            return "/drive/items/" + (FileId == null ? "" : FileId);
+            return "drive/items/" + (FileId == null ? "" : FileId);
         }
 
         public override SessionHTTPMethod ResolveHTTPMethod()

@@ -60,6 +60,7 @@ namespace Infragistics
                 String linkType = json.ResolveStringForKeyPath(new CPList{ "link", "type" } );
                 String accessLink = json.ResolveStringForKeyPath( new CPList{ "link", "webUrl" } );
                 var scope = (String) json.ResolveStringForKeyPath(new CPList{ "link", "scope" }); // anonymous || organization
+                SearchForAnonymousLink( accessLink, linkType, scope );
                 // A direct grant needs an id, an email and at least one role; only the first role
                 // is recorded.
                 if ( !CPStringUtility.IsNullOrEmpty( id ) && !CPStringUtility.IsNullOrEmpty( email ) && roles != null && roles.Count > 0 )

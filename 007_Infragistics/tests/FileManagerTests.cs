@@ -153,5 +153,15 @@ namespace Infragistics.Tests
 			Assert.Equal(30, Named(inReports, "summary.txt").Size);
 			InfragisticsTokenManager.ClearMainToken("web-context");
 		}
+
+		/// <summary>A OneDrive file that has no sharing link yet gets one, and its edit link comes back.</summary>
+		[Fact]
+		public void OneDriveSharedLinkIsCreatedWhenMissing()
+		{
+			CloudFileManager manager = Manager(new MicrosoftOAuthProvider(_stub.ResolveKeys(CloudProviderType.Microsoft), false), CloudProviderType.Microsoft);
+			CloudFile file = Named(CloudStub.Run<CPList>((ok, fail) => manager.GetFilesInFolder(null, l => ok(l), fail)), "data.json");
+			string link = CloudStub.Run<string>((ok, fail) => manager.GetSharedLink(file.PathIdentifier, s => ok(s), fail));
+			Assert.Equal("https://1drv.ms/edit/" + MicrosoftFile.ExtractItemId(file.PathIdentifier), link);
+		}
 	}
 }

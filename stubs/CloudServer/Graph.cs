@@ -1,6 +1,7 @@
-// Stand-in for Microsoft Graph / OneDrive (graph.microsoft.com/{v1.0|beta}/me/drive): children,
-// search, item, content download, upload sessions (createUploadSession, then chunk PUTs to the
-// session URL, which needs no bearer token) and simple uploads, answered from the server's
+// Stand-in for Microsoft Graph / OneDrive (graph.microsoft.com/{v1.0|beta}/{me|users/{id}}/drive,
+// one user): children, search, item, content download, upload sessions (createUploadSession, then
+// chunk PUTs to the session URL, which needs no bearer token), simple uploads, permissions (the
+// owner only) and createLink (an anonymous link per item and type), answered from the server's
 // folder. Ids are the hex of the relative path; the root is "root".
 using System;
 using System.IO;
@@ -83,7 +84,7 @@ namespace CloudServerStub
 		private bool Graph(Call call)
 		{
 			string path = Uri.UnescapeDataString(call.Path);
-			Match m = Regex.Match(path, @"^/(?:v1\.0|beta)/me(/.*)?$", RegexOptions.IgnoreCase);
+			Match m = Regex.Match(path, @"^/(?:v1\.0|beta)/(?:me|users/[^/]+)(/.*)?$", RegexOptions.IgnoreCase);
 			if (!m.Success)
 				return false;
 			string rest = m.Groups[1].Value;
@@ -126,6 +127,12 @@ namespace CloudServerStub
 				}
 				return false;
 			}
+			if (call.Method == "POST" && action == "createLink")
+			{
+				string type = (string)call.BodyJson["type"];
+				call.Json(201, new JsonObject { ["id"] = type + "-" + GraphId(item), ["roles"] = new JsonArray(type == "edit" ? "write" : "read"), ["link"] = new JsonObject { ["type"] = type, ["scope"] = "anonymous", ["webUrl"] = "https://1drv.ms/" + type + "/" + GraphId(item) } });
+				return true;
+			}
 			if (call.Method != "GET")
 				return false;
 			Match search = Regex.Match(action, @"^search\(q='(.*)'\)$");
@@ -135,6 +142,8 @@ namespace CloudServerStub
 				call.Json(200, GraphList(Children(item)));
 			else if (search.Success && item.IsFolder)
 				call.Json(200, GraphList(Descendants(item).Where(e => Matches(e, search.Groups[1].Value.Replace("''", "'")))));
+			else if (action == "permissions")
+				call.Json(200, new JsonObject { ["value"] = new JsonArray(new JsonObject { ["id"] = "owner", ["roles"] = new JsonArray("owner"), ["grantedTo"] = new JsonObject { ["user"] = new JsonObject { ["id"] = "stub-user", ["displayName"] = "Stub User" } } }) });
 			else if (action == "content" && !item.IsFolder)
 				call.Bytes(200, File.ReadAllBytes(item.Full), MimeType(item.Name));
 			else
