@@ -92,7 +92,7 @@ namespace Infragistics
                     }
                 }
                     } 
-                    else if ( !CPStringUtility.IsNullOrEmpty( id ) && !CPStringUtility.IsNullOrEmpty( inviteEmail ) ) 
+                    else if ( !CPStringUtility.IsNullOrEmpty( id ) && !CPStringUtility.IsNullOrEmpty( inviteEmail ) && roles != null && roles.Count > 0 ) 
                     {
                 SetMemberInfo( inviteEmail, inviteEmail, null, ( String ) roles[ 0 ], id, true, accessLink, accessLink );
                         // Without a link type the first role ("read" or "write") is used, and
