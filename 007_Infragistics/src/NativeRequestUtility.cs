@@ -116,13 +116,17 @@ namespace Infragistics
 			if (val != null && val.Length > chunkSize)
 			{
 				var builder = new StringBuilder();
-				var numberOfChunks = val.Length / chunkSize;
-				// The loop runs numberOfChunks + 1 times, so an exact multiple ends with an empty
-				// last chunk, which escapes to an empty string.
-				for (int i = 0; i <= numberOfChunks; i++)
+				var index = 0;
+				while (val.Length > index)
 				{
-					var substr = i < numberOfChunks ? val.Substring(chunkSize * i, chunkSize) : val.Substring(chunkSize * i);
-					builder.Append(Uri.EscapeDataString(substr));
+					var length = Math.Min(chunkSize, val.Length - index);
+					// A piece ends before a surrogate pair rather than between its two halves.
+					if (index + length < val.Length && char.IsHighSurrogate(val[index + length - 1]))
+					{
+						length--;
+					}
+					builder.Append(Uri.EscapeDataString(val.Substring(index, length)));
+					index = index + length;
 				}
 				return builder.ToString();
 			}
@@ -159,6 +163,13 @@ namespace Infragistics
 					// is decoded together.
 					if (lastPercentIndex > -1)
 					{
+						// Step back over up to three UTF-8 continuation bytes so all escapes of one character stay together.
+						for (int step = 0; step < 3 && substr[lastPercentIndex - 3] == '%'
+							&& index + lastPercentIndex + 1 < val.Length
+							&& "89ABab".IndexOf(val[index + lastPercentIndex + 1]) > -1; step++)
+						{
+							lastPercentIndex -= 3;
+						}
 						substr = val.Substring(index).Length > lastPercentIndex ? val.Substring(index, lastPercentIndex) : val.Substring(index);
 					}
 					
@@ -1006,9 +1017,8 @@ namespace Infragistics
 
 		public void WriteFile(string file, Stream inputStream)
 		{
-			// OpenOrCreate does not truncate, so writing a shorter stream over an existing file
-			// leaves its old tail in place.
-			using (Stream outputStream = new FileStream(file, FileMode.OpenOrCreate, FileAccess.Write))
+			// Create truncates an existing file, so no old content remains after writing.
+			using (Stream outputStream = new FileStream(file, FileMode.Create, FileAccess.Write))
 			using (inputStream)
 			{
 				inputStream.CopyTo(outputStream);

@@ -79,6 +79,16 @@ namespace Infragistics.Tests
 			Assert.Equal("http://127.0.0.1/echo?q=a%20b&plus=1%2B1", request.ResolveURL());
 		}
 
+		/// <summary>Text longer than one 2000-character piece, of 3- and 4-byte characters, keeps every character through URL encoding and decoding.</summary>
+		[Fact]
+		public void LongMultiByteTextSurvivesUrlEncodingAndDecoding()
+		{
+			string text = string.Concat(Enumerable.Repeat("\u4E2D\U0001F600", 1000));
+			string escaped = Uri.EscapeDataString(text);
+			Assert.Equal(escaped, NativeRequestUtility.Utility().URLEncodeString(text));
+			Assert.Equal(text, NativeRequestUtility.Utility().URLDecodeString(escaped));
+		}
+
 		private sealed class Doc : LinkedDocument
 		{
 			public Doc(CPJSONObject json) : base(json) { }
