@@ -128,7 +128,8 @@ namespace Infragistics
 
         public override bool URLEncodeParams()
         {
-            return Provider.ShouldURLEncodeParams();
+            OAuthProvider provider = Provider;
+            return provider != null && provider.ShouldURLEncodeParams();
         }
 
         public override object ProcessStringResponse(string response)
