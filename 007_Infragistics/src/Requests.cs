@@ -134,7 +134,11 @@ namespace Infragistics
                 items.Add(userObject.JSONObject);
             }
 
-            return new CPJSONObject().ConvertToString();
+            CPJSONObject json = new CPJSONObject();
+            json.SetValueForKey("timeMin", Start.ToUniversalTime().ToString("s") + "Z");
+            json.SetValueForKey("timeMax", End.ToUniversalTime().ToString("s") + "Z");
+            json.SetValueForKey("items", items);
+            return json.ConvertToString();
         }
     }
 
