@@ -303,9 +303,8 @@ namespace Infragistics
         {
             if (permissions != null)
             {
-                // Both ManagePermissions and EditListItems return the owner flag here, so the
-                // EditListItems check further down is never reached and editors do not pass Edit.
-                if (role == PermissionKind.ManagePermissions || role == PermissionKind.EditListItems)
+                // ManagePermissions returns the owner flag here.
+                if (role == PermissionKind.ManagePermissions)
                 {
                     return permissions.IsOwner;
                 }

@@ -132,6 +132,13 @@ namespace Infragistics.Tests
 				(m, ok, fail) => m.SearchFilesWithQuery(new SharePointSearchQuery { Text = "summary", ItemsPerPage = 50 }, ok, fail), "Documents");
 		}
 
+		[Fact]
+		public void SharePointEditorMayEdit()
+		{
+			CPJSONObject sharing = CPJSONObject.CreateFromString("{\"currentRole\":2,\"permissionsInformation\":{\"principals\":[],\"links\":[]},\"UniquelyPermissionedUsers\":[],\"InvitedUsers\":[]}");
+			Assert.True(new SPSharingInfoPermissions(sharing, "editor@127.0.0.1", "Editor", "7").Edit);
+		}
+
 		/// <summary>The web manager lists through the main token of its context, on the service CurrentConfiguration names.</summary>
 		[Fact]
 		public void WebManagerListsFolder()
