@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Xml;
+using System.Text;
+using System.Xml.Linq;
 using Infragistics;
 using Xunit;
 
@@ -137,6 +139,20 @@ namespace Infragistics.Tests
 		{
 			CPJSONObject sharing = CPJSONObject.CreateFromString("{\"currentRole\":2,\"permissionsInformation\":{\"principals\":[],\"links\":[]},\"UniquelyPermissionedUsers\":[],\"InvitedUsers\":[]}");
 			Assert.True(new SPSharingInfoPermissions(sharing, "editor@127.0.0.1", "Editor", "7").Edit);
+		}
+
+		/// <summary>SSRS envelopes load as XML the way the service reads a request body: from its bytes.</summary>
+		private static void LoadsAsXml(string envelope)
+		{
+			XDocument.Load(new MemoryStream(Encoding.UTF8.GetBytes(envelope)));
+		}
+
+		[Fact]
+		public void SsrsEnvelopesDeclareUtf8()
+		{
+			const string url = "http://reports.example/ReportServer";
+			LoadsAsXml(new SSRSLoadReportRequest("load", url, "user", "pw", "dom", true, null, null) { ReportUrl = "/Sales" }.ResolvePostContent());
+			LoadsAsXml(new SSRSRenderRequest("render", url, "user", "pw", "dom", null, null) { ExecutionId = "e1", RenderFormat = "PDF" }.ResolvePostContent());
 		}
 
 		/// <summary>The web manager lists through the main token of its context, on the service CurrentConfiguration names.</summary>
