@@ -95,8 +95,12 @@ namespace Infragistics
 					if ( ReportParameters[key] is CPList )
 					{
 						CPList parameterList = (CPList)ReportParameters[key];
-						// An empty list writes the opening tag but never the closing one, which
-						// leaves the XML malformed.
+						// An empty list closes the already opened element with only the Name.
+						if ( parameterList.Count == 0 )
+						{
+							postContent += "<Name>" + System.Security.SecurityElement.Escape( key ) + "</Name>";
+							postContent += "</ParameterValue>";
+						}
 						for ( int j = 0; j < parameterList.Count; j++ )
 						{
 							string parameter = NativeStringUtility.ToString( parameterList[j] );

@@ -155,6 +155,15 @@ namespace Infragistics.Tests
 			LoadsAsXml(new SSRSRenderRequest("render", url, "user", "pw", "dom", null, null) { ExecutionId = "e1", RenderFormat = "PDF" }.ResolvePostContent());
 		}
 
+		[Fact]
+		public void SsrsEmptyMultiValueParameter()
+		{
+			SSRSSetExecutionParametersRequest request = new SSRSSetExecutionParametersRequest("params", "http://reports.example/ReportServer", "user", "pw", "dom", null, null) { ExecutionId = "e1" };
+			request.ReportParameters["Region"] = new CPList();
+			request.ReportParameters["Year"] = "2024";
+			LoadsAsXml(request.ResolvePostContent());
+		}
+
 		/// <summary>The web manager lists through the main token of its context, on the service CurrentConfiguration names.</summary>
 		[Fact]
 		public void WebManagerListsFolder()
