@@ -25,8 +25,8 @@ namespace Infragistics
 		{
 			// Both paths are server-relative and go between single quotes. For example,
 			// "/sites/a/x.csv" copies to "/sites/a/y.csv" via
-			// getfilebyserverrelativeurl('/sites/a/x.csv')/copyTo('/sites/a/y.csv').
-			return "/web/getfilebyserverrelativeurl('" + this.FilePath + "')/copyTo('" + this.DestinationPath + "')";
+			// getfilebyserverrelativeurl('/sites/a/x.csv')/copyTo(strnewurl='/sites/a/y.csv',boverwrite=false).
+			return "/web/getfilebyserverrelativeurl('" + this.FilePath.Replace("'", "''") + "')/copyTo(strnewurl='" + this.DestinationPath.Replace("'", "''") + "',boverwrite=" + (this.OverWriteFile ? "true" : "false") + ")";
 		}
 	}
 }

@@ -134,6 +134,28 @@ namespace Infragistics.Tests
 				(m, ok, fail) => m.SearchFilesWithQuery(new SharePointSearchQuery { Text = "summary", ItemsPerPage = 50 }, ok, fail), "Documents");
 		}
 
+		/// <summary>The SharePoint manager and the Reports folder of its library.</summary>
+		private CloudFileManager SharePointReports(out CloudFile reports)
+		{
+			OAuthProvider provider = new SharePointOAuthProvider(null, _stub.ResolveKeys(CloudProviderType.SharePoint), "https://contoso.sharepoint.com/sites/stub");
+			CloudFileManager manager = Manager(provider, CloudProviderType.SharePoint);
+			CPList root = CloudStub.Run<CPList>((ok, fail) => manager.GetFilesInFolder(null, l => ok(l), fail));
+			CPList library = CloudStub.Run<CPList>((ok, fail) => manager.GetFilesFromCloudFolder(Named(root, "Documents"), l => ok(l), fail));
+			reports = Named(library, "Reports");
+			return manager;
+		}
+
+		/// <summary>CopyFile runs the copy itself and does not overwrite.</summary>
+		[Fact]
+		public void SharePointCopiesToNameWithApostrophe()
+		{
+			CloudFileManager manager = SharePointReports(out _);
+			string folder = "/sites/stub/Documents/Reports/";
+			CloudStub.Run<CloudFile>((ok, fail) => { manager.CopyFile(null, folder + "sales.csv", folder + "O'Brien.csv", null, f => ok(f), fail); return null; });
+			Assert.Equal("region,amount\nnorth,10\nsouth,20\n", File.ReadAllText(Path.Combine(_stub.Root, "Reports", "O'Brien.csv")));
+			Assert.Throws<AggregateException>(() => CloudStub.Run<CloudFile>((ok, fail) => { manager.CopyFile(null, folder + "summary.txt", folder + "O'Brien.csv", null, f => ok(f), fail); return null; }));
+		}
+
 		[Fact]
 		public void SharePointEditorMayEdit()
 		{

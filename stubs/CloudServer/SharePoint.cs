@@ -1,7 +1,7 @@
 // Stand-in for the SharePoint Online REST API (<site>/_api/...), with OData JSON as sent for
 // "Accept: application/json". Any host and site path is a site whose one document library,
 // "Documents", holds the files of the server's folder: webs, lists, library and folder listings
-// (Folders/Files expanded), file content ($value), Files/add uploads and search/postquery.
+// (Folders/Files expanded), file content ($value), Files/add uploads, file copyTo and search/postquery.
 using System;
 using System.IO;
 using System.Linq;
@@ -156,6 +156,18 @@ namespace CloudServerStub
 					call.Bytes(200, File.ReadAllBytes(file.Full), MimeType(file.Name));
 				else
 					call.Json(200, SharePointJson(site, sitePath, file, false));
+				return true;
+			}
+			else if ((m = Regex.Match(rest, @"^/Web/GetFileByServerRelativeUrl\('((?:''|[^'])*)'\)/copyTo\(strnewurl='((?:''|[^'])*)',boverwrite=(true|false)\)$", RegexOptions.IgnoreCase)).Success && call.Method == "POST")
+			{
+				Entry file = SharePointFindUrl(sitePath, m.Groups[1].Value.Replace("''", "'"));
+				string target = m.Groups[2].Value.Replace("''", "'");
+				Entry into = SharePointFindUrl(sitePath, target.Substring(0, Math.Max(target.LastIndexOf('/'), 0)));
+				Entry copied = file == null || file.IsFolder || into == null ? null : Write(into.Rel, target.Substring(target.LastIndexOf('/') + 1), File.ReadAllBytes(file.Full), m.Groups[3].Value == "true");
+				if (copied == null)
+					call.Json(400, new JsonObject { ["odata.error"] = new JsonObject { ["code"] = "-2130575257, Microsoft.SharePoint.SPException" } });
+				else
+					call.Json(200, new JsonObject { ["d"] = new JsonObject { ["CopyTo"] = null } });
 				return true;
 			}
 			else
