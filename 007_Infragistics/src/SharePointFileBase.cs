@@ -322,6 +322,7 @@ namespace Infragistics
 			// Turns a file identifier into its parent folder's by swapping the API call and
 			// dropping the last path segment; the "')" that the cut removes is added back.
 			path = NativeStringUtility.Replace(path, "GetFileByServerRelativePath", "GetFolderByServerRelativePath");
+			path = NativeStringUtility.Replace(path, "GetFileByServerRelativeUrl", "GetFolderByServerRelativeUrl");
 			int lastindex = NativeStringUtility.LastIndexOf(path, "/");
 			return listId + PATH_SEPARATOR + listItemId + PATH_SEPARATOR + NativeStringUtility.Substring(path, 0, lastindex) + "')";
 		}

@@ -145,6 +145,15 @@ namespace Infragistics.Tests
 			return manager;
 		}
 
+		[Fact]
+		public void SharePointParentOfFile()
+		{
+			CloudFileManager manager = SharePointReports(out CloudFile reports);
+			CPList inReports = CloudStub.Run<CPList>((ok, fail) => manager.GetFilesFromCloudFolder(reports, l => ok(l), fail));
+			CloudFile parent = CloudStub.Run<CloudFile>((ok, fail) => manager.GetParentForFile(Named(inReports, "sales.csv").PathIdentifier, f => ok(f), fail));
+			Assert.Equal("Reports", parent.Name);
+		}
+
 		/// <summary>CopyFile runs the copy itself and does not overwrite.</summary>
 		[Fact]
 		public void SharePointCopiesToNameWithApostrophe()
