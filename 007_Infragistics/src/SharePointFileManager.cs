@@ -587,7 +587,7 @@ namespace Infragistics
 
             if (copyFile)
             {
-                request = new SharePointCopyFileRequest(ContextId, TokenState, sb, eb);
+                request = new SharePointCopyFileRequest(ContextId, TokenState, sb, eb) {OverWriteFile = false};
             }
             else
             {
@@ -607,7 +607,6 @@ namespace Infragistics
         {
             var scfr = (SharePointCopyFileRequest) CreateFileRequest(filePath, destinationPath, progress, successHandler,
                 errorHandler, true);
-            scfr.OverWriteFile = false;
             return scfr;
         }
 
@@ -1286,7 +1285,7 @@ namespace Infragistics
             var baseUrl = SharePointFileBase.ResolveBaseUrlByFile(cloudFile);
 
             var action =
-                "/GetSharingInformation?@a1" + SharePointFileBase.ExtractListId(cloudFile.PathIdentifier) + "&@a2=" +
+                "/GetSharingInformation?@a1=" + SharePointFileBase.ExtractListId(cloudFile.PathIdentifier) + "&@a2=" +
                 SharePointFileBase.ExtractListItemId(cloudFile.PathIdentifier) +
                 "&$Expand=permissionsInformation,pickerSettings";
             var url = baseUrl + action;
