@@ -65,9 +65,9 @@ namespace Infragistics
 
         public override String ResolveAction()
         {
-            // Url is placed inside single quotes unescaped, so a name containing an apostrophe
-            // ends the literal early. Example: url='a.txt',overwrite=true.
-            return "/Files/add(url='" + Url + "',overwrite=" + (Overwrite ? "true" : "false") + ")";
+            // Url is placed inside single quotes with each apostrophe doubled, so a name containing an apostrophe
+            // stays inside the literal. Example: url='a.txt',overwrite=true.
+            return "/Files/add(url='" + (Url ?? "").Replace("'", "''") + "',overwrite=" + (Overwrite ? "true" : "false") + ")";
         }
 
         public override Object ProcessJSONResponse(CPJSONObject response)

@@ -154,6 +154,18 @@ namespace Infragistics.Tests
 			Assert.Equal("Reports", parent.Name);
 		}
 
+		[Fact]
+		public void SharePointUploadsNameWithApostrophe()
+		{
+			CloudFileManager manager = SharePointReports(out CloudFile reports);
+			string uploadId = Guid.NewGuid().ToString("N");
+			manager.InitializeFileUpload(uploadId);
+			CloudFile uploaded = CloudStub.Run<CloudFile>((ok, fail) =>
+				manager.UploadFile(uploadId, "O'Neil.txt", _stub.LocalFile("notes"), reports.PathIdentifier, (b, t) => { }, f => ok(f), fail));
+			Assert.Equal("O'Neil.txt", uploaded.Name);
+			Assert.Equal("notes", File.ReadAllText(Path.Combine(_stub.Root, "Reports", "O'Neil.txt")));
+		}
+
 		/// <summary>CopyFile runs the copy itself and does not overwrite.</summary>
 		[Fact]
 		public void SharePointCopiesToNameWithApostrophe()
