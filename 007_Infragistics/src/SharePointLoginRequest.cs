@@ -104,8 +104,7 @@ namespace Infragistics
             tokenState.UserInfo = userInfo;
             tokenState.AdditionalIdentifier = tokenState.UserInfo.GetUserId();
 
-            // The error block is null, so a failed site-info or current-user request never reaches
-            // Success or Error.
+            // A failed site-info or current-user request is reported through Error.
             new SharePointGetSiteInfoRequest(this.ContextId,
             tokenState,
             new RequestSuccessBlock((resultRequest, result) =>
@@ -113,7 +112,9 @@ namespace Infragistics
                 tokenState.UserInfo.SetValueForKey("title", ((CPJSONObject)result).ResolveStringForKey("Title"));
 
                 this.UpdateSharePointCustomerInfo(tokenState);
-            }), null).Execute();
+            }), new RequestErrorBlock((r, e) => {
+                this.Error(e);
+            })).Execute();
         }
 
         void UpdateSharePointCustomerInfo(TokenState tokenState)
@@ -124,7 +125,9 @@ namespace Infragistics
             {
                 tokenState.UserInfo.SetValueForKey("sharePointUserInfo", ((CPJSONObject)result).JSONObject);
                 this.FoundSharePointInfo(tokenState);
-            }), null).Execute();
+            }), new RequestErrorBlock((r, e) => {
+                this.Error(e);
+            })).Execute();
         }
 
         void FoundSharePointInfo(TokenState tokenState)
