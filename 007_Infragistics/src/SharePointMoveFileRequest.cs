@@ -21,7 +21,7 @@ namespace Infragistics
 		{
 			// Same shape as the copy request, but ends in MoveTo('...'), so the source path no
 			// longer holds the file afterwards.
-			return "/web/getfilebyserverrelativeurl('" + this.FilePath + "')/MoveTo('" + this.DestinationPath + "')";
+			return "/web/getfilebyserverrelativeurl('" + this.FilePath.Replace("'", "''") + "')/MoveTo('" + this.DestinationPath.Replace("'", "''") + "')";
 		}
 	}
 }
