@@ -883,7 +883,7 @@ namespace Infragistics
             }
 
             var parts = folderPath + "/folders/add(url='" +
-                        NativeRequestUtility.Utility().URLStringByAddingPercentEncoding(newFolderName) + "')";
+                        NativeRequestUtility.Utility().URLStringByAddingPercentEncoding(newFolderName).Replace("'", "''") + "')";
             return CreateRequestBuilderWithAcceptJson()
                 .SetURL(parts)
                 .SetHttpMethod(SessionHTTPMethod.POST)
