@@ -103,7 +103,7 @@ namespace Infragistics
 		
 		public override string ResolvePostContent()
 		{
-			string postString = "<?xml version=\"1.0\" encoding=\"utf - 8\"?>";
+			string postString = "<?xml version=\"1.0\" encoding=\"utf-8\"?>";
 			postString += "<soap:Envelope xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\" xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\">";
 			postString += "<soap:Body>";
 			postString += "<ListChildren xmlns=\"" + _namespace + "\">";

@@ -196,6 +196,7 @@ namespace Infragistics.Tests
 			const string url = "http://reports.example/ReportServer";
 			LoadsAsXml(new SSRSLoadReportRequest("load", url, "user", "pw", "dom", true, null, null) { ReportUrl = "/Sales" }.ResolvePostContent());
 			LoadsAsXml(new SSRSRenderRequest("render", url, "user", "pw", "dom", null, null) { ExecutionId = "e1", RenderFormat = "PDF" }.ResolvePostContent());
+			LoadsAsXml(new SSRSListChildrenRequest("list", url, "user", "pw", "dom", true, null, null) { Path = "/" }.ResolvePostContent());
 			LoadsAsXml(new SSRSGetServerVersionRequest("version", url, "user", "pw", "dom", true, null, null).ResolvePostContent());
 		}
 
