@@ -60,6 +60,7 @@ namespace Infragistics
                 String linkType = json.ResolveStringForKeyPath(new CPList{ "link", "type" } );
                 String accessLink = json.ResolveStringForKeyPath( new CPList{ "link", "webUrl" } );
                 var scope = (String) json.ResolveStringForKeyPath(new CPList{ "link", "scope" }); // anonymous || organization
+                SearchForAnonymousLink( accessLink, linkType, scope );
                 // A direct grant needs an id, an email and at least one role; only the first role
                 // is recorded.
                 if ( !CPStringUtility.IsNullOrEmpty( id ) && !CPStringUtility.IsNullOrEmpty( email ) && roles != null && roles.Count > 0 )
@@ -91,7 +92,7 @@ namespace Infragistics
                     }
                 }
                     } 
-                    else if ( !CPStringUtility.IsNullOrEmpty( id ) && !CPStringUtility.IsNullOrEmpty( inviteEmail ) ) 
+                    else if ( !CPStringUtility.IsNullOrEmpty( id ) && !CPStringUtility.IsNullOrEmpty( inviteEmail ) && roles != null && roles.Count > 0 ) 
                     {
                 SetMemberInfo( inviteEmail, inviteEmail, null, ( String ) roles[ 0 ], id, true, accessLink, accessLink );
                         // Without a link type the first role ("read" or "write") is used, and

@@ -1,6 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Xml;
+using System.Text;
+using System.Xml.Linq;
 using Infragistics;
 using Xunit;
 
@@ -74,6 +77,34 @@ namespace Infragistics.Tests
 				(m, ok, fail) => m.SearchFiles("summary", ok, fail));
 		}
 
+		/// <summary>A file over 50 MB goes up in parts through an upload session; a null folder is the root.</summary>
+		[Fact]
+		public void BoxLargeUploadToRoot()
+		{
+			CloudFileManager manager = Manager(new BoxOAuthProvider(_stub.ResolveKeys(CloudProviderType.Box)), CloudProviderType.Box);
+			string local = _stub.LocalFile("");
+			using (FileStream stream = File.OpenWrite(local))
+				stream.SetLength(50 * 1024 * 1024 + 1);
+			string uploadId = Guid.NewGuid().ToString("N");
+			manager.InitializeFileUpload(uploadId);
+			CloudFile uploaded = CloudStub.Run<CloudFile>((ok, fail) =>
+				manager.UploadFile(uploadId, "large.bin", local, null, (b, t) => { }, f => ok(f), fail));
+			Assert.Equal("large.bin", uploaded.Name);
+			Assert.Equal(50 * 1024 * 1024 + 1, new FileInfo(Path.Combine(_stub.Root, "large.bin")).Length);
+			File.Delete(Path.Combine(_stub.Root, "large.bin"));
+			File.Delete(local);
+		}
+
+		/// <summary>The Dynamics sign-in envelope stays well-formed and carries the password as typed.</summary>
+		[Fact]
+		public void DynamicsSignInEnvelopeCarriesPassword()
+		{
+			XmlDocument envelope = new XmlDocument();
+			envelope.LoadXml(DynamicsSoapBodies.GetAuthorizationEnvelope("https://org.crm.dynamics.com", "ann@contoso.com", "Tom&Jerry<3é"));
+			Assert.Equal("ann@contoso.com", envelope.GetElementsByTagName("o:Username")[0].InnerText);
+			Assert.Equal("Tom&Jerry<3é", envelope.GetElementsByTagName("o:Password")[0].InnerText);
+		}
+
 		[Fact]
 		public void Dropbox()
 		{
@@ -103,6 +134,81 @@ namespace Infragistics.Tests
 				(m, ok, fail) => m.SearchFilesWithQuery(new SharePointSearchQuery { Text = "summary", ItemsPerPage = 50 }, ok, fail), "Documents");
 		}
 
+		/// <summary>The SharePoint manager and the Reports folder of its library.</summary>
+		private CloudFileManager SharePointReports(out CloudFile reports)
+		{
+			OAuthProvider provider = new SharePointOAuthProvider(null, _stub.ResolveKeys(CloudProviderType.SharePoint), "https://contoso.sharepoint.com/sites/stub");
+			CloudFileManager manager = Manager(provider, CloudProviderType.SharePoint);
+			CPList root = CloudStub.Run<CPList>((ok, fail) => manager.GetFilesInFolder(null, l => ok(l), fail));
+			CPList library = CloudStub.Run<CPList>((ok, fail) => manager.GetFilesFromCloudFolder(Named(root, "Documents"), l => ok(l), fail));
+			reports = Named(library, "Reports");
+			return manager;
+		}
+
+		[Fact]
+		public void SharePointParentOfFile()
+		{
+			CloudFileManager manager = SharePointReports(out CloudFile reports);
+			CPList inReports = CloudStub.Run<CPList>((ok, fail) => manager.GetFilesFromCloudFolder(reports, l => ok(l), fail));
+			CloudFile parent = CloudStub.Run<CloudFile>((ok, fail) => manager.GetParentForFile(Named(inReports, "sales.csv").PathIdentifier, f => ok(f), fail));
+			Assert.Equal("Reports", parent.Name);
+		}
+
+		[Fact]
+		public void SharePointUploadsNameWithApostrophe()
+		{
+			CloudFileManager manager = SharePointReports(out CloudFile reports);
+			string uploadId = Guid.NewGuid().ToString("N");
+			manager.InitializeFileUpload(uploadId);
+			CloudFile uploaded = CloudStub.Run<CloudFile>((ok, fail) =>
+				manager.UploadFile(uploadId, "O'Neil.txt", _stub.LocalFile("notes"), reports.PathIdentifier, (b, t) => { }, f => ok(f), fail));
+			Assert.Equal("O'Neil.txt", uploaded.Name);
+			Assert.Equal("notes", File.ReadAllText(Path.Combine(_stub.Root, "Reports", "O'Neil.txt")));
+		}
+
+		/// <summary>CopyFile runs the copy itself and does not overwrite.</summary>
+		[Fact]
+		public void SharePointCopiesToNameWithApostrophe()
+		{
+			CloudFileManager manager = SharePointReports(out _);
+			string folder = "/sites/stub/Documents/Reports/";
+			CloudStub.Run<CloudFile>((ok, fail) => { manager.CopyFile(null, folder + "sales.csv", folder + "O'Brien.csv", null, f => ok(f), fail); return null; });
+			Assert.Equal("region,amount\nnorth,10\nsouth,20\n", File.ReadAllText(Path.Combine(_stub.Root, "Reports", "O'Brien.csv")));
+			Assert.Throws<AggregateException>(() => CloudStub.Run<CloudFile>((ok, fail) => { manager.CopyFile(null, folder + "summary.txt", folder + "O'Brien.csv", null, f => ok(f), fail); return null; }));
+		}
+
+		[Fact]
+		public void SharePointEditorMayEdit()
+		{
+			CPJSONObject sharing = CPJSONObject.CreateFromString("{\"currentRole\":2,\"permissionsInformation\":{\"principals\":[],\"links\":[]},\"UniquelyPermissionedUsers\":[],\"InvitedUsers\":[]}");
+			Assert.True(new SPSharingInfoPermissions(sharing, "editor@127.0.0.1", "Editor", "7").Edit);
+		}
+
+		/// <summary>SSRS envelopes load as XML the way the service reads a request body: from its bytes.</summary>
+		private static void LoadsAsXml(string envelope)
+		{
+			XDocument.Load(new MemoryStream(Encoding.UTF8.GetBytes(envelope)));
+		}
+
+		[Fact]
+		public void SsrsEnvelopesDeclareUtf8()
+		{
+			const string url = "http://reports.example/ReportServer";
+			LoadsAsXml(new SSRSLoadReportRequest("load", url, "user", "pw", "dom", true, null, null) { ReportUrl = "/Sales" }.ResolvePostContent());
+			LoadsAsXml(new SSRSRenderRequest("render", url, "user", "pw", "dom", null, null) { ExecutionId = "e1", RenderFormat = "PDF" }.ResolvePostContent());
+			LoadsAsXml(new SSRSListChildrenRequest("list", url, "user", "pw", "dom", true, null, null) { Path = "/" }.ResolvePostContent());
+			LoadsAsXml(new SSRSGetServerVersionRequest("version", url, "user", "pw", "dom", true, null, null).ResolvePostContent());
+		}
+
+		[Fact]
+		public void SsrsEmptyMultiValueParameter()
+		{
+			SSRSSetExecutionParametersRequest request = new SSRSSetExecutionParametersRequest("params", "http://reports.example/ReportServer", "user", "pw", "dom", null, null) { ExecutionId = "e1" };
+			request.ReportParameters["Region"] = new CPList();
+			request.ReportParameters["Year"] = "2024";
+			LoadsAsXml(request.ResolvePostContent());
+		}
+
 		/// <summary>The web manager lists through the main token of its context, on the service CurrentConfiguration names.</summary>
 		[Fact]
 		public void WebManagerListsFolder()
@@ -123,6 +229,16 @@ namespace Infragistics.Tests
 			CPList inReports = CloudStub.Run<CPList>((ok, fail) => manager.GetFilesFromCloudFolder(Named(root, "Reports"), l => ok(l), fail));
 			Assert.Equal(30, Named(inReports, "summary.txt").Size);
 			InfragisticsTokenManager.ClearMainToken("web-context");
+		}
+
+		/// <summary>A OneDrive file that has no sharing link yet gets one, and its edit link comes back.</summary>
+		[Fact]
+		public void OneDriveSharedLinkIsCreatedWhenMissing()
+		{
+			CloudFileManager manager = Manager(new MicrosoftOAuthProvider(_stub.ResolveKeys(CloudProviderType.Microsoft), false), CloudProviderType.Microsoft);
+			CloudFile file = Named(CloudStub.Run<CPList>((ok, fail) => manager.GetFilesInFolder(null, l => ok(l), fail)), "data.json");
+			string link = CloudStub.Run<string>((ok, fail) => manager.GetSharedLink(file.PathIdentifier, s => ok(s), fail));
+			Assert.Equal("https://1drv.ms/edit/" + MicrosoftFile.ExtractItemId(file.PathIdentifier), link);
 		}
 	}
 }
