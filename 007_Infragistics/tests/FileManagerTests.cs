@@ -41,6 +41,21 @@ namespace Infragistics.Tests
 			return manager;
 		}
 
+		/// <summary>Uploads a local file into a folder (null: the root) and gives the uploaded file.</summary>
+		private static CloudFile Upload(CloudFileManager manager, string name, string local, string folder)
+		{
+			string uploadId = Guid.NewGuid().ToString("N");
+			manager.InitializeFileUpload(uploadId);
+			return CloudStub.Run<CloudFile>((ok, fail) =>
+				manager.UploadFile(uploadId, name, local, folder, (b, t) => { }, f => ok(f), fail));
+		}
+
+		/// <summary>The manager of the stand-in's SharePoint site.</summary>
+		private CloudFileManager SharePointManager()
+		{
+			return Manager(new SharePointOAuthProvider(null, _stub.ResolveKeys(CloudProviderType.SharePoint), "https://contoso.sharepoint.com/sites/stub"), CloudProviderType.SharePoint);
+		}
+
 		/// <summary>List the root and a folder, search, download a file, upload one into the folder.</summary>
 		private void ListSearchDownloadUpload(CloudFileManager manager, Func<CloudFileManager, CloudFilesBlock, CloudErrorBlock, IRequest> search, string drive = null)
 		{
@@ -62,10 +77,7 @@ namespace Infragistics.Tests
 
 			string name = "upload-" + manager.GetProviderType() + ".txt";
 			string text = "uploaded through " + manager.GetProviderType();
-			string uploadId = Guid.NewGuid().ToString("N");
-			manager.InitializeFileUpload(uploadId);
-			CloudFile uploaded = CloudStub.Run<CloudFile>((ok, fail) =>
-				manager.UploadFile(uploadId, name, _stub.LocalFile(text), reports.PathIdentifier, (b, t) => { }, f => ok(f), fail));
+			CloudFile uploaded = Upload(manager, name, _stub.LocalFile(text), reports.PathIdentifier);
 			Assert.Equal(name, uploaded.Name);
 			Assert.Equal(text, File.ReadAllText(Path.Combine(_stub.Root, "Reports", name)));
 		}
@@ -85,10 +97,7 @@ namespace Infragistics.Tests
 			string local = _stub.LocalFile("");
 			using (FileStream stream = File.OpenWrite(local))
 				stream.SetLength(50 * 1024 * 1024 + 1);
-			string uploadId = Guid.NewGuid().ToString("N");
-			manager.InitializeFileUpload(uploadId);
-			CloudFile uploaded = CloudStub.Run<CloudFile>((ok, fail) =>
-				manager.UploadFile(uploadId, "large.bin", local, null, (b, t) => { }, f => ok(f), fail));
+			CloudFile uploaded = Upload(manager, "large.bin", local, null);
 			Assert.Equal("large.bin", uploaded.Name);
 			Assert.Equal(50 * 1024 * 1024 + 1, new FileInfo(Path.Combine(_stub.Root, "large.bin")).Length);
 			File.Delete(Path.Combine(_stub.Root, "large.bin"));
@@ -129,16 +138,14 @@ namespace Infragistics.Tests
 		[Fact]
 		public void SharePoint()
 		{
-			OAuthProvider provider = new SharePointOAuthProvider(null, _stub.ResolveKeys(CloudProviderType.SharePoint), "https://contoso.sharepoint.com/sites/stub");
-			ListSearchDownloadUpload(Manager(provider, CloudProviderType.SharePoint),
+			ListSearchDownloadUpload(SharePointManager(),
 				(m, ok, fail) => m.SearchFilesWithQuery(new SharePointSearchQuery { Text = "summary", ItemsPerPage = 50 }, ok, fail), "Documents");
 		}
 
 		/// <summary>The SharePoint manager and the Reports folder of its library.</summary>
 		private CloudFileManager SharePointReports(out CloudFile reports)
 		{
-			OAuthProvider provider = new SharePointOAuthProvider(null, _stub.ResolveKeys(CloudProviderType.SharePoint), "https://contoso.sharepoint.com/sites/stub");
-			CloudFileManager manager = Manager(provider, CloudProviderType.SharePoint);
+			CloudFileManager manager = SharePointManager();
 			CPList root = CloudStub.Run<CPList>((ok, fail) => manager.GetFilesInFolder(null, l => ok(l), fail));
 			CPList library = CloudStub.Run<CPList>((ok, fail) => manager.GetFilesFromCloudFolder(Named(root, "Documents"), l => ok(l), fail));
 			reports = Named(library, "Reports");
@@ -158,10 +165,7 @@ namespace Infragistics.Tests
 		public void SharePointUploadsNameWithApostrophe()
 		{
 			CloudFileManager manager = SharePointReports(out CloudFile reports);
-			string uploadId = Guid.NewGuid().ToString("N");
-			manager.InitializeFileUpload(uploadId);
-			CloudFile uploaded = CloudStub.Run<CloudFile>((ok, fail) =>
-				manager.UploadFile(uploadId, "O'Neil.txt", _stub.LocalFile("notes"), reports.PathIdentifier, (b, t) => { }, f => ok(f), fail));
+			CloudFile uploaded = Upload(manager, "O'Neil.txt", _stub.LocalFile("notes"), reports.PathIdentifier);
 			Assert.Equal("O'Neil.txt", uploaded.Name);
 			Assert.Equal("notes", File.ReadAllText(Path.Combine(_stub.Root, "Reports", "O'Neil.txt")));
 		}
