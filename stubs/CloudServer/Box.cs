@@ -143,14 +143,15 @@ namespace CloudServerStub
 			MemoryStream buffer = _uploads[session];
 			if (call.Method == "PUT" && p.Length == 5)
 			{
-				Match range = Regex.Match(call.Header("Content-Range") ?? "", @"^bytes (\d+)-(\d+)/\d+$");
-				if (!range.Success || long.Parse(range.Groups[1].Value) != buffer.Length || long.Parse(range.Groups[2].Value) + 1 - buffer.Length != call.Body.Length)
+				// The range must be exactly "bytes a-b/total" and end with this part; AppendChunk checks its start.
+				Match range = Regex.Match(call.Header("Content-Range") ?? "", @"^bytes \d+-(\d+)/\d+$");
+				long held = range.Success && long.Parse(range.Groups[1].Value) + 1 == buffer.Length + call.Body.Length ? AppendChunk(session, call) : -1;
+				if (held < 0)
 				{
 					call.Json(416, new JsonObject { ["type"] = "error", ["code"] = "range_not_satisfiable" });
 					return true;
 				}
-				long offset = buffer.Length;
-				buffer.Write(call.Body, 0, call.Body.Length);
+				long offset = held - call.Body.Length;
 				call.Json(200, new JsonObject { ["part"] = new JsonObject { ["part_id"] = NewId().Substring(0, 8).ToUpperInvariant(), ["offset"] = offset,
 					["size"] = call.Body.Length, ["sha1"] = Convert.ToHexString(SHA1.HashData(call.Body)).ToLowerInvariant() } });
 				return true;
