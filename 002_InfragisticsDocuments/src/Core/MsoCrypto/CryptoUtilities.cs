@@ -64,7 +64,7 @@ namespace Infragistics.Documents.Core.MsoCrypto
         reader.ReadByte();
         ++length;
       }
-      return System.Text.Encoding.Unicode.GetString(data, 0, (int)data.Length);
+      return System.Text.Encoding.Unicode.GetString(data, 0, data.Length);
     }
 
     public static void WriteUnicodeLpP4(string value, BinaryWriter writer)

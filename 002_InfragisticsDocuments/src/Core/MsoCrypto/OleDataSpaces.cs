@@ -995,7 +995,7 @@ namespace Infragistics.Documents.Core.MsoCrypto
 				if (EncryptionName != null)
 				{
 					writer.Write(EncryptionBlockSize);
-					writer.Write((uint)CipherMode);
+					writer.Write(CipherMode);
 				}
 				writer.Write((uint)4);
 			}

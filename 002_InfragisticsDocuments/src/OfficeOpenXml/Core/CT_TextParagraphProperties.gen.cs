@@ -145,9 +145,8 @@ namespace Infragistics.Documents.OfficeOpenXml.Core {
                 switch (qName) {
                 
                 case "algn":
-                    // The second argument is what this call supplies alongside the raw text. The
-                    // cast pins the result to the property's enum type.
-                    algn = (ST_TextAlignType)XmlNamespaceDefinitionBase.ParseAttributeEnumValue<ST_TextAlignType>(attribute.Value, ST_TextAlignType.l);
+                    // The second argument is what this call supplies alongside the raw text.
+                    algn = XmlNamespaceDefinitionBase.ParseAttributeEnumValue<ST_TextAlignType>(attribute.Value, ST_TextAlignType.l);
                     break;
 
                 case "defTabSz":
@@ -158,17 +157,15 @@ namespace Infragistics.Documents.OfficeOpenXml.Core {
                     break;
 
                 case "eaLnBrk":
-                    // The cast assumes ParseBool yields a value here. A null result would throw
-                    // InvalidOperationException.
-                    eaLnBrk = (bool)(ST_OnOff.ParseBool(attribute.Value));
+                    eaLnBrk = ST_OnOff.ParseBool(attribute.Value);
                     break;
 
                 case "fontAlgn":
-                    fontAlgn = (ST_TextFontAlignType)XmlNamespaceDefinitionBase.ParseAttributeEnumValue<ST_TextFontAlignType>(attribute.Value, ST_TextFontAlignType.auto);
+                    fontAlgn = XmlNamespaceDefinitionBase.ParseAttributeEnumValue<ST_TextFontAlignType>(attribute.Value, ST_TextFontAlignType.auto);
                     break;
 
                 case "hangingPunct":
-                    hangingPunct = (bool)(ST_OnOff.ParseBool(attribute.Value));
+                    hangingPunct = ST_OnOff.ParseBool(attribute.Value);
                     break;
 
                 case "indent":
@@ -178,7 +175,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Core {
                     break;
 
                 case "latinLnBrk":
-                    latinLnBrk = (bool)(ST_OnOff.ParseBool(attribute.Value));
+                    latinLnBrk = ST_OnOff.ParseBool(attribute.Value);
                     break;
 
                 case "lvl":
@@ -195,7 +192,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Core {
 
                 
                 case "rtl":
-                    rtl = (bool)(ST_OnOff.ParseBool(attribute.Value));
+                    rtl = ST_OnOff.ParseBool(attribute.Value);
                     break;
 
                 }
