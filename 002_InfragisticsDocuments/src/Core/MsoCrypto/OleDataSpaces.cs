@@ -74,11 +74,11 @@ namespace Infragistics.Documents.Core.MsoCrypto
 			return Async.Using(new DocumentArchiveStream(stream, true), 
 				manager =>
 				{
-					using (Stream stream1 = manager.GetFileStream(VersionFileName))
+					using (Stream versionStream = manager.GetFileStream(VersionFileName))
 					{
-						if (stream1 != null)
+						if (versionStream != null)
 						{
-							using (BinaryReader reader = new BinaryReader(stream1))
+							using (BinaryReader reader = new BinaryReader(versionStream))
 								DataSpaceVersionsInfo.Read(reader);
 						}
 					}

@@ -199,43 +199,43 @@ namespace Infragistics.Documents.OfficeOpenXml.Core {
             }
             // DefRPr is never assigned by this reader, so it is always null on the returned
             // object.
-            var obj0 = new CT_TextParagraphProperties {
+            var paragraphProperties = new CT_TextParagraphProperties {
                 Algn = algn,
             };
             {
                 var value = defTabSz;
                 // A null local leaves DefTabSz null. Otherwise the int goes through the explicit
                 // conversion to ST_Coordinate32.
-                obj0.DefTabSz = value != null ? (ST_Coordinate32?)(ST_Coordinate32)value : null;
+                paragraphProperties.DefTabSz = value != null ? (ST_Coordinate32?)(ST_Coordinate32)value : null;
             }
-            obj0.EaLnBrk = eaLnBrk;
-            obj0.FontAlgn = fontAlgn;
-            obj0.HangingPunct = hangingPunct;
+            paragraphProperties.EaLnBrk = eaLnBrk;
+            paragraphProperties.FontAlgn = fontAlgn;
+            paragraphProperties.HangingPunct = hangingPunct;
             {
                 var value = indent;
                 // This uses the same null-preserving conversion as DefTabSz, here into
                 // ST_TextIndent.
-                obj0.Indent = value != null ? (ST_TextIndent?)(ST_TextIndent)value : null;
+                paragraphProperties.Indent = value != null ? (ST_TextIndent?)(ST_TextIndent)value : null;
             }
-            obj0.LatinLnBrk = latinLnBrk;
+            paragraphProperties.LatinLnBrk = latinLnBrk;
             {
                 var value = lvl;
                 // The level is taken as whatever int was parsed. No range check is made in this
                 // method before the conversion.
-                obj0.Lvl = value != null ? (ST_TextIndentLevelType?)(ST_TextIndentLevelType)value : null;
+                paragraphProperties.Lvl = value != null ? (ST_TextIndentLevelType?)(ST_TextIndentLevelType)value : null;
             }
             {
                 var value = marL;
-                obj0.MarL = value != null ? (ST_TextMargin?)(ST_TextMargin)value : null;
+                paragraphProperties.MarL = value != null ? (ST_TextMargin?)(ST_TextMargin)value : null;
             }
             {
                 var value = marR;
-                obj0.MarR = value != null ? (ST_TextMargin?)(ST_TextMargin)value : null;
+                paragraphProperties.MarR = value != null ? (ST_TextMargin?)(ST_TextMargin)value : null;
             }
-            obj0.Rtl = rtl;
+            paragraphProperties.Rtl = rtl;
             // The object is returned with only the attributes that were present filled in. All
             // other members stay null.
-            return obj0;
+            return paragraphProperties;
         }
 
     }

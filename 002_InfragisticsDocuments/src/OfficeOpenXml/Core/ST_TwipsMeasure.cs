@@ -65,15 +65,15 @@ namespace Infragistics.Documents.OfficeOpenXml.Core
         /// </summary>
         public static ST_TwipsMeasure Parse(string value)
         {
-            var ptrTemp0 = ST_UnsignedDecimalNumber.TryParse(value);
-            if (ptrTemp0 != null)
+            var decimalNumber = ST_UnsignedDecimalNumber.TryParse(value);
+            if (decimalNumber != null)
             {
-                return new ST_TwipsMeasure(ptrTemp0.Value);
+                return new ST_TwipsMeasure(decimalNumber.Value);
             }
-            var ptrTemp1 = ST_PositiveUniversalMeasure.TryParse(value);
-            if (ptrTemp1 != null)
+            var universalMeasure = ST_PositiveUniversalMeasure.TryParse(value);
+            if (universalMeasure != null)
             {
-                return new ST_TwipsMeasure(ptrTemp1.Value);
+                return new ST_TwipsMeasure(universalMeasure.Value);
             }
             throw Utilities.CreateFormatException<ST_TwipsMeasure>(value);
         }
