@@ -291,9 +291,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Core
             {
                 if (object.Equals(pair.Value, data))
                 {
-                    var relativePath = UriUtilities.CreateRelativeOrAbsoluteURI(pair.Key);
-
-                    return relativePath;
+                    return UriUtilities.CreateRelativeOrAbsoluteURI(pair.Key);
                 }
             }
 

@@ -311,8 +311,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Core
                 data.Append(standalone);
                 data.Append('\"');
             }
-            string data1 = data.ToString();
-            _writer.WriteProcessingInstruction("xml", data1);
+            _writer.WriteProcessingInstruction("xml", data.ToString());
         }
     }
 }

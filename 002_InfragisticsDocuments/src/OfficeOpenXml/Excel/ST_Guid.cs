@@ -32,8 +32,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Excel
     /// </summary>
     public static ST_Guid Parse(string value)
     {
-      Guid guid = new Guid(value);
-      return guid;
+      return new Guid(value);
     }
 
     public override string ToString()
