@@ -619,10 +619,10 @@ namespace Infragistics.Documents.Core
 			var buffer = new byte[bufferSize];
 			using (var memoryStream = new MemoryStream())
 			{
-				var readed = 0;
-				while ((readed = stream.Read(buffer, 0, buffer.Length)) > 0)
+				var bytesRead = 0;
+				while ((bytesRead = stream.Read(buffer, 0, buffer.Length)) > 0)
 				{
-					memoryStream.Write(buffer, 0, readed);
+					memoryStream.Write(buffer, 0, bytesRead);
 				}
 
 				return memoryStream.ToArray();

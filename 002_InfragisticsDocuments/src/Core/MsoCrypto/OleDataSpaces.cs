@@ -370,7 +370,7 @@ namespace Infragistics.Documents.Core.MsoCrypto
 					{
 						try
 						{
-							result = ReadPrimayHelper(reader, false, false);
+							result = ReadPrimaryHelper(reader, false, false);
 							if (stream.Position == stream.Length)
 								return result;
 						}
@@ -378,7 +378,7 @@ namespace Infragistics.Documents.Core.MsoCrypto
 
 						try
 						{
-							result = ReadPrimayHelper(reader, true, true);
+							result = ReadPrimaryHelper(reader, true, true);
 							if (stream.Position == stream.Length)
 								return result;
 						}
@@ -388,7 +388,7 @@ namespace Infragistics.Documents.Core.MsoCrypto
 					{
 						try
 						{
-							result = ReadPrimayHelper(reader, true, true);
+							result = ReadPrimaryHelper(reader, true, true);
 							if (stream.Position == stream.Length)
 								return result;
 						}
@@ -396,7 +396,7 @@ namespace Infragistics.Documents.Core.MsoCrypto
 
 						try
 						{
-							result = ReadPrimayHelper(reader, false, false);
+							result = ReadPrimaryHelper(reader, false, false);
 							if (stream.Position == stream.Length)
 								return result;
 						}
@@ -406,7 +406,7 @@ namespace Infragistics.Documents.Core.MsoCrypto
 					// Note sometimes some bytes are missing from the end of the file.
 					try
 					{
-						result = ReadPrimayHelper(reader, true, false);
+						result = ReadPrimaryHelper(reader, true, false);
 						if (stream.Position == stream.Length)
 							return result;
 					}
@@ -414,7 +414,7 @@ namespace Infragistics.Documents.Core.MsoCrypto
 
 					try
 					{
-						result = ReadPrimayHelper(reader, false, true);
+						result = ReadPrimaryHelper(reader, false, true);
 						if (stream.Position == stream.Length)
 							return result;
 					}
@@ -428,7 +428,7 @@ namespace Infragistics.Documents.Core.MsoCrypto
 			}
 		}
 
-		private static EncryptionTransformInfo ReadPrimayHelper(BinaryReader reader, bool readExtensibilityHeader, bool readXrMLLicenseS)
+		private static EncryptionTransformInfo ReadPrimaryHelper(BinaryReader reader, bool readExtensibilityHeader, bool readXrMLLicenseS)
 		{
 			IRMDSTransformInfo transformInfo = IRMDSTransformInfo.Read(reader, readExtensibilityHeader, readXrMLLicenseS);
 			return EncryptionTransformInfo.Read(reader, transformInfo);

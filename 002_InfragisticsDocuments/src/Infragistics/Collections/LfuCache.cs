@@ -169,12 +169,12 @@ namespace Infragistics.Collections
         public bool Remove(TKey key)
         {
             CacheNode cache;
-            bool gonner = _keys.TryGetValue(key, out cache);
+            bool found = _keys.TryGetValue(key, out cache);
 
-            if (gonner)
+            if (found)
                 this.RemoveCache(cache);
 
-            return gonner;
+            return found;
         }
         /// <summary>
         /// A frequency node emptied by removal is unlinked, so the tail is never an empty node that

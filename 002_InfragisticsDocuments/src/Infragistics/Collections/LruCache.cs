@@ -108,15 +108,15 @@ namespace Infragistics.Collections
         public bool Remove(TKey key)
         {
             LruCacheNode cache;
-            bool gonner = _keys.TryGetValue(key, out cache);
+            bool found = _keys.TryGetValue(key, out cache);
 
-            if (gonner)
+            if (found)
             {
                 cache.Remove();
                 _keys.Remove(key);
             }
 
-            return gonner;
+            return found;
         }
         [DebuggerDisplay("{Key}, {Value}")]
         private class LruCacheNode : LinkedListNode

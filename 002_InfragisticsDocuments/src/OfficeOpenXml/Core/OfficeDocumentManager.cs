@@ -46,7 +46,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Core
         private Stack<IPackagePart> _parentPartStack;
         private readonly Dictionary<string, object> _partDataByPath;
         private readonly Stack<PartRelationshipCounter> _partRelationshipCounters;
-        private readonly Dictionary<string, XmlNamespaceDefinitionBase> _registeredNamespacesByNamespceUri;
+        private readonly Dictionary<string, XmlNamespaceDefinitionBase> _registeredNamespacesByNamespaceUri;
         private readonly Dictionary<string, PartManagerBase> _registeredPartManagerPrototypesByContentType;
         private readonly Dictionary<string, PartManagerBase> _registeredPartManagerPrototypesByRelationshipType;
         private ThemePartManager _themePartManagerPrototype;
@@ -75,7 +75,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Core
             this._partDataByPath = new Dictionary<string, object>(Infragistics.Documents.Core.StringUtilities.StringComparerInvariantCultureIgnoreCase);
             this._partRelationshipCounters = new Stack<PartRelationshipCounter>();
             this._partRelationshipCounters.Push(new PartRelationshipCounter());
-            this._registeredNamespacesByNamespceUri = new Dictionary<string, XmlNamespaceDefinitionBase>();
+            this._registeredNamespacesByNamespaceUri = new Dictionary<string, XmlNamespaceDefinitionBase>();
             this._registeredPartManagerPrototypesByContentType = new Dictionary<string, PartManagerBase>();
             this._registeredPartManagerPrototypesByRelationshipType = new Dictionary<string, PartManagerBase>();
 
@@ -254,7 +254,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Core
         public XmlNamespaceDefinitionBase GetNamespaceDefinition(string namespaceUri)
         {
             XmlNamespaceDefinitionBase namespaceDefinition;
-            this._registeredNamespacesByNamespceUri.TryGetValue(namespaceUri, out namespaceDefinition);
+            this._registeredNamespacesByNamespaceUri.TryGetValue(namespaceUri, out namespaceDefinition);
 
             return namespaceDefinition;
         }
@@ -413,9 +413,9 @@ namespace Infragistics.Documents.OfficeOpenXml.Core
             this.RegisterNamespace(XmlSchemaInstance.Instance);
             this.RegisterNamespace(IGOfficeExtensions.Instance);
 
-            var drawingProperiesNamespace = this.DrawingPropertiesNamespace;
-            if (drawingProperiesNamespace != null)
-                this.RegisterNamespace(drawingProperiesNamespace);
+            var drawingPropertiesNamespace = this.DrawingPropertiesNamespace;
+            if (drawingPropertiesNamespace != null)
+                this.RegisterNamespace(drawingPropertiesNamespace);
 
             // An explicit conformance, from the constructor or UpdateConformance, is kept.
             // Otherwise the derived class decides.
@@ -425,7 +425,7 @@ namespace Infragistics.Documents.OfficeOpenXml.Core
 
         public bool IsNamespaceRecognized(string namespaceUri)
         {
-            return this._registeredNamespacesByNamespceUri.ContainsKey(namespaceUri);
+            return this._registeredNamespacesByNamespaceUri.ContainsKey(namespaceUri);
         }
 
         public WorkItem Load()
@@ -570,8 +570,8 @@ namespace Infragistics.Documents.OfficeOpenXml.Core
         {
             // Both the strict and transitional URIs map to the same definition. A lookup by either
             // form finds it, and a later registration with the same URI replaces the earlier one.
-            this._registeredNamespacesByNamespceUri[namespaceDefinition.GetNamespaceUri(ST_ConformanceClass.strict)] = namespaceDefinition;
-            this._registeredNamespacesByNamespceUri[namespaceDefinition.GetNamespaceUri(ST_ConformanceClass.transitional)] = namespaceDefinition;
+            this._registeredNamespacesByNamespaceUri[namespaceDefinition.GetNamespaceUri(ST_ConformanceClass.strict)] = namespaceDefinition;
+            this._registeredNamespacesByNamespaceUri[namespaceDefinition.GetNamespaceUri(ST_ConformanceClass.transitional)] = namespaceDefinition;
         }
 
         protected void RegisterPartManagerPrototype(PartManagerBase partManagerPrototype,

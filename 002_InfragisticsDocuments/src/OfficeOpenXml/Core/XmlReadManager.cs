@@ -490,14 +490,14 @@ namespace Infragistics.Documents.OfficeOpenXml.Core
 			this._elementContexts[_currentElementContextIndex].UseFastLoading = true;
 		}
 
-		private void AddIgnorableAttributes( HashSet<string> ignorableAttirbutes, params string[] ignorablePrefixes )
+		private void AddIgnorableAttributes( HashSet<string> ignorableAttributes, params string[] ignorablePrefixes )
 		{
 			for ( int i = 0; i < ignorablePrefixes.Length; i++ )
 			{
 				string uri = LookupNamespace( ignorablePrefixes[i] );
 				if ( uri != null )
 				{
-					ignorableAttirbutes.Add( uri );
+					ignorableAttributes.Add( uri );
 				}
 			}
 		}
