@@ -6,8 +6,6 @@ using Infragistics.Documents.Core.StructuredStorage;
 
 namespace Infragistics.Documents.Core.MsoCrypto
 {
-	using DocumentArchiveStream = StructuredStorageManager;
-
 	/// <summary>
 	/// http://msdn.microsoft.com/en-us/library/gg264767.aspx
 	/// </summary>
@@ -53,7 +51,7 @@ namespace Infragistics.Documents.Core.MsoCrypto
 		/// Both the EncryptionInfo and EncryptedPackage streams must exist for the container to
 		/// count as encrypted.
 		/// </summary>
-		public static bool IsEncrypted(DocumentArchiveStream manager)
+		public static bool IsEncrypted(StructuredStorageManager manager)
 		{
 			return manager.GetFileStream(EncryptionInfoFileName) != null && manager.GetFileStream(EncryptedPackageFileName) != null;
 		}
@@ -64,14 +62,14 @@ namespace Infragistics.Documents.Core.MsoCrypto
 			Action throwInvalidPasswordException,
 			Action throwEncryptionAlgorithmNotSupportedException)
 		{
-			if (!DocumentArchiveStream.IsStructuredStorageStream(stream))
+			if (!StructuredStorageManager.IsStructuredStorageStream(stream))
 				return WorkItem.FromResult(false);
 
 			// The position is captured before the container is opened, so a failed or non-matching
 			// decrypt can hand the stream back where it started.
 			long originalPosition = stream.Position;
 
-			return Async.Using(new DocumentArchiveStream(stream, true), 
+			return Async.Using(new StructuredStorageManager(stream, true), 
 				manager =>
 				{
 					using (Stream versionStream = manager.GetFileStream(VersionFileName))
@@ -180,7 +178,7 @@ namespace Infragistics.Documents.Core.MsoCrypto
 
 			session.SetPassword(passwordUnicode);
 
-			return Async.Using(new DocumentArchiveStream(stream, false), manager =>
+			return Async.Using(new StructuredStorageManager(stream, false), manager =>
 					{
 						WriteDataSpaceFiles(manager);
 
@@ -213,7 +211,7 @@ namespace Infragistics.Documents.Core.MsoCrypto
 
 		private static WorkItem EncryptStandard(Stream stream, byte[] passwordUnicode, Func<Stream, WorkItem> savePackageAction)
 		{
-			return Async.Using(new DocumentArchiveStream(stream, false), manager =>
+			return Async.Using(new StructuredStorageManager(stream, false), manager =>
 						{
 							WriteDataSpaceFiles(manager);
 
@@ -281,7 +279,7 @@ namespace Infragistics.Documents.Core.MsoCrypto
 		}
 
 		private static void ReadDataSpaceFiles(
-			DocumentArchiveStream manager,
+			StructuredStorageManager manager,
 			out string protectedContentPath,
 			out DataSpaceDefinition dataSpaceDefinition)
 		{
@@ -305,7 +303,7 @@ namespace Infragistics.Documents.Core.MsoCrypto
 			dataSpaceDefinition = ReadDataSpaceStream(manager, dataSpaceMapEntry.DataSpaceFullName);
 		}
 
-		private static DataSpaceMap ReadDataSpaceMapStream(DocumentArchiveStream manager)
+		private static DataSpaceMap ReadDataSpaceMapStream(StructuredStorageManager manager)
 		{
 			using (Stream stream = manager.GetFileStream(DataSpaceMapFileName))
 			{
@@ -323,7 +321,7 @@ namespace Infragistics.Documents.Core.MsoCrypto
 			}
 		}
 
-		private static DataSpaceDefinition ReadDataSpaceStream(DocumentArchiveStream manager, string dataSpaceName)
+		private static DataSpaceDefinition ReadDataSpaceStream(StructuredStorageManager manager, string dataSpaceName)
 		{
 			using (Stream stream = manager.GetFileStream(dataSpaceName))
 			{
@@ -341,7 +339,7 @@ namespace Infragistics.Documents.Core.MsoCrypto
 			}
 		}
 
-		private static EncryptionTransformInfo ReadPrimary(DocumentArchiveStream manager, CryptoVersion encryptionVersion, DataSpaceDefinition dataSpaceDefinition)
+		private static EncryptionTransformInfo ReadPrimary(StructuredStorageManager manager, CryptoVersion encryptionVersion, DataSpaceDefinition dataSpaceDefinition)
 		{
 			if (dataSpaceDefinition == null)
 				return null;
@@ -435,7 +433,7 @@ namespace Infragistics.Documents.Core.MsoCrypto
 		}
 
 		private static WorkItem<bool> TryDecryptAgile(byte[] passwordUnicode,
-			DocumentArchiveStream manager,
+			StructuredStorageManager manager,
 			Stream encryptionInfoStream,
 			string protectedContentPath,
 			Func<Stream, OleDataSpacesEncryptionMode, WorkItem> loadPackageAction,
@@ -475,7 +473,7 @@ namespace Infragistics.Documents.Core.MsoCrypto
 		}
 
 		private static WorkItem<bool> TryDecryptStandard(byte[] passwordUnicode,
-			DocumentArchiveStream manager,
+			StructuredStorageManager manager,
 			BinaryReader encryptionInfoStreamReader,
 			string protectedContentPath,
 			Func<Stream, OleDataSpacesEncryptionMode, WorkItem> loadPackageAction,
@@ -527,7 +525,7 @@ namespace Infragistics.Documents.Core.MsoCrypto
 		/// EncryptedPackage through StrongEncryptionDataSpace to the StrongEncryptionTransform
 		/// primary stream, the same chain that ReadDataSpaceFiles and ReadPrimary follow.
 		/// </summary>
-		private static void WriteDataSpaceFiles(DocumentArchiveStream manager)
+		private static void WriteDataSpaceFiles(StructuredStorageManager manager)
 		{
 			DataSpaceVersionsInfo versions = new DataSpaceVersionsInfo(MicrosoftContainerDataSpacesFeatureName, CryptoVersion.Version1_0, CryptoVersion.Version1_0, CryptoVersion.Version1_0);
 			DataSpaceMapEntry mapEntry = new DataSpaceMapEntry(
