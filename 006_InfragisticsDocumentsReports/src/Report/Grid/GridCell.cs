@@ -470,7 +470,7 @@ namespace Infragistics.Documents.Reports.Report.Grid
                             MeasureResult er = element.Measure(result, graphics, MeasureMode.Normal);
                             if (er != MeasureResult.Ok)
                             {
-                                // fix infinite loop caused by FreshBreak from content, task #11878
+                                // fix infinite loop caused by FreshBreak from content
                                 if (freshBreak && er == MeasureResult.BreakBefore)
                                 {
                                     element.Measure(result, graphics, MeasureMode.Flush);
