@@ -208,10 +208,10 @@ namespace Infragistics.Documents.Reports.Report.Flow
             {
                 throw new ArgumentNullException("text");
             }
-            Infragistics.Documents.Reports.Report.QuickText.QuickText text2 = new Infragistics.Documents.Reports.Report.QuickText.QuickText(this._report, text);
-            this._content.Add(text2);
-            text2.InitializeParent(this);
-            return text2;
+            Infragistics.Documents.Reports.Report.QuickText.QuickText quickText = new Infragistics.Documents.Reports.Report.QuickText.QuickText(this._report, text);
+            this._content.Add(quickText);
+            quickText.InitializeParent(this);
+            return quickText;
         }
 
         public Infragistics.Documents.Reports.Report.IQuickImage AddQuickImage(Infragistics.Documents.Reports.Graphics.Image image)
@@ -220,10 +220,10 @@ namespace Infragistics.Documents.Reports.Report.Flow
             {
                 throw new ArgumentNullException("image");
             }
-            Infragistics.Documents.Reports.Report.QuickImage image2 = new Infragistics.Documents.Reports.Report.QuickImage(this._report, image);
-            this._content.Add(image2);
-            image2.InitializeParent(this);
-            return image2;
+            Infragistics.Documents.Reports.Report.QuickImage quickImage = new Infragistics.Documents.Reports.Report.QuickImage(this._report, image);
+            this._content.Add(quickImage);
+            quickImage.InitializeParent(this);
+            return quickImage;
         }
 
         public IQuickList AddQuickList()
@@ -333,7 +333,7 @@ namespace Infragistics.Documents.Reports.Report.Flow
         {
             float min = 0f;
             float max = 0f;
-            float num3 = (this._margins != null) ? (this._margins.Left + this._margins.Right) : 0f;
+            float extraWidth = (this._margins != null) ? (this._margins.Left + this._margins.Right) : 0f;
             switch (this._width.Type)
             {
                 case WidthType.Fixed:
@@ -346,7 +346,7 @@ namespace Infragistics.Documents.Reports.Report.Flow
                     RelativeWidth width = (RelativeWidth) this._width;
                     // Relative width is a percentage of the scene width less horizontal margins.
                     // Example: scene 600, margins 50 + 50, 25% gives 125.
-                    max = composition.Scene.Width - num3;
+                    max = composition.Scene.Width - extraWidth;
                     max *= width.Value / 100f;
                     if (width.Constraint != null)
                     {
@@ -358,7 +358,7 @@ namespace Infragistics.Documents.Reports.Report.Flow
                     break;
                 }
                 case WidthType.Max:
-                    max = composition.Scene.Width - num3;
+                    max = composition.Scene.Width - extraWidth;
                     break;
 
                 // Automatic width takes the largest min and max over all children, plus paddings
@@ -380,15 +380,15 @@ namespace Infragistics.Documents.Reports.Report.Flow
                     }
                     if (this._paddings != null)
                     {
-                        num3 += this._paddings.Left + this._paddings.Right;
+                        extraWidth += this._paddings.Left + this._paddings.Right;
                     }
                     if (this.BordersResolved.HasLeft && (this.BordersResolved.Left.Pen != null))
                     {
-                        num3 += this.BordersResolved.Left.Pen.Width / 2f;
+                        extraWidth += this.BordersResolved.Left.Pen.Width / 2f;
                     }
                     if (this.BordersResolved.HasRight && (this.BordersResolved.Right.Pen != null))
                     {
-                        num3 += this.BordersResolved.Right.Pen.Width / 2f;
+                        extraWidth += this.BordersResolved.Right.Pen.Width / 2f;
                     }
                     break;
                 }
@@ -396,40 +396,40 @@ namespace Infragistics.Documents.Reports.Report.Flow
                     break;
             }
             // Margins are added back to both ends so the bounds are outer widths.
-            return new Bounds(min + num3, max + num3);
+            return new Bounds(min + extraWidth, max + extraWidth);
         }
 
         public override MeasureResult Measure(Infragistics.Documents.Reports.Report.Projection.Composition composition, Infragistics.Documents.Reports.Graphics.IGraphics graphics, MeasureMode mode)
         {
-            Infragistics.Documents.Reports.Report.Projection.Composition composition2 = null;
+            Infragistics.Documents.Reports.Report.Projection.Composition flowBody = null;
             Bounds bounds = null;
-            float num = 0f;
+            float bodyWidth = 0f;
             switch (this._width.Type)
             {
                 case WidthType.Fixed:
-                    num = ((FixedWidth) this._width).Value;
+                    bodyWidth = ((FixedWidth) this._width).Value;
                     break;
 
                 case WidthType.Relative:
                 {
                     RelativeWidth width = (RelativeWidth) this._width;
-                    num = composition.Scene.Width;
+                    bodyWidth = composition.Scene.Width;
                     if (this._margins != null)
                     {
-                        num -= this._margins.Left + this._margins.Right;
+                        bodyWidth -= this._margins.Left + this._margins.Right;
                     }
-                    num *= width.Value / 100f;
+                    bodyWidth *= width.Value / 100f;
                     if (width.Constraint != null)
                     {
-                        num = width.Constraint.Apply(num);
+                        bodyWidth = width.Constraint.Apply(bodyWidth);
                     }
                     break;
                 }
                 case WidthType.Max:
-                    num = composition.Scene.Width;
+                    bodyWidth = composition.Scene.Width;
                     if (this._margins != null)
                     {
-                        num -= this._margins.Left + this._margins.Right;
+                        bodyWidth -= this._margins.Left + this._margins.Right;
                     }
                     break;
 
@@ -437,10 +437,10 @@ namespace Infragistics.Documents.Reports.Report.Flow
                 // off afterwards to give the inner width.
                 case WidthType.Auto:
                     bounds = this.GetBounds(composition, graphics);
-                    num = bounds.Fit(composition.Scene.Width);
+                    bodyWidth = bounds.Fit(composition.Scene.Width);
                     if (this._margins != null)
                     {
-                        num -= this._margins.Left + this._margins.Right;
+                        bodyWidth -= this._margins.Left + this._margins.Right;
                     }
                     break;
 
@@ -449,9 +449,9 @@ namespace Infragistics.Documents.Reports.Report.Flow
             }
             // Margins larger than the space available could make this negative; widths below zero
             // are clamped.
-            if (num < 0f)
+            if (bodyWidth < 0f)
             {
-                num = 0f;
+                bodyWidth = 0f;
             }
             // Used when no height type applies, and for automatic height in MasterFlush, where the
             // page residue is ignored and the body may grow up to this limit.
@@ -580,15 +580,15 @@ namespace Infragistics.Documents.Reports.Report.Flow
                     // break before this block and come back in FreshBreak.
                     case MeasureState.CheckOffset:
                     {
-                        float num4 = (this._margins != null) ? (this._margins.Top + this._margins.Bottom) : 0f;
+                        float requiredHeight = (this._margins != null) ? (this._margins.Top + this._margins.Bottom) : 0f;
                         // With automatic height only the margins must fit here; the content itself
                         // is checked as it is laid out.
                         if (this._height.Type != HeightType.Auto)
                         {
-                            float num5 = maximum;
-                            num4 += num5;
+                            float bodyHeight = maximum;
+                            requiredHeight += bodyHeight;
                         }
-                        if (composition.ResidualHeight < num4)
+                        if (composition.ResidualHeight < requiredHeight)
                         {
                             this._state = MeasureState.FreshBreak;
                             return MeasureResult.BreakBefore;
@@ -596,21 +596,21 @@ namespace Infragistics.Documents.Reports.Report.Flow
                         this._state = MeasureState.Create;
                         break;
                     }
-                    // Builds the block's own body for this page. Its width is the computed num and
+                    // Builds the block's own body for this page. Its width is the computed bodyWidth and
                     // its height the computed maximum; it is positioned below the parent's used
                     // height, or at the panel's attached coordinates.
                     case MeasureState.Create:
                     {
-                        composition2 = new Infragistics.Documents.Reports.Report.Projection.Composition();
-                        composition2.Parent = composition;
-                        composition2.Left = composition.Scene.Left;
-                        composition2.Top = composition.Scene.Top;
-                        composition2.Width = num;
-                        composition2.Height = maximum;
-                        composition2.Borders = this.BordersResolved;
-                        composition2.Margins = this._margins;
-                        composition2.Paddings = this._paddings;
-                        composition2.Background = this._background;
+                        flowBody = new Infragistics.Documents.Reports.Report.Projection.Composition();
+                        flowBody.Parent = composition;
+                        flowBody.Left = composition.Scene.Left;
+                        flowBody.Top = composition.Scene.Top;
+                        flowBody.Width = bodyWidth;
+                        flowBody.Height = maximum;
+                        flowBody.Borders = this.BordersResolved;
+                        flowBody.Margins = this._margins;
+                        flowBody.Paddings = this._paddings;
+                        flowBody.Background = this._background;
                         // Without a panel the block stacks below what the parent has already
                         // placed, offset by its margins. Inside a panel, position and rotation
                         // come from the attached properties, and margins are not added.
@@ -618,54 +618,54 @@ namespace Infragistics.Documents.Reports.Report.Flow
                         {
                             if (this._margins != null)
                             {
-                                composition2.Left += this._margins.Left;
-                                composition2.Top += composition.ActiveHeight + this._margins.Top;
+                                flowBody.Left += this._margins.Left;
+                                flowBody.Top += composition.ActiveHeight + this._margins.Top;
                             }
                             else
                             {
-                                composition2.Top += composition.ActiveHeight;
+                                flowBody.Top += composition.ActiveHeight;
                             }
                         }
                         else
                         {
                             PropertyCollection values = this._panel.AttachedProperties[this];
-                            composition2.Left += values.GetValue("Left", 0f);
-                            composition2.Top += values.GetValue("Top", 0f);
-                            composition2.RotationAngle = values.GetValue("Angle", 0f);
+                            flowBody.Left += values.GetValue("Left", 0f);
+                            flowBody.Top += values.GetValue("Top", 0f);
+                            flowBody.RotationAngle = values.GetValue("Angle", 0f);
                         }
-                        composition2.ResetScene();
+                        flowBody.ResetScene();
                         // Column widths are set in two passes. The first sums fixed outer widths
-                        // (num6) and the proportional demand of relative, max and auto columns
-                        // (num7). The second splits what is left after fixed columns (num11) among
+                        // (fixedTotal) and the proportional demand of relative, max and auto columns
+                        // (shareTotal). The second splits what is left after fixed columns (remaining) among
                         // the others in proportion to their demand. Example: body width 500, one
-                        // fixed column of 100, two 50% columns with no margins: num7 = 250 + 250 =
-                        // 500, num11 = 400, so each relative column gets 250 * 400 / 500 = 200.
+                        // fixed column of 100, two 50% columns with no margins: shareTotal = 250 + 250 =
+                        // 500, remaining = 400, so each relative column gets 250 * 400 / 500 = 200.
                         if (this._columns.Count > 0)
                         {
-                            float num6 = 0f;
-                            float num7 = 0f;
+                            float fixedTotal = 0f;
+                            float shareTotal = 0f;
                             foreach (FlowColumn column in this._columns)
                             {
-                                float num9 = column.MarginsResolved.Left + column.MarginsResolved.Right;
+                                float columnMargins = column.MarginsResolved.Left + column.MarginsResolved.Right;
                                 switch (column.Width.Type)
                                 {
                                     case WidthType.Fixed:
-                                        num6 += ((FixedWidth) column.Width).Value + num9;
+                                        fixedTotal += ((FixedWidth) column.Width).Value + columnMargins;
                                         break;
 
                                     case WidthType.Relative:
                                     {
-                                        RelativeWidth width2 = (RelativeWidth) column.Width;
-                                        float num10 = ((composition.Scene.Width - num9) * width2.Value) / 100f;
-                                        if (width2.Constraint != null)
+                                        RelativeWidth columnWidth = (RelativeWidth) column.Width;
+                                        float share = ((composition.Scene.Width - columnMargins) * columnWidth.Value) / 100f;
+                                        if (columnWidth.Constraint != null)
                                         {
-                                            num10 = width2.Constraint.Apply(num10);
+                                            share = columnWidth.Constraint.Apply(share);
                                         }
-                                        num7 += num10 + num9;
+                                        shareTotal += share + columnMargins;
                                         break;
                                     }
                                     case WidthType.Max:
-                                        num7 += composition.Scene.Width;
+                                        shareTotal += composition.Scene.Width;
                                         break;
 
                                     case WidthType.Auto:
@@ -675,7 +675,7 @@ namespace Infragistics.Documents.Reports.Report.Flow
                                         }
                                         // All auto columns share the same bounds: the flow's own
                                         // GetBounds, which is computed once and reused.
-                                        num7 += bounds.Max;
+                                        shareTotal += bounds.Max;
                                         break;
 
                                     default:
@@ -684,48 +684,48 @@ namespace Infragistics.Documents.Reports.Report.Flow
                             }
                             // If fixed columns alone exceed the body, the remainder clamps to zero
                             // and the proportional columns get no width beyond their margins.
-                            float num11 = composition2.Scene.Width - num6;
-                            if (num11 < 0f)
+                            float remaining = flowBody.Scene.Width - fixedTotal;
+                            if (remaining < 0f)
                             {
-                                num11 = 0f;
+                                remaining = 0f;
                             }
-                            foreach (FlowColumn column2 in this._columns)
+                            foreach (FlowColumn column in this._columns)
                             {
-                                float num12 = column2.MarginsResolved.Left + column2.MarginsResolved.Right;
-                                switch (column2.Width.Type)
+                                float columnMargins = column.MarginsResolved.Left + column.MarginsResolved.Right;
+                                switch (column.Width.Type)
                                 {
                                     case WidthType.Fixed:
-                                        column2.ActiveWidth = ((FixedWidth) column2.Width).Value;
+                                        column.ActiveWidth = ((FixedWidth) column.Width).Value;
                                         break;
 
                                     case WidthType.Relative:
-                                        // num7 is a divisor here; when no column asks for a share,
+                                        // shareTotal is a divisor here; when no column asks for a share,
                                         // relative, max and auto columns keep whatever ActiveWidth
                                         // they already had.
-                                        if (num7 > 0f)
+                                        if (shareTotal > 0f)
                                         {
-                                            RelativeWidth width3 = (RelativeWidth) column2.Width;
-                                            float num13 = ((composition.Scene.Width - num12) * width3.Value) / 100f;
-                                            if (width3.Constraint != null)
+                                            RelativeWidth columnWidth = (RelativeWidth) column.Width;
+                                            float share = ((composition.Scene.Width - columnMargins) * columnWidth.Value) / 100f;
+                                            if (columnWidth.Constraint != null)
                                             {
-                                                num13 = width3.Constraint.Apply(num13);
+                                                share = columnWidth.Constraint.Apply(share);
                                             }
-                                            float num14 = num13 + num12;
-                                            column2.ActiveWidth = ((num14 * num11) / num7) - num12;
+                                            float outerShare = share + columnMargins;
+                                            column.ActiveWidth = ((outerShare * remaining) / shareTotal) - columnMargins;
                                         }
                                         break;
 
                                     case WidthType.Max:
-                                        if (num7 > 0f)
+                                        if (shareTotal > 0f)
                                         {
-                                            column2.ActiveWidth = ((composition.Scene.Width * num11) / num7) - num12;
+                                            column.ActiveWidth = ((composition.Scene.Width * remaining) / shareTotal) - columnMargins;
                                         }
                                         break;
 
                                     case WidthType.Auto:
-                                        if (num7 > 0f)
+                                        if (shareTotal > 0f)
                                         {
-                                            column2.ActiveWidth = ((bounds.Max * num11) / num7) - num12;
+                                            column.ActiveWidth = ((bounds.Max * remaining) / shareTotal) - columnMargins;
                                         }
                                         break;
 
@@ -747,34 +747,34 @@ namespace Infragistics.Documents.Reports.Report.Flow
                     }
                     case MeasureState.Layout:
                     {
-                        bool flag = false;
+                        bool contentLeft = false;
                         if (this._columns.Count > 0)
                         {
-                            bool flag2 = false;
+                            bool columnBreak = false;
                             int marker = this._marker;
                             int count = this._content.Count;
-                            int num17 = 0;
-                            int num18 = this._columns.Count;
-                            FlowColumn column3 = this._columns[num17];
-                            Infragistics.Documents.Reports.Report.Projection.Composition body = CreateColumnBody(composition2, column3);
+                            int columnIndex = 0;
+                            int columnCount = this._columns.Count;
+                            FlowColumn currentColumn = this._columns[columnIndex];
+                            Infragistics.Documents.Reports.Report.Projection.Composition body = CreateColumnBody(flowBody, currentColumn);
                             // Keep-solid columns: if the content does not all fit before the last
                             // column fills, every element measured so far is reset and the whole
                             // block moves to the next page. After a fresh break it is instead
                             // allowed to split, so it is not deferred forever.
                             if (this._keepSolid)
                             {
-                                while (!flag && (marker < count))
+                                while (!contentLeft && (marker < count))
                                 {
                                     Element element = this._content[marker];
                                     MeasureResult result;
-                                    flag2 = element.Type == ElementType.FlowColumnBreak;
+                                    columnBreak = element.Type == ElementType.FlowColumnBreak;
                                     result = element.Measure(body, graphics, MeasureMode.Normal);
                                     // A column break, a break before, or a content break ends the
                                     // current column. Processing moves to the next column, or
                                     // stops when none is left.
-                                    if (flag2 || ((result == MeasureResult.BreakBefore) || (result == MeasureResult.ContentBreak)))
+                                    if (columnBreak || ((result == MeasureResult.BreakBefore) || (result == MeasureResult.ContentBreak)))
                                     {
-                                        if (!this._freshBreak && (num17 == (num18 - 1)))
+                                        if (!this._freshBreak && (columnIndex == (columnCount - 1)))
                                         {
                                             for (int j = this._marker; j <= marker; j++)
                                             {
@@ -787,18 +787,18 @@ namespace Infragistics.Documents.Reports.Report.Flow
                                         // A column break element is consumed. Other breaking
                                         // elements stay at marker so they are measured again in
                                         // the next column or on the next page.
-                                        if (flag2)
+                                        if (columnBreak)
                                         {
                                             marker++;
                                         }
-                                        flag = true;
-                                        num17++;
-                                        if (num17 < num18)
+                                        contentLeft = true;
+                                        columnIndex++;
+                                        if (columnIndex < columnCount)
                                         {
-                                            composition2.Scene.Left += (column3.ActiveWidth + column3.MarginsResolved.Left) + column3.MarginsResolved.Right;
-                                            column3 = this._columns[num17];
-                                            body = CreateColumnBody(composition2, column3);
-                                            flag = false;
+                                            flowBody.Scene.Left += (currentColumn.ActiveWidth + currentColumn.MarginsResolved.Left) + currentColumn.MarginsResolved.Right;
+                                            currentColumn = this._columns[columnIndex];
+                                            body = CreateColumnBody(flowBody, currentColumn);
+                                            contentLeft = false;
                                             // An element that asked to break before was partly set
                                             // up by the failed measure and is reset before the
                                             // next column measures it anew.
@@ -817,75 +817,75 @@ namespace Infragistics.Documents.Reports.Report.Flow
                             }
                             else
                             {
-                                // flag3 is true only until the first element is placed after a
+                                // firstAfterBreak is true only until the first element is placed after a
                                 // fresh break. While it holds, an element that will not fit even
                                 // in the last column is forced in with a Flush measure, so the
                                 // loop cannot defer it endlessly.
-                                bool flag3 = this._freshBreak;
-                                while (!flag && (marker < count))
+                                bool firstAfterBreak = this._freshBreak;
+                                while (!contentLeft && (marker < count))
                                 {
-                                    Element element2 = this._content[marker];
-                                    MeasureResult result2;
-                                    flag2 = element2.Type == ElementType.FlowColumnBreak;
-                                    result2 = element2.Measure(body, graphics, MeasureMode.Normal);
-                                    if (!flag2 && (result2 == MeasureResult.Ok))
+                                    Element element = this._content[marker];
+                                    MeasureResult result;
+                                    columnBreak = element.Type == ElementType.FlowColumnBreak;
+                                    result = element.Measure(body, graphics, MeasureMode.Normal);
+                                    if (!columnBreak && (result == MeasureResult.Ok))
                                     {
                                         marker++;
-                                        flag3 = false;
+                                        firstAfterBreak = false;
                                         continue;
                                     }
-                                    if ((flag3 && (result2 == MeasureResult.BreakBefore)) && (num17 == (num18 - 1))) {
-                                        element2.Measure(body, graphics, MeasureMode.Flush);
+                                    if ((firstAfterBreak && (result == MeasureResult.BreakBefore)) && (columnIndex == (columnCount - 1))) {
+                                        element.Measure(body, graphics, MeasureMode.Flush);
                                         marker++;
                                         // After a forced element, stop here if more content
                                         // follows; the rest goes to the next page.
                                         if (marker < count) {
-                                            flag = true;
+                                            contentLeft = true;
                                         }
                                         continue;
                                     }
-                                    if (flag2 || (result2 == MeasureResult.PageBreak))
+                                    if (columnBreak || (result == MeasureResult.PageBreak))
                                     {
                                         marker++;
                                     }
-                                    flag = true;
+                                    contentLeft = true;
                                     // A page break stays in the current column and ends this
                                     // page's layout; other breaks move on to the next column.
-                                    if (result2 != MeasureResult.PageBreak)
+                                    if (result != MeasureResult.PageBreak)
                                     {
-                                        num17++;
-                                        if (num17 < num18)
+                                        columnIndex++;
+                                        if (columnIndex < columnCount)
                                         {
-                                            composition2.Scene.Left += (column3.ActiveWidth + column3.MarginsResolved.Left) + column3.MarginsResolved.Right;
-                                            column3 = this._columns[num17];
-                                            body = CreateColumnBody(composition2, column3);
-                                            flag = false;
-                                            if (result2 == MeasureResult.BreakBefore)
+                                            flowBody.Scene.Left += (currentColumn.ActiveWidth + currentColumn.MarginsResolved.Left) + currentColumn.MarginsResolved.Right;
+                                            currentColumn = this._columns[columnIndex];
+                                            body = CreateColumnBody(flowBody, currentColumn);
+                                            contentLeft = false;
+                                            if (result == MeasureResult.BreakBefore)
                                             {
-                                                element2.Reset();
+                                                element.Reset();
                                             }
                                         }
                                     }
                                 }
                             }
-                            // flag4 stays true only when every column body is empty. An empty body
+                            // allEmpty stays true only when every column body is empty. An empty body
                             // is not added to the parent, so a page without content takes no
                             // space.
-                            bool flag4 = true;
+                            bool allEmpty = true;
                             // Columns never reached still get an empty body, so every column
                             // occupies its slot and later alignment has one body per column.
-                            for (num17++; num17 < num18; num17++)
+                            for (columnIndex++; columnIndex < columnCount; columnIndex++)
                             {
-                                composition2.Scene.Left += (column3.ActiveWidth + column3.MarginsResolved.Left) + column3.MarginsResolved.Right;
-                                column3 = this._columns[num17];
-                                body = CreateColumnBody(composition2, column3);
+                                flowBody.Scene.Left += (currentColumn.ActiveWidth + currentColumn.MarginsResolved.Left) + currentColumn.MarginsResolved.Right;
+                                currentColumn = this._columns[columnIndex];
+                                body = CreateColumnBody(flowBody, currentColumn);
                             }
                             // Each column body is trimmed to its used height, and the tallest
                             // outer height becomes the height of the whole row of columns. All
                             // columns are then stretched to it so their borders and backgrounds
                             // line up.
-                            float num20 = 0f;
-                            foreach (Infragistics.Documents.Reports.Report.Projection.Area area in composition2.Content)
+                            float rowHeight = 0f;
+                            foreach (Infragistics.Documents.Reports.Report.Projection.Area area in flowBody.Content)
                             {
                                 if (area is Infragistics.Documents.Reports.Report.Projection.Composition)
                                 {
@@ -893,53 +893,53 @@ namespace Infragistics.Documents.Reports.Report.Flow
                                 }
                                 if (!area.Empty)
                                 {
-                                    flag4 = false;
+                                    allEmpty = false;
                                 }
-                                float num21 = (area.Height + area.MarginsResolved.Top) + area.MarginsResolved.Bottom;
-                                if (num20 < num21)
+                                float outerHeight = (area.Height + area.MarginsResolved.Top) + area.MarginsResolved.Bottom;
+                                if (rowHeight < outerHeight)
                                 {
-                                    num20 = num21;
+                                    rowHeight = outerHeight;
                                 }
                             }
-                            composition2.ActiveHeight += num20;
-                            num17 = 0;
-                            foreach (Infragistics.Documents.Reports.Report.Projection.Area area2 in composition2.Content)
+                            flowBody.ActiveHeight += rowHeight;
+                            columnIndex = 0;
+                            foreach (Infragistics.Documents.Reports.Report.Projection.Area area in flowBody.Content)
                             {
-                                area2.Height = (num20 - area2.MarginsResolved.Top) - area2.MarginsResolved.Bottom;
-                                if (area2 is Infragistics.Documents.Reports.Report.Projection.Composition)
+                                area.Height = (rowHeight - area.MarginsResolved.Top) - area.MarginsResolved.Bottom;
+                                if (area is Infragistics.Documents.Reports.Report.Projection.Composition)
                                 {
-                                    area2.ResetScene();
+                                    area.ResetScene();
                                     // Content entries that are compositions are the column bodies
-                                    // in column order. num17 counts only those, so it indexes the
+                                    // in column order. columnIndex counts only those, so it indexes the
                                     // matching column for its alignment.
-                                    column3 = this._columns[num17];
-                                    Infragistics.Documents.Reports.Report.Projection.Composition composition4 = (Infragistics.Documents.Reports.Report.Projection.Composition) area2;
-                                    Infragistics.Documents.Reports.Report.Projection.Composition.AlignHorizontal(composition4, column3.AlignmentResolved, Layout.Vertical);
-                                    Infragistics.Documents.Reports.Report.Projection.Composition.AlignVertical(composition4, column3.AlignmentResolved, Layout.Vertical);
-                                    num17++;
+                                    currentColumn = this._columns[columnIndex];
+                                    Infragistics.Documents.Reports.Report.Projection.Composition columnBody = (Infragistics.Documents.Reports.Report.Projection.Composition) area;
+                                    Infragistics.Documents.Reports.Report.Projection.Composition.AlignHorizontal(columnBody, currentColumn.AlignmentResolved, Layout.Vertical);
+                                    Infragistics.Documents.Reports.Report.Projection.Composition.AlignVertical(columnBody, currentColumn.AlignmentResolved, Layout.Vertical);
+                                    columnIndex++;
                                 }
                             }
-                            if (!flag4)
+                            if (!allEmpty)
                             {
-                                composition.Content.Add(composition2);
+                                composition.Content.Add(flowBody);
                                 // Unused page height is cut from the body, so the parent advances
                                 // only by what was used.
-                                if (composition2.ResidualHeight > 0f)
+                                if (flowBody.ResidualHeight > 0f)
                                 {
-                                    composition2.Height -= composition2.ResidualHeight;
+                                    flowBody.Height -= flowBody.ResidualHeight;
                                 }
                                 // Inside a panel the block is placed by coordinates and does not
                                 // push later content down.
                                 if (this._panel == null)
                                 {
-                                    composition.ActiveHeight += composition2.Height;
+                                    composition.ActiveHeight += flowBody.Height;
                                     if (this._margins != null)
                                     {
                                         composition.ActiveHeight += this._margins.Top + this._margins.Bottom;
                                     }
                                 }
-                                composition2.ResetScene();
-                                Infragistics.Documents.Reports.Report.Projection.Composition.AlignHorizontal(composition2, this.AlignmentResolved, Layout.Horizontal);
+                                flowBody.ResetScene();
+                                Infragistics.Documents.Reports.Report.Projection.Composition.AlignHorizontal(flowBody, this.AlignmentResolved, Layout.Horizontal);
                             }
                             this._marker = marker;
                         }
@@ -951,17 +951,17 @@ namespace Infragistics.Documents.Reports.Report.Flow
                                 // Keep-solid rows: any break moves the whole block to the next
                                 // page unless this is already a fresh break. In that case the
                                 // content is split instead, so it cannot be deferred forever.
-                                MeasureResult result3 = ComposeRows(composition2, graphics, this._content, ref iterator, MeasureMode.Normal);
-                                if (result3 == MeasureResult.BreakBefore)
+                                MeasureResult result = ComposeRows(flowBody, graphics, this._content, ref iterator, MeasureMode.Normal);
+                                if (result == MeasureResult.BreakBefore)
                                 {
                                     this._state = MeasureState.FreshBreak;
                                     return MeasureResult.BreakBefore;
                                 }
-                                if (result3 == MeasureResult.ContentBreak)
+                                if (result == MeasureResult.ContentBreak)
                                 {
                                     if (this._freshBreak)
                                     {
-                                        flag = true;
+                                        contentLeft = true;
                                     }
                                     else
                                     {
@@ -970,8 +970,8 @@ namespace Infragistics.Documents.Reports.Report.Flow
                                         // page then measures them from the beginning.
                                         for (int j = this._marker; (j <= iterator) && (j < this._content.Count); j++)
                                         {
-                                            Element element4 = this._content[j];
-                                            element4.Reset();
+                                            Element element = this._content[j];
+                                            element.Reset();
                                         }
                                         this._state = MeasureState.FreshBreak;
                                         return MeasureResult.BreakBefore;
@@ -980,63 +980,63 @@ namespace Infragistics.Documents.Reports.Report.Flow
                             }
                             else
                             {
-                                MeasureResult result4 = ComposeRows(composition2, graphics, this._content, ref iterator, MeasureMode.Normal);
-                                if (result4 != MeasureResult.Ok)
+                                MeasureResult result = ComposeRows(flowBody, graphics, this._content, ref iterator, MeasureMode.Normal);
+                                if (result != MeasureResult.Ok)
                                 {
                                     // After a fresh break, content that still breaks before is
                                     // placed anyway. The partial rows are discarded and the same
                                     // elements are composed again with Flush, so the block cannot
                                     // move on without progress.
-                                    if (this._freshBreak && (result4 == MeasureResult.BreakBefore))
+                                    if (this._freshBreak && (result == MeasureResult.BreakBefore))
                                     {
-                                        composition2.Content.Clear();
-                                        ComposeRows(composition2, graphics, this._content, ref iterator, MeasureMode.Flush);
+                                        flowBody.Content.Clear();
+                                        ComposeRows(flowBody, graphics, this._content, ref iterator, MeasureMode.Flush);
                                     }
                                     else
                                     {
-                                        if (result4 == MeasureResult.BreakBefore)
+                                        if (result == MeasureResult.BreakBefore)
                                         {
                                             this._state = MeasureState.FreshBreak;
                                             return MeasureResult.BreakBefore;
                                         }
-                                        flag = true;
+                                        contentLeft = true;
                                     }
                                 }
                             }
                             // Only a body that received rows is added, so a block that placed
                             // nothing takes no space on this page.
-                            if (composition2.Content.Count > 0)
+                            if (flowBody.Content.Count > 0)
                             {
-                                composition.Content.Add(composition2);
-                                if (composition2.ResidualHeight > 0f)
+                                composition.Content.Add(flowBody);
+                                if (flowBody.ResidualHeight > 0f)
                                 {
-                                    composition2.Height -= composition2.ResidualHeight;
+                                    flowBody.Height -= flowBody.ResidualHeight;
                                 }
                                 if (this._panel == null)
                                 {
-                                    composition.ActiveHeight += composition2.Height;
+                                    composition.ActiveHeight += flowBody.Height;
                                     if (this._margins != null)
                                     {
                                         composition.ActiveHeight += this._margins.Top + this._margins.Bottom;
                                     }
                                 }
-                                composition2.ResetScene();
-                                foreach (Infragistics.Documents.Reports.Report.Projection.Area area3 in composition2.Content)
+                                flowBody.ResetScene();
+                                foreach (Infragistics.Documents.Reports.Report.Projection.Area area in flowBody.Content)
                                 {
-                                    if (area3 is Infragistics.Documents.Reports.Report.Projection.Composition)
+                                    if (area is Infragistics.Documents.Reports.Report.Projection.Composition)
                                     {
-                                        area3.ResetScene();
-                                        Infragistics.Documents.Reports.Report.Projection.Composition composition5 = (Infragistics.Documents.Reports.Report.Projection.Composition) area3;
-                                        Infragistics.Documents.Reports.Report.Projection.Composition.AlignHorizontal(composition5, this.AlignmentResolved, Layout.Horizontal);
-                                        Infragistics.Documents.Reports.Report.Projection.Composition.AlignVertical(composition5, this.AlignmentResolved, Layout.Horizontal);
+                                        area.ResetScene();
+                                        Infragistics.Documents.Reports.Report.Projection.Composition columnBody = (Infragistics.Documents.Reports.Report.Projection.Composition) area;
+                                        Infragistics.Documents.Reports.Report.Projection.Composition.AlignHorizontal(columnBody, this.AlignmentResolved, Layout.Horizontal);
+                                        Infragistics.Documents.Reports.Report.Projection.Composition.AlignVertical(columnBody, this.AlignmentResolved, Layout.Horizontal);
                                     }
                                 }
                             }
                             this._marker = iterator;
                         }
-                        // flag means content is left over. The block returns ContentBreak and
+                        // contentLeft means content is left over. The block returns ContentBreak and
                         // resumes in FreshBreak on the next page, starting at _marker.
-                        if (flag)
+                        if (contentLeft)
                         {
                             this._state = MeasureState.FreshBreak;
                             return MeasureResult.ContentBreak;
@@ -1053,37 +1053,37 @@ namespace Infragistics.Documents.Reports.Report.Flow
                         {
                             int marker = this._marker;
                             int count = this._content.Count;
-                            int num17 = 0;
-                            int num18 = this._columns.Count;
-                            FlowColumn column3 = this._columns[num17];
-                            Infragistics.Documents.Reports.Report.Projection.Composition body = CreateColumnBody(composition2, column3);
-                            bool flag5 = false;
+                            int columnIndex = 0;
+                            int columnCount = this._columns.Count;
+                            FlowColumn currentColumn = this._columns[columnIndex];
+                            Infragistics.Documents.Reports.Report.Projection.Composition body = CreateColumnBody(flowBody, currentColumn);
+                            bool columnBreak = false;
                             // Columns are filled with Normal measures until the last column
                             // overflows. After that the mode switches to MasterFlush, so the rest
                             // is forced into the last column.
                             MeasureMode flush = MeasureMode.Normal;
                             while (marker < count)
                             {
-                                Element element5 = this._content[marker];
-                                MeasureResult result5;
-                                flag5 = element5.Type == ElementType.FlowColumnBreak;
-                                result5 = element5.Measure(body, graphics, flush);
+                                Element element = this._content[marker];
+                                MeasureResult result;
+                                columnBreak = element.Type == ElementType.FlowColumnBreak;
+                                result = element.Measure(body, graphics, flush);
                                 // Ok and PageBreak results advance to the next element. A column
                                 // break or any other result moves on to the next column.
-                                if (flag5 || ((result5 != MeasureResult.Ok) && (result5 != MeasureResult.PageBreak)))
+                                if (columnBreak || ((result != MeasureResult.Ok) && (result != MeasureResult.PageBreak)))
                                 {
-                                    if (flag5 || (result5 == MeasureResult.PageBreak))
+                                    if (columnBreak || (result == MeasureResult.PageBreak))
                                     {
                                         marker++;
                                     }
-                                    if (result5 != MeasureResult.PageBreak)
+                                    if (result != MeasureResult.PageBreak)
                                     {
-                                        num17++;
-                                        if (num17 < num18)
+                                        columnIndex++;
+                                        if (columnIndex < columnCount)
                                         {
-                                            composition2.Scene.Left += (column3.ActiveWidth + column3.MarginsResolved.Left) + column3.MarginsResolved.Right;
-                                            column3 = this._columns[num17];
-                                            body = CreateColumnBody(composition2, column3);
+                                            flowBody.Scene.Left += (currentColumn.ActiveWidth + currentColumn.MarginsResolved.Left) + currentColumn.MarginsResolved.Right;
+                                            currentColumn = this._columns[columnIndex];
+                                            body = CreateColumnBody(flowBody, currentColumn);
                                         }
                                         else
                                         {
@@ -1097,11 +1097,11 @@ namespace Infragistics.Documents.Reports.Report.Flow
                                     continue;
                                 }
                             }
-                            for (num17++; num17 < num18; num17++)
+                            for (columnIndex++; columnIndex < columnCount; columnIndex++)
                             {
-                                composition2.Scene.Left += (column3.ActiveWidth + column3.MarginsResolved.Left) + column3.MarginsResolved.Right;
-                                column3 = this._columns[num17];
-                                body = CreateColumnBody(composition2, column3);
+                                flowBody.Scene.Left += (currentColumn.ActiveWidth + currentColumn.MarginsResolved.Left) + currentColumn.MarginsResolved.Right;
+                                currentColumn = this._columns[columnIndex];
+                                body = CreateColumnBody(flowBody, currentColumn);
                             }
                             float height = 0f;
                             // With a set height, columns take the body height less paddings and
@@ -1110,7 +1110,7 @@ namespace Infragistics.Documents.Reports.Report.Flow
                             // column height.
                             if (this._height.Type != HeightType.Auto)
                             {
-                                float height2 = composition2.Height;
+                                float height2 = flowBody.Height;
                                 height = height2;
                                 if (this._paddings != null)
                                 {
@@ -1130,51 +1130,51 @@ namespace Infragistics.Documents.Reports.Report.Flow
                             }
                             else
                             {
-                                foreach (Infragistics.Documents.Reports.Report.Projection.Area area4 in composition2.Content)
+                                foreach (Infragistics.Documents.Reports.Report.Projection.Area area in flowBody.Content)
                                 {
-                                    if (area4 is Infragistics.Documents.Reports.Report.Projection.Composition)
+                                    if (area is Infragistics.Documents.Reports.Report.Projection.Composition)
                                     {
-                                        area4.Height -= ((Infragistics.Documents.Reports.Report.Projection.Composition) area4).ResidualHeight;
+                                        area.Height -= ((Infragistics.Documents.Reports.Report.Projection.Composition) area).ResidualHeight;
                                     }
-                                    float num27 = (area4.Height + area4.MarginsResolved.Top) + area4.MarginsResolved.Bottom;
-                                    if (height < num27)
+                                    float outerHeight = (area.Height + area.MarginsResolved.Top) + area.MarginsResolved.Bottom;
+                                    if (height < outerHeight)
                                     {
-                                        height = num27;
+                                        height = outerHeight;
                                     }
                                 }
                             }
-                            composition2.ActiveHeight += height;
-                            num17 = 0;
-                            foreach (Infragistics.Documents.Reports.Report.Projection.Area area5 in composition2.Content)
+                            flowBody.ActiveHeight += height;
+                            columnIndex = 0;
+                            foreach (Infragistics.Documents.Reports.Report.Projection.Area area in flowBody.Content)
                             {
-                                area5.Height = (height - area5.MarginsResolved.Top) - area5.MarginsResolved.Bottom;
-                                if (area5 is Infragistics.Documents.Reports.Report.Projection.Composition)
+                                area.Height = (height - area.MarginsResolved.Top) - area.MarginsResolved.Bottom;
+                                if (area is Infragistics.Documents.Reports.Report.Projection.Composition)
                                 {
-                                    area5.ResetScene();
-                                    column3 = this._columns[num17];
-                                    Infragistics.Documents.Reports.Report.Projection.Composition composition8 = (Infragistics.Documents.Reports.Report.Projection.Composition) area5;
-                                    Infragistics.Documents.Reports.Report.Projection.Composition.AlignHorizontal(composition8, column3.AlignmentResolved, Layout.Vertical);
-                                    Infragistics.Documents.Reports.Report.Projection.Composition.AlignVertical(composition8, column3.AlignmentResolved, Layout.Vertical);
-                                    num17++;
+                                    area.ResetScene();
+                                    currentColumn = this._columns[columnIndex];
+                                    Infragistics.Documents.Reports.Report.Projection.Composition columnBody = (Infragistics.Documents.Reports.Report.Projection.Composition) area;
+                                    Infragistics.Documents.Reports.Report.Projection.Composition.AlignHorizontal(columnBody, currentColumn.AlignmentResolved, Layout.Vertical);
+                                    Infragistics.Documents.Reports.Report.Projection.Composition.AlignVertical(columnBody, currentColumn.AlignmentResolved, Layout.Vertical);
+                                    columnIndex++;
                                 }
                             }
-                            composition.Content.Add(composition2);
+                            composition.Content.Add(flowBody);
                             // A block with a set height keeps its full height even when partly
                             // empty; only automatic height is trimmed to the used part.
-                            if ((this._height.Type == HeightType.Auto) && (composition2.ResidualHeight > 0f))
+                            if ((this._height.Type == HeightType.Auto) && (flowBody.ResidualHeight > 0f))
                             {
-                                composition2.Height -= composition2.ResidualHeight;
+                                flowBody.Height -= flowBody.ResidualHeight;
                             }
                             if (this._panel == null)
                             {
-                                composition.ActiveHeight += composition2.Height;
+                                composition.ActiveHeight += flowBody.Height;
                                 if (this._margins != null)
                                 {
                                     composition.ActiveHeight += this._margins.Top + this._margins.Bottom;
                                 }
                             }
-                            composition2.ResetScene();
-                            Infragistics.Documents.Reports.Report.Projection.Composition.AlignHorizontal(composition2, this.AlignmentResolved, Layout.Horizontal);
+                            flowBody.ResetScene();
+                            Infragistics.Documents.Reports.Report.Projection.Composition.AlignHorizontal(flowBody, this.AlignmentResolved, Layout.Horizontal);
                             this._marker = marker;
                         }
                         else
@@ -1182,29 +1182,29 @@ namespace Infragistics.Documents.Reports.Report.Flow
                             int iterator = this._marker;
                             // Rows are composed with MasterFlush, so all remaining content is
                             // forced into this one body.
-                            ComposeRows(composition2, graphics, this._content, ref iterator, MeasureMode.MasterFlush);
-                            composition.Content.Add(composition2);
-                            if ((this._height.Type == HeightType.Auto) && (composition2.ResidualHeight > 0f))
+                            ComposeRows(flowBody, graphics, this._content, ref iterator, MeasureMode.MasterFlush);
+                            composition.Content.Add(flowBody);
+                            if ((this._height.Type == HeightType.Auto) && (flowBody.ResidualHeight > 0f))
                             {
-                                composition2.Height -= composition2.ResidualHeight;
+                                flowBody.Height -= flowBody.ResidualHeight;
                             }
                             if (this._panel == null)
                             {
-                                composition.ActiveHeight += composition2.Height;
+                                composition.ActiveHeight += flowBody.Height;
                                 if (this._margins != null)
                                 {
                                     composition.ActiveHeight += this._margins.Top + this._margins.Bottom;
                                 }
                             }
-                            composition2.ResetScene();
-                            foreach (Infragistics.Documents.Reports.Report.Projection.Area area6 in composition2.Content)
+                            flowBody.ResetScene();
+                            foreach (Infragistics.Documents.Reports.Report.Projection.Area area in flowBody.Content)
                             {
-                                if (area6 is Infragistics.Documents.Reports.Report.Projection.Composition)
+                                if (area is Infragistics.Documents.Reports.Report.Projection.Composition)
                                 {
-                                    area6.ResetScene();
-                                    Infragistics.Documents.Reports.Report.Projection.Composition composition9 = (Infragistics.Documents.Reports.Report.Projection.Composition) area6;
-                                    Infragistics.Documents.Reports.Report.Projection.Composition.AlignHorizontal(composition9, this.AlignmentResolved, Layout.Horizontal);
-                                    Infragistics.Documents.Reports.Report.Projection.Composition.AlignVertical(composition9, this.AlignmentResolved, Layout.Horizontal);
+                                    area.ResetScene();
+                                    Infragistics.Documents.Reports.Report.Projection.Composition columnBody = (Infragistics.Documents.Reports.Report.Projection.Composition) area;
+                                    Infragistics.Documents.Reports.Report.Projection.Composition.AlignHorizontal(columnBody, this.AlignmentResolved, Layout.Horizontal);
+                                    Infragistics.Documents.Reports.Report.Projection.Composition.AlignVertical(columnBody, this.AlignmentResolved, Layout.Horizontal);
                                 }
                             }
                             this._marker = iterator;
@@ -1262,40 +1262,40 @@ namespace Infragistics.Documents.Reports.Report.Flow
         private static MeasureResult ComposeRows(Infragistics.Documents.Reports.Report.Projection.Composition body, Infragistics.Documents.Reports.Graphics.IGraphics graphics, ElementCollection content, ref int marker, MeasureMode mode)
         {
             float width = body.Scene.Width;
-            float num2 = 0f;
-            float num3 = 0f;
-            Infragistics.Documents.Reports.Report.Projection.Composition body2 = CreateRowBody(body);
-            int num4 = 0;
-            int num5 = marker;
+            float rowWidth = 0f;
+            float rowHeight = 0f;
+            Infragistics.Documents.Reports.Report.Projection.Composition rowBody = CreateRowBody(body);
+            int rowElements = 0;
+            int index = marker;
             int count = content.Count;
-            while (num5 < count)
+            while (index < count)
             {
-                Element element = content[num5];
+                Element element = content[index];
                 // Row and page breaks close the current row. A row body with no content is dropped
                 // from the parent so it adds no height.
                 if ((element.Type == ElementType.FlowRowBreak) || (element.Type == ElementType.PageBreak))
                 {
-                    if (body2.Content.Count > 0)
+                    if (rowBody.Content.Count > 0)
                     {
-                        body2.Height = num3;
-                        body.ActiveHeight += num3;
+                        rowBody.Height = rowHeight;
+                        body.ActiveHeight += rowHeight;
                     }
                     else
                     {
                         body.Content.RemoveAt(body.Content.Count - 1);
                     }
-                    num5++;
-                    marker = num5;
+                    index++;
+                    marker = index;
                     // Only a Normal measure stops at a page break. Flush modes pass over it and
                     // keep filling the same body.
                     if ((mode == MeasureMode.Normal) && (element.Type == ElementType.PageBreak))
                     {
                         return MeasureResult.ContentBreak;
                     }
-                    num4 = 0;
-                    num2 = 0f;
-                    num3 = 0f;
-                    body2 = CreateRowBody(body);
+                    rowElements = 0;
+                    rowWidth = 0f;
+                    rowHeight = 0f;
+                    rowBody = CreateRowBody(body);
                 }
                 else
                 {
@@ -1304,25 +1304,25 @@ namespace Infragistics.Documents.Reports.Report.Flow
                     {
                         block = (IBlock) element;
                     }
-                    float num6 = 0f;
+                    float elementWidth = 0f;
                     if (block != null)
                     {
                         // Fit gives the outer width at this row width. Margins are taken out here
-                        // and added back below, so num2 grows by exactly the element's outer
+                        // and added back below, so rowWidth grows by exactly the element's outer
                         // width.
-                        num6 = block.GetBounds(body, graphics).Fit(width) - block.MarginsResolved.Left - block.MarginsResolved.Right;
+                        elementWidth = block.GetBounds(body, graphics).Fit(width) - block.MarginsResolved.Left - block.MarginsResolved.Right;
                     }
-                    num2 += num6;
+                    rowWidth += elementWidth;
                     if (block != null)
                     {
-                        num2 += block.MarginsResolved.Left + block.MarginsResolved.Right;
+                        rowWidth += block.MarginsResolved.Left + block.MarginsResolved.Right;
                     }
-                    // The first element of a row (num4 == 0) is always measured even if it is
+                    // The first element of a row (rowElements == 0) is always measured even if it is
                     // wider than the row. Without this, an oversized element would never fit
                     // anywhere and the loop would not advance.
-                    if ((num2 <= width) || (num4 == 0))
+                    if ((rowWidth <= width) || (rowElements == 0))
                     {
-                        MeasureResult result = element.Measure(body2, graphics, mode);
+                        MeasureResult result = element.Measure(rowBody, graphics, mode);
                         if (result != MeasureResult.Ok)
                         {
                             // A content, page or before break inside a row undoes the whole row: its body
@@ -1331,7 +1331,7 @@ namespace Infragistics.Documents.Reports.Report.Flow
                             if ((result == MeasureResult.ContentBreak) || (result == MeasureResult.PageBreak) || (result == MeasureResult.BreakBefore))
                             {
                                 body.Content.RemoveAt(body.Content.Count - 1);
-                                for (int i = marker; i <= num5; i++)
+                                for (int i = marker; i <= index; i++)
                                 {
                                     element = content[i];
                                     element.Reset();
@@ -1345,51 +1345,51 @@ namespace Infragistics.Documents.Reports.Report.Flow
                                 return MeasureResult.ContentBreak;
                             }
                             // Any other non-Ok result re-measures the same element without
-                            // advancing num5. This relies on the element's own state changing
+                            // advancing index. This relies on the element's own state changing
                             // between calls.
                             continue;
                         }
-                        if (num3 < body2.ActiveHeight)
+                        if (rowHeight < rowBody.ActiveHeight)
                         {
-                            num3 = body2.ActiveHeight;
+                            rowHeight = rowBody.ActiveHeight;
                         }
-                        body2.Scene.Left += num6;
+                        rowBody.Scene.Left += elementWidth;
                         if (block != null)
                         {
-                            body2.Scene.Left += block.MarginsResolved.Left + block.MarginsResolved.Right;
+                            rowBody.Scene.Left += block.MarginsResolved.Left + block.MarginsResolved.Right;
                         }
                         // The row body is shared by all elements of the row. Resetting
                         // ActiveHeight puts each next element back at the row top, while
                         // Scene.Left has already moved right past the previous one.
-                        body2.ActiveHeight = 0f;
-                        num5++;
-                        num4++;
+                        rowBody.ActiveHeight = 0f;
+                        index++;
+                        rowElements++;
                         continue;
                     }
                     // The element does not fit the current row: close this row at its tallest
-                    // height and start a new one. num5 is not advanced, so the same element
+                    // height and start a new one. index is not advanced, so the same element
                     // becomes the first of the new row.
-                    body2.Height = num3;
-                    body.ActiveHeight += num3;
-                    marker = num5;
-                    num4 = 0;
-                    num2 = 0f;
-                    num3 = 0f;
-                    body2 = CreateRowBody(body);
+                    rowBody.Height = rowHeight;
+                    body.ActiveHeight += rowHeight;
+                    marker = index;
+                    rowElements = 0;
+                    rowWidth = 0f;
+                    rowHeight = 0f;
+                    rowBody = CreateRowBody(body);
                 }
             }
             // Closes the trailing row the same way as a row break does. An empty trailing row body
             // is removed so it takes no height.
-            if (body2.Content.Count > 0)
+            if (rowBody.Content.Count > 0)
             {
-                body2.Height = num3;
-                body.ActiveHeight += num3;
+                rowBody.Height = rowHeight;
+                body.ActiveHeight += rowHeight;
             }
             else
             {
                 body.Content.RemoveAt(body.Content.Count - 1);
             }
-            marker = num5;
+            marker = index;
             return MeasureResult.Ok;
         }
 
@@ -1400,19 +1400,19 @@ namespace Infragistics.Documents.Reports.Report.Flow
         /// </summary>
         private static Infragistics.Documents.Reports.Report.Projection.Composition CreateColumnBody(Infragistics.Documents.Reports.Report.Projection.Composition composition, FlowColumn column)
         {
-            Infragistics.Documents.Reports.Report.Projection.Composition composition2 = new Infragistics.Documents.Reports.Report.Projection.Composition();
-            composition2.Left = composition.Scene.Left + column.MarginsResolved.Left;
-            composition2.Top = (composition.Scene.Top + composition.ActiveHeight) + column.MarginsResolved.Top;
-            composition2.Width = column.ActiveWidth;
-            composition2.Height = (composition.ResidualHeight - column.MarginsResolved.Top) - column.MarginsResolved.Bottom;
-            composition2.Borders = column.Borders;
-            composition2.Margins = column.MarginsResolved;
-            composition2.Paddings = column.Paddings;
-            composition2.Background = column.Background;
-            composition2.ResetScene();
-            composition.Content.Add(composition2);
-            composition2.Parent = composition;
-            return composition2;
+            Infragistics.Documents.Reports.Report.Projection.Composition body = new Infragistics.Documents.Reports.Report.Projection.Composition();
+            body.Left = composition.Scene.Left + column.MarginsResolved.Left;
+            body.Top = (composition.Scene.Top + composition.ActiveHeight) + column.MarginsResolved.Top;
+            body.Width = column.ActiveWidth;
+            body.Height = (composition.ResidualHeight - column.MarginsResolved.Top) - column.MarginsResolved.Bottom;
+            body.Borders = column.Borders;
+            body.Margins = column.MarginsResolved;
+            body.Paddings = column.Paddings;
+            body.Background = column.Background;
+            body.ResetScene();
+            composition.Content.Add(body);
+            body.Parent = composition;
+            return body;
         }
 
         public FlowColumnCollection Columns { get => this._columns; }
@@ -1424,16 +1424,16 @@ namespace Infragistics.Documents.Reports.Report.Flow
         /// </summary>
         private static Infragistics.Documents.Reports.Report.Projection.Composition CreateRowBody(Infragistics.Documents.Reports.Report.Projection.Composition composition)
         {
-            Infragistics.Documents.Reports.Report.Projection.Composition composition2 = new Infragistics.Documents.Reports.Report.Projection.Composition();
-            composition2.Fake = true;
-            composition2.Left = composition.Scene.Left;
-            composition2.Top = composition.Scene.Top + composition.ActiveHeight;
-            composition2.Width = composition.Scene.Width;
-            composition2.Height = composition.ResidualHeight;
-            composition2.ResetScene();
-            composition.Content.Add(composition2);
-            composition2.Parent = composition;
-            return composition2;
+            Infragistics.Documents.Reports.Report.Projection.Composition body = new Infragistics.Documents.Reports.Report.Projection.Composition();
+            body.Fake = true;
+            body.Left = composition.Scene.Left;
+            body.Top = composition.Scene.Top + composition.ActiveHeight;
+            body.Width = composition.Scene.Width;
+            body.Height = composition.ResidualHeight;
+            body.ResetScene();
+            composition.Content.Add(body);
+            body.Parent = composition;
+            return body;
         }
 
         /// <summary>
