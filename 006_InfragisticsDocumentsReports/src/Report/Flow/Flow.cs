@@ -585,8 +585,7 @@ namespace Infragistics.Documents.Reports.Report.Flow
                         // is checked as it is laid out.
                         if (this._height.Type != HeightType.Auto)
                         {
-                            float bodyHeight = maximum;
-                            requiredHeight += bodyHeight;
+                            requiredHeight += maximum;
                         }
                         if (composition.ResidualHeight < requiredHeight)
                         {
@@ -1110,8 +1109,7 @@ namespace Infragistics.Documents.Reports.Report.Flow
                             // column height.
                             if (this._height.Type != HeightType.Auto)
                             {
-                                float height2 = flowBody.Height;
-                                height = height2;
+                                height = flowBody.Height;
                                 if (this._paddings != null)
                                 {
                                     height -= this._paddings.Top + this._paddings.Bottom;
