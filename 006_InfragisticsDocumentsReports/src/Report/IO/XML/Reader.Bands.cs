@@ -122,9 +122,9 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			{
 				return;
 			}
-			int num = values.Length;
+			int count = values.Length;
 			// A null or empty split leaves the collection untouched, so earlier values survive.
-			if (num == 0)
+			if (count == 0)
 			{
 				return;
 			}
@@ -138,7 +138,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			{
 				properties.SetValue(category + "Horizontal", text);
 			}
-			if (num == 1)
+			if (count == 1)
 			{
 				return;
 			}
@@ -222,8 +222,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			LoadPen("Pen", "Pen", properties);
 			if (this._reader.IsEmptyElement == false)
 			{
-				bool flag = true;
-				while (flag)
+				bool loading = true;
+				while (loading)
 				{
 					// If the input ends before the closing tag, the method returns without
 					// assigning a pen to the arc.
@@ -233,11 +233,11 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 					}
 					if (Reader._arcSymbols.ContainsKey(this._reader.Name))
 					{
-						short num = Reader._arcSymbols[this._reader.Name];
+						short symbol = Reader._arcSymbols[this._reader.Name];
 						switch (this._reader.NodeType)
 						{
 							case XmlNodeType.Element:
-								switch (num)
+								switch (symbol)
 								{
 									case 2:
 										LoadPen("Pen", "", properties);
@@ -250,10 +250,10 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 								break;
 
 							case XmlNodeType.EndElement:
-								switch (num)
+								switch (symbol)
 								{
 									case 1:
-										flag = false;
+										loading = false;
 										break;
 
 									default:
@@ -280,28 +280,28 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			{
 				return;
 			}
-			string attribute = this.GetAttribute("Name", null);
-			string attribute2 = this.GetAttribute("MimeType", null);
-			string attribute3 = this.GetAttribute("Description", null);
+			string name = this.GetAttribute("Name", null);
+			string mimeType = this.GetAttribute("MimeType", null);
+			string description = this.GetAttribute("Description", null);
 			MemoryStream memoryStream = new MemoryStream();
 			// The content is decoded in chunks of up to 100000 bytes. Each chunk is appended to
 			// one growing stream, so attachment size is not bounded by the buffer.
-			byte[] array = new byte[100000];
+			byte[] buffer = new byte[100000];
 			// ReadBase64 returns 0 once the content is consumed and moves past the element. The
 			// name then changes and the loop ends.
 			while (this._reader.EOF == false && this._reader.Name == "Attachment")
 			{
-				int num = this._reader.ReadBase64(array, 0, array.Length);
-				if (num > 0)
+				int read = this._reader.ReadBase64(buffer, 0, buffer.Length);
+				if (read > 0)
 				{
-					memoryStream.Write(array, 0, num);
+					memoryStream.Write(buffer, 0, read);
 				}
 			}
 			// The stream is rewound before inflating, because the data is stored
 			// deflate-compressed and the inflater reads from the current position.
 			memoryStream.Position = 0L;
 			memoryStream = Utils.FlateCompressor.Inflate(memoryStream);
-			this._report.AttachFile(memoryStream, attribute, attribute2, attribute3);
+			this._report.AttachFile(memoryStream, name, mimeType, description);
 		}
 
 		/// <summary>
@@ -318,11 +318,11 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			{
 				if (Reader._attachmentsSymbols.ContainsKey(this._reader.Name))
 				{
-					short num = Reader._attachmentsSymbols[this._reader.Name];
+					short symbol = Reader._attachmentsSymbols[this._reader.Name];
 					switch (this._reader.NodeType)
 					{
 						case XmlNodeType.Element:
-							switch (num)
+							switch (symbol)
 							{
 								case 2:
 									this.LoadAttachment();
@@ -335,7 +335,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 							break;
 
 						case XmlNodeType.EndElement:
-							switch (num)
+							switch (symbol)
 							{
 								case 1:
 									return;
@@ -385,8 +385,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			this.LoadBackground("Background", "Background", properties);
 			if (this._reader.IsEmptyElement == false)
 			{
-				bool flag = true;
-				while (flag)
+				bool loading = true;
+				while (loading)
 				{
 					if (this.Next() == false)
 					{
@@ -394,11 +394,11 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 					}
 					if (Reader._bandSymbols.ContainsKey(this._reader.Name))
 					{
-						short num = Reader._bandSymbols[this._reader.Name];
+						short symbol = Reader._bandSymbols[this._reader.Name];
 						switch (this._reader.NodeType)
 						{
 							case XmlNodeType.Element:
-								switch (num)
+								switch (symbol)
 								{
 									case 1:
 										// Nested bands recurse through this same method. Each call
@@ -560,13 +560,13 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 								break;
 
 							case XmlNodeType.EndElement:
-								switch (num)
+								switch (symbol)
 								{
 									// Symbol 1 is this band's own closing tag. Nested bands
 									// consume their own closing tags, so this one belongs to the
 									// current band.
 									case 1:
-										flag = false;
+										loading = false;
 										break;
 
 									default:
@@ -632,8 +632,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			this.LoadBackground("Background", "Background", properties);
 			if (this._reader.IsEmptyElement == false)
 			{
-				bool flag = true;
-				while (flag)
+				bool loading = true;
+				while (loading)
 				{
 					if (this.Next() == false)
 					{
@@ -641,11 +641,11 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 					}
 					if (Reader._bandDividerSymbols.ContainsKey(this._reader.Name))
 					{
-						short num = Reader._bandDividerSymbols[this._reader.Name];
+						short symbol = Reader._bandDividerSymbols[this._reader.Name];
 						switch (this._reader.NodeType)
 						{
 							case XmlNodeType.Element:
-								switch (num)
+								switch (symbol)
 								{
 									case 2:
 										this.LoadAlignment("Alignment", "", properties);
@@ -759,10 +759,10 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 								break;
 
 							case XmlNodeType.EndElement:
-								switch (num)
+								switch (symbol)
 								{
 									case 1:
-										flag = false;
+										loading = false;
 										break;
 
 									default:
@@ -823,8 +823,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			this.LoadBackground("Background", "Background", properties);
 			if (this._reader.IsEmptyElement == false)
 			{
-				bool flag = true;
-				while (flag)
+				bool loading = true;
+				while (loading)
 				{
 					if (this.Next() == false)
 					{
@@ -832,11 +832,11 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 					}
 					if (Reader._bandFooterSymbols.ContainsKey(this._reader.Name))
 					{
-						short num = Reader._bandFooterSymbols[this._reader.Name];
+						short symbol = Reader._bandFooterSymbols[this._reader.Name];
 						switch (this._reader.NodeType)
 						{
 							case XmlNodeType.Element:
-								switch (num)
+								switch (symbol)
 								{
 									case 2:
 										this.LoadAlignment("Alignment", "", properties);
@@ -950,10 +950,10 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 								break;
 
 							case XmlNodeType.EndElement:
-								switch (num)
+								switch (symbol)
 								{
 									case 1:
-										flag = false;
+										loading = false;
 										break;
 
 									default:
@@ -1014,8 +1014,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			this.LoadBackground("Background", "Background", properties);
 			if (this._reader.IsEmptyElement == false)
 			{
-				bool flag = true;
-				while (flag)
+				bool loading = true;
+				while (loading)
 				{
 					if (this.Next() == false)
 					{
@@ -1023,11 +1023,11 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 					}
 					if (Reader._bandHeaderSymbols.ContainsKey(this._reader.Name))
 					{
-						short num = Reader._bandHeaderSymbols[this._reader.Name];
+						short symbol = Reader._bandHeaderSymbols[this._reader.Name];
 						switch (this._reader.NodeType)
 						{
 							case XmlNodeType.Element:
-								switch (num)
+								switch (symbol)
 								{
 									case 2:
 										this.LoadAlignment("Alignment", "", properties);
@@ -1141,10 +1141,10 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 								break;
 
 							case XmlNodeType.EndElement:
-								switch (num)
+								switch (symbol)
 								{
 									case 1:
-										flag = false;
+										loading = false;
 										break;
 
 									default:
@@ -1198,14 +1198,14 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			{
 				if (Reader._blendSymbols.ContainsKey(this._reader.Name))
 				{
-					short num = Reader._blendSymbols[this._reader.Name];
+					short symbol = Reader._blendSymbols[this._reader.Name];
 					switch (this._reader.NodeType)
 					{
 						case XmlNodeType.Element:
 							{
 								// Symbol 2 marks one blend entry. Other recognised names are
 								// ignored here.
-								if (num == 2)
+								if (symbol == 2)
 								{
 									this.LoadBlendEntry(blend);
 								}
@@ -1215,7 +1215,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 							{
 								// Symbol 1 is the blend's own closing tag. Returning here leaves
 								// the reader on that end element.
-								if (num == 1)
+								if (symbol == 1)
 								{
 									return blend;
 								}

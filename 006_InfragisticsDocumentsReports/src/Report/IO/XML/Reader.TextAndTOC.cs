@@ -214,7 +214,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 
 			if (!_reader.IsEmptyElement)
 			{
-				bool flag = true; while(flag) {
+				bool loading = true; while(loading) {
 
 				if (Next() == false)
 				{
@@ -241,7 +241,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 						case XmlNodeType.EndElement:
 						{
 							if (keyWord != 1) { continue; }
-							flag = false;
+							loading = false;
 							break;
 						}
 						default:
@@ -498,7 +498,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 
 			if (!_reader.IsEmptyElement)
 			{
-				bool flag = true; while(flag) {
+				bool loading = true; while(loading) {
 
 				if (Next() == false)
 				{
@@ -530,7 +530,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 						{
 							if (keyWord != 1) { continue; }
 
-							flag = false;
+							loading = false;
 							break;
 						}
 						default:
@@ -713,7 +713,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 
 			if (!_reader.IsEmptyElement)
 			{
-				bool flag = true; while(flag) {
+				bool loading = true; while(loading) {
 
 				if (Next() == false)
 				{
@@ -738,7 +738,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 						case XmlNodeType.EndElement:
 						{
 							if (keyWord != 1) { continue; }
-							flag = false;
+							loading = false;
 							break;
 						}
 						default:
@@ -794,7 +794,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 
 			if (!_reader.IsEmptyElement)
 			{
-				bool flag = true; while(flag) {
+				bool loading = true; while(loading) {
 
 				if (Next() == false)
 				{
@@ -824,7 +824,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 						{
 							if (keyWord != 1) { continue; }
 
-							flag = false;
+							loading = false;
 							break;
 						}
 						default:
