@@ -1027,14 +1027,14 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			_writer.WriteStartElement("Column");
 
 			SaveAlignmentAsAttribute("Alignment", column.Alignment);
-			bool result1 = SaveBordersAsAttribute("Borders", column.Borders);
+			bool bordersAsAttribute = SaveBordersAsAttribute("Borders", column.Borders);
 			SaveMarginsAsAttribute("Margins", column.Margins);
 			SavePaddingsAsAttribute("Paddings", column.Paddings);
-			bool result2 = SaveBackgroundAsAttribute("Background", column.Background);
+			bool backgroundAsAttribute = SaveBackgroundAsAttribute("Background", column.Background);
 
-			if (!result1)
+			if (!bordersAsAttribute)
 				SaveBorders("Borders", column.Borders);
-			if (!result2)
+			if (!backgroundAsAttribute)
 				SaveBackground("Background", column.Background);
 
 			_writer.WriteEndElement();
@@ -1221,13 +1221,13 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			_writer.WriteStartElement("Cell");
 
 			SaveAlignmentAsAttribute("Alignment", cell.Alignment);
-			bool result1 = SaveBordersAsAttribute("Borders", cell.Borders);
+			bool bordersAsAttribute = SaveBordersAsAttribute("Borders", cell.Borders);
 			SavePaddingsAsAttribute("Paddings", cell.Paddings);
-			bool result2 = SaveBackgroundAsAttribute("Background", cell.Background);
+			bool backgroundAsAttribute = SaveBackgroundAsAttribute("Background", cell.Background);
 
-			if (!result1)
+			if (!bordersAsAttribute)
 				SaveBorders("Borders", cell.Borders);
-			if (!result2)
+			if (!backgroundAsAttribute)
 				SaveBackground("Background", cell.Background);
 
 			_writer.WriteEndElement();
@@ -1802,17 +1802,17 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 				SetAttribute("Interval", pattern.Interval);
 			SaveTextAlignmentAsAttribute("Alignment", pattern.Alignment);
 			SaveTextIndentsAsAttribute("Indents", pattern.Indents);
-			bool result1 = SaveTextTabsAsAttribute("Tabs", pattern.Tabs);
-			bool result2 = SaveBordersAsAttribute("Borders", pattern.Borders);
+			bool tabsAsAttribute = SaveTextTabsAsAttribute("Tabs", pattern.Tabs);
+			bool bordersAsAttribute = SaveBordersAsAttribute("Borders", pattern.Borders);
 			SaveMarginsAsAttribute("Margins", pattern.Margins);
 			SavePaddingsAsAttribute("Paddings", pattern.Paddings);
-			bool result3 = SaveBackgroundAsAttribute("Background", pattern.Background);
+			bool backgroundAsAttribute = SaveBackgroundAsAttribute("Background", pattern.Background);
 
-			if (!result1)
+			if (!tabsAsAttribute)
 				SaveTextTabs("Tabs", pattern.Tabs);
-			if (!result2)
+			if (!bordersAsAttribute)
 				SaveBorders("Borders", pattern.Borders);
-			if (!result3)
+			if (!backgroundAsAttribute)
 				SaveBackground("Background", pattern.Background);
 
 			_writer.WriteEndElement();
@@ -1827,14 +1827,14 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			_writer.WriteStartElement("Table");
 
 			SetAttribute("Id", "Table" + id.ToString());
-			bool result1 = SaveBordersAsAttribute("Borders", pattern.Borders);
+			bool bordersAsAttribute = SaveBordersAsAttribute("Borders", pattern.Borders);
 			SaveMarginsAsAttribute("Margins", pattern.Margins);
 			SavePaddingsAsAttribute("Paddings", pattern.Paddings);
-			bool result2 = SaveBackgroundAsAttribute("Background", pattern.Background);
+			bool backgroundAsAttribute = SaveBackgroundAsAttribute("Background", pattern.Background);
 
-			if (!result1)
+			if (!bordersAsAttribute)
 				SaveBorders("Borders", pattern.Borders);
-			if (!result2)
+			if (!backgroundAsAttribute)
 				SaveBackground("Background", pattern.Background);
 
 			SaveTableHeaderPattern(pattern.Header);
@@ -1850,14 +1850,14 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			_writer.WriteStartElement("Grid");
 
 			SetAttribute("Id", "Grid" + id.ToString());
-			bool result1 = SaveBordersAsAttribute("Borders", pattern.Borders);
+			bool bordersAsAttribute = SaveBordersAsAttribute("Borders", pattern.Borders);
 			SaveMarginsAsAttribute("Margins", pattern.Margins);
 			SavePaddingsAsAttribute("Paddings", pattern.Paddings);
-			bool result2 = SaveBackgroundAsAttribute("Background", pattern.Background);
+			bool backgroundAsAttribute = SaveBackgroundAsAttribute("Background", pattern.Background);
 
-			if (!result1)
+			if (!bordersAsAttribute)
 				SaveBorders("Borders", pattern.Borders);
-			if (!result2)
+			if (!backgroundAsAttribute)
 				SaveBackground("Background", pattern.Background);
 
 			SaveGridColumnPattern(pattern.Column);
@@ -1875,14 +1875,14 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 
 			SetAttribute("Id", "Flow" + id.ToString());
 			SaveAlignmentAsAttribute("Alignment", pattern.Alignment);
-			bool result1 = SaveBordersAsAttribute("Borders", pattern.Borders);
+			bool bordersAsAttribute = SaveBordersAsAttribute("Borders", pattern.Borders);
 			SaveMarginsAsAttribute("Margins", pattern.Margins);
 			SavePaddingsAsAttribute("Paddings", pattern.Paddings);
-			bool result2 = SaveBackgroundAsAttribute("Background", pattern.Background);
+			bool backgroundAsAttribute = SaveBackgroundAsAttribute("Background", pattern.Background);
 
-			if (!result1)
+			if (!bordersAsAttribute)
 				SaveBorders("Borders", pattern.Borders);
-			if (!result2)
+			if (!backgroundAsAttribute)
 				SaveBackground("Background", pattern.Background);
 
 			SaveFlowColumnPattern(pattern.Column);
@@ -1903,17 +1903,17 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 				SetAttribute("StartNumber", pattern.StartNumber);
 			if (pattern.Interval != 5)
 				SetAttribute("Interval", pattern.Interval);
-			bool result1 = SaveListBulletsAsAttribute("Bullets", pattern.Bullets);
-			bool result2 = SaveBordersAsAttribute("Borders", pattern.Borders);
+			bool bulletsAsAttribute = SaveListBulletsAsAttribute("Bullets", pattern.Bullets);
+			bool bordersAsAttribute = SaveBordersAsAttribute("Borders", pattern.Borders);
 			SaveMarginsAsAttribute("Margins", pattern.Margins);
 			SavePaddingsAsAttribute("Paddings", pattern.Paddings);
-			bool result3 = SaveBackgroundAsAttribute("Background", pattern.Background);
+			bool backgroundAsAttribute = SaveBackgroundAsAttribute("Background", pattern.Background);
 
-			if (!result1)
+			if (!bulletsAsAttribute)
 				SaveListBullets("Bullets", pattern.Bullets);
-			if (!result2)
+			if (!bordersAsAttribute)
 				SaveBorders("Borders", pattern.Borders);
-			if (!result3)
+			if (!backgroundAsAttribute)
 				SaveBackground("Background", pattern.Background);
 
 			_writer.WriteEndElement();
@@ -1924,14 +1924,14 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			_writer.WriteStartElement("Tree");
 
 			SetAttribute("Id", "Tree" + id.ToString());
-			bool result1 = SaveBordersAsAttribute("Borders", pattern.Borders);
+			bool bordersAsAttribute = SaveBordersAsAttribute("Borders", pattern.Borders);
 			SaveMarginsAsAttribute("Margins", pattern.Margins);
 			SavePaddingsAsAttribute("Paddings", pattern.Paddings);
-			bool result2 = SaveBackgroundAsAttribute("Background", pattern.Background);
+			bool backgroundAsAttribute = SaveBackgroundAsAttribute("Background", pattern.Background);
 
-			if (!result1)
+			if (!bordersAsAttribute)
 				SaveBorders("Borders", pattern.Borders);
-			if (!result2)
+			if (!backgroundAsAttribute)
 				SaveBackground("Background", pattern.Background);
 
 			SaveTreeNodePattern(pattern.Node);
@@ -2377,15 +2377,15 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 				SetAttribute("CharSpacing", style.CharSpacing);
 			if (style.WordSpacing != 0)
 				SetAttribute("WordSpacing", style.WordSpacing);
-			bool result1 = SaveFontAsAttribute("Font", style.Font, style.FontVariant, false);
-			bool result2 = SaveBrushAsAttribute("Brush", style.Brush, true);
-			bool result3 = SaveBrushAsAttribute("Highlight", style.Highlight, true);
+			bool fontAsAttribute = SaveFontAsAttribute("Font", style.Font, style.FontVariant, false);
+			bool brushAsAttribute = SaveBrushAsAttribute("Brush", style.Brush, true);
+			bool highlightAsAttribute = SaveBrushAsAttribute("Highlight", style.Highlight, true);
 
-			if (!result1)
+			if (!fontAsAttribute)
 				SaveFont("Font", style.Font, style.FontVariant, false);
-			if (!result2)
+			if (!brushAsAttribute)
 				SaveBrush("Brush", style.Brush, true);
-			if (!result3)
+			if (!highlightAsAttribute)
 				SaveBrush("Highlight", style.Highlight, true);
 
 			_writer.WriteEndElement();
@@ -2421,14 +2421,14 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			_writer.WriteStartElement("Cell");
 
 			SaveAlignmentAsAttribute("Alignment", cell.Alignment);
-			bool result1 = SaveBordersAsAttribute("Borders", cell.Borders);
+			bool bordersAsAttribute = SaveBordersAsAttribute("Borders", cell.Borders);
 			SaveHorizontalMarginsAsAttribute("Margins", cell.Margins);
 			SavePaddingsAsAttribute("Paddings", cell.Paddings);
-			bool result2 = SaveBackgroundAsAttribute("Background", cell.Background);
+			bool backgroundAsAttribute = SaveBackgroundAsAttribute("Background", cell.Background);
 
-			if (!result1)
+			if (!bordersAsAttribute)
 				SaveBorders("Borders", cell.Borders);
-			if (!result2)
+			if (!backgroundAsAttribute)
 				SaveBackground("Background", cell.Background);
 
 			_writer.WriteEndElement();
@@ -2836,14 +2836,14 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
             if (caption.Layout != Layout.Vertical)
                 SetAttribute("Layout", caption.Layout.ToString());
 			SaveAlignmentAsAttribute("Alignment", caption.Alignment);
-			bool result1 = SaveBordersAsAttribute("Borders", caption.Borders);
+			bool bordersAsAttribute = SaveBordersAsAttribute("Borders", caption.Borders);
 			SaveMarginsAsAttribute("Margins", caption.Margins);
 			SavePaddingsAsAttribute("Paddings", caption.Paddings);
-			bool result2 = SaveBackgroundAsAttribute("Background", caption.Background);
+			bool backgroundAsAttribute = SaveBackgroundAsAttribute("Background", caption.Background);
 
-			if (!result1)
+			if (!bordersAsAttribute)
 				SaveBorders("Borders", caption.Borders);
-			if (!result2)
+			if (!backgroundAsAttribute)
 				SaveBackground("Background", caption.Background);
 
 			_writer.WriteEndElement();
@@ -3506,14 +3506,14 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                 SetAttribute("PageOrientation", section.PageOrientation.ToString());
             SavePageSizeAsAttribute("PageSize", section.PageSize);
             SaveAlignmentAsAttribute("PageAlignment", section.PageAlignmentResolved);
-			bool result1 = SaveBordersAsAttribute("PageBorders", section.PageBordersResolved);
+			bool pageBordersAsAttribute = SaveBordersAsAttribute("PageBorders", section.PageBordersResolved);
             SaveMarginsAsAttribute("PageSpacings", section.PageMarginsResolved);
 			SavePaddingsAsAttribute("PagePaddings", section.PagePaddings);
-			bool result2 = SaveBackgroundAsAttribute("PageBackground", section.PageBackground);
+			bool pageBackgroundAsAttribute = SaveBackgroundAsAttribute("PageBackground", section.PageBackground);
 
-			if (!result1)
+			if (!pageBordersAsAttribute)
 				SaveBorders("PageBorders", section.PageBordersResolved);
-			if (!result2)
+			if (!pageBackgroundAsAttribute)
 				SaveBackground("PageBackground", section.PageBackground);
 
 			if (section.PageNumbering != null)
@@ -3580,8 +3580,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			if (page.Height != _section.PageSize.Height)
 				SetAttribute("Height", page.Height);
 
-			bool result1 = true;
-            bool result2 = true;
+			bool bordersAsAttribute = true;
+            bool backgroundAsAttribute = true;
 
 			// Page properties are compared with the section's by reference. When they differ and
 			// the page value is default, the text "Default" is written so that a reader does not
@@ -3591,7 +3591,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 				if (CheckDefault(page.Borders))
 					SetAttribute("Borders", "Default");
 				else
-					result1 = SaveBordersAsAttribute("Borders", page.Borders);
+					bordersAsAttribute = SaveBordersAsAttribute("Borders", page.Borders);
 			}
 
 			if (page.Margins != _section.PageMarginsResolved)
@@ -3615,13 +3615,13 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 				if (CheckDefault(page.Background))
 					SetAttribute("Background", "Default");
 				else
-					result2 = SaveBackgroundAsAttribute("Background", page.Background);
+					backgroundAsAttribute = SaveBackgroundAsAttribute("Background", page.Background);
 			}
 
 			// Element forms are deferred until every attribute above has been written.
-			if (!result1)
+			if (!bordersAsAttribute)
 				SaveBorders("Borders", page.Borders);
-			if (!result2)
+			if (!backgroundAsAttribute)
 				SaveBackground("Background", page.Background);
 		}
 		#endregion //Section
@@ -3634,14 +3634,14 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
             if (segment.Stretch)
                 SetAttribute("Stretch", true);
             SaveAlignmentAsAttribute("Alignment", segment.AlignmentResolved);
-			bool result1 = SaveBordersAsAttribute("Borders", segment.Borders);
+			bool bordersAsAttribute = SaveBordersAsAttribute("Borders", segment.Borders);
 			SaveMarginsAsAttribute("Margins", segment.MarginsResolved);
 			SavePaddingsAsAttribute("Paddings", segment.Paddings);
-			bool result2 = SaveBackgroundAsAttribute("Background", segment.Background);
+			bool backgroundAsAttribute = SaveBackgroundAsAttribute("Background", segment.Background);
 
-			if (!result1)
+			if (!bordersAsAttribute)
 				SaveBorders("Borders", segment.Borders);
-			if (!result2)
+			if (!backgroundAsAttribute)
 				SaveBackground("Background", segment.Background);
 		}
 
@@ -3655,14 +3655,14 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
             if (header.Layout != Layout.Vertical) SetAttribute("Layout", header.Layout.ToString());
             SetAttribute("Repeat", header.Repeat);
             SaveAlignmentAsAttribute("Alignment", header.AlignmentResolved);
-			bool result1 = SaveBordersAsAttribute("Borders", header.Borders);
+			bool bordersAsAttribute = SaveBordersAsAttribute("Borders", header.Borders);
 			SaveMarginsAsAttribute("Margins", header.MarginsResolved);
 			SavePaddingsAsAttribute("Paddings", header.Paddings);
-			bool result2 = SaveBackgroundAsAttribute("Background", header.Background);
+			bool backgroundAsAttribute = SaveBackgroundAsAttribute("Background", header.Background);
 
-			if (!result1)
+			if (!bordersAsAttribute)
 				SaveBorders("Borders", header.Borders);
-			if (!result2)
+			if (!backgroundAsAttribute)
 				SaveBackground("Background", header.Background);
 		}
 
@@ -3674,14 +3674,14 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
             if (footer.Layout != Layout.Vertical) SetAttribute("Layout", footer.Layout.ToString());
             SetAttribute("Repeat", footer.Repeat);
             SaveAlignmentAsAttribute("Alignment", footer.AlignmentResolved);
-			bool result1 = SaveBordersAsAttribute("Borders", footer.Borders);
+			bool bordersAsAttribute = SaveBordersAsAttribute("Borders", footer.Borders);
 			SaveMarginsAsAttribute("Margins", footer.MarginsResolved);
 			SavePaddingsAsAttribute("Paddings", footer.Paddings);
-			bool result2 = SaveBackgroundAsAttribute("Background", footer.Background);
+			bool backgroundAsAttribute = SaveBackgroundAsAttribute("Background", footer.Background);
 
-			if (!result1)
+			if (!bordersAsAttribute)
 				SaveBorders("Borders", footer.Borders);
-			if (!result2)
+			if (!backgroundAsAttribute)
 				SaveBackground("Background", footer.Background);
 		}
 		#endregion //Segment
@@ -3700,14 +3700,14 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
             SetAttribute("Interval", text.Interval);
             if (text.KeepSolid)
                 SetAttribute("KeepSolid", true);
-            bool result1 = SaveFontAsAttribute("Font", text.Font, FontVariant.Normal, true);
-            bool result2 = SaveBrushAsAttribute("Brush", text.Brush, true);
+            bool fontAsAttribute = SaveFontAsAttribute("Font", text.Font, FontVariant.Normal, true);
+            bool brushAsAttribute = SaveBrushAsAttribute("Brush", text.Brush, true);
             SaveTextAlignmentAsAttribute("Alignment", text.Alignment);
 			SaveMarginsAsAttribute("Margins", text.MarginsResolved);
 
-            if (!result1)
+            if (!fontAsAttribute)
 				SaveFont("Font", text.Font, FontVariant.Normal, true);
-            if (!result2)
+            if (!brushAsAttribute)
 				SaveBrush("Brush", text.Brush, true);
 		}
 		#endregion //QuickText
@@ -3739,13 +3739,13 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
             SetAttribute("Interval", list.Interval);
             if (list.KeepSolid)
                 SetAttribute("KeepSolid", true);
-            bool result1 = SaveFontAsAttribute("Font", list.Font, FontVariant.Normal, true);
-            bool result2 = SaveBrushAsAttribute("Brush", list.Brush, true);
+            bool fontAsAttribute = SaveFontAsAttribute("Font", list.Font, FontVariant.Normal, true);
+            bool brushAsAttribute = SaveBrushAsAttribute("Brush", list.Brush, true);
             SaveMarginsAsAttribute("Margins", list.MarginsResolved);
 
-            if (!result1)
+            if (!fontAsAttribute)
 				SaveFont("Font", list.Font, FontVariant.Normal, true);
-            if (!result2)
+            if (!brushAsAttribute)
 				SaveBrush("Brush", list.Brush, true);
 		}
 
@@ -3771,14 +3771,14 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                 SetAttribute("KeepSolid", table.KeepSolid);
             if (table.Stretch)
                 SetAttribute("Stretch", table.Stretch);
-			bool result1 = SaveBordersAsAttribute("Borders", table.Borders);
+			bool bordersAsAttribute = SaveBordersAsAttribute("Borders", table.Borders);
 			SaveMarginsAsAttribute("Margins", table.MarginsResolved);
 			SavePaddingsAsAttribute("Paddings", table.Paddings);
-			bool result2 = SaveBackgroundAsAttribute("Background", table.Background);
+			bool backgroundAsAttribute = SaveBackgroundAsAttribute("Background", table.Background);
 
-			if (!result1)
+			if (!bordersAsAttribute)
 				SaveBorders("Borders", table.Borders);
-			if (!result2)
+			if (!backgroundAsAttribute)
 				SaveBackground("Background", table.Background);
 
 			// Column widths become child elements, so they must come after every attribute of
@@ -3858,21 +3858,21 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
             SetAttribute("Indent", cell.Indent);
             if (cell.Interval != 0)
             SetAttribute("Interval", cell.Interval);
-            bool result1 = SaveFontAsAttribute("Font", cell.Font, FontVariant.Normal, true);
-            bool result2 = SaveBrushAsAttribute("Brush", cell.Brush, true);
+            bool fontAsAttribute = SaveFontAsAttribute("Font", cell.Font, FontVariant.Normal, true);
+            bool brushAsAttribute = SaveBrushAsAttribute("Brush", cell.Brush, true);
             SaveAlignmentAsAttribute("Alignment", cell.AlignmentResolved);
-			bool result3 = SaveBordersAsAttribute("Borders", cell.BordersResolved);
+			bool bordersAsAttribute = SaveBordersAsAttribute("Borders", cell.BordersResolved);
 			SaveMarginsAsAttribute("Margins", cell.MarginsResolved);
 			SavePaddingsAsAttribute("Paddings", cell.Paddings);
-			bool result4 = SaveBackgroundAsAttribute("Background", cell.Background);
+			bool backgroundAsAttribute = SaveBackgroundAsAttribute("Background", cell.Background);
 
-			if (!result1)
+			if (!fontAsAttribute)
 				SaveFont("Font", cell.Font, FontVariant.Normal, true);
-			if (!result2)
+			if (!brushAsAttribute)
 				SaveBrush("Brush", cell.Brush, true);
-			if (!result3)
+			if (!bordersAsAttribute)
 				SaveBorders("Borders", cell.BordersResolved);
-			if (!result4)
+			if (!backgroundAsAttribute)
 				SaveBackground("Background", cell.Background);
 		}
 
@@ -3887,14 +3887,14 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
             if (cell.Alpha != 1)
             SetAttribute("Alpha", cell.Alpha);
             SaveAlignmentAsAttribute("Alignment", cell.AlignmentResolved);
-			bool result1 = SaveBordersAsAttribute("Borders", cell.BordersResolved);
+			bool bordersAsAttribute = SaveBordersAsAttribute("Borders", cell.BordersResolved);
 			SaveMarginsAsAttribute("Margins", cell.MarginsResolved);
 			SavePaddingsAsAttribute("Paddings", cell.Paddings);
-			bool result2 = SaveBackgroundAsAttribute("Background", cell.Background);
+			bool backgroundAsAttribute = SaveBackgroundAsAttribute("Background", cell.Background);
 
-			if (!result1)
+			if (!bordersAsAttribute)
 				SaveBorders("Borders", cell.BordersResolved);
-			if (!result2)
+			if (!backgroundAsAttribute)
 				SaveBackground("Background", cell.Background);
 		}
 
@@ -3905,14 +3905,14 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
             if (cell.ColSpan != 1)
                 SetAttribute("ColSpan", cell.ColSpan);
             SaveAlignmentAsAttribute("Alignment", cell.AlignmentResolved);
-			bool result1 = SaveBordersAsAttribute("Borders", cell.BordersResolved);
+			bool bordersAsAttribute = SaveBordersAsAttribute("Borders", cell.BordersResolved);
 			SaveMarginsAsAttribute("Margins", cell.MarginsResolved);
 			SavePaddingsAsAttribute("Paddings", cell.Paddings);
-			bool result2 = SaveBackgroundAsAttribute("Background", cell.Background);
+			bool backgroundAsAttribute = SaveBackgroundAsAttribute("Background", cell.Background);
 
-			if (!result1)
+			if (!bordersAsAttribute)
 				SaveBorders("Borders", cell.BordersResolved);
-			if (!result2)
+			if (!backgroundAsAttribute)
 				SaveBackground("Background", cell.Background);
 		}
 		#endregion //QuickTable
@@ -3928,9 +3928,9 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
         {
 			_writer.WriteStartElement("Text");
 
-            bool result1 = true;
-            bool result2 = true;
-            bool result3 = true;
+            bool bordersAsAttribute = true;
+            bool backgroundAsAttribute = true;
+            bool tabsAsAttribute = true;
 
             SaveAttachedProperties(text);
 
@@ -3973,14 +3973,14 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 					if (CheckDefault(text.TabsResolved))
                         SetAttribute("Tabs", "Default");
                     else
-                        result3 = SaveTextTabsAsAttribute("Tabs", text.TabsResolved);
+                        tabsAsAttribute = SaveTextTabsAsAttribute("Tabs", text.TabsResolved);
                 }
                 if (!ReferenceEquals(text.Borders, pattern.Borders))
                 {
 					if (CheckDefault(text.Borders))
                         SetAttribute("Borders", "Default");
                     else
-                        result1 = SaveBordersAsAttribute("Borders", text.Borders);
+                        bordersAsAttribute = SaveBordersAsAttribute("Borders", text.Borders);
                 }
                 if (!ReferenceEquals(text.MarginsResolved, pattern.Margins))
                 {
@@ -4001,7 +4001,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                     if (CheckDefault(text.Background))
                         SetAttribute("Background", "Default");
                     else
-                        result2 = SaveBackgroundAsAttribute("Background", text.Background);
+                        backgroundAsAttribute = SaveBackgroundAsAttribute("Background", text.Background);
                 }
             }
             else
@@ -4013,11 +4013,11 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                     SetAttribute("Interval", text.Interval);
                 SaveTextAlignmentAsAttribute("Alignment", ((TextAlignment)text.AlignmentResolved));
                 SaveTextIndentsAsAttribute("Indents", text.IndentsResolved);
-                result3 = SaveTextTabsAsAttribute("Tabs", text.TabsResolved);
-                result1 = SaveBordersAsAttribute("Borders", text.Borders);
+                tabsAsAttribute = SaveTextTabsAsAttribute("Tabs", text.TabsResolved);
+                bordersAsAttribute = SaveBordersAsAttribute("Borders", text.Borders);
                 SaveMarginsAsAttribute("Margins", text.MarginsResolved);
                 SavePaddingsAsAttribute("Paddings", text.Paddings);
-                result2 = SaveBackgroundAsAttribute("Background", text.Background);
+                backgroundAsAttribute = SaveBackgroundAsAttribute("Background", text.Background);
             }
 
             if (text.Caption != null)
@@ -4029,17 +4029,17 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
             // in Text, so it is wrapped in Body. When no children were written, the text goes
             // straight into Text.
             bool startBody = false;
-            if (!result3)
+            if (!tabsAsAttribute)
             {
                 SaveTextTabs("Tabs", text.TabsResolved);
                 startBody = true;
             }
-            if (!result1)
+            if (!bordersAsAttribute)
             {
                 SaveBorders("Borders", text.Borders);
                 startBody = true;
             }
-            if (!result2)
+            if (!backgroundAsAttribute)
             {
                 SaveBackground("Background", text.Background);
                 startBody = true;
@@ -4093,14 +4093,14 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			SetAttribute("TransparentColor", image.TransparentColor);
             if (image.Alpha != 1)
                 SetAttribute("Alpha", image.Alpha);
-            bool result1 = SaveBordersAsAttribute("Borders", image.Borders);
+            bool bordersAsAttribute = SaveBordersAsAttribute("Borders", image.Borders);
 			SaveMarginsAsAttribute("Margins", image.MarginsResolved);
 			SavePaddingsAsAttribute("Paddings", image.Paddings);
-			bool result2 = SaveBackgroundAsAttribute("Background", image.Background);
+			bool backgroundAsAttribute = SaveBackgroundAsAttribute("Background", image.Background);
 
-			if (!result1)
+			if (!bordersAsAttribute)
 				SaveBorders("Borders", image.Borders);
-			if (!result2)
+			if (!backgroundAsAttribute)
 				SaveBackground("Background", image.Background);
 		}
 
@@ -4113,14 +4113,14 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 
 			if (metafile.Width.Type != WidthType.Auto)
 				SaveWidth(metafile.Width);
-			bool result1 = SaveBordersAsAttribute("Borders", metafile.Borders);
+			bool bordersAsAttribute = SaveBordersAsAttribute("Borders", metafile.Borders);
 			SaveMarginsAsAttribute("Margins", metafile.MarginsResolved);
 			SavePaddingsAsAttribute("Paddings", metafile.Paddings);
-			bool result2 = SaveBackgroundAsAttribute("Background", metafile.Background);
+			bool backgroundAsAttribute = SaveBackgroundAsAttribute("Background", metafile.Background);
 
-			if (!result1)
+			if (!bordersAsAttribute)
 				SaveBorders("Borders", metafile.Borders);
-			if (!result2)
+			if (!backgroundAsAttribute)
 				SaveBackground("Background", metafile.Background);
 		}
 
@@ -4157,14 +4157,14 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			if (group.KeepSolid && group.Height.Type == HeightType.Auto)
 				SetAttribute("KeepSolid", true);
             SaveAlignmentAsAttribute("Alignment", group.AlignmentResolved);
-			bool result1 = SaveBordersAsAttribute("Borders", group.Borders);
+			bool bordersAsAttribute = SaveBordersAsAttribute("Borders", group.Borders);
 			SaveMarginsAsAttribute("Margins", group.MarginsResolved);
 			SavePaddingsAsAttribute("Paddings", group.Paddings);
-			bool result2 = SaveBackgroundAsAttribute("Background", group.Background);
+			bool backgroundAsAttribute = SaveBackgroundAsAttribute("Background", group.Background);
 
-			if (!result1)
+			if (!bordersAsAttribute)
 				SaveBorders("Borders", group.Borders);
-			if (!result2)
+			if (!backgroundAsAttribute)
 				SaveBackground("Background", group.Background);
 		}
 
@@ -4191,14 +4191,14 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			if (band.Stretch)
 				SetAttribute("Stretch", true);
 			SaveAlignmentAsAttribute("Alignment", band.AlignmentResolved);
-			bool result1 = SaveBordersAsAttribute("Borders", band.Borders);
+			bool bordersAsAttribute = SaveBordersAsAttribute("Borders", band.Borders);
 			SaveMarginsAsAttribute("Margins", band.MarginsResolved);
 			SavePaddingsAsAttribute("Paddings", band.Paddings);
-			bool result2 = SaveBackgroundAsAttribute("Background", band.Background);
+			bool backgroundAsAttribute = SaveBackgroundAsAttribute("Background", band.Background);
 
-			if (!result1)
+			if (!bordersAsAttribute)
 				SaveBorders("Borders", band.Borders);
-			if (!result2)
+			if (!backgroundAsAttribute)
 				SaveBackground("Background", band.Background);
 		}
 
@@ -4216,14 +4216,14 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			if (header.Repeat)
 				SetAttribute("Repeat", true);
 			SaveAlignmentAsAttribute("Alignment", header.AlignmentResolved);
-			bool result1 = SaveBordersAsAttribute("Borders", header.Borders);
+			bool bordersAsAttribute = SaveBordersAsAttribute("Borders", header.Borders);
 			SaveMarginsAsAttribute("Margins", header.MarginsResolved);
 			SavePaddingsAsAttribute("Paddings", header.Paddings);
-			bool result2 = SaveBackgroundAsAttribute("Background", header.Background);
+			bool backgroundAsAttribute = SaveBackgroundAsAttribute("Background", header.Background);
 
-			if (!result1)
+			if (!bordersAsAttribute)
 				SaveBorders("Borders", header.Borders);
-			if (!result2)
+			if (!backgroundAsAttribute)
 				SaveBackground("Background", header.Background);
 		}
 
@@ -4241,14 +4241,14 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			if (footer.Repeat)
 				SetAttribute("Repeat", true);
 			SaveAlignmentAsAttribute("Alignment", footer.AlignmentResolved);
-			bool result1 = SaveBordersAsAttribute("Borders", footer.Borders);
+			bool bordersAsAttribute = SaveBordersAsAttribute("Borders", footer.Borders);
 			SaveMarginsAsAttribute("Margins", footer.MarginsResolved);
 			SavePaddingsAsAttribute("Paddings", footer.Paddings);
-			bool result2 = SaveBackgroundAsAttribute("Background", footer.Background);
+			bool backgroundAsAttribute = SaveBackgroundAsAttribute("Background", footer.Background);
 
-			if (!result1)
+			if (!bordersAsAttribute)
 				SaveBorders("Borders", footer.Borders);
-			if (!result2)
+			if (!backgroundAsAttribute)
 				SaveBackground("Background", footer.Background);
 		}
 
@@ -4266,14 +4266,14 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			if (divider.Inner)
 				SetAttribute("Inner", true);
 			SaveAlignmentAsAttribute("Alignment", divider.AlignmentResolved);
-			bool result1 = SaveBordersAsAttribute("Borders", divider.Borders);
+			bool bordersAsAttribute = SaveBordersAsAttribute("Borders", divider.Borders);
 			SaveMarginsAsAttribute("Margins", divider.MarginsResolved);
 			SavePaddingsAsAttribute("Paddings", divider.Paddings);
-			bool result2 = SaveBackgroundAsAttribute("Background", divider.Background);
+			bool backgroundAsAttribute = SaveBackgroundAsAttribute("Background", divider.Background);
 
-			if (!result1)
+			if (!bordersAsAttribute)
 				SaveBorders("Borders", divider.Borders);
-			if (!result2)
+			if (!backgroundAsAttribute)
 				SaveBackground("Background", divider.Background);
 		}
 		#endregion //Band
@@ -4283,8 +4283,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
         {
 			_writer.WriteStartElement("Table");
 
-            bool result1 = true;
-            bool result2 = true;
+            bool bordersAsAttribute = true;
+            bool backgroundAsAttribute = true;
 
             SaveAttachedProperties(table);
 
@@ -4305,7 +4305,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 					if (CheckDefault(table.Borders))
                         SetAttribute("Borders", "Default");
                     else
-                        result1 = SaveBordersAsAttribute("Borders", table.Borders);
+                        bordersAsAttribute = SaveBordersAsAttribute("Borders", table.Borders);
                 }
                 if (!ReferenceEquals(table.MarginsResolved, pattern.Margins))
                 {
@@ -4326,15 +4326,15 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 					if (CheckDefault(table.Background))
                         SetAttribute("Background", "Default");
                     else
-                        result2 = SaveBackgroundAsAttribute("Background", table.Background);
+                        backgroundAsAttribute = SaveBackgroundAsAttribute("Background", table.Background);
                 }
             }
             else
             {
-                result1 = SaveBordersAsAttribute("Borders", table.Borders);
+                bordersAsAttribute = SaveBordersAsAttribute("Borders", table.Borders);
                 SaveMarginsAsAttribute("Margins", table.MarginsResolved);
                 SavePaddingsAsAttribute("Paddings", table.Paddings);
-                result2 = SaveBackgroundAsAttribute("Background", table.Background);
+                backgroundAsAttribute = SaveBackgroundAsAttribute("Background", table.Background);
             }
 
             if (table.KeepSolid && table.Height.Type == HeightType.Auto)
@@ -4342,9 +4342,9 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
             if (table.Stretch)
                 SetAttribute("Stretch", true);
 
-            if (!result1)
+            if (!bordersAsAttribute)
 				SaveBorders("Borders", table.Borders);
-            if (!result2)
+            if (!backgroundAsAttribute)
 				SaveBackground("Background", table.Background);
 		}
 
@@ -4485,8 +4485,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
         {
 			_writer.WriteStartElement("Cell");
 
-            bool result1 = true;
-            bool result2 = true;
+            bool bordersAsAttribute = true;
+            bool backgroundAsAttribute = true;
 
 			if (cell.Width.Type != WidthType.Max)
                 SaveWidth(cell.Width);
@@ -4531,7 +4531,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 					if (CheckDefault(cell.BordersResolved))
 						SetAttribute("Borders", "Default");
 					else
-                        result1 = SaveBordersAsAttribute("Borders", cell.BordersResolved);
+                        bordersAsAttribute = SaveBordersAsAttribute("Borders", cell.BordersResolved);
                 }
                 if (!ReferenceEquals(cell.MarginsResolved, pattern.Margins))
                 {
@@ -4552,21 +4552,21 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                     if (CheckDefault(cell.Background))
                         SetAttribute("Background", "Default");
                     else
-                        result2 = SaveBackgroundAsAttribute("Background", cell.Background);
+                        backgroundAsAttribute = SaveBackgroundAsAttribute("Background", cell.Background);
                 }
             }
             else
             {
                 SaveAlignmentAsAttribute("Alignment", cell.AlignmentResolved);
-                result1 = SaveBordersAsAttribute("Borders", cell.BordersResolved);
+                bordersAsAttribute = SaveBordersAsAttribute("Borders", cell.BordersResolved);
                 SaveHorizontalMarginsAsAttribute("Margins", cell.MarginsResolved);
                 SavePaddingsAsAttribute("Paddings", cell.Paddings);
-                result2 = SaveBackgroundAsAttribute("Background", cell.Background);
+                backgroundAsAttribute = SaveBackgroundAsAttribute("Background", cell.Background);
             }
 
-			if (!result1)
+			if (!bordersAsAttribute)
 				SaveBorders("Borders", cell.BordersResolved);
-            if (!result2)
+            if (!backgroundAsAttribute)
 				SaveBackground("Background", cell.Background);
 		}
 		#endregion //Table
@@ -4576,8 +4576,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
         {
 			_writer.WriteStartElement("Grid");
 
-            bool result1 = true;
-            bool result2 = true;
+            bool bordersAsAttribute = true;
+            bool backgroundAsAttribute = true;
 
             SaveAttachedProperties(grid);
 
@@ -4598,7 +4598,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 					if (CheckDefault(grid.Borders))
                         SetAttribute("Borders", "Default");
                     else
-                        result1 = SaveBordersAsAttribute("Borders", grid.Borders);
+                        bordersAsAttribute = SaveBordersAsAttribute("Borders", grid.Borders);
                 }
                 if (!ReferenceEquals(grid.MarginsResolved, pattern.Margins))
                 {
@@ -4619,15 +4619,15 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 					if (CheckDefault(grid.Background))
                         SetAttribute("Background", "Default");
                     else
-                        result2 = SaveBackgroundAsAttribute("Background", grid.Background);
+                        backgroundAsAttribute = SaveBackgroundAsAttribute("Background", grid.Background);
                 }
             }
             else
             {
-                result1 = SaveBordersAsAttribute("Borders", grid.Borders);
+                bordersAsAttribute = SaveBordersAsAttribute("Borders", grid.Borders);
                 SaveMarginsAsAttribute("Margins", grid.MarginsResolved);
                 SavePaddingsAsAttribute("Paddings", grid.Paddings);
-                result2 = SaveBackgroundAsAttribute("Background", grid.Background);
+                backgroundAsAttribute = SaveBackgroundAsAttribute("Background", grid.Background);
             }
 
             if (grid.KeepSolid && grid.Height.Type == HeightType.Auto)
@@ -4635,9 +4635,9 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
             if (grid.Stretch)
                 SetAttribute("Stretch", true);
 
-            if (!result1)
+            if (!bordersAsAttribute)
 				SaveBorders("Borders", grid.Borders);
-            if (!result2)
+            if (!backgroundAsAttribute)
 				SaveBackground("Background", grid.Background);
 		}
 
@@ -4803,8 +4803,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
         {
 			_writer.WriteStartElement("Cell");
 
-            bool result1 = true;
-            bool result2 = true;
+            bool bordersAsAttribute = true;
+            bool backgroundAsAttribute = true;
 
 			if (cell.Height.Type != HeightType.Auto)
                 SaveHeight(cell.Height);
@@ -4850,7 +4850,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 					if (CheckDefault(cell.BordersResolved))
 						SetAttribute("Borders", "Default");
 					else
-                        result1 = SaveBordersAsAttribute("Borders", cell.BordersResolved);
+                        bordersAsAttribute = SaveBordersAsAttribute("Borders", cell.BordersResolved);
                 }
                 if (!ReferenceEquals(cell.Paddings, pattern.Paddings))
                 {
@@ -4864,20 +4864,20 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                     if (CheckDefault(cell.Background))
                         SetAttribute("Background", "Default");
                     else
-                        result2 = SaveBackgroundAsAttribute("Background", cell.Background);
+                        backgroundAsAttribute = SaveBackgroundAsAttribute("Background", cell.Background);
                 }
             }
             else
             {
                 SaveAlignmentAsAttribute("Alignment", cell.AlignmentResolved);
-                result1 = SaveBordersAsAttribute("Borders", cell.BordersResolved);
+                bordersAsAttribute = SaveBordersAsAttribute("Borders", cell.BordersResolved);
                 SavePaddingsAsAttribute("Paddings", cell.Paddings);
-                result2 = SaveBackgroundAsAttribute("Background", cell.Background);
+                backgroundAsAttribute = SaveBackgroundAsAttribute("Background", cell.Background);
             }
 
-			if (!result1)
+			if (!bordersAsAttribute)
 				SaveBorders("Borders", cell.BordersResolved);
-            if (!result2)
+            if (!backgroundAsAttribute)
 				SaveBackground("Background", cell.Background);
 		}
 		#endregion //Grid
@@ -4887,8 +4887,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
         {
 			_writer.WriteStartElement("Flow");
 
-            bool result1 = true;
-            bool result2 = true;
+            bool bordersAsAttribute = true;
+            bool backgroundAsAttribute = true;
 
             SaveAttachedProperties(flow);
 
@@ -4916,7 +4916,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 					if (CheckDefault(flow.Borders))
                         SetAttribute("Borders", "Default");
                     else
-                        result1 = SaveBordersAsAttribute("Borders", flow.Borders);
+                        bordersAsAttribute = SaveBordersAsAttribute("Borders", flow.Borders);
                 }
                 if (!ReferenceEquals(flow.MarginsResolved, pattern.Margins))
                 {
@@ -4937,24 +4937,24 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 					if (CheckDefault(flow.Background))
                         SetAttribute("Background", "Default");
                     else
-                        result2 = SaveBackgroundAsAttribute("Background", flow.Background);
+                        backgroundAsAttribute = SaveBackgroundAsAttribute("Background", flow.Background);
                 }
             }
             else
             {
                 SaveAlignmentAsAttribute("Alignment", flow.AlignmentResolved);
-                result1 = SaveBordersAsAttribute("Borders", flow.Borders);
+                bordersAsAttribute = SaveBordersAsAttribute("Borders", flow.Borders);
                 SaveMarginsAsAttribute("Margins", flow.MarginsResolved);
                 SavePaddingsAsAttribute("Paddings", flow.Paddings);
-                result2 = SaveBackgroundAsAttribute("Background", flow.Background);
+                backgroundAsAttribute = SaveBackgroundAsAttribute("Background", flow.Background);
             }
 
             if (flow.KeepSolid && flow.Height.Type == HeightType.Auto)
                 SetAttribute("KeepSolid", true);
 
-			if (!result1)
+			if (!bordersAsAttribute)
 				SaveBorders("Borders", flow.Borders);
-            if (!result2)
+            if (!backgroundAsAttribute)
 				SaveBackground("Background", flow.Background);
 		}
 
@@ -4962,8 +4962,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
         {
 			_writer.WriteStartElement("Column");
 
-            bool result1 = true;
-            bool result2 = true;
+            bool bordersAsAttribute = true;
+            bool backgroundAsAttribute = true;
 
 			if (column.Width.Type != WidthType.Max)
                 SaveWidth(column.Width);
@@ -4984,7 +4984,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 					if (CheckDefault(column.BordersResolved))
 						SetAttribute("Borders", "Default");
 					else
-                        result1 = SaveBordersAsAttribute("Borders", column.BordersResolved);
+                        bordersAsAttribute = SaveBordersAsAttribute("Borders", column.BordersResolved);
                 }
                 if (!ReferenceEquals(column.MarginsResolved, pattern.Margins))
                 {
@@ -5005,21 +5005,21 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                     if (CheckDefault(column.Background))
                         SetAttribute("Background", "Default");
                     else
-                        result2 = SaveBackgroundAsAttribute("Background", column.Background);
+                        backgroundAsAttribute = SaveBackgroundAsAttribute("Background", column.Background);
                 }
             }
             else
             {
                 SaveAlignmentAsAttribute("Alignment", column.AlignmentResolved);
-                result1 = SaveBordersAsAttribute("Borders", column.BordersResolved);
+                bordersAsAttribute = SaveBordersAsAttribute("Borders", column.BordersResolved);
                 SaveMarginsAsAttribute("Margins", column.MarginsResolved);
                 SavePaddingsAsAttribute("Paddings", column.Paddings);
-                result2 = SaveBackgroundAsAttribute("Background", column.Background);
+                backgroundAsAttribute = SaveBackgroundAsAttribute("Background", column.Background);
             }
 
-			if (!result1)
+			if (!bordersAsAttribute)
 				SaveBorders("Borders", column.BordersResolved);
-            if (!result2)
+            if (!backgroundAsAttribute)
 				SaveBackground("Background", column.Background);
 		}
 
@@ -5039,9 +5039,9 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
         {
 			_writer.WriteStartElement("List");
 
-            bool result1 = true;
-            bool result2 = true;
-            bool result3 = true;
+            bool bulletsAsAttribute = true;
+            bool bordersAsAttribute = true;
+            bool backgroundAsAttribute = true;
 
             SaveAttachedProperties(list);
 
@@ -5062,14 +5062,14 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 					if (CheckDefault(list.Bullets))
                         SetAttribute("Bullets", "Default");
                     else
-                        result1 = SaveListBulletsAsAttribute("Bullets", list.Bullets);
+                        bulletsAsAttribute = SaveListBulletsAsAttribute("Bullets", list.Bullets);
                 }
                 if (!ReferenceEquals(list.Borders, pattern.Borders))
                 {
 					if (CheckDefault(list.Borders))
                         SetAttribute("Borders", "Default");
                     else
-                        result2 = SaveBordersAsAttribute("Borders", list.Borders);
+                        bordersAsAttribute = SaveBordersAsAttribute("Borders", list.Borders);
                 }
                 if (!ReferenceEquals(list.MarginsResolved, pattern.Margins))
                 {
@@ -5090,7 +5090,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 					if (CheckDefault(list.Background))
                         SetAttribute("Background", "Default");
                     else
-                        result3 = SaveBackgroundAsAttribute("Background", list.Background);
+                        backgroundAsAttribute = SaveBackgroundAsAttribute("Background", list.Background);
                 }
                 // StartNumber and Interval are compared with the pattern values by value, not by
                 // reference.
@@ -5101,11 +5101,11 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
             }
             else
             {
-                result1 = SaveListBulletsAsAttribute("Bullets", list.Bullets);
-                result2 = SaveBordersAsAttribute("Borders", list.Borders);
+                bulletsAsAttribute = SaveListBulletsAsAttribute("Bullets", list.Bullets);
+                bordersAsAttribute = SaveBordersAsAttribute("Borders", list.Borders);
                 SaveMarginsAsAttribute("Margins", list.MarginsResolved);
                 SavePaddingsAsAttribute("Paddings", list.Paddings);
-                result3 = SaveBackgroundAsAttribute("Background", list.Background);
+                backgroundAsAttribute = SaveBackgroundAsAttribute("Background", list.Background);
                 if (list.StartNumber != 1)
                     SetAttribute("StartNumber", list.StartNumber);
                 if (list.Interval != 5)
@@ -5115,11 +5115,11 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
             if (list.KeepSolid && list.Height.Type == HeightType.Auto)
                 SetAttribute("KeepSolid", true);
 
-            if (!result1)
+            if (!bulletsAsAttribute)
 				SaveListBullets("Bullets", list.Bullets);
-            if (!result2)
+            if (!bordersAsAttribute)
 				SaveBorders("Borders", list.Borders);
-            if (!result3)
+            if (!backgroundAsAttribute)
 				SaveBackground("Background", list.Background);
 		}
 
@@ -5139,8 +5139,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
         {
 			_writer.WriteStartElement("Tree");
 
-            bool result1 = true;
-            bool result2 = true;
+            bool bordersAsAttribute = true;
+            bool backgroundAsAttribute = true;
 
             SaveAttachedProperties(tree);
 
@@ -5161,7 +5161,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 					if (CheckDefault(tree.Borders))
                         SetAttribute("Borders", "Default");
                     else
-                        result1 = SaveBordersAsAttribute("Borders", tree.Borders);
+                        bordersAsAttribute = SaveBordersAsAttribute("Borders", tree.Borders);
                 }
                 if (!ReferenceEquals(tree.MarginsResolved, pattern.Margins))
                 {
@@ -5182,23 +5182,23 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 					if (CheckDefault(tree.Background))
                         SetAttribute("Background", "Default");
                     else
-                        result2 = SaveBackgroundAsAttribute("Background", tree.Background);
+                        backgroundAsAttribute = SaveBackgroundAsAttribute("Background", tree.Background);
                 }
             }
             else
             {
-                result1 = SaveBordersAsAttribute("Borders", tree.Borders);
+                bordersAsAttribute = SaveBordersAsAttribute("Borders", tree.Borders);
                 SaveMarginsAsAttribute("Margins", tree.MarginsResolved);
                 SavePaddingsAsAttribute("Paddings", tree.Paddings);
-                result2 = SaveBackgroundAsAttribute("Background", tree.Background);
+                backgroundAsAttribute = SaveBackgroundAsAttribute("Background", tree.Background);
             }
 
             if (tree.KeepSolid && tree.Height.Type == HeightType.Auto)
                 SetAttribute("KeepSolid", true);
 
-            if (!result1)
+            if (!bordersAsAttribute)
 				SaveBorders("Borders", tree.Borders);
-            if (!result2)
+            if (!backgroundAsAttribute)
 				SaveBackground("Background", tree.Background);
 		}
 
@@ -5241,8 +5241,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
         {
 			_writer.WriteStartElement("Caption");
 
-            bool result1 = true;
-            bool result2 = true;
+            bool bordersAsAttribute = true;
+            bool backgroundAsAttribute = true;
 
 			if (caption.Width.Type != WidthType.Max)
                 SaveWidth(caption.Width);
@@ -5266,7 +5266,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 					if (CheckDefault(caption.Borders))
                         SetAttribute("Borders", "Default");
                     else
-                        result1 = SaveBordersAsAttribute("Borders", caption.Borders);
+                        bordersAsAttribute = SaveBordersAsAttribute("Borders", caption.Borders);
                 }
                 if (!ReferenceEquals(caption.MarginsResolved, pattern.Margins))
                 {
@@ -5287,7 +5287,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 					if (CheckDefault(caption.Background))
                         SetAttribute("Background", "Default");
                     else
-                        result2 = SaveBackgroundAsAttribute("Background", caption.Background);
+                        backgroundAsAttribute = SaveBackgroundAsAttribute("Background", caption.Background);
                 }
                 // Caption layout overrides are written relative to the pattern, or relative to
                 // Vertical when there is no pattern.
@@ -5297,10 +5297,10 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
             else
             {
                 SaveAlignmentAsAttribute("Alignment", caption.AlignmentResolved);
-                result1 = SaveBordersAsAttribute("Borders", caption.Borders);
+                bordersAsAttribute = SaveBordersAsAttribute("Borders", caption.Borders);
                 SaveMarginsAsAttribute("Margins", caption.MarginsResolved);
                 SavePaddingsAsAttribute("Paddings", caption.Paddings);
-                result2 = SaveBackgroundAsAttribute("Background", caption.Background);
+                backgroundAsAttribute = SaveBackgroundAsAttribute("Background", caption.Background);
                 if (caption.Layout != Layout.Vertical)
                     SetAttribute("Layout", caption.Layout.ToString());
             }
@@ -5308,9 +5308,9 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
             if (caption.KeepSolid && caption.Height.Type == HeightType.Auto)
                 SetAttribute("KeepSolid", true);
 
-            if (!result1)
+            if (!bordersAsAttribute)
 				SaveBorders("Borders", caption.Borders);
-            if (!result2)
+            if (!backgroundAsAttribute)
 				SaveBackground("Background", caption.Background);
 		}
 		#endregion //Tree
@@ -5326,14 +5326,14 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 				SaveWidth(site.Width);
 			if (site.Height.Type != HeightType.Auto)
 				SaveHeight(site.Height);
-			bool result1 = SaveBordersAsAttribute("Borders", site.BordersResolved);
+			bool bordersAsAttribute = SaveBordersAsAttribute("Borders", site.BordersResolved);
 			SaveMarginsAsAttribute("Margins", site.MarginsResolved);
 			SavePaddingsAsAttribute("Paddings", site.Paddings);
-			bool result2 = SaveBackgroundAsAttribute("Background", site.Background);
+			bool backgroundAsAttribute = SaveBackgroundAsAttribute("Background", site.Background);
 
-			if (!result1)
+			if (!bordersAsAttribute)
 				SaveBorders("Borders", site.BordersResolved);
-			if (!result2)
+			if (!backgroundAsAttribute)
 				SaveBackground("Background", site.Background);
 		}
 
@@ -5346,12 +5346,12 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			SetAttribute("Text", label.Text);
 			if (label.Angle != 0)
 				SetAttribute("Angle", label.Angle);
-			bool result1 = SaveFontAsAttribute("Font", label.Font, FontVariant.Normal, true);
-			bool result2 = SaveBrushAsAttribute("Brush", label.Brush, true);
+			bool fontAsAttribute = SaveFontAsAttribute("Font", label.Font, FontVariant.Normal, true);
+			bool brushAsAttribute = SaveBrushAsAttribute("Brush", label.Brush, true);
 
-			if (!result1)
+			if (!fontAsAttribute)
 				SaveFont("Font", label.Font, FontVariant.Normal, true);
-			if (!result2)
+			if (!brushAsAttribute)
 				SaveBrush("Brush", label.Brush, true);
 		}
 
@@ -5512,14 +5512,14 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                 SaveWidth(canvas.Width);
 			if (canvas.Height.Type != HeightType.Auto)
                 SaveHeight(canvas.Height);
-			bool result1 = SaveBordersAsAttribute("Borders", canvas.Borders);
+			bool bordersAsAttribute = SaveBordersAsAttribute("Borders", canvas.Borders);
 			SaveMarginsAsAttribute("Margins", canvas.MarginsResolved);
 			SavePaddingsAsAttribute("Paddings", canvas.Paddings);
-			bool result2 = SaveBackgroundAsAttribute("Background", canvas.Background);
+			bool backgroundAsAttribute = SaveBackgroundAsAttribute("Background", canvas.Background);
 
-			if (!result1)
+			if (!bordersAsAttribute)
                 SaveBorders("Borders", canvas.Borders);
-			if (!result2)
+			if (!backgroundAsAttribute)
                 SaveBackground("Background", canvas.Background);
 
             // Replays the canvas command stream from the start. Each case reads exactly the
@@ -5912,14 +5912,14 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			if (rotator.Backward)
                 SetAttribute("Backward", true);
 			SaveAlignmentAsAttribute("Alignment", rotator.AlignmentResolved);
-			bool result1 = SaveBordersAsAttribute("Borders", rotator.Borders);
+			bool bordersAsAttribute = SaveBordersAsAttribute("Borders", rotator.Borders);
 			SaveMarginsAsAttribute("Margins", rotator.MarginsResolved);
 			SavePaddingsAsAttribute("Paddings", rotator.Paddings);
-			bool result2 = SaveBackgroundAsAttribute("Background", rotator.Background);
+			bool backgroundAsAttribute = SaveBackgroundAsAttribute("Background", rotator.Background);
 
-			if (!result1)
+			if (!bordersAsAttribute)
 				SaveBorders("Borders", rotator.Borders);
-			if (!result2)
+			if (!backgroundAsAttribute)
 				SaveBackground("Background", rotator.Background);
 		}
 		#endregion //Shapes
@@ -5935,14 +5935,14 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			if (container.Height.Type != HeightType.Auto)
                 SaveHeight(container.Height);
             SaveAlignmentAsAttribute("Alignment", container.AlignmentResolved);
-			bool result1 = SaveBordersAsAttribute("Borders", container.Borders);
+			bool bordersAsAttribute = SaveBordersAsAttribute("Borders", container.Borders);
 			SaveMarginsAsAttribute("Margins", container.MarginsResolved);
 			SavePaddingsAsAttribute("Paddings", container.Paddings);
-			bool result2 = SaveBackgroundAsAttribute("Background", container.Background);
+			bool backgroundAsAttribute = SaveBackgroundAsAttribute("Background", container.Background);
 
-			if (!result1)
+			if (!bordersAsAttribute)
 				SaveBorders("Borders", container.Borders);
-			if (!result2)
+			if (!backgroundAsAttribute)
 				SaveBackground("Background", container.Background);
 		}
 
