@@ -170,7 +170,7 @@ namespace Infragistics.Documents.Reports.Graphics {
 				} else {
 					// The result is cast back to FontStyle because the complement of the flag is
 					// computed before it is masked with _style.
-					_style &= (FontStyle)~FontStyle.Bold;
+					_style &= ~FontStyle.Bold;
 				}
 				_nativeFont = null;
 			}
@@ -244,7 +244,7 @@ namespace Infragistics.Documents.Reports.Graphics {
 				if (value) {
 					_style |= FontStyle.Italic;
 				} else {
-					_style &= (FontStyle)~FontStyle.Italic;
+					_style &= ~FontStyle.Italic;
 				}
 				_nativeFont = null;
 			}
@@ -293,7 +293,7 @@ namespace Infragistics.Documents.Reports.Graphics {
 				if (value) {
 					_style |= FontStyle.Strikeout;
 				} else {
-					_style &= (FontStyle)~FontStyle.Strikeout;
+					_style &= ~FontStyle.Strikeout;
 				}
 				_nativeFont = null;
 			}
@@ -316,7 +316,7 @@ namespace Infragistics.Documents.Reports.Graphics {
 				if (value) {
 					_style |= FontStyle.Underline;
 				} else {
-					_style &= (FontStyle)~FontStyle.Underline;
+					_style &= ~FontStyle.Underline;
 				}
 				_nativeFont = null;
 			}

@@ -44,7 +44,7 @@ namespace Infragistics.Documents.Reports.Graphics
                 byte[] data;
                 // When the typeface exposes a collection table directly, the matching face is
                 // taken from that collection data.
-                if (tf.TryGetTableData((uint)Defs.TagTTC, out data))
+                if (tf.TryGetTableData(Defs.TagTTC, out data))
                 {
                     return TTF.Font.GetTtcData(data, predicate);
                 }

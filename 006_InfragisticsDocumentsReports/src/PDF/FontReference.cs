@@ -147,8 +147,8 @@ namespace Infragistics.Documents.Reports.PDF
                     }
                     else
                     {
-                        dict.Add(new Atoms.Name("FirstChar"), new Atoms.Integer((int)0));
-                        dict.Add(new Atoms.Name("LastChar"), new Atoms.Integer((int)255));
+                        dict.Add(new Atoms.Name("FirstChar"), new Atoms.Integer(0));
+                        dict.Add(new Atoms.Name("LastChar"), new Atoms.Integer(255));
                     }
                 }
                 // Widths, descriptor and ToUnicode are each written only when present, so a

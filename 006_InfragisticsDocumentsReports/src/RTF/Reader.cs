@@ -1012,7 +1012,7 @@ namespace Infragistics.Documents.Reports.RTF
 
             if (_keywords.ContainsKey(name))
             {
-                keyword = (Keyword)_keywords[name];
+                keyword = _keywords[name];
             }
 
             // An unknown word right after \* starts an ignorable destination. The skip counter

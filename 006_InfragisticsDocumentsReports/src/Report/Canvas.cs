@@ -173,7 +173,7 @@ namespace Infragistics.Documents.Reports.Report
                 {
                     int b1 = _stream.ReadByte();
                     int b2 = _stream.ReadByte();
-                    ch.Add((char)(((int)b1 << 8) | (int)b2));
+                    ch.Add((char)((b1 << 8) | b2));
                     i++;
                 }
                 return ch.ToString();

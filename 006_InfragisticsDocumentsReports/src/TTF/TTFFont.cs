@@ -985,11 +985,11 @@ namespace Infragistics.Documents.Reports.TTF
 			IntPtr hdc = NativeWindowMethods.GetDCApi(hWnd);
 			IntPtr hFont = font.ToHfont();
 			IntPtr hOldFont = NativeWindowMethods.SelectObjectApi(hdc, hFont);
-			int size = (int)NativeWindowMethods.GetFontDataApi(hdc, (uint)Defs.TagTTC, 0u, null, 0u);
+			int size = (int)NativeWindowMethods.GetFontDataApi(hdc, Defs.TagTTC, 0u, null, 0u);
 			if (size > 0)
 			{
 				byte[] ttcData = new byte[size];
-				NativeWindowMethods.GetFontDataApi(hdc, (uint)Defs.TagTTC, 0u, ttcData, (uint)size);
+				NativeWindowMethods.GetFontDataApi(hdc, Defs.TagTTC, 0u, ttcData, (uint)size);
 				Func<Name, bool> isMatchCallback = delegate(Name tableName)
 				{
 					bool isMatch = tableName.Names[6].Length > 0 && tableName.Names[6] == font.Name;

@@ -193,7 +193,7 @@ namespace Infragistics.Documents.Reports.Utils
                     while (--count >= 0)
                     {
                         s1 += (uint)(buffer[offset++] & 0xff);
-                        s2 += (uint)s1;
+                        s2 += s1;
                     }
 
                     s1 %= _base;

@@ -49,7 +49,7 @@ namespace Infragistics.Documents.Reports.WMF
         }
         public override void Load(Reader reader)
         {
-            _height = (short)Math.Abs(reader.ReadShort());
+            _height = Math.Abs(reader.ReadShort());
             reader.Stream.Position += 2;
             _angle = reader.ReadShort() / 10.0f;
             reader.Stream.Position += 2;

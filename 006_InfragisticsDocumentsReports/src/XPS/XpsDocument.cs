@@ -392,7 +392,7 @@ namespace Infragistics.Documents.Reports.XPS
 			writer.EndDocument();
 			writer.Flush();
 
-			return (MemoryStream)writer.Stream;
+			return writer.Stream;
 		}
 
 		private MemoryStream GetCoreProperties()
@@ -501,7 +501,7 @@ namespace Infragistics.Documents.Reports.XPS
 			writer.EndDocument();
 			writer.Flush();
 
-			return (MemoryStream)writer.Stream;
+			return writer.Stream;
 		}
 
 		[SecuritySafeCritical]
@@ -534,7 +534,7 @@ namespace Infragistics.Documents.Reports.XPS
 			writer.EndElement();
 			writer.Flush();
 
-			return (MemoryStream)writer.Stream;
+			return writer.Stream;
 		}
 
 		private MemoryStream GetFixedDocument()
@@ -568,7 +568,7 @@ namespace Infragistics.Documents.Reports.XPS
 			writer.EndElement();
 			writer.Flush();
 
-			return (MemoryStream)writer.Stream;
+			return writer.Stream;
 		}
 
 		static private MemoryStream GetFixedDocumentSequence()
@@ -584,7 +584,7 @@ namespace Infragistics.Documents.Reports.XPS
 			writer.EndElement();
 			writer.Flush();
 
-			return (MemoryStream)writer.Stream;
+			return writer.Stream;
 		}
 
 		private MemoryStream GetDocumentRelations()
@@ -608,7 +608,7 @@ namespace Infragistics.Documents.Reports.XPS
 			writer.EndDocument();
 			writer.Flush();
 
-			return (MemoryStream)writer.Stream;
+			return writer.Stream;
 		}
 
 		private MemoryStream GetDocumentStructure()
@@ -632,7 +632,7 @@ namespace Infragistics.Documents.Reports.XPS
 			writer.EndDocument();
 			writer.Flush();
 
-			return (MemoryStream)writer.Stream;
+			return writer.Stream;
 		}
 
 		private MemoryStream GetPackageRelations()
@@ -667,7 +667,7 @@ namespace Infragistics.Documents.Reports.XPS
 			writer.EndDocument();
 			writer.Flush();
 
-			return (MemoryStream)writer.Stream;
+			return writer.Stream;
 		}
 
 		private MemoryStream GetPageRelations( XpsPage page, int pageNo )
@@ -710,7 +710,7 @@ namespace Infragistics.Documents.Reports.XPS
 			writer.EndDocument();
 			writer.Flush();
 
-			return (MemoryStream)writer.Stream;
+			return writer.Stream;
 		}
 
 		private void WriteBookmarks( Writer writer, BookmarkCollection bookmarks, int level )

@@ -81,7 +81,7 @@ namespace Infragistics.Documents.Reports.Report.Section
         {
             get
             {
-                return (System.Collections.IEnumerable)this._content;
+                return this._content;
             }
         }
 
@@ -746,7 +746,7 @@ namespace Infragistics.Documents.Reports.Report.Section
             // resolve first page
             if (this._content.Count > 0)
             {
-                Element element = (Element)this._content[0];
+                Element element = this._content[0];
                 if (element.Type == ElementType.Page)
                 {
                     ensurePage = false;
@@ -778,7 +778,7 @@ namespace Infragistics.Documents.Reports.Report.Section
             int count = this._content.Count;
             while (i < count)
             {
-                Element element = (Element)this._content[i];
+                Element element = this._content[i];
                 // page?
                 if (element.Type == ElementType.Page)
                 {

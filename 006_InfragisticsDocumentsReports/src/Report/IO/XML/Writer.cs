@@ -3959,7 +3959,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                     if (CheckDefault(text.AlignmentResolved))
                         SetAttribute("Alignment", "Default");
                     else
-                        SaveTextAlignmentAsAttribute("Alignment", ((TextAlignment)text.AlignmentResolved));
+                        SaveTextAlignmentAsAttribute("Alignment", text.AlignmentResolved);
                 }
                 if (!ReferenceEquals(text.IndentsResolved, pattern.Indents))
                 {
@@ -4011,7 +4011,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                     SetAttribute("Heading", text.Heading.ToString());
                 if (text.Interval != 0)
                     SetAttribute("Interval", text.Interval);
-                SaveTextAlignmentAsAttribute("Alignment", ((TextAlignment)text.AlignmentResolved));
+                SaveTextAlignmentAsAttribute("Alignment", text.AlignmentResolved);
                 SaveTextIndentsAsAttribute("Indents", text.IndentsResolved);
                 tabsAsAttribute = SaveTextTabsAsAttribute("Tabs", text.TabsResolved);
                 bordersAsAttribute = SaveBordersAsAttribute("Borders", text.Borders);
