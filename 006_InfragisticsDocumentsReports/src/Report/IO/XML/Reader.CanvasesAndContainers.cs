@@ -287,12 +287,12 @@ namespace Infragistics.Documents.Reports.Report.IO.XML {
                     // defaulting to 0.
                     string protocol = GetAttribute("Reference", null);
                     if (protocol != null)
-                      ((IGraphics)canvas).StartHyperlink(protocol);
+                      canvas.StartHyperlink(protocol);
                     else {
                       int sphrpageindex = GetAttribute("PageIndex", 0);
                       float sphrtx = GetAttribute("X", 0.0f);
                       float sphrty = GetAttribute("Y", 0.0f);
-                      ((IGraphics)canvas).StartHyperlink(sphrpageindex, sphrtx, sphrty);
+                      canvas.StartHyperlink(sphrpageindex, sphrtx, sphrty);
                     }
                     break;
                   case CanvasSymbol.PauseHyperlink:
@@ -319,10 +319,10 @@ namespace Infragistics.Documents.Reports.Report.IO.XML {
                     if (ContainsAttribute("X") && ContainsAttribute("Y")) {
                       float x = GetAttribute("X", 0.0f);
                       float y = GetAttribute("Y", 0.0f);
-                      ((IGraphics)canvas).DrawString(x, y, txt);
+                      canvas.DrawString(x, y, txt);
                     }
                     else {
-                      ((IGraphics)canvas).DrawString(txt);
+                      canvas.DrawString(txt);
                     }
                     break;
                   case CanvasSymbol.DrawSpacing:
@@ -336,7 +336,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML {
                       // Mode must be the exact name of a PaintMode member and defaults to Stroke.
                       // Enum.Parse throws on an unknown name, which stops the whole load.
                       PaintMode mode = (PaintMode)Enum.Parse(typeof(PaintMode), GetAttribute("Mode", "Stroke"));
-                      ((IGraphics)canvas).DrawRectangle(x, y, width, height, mode);
+                      canvas.DrawRectangle(x, y, width, height, mode);
                     }
                     break;
                   case CanvasSymbol.DrawRoundedRect: {
@@ -347,7 +347,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML {
                       float ew = GetAttribute("EW", 0.0f);
                       float eh = GetAttribute("EH", 0.0f);
                       PaintMode mode = (PaintMode)Enum.Parse(typeof(PaintMode), GetAttribute("Mode", "Stroke"));
-                      ((IGraphics)canvas).DrawRoundedRect(x, y, width, height, ew, eh, mode);
+                      canvas.DrawRoundedRect(x, y, width, height, ew, eh, mode);
                     }
                     break;
                   case CanvasSymbol.DrawLine: {
@@ -368,7 +368,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML {
                   case CanvasSymbol.DrawPolygon: {
                       PointCollection points = PointCollection.Parse(GetAttribute("Points", null));
                       PaintMode mode = (PaintMode)Enum.Parse(typeof(PaintMode), GetAttribute("Mode", "Stroke"));
-                      ((IGraphics)canvas).DrawPolygon(points.ToArray(), mode);
+                      canvas.DrawPolygon(points.ToArray(), mode);
                     }
                     break;
                   case CanvasSymbol.DrawEllipse: {
@@ -377,7 +377,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML {
                       float width = GetAttribute("Width", 0.0f);
                       float height = GetAttribute("Height", 0.0f);
                       PaintMode mode = (PaintMode)Enum.Parse(typeof(PaintMode), GetAttribute("Mode", "Stroke"));
-                      ((IGraphics)canvas).DrawEllipse(x, y, width, height, mode);
+                      canvas.DrawEllipse(x, y, width, height, mode);
                     }
                     break;
                   case CanvasSymbol.DrawArc: {
@@ -388,7 +388,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML {
                       float start = GetAttribute("StartAngle", 0.0f);
                       float end = GetAttribute("EndAngle", 0.0f);
                       PaintMode mode = (PaintMode)Enum.Parse(typeof(PaintMode), GetAttribute("Mode", "Stroke"));
-                      ((IGraphics)canvas).DrawArc(x, y, width, height, start, end, mode);
+                      canvas.DrawArc(x, y, width, height, start, end, mode);
                     }
                     break;
                   case CanvasSymbol.DrawPie: {
@@ -399,7 +399,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML {
                       float start = GetAttribute("StartAngle", 0.0f);
                       float end = GetAttribute("EndAngle", 0.0f);
                       PaintMode mode = (PaintMode)Enum.Parse(typeof(PaintMode), GetAttribute("Mode", "Stroke"));
-                      ((IGraphics)canvas).DrawPie(x, y, width, height, start, end, mode);
+                      canvas.DrawPie(x, y, width, height, start, end, mode);
                     }
                     break;
                   case CanvasSymbol.DrawChord: {
@@ -410,7 +410,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML {
                       float start = GetAttribute("StartAngle", 0.0f);
                       float end = GetAttribute("EndAngle", 0.0f);
                       PaintMode mode = (PaintMode)Enum.Parse(typeof(PaintMode), GetAttribute("Mode", "Stroke"));
-                      ((IGraphics)canvas).DrawChord(x, y, width, height, start, end, mode);
+                      canvas.DrawChord(x, y, width, height, start, end, mode);
                     }
                     break;
                   case CanvasSymbol.DrawCurve: {
@@ -423,7 +423,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML {
                       PointCollection points = PointCollection.Parse(GetAttribute("Points", null));
                       float tension = GetAttribute("Tension", 0.0f);
                       PaintMode mode = (PaintMode)Enum.Parse(typeof(PaintMode), GetAttribute("Mode", "Stroke"));
-                      ((IGraphics)canvas).DrawClosedCurve(points.ToArray(), tension, mode);
+                      canvas.DrawClosedCurve(points.ToArray(), tension, mode);
                     }
                     break;
                   case CanvasSymbol.DrawBezier: {
@@ -441,7 +441,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML {
                   case CanvasSymbol.DrawBeziers: {
                       PointCollection points = PointCollection.Parse(GetAttribute("Points", null));
                       PaintMode mode = (PaintMode)Enum.Parse(typeof(PaintMode), GetAttribute("Mode", "Stroke"));
-                      ((IGraphics)canvas).DrawBeziers(points.ToArray(), mode);
+                      canvas.DrawBeziers(points.ToArray(), mode);
                     }
                     break;
                   // StartShape, MoveTo, LineTo, CurveTo, ClosePath and EndShape build one path
@@ -449,7 +449,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML {
                   // shape is only finished by a later EndShape.
                   case CanvasSymbol.StartShape:
                     PaintMode smode = (PaintMode)Enum.Parse(typeof(PaintMode), GetAttribute("Mode", "Stroke"));
-                    ((IGraphics)canvas).StartShape(smode);
+                    canvas.StartShape(smode);
                     break;
                   case CanvasSymbol.MoveTo:  {
                       float x = GetAttribute("X", 0.0f);
@@ -496,7 +496,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML {
                       // which means fully opaque.
                       Color tcolor = GetAttribute("TransparentColor", (Color)null);
                       float alpha = GetAttribute("Alpha", 1.0f);
-                      ((IGraphics)canvas).DrawImage(image, x, y, width, height, tcolor, alpha);
+                      canvas.DrawImage(image, x, y, width, height, tcolor, alpha);
                     }
                     break;
                 }

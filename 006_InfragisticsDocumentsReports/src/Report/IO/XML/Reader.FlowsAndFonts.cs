@@ -89,13 +89,13 @@ namespace Infragistics.Documents.Reports.Report.IO.XML{
 				path += ".";
 			}
 
-			LoadCorner(category + "TopLeft", properties, Converter.Split(this.GetAttribute(path + "TopLeft", (string)null)));
+			LoadCorner(category + "TopLeft", properties, Converter.Split(this.GetAttribute(path + "TopLeft", null)));
 			LoadCorner(category + "TopLeft", path + "TopLeft", properties);
-			LoadCorner(category + "TopRight", properties, Converter.Split(this.GetAttribute(path + "TopRight", (string)null)));
+			LoadCorner(category + "TopRight", properties, Converter.Split(this.GetAttribute(path + "TopRight", null)));
 			LoadCorner(category + "TopRight", path + "TopRight", properties);
-			LoadCorner(category + "BottomLeft", properties, Converter.Split(this.GetAttribute(path + "BottomLeft", (string)null)));
+			LoadCorner(category + "BottomLeft", properties, Converter.Split(this.GetAttribute(path + "BottomLeft", null)));
 			LoadCorner(category + "BottomLeft", path + "BottomLeft", properties);
-			LoadCorner(category + "BottomRight", properties, Converter.Split(this.GetAttribute(path + "BottomRight", (string)null)));
+			LoadCorner(category + "BottomRight", properties, Converter.Split(this.GetAttribute(path + "BottomRight", null)));
 			LoadCorner(category + "BottomRight", path + "BottomRight", properties);
 
 			// Child corner elements are only scanned when path is empty, that is, when this
@@ -107,7 +107,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML{
 					// Symbol 1 is this element's own closing tag. Names not in the table are
 					// skipped, so unknown children are ignored instead of failing.
 					if(_cornersSymbols.ContainsKey(_reader.Name)) {
-						short symbol = (short)_cornersSymbols[_reader.Name];
+						short symbol = _cornersSymbols[_reader.Name];
 						switch(_reader.NodeType) {
 							case XmlNodeType.Element:
 								switch(symbol) {
@@ -148,7 +148,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML{
 			while(true) {
 				if(!Next()) { return; }
 				if(_decorationSymbols.ContainsKey(_reader.Name)) {
-					short symbol = (short)_decorationSymbols[_reader.Name];
+					short symbol = _decorationSymbols[_reader.Name];
 					switch(_reader.NodeType) {
 						case XmlNodeType.Element:
 							switch(symbol) {
@@ -157,16 +157,16 @@ namespace Infragistics.Documents.Reports.Report.IO.XML{
 								case 3:
 									LoadText(decoration.AddText(this.GetAttribute("Left", 0f), this.GetAttribute("Top", 0f), this.GetAttribute("Angle", 0f))); break;
 								case 4: {
-									string Source = this.GetAttribute("Source", (string)null);
-									ImageConverter converter = LoadImageConverter(Converter.Split(this.GetAttribute("Converter", (string)null)));
-									ImageCompressor compressor = LoadImageCompressor(Converter.Split(this.GetAttribute("Compressor", (string)null)) );
+									string Source = this.GetAttribute("Source", null);
+									ImageConverter converter = LoadImageConverter(Converter.Split(this.GetAttribute("Converter", null)));
+									ImageCompressor compressor = LoadImageCompressor(Converter.Split(this.GetAttribute("Compressor", null)) );
 
 									Image image = this.GetImage(Source, converter, compressor);
 
 									LoadImage(decoration.AddImage(image, this.GetAttribute("Left", 0f), this.GetAttribute("Top", 0f), this.GetAttribute("Angle", 0f)));
 									break; }
 								case 5:
-									LoadMetafile(decoration.AddMetafile(this.GetMetafile(this.GetAttribute("Source", (string)null)), this.GetAttribute("Left", 0f), this.GetAttribute("Top", 0f), this.GetAttribute("Angle", 0f))); break;
+									LoadMetafile(decoration.AddMetafile(this.GetMetafile(this.GetAttribute("Source", null)), this.GetAttribute("Left", 0f), this.GetAttribute("Top", 0f), this.GetAttribute("Angle", 0f))); break;
 								case 6:
 									LoadRule(decoration.AddRule(this.GetAttribute("Left", 0f), this.GetAttribute("Top", 0f), this.GetAttribute("Angle", 0f))); break;
 								case 7:
@@ -231,9 +231,9 @@ namespace Infragistics.Documents.Reports.Report.IO.XML{
 			ellipse.Angle = this.GetAttribute("Angle", 0f);
 
 			PropertyCollection properties = new PropertyCollection();
-			LoadPen("Pen", properties, Converter.Split(this.GetAttribute("Pen", (string)null)));
+			LoadPen("Pen", properties, Converter.Split(this.GetAttribute("Pen", null)));
 			LoadPen("Pen", "Pen", properties);
-			LoadBrush("Brush", properties, Converter.Split(this.GetAttribute("Brush", (string)null)));
+			LoadBrush("Brush", properties, Converter.Split(this.GetAttribute("Brush", null)));
 			LoadBrush("Brush", "Brush", properties);
 
 			if(!_reader.IsEmptyElement) {
@@ -241,7 +241,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML{
 				while(stop) {
 					if(!Next()) { return; }
 					if(_ellipseSymbols.ContainsKey(_reader.Name)) {
-						short symbol = (short)_ellipseSymbols[_reader.Name];
+						short symbol = _ellipseSymbols[_reader.Name];
 						switch(_reader.NodeType) {
 							case XmlNodeType.Element:
 								switch(symbol) {
@@ -279,7 +279,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML{
 			while(true) {
 				if(!Next()) { return; }
 				if(_encryptorSymbols.ContainsKey(_reader.Name)) {
-					short symbol = (short)_encryptorSymbols[_reader.Name];
+					short symbol = _encryptorSymbols[_reader.Name];
 					switch(_reader.NodeType) {
 						case XmlNodeType.Element:
 							switch(symbol) {
@@ -305,7 +305,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML{
 		/// it.
 		/// </summary>
 		private void LoadFlow(IFlow flow) {
-			string id = this.GetAttribute("Pattern", (string)null);
+			string id = this.GetAttribute("Pattern", null);
 			if(id != null && _flowPatterns.ContainsKey(id)) { flow.ApplyPattern(_flowPatterns[id]); }
 
 			flow.Width = LoadWidth(flow.Width);
@@ -315,22 +315,22 @@ namespace Infragistics.Documents.Reports.Report.IO.XML{
 			flow.KeepSolid = this.GetAttribute("KeepSolid", flow.KeepSolid);
 
 			PropertyCollection properties = new PropertyCollection();
-			LoadAlignment("Alignment", properties, Converter.Split(this.GetAttribute("Alignment", (string)null)));
+			LoadAlignment("Alignment", properties, Converter.Split(this.GetAttribute("Alignment", null)));
 			this.LoadAlignment("Alignment", "Alignment", properties);
 			// A Borders value of "Default" resets the borders to a fresh instance instead of
 			// parsing it. Margins, paddings and background given as "Default" are simply not
 			// parsed and keep their current values.
 			if(!this.ContainsAttribute("Borders", "Default")) {
-				this.LoadBorders("Borders", properties, Converter.Split(this.GetAttribute("Borders", (string)null)));
+				this.LoadBorders("Borders", properties, Converter.Split(this.GetAttribute("Borders", null)));
 			} else { flow.Borders = new Borders(); }
 			if(!this.ContainsAttribute("Margins", "Default")) {
-				LoadMargins("Margins", properties, Converter.Split(this.GetAttribute("Margins", (string)null)));
+				LoadMargins("Margins", properties, Converter.Split(this.GetAttribute("Margins", null)));
 			}
 			if(!this.ContainsAttribute("Paddings", "Default")) {
-				LoadPaddings("Paddings", properties, Converter.Split(this.GetAttribute("Paddings", (string)null)));
+				LoadPaddings("Paddings", properties, Converter.Split(this.GetAttribute("Paddings", null)));
 			}
 			if(!this.ContainsAttribute("Background", "Default")) {
-				this.LoadBackground("Background", properties, Converter.Split(this.GetAttribute("Background", (string)null)));
+				this.LoadBackground("Background", properties, Converter.Split(this.GetAttribute("Background", null)));
 			}
 			// Dotted attributes run after the compact ones, so they override individual keys.
 			this.LoadBorders("Borders", "Borders", properties);
@@ -343,7 +343,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML{
 				while(stop) {
 					if(!Next()) { return; }
 					if(_flowSymbols.ContainsKey(_reader.Name)) {
-						short symbol = (short)_flowSymbols[_reader.Name];
+						short symbol = _flowSymbols[_reader.Name];
 						switch(_reader.NodeType) {
 							case XmlNodeType.Element:
 								switch(symbol) {
@@ -371,11 +371,11 @@ namespace Infragistics.Documents.Reports.Report.IO.XML{
 									case 10:
 										// Quick items and full items are distinct children; for
 										// example, QuickText takes its content from an attribute.
-										LoadQuickText(flow.AddQuickText(this.GetAttribute("Content", (string)null))); break;
+										LoadQuickText(flow.AddQuickText(this.GetAttribute("Content", null))); break;
 									case 11: {
-										string Source = this.GetAttribute("Source", (string)null);
-										ImageConverter converter = LoadImageConverter(Converter.Split(GetAttribute("Converter", (string)null)));
-										ImageCompressor compressor = LoadImageCompressor(Converter.Split(GetAttribute("Compressor", (string)null)));
+										string Source = this.GetAttribute("Source", null);
+										ImageConverter converter = LoadImageConverter(Converter.Split(GetAttribute("Converter", null)));
+										ImageCompressor compressor = LoadImageCompressor(Converter.Split(GetAttribute("Compressor", null)));
 
 										Image image = this.GetImage(Source, converter, compressor);
 
@@ -388,16 +388,16 @@ namespace Infragistics.Documents.Reports.Report.IO.XML{
 									case 14:
 										LoadText(flow.AddText()); break;
 									case 15: {
-										string Source = this.GetAttribute("Source", (string)null);
-										ImageConverter converter = LoadImageConverter(Converter.Split(GetAttribute("Converter", (string)null)));
-										ImageCompressor compressor = LoadImageCompressor(Converter.Split(GetAttribute("Compressor", (string)null)));
+										string Source = this.GetAttribute("Source", null);
+										ImageConverter converter = LoadImageConverter(Converter.Split(GetAttribute("Converter", null)));
+										ImageCompressor compressor = LoadImageCompressor(Converter.Split(GetAttribute("Compressor", null)));
 
 										Image image = this.GetImage(Source, converter, compressor);
 
 										this.LoadImage(flow.AddImage(image)); 
 										break; }
 									case 16:
-										LoadMetafile(flow.AddMetafile(this.GetMetafile(this.GetAttribute("Source", (string)null)))); break;
+										LoadMetafile(flow.AddMetafile(this.GetMetafile(this.GetAttribute("Source", null)))); break;
 									case 17:
 										LoadRule(flow.AddRule()); break;
 									case 18:
@@ -423,11 +423,11 @@ namespace Infragistics.Documents.Reports.Report.IO.XML{
 									case 28:
 										LoadRotator(flow.AddRotator()); break;
 									case 29:
-										LoadContainer(flow.AddContainer(this.GetAttribute("Name", (string)null))); break;
+										LoadContainer(flow.AddContainer(this.GetAttribute("Name", null))); break;
 									case 30:
 										// The container must already have been added under this
 										// name by an earlier element in the same document.
-										LoadCondition(flow.AddCondition(_containers[this.GetAttribute("Container", (string)null)], this.GetAttribute("Fit", false))); break;
+										LoadCondition(flow.AddCondition(_containers[this.GetAttribute("Container", null)], this.GetAttribute("Fit", false))); break;
 									case 31:
 										LoadStretcher(flow.AddStretcher()); break;
 									case 32:
@@ -472,19 +472,19 @@ namespace Infragistics.Documents.Reports.Report.IO.XML{
 			column.Width = LoadWidth(column.Width);
 
 			PropertyCollection properties = new PropertyCollection();
-			LoadAlignment("Alignment", properties, Converter.Split(this.GetAttribute("Alignment", (string)null)));
+			LoadAlignment("Alignment", properties, Converter.Split(this.GetAttribute("Alignment", null)));
 			this.LoadAlignment("Alignment", "Alignment", properties);
 			if(!this.ContainsAttribute("Borders", "Default")) {
-				this.LoadBorders("Borders", properties, Converter.Split(this.GetAttribute("Borders", (string)null)));
+				this.LoadBorders("Borders", properties, Converter.Split(this.GetAttribute("Borders", null)));
 			}
 			if(!this.ContainsAttribute("Margins", "Default")) {
-				LoadMargins("Margins", properties, Converter.Split(this.GetAttribute("Margins", (string)null)));
+				LoadMargins("Margins", properties, Converter.Split(this.GetAttribute("Margins", null)));
 			}
 			if(!this.ContainsAttribute("Paddings", "Default")) {
-				LoadPaddings("Paddings", properties, Converter.Split(this.GetAttribute("Paddings", (string)null)));
+				LoadPaddings("Paddings", properties, Converter.Split(this.GetAttribute("Paddings", null)));
 			}
 			if(!this.ContainsAttribute("Background", "Default")) {
-				this.LoadBackground("Background", properties, Converter.Split(this.GetAttribute("Background", (string)null)));
+				this.LoadBackground("Background", properties, Converter.Split(this.GetAttribute("Background", null)));
 			}
 			this.LoadBorders("Borders", "Borders", properties);
 			this.LoadMargins("Margins", "Margins", properties);
@@ -496,7 +496,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML{
 				while(stop) {
 					if(!Next()) { return; }
 					if(_flowColumnSymbols.ContainsKey(_reader.Name)) {
-						short symbol = (short)_flowColumnSymbols[_reader.Name];
+						short symbol = _flowColumnSymbols[_reader.Name];
 						switch(_reader.NodeType) {
 							case XmlNodeType.Element:
 								switch(symbol) {
@@ -540,15 +540,15 @@ namespace Infragistics.Documents.Reports.Report.IO.XML{
 		/// </summary>
 		private void LoadFlowColumnPattern(ColumnPattern column) {
 			PropertyCollection properties = new PropertyCollection();
-			LoadAlignment("Alignment", properties, Converter.Split(this.GetAttribute("Alignment", (string)null)));
+			LoadAlignment("Alignment", properties, Converter.Split(this.GetAttribute("Alignment", null)));
 			this.LoadAlignment("Alignment", "Alignment", properties);
-			this.LoadBorders("Borders", properties, Converter.Split(this.GetAttribute("Borders", (string)null)));
+			this.LoadBorders("Borders", properties, Converter.Split(this.GetAttribute("Borders", null)));
 			this.LoadBorders("Borders", "Borders", properties);
-			LoadMargins("Margins", properties, Converter.Split(this.GetAttribute("Margins", (string)null)));
+			LoadMargins("Margins", properties, Converter.Split(this.GetAttribute("Margins", null)));
 			this.LoadMargins("Margins", "Margins", properties);
-			LoadPaddings("Paddings", properties, Converter.Split(this.GetAttribute("Paddings", (string)null)));
+			LoadPaddings("Paddings", properties, Converter.Split(this.GetAttribute("Paddings", null)));
 			this.LoadPaddings("Paddings", "Paddings", properties);
-			this.LoadBackground("Background", properties, Converter.Split(this.GetAttribute("Background", (string)null)));
+			this.LoadBackground("Background", properties, Converter.Split(this.GetAttribute("Background", null)));
 			this.LoadBackground("Background", "Background", properties);
 
 			if(!_reader.IsEmptyElement) {
@@ -556,7 +556,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML{
 				while(stop) {
 					if(!Next()) { return; }
 					if(_flowColumnPatternSymbols.ContainsKey(_reader.Name)) {
-						short symbol = (short)_flowColumnPatternSymbols[_reader.Name];
+						short symbol = _flowColumnPatternSymbols[_reader.Name];
 						switch(_reader.NodeType) {
 							case XmlNodeType.Element:
 								switch(symbol) {
@@ -597,20 +597,20 @@ namespace Infragistics.Documents.Reports.Report.IO.XML{
 		/// read. If the input ends first, nothing is stored.
 		/// </summary>
 		private void LoadFlowPattern() {
-			string id = this.GetAttribute("Id", (string)null);
+			string id = this.GetAttribute("Id", null);
 			FlowPattern pattern = new FlowPattern();
 
 			PropertyCollection properties = new PropertyCollection();
 
-			LoadAlignment("Alignment", properties, Converter.Split(this.GetAttribute("Alignment", (string)null)));
+			LoadAlignment("Alignment", properties, Converter.Split(this.GetAttribute("Alignment", null)));
 			this.LoadAlignment("Alignment", "Alignment", properties);
-			this.LoadBorders("Borders", properties, Converter.Split(this.GetAttribute("Borders", (string)null)));
+			this.LoadBorders("Borders", properties, Converter.Split(this.GetAttribute("Borders", null)));
 			this.LoadBorders("Borders", "Borders", properties);
-			LoadMargins("Margins", properties, Converter.Split(this.GetAttribute("Margins", (string)null)));
+			LoadMargins("Margins", properties, Converter.Split(this.GetAttribute("Margins", null)));
 			this.LoadMargins("Margins", "Margins", properties);
-			LoadPaddings("Paddings", properties, Converter.Split(this.GetAttribute("Paddings", (string)null)));
+			LoadPaddings("Paddings", properties, Converter.Split(this.GetAttribute("Paddings", null)));
 			this.LoadPaddings("Paddings", "Paddings", properties);
-			this.LoadBackground("Background", properties, Converter.Split(this.GetAttribute("Background", (string)null)));
+			this.LoadBackground("Background", properties, Converter.Split(this.GetAttribute("Background", null)));
 			this.LoadBackground("Background", "Background", properties);
 
 			if(!_reader.IsEmptyElement) {
@@ -618,7 +618,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML{
 				while(stop) {
 					if(!Next()) { return; }
 					if(_flowPatternSymbols.ContainsKey(_reader.Name)) {
-						short symbol = (short)_flowPatternSymbols[_reader.Name];
+						short symbol = _flowPatternSymbols[_reader.Name];
 						switch(_reader.NodeType) {
 							case XmlNodeType.Element:
 								switch(symbol) {
@@ -667,7 +667,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML{
 		/// and not yet used, otherwise this throws. Only earlier definitions can be referenced.
 		/// </summary>
 		private void LoadFont() {
-			string id = this.GetAttribute("Id", (string)null);
+			string id = this.GetAttribute("Id", null);
 			if(string.IsNullOrEmpty(id) || _linkedFonts.ContainsKey(id)) {
 				throw new ArgumentException("Id");
 			}
@@ -724,7 +724,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML{
 				if(path.Length > 0) { path += "."; }
 				// The reference's first character is dropped, on the assumption that it is the '#'
 				// prefix. An unknown id sets nothing at all, not even the defaults.
-				string reference = GetAttribute(path + "Reference", (string)null);
+				string reference = GetAttribute(path + "Reference", null);
 				if(reference != null) {
 					string id = reference.Substring(1);
 					if(_linkedFonts.ContainsKey(id)) {
@@ -735,8 +735,8 @@ namespace Infragistics.Documents.Reports.Report.IO.XML{
 				else {
 					// Style flags are applied before the individual Bold, Italic and similar
 					// attributes, so those attributes override the style list.
-					LoadFontStyle(category, properties, Converter.Split(this.GetAttribute(path + "Style", (string)null)));
-					properties.SetValue(category + "Source", this.GetAttribute(path + "Source", properties.GetValue(category + "Source", (string)null)));
+					LoadFontStyle(category, properties, Converter.Split(this.GetAttribute(path + "Style", null)));
+					properties.SetValue(category + "Source", this.GetAttribute(path + "Source", properties.GetValue(category + "Source", null)));
 					properties.SetValue(category + "Name", this.GetAttribute(path + "Name", properties.GetValue(category + "Name", "Arial")));
 					properties.SetValue(category + "Size", this.GetAttribute(path + "Size", properties.GetValue(category + "Size", 12f)));
 					properties.SetValue(category + "Bold", this.GetAttribute(path + "Bold", properties.GetValue(category + "Bold", false)));
@@ -770,7 +770,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML{
 			while(true) {
 				if(!Next()) { return; }
 				if(_fontsSymbols.ContainsKey(_reader.Name)) {
-					short symbol = (short)_fontsSymbols[_reader.Name];
+					short symbol = _fontsSymbols[_reader.Name];
 					switch(_reader.NodeType) {
 						case XmlNodeType.Element:
 							if(symbol == 2) { LoadFont(); }

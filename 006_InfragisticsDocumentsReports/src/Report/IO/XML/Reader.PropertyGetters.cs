@@ -231,7 +231,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 
 			if (properties.ContainsKey(category + "Id"))
 			{
-				string id = properties.GetValue(category + "Id", (string)null);
+				string id = properties.GetValue(category + "Id", null);
 				return _linkedBrushes[id];
 			}
 
@@ -346,9 +346,9 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 				// converter and compressor therefore use one Image instance.
 				case BrushType.Texture:
 				{
-					string source = properties.GetValue(category + "Source", (string)null);
-					ImageConverter converter = LoadImageConverter(Utils.Converter.Split(properties.GetValue(category + "Converter", (string)null)));
-					ImageCompressor compressor = LoadImageCompressor(Utils.Converter.Split(properties.GetValue(category + "Compressor", (string)null)));
+					string source = properties.GetValue(category + "Source", null);
+					ImageConverter converter = LoadImageConverter(Utils.Converter.Split(properties.GetValue(category + "Converter", null)));
+					ImageCompressor compressor = LoadImageCompressor(Utils.Converter.Split(properties.GetValue(category + "Compressor", null)));
 					Image image = GetImage(source, converter, compressor);
 
 					float angle = properties.GetValue(category + "Angle", 0.0f);
@@ -362,9 +362,9 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 				}
 				case BrushType.TextureDirect:
 				{
-					string source = properties.GetValue(category + "Source", (string)null);
-					ImageConverter converter = LoadImageConverter(Utils.Converter.Split(properties.GetValue(category + "Converter", (string)null)));
-					ImageCompressor compressor = LoadImageCompressor(Utils.Converter.Split(properties.GetValue(category + "Compressor", (string)null)));
+					string source = properties.GetValue(category + "Source", null);
+					ImageConverter converter = LoadImageConverter(Utils.Converter.Split(properties.GetValue(category + "Converter", null)));
+					ImageCompressor compressor = LoadImageCompressor(Utils.Converter.Split(properties.GetValue(category + "Compressor", null)));
 					Image image = GetImage(source, converter, compressor);
 
 					Matrix transform = GetMatrix(category + "Transform", properties);
@@ -440,11 +440,11 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 
 			if (properties.ContainsKey(category + "Id"))
 			{
-				string id = properties.GetValue(category + "Id", (string)null);
+				string id = properties.GetValue(category + "Id", null);
 				return _linkedFonts[id];
 			}
 
-			string source = properties.GetValue(category + "Source", (string)null);
+			string source = properties.GetValue(category + "Source", null);
 			string name = properties.GetValue(category + "Name", "Arial");
 			float size = properties.GetValue(category + "Size", 12.0f);
 			FontStyle style = FontStyle.Regular;
@@ -568,7 +568,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			{
 				BulletType type = (BulletType)Enum.Parse(typeof(BulletType), properties.GetValue(category + "Type", "BlackCircle"), false);
 				// An unknown or missing style id falls back to the text default style.
-				Text.Style style = GetStyle(properties.GetValue(category + "Style", (string)null));
+				Text.Style style = GetStyle(properties.GetValue(category + "Style", null));
 
 				Bullets bullets = new Bullets(type, style);
 				bullets.Template = properties.GetValue(category + "Template", bullets.Template);
@@ -679,7 +679,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 
 			if (properties.ContainsKey(category + "Id"))
 			{
-				string id = properties.GetValue(category + "Id", (string)null);
+				string id = properties.GetValue(category + "Id", null);
 				return _linkedPens[id];
 			}
 

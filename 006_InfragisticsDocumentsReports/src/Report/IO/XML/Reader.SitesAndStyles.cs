@@ -26,15 +26,15 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
             // Each box property is loaded twice. The space-separated shorthand attribute is read
             // first, then the dotted attributes such as "Margins.Left". The dotted form runs
             // second, so it overrides the shorthand for the sides it names.
-            LoadAlignment("Alignment", properties, Converter.Split(GetAttribute("Alignment", (string)null)));
+            LoadAlignment("Alignment", properties, Converter.Split(GetAttribute("Alignment", null)));
             LoadAlignment("Alignment", "Alignment", properties);
-            LoadBorders("Borders", properties, Converter.Split(GetAttribute("Borders", (string)null)));
+            LoadBorders("Borders", properties, Converter.Split(GetAttribute("Borders", null)));
             LoadBorders("Borders", "Borders", properties);
-            LoadMargins("Margins", properties, Converter.Split(GetAttribute("Margins", (string)null)));
+            LoadMargins("Margins", properties, Converter.Split(GetAttribute("Margins", null)));
             LoadMargins("Margins", "Margins", properties);
-            LoadPaddings("Paddings", properties, Converter.Split(GetAttribute("Paddings", (string)null)));
+            LoadPaddings("Paddings", properties, Converter.Split(GetAttribute("Paddings", null)));
             LoadPaddings("Paddings", "Paddings", properties);
-            LoadBackground("Background", properties, Converter.Split(GetAttribute("Background", (string)null)));
+            LoadBackground("Background", properties, Converter.Split(GetAttribute("Background", null)));
             LoadBackground("Background", "Background", properties);
 
             // An empty element has no children and no end tag. Entering the loop for one would
@@ -88,15 +88,15 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                                     // Each Add call creates the child before its loader reads the
                                     // child's attributes. So the reader is still on the child's
                                     // start tag when the loader is called.
-                                    LoadQuickText(header.AddQuickText(GetAttribute("Content", (string)null)));
+                                    LoadQuickText(header.AddQuickText(GetAttribute("Content", null)));
                                     break;
                                 case 8:
                                 {
                                     // Cases 8 and 12 build the image the same way and differ only
                                     // in the Add call, quick image versus full image.
-                                    string source = GetAttribute("Source", (string)null);
-                                    Infragistics.Documents.Reports.Graphics.ImageConverter converter = LoadImageConverter(Converter.Split(GetAttribute("Converter", (string)null)));
-                                    Infragistics.Documents.Reports.Graphics.ImageCompressor compressor = LoadImageCompressor(Converter.Split(GetAttribute("Compressor", (string)null)));
+                                    string source = GetAttribute("Source", null);
+                                    Infragistics.Documents.Reports.Graphics.ImageConverter converter = LoadImageConverter(Converter.Split(GetAttribute("Converter", null)));
+                                    Infragistics.Documents.Reports.Graphics.ImageCompressor compressor = LoadImageCompressor(Converter.Split(GetAttribute("Compressor", null)));
                                     Infragistics.Documents.Reports.Graphics.Image image = GetImage(source, converter, compressor);
                                     LoadQuickImage(header.AddQuickImage(image));
                                     break;
@@ -112,15 +112,15 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                                     break;
                                 case 12:
                                 {
-                                    string source = GetAttribute("Source", (string)null);
-                                    Infragistics.Documents.Reports.Graphics.ImageConverter converter = LoadImageConverter(Converter.Split(GetAttribute("Converter", (string)null)));
-                                    Infragistics.Documents.Reports.Graphics.ImageCompressor compressor = LoadImageCompressor(Converter.Split(GetAttribute("Compressor", (string)null)));
+                                    string source = GetAttribute("Source", null);
+                                    Infragistics.Documents.Reports.Graphics.ImageConverter converter = LoadImageConverter(Converter.Split(GetAttribute("Converter", null)));
+                                    Infragistics.Documents.Reports.Graphics.ImageCompressor compressor = LoadImageCompressor(Converter.Split(GetAttribute("Compressor", null)));
                                     Infragistics.Documents.Reports.Graphics.Image image = GetImage(source, converter, compressor);
                                     LoadImage(header.AddImage(image));
                                     break;
                                 }
                                 case 13:
-                                    LoadMetafile(header.AddMetafile(GetMetafile(GetAttribute("Source", (string)null))));
+                                    LoadMetafile(header.AddMetafile(GetMetafile(GetAttribute("Source", null))));
                                     break;
                                 case 14:
                                     LoadRule(header.AddRule());
@@ -159,7 +159,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                                     LoadRotator(header.AddRotator());
                                     break;
                                 case 26:
-                                    LoadContainer(header.AddContainer(GetAttribute("Name", (string)null)));
+                                    LoadContainer(header.AddContainer(GetAttribute("Name", null)));
                                     break;
                             }
                             break;
@@ -215,13 +215,13 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
             site.Height = LoadHeight(site.Height);
 
             PropertyCollection properties = new PropertyCollection();
-            LoadBorders("Borders", properties, Converter.Split(GetAttribute("Borders", (string)null)));
+            LoadBorders("Borders", properties, Converter.Split(GetAttribute("Borders", null)));
             LoadBorders("Borders", "Borders", properties);
-            LoadMargins("Margins", properties, Converter.Split(GetAttribute("Margins", (string)null)));
+            LoadMargins("Margins", properties, Converter.Split(GetAttribute("Margins", null)));
             LoadMargins("Margins", "Margins", properties);
-            LoadPaddings("Paddings", properties, Converter.Split(GetAttribute("Paddings", (string)null)));
+            LoadPaddings("Paddings", properties, Converter.Split(GetAttribute("Paddings", null)));
             LoadPaddings("Paddings", "Paddings", properties);
-            LoadBackground("Background", properties, Converter.Split(GetAttribute("Background", (string)null)));
+            LoadBackground("Background", properties, Converter.Split(GetAttribute("Background", null)));
             LoadBackground("Background", "Background", properties);
 
             // An empty element has no end tag, so the child loop is skipped.
@@ -270,15 +270,15 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                                     break;
                                 case 7:
                                 {
-                                    string source = GetAttribute("Source", (string)null);
-                                    Infragistics.Documents.Reports.Graphics.ImageConverter converter = LoadImageConverter(Converter.Split(GetAttribute("Converter", (string)null)));
-                                    Infragistics.Documents.Reports.Graphics.ImageCompressor compressor = LoadImageCompressor(Converter.Split(GetAttribute("Compressor", (string)null)));
+                                    string source = GetAttribute("Source", null);
+                                    Infragistics.Documents.Reports.Graphics.ImageConverter converter = LoadImageConverter(Converter.Split(GetAttribute("Converter", null)));
+                                    Infragistics.Documents.Reports.Graphics.ImageCompressor compressor = LoadImageCompressor(Converter.Split(GetAttribute("Compressor", null)));
                                     Infragistics.Documents.Reports.Graphics.Image image = GetImage(source, converter, compressor);
                                     LoadImage(site.AddImage(image, GetAttribute("Left", 0f), GetAttribute("Top", 0f), GetAttribute("Angle", 0f)));
                                     break;
                                 }
                                 case 8:
-                                    LoadMetafile(site.AddMetafile(GetMetafile(GetAttribute("Source", (string)null)), GetAttribute("Left", 0f), GetAttribute("Top", 0f), GetAttribute("Angle", 0f)));
+                                    LoadMetafile(site.AddMetafile(GetMetafile(GetAttribute("Source", null)), GetAttribute("Left", 0f), GetAttribute("Top", 0f), GetAttribute("Angle", 0f)));
                                     break;
                                 case 9:
                                     LoadRule(site.AddRule(GetAttribute("Left", 0f), GetAttribute("Top", 0f), GetAttribute("Angle", 0f)));
@@ -385,7 +385,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
             Infragistics.Documents.Reports.Graphics.Brush brush = style.Brush;
             // Only the size changes. The font name, font style and brush are carried over from the
             // current style.
-            Style smallStyle = GetStyle(GetFont(font.Name, font.Size * 0.75f, font.Style, (string)null), brush);
+            Style smallStyle = GetStyle(GetFont(font.Name, font.Size * 0.75f, font.Style, null), brush);
 
             if (_reader.IsEmptyElement)
             {
@@ -547,15 +547,15 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
                                 break;
                             case 3:
                             {
-                                string source = GetAttribute("Source", (string)null);
-                                Infragistics.Documents.Reports.Graphics.ImageConverter converter = LoadImageConverter(Converter.Split(GetAttribute("Converter", (string)null)));
-                                Infragistics.Documents.Reports.Graphics.ImageCompressor compressor = LoadImageCompressor(Converter.Split(GetAttribute("Compressor", (string)null)));
+                                string source = GetAttribute("Source", null);
+                                Infragistics.Documents.Reports.Graphics.ImageConverter converter = LoadImageConverter(Converter.Split(GetAttribute("Converter", null)));
+                                Infragistics.Documents.Reports.Graphics.ImageCompressor compressor = LoadImageCompressor(Converter.Split(GetAttribute("Compressor", null)));
                                 Infragistics.Documents.Reports.Graphics.Image image = GetImage(source, converter, compressor);
                                 LoadImage(stationery.AddImage(image, GetAttribute("Left", 0f), GetAttribute("Top", 0f), GetAttribute("Angle", 0f)));
                                 break;
                             }
                             case 4:
-                                LoadMetafile(stationery.AddMetafile(GetMetafile(GetAttribute("Source", (string)null)), GetAttribute("Left", 0f), GetAttribute("Top", 0f), GetAttribute("Angle", 0f)));
+                                LoadMetafile(stationery.AddMetafile(GetMetafile(GetAttribute("Source", null)), GetAttribute("Left", 0f), GetAttribute("Top", 0f), GetAttribute("Angle", 0f)));
                                 break;
                             case 5:
                                 LoadRule(stationery.AddRule(GetAttribute("Left", 0f), GetAttribute("Top", 0f), GetAttribute("Angle", 0f)));
@@ -641,7 +641,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
         /// </summary>
         private void LoadStyle()
         {
-            string id = GetAttribute("Id", (string)null);
+            string id = GetAttribute("Id", null);
             if (string.IsNullOrEmpty(id) || _styles.ContainsKey(id))
             {
                 throw new System.ArgumentException("Id");
@@ -651,11 +651,11 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
             // CharSpacing and WordSpacing default to 0 when absent.
             properties.SetValue("CharSpacing", GetAttribute("CharSpacing", 0f));
             properties.SetValue("WordSpacing", GetAttribute("WordSpacing", 0f));
-            LoadFont("Font", properties, Converter.Split(GetAttribute("Font", (string)null)));
+            LoadFont("Font", properties, Converter.Split(GetAttribute("Font", null)));
             LoadFont("Font", "Font", properties);
-            LoadBrush("Brush", properties, Converter.Split(GetAttribute("Brush", (string)null)));
+            LoadBrush("Brush", properties, Converter.Split(GetAttribute("Brush", null)));
             LoadBrush("Brush", "Brush", properties);
-            LoadBrush("Highlight", properties, Converter.Split(GetAttribute("Highlight", (string)null)));
+            LoadBrush("Highlight", properties, Converter.Split(GetAttribute("Highlight", null)));
             LoadBrush("Highlight", "Highlight", properties);
 
             if (!_reader.IsEmptyElement)
@@ -795,7 +795,7 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
         /// </summary>
         private void LoadTable(Infragistics.Documents.Reports.Report.Table.ITable table)
         {
-            string pattern = GetAttribute("Pattern", (string)null);
+            string pattern = GetAttribute("Pattern", null);
             if (pattern != null && _tablePatterns.ContainsKey(pattern))
             {
                 table.ApplyPattern(_tablePatterns[pattern]);
@@ -816,19 +816,19 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
             }
             else
             {
-                LoadBorders("Borders", properties, Converter.Split(GetAttribute("Borders", (string)null)));
+                LoadBorders("Borders", properties, Converter.Split(GetAttribute("Borders", null)));
             }
             if (!ContainsAttribute("Margins", "Default"))
             {
-                LoadMargins("Margins", properties, Converter.Split(GetAttribute("Margins", (string)null)));
+                LoadMargins("Margins", properties, Converter.Split(GetAttribute("Margins", null)));
             }
             if (!ContainsAttribute("Paddings", "Default"))
             {
-                LoadPaddings("Paddings", properties, Converter.Split(GetAttribute("Paddings", (string)null)));
+                LoadPaddings("Paddings", properties, Converter.Split(GetAttribute("Paddings", null)));
             }
             if (!ContainsAttribute("Background", "Default"))
             {
-                LoadBackground("Background", properties, Converter.Split(GetAttribute("Background", (string)null)));
+                LoadBackground("Background", properties, Converter.Split(GetAttribute("Background", null)));
             }
             // The dotted attributes are read whether or not "Default" was given, so they still
             // apply on top of it.
