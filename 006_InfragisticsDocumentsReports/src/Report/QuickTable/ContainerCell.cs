@@ -631,8 +631,8 @@ namespace Infragistics.Documents.Reports.Report.QuickTable
                         {
                             Element element = _content[i];
                             
-                            MeasureResult result1 = element.Measure( result , graphics , MeasureMode.Normal );
-                            switch ( result1 )
+                            MeasureResult measureResult = element.Measure( result , graphics , MeasureMode.Normal );
+                            switch ( measureResult )
                             {
                                 case MeasureResult.Ok :
                                 {
@@ -675,7 +675,7 @@ namespace Infragistics.Documents.Reports.Report.QuickTable
                                     // resumes after it. Any other break, such as a ContentBreak,
                                     // resumes at the same element so that element can continue its
                                     // own content.
-                                    if ( result1 == MeasureResult.PageBreak )
+                                    if ( measureResult == MeasureResult.PageBreak )
                                     {
                                         ++i;
                                     }

@@ -293,16 +293,16 @@ namespace Infragistics.Documents.Reports.Report.QuickText
                         bool fBreakContent = false;
                         // Layout works on a copy, so _marker moves on only after the body is
                         // added.
-                        int num = _marker;
+                        int markerCopy = _marker;
                         if (_keepSolid)
                         {
-                            MeasureResult result1 = ComposeBody(body, graphics, _units, _indent, _interval, ref num, false);
-                            if (result1 == MeasureResult.BreakBefore)
+                            MeasureResult result = ComposeBody(body, graphics, _units, _indent, _interval, ref markerCopy, false);
+                            if (result == MeasureResult.BreakBefore)
                             {
                                 this._state = MeasureState.FreshBreak;
                                 return MeasureResult.BreakBefore;
                             }
-                            else if (result1 == MeasureResult.ContentBreak)
+                            else if (result == MeasureResult.ContentBreak)
                             {
                                 // Keep-solid text that does not fit moves whole to a new page
                                 // once; on a fresh page it is split instead, to avoid an endless
@@ -317,19 +317,19 @@ namespace Infragistics.Documents.Reports.Report.QuickText
                         }
                         else
                         {
-                            MeasureResult result2 = ComposeBody(body, graphics, _units, _indent, _interval, ref num, false);
-                            if (result2 != MeasureResult.Ok)
+                            MeasureResult result = ComposeBody(body, graphics, _units, _indent, _interval, ref markerCopy, false);
+                            if (result != MeasureResult.Ok)
                             {
                                 // Not even the first line fits on a fresh page, so it is laid out
                                 // forcibly to ensure progress.
-                                if (_freshBreak && result2 == MeasureResult.BreakBefore)
+                                if (_freshBreak && result == MeasureResult.BreakBefore)
                                 {
                                     // Drops lines left by the failed attempt before the forced
                                     // pass.
                                     body.Lines.Clear();
-                                    ComposeBody(body, graphics, _units, _indent, _interval, ref num, true);
+                                    ComposeBody(body, graphics, _units, _indent, _interval, ref markerCopy, true);
                                 }
-                                else if (result2 == MeasureResult.BreakBefore)
+                                else if (result == MeasureResult.BreakBefore)
                                 {
                                     this._state = MeasureState.FreshBreak;
                                     return MeasureResult.BreakBefore;
@@ -348,7 +348,7 @@ namespace Infragistics.Documents.Reports.Report.QuickText
                         bool start = (this._marker == 0);
                         // Justify skips the last line only when this body holds the end of the
                         // text.
-                        bool end = (num == _units.Count);
+                        bool end = (markerCopy == _units.Count);
                         Align(body, this._indent, this._interval, this._alignment.Horizontal, this._alignment.Vertical, start, end);
                         composition.ActiveHeight += body.Height;
                         if (_margins != null)
@@ -357,7 +357,7 @@ namespace Infragistics.Documents.Reports.Report.QuickText
                             body.Attach(_report.FileBuffer);
                         // Moved only after the body is added, so a break returned earlier repeats
                         // the same units.
-                        _marker = num;
+                        _marker = markerCopy;
                         if (fBreakContent)
                         {
                             this._state = MeasureState.FreshBreak;
