@@ -428,8 +428,8 @@ namespace Infragistics.Documents.Reports.Graphics {
 		[SupportedOSPlatform("windows")]
 		public static ImageCodecInfo GetEncoderInfo(string mimeType) {
 			ImageCodecInfo[] encoders = ImageCodecInfo.GetImageEncoders();
-			int num = encoders.Length;
-			for (int i = 0; i < num; i++) {
+			int count = encoders.Length;
+			for (int i = 0; i < count; i++) {
 				ImageCodecInfo encoder = encoders[i];
 				if (encoder.MimeType == mimeType) {
 					return encoder;

@@ -54,10 +54,10 @@ namespace Infragistics.Documents.Reports.PDF
                     int end = (int)(_blend[position + 1].Position * length);
 
                     // A span of zero is treated as 1 so the step division never divides by zero.
-                    float num = (float)(end - index); if (num == 0) num = 1;
-                    float dr = (float)(to.R - from.R) / num;
-                    float dg = (float)(to.G - from.G) / num;
-                    float db = (float)(to.B - from.B) / num;
+                    float span = (float)(end - index); if (span == 0) span = 1;
+                    float dr = (float)(to.R - from.R) / span;
+                    float dg = (float)(to.G - from.G) / span;
+                    float db = (float)(to.B - from.B) / span;
                     float r = from.R;
                     float g = from.G;
                     float b = from.B;

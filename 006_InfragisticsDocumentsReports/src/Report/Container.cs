@@ -388,10 +388,10 @@ namespace Infragistics.Documents.Reports.Report
 
         public void Load(TextReader reader)
         {
-            XmlTextReader reader2 = new XmlTextReader(reader);
-            reader2.XmlResolver = null;
-            Load(reader2);
-            reader2.Close();
+            XmlTextReader xmlReader = new XmlTextReader(reader);
+            xmlReader.XmlResolver = null;
+            Load(xmlReader);
+            xmlReader.Close();
         }
 
         public void Load(XmlTextReader reader)

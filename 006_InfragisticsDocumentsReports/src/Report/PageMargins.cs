@@ -103,18 +103,18 @@ namespace Infragistics.Documents.Reports.Report
 
 					String separator = culture.TextInfo.ListSeparator;
 
-					String str = ((String)value).Trim();
-					if ( str.Length == 0 )
+					String text = ((String)value).Trim();
+					if ( text.Length == 0 )
 						return PageMargins.Normal;
 
-					PageMargins pageMargins = PageMargins.GetPageMargins( str );
+					PageMargins pageMargins = PageMargins.GetPageMargins( text );
 					if ( pageMargins != null )
 						return pageMargins;
 
 					// Only the first character of the list separator is used to split.
-					String[] str2 = str.Split( separator[ 0 ] );
-					if ( str2.Length != 4 )
-						throw new ArgumentException( String.Format( "Unable to parse text '{0}' into a PageMargins. Expected format is 'Width, Height'", str ) );
+					String[] parts = text.Split( separator[ 0 ] );
+					if ( parts.Length != 4 )
+						throw new ArgumentException( String.Format( "Unable to parse text '{0}' into a PageMargins. Expected format is 'Width, Height'", text ) );
 					else
 					{
 						// Each part goes through the int converter, so fractional values fail to
@@ -123,7 +123,7 @@ namespace Infragistics.Documents.Reports.Report
 						int[] values = new int[ 4 ];
 						for ( int i = 0; i < values.Length; i++ )
 						{
-							values[ i ] = (Int32)converter.ConvertFromString( str2[ i ] );
+							values[ i ] = (Int32)converter.ConvertFromString( parts[ i ] );
 						}
 						return new PageMargins( values[ 0 ], values[ 1 ], values[ 2 ], values[ 3 ] );
 					}

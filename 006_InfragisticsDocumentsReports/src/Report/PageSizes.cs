@@ -63,9 +63,9 @@ namespace Infragistics.Documents.Reports.Report {
 			if (pageSize == null) {
 				return null;
 			}
-			string str = pageSize.ToString();
-			if (_names.ContainsKey(str)) {
-				return _names[str];
+			string text = pageSize.ToString();
+			if (_names.ContainsKey(text)) {
+				return _names[text];
 			}
 			return null;
 		}

@@ -856,16 +856,16 @@ namespace Infragistics.Documents.Reports.Report.Band
 							// True until an element fits; a fresh page whose first element still
 							// gets BreakBefore forces that element in with a flush so layout
 							// cannot loop forever.
-							bool flag = _freshBreak;
+							bool freshBreak = _freshBreak;
 							while (!all && marker < count)
 							{
 								Element element = _content[marker];
 								float save_body_height = body.Height;
 								float save_body_scene_height = body.Scene.Height;
-								bool flag2 = false;
+								bool footerReserved = false;
 								if (marker == count - 1 && _footer.Content.Count > 0 && !_footer.Repeat)
 								{
-									flag2 = true;
+									footerReserved = true;
 									isLastElementFooter = true;
 									footer = new Composition();
 									footer.Parent = band;
@@ -895,7 +895,7 @@ namespace Infragistics.Documents.Reports.Report.Band
 								MeasureResult result = element.Measure(body, graphics, MeasureMode.Normal);
 								if (result != MeasureResult.Ok)
 								{
-									if (flag && result == MeasureResult.BreakBefore)
+									if (freshBreak && result == MeasureResult.BreakBefore)
 									{
 										element.Measure(body, graphics, MeasureMode.Flush);
 										marker++;
@@ -918,7 +918,7 @@ namespace Infragistics.Documents.Reports.Report.Band
 										// The last element did not fit with the footer reserved,
 										// so the body height is restored and the element measured
 										// again without it; the footer moves to a later piece.
-										if (flag2)
+										if (footerReserved)
 										{
 											body.Height = save_body_height;
 											body.Scene.Height = save_body_scene_height;
@@ -931,7 +931,7 @@ namespace Infragistics.Documents.Reports.Report.Band
 								else
 								{
 									marker++;
-									flag = false;
+									freshBreak = false;
 								}
 							}
 						}

@@ -460,11 +460,11 @@ namespace Infragistics.Documents.Reports.Report.Grid
                             _state = MeasureState.Flush;
                         continue; // next state
                     case MeasureState.Layout:
-                        bool flag = false;
+                        bool contentLeft = false;
                         int i = _marker;
                         int count = _content.Count;
                         bool freshBreak = _freshBreak;
-                        while (!flag && i < count)
+                        while (!contentLeft && i < count)
                         {
                             Element element = _content[i];
                             MeasureResult er = element.Measure(result, graphics, MeasureMode.Normal);
@@ -476,7 +476,7 @@ namespace Infragistics.Documents.Reports.Report.Grid
                                     element.Measure(result, graphics, MeasureMode.Flush);
                                     i++;
                                     if (i < count)
-                                        flag = true;
+                                        contentLeft = true;
                                 }
                                 else
                                 {
@@ -489,7 +489,7 @@ namespace Infragistics.Documents.Reports.Report.Grid
                                     {
                                         i++;
                                     }
-                                    flag = true;
+                                    contentLeft = true;
                                 }
                             }
                             else
@@ -507,7 +507,7 @@ namespace Infragistics.Documents.Reports.Report.Grid
                         if (result.Content.Count == 0)
                             result.Empty = true;
                         _marker = i;
-                        if (flag)
+                        if (contentLeft)
                         {
                             _state = MeasureState.FreshBreak;
                             return MeasureResult.ContentBreak;

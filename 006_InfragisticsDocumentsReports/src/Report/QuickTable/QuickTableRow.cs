@@ -400,7 +400,7 @@ namespace Infragistics.Documents.Reports.Report.QuickTable
                         while (i < n)
                         {
                             QuickTableCell cell = _cells[i];
-                            bool flag = true;
+                            bool needsPlaceholder = true;
 
                             // Measure cell. If we already measured this cell,
                             // then cell width is already computed and measure result
@@ -436,7 +436,7 @@ namespace Infragistics.Documents.Reports.Report.QuickTable
                                     }
                                     // The cell added its own area, so no placeholder is needed for
                                     // it.
-                                    flag = false;
+                                    needsPlaceholder = false;
                                 }
                             }
                             else
@@ -448,7 +448,7 @@ namespace Infragistics.Documents.Reports.Report.QuickTable
                             }
 
                             // If cell was disappeared for some reason, do not copy it.
-                            if (flag)
+                            if (needsPlaceholder)
                             {
                                 Area area = new Area();
                                 area.Left = composition.Scene.Left + cell.MarginsResolved.Left;

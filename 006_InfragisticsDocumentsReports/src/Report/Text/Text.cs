@@ -2329,11 +2329,11 @@ namespace Infragistics.Documents.Reports.Report.Text
 						// adds no characters, but the atom's style and link still become current.
 						if (text.Report.Callback != null)
 						{
-							string str = text.Report.Callback.OnMergeCode(mergecode.Name);
-							if (str != null)
+							string merged = text.Report.Callback.OnMergeCode(mergecode.Name);
+							if (merged != null)
 							{
-								str = str.Replace("\r\n", "\r");
-								chars = str.ToCharArray(); 
+								merged = merged.Replace("\r\n", "\r");
+								chars = merged.ToCharArray(); 
 							}
 						}
 

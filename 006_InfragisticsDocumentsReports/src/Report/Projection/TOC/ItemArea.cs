@@ -46,12 +46,12 @@ namespace Infragistics.Documents.Reports.Report.Projection.TOC
 
 			if ( _item.Text.Caption != null )
 			{
-				string str = _item.Text.Caption;
-				int count = str.Length;
+				string caption = _item.Text.Caption;
+				int count = caption.Length;
 
 				for ( int i = 0; i < count; i++ )
 				{
-					char currentChar = str[i];
+					char currentChar = caption[i];
 					float currentWidth = graphics.GetCharWidth( currentChar );
 					// Once the running width passes maxWidth, the current character is dropped and
 					// "..." goes in its place; width then holds the caption width including the
