@@ -161,11 +161,9 @@ namespace Infragistics.Documents.Reports.PDF
 		{
 			if (_unicode)
 			{
-				string str = text;
-
-				for (int i = 0; i < str.Length; i++)
+				for (int i = 0; i < text.Length; i++)
 				{
-					char ch = str[i];
+					char ch = text[i];
 	                byte hi = (byte)(ch >> 8);
 	                byte lo = (byte)ch;
 
@@ -175,11 +173,9 @@ namespace Infragistics.Documents.Reports.PDF
 			}
 			else
 			{
-				string str = text;
-
-				for (int i = 0; i < str.Length; i++)
+				for (int i = 0; i < text.Length; i++)
 				{
-					char ch = str[i];
+					char ch = text[i];
 					Write((byte)ch);
 				}
 			}
