@@ -498,7 +498,7 @@ namespace Infragistics.Documents.Reports.Report.Grid
                                 freshBreak = false;
                             }
                         }
-                        // task 9347, created elements should be saved on overlapping
+                        // created elements should be saved on overlapping
                         composition.Content.Add(result);
     
                         if (result.ResidualHeight > 0)
@@ -522,7 +522,7 @@ namespace Infragistics.Documents.Reports.Report.Grid
                             element.Measure(result, graphics, MeasureMode.MasterFlush);
                         }
 
-                        // task 9347, created elements should be saved on overlapping
+                        // created elements should be saved on overlapping
                         composition.Content.Add(result);
 
                         if (_height.Type == HeightType.Auto && result.ResidualHeight > 0)
