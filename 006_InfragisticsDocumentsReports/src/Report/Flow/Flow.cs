@@ -80,9 +80,9 @@ namespace Infragistics.Documents.Reports.Report.Flow
             {
                 throw new ArgumentNullException("container");
             }
-            Infragistics.Documents.Reports.Report.Container container2 = (Infragistics.Documents.Reports.Report.Container) container;
-            Condition element = new Condition(this._report, container2, fit);
-            container2.Conditions.Add(element);
+            Infragistics.Documents.Reports.Report.Container concreteContainer = (Infragistics.Documents.Reports.Report.Container) container;
+            Condition element = new Condition(this._report, concreteContainer, fit);
+            concreteContainer.Conditions.Add(element);
             this._content.Add(element);
             return element;
         }
@@ -177,9 +177,9 @@ namespace Infragistics.Documents.Reports.Report.Flow
             {
                 throw new ArgumentNullException("metafile");
             }
-            Infragistics.Documents.Reports.Report.Metafile metafile2 = new Infragistics.Documents.Reports.Report.Metafile(this._report, metafile);
-            this._content.Add(metafile2);
-            return metafile2;
+            Infragistics.Documents.Reports.Report.Metafile element = new Infragistics.Documents.Reports.Report.Metafile(this._report, metafile);
+            this._content.Add(element);
+            return element;
         }
 
         public void AddPageBreak()
