@@ -3,6 +3,7 @@ using System.IO;
 using System;
 using Infragistics.Documents.Reports.Graphics;
 using Infragistics.Documents.Reports.Utils;
+using Infragistics.Documents.Reports.RTF.Defs;
 
 namespace Infragistics.Documents.Reports.RTF
 {
@@ -71,124 +72,124 @@ namespace Infragistics.Documents.Reports.RTF
         {
             _keywords = new Dictionary<string, Keyword>(500);
 
-            _keywords.Add("rtf", new DestinationKeyword(1, Target.Default));
-            _keywords.Add("bin", new ValueKeyword(2, Target.Format));
-            _keywords.Add("*", new SymbolKeyword(3, Target.Symbol));
-            _keywords.Add("'", new SymbolKeyword(4, Target.Symbol));
-            _keywords.Add("-", new SymbolKeyword(5, Target.Symbol));
-            _keywords.Add(":", new SymbolKeyword(6, Target.Symbol));
-            _keywords.Add("\\", new SymbolKeyword(7, Target.Symbol));
-            _keywords.Add("_", new SymbolKeyword(8, Target.Symbol));
-            _keywords.Add("{", new SymbolKeyword(9, Target.Symbol));
-            _keywords.Add("|", new SymbolKeyword(10, Target.Symbol));
-            _keywords.Add("}", new SymbolKeyword(11, Target.Symbol));
-            _keywords.Add("~", new SymbolKeyword(12, Target.Symbol));
-            _keywords.Add("line", new SymbolKeyword(13, Target.Symbol));
-            _keywords.Add("lquote", new SymbolKeyword(14, Target.Symbol));
-            _keywords.Add("rquote", new SymbolKeyword(15, Target.Symbol));
-            _keywords.Add("ldblquote", new SymbolKeyword(16, Target.Symbol));
-            _keywords.Add("rdblquote", new SymbolKeyword(17, Target.Symbol));
-            _keywords.Add("tab", new SymbolKeyword(18, Target.Symbol));
-            _keywords.Add("emdash", new SymbolKeyword(19, Target.Symbol));
-            _keywords.Add("endash", new SymbolKeyword(20, Target.Symbol));
-            _keywords.Add("emspace", new SymbolKeyword(21, Target.Symbol));
-            _keywords.Add("enspace", new SymbolKeyword(22, Target.Symbol));
-            _keywords.Add("qmspace", new SymbolKeyword(23, Target.Symbol));
-            _keywords.Add("bullet", new SymbolKeyword(24, Target.Symbol));
+            _keywords.Add("rtf", new DestinationKeyword(Symbols.RTF, Target.Default));
+            _keywords.Add("bin", new ValueKeyword(Symbols.BIN, Target.Format));
+            _keywords.Add("*", new SymbolKeyword(Symbols.Asterisk, Target.Symbol));
+            _keywords.Add("'", new SymbolKeyword(Symbols.Apostrophe, Target.Symbol));
+            _keywords.Add("-", new SymbolKeyword(Symbols.HyphenMinus, Target.Symbol));
+            _keywords.Add(":", new SymbolKeyword(Symbols.Colon, Target.Symbol));
+            _keywords.Add("\\", new SymbolKeyword(Symbols.ReverseSolidus, Target.Symbol));
+            _keywords.Add("_", new SymbolKeyword(Symbols.LowLine, Target.Symbol));
+            _keywords.Add("{", new SymbolKeyword(Symbols.LeftCurlyBracket, Target.Symbol));
+            _keywords.Add("|", new SymbolKeyword(Symbols.VerticalLine, Target.Symbol));
+            _keywords.Add("}", new SymbolKeyword(Symbols.RightCurlyBracket, Target.Symbol));
+            _keywords.Add("~", new SymbolKeyword(Symbols.Tilde, Target.Symbol));
+            _keywords.Add("line", new SymbolKeyword(Symbols.LINE, Target.Symbol));
+            _keywords.Add("lquote", new SymbolKeyword(Symbols.LQUOTE, Target.Symbol));
+            _keywords.Add("rquote", new SymbolKeyword(Symbols.RQUOTE, Target.Symbol));
+            _keywords.Add("ldblquote", new SymbolKeyword(Symbols.LDBLQUOTE, Target.Symbol));
+            _keywords.Add("rdblquote", new SymbolKeyword(Symbols.RDBLQUOTE, Target.Symbol));
+            _keywords.Add("tab", new SymbolKeyword(Symbols.TAB, Target.Symbol));
+            _keywords.Add("emdash", new SymbolKeyword(Symbols.EMDASH, Target.Symbol));
+            _keywords.Add("endash", new SymbolKeyword(Symbols.ENDASH, Target.Symbol));
+            _keywords.Add("emspace", new SymbolKeyword(Symbols.EMSPACE, Target.Symbol));
+            _keywords.Add("enspace", new SymbolKeyword(Symbols.ENSPACE, Target.Symbol));
+            _keywords.Add("qmspace", new SymbolKeyword(Symbols.QMSPACE, Target.Symbol));
+            _keywords.Add("bullet", new SymbolKeyword(Symbols.BULLET, Target.Symbol));
 
-            _keywords.Add("upr", new DestinationKeyword(25, Target.Unicode));
-            _keywords.Add("ud", new DestinationKeyword(26, Target.Unicode));
+            _keywords.Add("upr", new DestinationKeyword(Symbols.UPR, Target.Unicode));
+            _keywords.Add("ud", new DestinationKeyword(Symbols.UD, Target.Unicode));
             // The third argument is the parameter value assumed when the word appears without a
             // number.
-            _keywords.Add("u", new ValueKeyword(27, Target.Unicode, 0));
-            _keywords.Add("uc", new ValueKeyword(28, Target.Unicode, 1));
+            _keywords.Add("u", new ValueKeyword(Symbols.U, Target.Unicode, 0));
+            _keywords.Add("uc", new ValueKeyword(Symbols.UC, Target.Unicode, 1));
 
-            _keywords.Add("fonttbl", new DestinationKeyword(29, Target.FontTable));
-            _keywords.Add("f", new ValueKeyword(30, Target.FontTable, 0));
-            _keywords.Add("fnil", new FlagKeyword(31, Target.FontTable));
-            _keywords.Add("froman", new FlagKeyword(32, Target.FontTable));
-            _keywords.Add("fswiss", new FlagKeyword(33, Target.FontTable));
-            _keywords.Add("fmodern", new FlagKeyword(34, Target.FontTable));
-            _keywords.Add("fscript", new FlagKeyword(35, Target.FontTable));
-            _keywords.Add("fdecor", new FlagKeyword(36, Target.FontTable));
-            _keywords.Add("ftech", new FlagKeyword(37, Target.FontTable));
-            _keywords.Add("fbidi", new FlagKeyword(38, Target.FontTable));
-            _keywords.Add("fcharset", new ValueKeyword(39, Target.FontTable, 1));
-            _keywords.Add("deff", new ValueKeyword(40, Target.FontTable, -1));
+            _keywords.Add("fonttbl", new DestinationKeyword(Symbols.FONTTBL, Target.FontTable));
+            _keywords.Add("f", new ValueKeyword(Symbols.F, Target.FontTable, 0));
+            _keywords.Add("fnil", new FlagKeyword(Symbols.FNIL, Target.FontTable));
+            _keywords.Add("froman", new FlagKeyword(Symbols.FROMAN, Target.FontTable));
+            _keywords.Add("fswiss", new FlagKeyword(Symbols.FSWISS, Target.FontTable));
+            _keywords.Add("fmodern", new FlagKeyword(Symbols.FMODERN, Target.FontTable));
+            _keywords.Add("fscript", new FlagKeyword(Symbols.FSCRIPT, Target.FontTable));
+            _keywords.Add("fdecor", new FlagKeyword(Symbols.FDECOR, Target.FontTable));
+            _keywords.Add("ftech", new FlagKeyword(Symbols.FTECH, Target.FontTable));
+            _keywords.Add("fbidi", new FlagKeyword(Symbols.FBIDI, Target.FontTable));
+            _keywords.Add("fcharset", new ValueKeyword(Symbols.FCHARSET, Target.FontTable, 1));
+            _keywords.Add("deff", new ValueKeyword(Symbols.DEFF, Target.FontTable, -1));
 
-            _keywords.Add("colortbl", new DestinationKeyword(41, Target.ColorTable));
-            _keywords.Add("red", new ValueKeyword(42, Target.ColorTable, 0));
-            _keywords.Add("green", new ValueKeyword(43, Target.ColorTable, 0));
-            _keywords.Add("blue", new ValueKeyword(44, Target.ColorTable, 0));
+            _keywords.Add("colortbl", new DestinationKeyword(Symbols.COLORTBL, Target.ColorTable));
+            _keywords.Add("red", new ValueKeyword(Symbols.RED, Target.ColorTable, 0));
+            _keywords.Add("green", new ValueKeyword(Symbols.GREEN, Target.ColorTable, 0));
+            _keywords.Add("blue", new ValueKeyword(Symbols.BLUE, Target.ColorTable, 0));
 
-            _keywords.Add("info", new DestinationKeyword(45, Target.InfoGroup));
-            _keywords.Add("title", new DestinationKeyword(46, Target.InfoGroup));
-            _keywords.Add("subject", new DestinationKeyword(47, Target.InfoGroup));
-            _keywords.Add("author", new DestinationKeyword(48, Target.InfoGroup));
-            _keywords.Add("manager", new DestinationKeyword(49, Target.InfoGroup));
-            _keywords.Add("company", new DestinationKeyword(50, Target.InfoGroup));
-            _keywords.Add("operator", new DestinationKeyword(51, Target.InfoGroup));
-            _keywords.Add("category", new DestinationKeyword(52, Target.InfoGroup));
-            _keywords.Add("keywords", new DestinationKeyword(53, Target.InfoGroup));
+            _keywords.Add("info", new DestinationKeyword(Symbols.INFO, Target.InfoGroup));
+            _keywords.Add("title", new DestinationKeyword(Symbols.TITLE, Target.InfoGroup));
+            _keywords.Add("subject", new DestinationKeyword(Symbols.SUBJECT, Target.InfoGroup));
+            _keywords.Add("author", new DestinationKeyword(Symbols.AUTHOR, Target.InfoGroup));
+            _keywords.Add("manager", new DestinationKeyword(Symbols.MANAGER, Target.InfoGroup));
+            _keywords.Add("company", new DestinationKeyword(Symbols.COMPANY, Target.InfoGroup));
+            _keywords.Add("operator", new DestinationKeyword(Symbols.OPERATOR, Target.InfoGroup));
+            _keywords.Add("category", new DestinationKeyword(Symbols.CATEGORY, Target.InfoGroup));
+            _keywords.Add("keywords", new DestinationKeyword(Symbols.KEYWORDS, Target.InfoGroup));
 
             // Page measures are in twips; 12240 by 15840 is 8.5 by 11 inches, at 1440 twips per
             // inch.
-            _keywords.Add("deftab", new ValueKeyword(54, Target.DocumentProperties, 720));
-            _keywords.Add("paperw", new ValueKeyword(55, Target.DocumentProperties, 12240));
-            _keywords.Add("paperh", new ValueKeyword(56, Target.DocumentProperties, 15840));
-            _keywords.Add("margl", new ValueKeyword(57, Target.DocumentProperties, 1800));
-            _keywords.Add("margt", new ValueKeyword(58, Target.DocumentProperties, 1440));
-            _keywords.Add("margr", new ValueKeyword(59, Target.DocumentProperties, 1800));
-            _keywords.Add("margb", new ValueKeyword(60, Target.DocumentProperties, 1440));
-            _keywords.Add("landscape", new FlagKeyword(61, Target.DocumentProperties));
+            _keywords.Add("deftab", new ValueKeyword(Symbols.DEFTAB, Target.DocumentProperties, 720));
+            _keywords.Add("paperw", new ValueKeyword(Symbols.PAPERW, Target.DocumentProperties, 12240));
+            _keywords.Add("paperh", new ValueKeyword(Symbols.PAPERH, Target.DocumentProperties, 15840));
+            _keywords.Add("margl", new ValueKeyword(Symbols.MARGL, Target.DocumentProperties, 1800));
+            _keywords.Add("margt", new ValueKeyword(Symbols.MARGT, Target.DocumentProperties, 1440));
+            _keywords.Add("margr", new ValueKeyword(Symbols.MARGR, Target.DocumentProperties, 1800));
+            _keywords.Add("margb", new ValueKeyword(Symbols.MARGB, Target.DocumentProperties, 1440));
+            _keywords.Add("landscape", new FlagKeyword(Symbols.LANDSCAPE, Target.DocumentProperties));
 
-            _keywords.Add("sect", new SymbolKeyword(62, Target.SectionProperties));
-            _keywords.Add("sectd", new FlagKeyword(63, Target.SectionProperties));
-            _keywords.Add("pgwsxn", new ValueKeyword(64, Target.SectionProperties, 12240));
-            _keywords.Add("pghsxn", new ValueKeyword(65, Target.SectionProperties, 15840));
-            _keywords.Add("marglsxn", new ValueKeyword(66, Target.SectionProperties, 1800));
-            _keywords.Add("margtsxn", new ValueKeyword(67, Target.SectionProperties, 1440));
-            _keywords.Add("margrsxn", new ValueKeyword(68, Target.SectionProperties, 1800));
-            _keywords.Add("margbsxn", new ValueKeyword(69, Target.SectionProperties, 1440));
-            _keywords.Add("lndscpsxn", new FlagKeyword(70, Target.SectionProperties));
+            _keywords.Add("sect", new SymbolKeyword(Symbols.SECT, Target.SectionProperties));
+            _keywords.Add("sectd", new FlagKeyword(Symbols.SECTD, Target.SectionProperties));
+            _keywords.Add("pgwsxn", new ValueKeyword(Symbols.PGWSXN, Target.SectionProperties, 12240));
+            _keywords.Add("pghsxn", new ValueKeyword(Symbols.PGHSXN, Target.SectionProperties, 15840));
+            _keywords.Add("marglsxn", new ValueKeyword(Symbols.MARGLSXN, Target.SectionProperties, 1800));
+            _keywords.Add("margtsxn", new ValueKeyword(Symbols.MARGTSXN, Target.SectionProperties, 1440));
+            _keywords.Add("margrsxn", new ValueKeyword(Symbols.MARGRSXN, Target.SectionProperties, 1800));
+            _keywords.Add("margbsxn", new ValueKeyword(Symbols.MARGBSXN, Target.SectionProperties, 1440));
+            _keywords.Add("lndscpsxn", new FlagKeyword(Symbols.LNDSCPSXN, Target.SectionProperties));
 
-            _keywords.Add("par", new SymbolKeyword(71, Target.ParagraphProperties));
-            _keywords.Add("pard", new FlagKeyword(72, Target.ParagraphProperties));
-            _keywords.Add("intbl", new FlagKeyword(73, Target.ParagraphProperties));
-            _keywords.Add("qc", new FlagKeyword(74, Target.ParagraphProperties));
-            _keywords.Add("qj", new FlagKeyword(75, Target.ParagraphProperties));
-            _keywords.Add("ql", new FlagKeyword(76, Target.ParagraphProperties));
-            _keywords.Add("qr", new FlagKeyword(77, Target.ParagraphProperties));
-            _keywords.Add("qd", new FlagKeyword(78, Target.ParagraphProperties));
-            _keywords.Add("li", new ValueKeyword(79, Target.ParagraphProperties, 0));
-            _keywords.Add("fi", new ValueKeyword(80, Target.ParagraphProperties, 0));
-            _keywords.Add("ri", new ValueKeyword(81, Target.ParagraphProperties, 0));
-            _keywords.Add("tx", new ValueKeyword(103, Target.ParagraphProperties, 0));
+            _keywords.Add("par", new SymbolKeyword(Symbols.PAR, Target.ParagraphProperties));
+            _keywords.Add("pard", new FlagKeyword(Symbols.PARD, Target.ParagraphProperties));
+            _keywords.Add("intbl", new FlagKeyword(Symbols.INTBL, Target.ParagraphProperties));
+            _keywords.Add("qc", new FlagKeyword(Symbols.QC, Target.ParagraphProperties));
+            _keywords.Add("qj", new FlagKeyword(Symbols.QJ, Target.ParagraphProperties));
+            _keywords.Add("ql", new FlagKeyword(Symbols.QL, Target.ParagraphProperties));
+            _keywords.Add("qr", new FlagKeyword(Symbols.QR, Target.ParagraphProperties));
+            _keywords.Add("qd", new FlagKeyword(Symbols.QD, Target.ParagraphProperties));
+            _keywords.Add("li", new ValueKeyword(Symbols.LI, Target.ParagraphProperties, 0));
+            _keywords.Add("fi", new ValueKeyword(Symbols.FI, Target.ParagraphProperties, 0));
+            _keywords.Add("ri", new ValueKeyword(Symbols.RI, Target.ParagraphProperties, 0));
+            _keywords.Add("tx", new ValueKeyword(Symbols.TX, Target.ParagraphProperties, 0));
 
-            _keywords.Add("row", new SymbolKeyword(82, Target.TableProperties));
-            _keywords.Add("cell", new SymbolKeyword(83, Target.TableProperties));
+            _keywords.Add("row", new SymbolKeyword(Symbols.ROW, Target.TableProperties));
+            _keywords.Add("cell", new SymbolKeyword(Symbols.CELL, Target.TableProperties));
 
-            _keywords.Add("plain", new FlagKeyword(84, Target.CharacterProperties));
-            _keywords.Add("b", new ToggleKeyword(85, Target.CharacterProperties, false));
-            _keywords.Add("caps", new ToggleKeyword(86, Target.CharacterProperties, false));
-            _keywords.Add("cb", new ValueKeyword(87, Target.CharacterProperties, -1));
-            _keywords.Add("cf", new ValueKeyword(88, Target.CharacterProperties, -1));
-            _keywords.Add("fs", new ValueKeyword(89, Target.CharacterProperties, -1));
-            _keywords.Add("i", new ToggleKeyword(90, Target.CharacterProperties, false));
-            _keywords.Add("sub", new FlagKeyword(92, Target.CharacterProperties));
-            _keywords.Add("super", new FlagKeyword(93, Target.CharacterProperties));
-            _keywords.Add("ul", new ToggleKeyword(94, Target.CharacterProperties, false));
-            _keywords.Add("ulnone", new FlagKeyword(95, Target.CharacterProperties));
-            _keywords.Add("strike", new ToggleKeyword(104, Target.CharacterProperties, false));
+            _keywords.Add("plain", new FlagKeyword(Symbols.PLAIN, Target.CharacterProperties));
+            _keywords.Add("b", new ToggleKeyword(Symbols.B, Target.CharacterProperties, false));
+            _keywords.Add("caps", new ToggleKeyword(Symbols.CAPS, Target.CharacterProperties, false));
+            _keywords.Add("cb", new ValueKeyword(Symbols.CB, Target.CharacterProperties, -1));
+            _keywords.Add("cf", new ValueKeyword(Symbols.CF, Target.CharacterProperties, -1));
+            _keywords.Add("fs", new ValueKeyword(Symbols.FS, Target.CharacterProperties, -1));
+            _keywords.Add("i", new ToggleKeyword(Symbols.I, Target.CharacterProperties, false));
+            _keywords.Add("sub", new FlagKeyword(Symbols.SUB, Target.CharacterProperties));
+            _keywords.Add("super", new FlagKeyword(Symbols.SUPER, Target.CharacterProperties));
+            _keywords.Add("ul", new ToggleKeyword(Symbols.UL, Target.CharacterProperties, false));
+            _keywords.Add("ulnone", new FlagKeyword(Symbols.ULNONE, Target.CharacterProperties));
+            _keywords.Add("strike", new ToggleKeyword(Symbols.STRIKE, Target.CharacterProperties, false));
 
-            _keywords.Add("field", new DestinationKeyword(96, Target.Field));
-            _keywords.Add("fldrslt", new DestinationKeyword(97, Target.Field));
+            _keywords.Add("field", new DestinationKeyword(Symbols.FIELD, Target.Field));
+            _keywords.Add("fldrslt", new DestinationKeyword(Symbols.FLDRSLT, Target.Field));
 
-            _keywords.Add("shppict", new DestinationKeyword(98, Target.Image));
-            _keywords.Add("pict", new DestinationKeyword(99, Target.Image));
-            _keywords.Add("wmetafile", new ValueKeyword(100, Target.Image, 1));
-            _keywords.Add("picw", new ValueKeyword(101, Target.Image, 0));
-            _keywords.Add("pich", new ValueKeyword(102, Target.Image, 0));
+            _keywords.Add("shppict", new DestinationKeyword(Symbols.SHPPICT, Target.Image));
+            _keywords.Add("pict", new DestinationKeyword(Symbols.PICT, Target.Image));
+            _keywords.Add("wmetafile", new ValueKeyword(Symbols.WMETAFILE, Target.Image, 1));
+            _keywords.Add("picw", new ValueKeyword(Symbols.PICW, Target.Image, 0));
+            _keywords.Add("pich", new ValueKeyword(Symbols.PICH, Target.Image, 0));
 
             _keywords.Add("aftncn", new DestinationKeyword(0, Target.Skip));
             _keywords.Add("aftnsep", new DestinationKeyword(0, Target.Skip));
@@ -374,7 +375,7 @@ namespace Infragistics.Documents.Reports.RTF
 
         private void ChangeDestination(int destination)
         {
-            if (destination == 25 || destination == 26)
+            if (destination == Symbols.UPR || destination == Symbols.UD)
             {
                 return;
             }
@@ -426,7 +427,7 @@ namespace Infragistics.Documents.Reports.RTF
             {
                 switch (destination)
                 {
-                    case 29: // fonttbl
+                    case Symbols.FONTTBL:
                         // Once the font table is complete, the default font's charset becomes the
                         // active one used for text decoding.
                         if (_fonts.ContainsKey(_defaultFontIndex))
@@ -434,10 +435,10 @@ namespace Infragistics.Documents.Reports.RTF
                             _charset = _fonts[_defaultFontIndex].Charset;
                         }
                         break;
-                    case 45: // info
+                    case Symbols.INFO:
                         _callback.OnInfo(_info);
                         break;
-                    case 99: // pict
+                    case Symbols.PICT:
                         // The picture stream is rewound so that Image reads the collected bytes
                         // from the start.
                         _imageStream.Position = 0;
@@ -482,19 +483,19 @@ namespace Infragistics.Documents.Reports.RTF
             {
                 switch (_state.Destination)
                 {
-                    case 1: // rtf
+                    case Symbols.RTF:
                     {
                         _callback.OnChar(EncodeChar(ch));
                         break;
                     }
 
-                    case 97: // fldrslt
+                    case Symbols.FLDRSLT:
                     {
                         _callback.OnChar(EncodeChar(ch));
                         break;
                     }
 
-                    case 29: // fonttbl
+                    case Symbols.FONTTBL:
                     {
                         if (_activeFont != null)
                         {
@@ -503,7 +504,7 @@ namespace Infragistics.Documents.Reports.RTF
                         break;
                     }
 
-                    case 41: // colortbl
+                    case Symbols.COLORTBL:
                     {
                         // Each ';' ends a colour entry and opens a new one at the next index. This
                         // leaves one trailing entry after the last ';'.
@@ -515,55 +516,55 @@ namespace Infragistics.Documents.Reports.RTF
                         break;
                     }
 
-                    case 46: // title
+                    case Symbols.TITLE:
                     {
                         _info.ProcessTitle(EncodeChar(ch));
                         break;
                     }
 
-                    case 47: // subject
+                    case Symbols.SUBJECT:
                     {
                         _info.ProcessSubject(EncodeChar(ch));
                         break;
                     }
 
-                    case 48: // author
+                    case Symbols.AUTHOR:
                     {
                         _info.ProcessAuthor(EncodeChar(ch));
                         break;
                     }
 
-                    case 49: // manager
+                    case Symbols.MANAGER:
                     {
                         _info.ProcessManager(EncodeChar(ch));
                         break;
                     }
 
-                    case 50: // company
+                    case Symbols.COMPANY:
                     {
                         _info.ProcessCompany(EncodeChar(ch));
                         break;
                     }
 
-                    case 51: // operator
+                    case Symbols.OPERATOR:
                     {
                         _info.ProcessOperator(EncodeChar(ch));
                         break;
                     }
 
-                    case 52: // category
+                    case Symbols.CATEGORY:
                     {
                         _info.ProcessCategory(EncodeChar(ch));
                         break;
                     }
 
-                    case 53: // keywords
+                    case Symbols.KEYWORDS:
                     {
                         _info.ProcessKeywords(EncodeChar(ch));
                         break;
                     }
 
-                    case 99: // pict
+                    case Symbols.PICT:
                     {
                         _imageStream.WriteByte((byte)ch);
                         break;
@@ -578,7 +579,7 @@ namespace Infragistics.Documents.Reports.RTF
             {
                 // Resets character formatting, with -1 meaning that no font, size or colour is
                 // set. Strikeout is not part of this reset.
-                case 84: // plain
+                case Symbols.PLAIN:
                 {
                     _state.Character.Bold = false;
                     _state.Character.Italic = false;
@@ -594,35 +595,35 @@ namespace Infragistics.Documents.Reports.RTF
                     break;
                 }
 
-                case 85: // b
+                case Symbols.B:
                 {
                     _state.Character.Bold = ((ToggleKeyword)keyword).Active;
                     _state.Character.Changed = true;
                     break;
                 }
 
-                case 86: // caps
+                case Symbols.CAPS:
                 {
                     _state.Character.Capital = ((ToggleKeyword)keyword).Active;
                     _state.Character.Changed = true;
                     break;
                 }
 
-                case 87: // cb
+                case Symbols.CB:
                 {
                     _state.Character.BackColorIndex = ((ValueKeyword)keyword).Value;
                     _state.Character.Changed = true;
                     break;
                 }
 
-                case 88: // cf
+                case Symbols.CF:
                 {
                     _state.Character.ColorIndex = ((ValueKeyword)keyword).Value;
                     _state.Character.Changed = true;
                     break;
                 }
 
-                case 30: // f
+                case Symbols.F:
                 {
                     _state.Character.FontIndex = ((ValueKeyword)keyword).Value;
                     _state.Character.Changed = true;
@@ -635,21 +636,21 @@ namespace Infragistics.Documents.Reports.RTF
                     break;
                 }
 
-                case 89: // fs
+                case Symbols.FS:
                 {
                     _state.Character.FontSize = ((ValueKeyword)keyword).Value;
                     _state.Character.Changed = true;
                     break;
                 }
 
-                case 90: // i
+                case Symbols.I:
                 {
                     _state.Character.Italic = ((ToggleKeyword)keyword).Active;
                     _state.Character.Changed = true;
                     break;
                 }
 
-                case 91:
+                case Symbols.NOSUPERSUB:
                 {
                     _state.Character.Subscript = false;
                     _state.Character.Superscript = false;
@@ -657,35 +658,35 @@ namespace Infragistics.Documents.Reports.RTF
                     break;
                 }
 
-                case 92: // sub
+                case Symbols.SUB:
                 {
                     _state.Character.Subscript = true;
                     _state.Character.Changed = true;
                     break;
                 }
 
-                case 93: // super
+                case Symbols.SUPER:
                 {
                     _state.Character.Superscript = true;
                     _state.Character.Changed = true;
                     break;
                 }
 
-                case 94: // ul
+                case Symbols.UL:
                 {
                     _state.Character.Underline = ((ToggleKeyword)keyword).Active;
                     _state.Character.Changed = true;
                     break;
                 }
 
-                case 95: // ulnone
+                case Symbols.ULNONE:
                 {
                     _state.Character.Underline = false;
                     _state.Character.Changed = true;
                     break;
                 }
 
-                case 104: // strike
+                case Symbols.STRIKE:
                 {
                     _state.Character.Strikeout = ((ToggleKeyword)keyword).Active;
                     _state.Character.Changed = true;
@@ -700,7 +701,7 @@ namespace Infragistics.Documents.Reports.RTF
             {
                 // The opening entry at index 0 is the auto colour, which takes the entry before
                 // the first ';'. Index 0 is also set as the default.
-                case 41: // colortbl
+                case Symbols.COLORTBL:
                 {
                     _activeColor = new Color();
                     _colors.Add(_colors.Count, _activeColor);
@@ -708,7 +709,7 @@ namespace Infragistics.Documents.Reports.RTF
                     break;
                 }
 
-                case 42: // red
+                case Symbols.RED:
                 {
                     if (_activeColor != null)
                     {
@@ -718,7 +719,7 @@ namespace Infragistics.Documents.Reports.RTF
                     break;
                 }
 
-                case 43: // green
+                case Symbols.GREEN:
                 {
                     if (_activeColor != null)
                     {
@@ -727,7 +728,7 @@ namespace Infragistics.Documents.Reports.RTF
                     break;
                 }
 
-                case 44: // blue
+                case Symbols.BLUE:
                 {
                     if (_activeColor != null)
                     {
@@ -747,14 +748,14 @@ namespace Infragistics.Documents.Reports.RTF
         {
             switch (keyword.Symbol)
             {
-                case 54: // deftab
+                case Symbols.DEFTAB:
                 {
                     _state.Document.TabWidth = ((ValueKeyword)keyword).Value;
                     _state.Document.Changed = true;
                     break;
                 }
 
-                case 55: // paperw
+                case Symbols.PAPERW:
                 {
                     _state.Document.PaperWidth = ((ValueKeyword)keyword).Value;
                     _state.Document.Changed = true;
@@ -766,7 +767,7 @@ namespace Infragistics.Documents.Reports.RTF
                     break;
                 }
 
-                case 56: // paperh
+                case Symbols.PAPERH:
                 {
                     _state.Document.PaperHeight = ((ValueKeyword)keyword).Value;
                     _state.Document.Changed = true;
@@ -776,7 +777,7 @@ namespace Infragistics.Documents.Reports.RTF
                     break;
                 }
 
-                case 57: // margl
+                case Symbols.MARGL:
                 {
                     _state.Document.LeftMargin = ((ValueKeyword)keyword).Value;
                     _state.Document.Changed = true;
@@ -786,7 +787,7 @@ namespace Infragistics.Documents.Reports.RTF
                     break;
                 }
 
-                case 58: // margt
+                case Symbols.MARGT:
                 {
                     _state.Document.TopMargin = ((ValueKeyword)keyword).Value;
                     _state.Document.Changed = true;
@@ -796,7 +797,7 @@ namespace Infragistics.Documents.Reports.RTF
                     break;
                 }
 
-                case 59: // margr
+                case Symbols.MARGR:
                 {
                     _state.Document.RightMargin = ((ValueKeyword)keyword).Value;
                     _state.Document.Changed = true;
@@ -806,7 +807,7 @@ namespace Infragistics.Documents.Reports.RTF
                     break;
                 }
 
-                case 60: // margb
+                case Symbols.MARGB:
                 {
                     _state.Document.BottomMargin = ((ValueKeyword)keyword).Value;
                     _state.Document.Changed = true;
@@ -816,7 +817,7 @@ namespace Infragistics.Documents.Reports.RTF
                     break;
                 }
 
-                case 61: // landscape
+                case Symbols.LANDSCAPE:
                 {
                     _state.Document.Landscape = true;
                     _state.Document.Changed = true;
@@ -837,11 +838,11 @@ namespace Infragistics.Documents.Reports.RTF
         {
             switch (keyword.Symbol)
             {
-                case 30: // f
+                case Symbols.F:
                 {
                     // Inside the font table, \fN declares a font, and a repeated index keeps the
                     // first font. Elsewhere \fN selects the font for the following text.
-                    if (_state.Destination == 29)
+                    if (_state.Destination == Symbols.FONTTBL)
                     {
                         int index = ((ValueKeyword)keyword).Value;
                         if (!_fonts.ContainsKey(index))
@@ -859,7 +860,7 @@ namespace Infragistics.Documents.Reports.RTF
                     break;
                 }
 
-                case 31: // fnil
+                case Symbols.FNIL:
                 {
                     if (_activeFont != null)
                     {
@@ -868,7 +869,7 @@ namespace Infragistics.Documents.Reports.RTF
                     break;
                 }
 
-                case 32: // froman
+                case Symbols.FROMAN:
                 {
                     if (_activeFont != null)
                     {
@@ -877,7 +878,7 @@ namespace Infragistics.Documents.Reports.RTF
                     break;
                 }
 
-                case 33: // fswiss
+                case Symbols.FSWISS:
                 {
                     if (_activeFont != null)
                     {
@@ -886,7 +887,7 @@ namespace Infragistics.Documents.Reports.RTF
                     break;
                 }
 
-                case 34: // fmodern
+                case Symbols.FMODERN:
                 {
                     if (_activeFont != null)
                     {
@@ -895,7 +896,7 @@ namespace Infragistics.Documents.Reports.RTF
                     break;
                 }
 
-                case 35: // fscript
+                case Symbols.FSCRIPT:
                 {
                     if (_activeFont != null)
                     {
@@ -904,7 +905,7 @@ namespace Infragistics.Documents.Reports.RTF
                     break;
                 }
 
-                case 36: // fdecor
+                case Symbols.FDECOR:
                 {
                     if (_activeFont != null)
                     {
@@ -913,7 +914,7 @@ namespace Infragistics.Documents.Reports.RTF
                     break;
                 }
 
-                case 37: // ftech
+                case Symbols.FTECH:
                 {
                     if (_activeFont != null)
                     {
@@ -922,7 +923,7 @@ namespace Infragistics.Documents.Reports.RTF
                     break;
                 }
 
-                case 38: // fbidi
+                case Symbols.FBIDI:
                 {
                     if (_activeFont != null)
                     {
@@ -931,7 +932,7 @@ namespace Infragistics.Documents.Reports.RTF
                     break;
                 }
 
-                case 39: // fcharset
+                case Symbols.FCHARSET:
                 {
                     if (_activeFont != null)
                     {
@@ -940,7 +941,7 @@ namespace Infragistics.Documents.Reports.RTF
                     break;
                 }
 
-                case 40: // deff
+                case Symbols.DEFF:
                 {
                     _defaultFontIndex = ((ValueKeyword)keyword).Value;
                     break;
@@ -952,7 +953,7 @@ namespace Infragistics.Documents.Reports.RTF
         {
             switch (keyword.Symbol)
             {
-                case 2: // bin
+                case Symbols.BIN:
                 {
                     _format = Format.Bin;
                     _binaryCounter = ((ValueKeyword)keyword).Value;
@@ -967,14 +968,14 @@ namespace Infragistics.Documents.Reports.RTF
             {
                 // The shppict wrapper is skipped as a whole. The counter is 0 because the brace
                 // that opened this group was counted before the skip began.
-                case 98: // shppict
+                case Symbols.SHPPICT:
                 {
                     _mode = Mode.Skip;
                     _skipCounter = 0;
                     break;
                 }
 
-                case 99: // pict
+                case Symbols.PICT:
                 {
                     // Collects the bytes of the picture body. It is turned into an Image and
                     // passed on when the pict group closes.
@@ -982,13 +983,13 @@ namespace Infragistics.Documents.Reports.RTF
                     break;
                 }
 
-                case 101: // picw
+                case Symbols.PICW:
                 {
                     _imageWidth = ((ValueKeyword)keyword).Value;
                     break;
                 }
 
-                case 102: // pich
+                case Symbols.PICH:
                 {
                     _imageHeight = ((ValueKeyword)keyword).Value;
                     break;
@@ -1174,7 +1175,7 @@ namespace Infragistics.Documents.Reports.RTF
             {
                 // Resets the paragraph properties, including dropping the in-table flag, before
                 // new paragraph settings are applied.
-                case 72: // pard
+                case Symbols.PARD:
                 {
                     _state.Paragraph.InTable = false;
                     _state.Paragraph.Alignment = ParagraphAlignment.LeftAligned;
@@ -1185,63 +1186,63 @@ namespace Infragistics.Documents.Reports.RTF
                     break;
                 }
 
-                case 73: // intbl
+                case Symbols.INTBL:
                 {
                     _state.Paragraph.InTable = true;
                     _state.Paragraph.Changed = true;
                     break;
                 }
 
-                case 74: // qc
+                case Symbols.QC:
                 {
                     _state.Paragraph.Alignment = ParagraphAlignment.Centered;
                     _state.Paragraph.Changed = true;
                     break;
                 }
 
-                case 75: // qj
+                case Symbols.QJ:
                 {
                     _state.Paragraph.Alignment = ParagraphAlignment.Justified;
                     _state.Paragraph.Changed = true;
                     break;
                 }
 
-                case 76: // ql
+                case Symbols.QL:
                 {
                     _state.Paragraph.Alignment = ParagraphAlignment.LeftAligned;
                     _state.Paragraph.Changed = true;
                     break;
                 }
 
-                case 77: // qr
+                case Symbols.QR:
                 {
                     _state.Paragraph.Alignment = ParagraphAlignment.RightAligned;
                     _state.Paragraph.Changed = true;
                     break;
                 }
 
-                case 78: // qd
+                case Symbols.QD:
                 {
                     _state.Paragraph.Alignment = ParagraphAlignment.Distributed;
                     _state.Paragraph.Changed = true;
                     break;
                 }
 
-                case 80: // fi
+                case Symbols.FI:
                 {
                     _state.Paragraph.FirstIndent = ((ValueKeyword)keyword).Value;
                     _state.Paragraph.Changed = true;
                     break;
                 }
 
-                case 79: // li
+                case Symbols.LI:
                 {
                     _state.Paragraph.LeftIndent = ((ValueKeyword)keyword).Value;
                     _state.Paragraph.Changed = true;
                     break;
                 }
 
-                case 81: // ri
+                case Symbols.RI:
                 {
                     _state.Paragraph.RightIndent = ((ValueKeyword)keyword).Value;
                     _state.Paragraph.Changed = true;
@@ -1250,8 +1251,8 @@ namespace Infragistics.Documents.Reports.RTF
 
                 // \par and \tx go to the receiver as events; \tx's position is in the shared
                 // keyword's Value.
-                case 71: // par
-                case 103: // tx
+                case Symbols.PAR:
+                case Symbols.TX:
                 {
                     _callback.OnKeyword(keyword);
                     break;
@@ -1263,14 +1264,14 @@ namespace Infragistics.Documents.Reports.RTF
         {
             switch (keyword.Symbol)
             {
-                case 62: // sect
+                case Symbols.SECT:
                 {
                     _callback.OnKeyword(keyword);
                     break;
                 }
 
                 // Resets the section to the current document page settings.
-                case 63: // sectd
+                case Symbols.SECTD:
                 {
                     _state.Section.PageWidth = _state.Document.PaperWidth;
                     _state.Section.PageHeight = _state.Document.PaperHeight;
@@ -1283,49 +1284,49 @@ namespace Infragistics.Documents.Reports.RTF
                     break;
                 }
 
-                case 64: // pgwsxn
+                case Symbols.PGWSXN:
                 {
                     _state.Section.PageWidth = ((ValueKeyword)keyword).Value;
                     _state.Section.Changed = true;
                     break;
                 }
 
-                case 65: // pghsxn
+                case Symbols.PGHSXN:
                 {
                     _state.Section.PageHeight = ((ValueKeyword)keyword).Value;
                     _state.Section.Changed = true;
                     break;
                 }
 
-                case 66: // marglsxn
+                case Symbols.MARGLSXN:
                 {
                     _state.Section.LeftMargin = ((ValueKeyword)keyword).Value;
                     _state.Section.Changed = true;
                     break;
                 }
 
-                case 67: // margtsxn
+                case Symbols.MARGTSXN:
                 {
                     _state.Section.TopMargin = ((ValueKeyword)keyword).Value;
                     _state.Section.Changed = true;
                     break;
                 }
 
-                case 68: // margrsxn
+                case Symbols.MARGRSXN:
                 {
                     _state.Section.RightMargin = ((ValueKeyword)keyword).Value;
                     _state.Section.Changed = true;
                     break;
                 }
 
-                case 69: // margbsxn
+                case Symbols.MARGBSXN:
                 {
                     _state.Section.BottomMargin = ((ValueKeyword)keyword).Value;
                     _state.Section.Changed = true;
                     break;
                 }
 
-                case 70: // lndscpsxn
+                case Symbols.LNDSCPSXN:
                 {
                     _state.Section.Landscape = true;
                     _state.Section.Changed = true;
@@ -1338,133 +1339,133 @@ namespace Infragistics.Documents.Reports.RTF
         {
             switch (keyword.Symbol)
             {
-                case 3: // *
+                case Symbols.Asterisk:
                 {
                     _marked = true;
                     break;
                 }
 
-                case 4: // '
+                case Symbols.Apostrophe:
                 {
                     _format = Format.Hex;
                     break;
                 }
 
-                case 5: // -
+                case Symbols.HyphenMinus:
                 {
                     ProcessChar('-');
                     break;
                 }
 
-                case 6: // :
+                case Symbols.Colon:
                 {
                     ProcessChar(':');
                     break;
                 }
 
-                case 7: // \
+                case Symbols.ReverseSolidus:
                 {
                     ProcessChar('\\');
                     break;
                 }
 
-                case 8: // _
+                case Symbols.LowLine:
                 {
                     ProcessChar('_');
                     break;
                 }
 
-                case 9: // {
+                case Symbols.LeftCurlyBracket:
                 {
                     ProcessChar('{');
                     break;
                 }
 
-                case 10: // |
+                case Symbols.VerticalLine:
                 {
                     ProcessChar('|');
                     break;
                 }
 
-                case 11: // }
+                case Symbols.RightCurlyBracket:
                 {
                     ProcessChar('}');
                     break;
                 }
 
-                case 12: // ~
+                case Symbols.Tilde:
                 {
                     ProcessChar(' ');
                     break;
                 }
 
-                case 13: // line
+                case Symbols.LINE:
                 {
                     ProcessChar('\r');
                     break;
                 }
 
-                case 14: // lquote
+                case Symbols.LQUOTE:
                 {
                     ProcessChar((char)39);
                     break;
                 }
 
-                case 15: // rquote
+                case Symbols.RQUOTE:
                 {
                     ProcessChar((char)39);
                     break;
                 }
 
-                case 16: // ldblquote
+                case Symbols.LDBLQUOTE:
                 {
                     ProcessChar('\"');
                     break;
                 }
 
-                case 17: // rdblquote
+                case Symbols.RDBLQUOTE:
                 {
                     ProcessChar('\"');
                     break;
                 }
 
-                case 18: // tab
+                case Symbols.TAB:
                 {
                     ProcessChar('\t');
                     break;
                 }
 
-                case 19: // emdash
+                case Symbols.EMDASH:
                 {
                     ProcessChar('-');
                     break;
                 }
 
-                case 20: // endash
+                case Symbols.ENDASH:
                 {
                     ProcessChar('-');
                     break;
                 }
 
-                case 21: // emspace
+                case Symbols.EMSPACE:
                 {
                     ProcessChar(' ');
                     break;
                 }
 
-                case 22: // enspace
+                case Symbols.ENSPACE:
                 {
                     ProcessChar(' ');
                     break;
                 }
 
-                case 23: // qmspace
+                case Symbols.QMSPACE:
                 {
                     ProcessChar(' ');
                     break;
                 }
 
-                case 24: // bullet
+                case Symbols.BULLET:
                 {
                     ProcessChar((char)9679);
                     break;
@@ -1476,13 +1477,13 @@ namespace Infragistics.Documents.Reports.RTF
         {
             switch (keyword.Symbol)
             {
-                case 82: // row
+                case Symbols.ROW:
                 {
                     _callback.OnKeyword(keyword);
                     break;
                 }
 
-                case 83: // cell
+                case Symbols.CELL:
                 {
                     _callback.OnKeyword(keyword);
                     break;
@@ -1494,14 +1495,14 @@ namespace Infragistics.Documents.Reports.RTF
         {
             switch (keyword.Symbol)
             {
-                case 25: // upr
+                case Symbols.UPR:
                 {
                     _mode = Mode.Skip;
                     _skipCounter = 0;
                     break;
                 }
 
-                case 27: // u
+                case Symbols.U:
                 {
                     _unicodeCounter = _state.UnicodeCounter;
                     _format = Format.Unicode;
@@ -1509,7 +1510,7 @@ namespace Infragistics.Documents.Reports.RTF
                     break;
                 }
 
-                case 28: // uc
+                case Symbols.UC:
                 {
                     _state.UnicodeCounter = ((ValueKeyword)keyword).Value;
                     break;
