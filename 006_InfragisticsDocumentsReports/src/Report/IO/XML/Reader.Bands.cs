@@ -443,11 +443,11 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 										break;
 
 									case 11:
-										string attribute = this.GetAttribute("Source", null);
-										ImageConverter imageConverter = Reader.LoadImageConverter(Utils.Converter.Split(this.GetAttribute("Converter", null)));
-										ImageCompressor imageCompressor = Reader.LoadImageCompressor(Utils.Converter.Split(this.GetAttribute("Compressor", null)));
-										Graphics.Image image = this.GetImage(attribute, imageConverter, imageCompressor);
-										this.LoadQuickImage(band.AddQuickImage(image));
+										string quickImageSource = this.GetAttribute("Source", null);
+										ImageConverter quickImageConverter = Reader.LoadImageConverter(Utils.Converter.Split(this.GetAttribute("Converter", null)));
+										ImageCompressor quickImageCompressor = Reader.LoadImageCompressor(Utils.Converter.Split(this.GetAttribute("Compressor", null)));
+										Graphics.Image quickImage = this.GetImage(quickImageSource, quickImageConverter, quickImageCompressor);
+										this.LoadQuickImage(band.AddQuickImage(quickImage));
 										break;
 
 									case 12:
@@ -463,11 +463,11 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 										break;
 
 									case 15:
-										string attribute2 = this.GetAttribute("Source", null);
-										ImageConverter imageConverter2 = Reader.LoadImageConverter(Utils.Converter.Split(this.GetAttribute("Converter", null)));
-										ImageCompressor imageCompressor2 = Reader.LoadImageCompressor(Utils.Converter.Split(this.GetAttribute("Compressor", null)));
-										Graphics.Image image2 = this.GetImage(attribute2, imageConverter2, imageCompressor2);
-										this.LoadImage(band.AddImage(image2));
+										string imageSource = this.GetAttribute("Source", null);
+										ImageConverter imageConverter = Reader.LoadImageConverter(Utils.Converter.Split(this.GetAttribute("Converter", null)));
+										ImageCompressor imageCompressor = Reader.LoadImageCompressor(Utils.Converter.Split(this.GetAttribute("Compressor", null)));
+										Graphics.Image image = this.GetImage(imageSource, imageConverter, imageCompressor);
+										this.LoadImage(band.AddImage(image));
 										break;
 
 									case 16:
@@ -672,11 +672,11 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 										break;
 
 									case 8:
-										string attribute = this.GetAttribute("Source", null);
-										ImageConverter imageConverter = Reader.LoadImageConverter(Utils.Converter.Split(this.GetAttribute("Converter", null)));
-										ImageCompressor imageCompressor = Reader.LoadImageCompressor(Utils.Converter.Split(this.GetAttribute("Compressor", null)));
-										Graphics.Image image = this.GetImage(attribute, imageConverter, imageCompressor);
-										this.LoadQuickImage(divider.AddQuickImage(image));
+										string quickImageSource = this.GetAttribute("Source", null);
+										ImageConverter quickImageConverter = Reader.LoadImageConverter(Utils.Converter.Split(this.GetAttribute("Converter", null)));
+										ImageCompressor quickImageCompressor = Reader.LoadImageCompressor(Utils.Converter.Split(this.GetAttribute("Compressor", null)));
+										Graphics.Image quickImage = this.GetImage(quickImageSource, quickImageConverter, quickImageCompressor);
+										this.LoadQuickImage(divider.AddQuickImage(quickImage));
 										break;
 
 									case 9:
@@ -692,11 +692,11 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 										break;
 
 									case 12:
-										string attribute2 = this.GetAttribute("Source", null);
-										ImageConverter imageConverter2 = Reader.LoadImageConverter(Utils.Converter.Split(this.GetAttribute("Converter", null)));
-										ImageCompressor imageCompressor2 = Reader.LoadImageCompressor(Utils.Converter.Split(this.GetAttribute("Compressor", null)));
-										Graphics.Image image2 = this.GetImage(attribute2, imageConverter2, imageCompressor2);
-										this.LoadImage(divider.AddImage(image2));
+										string imageSource = this.GetAttribute("Source", null);
+										ImageConverter imageConverter = Reader.LoadImageConverter(Utils.Converter.Split(this.GetAttribute("Converter", null)));
+										ImageCompressor imageCompressor = Reader.LoadImageCompressor(Utils.Converter.Split(this.GetAttribute("Compressor", null)));
+										Graphics.Image image = this.GetImage(imageSource, imageConverter, imageCompressor);
+										this.LoadImage(divider.AddImage(image));
 										break;
 
 									case 13:
@@ -863,11 +863,11 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 										break;
 
 									case 8:
-										string attribute = this.GetAttribute("Source", null);
-										ImageConverter imageConverter = Reader.LoadImageConverter(Utils.Converter.Split(this.GetAttribute("Converter", null)));
-										ImageCompressor imageCompressor = Reader.LoadImageCompressor(Utils.Converter.Split(this.GetAttribute("Compressor", null)));
-										Graphics.Image image = this.GetImage(attribute, imageConverter, imageCompressor);
-										this.LoadQuickImage(footer.AddQuickImage(image));
+										string quickImageSource = this.GetAttribute("Source", null);
+										ImageConverter quickImageConverter = Reader.LoadImageConverter(Utils.Converter.Split(this.GetAttribute("Converter", null)));
+										ImageCompressor quickImageCompressor = Reader.LoadImageCompressor(Utils.Converter.Split(this.GetAttribute("Compressor", null)));
+										Graphics.Image quickImage = this.GetImage(quickImageSource, quickImageConverter, quickImageCompressor);
+										this.LoadQuickImage(footer.AddQuickImage(quickImage));
 										break;
 
 									case 9:
@@ -883,11 +883,11 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 										break;
 
 									case 12:
-										string attribute2 = this.GetAttribute("Source", null);
-										ImageConverter imageConverter2 = Reader.LoadImageConverter(Utils.Converter.Split(this.GetAttribute("Converter", null)));
-										ImageCompressor imageCompressor2 = Reader.LoadImageCompressor(Utils.Converter.Split(this.GetAttribute("Compressor", null)));
-										Graphics.Image image2 = this.GetImage(attribute2, imageConverter2, imageCompressor2);
-										this.LoadImage(footer.AddImage(image2));
+										string imageSource = this.GetAttribute("Source", null);
+										ImageConverter imageConverter = Reader.LoadImageConverter(Utils.Converter.Split(this.GetAttribute("Converter", null)));
+										ImageCompressor imageCompressor = Reader.LoadImageCompressor(Utils.Converter.Split(this.GetAttribute("Compressor", null)));
+										Graphics.Image image = this.GetImage(imageSource, imageConverter, imageCompressor);
+										this.LoadImage(footer.AddImage(image));
 										break;
 
 									case 13:
@@ -1054,11 +1054,11 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 										break;
 
 									case 8:
-										string attribute = this.GetAttribute("Source", null);
-										ImageConverter imageConverter = Reader.LoadImageConverter(Utils.Converter.Split(this.GetAttribute("Converter", null)));
-										ImageCompressor imageCompressor = Reader.LoadImageCompressor(Utils.Converter.Split(this.GetAttribute("Compressor", null)));
-										Graphics.Image image = this.GetImage(attribute, imageConverter, imageCompressor);
-										this.LoadQuickImage(header.AddQuickImage(image));
+										string quickImageSource = this.GetAttribute("Source", null);
+										ImageConverter quickImageConverter = Reader.LoadImageConverter(Utils.Converter.Split(this.GetAttribute("Converter", null)));
+										ImageCompressor quickImageCompressor = Reader.LoadImageCompressor(Utils.Converter.Split(this.GetAttribute("Compressor", null)));
+										Graphics.Image quickImage = this.GetImage(quickImageSource, quickImageConverter, quickImageCompressor);
+										this.LoadQuickImage(header.AddQuickImage(quickImage));
 										break;
 
 									case 9:
@@ -1074,11 +1074,11 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 										break;
 
 									case 12:
-										string attribute2 = this.GetAttribute("Source", null);
-										ImageConverter imageConverter2 = Reader.LoadImageConverter(Utils.Converter.Split(this.GetAttribute("Converter", null)));
-										ImageCompressor imageCompressor2 = Reader.LoadImageCompressor(Utils.Converter.Split(this.GetAttribute("Compressor", null)));
-										Graphics.Image image2 = this.GetImage(attribute2, imageConverter2, imageCompressor2);
-										this.LoadImage(header.AddImage(image2));
+										string imageSource = this.GetAttribute("Source", null);
+										ImageConverter imageConverter = Reader.LoadImageConverter(Utils.Converter.Split(this.GetAttribute("Converter", null)));
+										ImageCompressor imageCompressor = Reader.LoadImageCompressor(Utils.Converter.Split(this.GetAttribute("Compressor", null)));
+										Graphics.Image image = this.GetImage(imageSource, imageConverter, imageCompressor);
+										this.LoadImage(header.AddImage(image));
 										break;
 
 									case 13:
