@@ -7,8 +7,7 @@ namespace Infragistics.Documents.Reports.TTF
         public static Font CreateFont(Infragistics.Documents.Reports.Graphics.Font font)
         {
             // The whole font is streamed again on every call, and no result is cached here.
-            Font ret = new Font(font.ToStream());
-            return ret;
+            return new Font(font.ToStream());
         }
     }
 }
