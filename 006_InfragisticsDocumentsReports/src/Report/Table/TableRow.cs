@@ -362,10 +362,10 @@ namespace Infragistics.Documents.Reports.Report.Table
                                 {
                                     // The cell's measure is expected to add its area last, so the
                                     // last item in the content is taken to be that cell's output.
-                                    Area area2 = composition.Content[composition.Content.Count - 1];
-                                    if (!area2.Empty)
+                                    Area area = composition.Content[composition.Content.Count - 1];
+                                    if (!area.Empty)
                                     {
-                                        float height = area2.Height;
+                                        float height = area.Height;
                                         if (maxHeight < height)
                                         {
                                             maxHeight = height;
@@ -419,17 +419,17 @@ namespace Infragistics.Documents.Reports.Report.Table
                                 // Layout adds exactly one area per cell unless it broke first.
                                 for (int j = count; j < composition.Content.Count; j++)
                                 {
-                                    TableCell tableCell2 = this._cells[j - count];
-                                    Area area3 = composition.Content[j];
+                                    TableCell tableCell = this._cells[j - count];
+                                    Area area = composition.Content[j];
                                     // All cells are stretched to the tallest one and then aligned
                                     // again within that height.
-                                    area3.Height = maxHeight;
-                                    if (area3 is Composition)
+                                    area.Height = maxHeight;
+                                    if (area is Composition)
                                     {
-                                        area3.ResetScene();
-                                        Composition projection = (Composition)area3;
-                                        Composition.AlignHorizontal(projection, tableCell2.AlignmentResolved, Layout.Vertical);
-                                        Composition.AlignVertical(projection, tableCell2.AlignmentResolved, Layout.Vertical);
+                                        area.ResetScene();
+                                        Composition projection = (Composition)area;
+                                        Composition.AlignHorizontal(projection, tableCell.AlignmentResolved, Layout.Vertical);
+                                        Composition.AlignVertical(projection, tableCell.AlignmentResolved, Layout.Vertical);
                                     }
                                 }
                                 composition.ActiveHeight += maxHeight + this.MarginsResolved.Top + this.MarginsResolved.Bottom;
