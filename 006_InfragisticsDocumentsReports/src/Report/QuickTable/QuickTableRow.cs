@@ -244,14 +244,14 @@ namespace Infragistics.Documents.Reports.Report.QuickTable
                             if (!cell.Measured)
                             {
                                 // Compute column width.
-                                float width2 = 0.0f;
+                                float width = 0.0f;
                                 // Spanning stops at the last column, so a ColSpan that runs past
                                 // the table just gets the width of the columns that remain.
                                 for (int j = 0, n2 = cell.ColSpan; (j < n2) && (colIndex < colCount); colIndex++, j++)
                                 {
-                                    width2 += _table.Columns[colIndex];
+                                    width += _table.Columns[colIndex];
                                 }
-                                cell.ActiveWidth = width2;
+                                cell.ActiveWidth = width;
 
                                 switch (cell.Measure(composition, graphics, MeasureMode.Normal))
                                 {
@@ -269,13 +269,13 @@ namespace Infragistics.Documents.Reports.Report.QuickTable
                                     // This relies on the cell having appended its area as the last
                                     // content entry. Empty areas do not count towards the row
                                     // height.
-                                    Area empty2 = composition.Content[composition.Content.Count - 1];
-                                    if (!empty2.Empty)
+                                    Area cellArea = composition.Content[composition.Content.Count - 1];
+                                    if (!cellArea.Empty)
                                     {
-                                        float height2 = empty2.Height + empty2.MarginsResolved.Top + empty2.MarginsResolved.Bottom;
-                                        if (rowHeight < height2)
+                                        float cellHeight = cellArea.Height + cellArea.MarginsResolved.Top + cellArea.MarginsResolved.Bottom;
+                                        if (rowHeight < cellHeight)
                                         {
-                                            rowHeight = height2;
+                                            rowHeight = cellHeight;
                                         }
                                         empty = false;
                                     }
@@ -424,13 +424,13 @@ namespace Infragistics.Documents.Reports.Report.QuickTable
                                 // Just like dummy.
                                 if (oldLength < newLength)
                                 {
-                                    Area empty2 = composition.Content[composition.Content.Count - 1];
-                                    if (!empty2.Empty)
+                                    Area cellArea = composition.Content[composition.Content.Count - 1];
+                                    if (!cellArea.Empty)
                                     {
-                                        float height2 = empty2.Height + empty2.MarginsResolved.Top + empty2.MarginsResolved.Bottom;
-                                        if (rowHeight < height2)
+                                        float cellHeight = cellArea.Height + cellArea.MarginsResolved.Top + cellArea.MarginsResolved.Bottom;
+                                        if (rowHeight < cellHeight)
                                         {
-                                            rowHeight = height2;
+                                            rowHeight = cellHeight;
                                         }
                                         empty = false;
                                     }
