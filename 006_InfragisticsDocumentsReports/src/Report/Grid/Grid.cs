@@ -941,9 +941,9 @@ namespace Infragistics.Documents.Reports.Report.Grid
 											if ( area is Composition )
 											{
 												area.ResetScene();
-												Composition composition2 = (Composition)area;
-												Composition.AlignHorizontal( composition2, gridCell.AlignmentResolved, Layout.Vertical );
-												Composition.AlignVertical( composition2, gridCell.AlignmentResolved, Layout.Vertical );
+												Composition projection = (Composition)area;
+												Composition.AlignHorizontal( projection, gridCell.AlignmentResolved, Layout.Vertical );
+												Composition.AlignVertical( projection, gridCell.AlignmentResolved, Layout.Vertical );
 											}
 										}
 									}

@@ -239,11 +239,11 @@ namespace Infragistics.Documents.Reports.Report.Grid
 					float autoLength = 0;
 					float autoLengthPerColumn = 0;
 					int col = 0;
-					int index2 = index;
+					int spanIndex = index;
 					int autoMarginCount = 0;
-					while (col < colSpan && index2 < numColumns)
+					while (col < colSpan && spanIndex < numColumns)
 					{
-						column = columns[index2];
+						column = columns[spanIndex];
 						float cMargins = column.MarginsResolved.Left + column.MarginsResolved.Right;
 						switch (column.Width.Type)
 						{
@@ -272,7 +272,7 @@ namespace Infragistics.Documents.Reports.Report.Grid
 									autoLength += column.MarginsResolved.Right;
 								break;
 						}
-						index2 += 1;
+						spanIndex += 1;
 						col += 1;
 					}
 					if (autoMarginCount > 0)
