@@ -204,8 +204,8 @@ namespace Infragistics.Documents.Reports.WMF
                             x = _state.TranslateX(x);
                             y = _state.TranslateY(y);
                             short size = reader.ReadShort();
-                            short type1 = reader.ReadShort();
-                            if ((type1 & (0x0002 | 0x0004)) != 0)
+                            short options = reader.ReadShort();
+                            if ((options & (0x0002 | 0x0004)) != 0)
                             {
                                 _stream.Position += 8;
                             }

@@ -1337,10 +1337,10 @@ namespace Infragistics.Documents.Reports.Report.Grid
 					// Flush lays out every remaining row with MasterFlush, without break checks,
 					// in one part.
 					case MeasureState.Flush:
-						int R2 = this._marker;
-						for ( int flushRowCount = this._rows.Count; R2 < flushRowCount; R2++ )
+						int rowIndex = this._marker;
+						for ( int flushRowCount = this._rows.Count; rowIndex < flushRowCount; rowIndex++ )
 						{
-							GridRow gridRow = this._rows[ R2 ];
+							GridRow gridRow = this._rows[ rowIndex ];
 							gridRow.Measure( bodyComposition, graphics, MeasureMode.MasterFlush, this._spanManager );
 							this._spanManager.Next();
 						}
@@ -1401,7 +1401,7 @@ namespace Infragistics.Documents.Reports.Report.Grid
 								composition.ActiveHeight += this._margins.Top + this._margins.Bottom;
 							}
 						}
-						this._marker = R2;
+						this._marker = rowIndex;
 						this._state = MeasureState.End;
 						break;
 

@@ -125,13 +125,13 @@ namespace Infragistics.Documents.Reports.Report.QuickTable
             
             // A cast rather than an "as", so an IContainer implementation that is not a Container
             // throws InvalidCastException here.
-            Container container1 = (Container)container;
+            Container concreteContainer = (Container)container;
             
-            Condition element = new Condition( this._report , container1,
+            Condition element = new Condition( this._report , concreteContainer,
                                                fit );
             // The condition is registered with the container it checks and also added to this
             // cell's content. Unlike most Add methods, it never has InitializeParent called.
-            container1.Conditions.Add( element );
+            concreteContainer.Conditions.Add( element );
 
             _content.Add( element );
             

@@ -40,9 +40,9 @@ namespace Infragistics.Documents.Reports.Report.IO.XML
 			category += ".";
 			if (properties.ContainsKey(category + "Horizontal") || properties.ContainsKey(category + "Vertical"))
 			{
-				Alignment alignment = (Alignment)Enum.Parse(typeof(Alignment), properties.GetValue(category + "Horizontal", "Left"), false);
-				Alignment alignment2 = (Alignment)Enum.Parse(typeof(Alignment), properties.GetValue(category + "Vertical", "Top"), false);
-				return new TextAlignment(alignment, alignment2);
+				Alignment horizontal = (Alignment)Enum.Parse(typeof(Alignment), properties.GetValue(category + "Horizontal", "Left"), false);
+				Alignment vertical = (Alignment)Enum.Parse(typeof(Alignment), properties.GetValue(category + "Vertical", "Top"), false);
+				return new TextAlignment(horizontal, vertical);
 			}
 			else
 			{
