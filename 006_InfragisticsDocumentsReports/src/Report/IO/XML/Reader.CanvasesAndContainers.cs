@@ -285,14 +285,14 @@ namespace Infragistics.Documents.Reports.Report.IO.XML {
                     // A Reference attribute makes an external link. Without one, the link points
                     // to a position inside the report, given by PageIndex, X and Y, each
                     // defaulting to 0.
-                    string protocol = GetAttribute("Reference", null);
-                    if (protocol != null)
-                      canvas.StartHyperlink(protocol);
+                    string reference = GetAttribute("Reference", null);
+                    if (reference != null)
+                      canvas.StartHyperlink(reference);
                     else {
-                      int sphrpageindex = GetAttribute("PageIndex", 0);
-                      float sphrtx = GetAttribute("X", 0.0f);
-                      float sphrty = GetAttribute("Y", 0.0f);
-                      canvas.StartHyperlink(sphrpageindex, sphrtx, sphrty);
+                      int pageIndex = GetAttribute("PageIndex", 0);
+                      float targetX = GetAttribute("X", 0.0f);
+                      float targetY = GetAttribute("Y", 0.0f);
+                      canvas.StartHyperlink(pageIndex, targetX, targetY);
                     }
                     break;
                   case CanvasSymbol.PauseHyperlink:
