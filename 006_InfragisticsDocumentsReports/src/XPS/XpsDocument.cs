@@ -750,12 +750,12 @@ namespace Infragistics.Documents.Reports.XPS
 			// already exists, it is reused and the counter is stepped back, so the numbers stay
 			// contiguous. The cache key still maps to the reused font.
 			var fontData = FontFactory.CreateFont(++_indexes[0], _indexes[0] + _indexes[1], font);
-			var interalFontName = fontData.InternalName;
+			var internalFontName = fontData.InternalName;
 
 			bool addToTheFontList = true;
 			foreach (var existingFont in this._fonts)
 			{
-				if (interalFontName == existingFont.InternalName)
+				if (internalFontName == existingFont.InternalName)
 				{
 					this._indexes[0]--;
 					fontData = existingFont;
