@@ -88,7 +88,7 @@ namespace Infragistics.Documents.Reports.WMF
                 long nextPosition = position + (recordSize * 2);
                 switch (type)
                 {
-                    case 0x0817:    // META_ARC
+                    case Defs.Functions.Arc:    // META_ARC
                         {
                             float yend = _state.TranslateY(reader.ReadShort());
                             float xend = _state.TranslateX(reader.ReadShort());
@@ -110,7 +110,7 @@ namespace Infragistics.Documents.Reports.WMF
                             graphics.DrawArc(x, y, width, height, startAngle, sweepAngle, PaintMode.Stroke);
                         }
                         break;
-                    case 0x0830:    // META_CHORD
+                    case Defs.Functions.Chord:    // META_CHORD
                         {
                             float yend = _state.TranslateY(reader.ReadShort());
                             float xend = _state.TranslateX(reader.ReadShort());
@@ -133,53 +133,53 @@ namespace Infragistics.Documents.Reports.WMF
                             graphics.DrawChord(x, y, width, height, startAngle, sweepAngle, PaintMode.FillStroke);
                         }
                         break;
-                    case 0x06FE:    // META_CREATEBITMAP
+                    case Defs.Functions.CreateBitmap:    // META_CREATEBITMAP
                         Add(new Object());
                         break;
-                    case 0x02FD:    // META_CREATEBITMAPINDIRECT
+                    case Defs.Functions.CreateBitmapIndirect:    // META_CREATEBITMAPINDIRECT
                         Add(new Object());
                         break;
-                    case 0x02FC:    // META_CREATEBRUSHINDIRECT
+                    case Defs.Functions.CreateBrushIndirect:    // META_CREATEBRUSHINDIRECT
                         {
                             Brush create = new Brush();
                             create.Load(reader);
                             Add(create);
                         }
                         break;
-                    case 0x0142:    // META_DIBCREATEPATTERNBRUSH
+                    case Defs.Functions.CreateDIBPatternBrush:    // META_DIBCREATEPATTERNBRUSH
                         {
                             Brush create = new Brush();
                             create.Load(reader);
                             Add(create);
                         }
                         break;
-                    case 0x02FB:    // META_CREATEFONTINDIRECT
+                    case Defs.Functions.CreateFontIndirect:    // META_CREATEFONTINDIRECT
                         {
                             Font create = new Font();
                             create.Load(reader);
                             Add(create);
                         }
                         break;
-                    case 0x00F7:    // META_CREATEPALETTE
+                    case Defs.Functions.CreatePalette:    // META_CREATEPALETTE
                         Add(new Object());
                         break;
-                    case 0x01F9:    // META_CREATEPATTERNBRUSH
+                    case Defs.Functions.CreatePatternBrush:    // META_CREATEPATTERNBRUSH
                         Add(new Object());
                         break;
-                    case 0x02FA:    // META_CREATEPEN
+                    case Defs.Functions.CreatePenIndirect:    // META_CREATEPEN
                         {
                             Pen create = new Pen();
                             create.Load(reader);
                             Add(create);
                         }
                         break;
-                    case 0x06FF:    // META_CREATEREGION
+                    case Defs.Functions.CreateRegion:    // META_CREATEREGION
                         Add(new Object());
                         break;
-                    case 0x01f0:    // META_DELETEOBJECT
+                    case Defs.Functions.DeleteObject:    // META_DELETEOBJECT
                         Remove(reader.ReadShort());
                         break;
-                    case 0x0418:    // META_ELLIPSE
+                    case Defs.Functions.Ellipse:    // META_ELLIPSE
                         ymax = _state.TranslateY(reader.ReadShort());
                         xmax = _state.TranslateX(reader.ReadShort());
                         ymin = _state.TranslateY(reader.ReadShort());
@@ -192,11 +192,11 @@ namespace Infragistics.Documents.Reports.WMF
                         graphics.Pen = _state.Pen.GetPen(_state);
                         graphics.DrawEllipse(x, y, width, height, PaintMode.FillStroke);
                         break;
-                    case 0x0A32:    // META_EXTTEXTOUT
+                    case Defs.Functions.ExtTextOut:    // META_EXTTEXTOUT
                         {
                             y = reader.ReadShort();
                             x = reader.ReadShort();
-                            if ((_state.TextAlignment & 0x01) == 0x01)
+                            if ((_state.TextAlignment & Defs.TextAlignment.Position) == Defs.TextAlignment.Position)
                             {
                                 y = _state.Position.Y;
                                 x = _state.Position.X;
@@ -205,7 +205,7 @@ namespace Infragistics.Documents.Reports.WMF
                             y = _state.TranslateY(y);
                             short size = reader.ReadShort();
                             short options = reader.ReadShort();
-                            if ((options & (0x0002 | 0x0004)) != 0)
+                            if ((options & (Defs.TextOut.Opaque | Defs.TextOut.Clipped)) != 0)
                             {
                                 _stream.Position += 8;
                             }
@@ -223,7 +223,7 @@ namespace Infragistics.Documents.Reports.WMF
                             }
                         }
                         break;
-                    case 0x0213:    // META_LINETO
+                    case Defs.Functions.LineTo:    // META_LINETO
                         {
                             y = reader.ReadShort();
                             x = reader.ReadShort();
@@ -236,12 +236,12 @@ namespace Infragistics.Documents.Reports.WMF
                             graphics.DrawLine(xs, ys, xe, ye);
                         }
                         break;
-                    case 0x0214:    // META_MOVETO
+                    case Defs.Functions.MoveTo:    // META_MOVETO
                         y = reader.ReadShort();
                         x = reader.ReadShort();
                         _state.Position = new Point(x, y);
                         break;
-                    case 0x081A:    // META_PIE
+                    case Defs.Functions.Pie:    // META_PIE
                         {
                             float yend = _state.TranslateY(reader.ReadShort());
                             float xend = _state.TranslateX(reader.ReadShort());
@@ -264,7 +264,7 @@ namespace Infragistics.Documents.Reports.WMF
                             graphics.DrawArc(x, y, width, height, startAngle, sweepAngle, PaintMode.FillStroke);
                         }
                         break;
-                    case 0x0324:    // META_POLYGON
+                    case Defs.Functions.Polygon:    // META_POLYGON
                         {
                             short count = reader.ReadShort();
                             Point[] points = new Point[count];
@@ -283,7 +283,7 @@ namespace Infragistics.Documents.Reports.WMF
                             graphics.DrawPolygon(points, PaintMode.FillStroke);
                         }
                         break;
-                    case 0x0325:    // META_POLYLINE
+                    case Defs.Functions.Polyline:    // META_POLYLINE
                         {
                             short count = reader.ReadShort();
                             Point[] points = new Point[count];
@@ -301,7 +301,7 @@ namespace Infragistics.Documents.Reports.WMF
                             graphics.DrawLines(points);
                         }
                         break;
-                    case 0x0538:    // META_POLYPOLYGON
+                    case Defs.Functions.PolyPolygon:    // META_POLYPOLYGON
                         {
                             short count = reader.ReadShort();
                             short[] counts = new short[count];
@@ -331,7 +331,7 @@ namespace Infragistics.Documents.Reports.WMF
                             graphics.EndShape();
                         }
                         break;
-                    case 0x041B:    // META_RECTANGLE
+                    case Defs.Functions.Rectangle:    // META_RECTANGLE
                         ymax = _state.TranslateY(reader.ReadShort());
                         xmax = _state.TranslateX(reader.ReadShort());
                         ymin = _state.TranslateY(reader.ReadShort());
@@ -344,7 +344,7 @@ namespace Infragistics.Documents.Reports.WMF
                         graphics.Pen = _state.Pen.GetPen(_state);
                         graphics.DrawRectangle(x, y, width, height, PaintMode.FillStroke);
                         break;
-                    case 0x0127:    // META_RESTOREDC
+                    case Defs.Functions.RestoreDC:    // META_RESTOREDC
                         {
                             short saved = reader.ReadShort();
                             short count = 0;
@@ -367,7 +367,7 @@ namespace Infragistics.Documents.Reports.WMF
                             }
                         }
                         break;
-                    case 0x061C:    // META_ROUNDRECT
+                    case Defs.Functions.RoundRect:    // META_ROUNDRECT
                         {
                             float height2 = (reader.ReadShort() * _state.ScaleY) / _state.ExtentY;
                             float width2 = (reader.ReadShort() * _state.ScaleX) / _state.ExtentX;
@@ -384,22 +384,22 @@ namespace Infragistics.Documents.Reports.WMF
                             graphics.DrawRoundedRect(x, y, width, height, width2, height2, PaintMode.FillStroke);
                         }
                         break;
-                    case 0x001E:    // META_SAVEDC
+                    case Defs.Functions.SaveDC:    // META_SAVEDC
                         graphics.SaveState();
                         State save = new State();
                         save.Assign(_state);
                         _states.Push(save);
                         break;
-                    case 0x012D:    // META_SELECTOBJECT
+                    case Defs.Functions.SelectObject:    // META_SELECTOBJECT
                         Select(reader.ReadShort());
                         break;
-                    case 0x0201:    // META_SETBKCOLOR
+                    case Defs.Functions.SetBkColor:    // META_SETBKCOLOR
                         _state.BackColor = reader.ReadRGBColor();
                         break;
-                    case 0x0102:    // META_SETBKMODE
+                    case Defs.Functions.SetBkMode:    // META_SETBKMODE
                         _state.BackMode = reader.ReadShort();
                         break;
-                    case 0x041F:    // META_SETPIXEL
+                    case Defs.Functions.SetPixel:    // META_SETPIXEL
                         {
                             Color color = reader.ReadRGBColor();
                             y = reader.ReadShort();
@@ -411,9 +411,9 @@ namespace Infragistics.Documents.Reports.WMF
                             graphics.DrawRectangle(x, y, 0.5f, 0.5f, PaintMode.Fill);
                         }
                         break;
-                    case 0x0106:    // META_SETPOLYFILLMODE
+                    case Defs.Functions.SetPolyFillMode:    // META_SETPOLYFILLMODE
                         short fill = reader.ReadShort();
-                        if (fill == 0x0001)
+                        if (fill == Defs.FillMode.Alternate)
                         {
                             graphics.AlternateFill = true;
                         }
@@ -422,29 +422,29 @@ namespace Infragistics.Documents.Reports.WMF
                             graphics.AlternateFill = false;
                         }
                         break;
-                    case 0x012E:    // META_SETTEXTALIGN
+                    case Defs.Functions.SetTextAlign:    // META_SETTEXTALIGN
                         _state.TextAlignment = reader.ReadShort();
                         break;
-                    case 0x0108:    // META_SETTEXTCHAREXTRA
+                    case Defs.Functions.SetTextCharExtra:    // META_SETTEXTCHAREXTRA
                         _state.CharacterExtra = reader.ReadShort();
                         break;
-                    case 0x0209:    // META_SETTEXTCOLOR
+                    case Defs.Functions.SetTextColor:    // META_SETTEXTCOLOR
                         _state.TextColor = reader.ReadRGBColor();
                         break;
-                    case 0x020F:    // META_OFFSETWINDOWORG
+                    case Defs.Functions.OffsetWindowOrg:    // META_OFFSETWINDOWORG
                         _state.OffsetY += reader.ReadShort();
                         _state.OffsetX += reader.ReadShort();
                         break;
-                    case 0x020c:    // META_SETWINDOWEXT
+                    case Defs.Functions.SetWindowExt:    // META_SETWINDOWEXT
                         _state.ExtentY = reader.ReadShort();
                         _state.ExtentX = reader.ReadShort();
                         break;
-                    case 0x020B:    // META_SETWINDOWORG
+                    case Defs.Functions.SetWindowOrg:    // META_SETWINDOWORG
                         _state.OffsetY = reader.ReadShort();
                         _state.OffsetX = reader.ReadShort();
                         break;
-                    case 0x0B41:    // META_DIBSTRETCHBLT
-                    case 0x0F43:    // META_STRETCHDIB
+                    case Defs.Functions.DibStretchBlt:    // META_DIBSTRETCHBLT
+                    case Defs.Functions.StretchDIBits:    // META_STRETCHDIB
                         {
                             _stream.Position += 12;
                             if (type == 0x0F43)
@@ -464,7 +464,7 @@ namespace Infragistics.Documents.Reports.WMF
                             graphics.DrawImage(image.GetImage(), x, y, width, height);
                         }
                         break;
-                    case 0x0521:    // META_TEXTOUT
+                    case Defs.Functions.TextOut:    // META_TEXTOUT
                         {
                             short size = reader.ReadShort();
                             byte[] buffer = new byte[size];
@@ -480,7 +480,7 @@ namespace Infragistics.Documents.Reports.WMF
                                     _stream.Position += (oddPadding - size);
                                     y = reader.ReadShort();
                                     x = reader.ReadShort();
-                                    if ((_state.TextAlignment & 0x01) == 0x01)
+                                    if ((_state.TextAlignment & Defs.TextAlignment.Position) == Defs.TextAlignment.Position)
                                     {
                                         y = _state.Position.Y;
                                         x = _state.Position.X;
@@ -548,27 +548,27 @@ namespace Infragistics.Documents.Reports.WMF
             float height = metrics.Height;
             float ascent = metrics.Ascent;
             float dx = 0;
-            if ((align & (0x0002 | 0x0004)) == (0x0002 | 0x0004))
+            if ((align & Defs.TextAlignment.Center) == Defs.TextAlignment.Center)
             {
                 dx = width / 2;
             }
-            else if ((align & 0x0002) == 0x0002)
+            else if ((align & Defs.TextAlignment.Right) == Defs.TextAlignment.Right)
             {
                 dx = width;
             }
             x -= dx;
             float dy = 0;
-            if ((align & (0x0008 | 0x0010)) == (0x0008 | 0x0010))
+            if ((align & Defs.TextAlignment.BaseLine) == Defs.TextAlignment.BaseLine)
             {
                 dy = height;
             }
-            else if ((align & 0x0008) == 0x0008)
+            else if ((align & Defs.TextAlignment.Bottom) == Defs.TextAlignment.Bottom)
             {
                 dy = ascent;
             }
             y -= dy;
             float angle = _state.Font.Angle;
-            if (_state.BackMode == 0x0002)
+            if (_state.BackMode == Defs.BackMode.Opaque)
             {
                 graphics.Brush = new SolidColorBrush(_state.BackColor);
                 if (angle == 0)

@@ -28,7 +28,7 @@ namespace Infragistics.Documents.Reports.WMF
         }
         public Infragistics.Documents.Reports.Graphics.Pen GetPen(State state)
         {
-            if (_style == 5)//PS_NULL
+            if (_style == Defs.PenStyle.Null)//PS_NULL
             {
                 return null;
             }
