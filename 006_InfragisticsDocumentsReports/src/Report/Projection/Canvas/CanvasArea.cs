@@ -36,9 +36,9 @@ namespace Infragistics.Documents.Reports.Report.Projection.Canvas
 		private const int TRANSFORM = 14;
 		private const int START_HYPERLINK = 15;
 		private const int START_PAGE_HYPERLINK = 16;
-		private const int END_HYPERLINK = 17;
+		private const int PAUSE_HYPERLINK = 17;
 		private const int RESUME_HYPERLINK = 18;
-		private const int FINISH_HYPERLINK = 19;
+		private const int END_HYPERLINK = 19;
 		private const int HYPERLINK_AREA = 20;
 		private const int DRAW_STRING = 21;
 		private const int DRAW_SPACING = 22;
@@ -273,15 +273,15 @@ namespace Infragistics.Documents.Reports.Report.Projection.Canvas
 						graphics.StartHyperlink(index, x, y);
 					}
 					break;
-				case END_HYPERLINK:
-					// END_HYPERLINK only pauses the link, so RESUME_HYPERLINK can continue the
-					// same link, for example after a line break. FINISH_HYPERLINK closes it.
+				case PAUSE_HYPERLINK:
+					// PAUSE_HYPERLINK only pauses the link, so RESUME_HYPERLINK can continue the
+					// same link, for example after a line break. END_HYPERLINK closes it.
 					graphics.PauseHyperlink();
 					break;
 				case RESUME_HYPERLINK:
 					graphics.ResumeHyperlink();
 					break;
-				case FINISH_HYPERLINK:
+				case END_HYPERLINK:
 					graphics.EndHyperlink();
 					break;
 				case HYPERLINK_AREA:
