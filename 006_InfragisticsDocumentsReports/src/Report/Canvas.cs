@@ -1354,7 +1354,7 @@ namespace Infragistics.Documents.Reports.Report
                                     float x,
                                     float y)
         {
-            _writer.Write(Canvas.Functions.StartHyperlink2);
+            _writer.Write(Canvas.Functions.StartPageHyperlink);
             _writer.Write(pageIndex);
             _writer.Write(x);
             _writer.Write(y);
@@ -1727,7 +1727,7 @@ namespace Infragistics.Documents.Reports.Report
 			public const byte RestoreState = 13;
 			public const byte Transform = 14;
 			public const byte StartHyperlink = 15;
-			public const byte StartHyperlink2 = 16;
+			public const byte StartPageHyperlink = 16;
 			public const byte PauseHyperlink = 17;
 			public const byte ResumeHyperlink = 18;
 			public const byte EndHyperlink = 19;
