@@ -392,7 +392,7 @@ namespace Infragistics.Documents.Reports.XPS
 			writer.EndDocument();
 			writer.Flush();
 
-			return (MemoryStream)writer.Stream;
+			return writer.Stream;
 		}
 
 		private MemoryStream GetCoreProperties()
@@ -501,7 +501,7 @@ namespace Infragistics.Documents.Reports.XPS
 			writer.EndDocument();
 			writer.Flush();
 
-			return (MemoryStream)writer.Stream;
+			return writer.Stream;
 		}
 
 		[SecuritySafeCritical]
@@ -534,7 +534,7 @@ namespace Infragistics.Documents.Reports.XPS
 			writer.EndElement();
 			writer.Flush();
 
-			return (MemoryStream)writer.Stream;
+			return writer.Stream;
 		}
 
 		private MemoryStream GetFixedDocument()
@@ -568,7 +568,7 @@ namespace Infragistics.Documents.Reports.XPS
 			writer.EndElement();
 			writer.Flush();
 
-			return (MemoryStream)writer.Stream;
+			return writer.Stream;
 		}
 
 		static private MemoryStream GetFixedDocumentSequence()
@@ -584,7 +584,7 @@ namespace Infragistics.Documents.Reports.XPS
 			writer.EndElement();
 			writer.Flush();
 
-			return (MemoryStream)writer.Stream;
+			return writer.Stream;
 		}
 
 		private MemoryStream GetDocumentRelations()
@@ -608,7 +608,7 @@ namespace Infragistics.Documents.Reports.XPS
 			writer.EndDocument();
 			writer.Flush();
 
-			return (MemoryStream)writer.Stream;
+			return writer.Stream;
 		}
 
 		private MemoryStream GetDocumentStructure()
@@ -632,7 +632,7 @@ namespace Infragistics.Documents.Reports.XPS
 			writer.EndDocument();
 			writer.Flush();
 
-			return (MemoryStream)writer.Stream;
+			return writer.Stream;
 		}
 
 		private MemoryStream GetPackageRelations()
@@ -667,7 +667,7 @@ namespace Infragistics.Documents.Reports.XPS
 			writer.EndDocument();
 			writer.Flush();
 
-			return (MemoryStream)writer.Stream;
+			return writer.Stream;
 		}
 
 		private MemoryStream GetPageRelations( XpsPage page, int pageNo )
@@ -710,7 +710,7 @@ namespace Infragistics.Documents.Reports.XPS
 			writer.EndDocument();
 			writer.Flush();
 
-			return (MemoryStream)writer.Stream;
+			return writer.Stream;
 		}
 
 		private void WriteBookmarks( Writer writer, BookmarkCollection bookmarks, int level )
@@ -750,12 +750,12 @@ namespace Infragistics.Documents.Reports.XPS
 			// already exists, it is reused and the counter is stepped back, so the numbers stay
 			// contiguous. The cache key still maps to the reused font.
 			var fontData = FontFactory.CreateFont(++_indexes[0], _indexes[0] + _indexes[1], font);
-			var interalFontName = fontData.InternalName;
+			var internalFontName = fontData.InternalName;
 
 			bool addToTheFontList = true;
 			foreach (var existingFont in this._fonts)
 			{
-				if (interalFontName == existingFont.InternalName)
+				if (internalFontName == existingFont.InternalName)
 				{
 					this._indexes[0]--;
 					fontData = existingFont;
