@@ -458,8 +458,7 @@ namespace Infragistics
 
         public static double[] CreateZeroedDoubleArray(int size)
         {
-            double[] array = new double[size];
-            return array;
+            return new double[size];
         }
 
         public static float[] CreateZeroedNativeNumberArray(int size)

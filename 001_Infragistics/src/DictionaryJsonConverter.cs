@@ -11,8 +11,7 @@ namespace Infragistics.ReportPlus.DataLayer {
     /// </summary>
     class DictionaryJsonConverter : CustomCreationConverter<Dictionary<string, object>> {
         public override Dictionary<string, object> Create(Type objectType) {
-            var res = new Dictionary<string, object>();
-            return res;
+            return new Dictionary<string, object>();
         }
 
         /// <summary>

@@ -82,8 +82,7 @@ namespace Infragistics
     /// </summary>
     public static object Parse(string val)
     {
-      object new_obj = JsonConvert.DeserializeObject<object>(val, new DictionaryJsonConverter());
-      return new_obj;
+      return JsonConvert.DeserializeObject<object>(val, new DictionaryJsonConverter());
     }
 
     /// <summary>
