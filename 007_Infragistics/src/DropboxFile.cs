@@ -358,9 +358,7 @@ namespace Infragistics
                 // encoded name.
                 string encodedPath = URLEncodePathComponents(containingPath);
                 string encodedFileName = NativeRequestUtility.Utility().URLEncodeString(Name);
-                string result = "https://www.dropbox.com/home" + encodedPath + "?preview=" + encodedFileName;
-
-                return result;
+                return "https://www.dropbox.com/home" + encodedPath + "?preview=" + encodedFileName;
             }
         }
         #endregion //Drive Support
@@ -445,9 +443,7 @@ namespace Infragistics
                 if (indexOfLastPathSeparator > 0)
                 {
                     // Take the pathIdentifier and grab everything up to the last path separator, the result is the path for the parent folder.
-                    string parentPathIdentifier = NativeStringUtility.Substring(pathIdentifier, 0, indexOfLastPathSeparator);
-
-                    return parentPathIdentifier;
+                    return NativeStringUtility.Substring(pathIdentifier, 0, indexOfLastPathSeparator);
                 }
 
                 return null;

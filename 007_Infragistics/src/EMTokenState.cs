@@ -124,8 +124,7 @@ namespace Infragistics
 
             // The request takes its context from the provider rather than from this factory's
             // ContextId.
-            InfragisticsRefreshTokenRequest rrfRequest = new InfragisticsRefreshTokenRequest(provider.ContextId, tokenState.AdditionalIdentifier, elevated, operation, errorBlock);
-            return rrfRequest;
+            return new InfragisticsRefreshTokenRequest(provider.ContextId, tokenState.AdditionalIdentifier, elevated, operation, errorBlock);
 		}
 
         /// <summary>

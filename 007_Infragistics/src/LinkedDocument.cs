@@ -1471,8 +1471,7 @@ namespace Infragistics
 
 		public virtual CPList ResolveSharedMembers(String myTeamId)
 		{
-			CPList members = new CPList();
-			return members;
+			return new CPList();
 		}
 
 		public string OverrideActivityUserId { get; set; }

@@ -1033,8 +1033,7 @@ namespace Infragistics
 
 		public override Request DownloadFileFromLink(string fileId, string downloadLink, RequestSuccessBlock successHandler, RequestErrorBlock errorHandler)
 		{
-			var request = new MicrosoftDownloadFileFromLinkRequest(base.ContextId, downloadLink, this.TokenState, successHandler, errorHandler);
-			return request;
+			return new MicrosoftDownloadFileFromLinkRequest(base.ContextId, downloadLink, this.TokenState, successHandler, errorHandler);
 		}
 
 		private Request SimpleUploadRequest(string path, CloudFileBlock success, CloudErrorBlock errorHandler)

@@ -927,8 +927,7 @@ namespace Infragistics
 
 		public Array SHA256Bytes(string stringToHash)
 		{
-			var value = SHA256.Create().ComputeHash(System.Text.Encoding.UTF8.GetBytes(stringToHash));
-			return value;
+			return SHA256.Create().ComputeHash(System.Text.Encoding.UTF8.GetBytes(stringToHash));
 		}
 
 		public Array HmacSHA256(string data, Array key)

@@ -551,9 +551,7 @@ namespace Infragistics
             {
                 using var reader = new StreamReader(stream);
 
-                string output = reader.ReadToEnd();
-
-                return output;
+                return reader.ReadToEnd();
             }
             else
             {

@@ -91,8 +91,7 @@ namespace Infragistics
 		{
 			// Returns the raw Result element rather than decoded bytes, so the caller decodes its
 			// content; if Result is missing, this throws.
-			NativeXmlElementProxy resultElement = (NativeXmlElementProxy)response.FindElementsByName( "Result" )[0];
-			return resultElement;
+			return (NativeXmlElementProxy)response.FindElementsByName( "Result" )[0];
 		}
 
 		/**************************************************************/

@@ -72,8 +72,7 @@ namespace Infragistics
 
         public override Object ProcessJSONResponse(CPJSONObject response)
         {
-            SharePointFile sharePointFile = new SharePointFile(response, this.AdditionalIdentifier);
-            return sharePointFile;
+            return new SharePointFile(response, this.AdditionalIdentifier);
         }
     }
 
@@ -264,8 +263,7 @@ namespace Infragistics
 
         public override Object ProcessJSONResponse(CPJSONObject response)
         {
-            SharePointUser user = new SharePointUser(response);
-            return user;
+            return new SharePointUser(response);
         }
 
         public override void Error(CloudError message)
