@@ -52,8 +52,8 @@ namespace Infragistics
         public void ReplaceMember(CloudTeamMember member)
         {
             CPList members = this.Members;
-            int num = members.Count;
-            for (int i = 0; i < num; i++)
+            int count = members.Count;
+            for (int i = 0; i < count; i++)
             {
                 if (((CloudTeamMember) members[i]).Identifier == member.Identifier)
                 {
@@ -73,9 +73,9 @@ namespace Infragistics
         public void RemoveMember(CloudTeamMember member)
         {
             CPList members = this.Members;
-            int num = members.Count;
+            int count = members.Count;
             CPList list = new CPList();
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < count; i++)
             {
                 if (((CloudTeamMember) members[i]).Identifier != member.Identifier)
                 {

@@ -17,24 +17,24 @@ public class MultipartFormDataBuilder
 	/// </summary>
 	public static MultipartFormDataBuilder Build(string boundary, CPDictionary attributes, string filePath, string fileMimeType, string filename)
 	{
-		MultipartFormDataBuilder multipartFormDataBuilder = new MultipartFormDataBuilder();
-		multipartFormDataBuilder._boundary = boundary;
+		MultipartFormDataBuilder builder = new MultipartFormDataBuilder();
+		builder._boundary = boundary;
 		CPList keys = NativeDictionaryUtility.GetKeys(attributes);
 		for (int i = 0; i < keys.Count; i++)
 		{
-			string text = (string)keys[i];
-			MultipartFormDataPart multipartFormDataPart = new MultipartFormDataPart();
-			multipartFormDataPart.Name = text;
-			multipartFormDataPart.Value = (string)attributes[text];
-			multipartFormDataBuilder._parts.Add(multipartFormDataPart);
+			string key = (string)keys[i];
+			MultipartFormDataPart part = new MultipartFormDataPart();
+			part.Name = key;
+			part.Value = (string)attributes[key];
+			builder._parts.Add(part);
 		}
-		MultipartFormDataPart multipartFormDataPart2 = new MultipartFormDataPart();
-		multipartFormDataPart2.Name = "file";
-		multipartFormDataPart2.FilePath = filePath;
-		multipartFormDataPart2.FileName = filename;
-		multipartFormDataPart2.ContentType = fileMimeType;
-		multipartFormDataBuilder._parts.Add(multipartFormDataPart2);
-		return multipartFormDataBuilder;
+		MultipartFormDataPart filePart = new MultipartFormDataPart();
+		filePart.Name = "file";
+		filePart.FilePath = filePath;
+		filePart.FileName = filename;
+		filePart.ContentType = fileMimeType;
+		builder._parts.Add(filePart);
+		return builder;
 	}
 	private MultipartFormDataBuilder()
 	{
@@ -47,15 +47,15 @@ public class MultipartFormDataBuilder
 	public Array ToData()
 	{
 		NativeRequestUtility nativeRequestUtility = NativeRequestUtility.Utility();
-		Array array = NativeStringUtility.UTF8EncodeString("");
+		Array data = NativeStringUtility.UTF8EncodeString("");
 		for (int i = 0; i < _parts.Count; i++)
 		{
-			array = nativeRequestUtility.AppendStringToNativeData(array, GetBoundaryLine());
-			array = nativeRequestUtility.AppendNativeData(array, ((MultipartFormDataPart)_parts[i]).ToData());
-			array = nativeRequestUtility.AppendStringToNativeData(array, "\r\n");
+			data = nativeRequestUtility.AppendStringToNativeData(data, GetBoundaryLine());
+			data = nativeRequestUtility.AppendNativeData(data, ((MultipartFormDataPart)_parts[i]).ToData());
+			data = nativeRequestUtility.AppendStringToNativeData(data, "\r\n");
 		}
-		array = nativeRequestUtility.AppendStringToNativeData(array, GetLastBoundaryLine());
-		return array;
+		data = nativeRequestUtility.AppendStringToNativeData(data, GetLastBoundaryLine());
+		return data;
 	}
 	/// <summary>
 	/// Only this method sets ContentLength; until it runs, ContentLength reads 0. The length is
@@ -64,25 +64,25 @@ public class MultipartFormDataBuilder
 	public Stream ToInputStream()
 	{
 		NativeRequestUtility nativeRequestUtility = NativeRequestUtility.Utility();
-		CPList cPList = new CPList();
-		long num = 0L;
+		CPList streams = new CPList();
+		long length = 0L;
 		for (int i = 0; i < _parts.Count; i++)
 		{
 			string boundaryLine = GetBoundaryLine();
-			cPList.Add(nativeRequestUtility.GetStringInputStream(boundaryLine));
-			num += NativeStringUtility.LengthOfBytesUsingUTF8Encoding(boundaryLine);
-			MultipartFormDataPart multipartFormDataPart = (MultipartFormDataPart)_parts[i];
-			cPList.Add(multipartFormDataPart.ToInputStream());
-			num += multipartFormDataPart.ContentLength;
-			cPList.Add(nativeRequestUtility.GetStringInputStream("\r\n"));
+			streams.Add(nativeRequestUtility.GetStringInputStream(boundaryLine));
+			length += NativeStringUtility.LengthOfBytesUsingUTF8Encoding(boundaryLine);
+			MultipartFormDataPart part = (MultipartFormDataPart)_parts[i];
+			streams.Add(part.ToInputStream());
+			length += part.ContentLength;
+			streams.Add(nativeRequestUtility.GetStringInputStream("\r\n"));
 			// The CRLF after each part is 2 bytes.
-			num += 2L;
+			length += 2L;
 		}
 		string lastBoundaryLine = GetLastBoundaryLine();
-		cPList.Add(nativeRequestUtility.GetStringInputStream(lastBoundaryLine));
-		num += NativeStringUtility.LengthOfBytesUsingUTF8Encoding(lastBoundaryLine);
-		_contentLength = num;
-		return nativeRequestUtility.GetSequenceInputStream(cPList);
+		streams.Add(nativeRequestUtility.GetStringInputStream(lastBoundaryLine));
+		length += NativeStringUtility.LengthOfBytesUsingUTF8Encoding(lastBoundaryLine);
+		_contentLength = length;
+		return nativeRequestUtility.GetSequenceInputStream(streams);
 	}
 	public long ContentLength => _contentLength;
 	private string GetBoundaryLine()

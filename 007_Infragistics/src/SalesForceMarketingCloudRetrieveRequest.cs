@@ -41,52 +41,52 @@ namespace Infragistics
 		{
 			// Keeps any headers the base class supplies and starts a new dictionary only when it
 			// returns null.
-			CPDictionary cpdictionary = base.ResolveAdditionalHeaderFields();
-			if (EXT.ISNULL(cpdictionary))
+			CPDictionary headers = base.ResolveAdditionalHeaderFields();
+			if (EXT.ISNULL(headers))
 			{
-				cpdictionary = new CPDictionary();
+				headers = new CPDictionary();
 			}
-			cpdictionary["SOAPAction"] = "Retrieve";
-			return cpdictionary;
+			headers["SOAPAction"] = "Retrieve";
+			return headers;
 		}
 		public  override string ResolvePostContent()
 		{
-			SalesForceMarketingCloudXmlBuilder salesForceMarketingCloudXmlBuilder = new SalesForceMarketingCloudXmlBuilder();
+			SalesForceMarketingCloudXmlBuilder builder = new SalesForceMarketingCloudXmlBuilder();
 			// The access token goes into the fueloauth header element, so the token must be a JSON
 			// object holding "access_token" when the body is built.
-			salesForceMarketingCloudXmlBuilder.OpenNode("soapenv:Envelope", "xmlns:soapenv=\"http://schemas.xmlsoap.org/soap/envelope/\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"").OpenNode("soapenv:Header").OpenNode("fueloauth", "xmlns=\"http://exacttarget.com\"").AddContent(((CPJSONObject)base.TokenState.Token).ResolveStringForKey("access_token")).CloseNode("fueloauth").CloseNode("soapenv:Header").OpenNode("soapenv:Body").OpenNode("RetrieveRequestMsg", "xmlns=\"http://exacttarget.com/wsdl/partnerAPI\"");
+			builder.OpenNode("soapenv:Envelope", "xmlns:soapenv=\"http://schemas.xmlsoap.org/soap/envelope/\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"").OpenNode("soapenv:Header").OpenNode("fueloauth", "xmlns=\"http://exacttarget.com\"").AddContent(((CPJSONObject)base.TokenState.Token).ResolveStringForKey("access_token")).CloseNode("fueloauth").CloseNode("soapenv:Header").OpenNode("soapenv:Body").OpenNode("RetrieveRequestMsg", "xmlns=\"http://exacttarget.com/wsdl/partnerAPI\"");
 			if (!EXT.ISNULL(this._accountId))
 			{
-				salesForceMarketingCloudXmlBuilder.OpenNode("ClientIDs").OpenNode("ID").AddContent(this._accountId).CloseNode("ID").CloseNode("ClientIDs");
+				builder.OpenNode("ClientIDs").OpenNode("ID").AddContent(this._accountId).CloseNode("ID").CloseNode("ClientIDs");
 			}
-			salesForceMarketingCloudXmlBuilder.OpenNode("RetrieveRequest");
+			builder.OpenNode("RetrieveRequest");
 			// A continue request sends only the id. Object type, properties and filters are not
 			// written on this path.
 			if (!EXT.ISNULL(this._continueRequestId))
 			{
-				salesForceMarketingCloudXmlBuilder.OpenNode("ContinueRequest").AddContent(this._continueRequestId).CloseNode("ContinueRequest");
+				builder.OpenNode("ContinueRequest").AddContent(this._continueRequestId).CloseNode("ContinueRequest");
 			}
 			else
 			{
 				// Properties go into a separate builder and are appended after ObjectType. For
 				// ["Name","Email"] the body gets
 				// <ObjectType>..</ObjectType><Properties>Name</Properties><Properties>Email</Properties>.
-				SalesForceMarketingCloudXmlBuilder salesForceMarketingCloudXmlBuilder2 = new SalesForceMarketingCloudXmlBuilder();
+				SalesForceMarketingCloudXmlBuilder propertiesBuilder = new SalesForceMarketingCloudXmlBuilder();
 				// _objectProperties must be non-null whenever no continue id is given.
 				for (int i = 0; i < this._objectProperties.Count; i++)
 				{
-					salesForceMarketingCloudXmlBuilder2.OpenNode("Properties").AddContent((string)this._objectProperties[i]).CloseNode("Properties");
+					propertiesBuilder.OpenNode("Properties").AddContent((string)this._objectProperties[i]).CloseNode("Properties");
 				}
-				salesForceMarketingCloudXmlBuilder.OpenNode("ObjectType").AddContent(this._objectType).CloseNode("ObjectType").AddContent(salesForceMarketingCloudXmlBuilder2.GetString());
+				builder.OpenNode("ObjectType").AddContent(this._objectType).CloseNode("ObjectType").AddContent(propertiesBuilder.GetString());
 				if (!EXT.ISNULL(this._xmlFilters))
 				{
 					// Filters are inserted as ready-made XML after the properties.
-					salesForceMarketingCloudXmlBuilder.AddContent(this._xmlFilters);
+					builder.AddContent(this._xmlFilters);
 				}
 			}
 			// Closing order mirrors the opening order. RetrieveRequest is closed on both paths.
-			salesForceMarketingCloudXmlBuilder.CloseNode("RetrieveRequest").CloseNode("RetrieveRequestMsg").CloseNode("soapenv:Body").CloseNode("soapenv:Envelope");
-			return salesForceMarketingCloudXmlBuilder.GetString();
+			builder.CloseNode("RetrieveRequest").CloseNode("RetrieveRequestMsg").CloseNode("soapenv:Body").CloseNode("soapenv:Envelope");
+			return builder.GetString();
 		}
 		private string _accountId;
 		private string _continueRequestId;

@@ -32,16 +32,16 @@ namespace Infragistics
 				return this._nextRecordsUrl.Replace(this.ResolveAPIVersionPath(), "");
 			}
 			// The where text is appended as given. A null or empty value leaves a trailing space.
-			string text = "SELECT " + this._fields + " FROM " + this._entity + " " + this._whereStatement;
+			string query = "SELECT " + this._fields + " FROM " + this._entity + " " + this._whereStatement;
 			if (!EXT.ISNULL(this._groupByStatement))
 			{
-				text = text + " " + this._groupByStatement;
+				query = query + " " + this._groupByStatement;
 			}
-			string text2 = NativeStringUtility.EncodeURIQueryParam(text);
+			string encodedQuery = NativeStringUtility.EncodeURIQueryParam(query);
 			// Any "+" left after encoding is sent as %2B, so the server does not read it as a
 			// space.
-			text2 = text2.Replace("+", "%2B");
-			return "/query/?q=" + text2;
+			encodedQuery = encodedQuery.Replace("+", "%2B");
+			return "/query/?q=" + encodedQuery;
 		}
 		public override object ProcessJSONResponse(CPJSONObject response)
 		{

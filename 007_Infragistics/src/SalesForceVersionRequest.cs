@@ -36,10 +36,10 @@ namespace Infragistics
 		{
 			// The response is a bare JSON array. It is wrapped as {"result": [...]} so it can be
 			// parsed as an object and read back as a list.
-			CPJSONObject cpjsonobject = CPJSONObject.CreateFromString("{ \"result\" : " + response + "}");
-			if (cpjsonobject.ContainsKey("result"))
+			CPJSONObject wrapped = CPJSONObject.CreateFromString("{ \"result\" : " + response + "}");
+			if (wrapped.ContainsKey("result"))
 			{
-				return cpjsonobject.ResolveListForKey("result");
+				return wrapped.ResolveListForKey("result");
 			}
 			return null;
 		}

@@ -35,10 +35,10 @@ namespace Infragistics
 		}
 		public override CPDictionary ResolveAdditionalHeaderFields()
 		{
-			CPDictionary cpdictionary = new CPDictionary();
+			CPDictionary headers = new CPDictionary();
 			// Asks for the verbose OData JSON format.
-			cpdictionary["Accept"] = "application/json;odata=verbose";
-			return cpdictionary;
+			headers["Accept"] = "application/json;odata=verbose";
+			return headers;
 		}
 		public override string ResolveAction()
 		{

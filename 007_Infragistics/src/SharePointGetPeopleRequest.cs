@@ -24,9 +24,9 @@ namespace Infragistics
 		}
 		public override CPDictionary ResolveAdditionalHeaderFields()
 		{
-			CPDictionary cpdictionary = new CPDictionary();
-			cpdictionary["Accept"] = "application/json";
-			return cpdictionary;
+			CPDictionary headers = new CPDictionary();
+			headers["Accept"] = "application/json";
+			return headers;
 		}
 		public override string ResolveAction()
 		{
@@ -35,16 +35,16 @@ namespace Infragistics
 		}
 		public override object ProcessJSONResponse(CPJSONObject response)
 		{
-			CPList cplist = new CPList();
+			CPList users = new CPList();
 			// Expects a "value" list in the response. Each entry becomes a SharePointUser in the
 			// same order, and an empty list gives an empty result.
-			CPList cplist2 = response.ResolveListForKey("value");
+			CPList values = response.ResolveListForKey("value");
 			// Count is read once, before the loop.
-			for (int count = cplist2.Count, i = 0; i < count; i++)
+			for (int count = values.Count, i = 0; i < count; i++)
 			{
-				cplist.Add(new SharePointUser(CPJSONObject.CreateFromJSONObject(cplist2[i])));
+				users.Add(new SharePointUser(CPJSONObject.CreateFromJSONObject(values[i])));
 			}
-			return cplist;
+			return users;
 		}
 		public override void Error(CloudError message)
 		{

@@ -26,10 +26,10 @@ namespace Infragistics
 		}
 		public override CPDictionary ResolveAdditionalHeaderFields()
 		{
-			CPDictionary cpdictionary = new CPDictionary();
+			CPDictionary headers = new CPDictionary();
 			// Asks for plain JSON, unlike the file requests, which ask for odata=verbose.
-			cpdictionary["Accept"] = "application/json";
-			return cpdictionary;
+			headers["Accept"] = "application/json";
+			return headers;
 		}
 		public override string ResolveAction()
 		{

@@ -159,14 +159,14 @@ public class SimpleRequestManager
 	/// </summary>
 	public void Reset()
 	{
-		CPList cPList = null;
+		CPList keys = null;
 		lock (lockO)
 		{
-			cPList = NativeDictionaryUtility.GetKeys(_currentActiveRequests);
+			keys = NativeDictionaryUtility.GetKeys(_currentActiveRequests);
 		}
-		for (int i = 0; i < cPList.Count; i++)
+		for (int i = 0; i < keys.Count; i++)
 		{
-			string key = (string)cPList[i];
+			string key = (string)keys[i];
 			CancelRequest(key);
 		}
 	}
