@@ -15,7 +15,7 @@ namespace Infragistics
 
 		static CPDictionary _registrars;
 		static CPDictionary _contextIdsShorthand;
-		static CPList _registratsInOrder;
+		static CPList _registrarsInOrder;
 		static int _requestCount;
 
 		public static void AddRegistrar( IContextRegistrar registrar )
@@ -23,7 +23,7 @@ namespace Infragistics
 			if ( _registrars == null )
 			{
 				_registrars = new CPDictionary();
-				_registratsInOrder = new CPList();
+				_registrarsInOrder = new CPList();
 			}
 
 			// A registrar key seen before keeps its first registrar and its original place in the
@@ -31,7 +31,7 @@ namespace Infragistics
 			if ( !NativeDictionaryUtility.ContainsKey( _registrars, registrar.RegistrarKey ) )
 			{
 				_registrars[ registrar.RegistrarKey ] = registrar;
-				_registratsInOrder.Add( registrar );
+				_registrarsInOrder.Add( registrar );
 			}
 
 			// The universal context is always ensured before the registrar is told about it, and
@@ -146,9 +146,9 @@ namespace Infragistics
 				// inform the registrars
 				if ( _registrars != null )
 				{
-					for ( int i = 0; i < _registratsInOrder.Count; i++ )
+					for ( int i = 0; i < _registrarsInOrder.Count; i++ )
 					{
-						( (IContextRegistrar)_registratsInOrder[ i ] ).ContextIdRegistered( contextId );
+						( (IContextRegistrar)_registrarsInOrder[ i ] ).ContextIdRegistered( contextId );
 					}
 				}
 			}
