@@ -579,7 +579,7 @@ namespace Infragistics
 			{
 				var successBlock = new CloudFileBlock(delegate (CloudFile o)
 				{
-					GetFileByPathSucess((MicrosoftFile)(o), fileName, handler, errorHandler);
+					GetFileByPathSuccess((MicrosoftFile)(o), fileName, handler, errorHandler);
 				});
 
 				var errorBlock = new CloudErrorBlock(delegate (CloudError e)
@@ -620,7 +620,7 @@ namespace Infragistics
 			}
 		}
 
-		private void GetFileByPathSucess(MicrosoftFile file, string fileName, CloudFilesBlock handler, CloudErrorBlock errorHandler)
+		private void GetFileByPathSuccess(MicrosoftFile file, string fileName, CloudFilesBlock handler, CloudErrorBlock errorHandler)
 		{
 			if (file != null)
 			{

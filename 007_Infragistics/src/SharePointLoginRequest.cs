@@ -87,7 +87,7 @@ namespace Infragistics
 
             RequestSuccessBlock successBlock = new RequestSuccessBlock((request_base, value) => 
             {
-	            this.AccountRecieved(tokenState, (CloudAccountUserInfo)value);
+	            this.AccountReceived(tokenState, (CloudAccountUserInfo)value);
             });
 
             new SharePointGetAccountInfo(this.ContextId, initialTokenState, successBlock, new RequestErrorBlock((r, e) => {
@@ -99,7 +99,7 @@ namespace Infragistics
         /// The user id doubles as the token state's extra identifier, keeping states for different
         /// users apart.
         /// </summary>
-        void AccountRecieved(TokenState tokenState, CloudAccountUserInfo userInfo)
+        void AccountReceived(TokenState tokenState, CloudAccountUserInfo userInfo)
         {
             tokenState.UserInfo = userInfo;
             tokenState.AdditionalIdentifier = tokenState.UserInfo.GetUserId();
