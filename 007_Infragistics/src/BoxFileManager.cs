@@ -331,10 +331,10 @@ namespace Infragistics
 
             BoxPartUploadSessionRequest request = new BoxPartUploadSessionRequest(TokenState, delegate (RequestBase r, object o) {
                 CPJSONObject part = ((CPJSONObject)o).ResolveJSONForKey("part");
-                string partId = (string)part.ResolveStringForKey("part_id");
+                string partId = part.ResolveStringForKey("part_id");
                 ulong offset = (ulong)part.ResolveLongForKey("offset");
                 ulong size = (ulong)part.ResolveLongForKey("size");
-                string sha1 = (string)part.ResolveStringForKey("sha1");
+                string sha1 = part.ResolveStringForKey("sha1");
                 // Parts are collected in upload order. The commit request needs the whole list
                 // with each part's id, offset, size and sha1.
                 uploadedParts.Add(new UploadedPart(partId, offset, size, sha1));

@@ -30,18 +30,18 @@ namespace Infragistics
 
         public virtual string ProviderId
         {
-            get { return (string) ResolveStringForKey("providerId"); }
+            get { return ResolveStringForKey("providerId"); }
         }
 
         public CPList Members
         {
-            get { return (CPList) ResolveListForKey("members"); }
+            get { return ResolveListForKey("members"); }
             set { SetValueForKey("members", value); }
         }
 
         public bool Imported
         {
-            get { return (bool) ResolveBoolForKey("imported"); }
+            get { return ResolveBoolForKey("imported"); }
             set { SetValueForKey("imported", value); }
         }
 

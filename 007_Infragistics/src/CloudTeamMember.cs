@@ -28,7 +28,7 @@ namespace Infragistics
 
         public virtual string ProviderId
         {
-            get { return (string) ResolveStringForKey("providerId"); }
+            get { return ResolveStringForKey("providerId"); }
         }
 
         #endregion

@@ -22,13 +22,13 @@ namespace Infragistics
 
         public string Id
         {
-            get { return (string) ResolveStringForKey("id"); }
+            get { return ResolveStringForKey("id"); }
             set { SetValueForKey("id", value); }
         }
 
         public string DataSourceId
         {
-            get { return (string) ResolveStringForKey("dataSourceId"); }
+            get { return ResolveStringForKey("dataSourceId"); }
             set { SetValueForKey("dataSourceId", value); }
         }
 

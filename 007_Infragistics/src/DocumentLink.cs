@@ -403,7 +403,7 @@ namespace Infragistics
             set { SetValueForKey(IdentifierKey, value); }
             get
             {
-                var guid = (string)ResolveStringForKey(IdentifierKey);
+                var guid = ResolveStringForKey(IdentifierKey);
                 if (guid == null)
                 {
                     if (_tempId == null)
@@ -422,7 +422,7 @@ namespace Infragistics
         /// </summary>
         public string ActualId
         {
-            get { return (string)ResolveStringForKey("id"); }
+            get { return ResolveStringForKey("id"); }
         }
 
         /// <summary>
@@ -435,7 +435,7 @@ namespace Infragistics
 			{
 				if (ContainsKey("type"))
 				{
-					return (string) ResolveStringForKey("type");
+					return ResolveStringForKey("type");
 				}
 
 				return LinkTypeParent;
@@ -445,25 +445,25 @@ namespace Infragistics
 
 		public string DocumentType
 		{
-			get { return (string) ResolveStringForKey(DocumentTypeKey); }
+			get { return ResolveStringForKey(DocumentTypeKey); }
 			set { SetValueForKey(DocumentTypeKey, value); }
 		}
 
         public bool OneWay
         {
-            get { return (bool)ResolveBoolForKey(OneWayKey); }
+            get { return ResolveBoolForKey(OneWayKey); }
             set { SetValueForKey(OneWayKey, value); }
         }
 
 		public bool Shared
 		{
-			get { return (bool)ResolveBoolForKey(SharedKey); }
+			get { return ResolveBoolForKey(SharedKey); }
 			set { SetValueForKey(SharedKey, value); }
 		}
 
 		public string NextLinkId
         {
-            get { return (string)ResolveStringForKey(ActivityTrackingBackingStore.NEXTLINK_ID); }
+            get { return ResolveStringForKey(ActivityTrackingBackingStore.NEXTLINK_ID); }
             set { SetValueForKey(ActivityTrackingBackingStore.NEXTLINK_ID, value); }
         }
 
@@ -477,7 +477,7 @@ namespace Infragistics
             {
                 if (ContainsKey(PermissionKey))
                 {
-                    return (string)ResolveStringForKey(PermissionKey);
+                    return ResolveStringForKey(PermissionKey);
                 }
                 if (Shared)
                 {
@@ -490,49 +490,49 @@ namespace Infragistics
 
         public string ShareEmail
         {
-            get { return (string)ResolveStringForKey("shareEmail"); }
+            get { return ResolveStringForKey("shareEmail"); }
             set { SetValueForKey("shareEmail", value); }
         }
 
         public string Email
         {
-            get { return (string)ResolveStringForKey("email"); }
+            get { return ResolveStringForKey("email"); }
             set { SetValueForKey("email", value); }
         }
 
         public string Role
         {
-            get { return (string)ResolveStringForKey("role"); }
+            get { return ResolveStringForKey("role"); }
             set { SetValueForKey("role", value); }
         }
 
         public string CertificationRole
         {
-            get { return (string)ResolveStringForKey("certificationRole"); }
+            get { return ResolveStringForKey("certificationRole"); }
             set { SetValueForKey("certificationRole", value); }
         }
 
         public bool IsNew
         {
-            get { return (bool)ResolveBoolForKey("new"); }
+            get { return ResolveBoolForKey("new"); }
             set { SetValueForKey("new", value); }
         }
 
         public string LinkSuffix
         {
-            get { return (string)ResolveStringForKey("suffix"); }
+            get { return ResolveStringForKey("suffix"); }
             set { SetValueForKey("suffix", value); }
         }
 
         public string UserMessage
         {
-            get { return (string)ResolveStringForKey(UserMessageKey); }
+            get { return ResolveStringForKey(UserMessageKey); }
             set { SetValueForKey(UserMessageKey, value); }
         }
 
         public bool DeleteWithParent
         {
-            get { return (bool)ResolveBoolForKey(DeleteWithParentKey); }
+            get { return ResolveBoolForKey(DeleteWithParentKey); }
             set { SetValueForKey(DeleteWithParentKey, value); }
         }
 
@@ -546,7 +546,7 @@ namespace Infragistics
             {
                 if (ContainsKey("validated"))
                 {
-                    return (bool)ResolveBoolForKey("validated");
+                    return ResolveBoolForKey("validated");
                 }
                 if (ContainsKey("expiration"))
                 {
@@ -595,7 +595,7 @@ namespace Infragistics
 		{
 			get
 			{
-				return (long)ResolveLongForKey("expiration");
+				return ResolveLongForKey("expiration");
 			}
 		}
 
@@ -612,7 +612,7 @@ namespace Infragistics
                     _shares = new CPList();
                     if (ContainsKey(SharesKey))
                     {
-                        var shares = (CPList)ResolveListForKey(SharesKey);
+                        var shares = ResolveListForKey(SharesKey);
                         for (var i = 0; i < shares.Count; i++)
                         {
                             _shares.Add(new DocumentLink(CPJSONObject.CreateFromJSONObject(shares[i])));
@@ -636,12 +636,12 @@ namespace Infragistics
                     _ancestors = new CPList();
                     if (ContainsKey("paths"))
                     {
-                        var paths = (CPList)ResolveListForKey("paths");
+                        var paths = ResolveListForKey("paths");
                         for (var i = 0; i < paths.Count; i++)
                         {
                             var path = CPJSONObject.CreateFromJSONObject(paths[i]);
                             var items = new CPList();
-                            var aux = (CPList)path.ResolveListForKey("items");
+                            var aux = path.ResolveListForKey("items");
                             for (var j = 0; j < aux.Count; j++)
                             {
                                 items.Add(new DocumentLink(CPJSONObject.CreateFromJSONObject(aux[j])));
@@ -677,7 +677,7 @@ namespace Infragistics
 
         public long ArchivedOn
         {
-            get => (long) ResolveLongForKey(ArchivedOnKey);
+            get => ResolveLongForKey(ArchivedOnKey);
             set => SetLongProperty(ArchivedOnKey, value, null);
         }
 

@@ -25,12 +25,12 @@ namespace Infragistics
 
         public override string GetEmail()
         {
-            return (string)ResolveStringForKey("email");
+            return ResolveStringForKey("email");
         }
 
         public override string GetUserId()
         {
-            return (string)ResolveStringForKey("account_id");
+            return ResolveStringForKey("account_id");
         }
 
         #endregion

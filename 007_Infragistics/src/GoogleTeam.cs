@@ -33,12 +33,12 @@ namespace Infragistics
 
 		public override string Identifier
 		{
-			get { return (string) ResolveStringForKey("resourceName"); }
+			get { return ResolveStringForKey("resourceName"); }
 		}
 
 		public override string Name
 		{
-			get { return (string) ResolveStringForKey("formattedName"); }
+			get { return ResolveStringForKey("formattedName"); }
 		}
 
 		/// <summary>

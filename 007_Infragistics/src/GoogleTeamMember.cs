@@ -36,11 +36,11 @@ namespace Infragistics
 			{
 				if (_email == null)
 				{
-					CPList emails = (CPList) ResolveListForKey("emailAddresses");
+					CPList emails = ResolveListForKey("emailAddresses");
 					if (emails != null && emails.Count > 0)
 					{
 						CPJSONObject email = CPJSONObject.CreateFromJSONObject(emails[0]);
-						_email = (string) email.ResolveStringForKey("value");
+						_email = email.ResolveStringForKey("value");
 					}
 				}
 				return _email;
@@ -49,7 +49,7 @@ namespace Infragistics
 
 		public override string Identifier
 		{
-			get { return (string) ResolveStringForKey("resourceName"); }
+			get { return ResolveStringForKey("resourceName"); }
 		}
 
 		/// <summary>
@@ -62,11 +62,11 @@ namespace Infragistics
 			{
 				if (_name == null)
 				{
-					CPList emails = (CPList) ResolveListForKey("names");
+					CPList emails = ResolveListForKey("names");
 					if (emails != null && emails.Count > 0)
 					{
 						CPJSONObject email = CPJSONObject.CreateFromJSONObject(emails[0]);
-						_name = (string) email.ResolveStringForKey("displayName");
+						_name = email.ResolveStringForKey("displayName");
 					}
 				}
 

@@ -26,17 +26,17 @@ namespace Infragistics
 
 		public override string Identifier
 		{
-			get { return (string) ResolveStringForKey("id"); }
+			get { return ResolveStringForKey("id"); }
 		}
 
 		public override string Name
 		{
-			get { return (string) ResolveStringForKey("displayName"); }
+			get { return ResolveStringForKey("displayName"); }
 		}
 
 		public override string Description
 		{
-			get { return (string) ResolveStringForKey("description"); }
+			get { return ResolveStringForKey("description"); }
 		}
 
 		public override CloudProviderType ProviderType

@@ -21,12 +21,12 @@ namespace Infragistics
 
 		public override string Identifier
 		{
-			get { return (string) ResolveStringForKey("id"); }
+			get { return ResolveStringForKey("id"); }
 		}
 
 		public override string Name
 		{
-			get { return (string) ResolveStringForKey("displayName"); }
+			get { return ResolveStringForKey("displayName"); }
 		}
 
 		/// <summary>
@@ -37,19 +37,19 @@ namespace Infragistics
 		{
 			get
 			{
-				string email = (string) ResolveStringForKey("mail");
+				string email = ResolveStringForKey("mail");
 				if (email != null)
 				{
 					return email;
 				}
 				if (email == null)
 				{
-					email = (string) ResolveStringForKey("mailNickname");
+					email = ResolveStringForKey("mailNickname");
 					email = FixExternalMails(email);
 				}
 				if (email == null)
 				{
-					email = (string) ResolveStringForKey("userPrincipalName");
+					email = ResolveStringForKey("userPrincipalName");
 					email = FixExternalMails(email);
 				}
 				if (email != null)

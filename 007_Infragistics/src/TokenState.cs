@@ -343,15 +343,15 @@ namespace Infragistics
 			}
 			if (json.ContainsKey("additionalIdentifier"))
 			{
-				AdditionalIdentifier = (string)json.ResolveStringForKey("additionalIdentifier");
+				AdditionalIdentifier = json.ResolveStringForKey("additionalIdentifier");
 			}
 			else if (json.ContainsKey("id"))
 			{
-				AdditionalIdentifier = (string)json.ResolveStringForKey("id");
+				AdditionalIdentifier = json.ResolveStringForKey("id");
 			}
 			if (json.ContainsKey("organizationId"))
 			{
-				OrganizationId = (string)json.ResolveStringForKey("organizationId");
+				OrganizationId = json.ResolveStringForKey("organizationId");
 			}
 			if (json.ContainsKey(DataSourcesKey))
 			{
