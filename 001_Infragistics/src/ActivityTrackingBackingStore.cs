@@ -951,7 +951,7 @@ namespace Infragistics
             if (clonePartialDocument && root != null)
             {
                 // The clone is made from the partial document's JSON, not from the full document.
-                root = CreateNewBackingStoreObject(((BackingStoreObjectBase)root).CloneJSON());
+                root = CreateNewBackingStoreObject(root.CloneJSON());
             }
             UpdateMetaDataIfNeeded(false);
             bool hasChanges = IsDirty;

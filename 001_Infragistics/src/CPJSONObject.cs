@@ -704,7 +704,7 @@ namespace Infragistics
 
             if (val is int)
             {
-                return (int)(int)val;
+                return (int)val;
             }
 
             if (val is double)

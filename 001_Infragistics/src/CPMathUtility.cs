@@ -715,8 +715,8 @@ namespace Infragistics
             bounds.minY = Math.Min(Math.Min(Math.Min(rotatedY1, rotatedY2), rotatedY3), rotatedY4);
             bounds.maxY = Math.Max(Math.Max(Math.Max(rotatedY1, rotatedY2), rotatedY3), rotatedY4);
 
-            bounds.width = (float)Math.Abs(bounds.maxX - bounds.minX);
-            bounds.height = (float)Math.Abs(bounds.maxY - bounds.minY);
+            bounds.width = Math.Abs(bounds.maxX - bounds.minX);
+            bounds.height = Math.Abs(bounds.maxY - bounds.minY);
         }
     }
 }

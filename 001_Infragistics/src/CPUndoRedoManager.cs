@@ -151,7 +151,7 @@ namespace Infragistics
             this.Reset();
             if (list != null)
             {
-                this._stack = (CPList)ArrayUtility.CopyCPList(list);
+                this._stack = ArrayUtility.CopyCPList(list);
                 this._currentIndex = this._stack.Count - 1;
             }
         }

@@ -52,7 +52,7 @@ namespace Infragistics
 
         public ILogger GetLogger(string name)
         {
-            return (ILogger)this;
+            return this;
         }
 
         public void Info(string message)
