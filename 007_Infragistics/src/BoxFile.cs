@@ -256,7 +256,7 @@ namespace Infragistics
             {
                 if (_ownedBy == null)
                 {
-                    _ownedBy = ( CPJSONObject ) this.ResolveJSONForKey("owned_by");
+                    _ownedBy = this.ResolveJSONForKey("owned_by");
                 }
                 return _ownedBy;
             }
@@ -290,7 +290,7 @@ namespace Infragistics
                 // A missing parent is not cached, so later calls look it up again.
                 if ( _parentId == null )
                 {
-                    CPJSONObject parent = ( CPJSONObject ) this.ResolveJSONForKey("parent");
+                    CPJSONObject parent = this.ResolveJSONForKey("parent");
                     if ( parent == null )
                     {
                         return null;

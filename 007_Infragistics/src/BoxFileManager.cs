@@ -291,7 +291,7 @@ namespace Infragistics
             });
             request.FileName = fileName;
             request.FolderId = (remoteFolderId == null) ? "0" : BoxFile.ExtractItemId(remoteFolderId);
-            request.FileSize = (ulong) fileSize;
+            request.FileSize = fileSize;
             requestWrapper.Request = request;
             return requestWrapper;
         }

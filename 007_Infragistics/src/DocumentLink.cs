@@ -569,7 +569,7 @@ namespace Infragistics
 			{
 				if (ContainsKey(SharedByKey))
 				{
-					return (CPJSONObject)ResolveJSONForKey(SharedByKey);
+					return ResolveJSONForKey(SharedByKey);
 				}
 				return null;
 			}
@@ -585,7 +585,7 @@ namespace Infragistics
 			{
 				if (ContainsKey(SharedByKey))
 				{
-					return (CPJSONObject)ResolveJSONForKey(GroupKey);
+					return ResolveJSONForKey(GroupKey);
 				}
 				return null;
 			}

@@ -47,7 +47,7 @@ namespace Infragistics
 		/// </summary>
 		public int MemberCount
 		{
-			get { return (int) ResolveIntegerForKey("memberCount"); }
+			get { return ResolveIntegerForKey("memberCount"); }
 		}
 
 		public override CloudProviderType ProviderType

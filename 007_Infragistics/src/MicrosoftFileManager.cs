@@ -559,7 +559,7 @@ namespace Infragistics
 					// resolving the name as a path.
 					if (CPStringUtility.AreStringsEqual(file.Name.ToLower(), fileName.ToLower()))
 					{
-						((System.Collections.Generic.List<object>)(matches)).Add((MicrosoftFile)(file));
+						((System.Collections.Generic.List<object>)(matches)).Add(file);
 					}
 				}
 				if (((System.Collections.Generic.List<object>)(matches)).Count == 0)

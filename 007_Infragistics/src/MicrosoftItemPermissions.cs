@@ -59,7 +59,7 @@ namespace Infragistics
                 CPList roles = json.ResolveListForKey("roles");
                 String linkType = json.ResolveStringForKeyPath(new CPList{ "link", "type" } );
                 String accessLink = json.ResolveStringForKeyPath( new CPList{ "link", "webUrl" } );
-                var scope = (String) json.ResolveStringForKeyPath(new CPList{ "link", "scope" }); // anonymous || organization
+                var scope = json.ResolveStringForKeyPath(new CPList{ "link", "scope" }); // anonymous || organization
                 SearchForAnonymousLink( accessLink, linkType, scope );
                 // A direct grant needs an id, an email and at least one role; only the first role
                 // is recorded.

@@ -865,7 +865,7 @@ namespace Infragistics
 
 		internal int GetNativeDataSize(Array data)
 		{
-			return ((Array)data).Length;
+			return data.Length;
 		}
 
 		public void CancelTask(SessionTask task)

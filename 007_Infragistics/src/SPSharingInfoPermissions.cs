@@ -142,7 +142,7 @@ namespace Infragistics
                                 }
                                 // Created with update false, so the member is stored only after
                                 // the share details are attached below.
-                                SPCloudFileMemberPermissions member = (SPCloudFileMemberPermissions)CreateMemberPermissions((int)LocalSPSharePointMemberRole.Editor, email, name, null, loginName, true, link, null, false);
+                                SPCloudFileMemberPermissions member = CreateMemberPermissions((int)LocalSPSharePointMemberRole.Editor, email, name, null, loginName, true, link, null, false);
                                 
                                 if (member != null)
                                 {
@@ -159,7 +159,7 @@ namespace Infragistics
                                     _viewAccessLink = link;
                                 }
                
-                                SPCloudFileMemberPermissions member = (SPCloudFileMemberPermissions)CreateMemberPermissions((int)LocalSPSharePointMemberRole.Viewer, email, name, null, loginName, true, null, link, false);
+                                SPCloudFileMemberPermissions member = CreateMemberPermissions((int)LocalSPSharePointMemberRole.Viewer, email, name, null, loginName, true, null, link, false);
                                 
                                 if (member != null)
                                 {

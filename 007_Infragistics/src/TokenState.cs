@@ -313,13 +313,13 @@ namespace Infragistics
 					u = u.ResolveJSONForKey("store");
 				}
 				// Provider is read first because user info is converted according to it.
-				UserInfo = (CloudAccountUserInfo)CloudProviderTypeUtility.ConvertJSONToUserInfoForType(u, Provider);
+				UserInfo = CloudProviderTypeUtility.ConvertJSONToUserInfoForType(u, Provider);
 			}
 			else if (json.ContainsKey("user"))
 			{
 				_countlyIgnoreNumberSixZero = true;
 				CPJSONObject u = CPJSONObject.CreateFromString(json.ResolveStringForKey("user"));
-				UserInfo = (CloudAccountUserInfo)CloudProviderTypeUtility.ConvertJSONToUserInfoForType(u, Provider);
+				UserInfo = CloudProviderTypeUtility.ConvertJSONToUserInfoForType(u, Provider);
 			}
 			if (json.ContainsKey("token"))
 			{
