@@ -60,7 +60,7 @@ namespace Infragistics
 		/// The cast relies on CPList being a List&lt;object&gt;; the count is ids held locally, not
 		/// the server total.
 		/// </summary>
-		public int NumberOfItems { get { return ((System.Collections.Generic.List<object>)_childIds).Count; } }
+		public int NumberOfItems { get { return _childIds.Count; } }
 
 		public bool SupportsUpdatedDocumentsAddedToBeginning { get { return _updatedDocumentsAddedToBeginning; } }
 
@@ -81,7 +81,7 @@ namespace Infragistics
 			{
 				if (_newDocumentsAddedToBeginning || !HasMorePages)
 				{
-					((System.Collections.Generic.List<object>)_childIds).Remove(itemId);
+					_childIds.Remove(itemId);
 				}
 			}
 			else 
@@ -93,7 +93,7 @@ namespace Infragistics
 			// pages remain.
 			if (_newDocumentsAddedToBeginning)
 			{
-				((System.Collections.Generic.List<object>)_childIds).Insert(0, itemId);
+				_childIds.Insert(0, itemId);
 			}
 			else
 			{ 
@@ -102,7 +102,7 @@ namespace Infragistics
 				// page to bring.
 				if (!HasMorePages) //this hasn't loaded past the first page
 				{
-					((System.Collections.Generic.List<object>)_childIds).Add(itemId);
+					_childIds.Add(itemId);
 				}
 				else
 				{
@@ -131,7 +131,7 @@ namespace Infragistics
 			// Unknown ids are ignored, but listeners are still notified.
 			if (NativeDictionaryUtility.ContainsKey(_quickChildLookup, docId))
 			{
-				((System.Collections.Generic.List<object>)_childIds).Remove(docId);
+				_childIds.Remove(docId);
 				RemoveRefToDoc(docId);
 			}
 
@@ -151,14 +151,14 @@ namespace Infragistics
 				string itemId = childDoc.Identifier;
 				if (NativeDictionaryUtility.ContainsKey(_quickChildLookup, itemId))
 				{
-					((System.Collections.Generic.List<object>)_childIds).Remove(itemId);
+					_childIds.Remove(itemId);
 				}
 				else
 				{
 					AddRefToDoc(childDoc);
 				}
 
-				((System.Collections.Generic.List<object>)_childIds).Insert(0, itemId);
+				_childIds.Insert(0, itemId);
 
 				NotifyDocument();
 			}
@@ -174,15 +174,15 @@ namespace Infragistics
 			// A page shorter than the page size is taken as the last one; a final page of exactly
 			// PageSize items leaves HasMorePages true, so one more, empty, request is needed to
 			// clear it.
-			if (((System.Collections.Generic.List<object>)children).Count < this.PageSize)
+			if (children.Count < this.PageSize)
 			{
 				this._hasMorePages = false;
 			}
 
-			int childCount = ((System.Collections.Generic.List<object>)children).Count;
+			int childCount = children.Count;
 			for (int i = 0; i < childCount; i++)
 			{
-				CPJSONObject child = CPJSONObject.CreateFromJSONObject(((System.Collections.Generic.List<object>)children)[i]);
+				CPJSONObject child = CPJSONObject.CreateFromJSONObject(children[i]);
 
 				LinkedDocument loadDoc = ResolveDocument(original, child);
 				loadDoc.ArchivedOn = child.ResolveLongForKey(DocumentLink.ArchivedOnKey);
@@ -199,7 +199,7 @@ namespace Infragistics
 				// arrived, keep their current position.
 				if (!NativeDictionaryUtility.ContainsKey(_quickChildLookup, loadDoc.Identifier))
 				{
-					((System.Collections.Generic.List<object>)_childIds).Add(loadDoc.Identifier);
+					_childIds.Add(loadDoc.Identifier);
 
 					AddRefToDoc(loadDoc);
 				}
@@ -223,7 +223,7 @@ namespace Infragistics
 		}
 		protected virtual void RemoveReferences()
 		{
-			((System.Collections.Generic.List<object>)_childIds).Clear();
+			_childIds.Clear();
 			_quickChildLookup.Clear();
 		}
 

@@ -38,9 +38,9 @@ namespace Infragistics
 			string[] grantedScopes = NativeStringUtility.Split(scopes, " ");
 			// Returns true as soon as any single requested scope is granted, not only when all of
 			// them are.
-			for (int i = 0; i < ((System.Collections.Generic.List<object>)(scope)).Count; i++)
+			for (int i = 0; i < scope.Count; i++)
 			{
-				string requested = (string)(((System.Collections.Generic.List<object>)(scope))[i]);
+				string requested = (string)(scope[i]);
 				if (isJwtScope)
 				{
 					// JWT scopes lack the Graph resource prefix, so it is stripped from the
@@ -551,18 +551,18 @@ namespace Infragistics
 			if (handler != null)
 			{
 				var matches = new CPList();
-				long count = ((System.Collections.Generic.List<object>)(files)).Count;
+				long count = files.Count;
 				for (int i = 0; i < count; i++)
 				{
-					MicrosoftFile file = (MicrosoftFile)(((System.Collections.Generic.List<object>)(files))[i]);
+					MicrosoftFile file = (MicrosoftFile)(files[i]);
 					// Names are compared case-insensitively; with no match, lookup falls back to
 					// resolving the name as a path.
 					if (CPStringUtility.AreStringsEqual(file.Name.ToLower(), fileName.ToLower()))
 					{
-						((System.Collections.Generic.List<object>)(matches)).Add(file);
+						matches.Add(file);
 					}
 				}
-				if (((System.Collections.Generic.List<object>)(matches)).Count == 0)
+				if (matches.Count == 0)
 				{
 					GetFileByPath(fileName, remoteFolderId, handler, errorHandler);
 				}
@@ -645,7 +645,7 @@ namespace Infragistics
 				if (handler != null)
 				{
 					var files = new CPList();
-					((System.Collections.Generic.List<object>)(files)).Add(o);
+					files.Add(o);
 					handler.Invoke(files);
 				}
 			}), new RequestErrorBlock(delegate (RequestBase r, CloudError e)
@@ -787,13 +787,13 @@ namespace Infragistics
 
 		private void DeleteFilePermissionsSuccess(MicrosoftItemPermissions itemPermissions, string ownerUserId, string itemId, RequestErrorBlock errorHandler)
 		{
-			for (int i = 0; i < ((System.Collections.Generic.List<object>)(itemPermissions.Permissions)).Count; i++)
+			for (int i = 0; i < itemPermissions.Permissions.Count; i++)
 			{
-				CPJSONObject permission = CPJSONObject.CreateFromJSONObject(((System.Collections.Generic.List<object>)(itemPermissions.Permissions))[i]);
+				CPJSONObject permission = CPJSONObject.CreateFromJSONObject(itemPermissions.Permissions[i]);
 				CPList keyPath = new CPList();
-				((System.Collections.Generic.List<object>)(keyPath)).Add("grantedTo");
-				((System.Collections.Generic.List<object>)(keyPath)).Add("user");
-				((System.Collections.Generic.List<object>)(keyPath)).Add("id");
+				keyPath.Add("grantedTo");
+				keyPath.Add("user");
+				keyPath.Add("id");
 				// Every permission not granted to the owner is deleted, and each delete is fired
 				// without waiting; the caller's success block runs straight after the listing,
 				// before the deletes finish.
@@ -859,8 +859,8 @@ namespace Infragistics
 			request.AddRole(MicrosoftRole.Write);
 			request.AddEmailRecipient(granteeTokenState.UserInfo.GetEmail());
 			CPList keyPath = new CPList();
-			((System.Collections.Generic.List<object>)(keyPath)).Add("parentReference");
-			((System.Collections.Generic.List<object>)(keyPath)).Add("driveType");
+			keyPath.Add("parentReference");
+			keyPath.Add("driveType");
 			string driveType = ((CPJSONObject)(file)).ResolveStringForKeyPath(keyPath);
 			// Personal drives send an invitation; other drive types require sign-in instead of
 			// sending one.

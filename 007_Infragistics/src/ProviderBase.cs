@@ -136,9 +136,9 @@ namespace Infragistics
 			if (json.ContainsKey(CollectionPropertyName))
 			{
 				CPList subsites = json.ResolveListForKey(CollectionPropertyName);
-				for (int i = 0, size = ((System.Collections.Generic.List<object>)subsites).Count; i < size; i++)
+				for (int i = 0, size = subsites.Count; i < size; i++)
 				{
-					AddSubsite(new SharePointSubsite(CPJSONObject.CreateFromJSONObject(((System.Collections.Generic.List<object>)subsites)[i])), null);
+					AddSubsite(new SharePointSubsite(CPJSONObject.CreateFromJSONObject(subsites[i])), null);
 				}
 			}
 		}

@@ -53,9 +53,9 @@ namespace Infragistics
 			{
 				System.Collections.Generic.Dictionary<string, object> jsonObject = _tokenState.GetJSON().JSONObject;
 				CPList keys = NativeJSONUtility.GetKeys(jsonObject);
-				for (int i = 0, count = ((System.Collections.Generic.List<object>)keys).Count; i < count; i++)
+				for (int i = 0, count = keys.Count; i < count; i++)
 				{
-					string key = (string)((System.Collections.Generic.List<object>)keys)[i];
+					string key = (string)keys[i];
 					// Keys listed as children go through SetObjectProperty so the change is
 					// tracked; all other keys are overwritten directly.
 					if (updateLedger && _tokenStateChildrenKeys.Contains(key))
