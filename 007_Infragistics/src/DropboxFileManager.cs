@@ -260,7 +260,7 @@ namespace Infragistics  {
                 // A copy is taken before GetSharedLink runs, because CheckSharedLinkExists writes
                 // SharedEditLink into the file passed to it. The copy keeps the metadata that is
                 // used to step up to the parent.
-                CPJSONObject copyFileMetadata = CPJSONObject.CreateFromJSONObject((Dictionary<String, Object>)((CPJSONObject)file).JSONObject);
+                CPJSONObject copyFileMetadata = CPJSONObject.CreateFromJSONObject(((CPJSONObject)file).JSONObject);
                 DropboxFile copyFile = new DropboxFile(copyFileMetadata, file.ProviderId);
                 this.GetSharedLink((CloudFile)file, false, (CloudFile updatedFile) => {
                     this.GetSharedLinkForParentFile(copyFile, updatedFile, successHandler, errorHandler);
