@@ -24,13 +24,13 @@ namespace Infragistics
 			// Only the first ViewFields element is read; a view XML without one fails on the index
 			// rather than yielding an empty list.
 			CPList fieldRefs = ((NativeXmlElementProxy)(view.FindElementsByName("ViewFields"))[0]).FindElementsByName("FieldRef");
-			CPList o = new CPList();
+			CPList fieldNames = new CPList();
 			for (int i = 0; i < fieldRefs.Count; i++)
 			{
 				// Each entry is the FieldRef's Name attribute, kept in document order.
-				o.Add(((NativeXmlElementProxy)fieldRefs[i]).GetElementAttribute("Name"));
+				fieldNames.Add(((NativeXmlElementProxy)fieldRefs[i]).GetElementAttribute("Name"));
 			}
-			viewFields = o;
+			viewFields = fieldNames;
 		}
 
 		/**
