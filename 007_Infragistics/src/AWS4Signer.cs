@@ -46,11 +46,11 @@ namespace Infragistics
 			string scope = date + "/" + clientConfig.RegionSystemName + "/" + clientConfig.AuthenticationServiceName + "/aws4_request";
 			string stringToSign = Algorithm + "\n" + amzDate + "\n" + scope + "\n" + Hex(SHA256.HashData(Encoding.UTF8.GetBytes(canonicalRequest)));
 
-			byte[] key4 = Hmac(Encoding.UTF8.GetBytes("AWS4" + secret), date);
-			key4 = Hmac(key4, clientConfig.RegionSystemName);
-			key4 = Hmac(key4, clientConfig.AuthenticationServiceName);
-			key4 = Hmac(key4, "aws4_request");
-			string signature = Hex(Hmac(key4, stringToSign));
+			byte[] signingKey = Hmac(Encoding.UTF8.GetBytes("AWS4" + secret), date);
+			signingKey = Hmac(signingKey, clientConfig.RegionSystemName);
+			signingKey = Hmac(signingKey, clientConfig.AuthenticationServiceName);
+			signingKey = Hmac(signingKey, "aws4_request");
+			string signature = Hex(Hmac(signingKey, stringToSign));
 
 			request.AddHeader("Authorization", Algorithm + " Credential=" + accessKey + "/" + scope
 				+ ", SignedHeaders=" + signedHeaders + ", Signature=" + signature);
