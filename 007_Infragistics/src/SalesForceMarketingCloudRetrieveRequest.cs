@@ -42,7 +42,7 @@ namespace Infragistics
 			// Keeps any headers the base class supplies and starts a new dictionary only when it
 			// returns null.
 			CPDictionary headers = base.ResolveAdditionalHeaderFields();
-			if (EXT.ISNULL(headers))
+			if (NullHelpers.IsNull(headers))
 			{
 				headers = new CPDictionary();
 			}
@@ -55,14 +55,14 @@ namespace Infragistics
 			// The access token goes into the fueloauth header element, so the token must be a JSON
 			// object holding "access_token" when the body is built.
 			builder.OpenNode("soapenv:Envelope", "xmlns:soapenv=\"http://schemas.xmlsoap.org/soap/envelope/\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"").OpenNode("soapenv:Header").OpenNode("fueloauth", "xmlns=\"http://exacttarget.com\"").AddContent(((CPJSONObject)base.TokenState.Token).ResolveStringForKey("access_token")).CloseNode("fueloauth").CloseNode("soapenv:Header").OpenNode("soapenv:Body").OpenNode("RetrieveRequestMsg", "xmlns=\"http://exacttarget.com/wsdl/partnerAPI\"");
-			if (!EXT.ISNULL(this._accountId))
+			if (!NullHelpers.IsNull(this._accountId))
 			{
 				builder.OpenNode("ClientIDs").OpenNode("ID").AddContent(this._accountId).CloseNode("ID").CloseNode("ClientIDs");
 			}
 			builder.OpenNode("RetrieveRequest");
 			// A continue request sends only the id. Object type, properties and filters are not
 			// written on this path.
-			if (!EXT.ISNULL(this._continueRequestId))
+			if (!NullHelpers.IsNull(this._continueRequestId))
 			{
 				builder.OpenNode("ContinueRequest").AddContent(this._continueRequestId).CloseNode("ContinueRequest");
 			}
@@ -78,7 +78,7 @@ namespace Infragistics
 					propertiesBuilder.OpenNode("Properties").AddContent((string)this._objectProperties[i]).CloseNode("Properties");
 				}
 				builder.OpenNode("ObjectType").AddContent(this._objectType).CloseNode("ObjectType").AddContent(propertiesBuilder.GetString());
-				if (!EXT.ISNULL(this._xmlFilters))
+				if (!NullHelpers.IsNull(this._xmlFilters))
 				{
 					// Filters are inserted as ready-made XML after the properties.
 					builder.AddContent(this._xmlFilters);

@@ -31,7 +31,7 @@ namespace Infragistics
 			this._xml.Append("<");
 			this._xml.Append(name);
 			// Null attributes give a bare tag, such as <ID>.
-			if (!EXT.ISNULL(attributes))
+			if (!NullHelpers.IsNull(attributes))
 			{
 				this._xml.Append(" ");
 				this._xml.Append(attributes);

@@ -27,13 +27,13 @@ namespace Infragistics
 			// A non-empty next-records URL takes precedence over the query parts. It arrives
 			// including the version path, which the base URL already adds, so
 			// "/services/data/v48.0/query/<locator>" becomes "/query/<locator>".
-			if (!EXT.ISNULL(this._nextRecordsUrl) && this._nextRecordsUrl.Length != 0)
+			if (!NullHelpers.IsNull(this._nextRecordsUrl) && this._nextRecordsUrl.Length != 0)
 			{
 				return this._nextRecordsUrl.Replace(this.ResolveAPIVersionPath(), "");
 			}
 			// The where text is appended as given. A null or empty value leaves a trailing space.
 			string query = "SELECT " + this._fields + " FROM " + this._entity + " " + this._whereStatement;
-			if (!EXT.ISNULL(this._groupByStatement))
+			if (!NullHelpers.IsNull(this._groupByStatement))
 			{
 				query = query + " " + this._groupByStatement;
 			}

@@ -21,7 +21,7 @@ namespace Infragistics
 		protected string _baseURL;
 		public SalesForceRequestBase(string key, TokenState token, RequestSuccessBlock success, RequestErrorBlock error) : base(key, token, success, error)
 		{
-			if (!EXT.ISNULL(token))
+			if (!NullHelpers.IsNull(token))
 			{
 				this._baseURL = ((CPJSONObject)token.Token).ResolveStringForKey("instance_url");
 			}
@@ -37,7 +37,7 @@ namespace Infragistics
 		public override string ResolveBaseURL()
 		{
 			// For example, "<instance>" gives "<instance>/services/data/v48.0".
-			return EXT.TOSTR(this._baseURL) + this.ResolveAPIVersionPath();
+			return NullHelpers.ToStringOrEmpty(this._baseURL) + this.ResolveAPIVersionPath();
 		}
 		public override object ProcessJSONResponse(CPJSONObject response)
 		{

@@ -49,7 +49,7 @@ namespace Infragistics
 		public override string GetResource()
 		{
 			// Falls back to the discovery resource when no endpoint is set.
-			if (EXT.ISNULL(this.Endpoint))
+			if (NullHelpers.IsNull(this.Endpoint))
 			{
 				return SharePointProviderUtility.DiscoveryResource;
 			}
@@ -61,7 +61,7 @@ namespace Infragistics
 			json["prompt"] = "select_account";
 			// The client SKU and version fields are sent only when a specific site endpoint is
 			// set.
-			if (!EXT.ISNULL(this.Endpoint))
+			if (!NullHelpers.IsNull(this.Endpoint))
 			{
 				json["x-client-SKU"] = "ID_NET";
 				json["x-client-ver"] = "1.0.40306.1554";

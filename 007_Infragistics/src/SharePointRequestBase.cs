@@ -31,9 +31,9 @@ namespace Infragistics
 			// Both "<site>/" and "<site>" give "<site>/_api", with no doubled slash.
 			if (NativeStringUtility.EndsWith(this.SitePath, "/"))
 			{
-				return EXT.TOSTR(this.SitePath) + "_api";
+				return NullHelpers.ToStringOrEmpty(this.SitePath) + "_api";
 			}
-			return EXT.TOSTR(this.SitePath) + "/_api";
+			return NullHelpers.ToStringOrEmpty(this.SitePath) + "/_api";
 		}
 		protected override OAuthProvider ResolveProvider(string contextId, TokenState token)
 		{
@@ -44,7 +44,7 @@ namespace Infragistics
 			get
 			{
 				// Returns null when no token state is attached.
-				if (EXT.ISNULL(base.TokenState))
+				if (NullHelpers.IsNull(base.TokenState))
 				{
 					return null;
 				}
@@ -55,7 +55,7 @@ namespace Infragistics
 		{
 			// token must be non-null, because its provider keys are read first.
 			SharePointOAuthProvider sharePointOAuthProvider = new SharePointOAuthProvider(contextId, token.ProviderKeys);
-			if (!EXT.ISNULL(token))
+			if (!NullHelpers.IsNull(token))
 			{
 				// Uses the resource stored with the token, so the provider requests tokens for the
 				// same site.

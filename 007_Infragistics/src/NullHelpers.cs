@@ -3,14 +3,14 @@ namespace Infragistics
 	/// <summary>
 	/// Null and string helpers used by the SalesForce and SharePoint requests.
 	/// </summary>
-	internal static class EXT
+	internal static class NullHelpers
 	{
-		public static bool ISNULL(object value)
+		public static bool IsNull(object value)
 		{
 			return value == null;
 		}
 
-		public static string TOSTR(object value)
+		public static string ToStringOrEmpty(object value)
 		{
 			return value == null ? "" : value.ToString();
 		}
