@@ -3,17 +3,17 @@ using System.Collections;
 namespace Infragistics
 {
     // Class holds metadata associated with transaction clossing evnet
-    internal class TransactonClosedMetadata
+    internal class TransactionClosedMetadata
     {
-        public bool Commited
+        public bool Committed
         {
             get;
             private set;
         }
 
-        public TransactonClosedMetadata(bool commited)
+        public TransactionClosedMetadata(bool committed)
         {
-            this.Commited = commited;
+            this.Committed = committed;
         }
     }
 
@@ -141,13 +141,13 @@ namespace Infragistics
             }
         }
 
-        private void CloseTransaction(bool isCommited)
+        private void CloseTransaction(bool isCommitted)
         {
             this.IsClosed = true;
 
             if (this._observer != null)
             {
-                this._observer.TransactionClosed(this, new TransactonClosedMetadata(isCommited));
+                this._observer.TransactionClosed(this, new TransactionClosedMetadata(isCommitted));
             }
         }
 
