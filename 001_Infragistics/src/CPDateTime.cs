@@ -1124,8 +1124,8 @@ namespace Infragistics
 			// Compares the raw date against today's local day expressed as UTC midnight. Anything
 			// before that point counts as past due, and anything later today does not.
 			long currentTime = NativeDateUtility.ConvertDateToTimeInSeconds( DateUtility.GetMidnightUTCVersionOfLocalDate( NativeDateUtility.Now() ) );
-			long comareTaskTime = NativeDateUtility.ConvertDateToTimeInSeconds( dt );
-			return currentTime > comareTaskTime;
+			long compareTaskTime = NativeDateUtility.ConvertDateToTimeInSeconds( dt );
+			return currentTime > compareTaskTime;
 		}
 
 		/// <summary>

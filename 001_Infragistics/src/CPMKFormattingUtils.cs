@@ -231,10 +231,10 @@ namespace Infragistics
         /// Each argument is a comma-separated list whose first entry is used as the unit label for
         /// durations.
         /// </summary>
-        public static void RegisterValidTimeStrings(string validHours, string validMinutues)
+        public static void RegisterValidTimeStrings(string validHours, string validMinutes)
         {
             _validHourValuesString = validHours;
-            _validMinuteValuesString = validMinutues;
+            _validMinuteValuesString = validMinutes;
         }
 
         private static Func<string, string, string> _localizerToLocale { get; set; }
