@@ -907,7 +907,7 @@ namespace Infragistics
 				// The owner gets permissions built from the file itself. Anyone else gets their
 				// own collaboration entry.
 				if (boxFile.OwnerId == TokenState.UserInfo.GetUserId()) {
-                    successHandler(CreteBoxPermission(boxFile, TokenState.UserInfo.GetEmail()));
+                    successHandler(CreateBoxPermission(boxFile, TokenState.UserInfo.GetEmail()));
                 } else {
 					CheckForCollaboration(fileId, successHandler, errorHandler);
                 }
@@ -941,7 +941,7 @@ namespace Infragistics
 		{
 			BoxGetUserCollaborationRequest request = new BoxGetUserCollaborationRequest(BoxFile.ExtractItemId(fileId), BoxFile.ExtractType(fileId), TokenState,
 				delegate (RequestBase r1, object o1) {
-					GetMemberCollaborationsSuccess((CPList)o1, CreteBoxPermission(file, email), successHandler);
+					GetMemberCollaborationsSuccess((CPList)o1, CreateBoxPermission(file, email), successHandler);
 				}, delegate (RequestBase r1, CloudError e1) {
 					errorHandler(r1, e1);
 				});
@@ -983,7 +983,7 @@ namespace Infragistics
             return new BoxFileCollaborationPermissions(new CPJSONObject());
         }
 
-        private static BoxFilePermissions CreteBoxPermission(BoxFile boxFile, string userEmail)
+        private static BoxFilePermissions CreateBoxPermission(BoxFile boxFile, string userEmail)
         {
 			return new BoxFilePermissions(boxFile, boxFile.OwnerId, userEmail);
         }

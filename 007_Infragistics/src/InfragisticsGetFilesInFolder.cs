@@ -22,11 +22,11 @@ namespace Infragistics
 			var json = new CPJSONObject();
 			json.SetValueForKey("id", _id);
 			
-			var modfier = new CPList();
+			var modifier = new CPList();
 			// The fill-items modifier goes with every request, so entries come back populated.
-			modfier.Add(DocumentLink.ModifierFillItems);
+			modifier.Add(DocumentLink.ModifierFillItems);
 
-			json.SetValueForKey(DocumentLink.ModiferKey, modfier);
+			json.SetValueForKey(DocumentLink.ModiferKey, modifier);
 
 			return json.ConvertToString();
 		}

@@ -32,9 +32,9 @@ namespace Infragistics
             rng.GetBytes(bytes);
             return Base64urlencodeNoPadding(bytes);
         }
-        private static byte[] Sha256(string inputStirng)
+        private static byte[] Sha256(string inputString)
         {
-            var bytes = Encoding.ASCII.GetBytes(inputStirng);
+            var bytes = Encoding.ASCII.GetBytes(inputString);
             var sha256 = new SHA256Managed();
             return sha256.ComputeHash(bytes);
         }
