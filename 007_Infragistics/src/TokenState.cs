@@ -303,7 +303,7 @@ namespace Infragistics
 			}
 			// Marks the older layout, where user and token are stored as JSON strings and not as
 			// nested objects.
-			bool _countlyIgnoreNumberSixZero = false;
+			bool storedAsStrings = false;
 			if (json.ContainsKey("userInfo"))
 			{
 				CPJSONObject u = json.ResolveJSONForKey("userInfo");
@@ -317,13 +317,13 @@ namespace Infragistics
 			}
 			else if (json.ContainsKey("user"))
 			{
-				_countlyIgnoreNumberSixZero = true;
+				storedAsStrings = true;
 				CPJSONObject u = CPJSONObject.CreateFromString(json.ResolveStringForKey("user"));
 				UserInfo = CloudProviderTypeUtility.ConvertJSONToUserInfoForType(u, Provider);
 			}
 			if (json.ContainsKey("token"))
 			{
-				if (!_countlyIgnoreNumberSixZero)
+				if (!storedAsStrings)
 				{
 					CPJSONObject tk = json.ResolveJSONForKey("token");
 					if (tk.ContainsKey("store"))
