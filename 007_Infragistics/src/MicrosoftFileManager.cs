@@ -677,7 +677,7 @@ namespace Infragistics
 			// "_" and "+" to "-".
 			string str = NativeRequestUtility.Utility().Base64Encode(sharedLink);
 			var shareId = "u!" + NativeStringUtility.Replace(NativeStringUtility.Replace(NativeStringUtility.Replace(str, "=", ""), "/", "_"), "+", "-");
-			var request = MicrosoftRequestBase.CreateBuilder(contextId, this.TokenState)
+			return MicrosoftRequestBase.CreateBuilder(contextId, this.TokenState)
 				.AppendStringToURL("/shares/")
 				.AppendStringToURL(shareId)
 				.AppendStringToURL("/driveItem/content")
@@ -685,7 +685,6 @@ namespace Infragistics
 				.SetFileDownloadedHandler(fileDownloadedHandler)
 				.SetErrorHandler(errorHandler)
 				.Build();
-			return request;
 		}
 
 		private MicrosoftFileRequest processFile(string fileId, string driveId, string destinationPath, bool copy, CloudFileBlock success, CloudErrorBlock errorHandler)

@@ -65,7 +65,7 @@ namespace Infragistics
         {
             // ReportUrl is the catalog path of the report; it is escaped so that characters such
             // as & or < in the path cannot break the envelope.
-            string postContent = "<?xml version=\"1.0\" encoding=\"utf-8\"?>"
+            return "<?xml version=\"1.0\" encoding=\"utf-8\"?>"
                               + "<soap:Envelope xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\" xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\">"
                               + "<soap:Body>"
                               + "<LoadReport xmlns=\"http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices\">"
@@ -74,8 +74,6 @@ namespace Infragistics
                               + "</Report></LoadReport>"
                               + "</soap:Body>"
                               + "</soap:Envelope>";
-
-            return postContent;
         }
 
         /**************************************************************/

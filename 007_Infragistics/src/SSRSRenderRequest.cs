@@ -59,7 +59,7 @@ namespace Infragistics
 			// Rendering needs the ExecutionID header from an earlier LoadReport; RenderFormat is
 			// passed through escaped as the service format name. RenderFileName is not part of the
 			// request.
-			string postContent = "<?xml version=\"1.0\" encoding=\"utf-8\"?>"
+			return "<?xml version=\"1.0\" encoding=\"utf-8\"?>"
 			                   +
 			                   "<soap:Envelope xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\" xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\">"
 			                   +
@@ -70,8 +70,6 @@ namespace Infragistics
 			                   + "<Format>" + System.Security.SecurityElement.Escape( RenderFormat ) + "</Format></Render>"
 			                   + "</soap:Body>"
 			                   + "</soap:Envelope>";
-
-			return postContent;
 		}
 
 		/**************************************************************/

@@ -605,9 +605,8 @@ namespace Infragistics
             ProgressFileBlock progress,
             CloudFileBlock successHandler, CloudErrorBlock errorHandler)
         {
-            var scfr = (SharePointCopyFileRequest) CreateFileRequest(filePath, destinationPath, progress, successHandler,
+            return (SharePointCopyFileRequest) CreateFileRequest(filePath, destinationPath, progress, successHandler,
                 errorHandler, true);
-            return scfr;
         }
 
         public override Request MoveFile(string fileId, string filePath, string destinationPath,

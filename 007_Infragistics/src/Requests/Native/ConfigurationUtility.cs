@@ -18,13 +18,12 @@ namespace Infragistics.Requests.Native
 				var oauthProvider = providers.FirstOrDefault(p => p.ContainsKey("providerId") && p["providerId"].ToLower() == provider.ToString().ToLower());
 				if (oauthProvider != null)
 				{
-					var keys = new OAuthKeys(
+					return new OAuthKeys(
 						GetValue(oauthProvider, "ClientId"),
 						GetValue(oauthProvider, "ClientSecret"),
 						GetValue(oauthProvider, "RedirectUri"),
 						GetValue(oauthProvider, "Scope"),
 						GetValue(oauthProvider, "State"));
-					return keys;
 				}
 			}
 
