@@ -54,14 +54,14 @@ namespace Infragistics
 		public static SharePointOAuthProvider CreateProvider(string contextId, TokenState token)
 		{
 			// token must be non-null, because its provider keys are read first.
-			SharePointOAuthProvider sharePointOAuthProvider = new SharePointOAuthProvider(contextId, token.ProviderKeys);
+			SharePointOAuthProvider provider = new SharePointOAuthProvider(contextId, token.ProviderKeys);
 			if (!NullHelpers.IsNull(token))
 			{
 				// Uses the resource stored with the token, so the provider requests tokens for the
 				// same site.
-				sharePointOAuthProvider.Endpoint = ((CPJSONObject)token.Token).ResolveStringForKey("resource");
+				provider.Endpoint = ((CPJSONObject)token.Token).ResolveStringForKey("resource");
 			}
-			return sharePointOAuthProvider;
+			return provider;
 		}
 	}
 }
