@@ -442,7 +442,7 @@ namespace Infragistics
 
 		public static string StripNewLines(string val)
 		{
-			// UN-2747 - Carriage Return line feeds are converted into multiple paragraphs in native code. 
+			// Carriage Return line feeds are converted into multiple paragraphs in native code. 
 			// This code will replace carriage return line feeds or just line feeds with spaces
 			if (val != null && val.Contains("\n"))
 			{
@@ -488,7 +488,7 @@ namespace Infragistics
 
 					if (c > 2)
 					{
-						// UN-11526 if the last element in the name is for instance "(Users)", -
+						// If the last element in the name is for instance "(Users)", -
 						// don't output it as the last name, but the second element
 						if (_invalidStartNameChars == null )
 						{
