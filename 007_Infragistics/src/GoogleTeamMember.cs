@@ -53,8 +53,7 @@ namespace Infragistics
 		}
 
 		/// <summary>
-		/// Takes "displayName" from the first entry of "names" and caches it; the local names say
-		/// email but hold name entries.
+		/// Takes "displayName" from the first entry of "names" and caches it.
 		/// </summary>
 		public override string Name
 		{
@@ -62,11 +61,11 @@ namespace Infragistics
 			{
 				if (_name == null)
 				{
-					CPList emails = ResolveListForKey("names");
-					if (emails != null && emails.Count > 0)
+					CPList names = ResolveListForKey("names");
+					if (names != null && names.Count > 0)
 					{
-						CPJSONObject email = CPJSONObject.CreateFromJSONObject(emails[0]);
-						_name = email.ResolveStringForKey("displayName");
+						CPJSONObject name = CPJSONObject.CreateFromJSONObject(names[0]);
+						_name = name.ResolveStringForKey("displayName");
 					}
 				}
 
