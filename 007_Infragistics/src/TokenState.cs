@@ -303,7 +303,7 @@ namespace Infragistics
 			}
 			// Marks the older layout, where user and token are stored as JSON strings and not as
 			// nested objects.
-			bool _countlyIgnoreNumberSixZero = false;
+			bool storedAsStrings = false;
 			if (json.ContainsKey("userInfo"))
 			{
 				CPJSONObject u = json.ResolveJSONForKey("userInfo");
@@ -313,17 +313,17 @@ namespace Infragistics
 					u = u.ResolveJSONForKey("store");
 				}
 				// Provider is read first because user info is converted according to it.
-				UserInfo = (CloudAccountUserInfo)CloudProviderTypeUtility.ConvertJSONToUserInfoForType(u, Provider);
+				UserInfo = CloudProviderTypeUtility.ConvertJSONToUserInfoForType(u, Provider);
 			}
 			else if (json.ContainsKey("user"))
 			{
-				_countlyIgnoreNumberSixZero = true;
+				storedAsStrings = true;
 				CPJSONObject u = CPJSONObject.CreateFromString(json.ResolveStringForKey("user"));
-				UserInfo = (CloudAccountUserInfo)CloudProviderTypeUtility.ConvertJSONToUserInfoForType(u, Provider);
+				UserInfo = CloudProviderTypeUtility.ConvertJSONToUserInfoForType(u, Provider);
 			}
 			if (json.ContainsKey("token"))
 			{
-				if (!_countlyIgnoreNumberSixZero)
+				if (!storedAsStrings)
 				{
 					CPJSONObject tk = json.ResolveJSONForKey("token");
 					if (tk.ContainsKey("store"))
@@ -343,15 +343,15 @@ namespace Infragistics
 			}
 			if (json.ContainsKey("additionalIdentifier"))
 			{
-				AdditionalIdentifier = (string)json.ResolveStringForKey("additionalIdentifier");
+				AdditionalIdentifier = json.ResolveStringForKey("additionalIdentifier");
 			}
 			else if (json.ContainsKey("id"))
 			{
-				AdditionalIdentifier = (string)json.ResolveStringForKey("id");
+				AdditionalIdentifier = json.ResolveStringForKey("id");
 			}
 			if (json.ContainsKey("organizationId"))
 			{
-				OrganizationId = (string)json.ResolveStringForKey("organizationId");
+				OrganizationId = json.ResolveStringForKey("organizationId");
 			}
 			if (json.ContainsKey(DataSourcesKey))
 			{

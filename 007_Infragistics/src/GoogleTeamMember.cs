@@ -36,11 +36,11 @@ namespace Infragistics
 			{
 				if (_email == null)
 				{
-					CPList emails = (CPList) ResolveListForKey("emailAddresses");
+					CPList emails = ResolveListForKey("emailAddresses");
 					if (emails != null && emails.Count > 0)
 					{
 						CPJSONObject email = CPJSONObject.CreateFromJSONObject(emails[0]);
-						_email = (string) email.ResolveStringForKey("value");
+						_email = email.ResolveStringForKey("value");
 					}
 				}
 				return _email;
@@ -49,12 +49,11 @@ namespace Infragistics
 
 		public override string Identifier
 		{
-			get { return (string) ResolveStringForKey("resourceName"); }
+			get { return ResolveStringForKey("resourceName"); }
 		}
 
 		/// <summary>
-		/// Takes "displayName" from the first entry of "names" and caches it; the local names say
-		/// email but hold name entries.
+		/// Takes "displayName" from the first entry of "names" and caches it.
 		/// </summary>
 		public override string Name
 		{
@@ -62,11 +61,11 @@ namespace Infragistics
 			{
 				if (_name == null)
 				{
-					CPList emails = (CPList) ResolveListForKey("names");
-					if (emails != null && emails.Count > 0)
+					CPList names = ResolveListForKey("names");
+					if (names != null && names.Count > 0)
 					{
-						CPJSONObject email = CPJSONObject.CreateFromJSONObject(emails[0]);
-						_name = (string) email.ResolveStringForKey("displayName");
+						CPJSONObject name = CPJSONObject.CreateFromJSONObject(names[0]);
+						_name = name.ResolveStringForKey("displayName");
 					}
 				}
 
