@@ -321,10 +321,10 @@ namespace Infragistics.ReportPlus.DashboardModel
                 {
                     this.Filters.Add(dim);
                 }
-                // RI-3521 changing the filter between member and level includes a drilldown,
+                // changing the filter between member and level includes a drilldown,
                 //  for example, if the current filter is "[Cost].[Retailer Type].[Retailer Type].&[Supermarket]", and then you choose to filter by "[Cost].[Retailer Type]"
                 //  the drill down members will be cleared, instead of that it should apply a filter by that member (e.g. if you select filter by member, thus you want to get everything that is not "[Supermarket]", play with the selector)
-                // RI-30745 if we have multi-level drilldown-members let's put a filter only for the other selected member!!!  the last selected mamber will be among the drilldown members!! 
+                // if we have multi-level drilldown-members let's put a filter only for the other selected member!!!  the last selected mamber will be among the drilldown members!! 
                 if(dim.DrillDownMembers != null && dim.DrillDownMembers.Count > 0)
                 {
                     // The drill-down selection replaces any filter the element already had.

@@ -428,7 +428,7 @@ namespace Infragistics.ReportPlus.DataLayer
         /// <summary>
         /// Returns a list with the input fields that are used in the given widget. It is necessary to filter the fields that are 
         /// actually used in the projection of the SQL query because not all the fields in the data source are used in a specific widget
-        /// and the columns that have currency symbol specified in the Format property can result in an error (#83780) since some configurations
+        /// and the columns that have currency symbol specified in the Format property can result in an error since some configurations
         /// can prevent the operation to convert a number to string (when formatting the number) 
         /// </summary>
         public static List<Field> GetReferencedFields(Widget widget) {

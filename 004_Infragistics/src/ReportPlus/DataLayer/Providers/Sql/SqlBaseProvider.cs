@@ -42,7 +42,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.Sql {
       string tableNameOrSubQuery = GetTableNameOrSubQuery(request.DataSource, request.DataSourceItem, false);
       SqlBaseQueryBuilder queryBuilder = GetQueryBuilder(tableNameOrSubQuery,
         request.SelectedFields, request.Filters, context, request.RequestContext);
-      queryBuilder.IgnoreFieldHiding = true; // task #4045: field browser inconsistency issue
+      queryBuilder.IgnoreFieldHiding = true; // keeps the field browser consistent
       if (!EnsureConnectionParameters(request.DataSource, errorHandler)) {
         return new TaskHandle();
       }
@@ -178,7 +178,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.Sql {
         }
         String tableName = GetTableName(ds, dsItem);
         SqlBaseQueryBuilder queryBuilder = GetQueryBuilder(tableName, null, null, context, null);
-        queryBuilder.IgnoreFieldHiding = true; // task #4045: field browser inconsistency issue
+        queryBuilder.IgnoreFieldHiding = true; // keeps the field browser consistent
         SqlCustomQuery result = new SqlCustomQuery();
         if (dsItem.Parameters.ContainsKey(EngineConstants.RPCustomQuery)) {
           result.Query = (string)dsItem.Parameters.GetObjectValue(EngineConstants.RPCustomQuery);
@@ -199,7 +199,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.Sql {
         String tableNameOrSubQuery = GetTableNameOrSubQuery(request.DataSource, request.DataSourceItem, false);
         SqlBaseQueryBuilder queryBuilder = GetQueryBuilder(tableNameOrSubQuery, null, request.Filters,
           context, request.RequestContext);
-        queryBuilder.IgnoreFieldHiding = true; // task #4045: field browser inconsistency issue
+        queryBuilder.IgnoreFieldHiding = true; // keeps the field browser consistent
         string distinctQuery = queryBuilder.GetDistinctValuesQuery(
           request.FieldName,
           request.FieldType,

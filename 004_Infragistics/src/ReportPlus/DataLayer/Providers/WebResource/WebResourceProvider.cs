@@ -62,7 +62,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.WebResource
 				return new TaskHandle();
 			}
 
-			// BUG167162 Web resource data source type when data source url validate failed, return the url data instead of throw error.
+			// Web resource data source type when data source url validate failed, return the url data instead of throw error.
 			if (!NativeStringUtility.StrictUrlValidate(url)) {
 				// A URL that fails strict validation is not fetched; the URL text itself becomes
 				// the resource content, returned as plain text.

@@ -63,7 +63,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.WebResource
 					if (value is DateTime)
 					{
 						DateTime dateValue = (DateTime)value;
-						// BUG164508 if the date format is null or blank, we will use the default web api format Ymd
+						// if the date format is null or blank, we will use the default web api format Ymd
 						string format = CPStringUtility.IsBlank(parameter.DateFormat) ? "yyyy-MM-dd" : parameter.DateFormat;
 						return NativeDateUtility.GetStringForDate(dateValue, format, true);
 					}
