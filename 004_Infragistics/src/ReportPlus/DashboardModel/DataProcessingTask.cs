@@ -39,19 +39,19 @@ namespace Infragistics.ReportPlus.DashboardModel
 			this.InputFields = new List<DataProcessingInputField>();
 			if (JsonUtility.ContainsKey(json, "InputFields"))
 			{
-				CPList item1 = NativeDataLayerUtility.GetJsonList(json, "InputFields");
-				for (int index = 0, count = item1.Count; index < count; index++)
+				CPList inputFieldsArray = NativeDataLayerUtility.GetJsonList(json, "InputFields");
+				for (int index = 0, count = inputFieldsArray.Count; index < count; index++)
 				{
-					this.InputFields.Add(new DataProcessingInputField(NativeDataLayerUtility.GetJsonObject(item1[index])));
+					this.InputFields.Add(new DataProcessingInputField(NativeDataLayerUtility.GetJsonObject(inputFieldsArray[index])));
 				}
 			}
 			this.OutputFields = new List<DataProcessingOutputField>();
 			if (JsonUtility.ContainsKey(json, "OutputFields"))
 			{
-				CPList item1 = NativeDataLayerUtility.GetJsonList(json, "OutputFields");
-				for (int index = 0, count = item1.Count; index < count; index++)
+				CPList outputFieldsArray = NativeDataLayerUtility.GetJsonList(json, "OutputFields");
+				for (int index = 0, count = outputFieldsArray.Count; index < count; index++)
 				{
-					this.OutputFields.Add(new DataProcessingOutputField(NativeDataLayerUtility.GetJsonObject(item1[index])));
+					this.OutputFields.Add(new DataProcessingOutputField(NativeDataLayerUtility.GetJsonObject(outputFieldsArray[index])));
 				}
 			}
 			this.Parameters = JsonUtility.LoadTypedDictionary(json, "Parameters");

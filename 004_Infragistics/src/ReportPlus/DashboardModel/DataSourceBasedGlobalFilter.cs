@@ -52,10 +52,10 @@ namespace Infragistics.ReportPlus.DashboardModel
 			this.SelectedItems = new List<GlobalFilterSelectedItem>();
 			if (JsonUtility.ContainsKey(json, "SelectedItems"))
 			{
-				CPList item1 = NativeDataLayerUtility.GetJsonList(json, "SelectedItems");
-				for (int index = 0, count = item1.Count; index < count; index++)
+				CPList selectedItemsArray = NativeDataLayerUtility.GetJsonList(json, "SelectedItems");
+				for (int index = 0, count = selectedItemsArray.Count; index < count; index++)
 				{
-					this.SelectedItems.Add(new GlobalFilterSelectedItem(NativeDataLayerUtility.GetJsonObject(item1[index])));
+					this.SelectedItems.Add(new GlobalFilterSelectedItem(NativeDataLayerUtility.GetJsonObject(selectedItemsArray[index])));
 				}
 			}
 			this.MetadataId = JsonUtility.LoadString(json, "MetadataId");

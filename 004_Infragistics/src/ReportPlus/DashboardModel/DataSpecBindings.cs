@@ -35,10 +35,10 @@ namespace Infragistics.ReportPlus.DashboardModel
 			this.Bindings = new List<Binding>();
 			if (JsonUtility.ContainsKey(json, "Bindings"))
 			{
-				CPList item1 = NativeDataLayerUtility.GetJsonList(json, "Bindings");
-				for (int index = 0, count = item1.Count; index < count; index++)
+				CPList bindingsArray = NativeDataLayerUtility.GetJsonList(json, "Bindings");
+				for (int index = 0, count = bindingsArray.Count; index < count; index++)
 				{
-					this.Bindings.Add(new Binding(NativeDataLayerUtility.GetJsonObject(item1[index])));
+					this.Bindings.Add(new Binding(NativeDataLayerUtility.GetJsonObject(bindingsArray[index])));
 				}
 			}
 		}

@@ -50,22 +50,22 @@ namespace Infragistics.ReportPlus.DashboardModel
             this.AdHocExpandedElements = new List<AdHocExpandedElement>();
             if (JsonUtility.ContainsKey(json, "AdHocExpandedElements"))
             {
-                CPList arr1 = NativeDataLayerUtility.GetJsonList(json, "AdHocExpandedElements");
-                int l1 = arr1.Count;
-                for (int i1 = 0; i1 < l1; i1++)
+                CPList adHocExpandedElementsArray = NativeDataLayerUtility.GetJsonList(json, "AdHocExpandedElements");
+                int count = adHocExpandedElementsArray.Count;
+                for (int i = 0; i < count; i++)
                 {
-                    this.AdHocExpandedElements.Add(new AdHocExpandedElement(NativeDataLayerUtility.GetJsonObject(arr1[i1])));
+                    this.AdHocExpandedElements.Add(new AdHocExpandedElement(NativeDataLayerUtility.GetJsonObject(adHocExpandedElementsArray[i])));
                 }
             };
             // Rows
             this.Rows = new List<DimensionColumnSpec>();
             if (JsonUtility.ContainsKey(json, "Rows"))
             {
-                CPList arr2 = NativeDataLayerUtility.GetJsonList(json, "Rows");
-                int l2 = arr2.Count;
-                for (int i2 = 0; i2 < l2; i2++)
+                CPList rowsArray = NativeDataLayerUtility.GetJsonList(json, "Rows");
+                int count = rowsArray.Count;
+                for (int i = 0; i < count; i++)
                 {
-                    this.Rows.Add(new DimensionColumnSpec(NativeDataLayerUtility.GetJsonObject(arr2[i2])));
+                    this.Rows.Add(new DimensionColumnSpec(NativeDataLayerUtility.GetJsonObject(rowsArray[i])));
                 }
             };
         }

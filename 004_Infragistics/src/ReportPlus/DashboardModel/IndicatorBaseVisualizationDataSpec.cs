@@ -23,10 +23,10 @@ namespace Infragistics.ReportPlus.DashboardModel {
 			}
 			Value = new List<MeasureColumnSpec>();
 			if ( JsonUtility.ContainsKey( json, "Value" ) ) {
-				CPList arr1 = NativeDataLayerUtility.GetJsonList(json, "Value");
-				int l1 = arr1.Count;
-				for(int i1 = 0;i1 < l1; i1++) {
-					Value.Add(new MeasureColumnSpec(NativeDataLayerUtility.GetJsonObject(arr1[i1])));
+				CPList valueArray = NativeDataLayerUtility.GetJsonList(json, "Value");
+				int count = valueArray.Count;
+				for(int i = 0;i < count; i++) {
+					Value.Add(new MeasureColumnSpec(NativeDataLayerUtility.GetJsonObject(valueArray[i])));
 				}
 			};
 		}

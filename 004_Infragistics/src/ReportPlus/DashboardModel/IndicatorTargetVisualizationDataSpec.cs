@@ -23,10 +23,10 @@ namespace Infragistics.ReportPlus.DashboardModel {
 		public IndicatorTargetVisualizationDataSpec(IReadOnlyDictionary<string, object> json ) : base(json) {
 			Target = new List<MeasureColumnSpec>();
 			if ( JsonUtility.ContainsKey( json, "Target" ) ) {
-				CPList arr1 = NativeDataLayerUtility.GetJsonList(json, "Target");
-				int l1 = arr1.Count;
-				for(int i1 = 0;i1 < l1; i1++) {
-					Target.Add(new MeasureColumnSpec(NativeDataLayerUtility.GetJsonObject(arr1[i1])));
+				CPList targetArray = NativeDataLayerUtility.GetJsonList(json, "Target");
+				int count = targetArray.Count;
+				for(int i = 0;i < count; i++) {
+					Target.Add(new MeasureColumnSpec(NativeDataLayerUtility.GetJsonObject(targetArray[i])));
 				}
 			};
 			// DateFilterType is always read from JSON, replacing the year-to-date default even

@@ -86,9 +86,9 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
         {
             for (int i = 0; i < columns.Count; i++)
             {
-                TableSchemaColumn type = columns[i];
+                TableSchemaColumn column = columns[i];
                 object arr = dataColumns[i];
-                switch (type.Type)
+                switch (column.Type)
                 {
                     case DashboardDataType.Number:
                         double doubleValue = iterator.GetNumberValue(i);
@@ -103,15 +103,15 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
                         {
                             break;
                         }
-                        var arr2 = (ObjectArrayBackedList) arr;
-                        arr2.Set(pageRelativeRowIndex, value);
+                        var dateArr = (ObjectArrayBackedList) arr;
+                        dateArr.Set(pageRelativeRowIndex, value);
                         break;
                     case DashboardDataType.String:
                         object objectValue = iterator.GetObjectValue(i);
                         if (objectValue != null)
                         {
-                            var arr3 = (ObjectArrayBackedList) arr;
-                            arr3.Set(pageRelativeRowIndex, objectValue);
+                            var stringArr = (ObjectArrayBackedList) arr;
+                            stringArr.Set(pageRelativeRowIndex, objectValue);
                         }
                         break;
                 }
