@@ -24,20 +24,20 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
             if (value == null || str == null)
                 return null;
 
-            double value1;
+            double epochSeconds;
             if (value is long)
             {
                 var v = (long)value;
-                value1 = (double)v;
+                epochSeconds = (double)v;
             } else if(value is int)
             {
                 var v = (int)value;
-                value1 = (double)v;
+                epochSeconds = (double)v;
             }
             else if (value is double)
             {
                 var v = (double)value;
-                value1 = (double)v;
+                epochSeconds = (double)v;
             }
             else
             {
@@ -46,7 +46,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
             var timeZone = str as string;
             if (timeZone == null)
                 return null;
-            return ApplyTimeZone(value1, timeZone);
+            return ApplyTimeZone(epochSeconds, timeZone);
         }
 
         internal static long ApplyTimeZone(double v, string timeZoneId)

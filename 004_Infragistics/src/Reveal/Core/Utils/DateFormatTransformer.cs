@@ -143,14 +143,14 @@ namespace Infragistics.Reveal.Core.Utils
                                 }
                                 else
                                 {
-                                    TransformSpecifierResult result2 = TransformSpecifier(currentSpecifier, specifierLength);
+                                    TransformSpecifierResult specifierResult = TransformSpecifier(currentSpecifier, specifierLength);
 
-                                    if (result2.SpecifierType == SpecifierType.Time)
+                                    if (specifierResult.SpecifierType == SpecifierType.Time)
                                     {
                                         containsTimePart = true;
                                     }
 
-                                    result += result2.TransformedSpecifier;
+                                    result += specifierResult.TransformedSpecifier;
                                     currentSpecifier = current;
                                     specifierLength = 1;
                                 }
@@ -161,14 +161,14 @@ namespace Infragistics.Reveal.Core.Utils
                         default:
                             if (mode == 1)
                             {
-                                TransformSpecifierResult result2 = TransformSpecifier(currentSpecifier, specifierLength);
+                                TransformSpecifierResult specifierResult = TransformSpecifier(currentSpecifier, specifierLength);
 
-                                if (result2.SpecifierType == SpecifierType.Time)
+                                if (specifierResult.SpecifierType == SpecifierType.Time)
                                 {
                                     containsTimePart = true;
                                 }
 
-                                result += result2.TransformedSpecifier;
+                                result += specifierResult.TransformedSpecifier;
                             }
 
                             if (current == '\'' || current == '"')
@@ -208,12 +208,12 @@ namespace Infragistics.Reveal.Core.Utils
             // with no time part.
             if (mode == 1)
             {
-                TransformSpecifierResult result2 = TransformSpecifier(currentSpecifier, specifierLength);
-                if (result2.SpecifierType == SpecifierType.Time)
+                TransformSpecifierResult specifierResult = TransformSpecifier(currentSpecifier, specifierLength);
+                if (specifierResult.SpecifierType == SpecifierType.Time)
                 {
                     containsTimePart = true;
                 }
-                result += result2.TransformedSpecifier;
+                result += specifierResult.TransformedSpecifier;
             }
             else if (mode == 2)
             {

@@ -65,9 +65,9 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.Asset
             rpItem.HasAsset = true;
             rpItem.HasTabularData = false;
             rpItem.Properties.SetBoolValue(Engine.Util.EngineConstants.IsAssetPropertyName, true);
-            Api.ResourceItemMetadata item2 = request.ResourceItemMetadata;
-            rpItem.Properties.SetBoolValue(Engine.Util.EngineConstants.IsImagePropertyName, item2.ContentType.Contains("image/"));
-            rpItem.Properties.SetObjectValue(Engine.Util.EngineConstants.FileTypePropertyName, CloudFile.GetFileType(item2.DisplayName, item2.ContentType));
+            Api.ResourceItemMetadata resourceMetadata = request.ResourceItemMetadata;
+            rpItem.Properties.SetBoolValue(Engine.Util.EngineConstants.IsImagePropertyName, resourceMetadata.ContentType.Contains("image/"));
+            rpItem.Properties.SetObjectValue(Engine.Util.EngineConstants.FileTypePropertyName, CloudFile.GetFileType(resourceMetadata.DisplayName, resourceMetadata.ContentType));
             return new MetadataItem
             {
                 DataSource = GetAssetDataSource(),

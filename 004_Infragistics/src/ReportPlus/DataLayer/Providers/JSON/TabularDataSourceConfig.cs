@@ -302,18 +302,18 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.JSON
                 	// [?(@.Category=="Snacks")]
                 	String expr = NativeStringUtility.SubstringToIndex(component, 5, component.Length - 2);
                 	String[] parts = NativeStringUtility.Split(expr, "==");
-                	String key2 = parts[0];
-                	String value2 = parts[1];
+                	String selectorKey = parts[0];
+                	String valueText = parts[1];
                 	object value;
                 	// A quoted value stays a string with its quotes stripped; anything else is
                 	// compared as a double.
-                	if (NativeStringUtility.StartsWith(value2, "'") || NativeStringUtility.StartsWith(value2, "\"")) {
-                    	value = NativeStringUtility.SubstringToIndex(value2, 1, value2.Length - 1);
+                	if (NativeStringUtility.StartsWith(valueText, "'") || NativeStringUtility.StartsWith(valueText, "\"")) {
+                    	value = NativeStringUtility.SubstringToIndex(valueText, 1, valueText.Length - 1);
                 	}
                 	else {
-                    	value = NativeDataLayerUtility.ToDouble(value2);
+                    	value = NativeDataLayerUtility.ToDouble(valueText);
                 	}
-                	keyComponents.Add(new JSONArraySelectorMatcher(key2, value));
+                	keyComponents.Add(new JSONArraySelectorMatcher(selectorKey, value));
             	} else {
                 	keyComponents.Add(component);
             	}

@@ -140,8 +140,8 @@ public class WebResourceMetadataProvider : BaseResourceMetadataProvider, ISdkMod
 				metadata.ItemType = "WebResourceFile";
 				metadata.DataSourceItem = dsItem;
 				List<MetadataItem> items = new List<MetadataItem>();
-				MetadataItem item2 = BaseResourceMetadataProvider.ProcessFileItem(context, request.Context, metadata, request.CacheSettings);
-				items.Add(item2);
+				MetadataItem fileItem = BaseResourceMetadataProvider.ProcessFileItem(context, request.Context, metadata, request.CacheSettings);
+				items.Add(fileItem);
 				handler(items);
 			}, errorHandler);
 		}
