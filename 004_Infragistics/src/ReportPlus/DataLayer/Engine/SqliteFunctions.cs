@@ -37,7 +37,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
             else if (value is double)
             {
                 var v = (double)value;
-                epochSeconds = (double)v;
+                epochSeconds = v;
             }
             else
             {

@@ -314,7 +314,7 @@ public class WebResourceClient
 		CPDictionary parameters = ParseContentDispositionHeader(headers);
 		if (parameters != null)
 		{
-			return (string)(object)parameters.Get("filename");
+			return (string)parameters.Get("filename");
 		}
 		return null;
 	}
