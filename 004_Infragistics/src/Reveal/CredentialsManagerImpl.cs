@@ -62,8 +62,7 @@ namespace Infragistics.Reveal
         {
             return credentialCatalog.GetCredentialAsync(credentialsId, requestContext).Then(creds =>
             {
-                var freshCredentials = EnsureFreshCredentials(creds, requestContext);
-                return freshCredentials;
+                return EnsureFreshCredentials(creds, requestContext);
             }).Unwrap();
         }
 
@@ -219,8 +218,7 @@ namespace Infragistics.Reveal
             return credentialCatalog.GetCredentialForDataSourceIdAsync(dataSourceId, requestContext).Then(creds =>
             {
 
-                var freshCredentials = EnsureFreshCredentials(creds, requestContext);
-                return freshCredentials;
+                return EnsureFreshCredentials(creds, requestContext);
 
             }).Unwrap();
         }

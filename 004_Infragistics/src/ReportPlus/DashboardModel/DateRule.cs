@@ -324,8 +324,7 @@ namespace Infragistics.ReportPlus.DashboardModel
             System.DateTime firstDayOfNextMonth = NativeDateUtility.CreateUtcDateForMonth(nextMonth, 1, nextYear, 0, 0);
             System.DateTime lastDayOfMonth = NativeDateUtility.AddToUTCDate(firstDayOfNextMonth, 0, 0, -1, 0, 0, 0);
 
-            int daysValue = Infragistics.ReportPlus.DataLayer.NativeDataLayerUtility.GetDay(lastDayOfMonth);
-            return daysValue;
+            return Infragistics.ReportPlus.DataLayer.NativeDataLayerUtility.GetDay(lastDayOfMonth);
         }
 
         /// <summary>

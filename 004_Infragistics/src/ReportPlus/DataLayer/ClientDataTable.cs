@@ -158,8 +158,7 @@ namespace Infragistics.ReportPlus.DataLayer
                 transposedFields = DashboardModelUtils.CloneFieldList(other.TransposedFields);
             }
 
-            ClientDataTable res = new ClientDataTable(tableColumns, dataColumns, other.RowCount, other.HasTotalsRow(), other.Truncated, transposedFields);
-            return res;
+            return new ClientDataTable(tableColumns, dataColumns, other.RowCount, other.HasTotalsRow(), other.Truncated, transposedFields);
         }
         #endregion
 

@@ -752,8 +752,7 @@ namespace Infragistics.ReportPlus.DataLayer
         public CPList GetExpressionFunctions()
         {
             ExprFunctionFactory factory = new ExprFunctionFactory();
-            CPList list = factory.GetFunctionDescriptors();
-            return list;
+            return factory.GetFunctionDescriptors();
         }
 
         /// <summary>

@@ -23,8 +23,7 @@ namespace Infragistics.ReportPlus.DataLayer
         {
             if (reader.TokenType == JsonToken.Null) return null;
             var jsonObject = JObject.Load(reader);
-            var result = ConvertJObjectToDictionary(jsonObject, serializer);
-            return result;
+            return ConvertJObjectToDictionary(jsonObject, serializer);
         }
 
         public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)

@@ -86,8 +86,7 @@ namespace Infragistics.ReportPlus.DataLayer
         {
             // Throws KeyNotFoundException if the key is missing; -1 is passed to ToInt as the
             // default.
-            int res = NativeDataLayerUtility.ToInt(this.dictionary[key], -1);
-            return res;
+            return NativeDataLayerUtility.ToInt(this.dictionary[key], -1);
         }
 
         /// <summary>
@@ -126,8 +125,7 @@ namespace Infragistics.ReportPlus.DataLayer
         public double GetDoubleValue(string key)
         {
             // Throws KeyNotFoundException if the key is missing.
-            double res = NativeDataLayerUtility.ToDouble(this.dictionary[key]);
-            return res;
+            return NativeDataLayerUtility.ToDouble(this.dictionary[key]);
         }
 
         /// <summary>
@@ -148,8 +146,7 @@ namespace Infragistics.ReportPlus.DataLayer
         public bool GetBoolValue(string key)
         {
             // Throws KeyNotFoundException if the key is missing.
-            bool res = NativeDataLayerUtility.ToBoolean(this.dictionary[key]);
-            return res;
+            return NativeDataLayerUtility.ToBoolean(this.dictionary[key]);
         }
 
         /// <summary>
@@ -313,9 +310,7 @@ namespace Infragistics.ReportPlus.DataLayer
         public NativeTypedDictionary Clone()
         {
             // The clone starts with an empty transient store.
-            NativeTypedDictionary clonedDictionary = CloneUtils.CloneDictionary(this);
-
-            return clonedDictionary;
+            return CloneUtils.CloneDictionary(this);
         }
     }
 }

@@ -28,8 +28,7 @@ namespace Infragistics.ReportPlus.DataLayer
         /// </summary>
         public override Dictionary<string, object> ToJson()
         {
-            var json = base.ToJson();
-            return json;
+            return base.ToJson();
         }
 
         internal override TableColumn Clone() => new PivotAdhocColumn(this);

@@ -536,8 +536,7 @@ namespace Infragistics.Reveal.E2Adapter
             NumericBinaryOperationNode maxSubMinXV = new NumericBinaryOperationNode(NumericOperator.Multiplication, maxSubMin, new ConstantNode(v));
             NumericBinaryOperationNode maxSubMinXVPlusMin = new NumericBinaryOperationNode(NumericOperator.Addition, minNode2, maxSubMinXV);
             ProjectionNode projection = new ProjectionNode(new List<ExpressionNode>{maxSubMinXVPlusMin});
-            ScalarSubQueryNode scalar = new ScalarSubQueryNode(new SummarizationNode(new DefinesListNode(new List<DefineNode>()), projection));
-            return scalar;
+            return new ScalarSubQueryNode(new SummarizationNode(new DefinesListNode(new List<DefineNode>()), projection));
         }
 
         private static TableSubQueryNode CreateTopNItemsSubQueryNode(ExpressionNode node, int value, bool isTop)
@@ -557,8 +556,7 @@ namespace Infragistics.Reveal.E2Adapter
         {
             FunctionNode avgNode = new FunctionNode(Functions.GetAggregateFunction(DashboardAggregationType.Avg), node);
             ProjectionNode projection = new ProjectionNode(new List<ExpressionNode>{avgNode});
-            ScalarSubQueryNode scalar = new ScalarSubQueryNode(new SummarizationNode(new DefinesListNode(new List<DefineNode>()), projection));
-            return scalar;
+            return new ScalarSubQueryNode(new SummarizationNode(new DefinesListNode(new List<DefineNode>()), projection));
         }
 
         private void TransformDateTimeFilter(ExpressionNode node, DateTimeFilter filter, Field field, List<ExpressionNode> searchConditions)
@@ -622,8 +620,7 @@ namespace Infragistics.Reveal.E2Adapter
         {
             FunctionNode lowerCase1 = new FunctionNode(Functions.LOWER, s1);
             FunctionNode lowerCase2 = new FunctionNode(Functions.LOWER, s2);
-            ComparisonNode compExpression = new ComparisonNode(ComparisonOperator.Equals, lowerCase1, lowerCase2);
-            return compExpression;
+            return new ComparisonNode(ComparisonOperator.Equals, lowerCase1, lowerCase2);
         }
 
         private static ComparisonNode StringContainsCaseInsensitiveExpression(ExpressionNode text, ExpressionNode withinText)

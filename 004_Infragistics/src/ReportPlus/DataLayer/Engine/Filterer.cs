@@ -382,8 +382,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
             if (range <= 0)
                 return start;
             double target = range * (percent / 100);
-            double res = start + target;
-            return res;
+            return start + target;
         }
     }
 }

@@ -862,8 +862,7 @@ namespace Infragistics.Reveal.Core.Query
         {
             // The type of a scalar subquery is the type of the first projected field; an empty
             // projection throws.
-            var hack = QueryTableExpression.Projection.FieldList[0].InferType(resolveChildExpressionType, columnTypeResolver);
-            return hack;
+            return QueryTableExpression.Projection.FieldList[0].InferType(resolveChildExpressionType, columnTypeResolver);
         }
     }
 

@@ -20,8 +20,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Analytics
 					array.Add(value);
 			}
 			double[] validData = array.GetBackingArray();
-			double[] sorted = NativeDataLayerUtility.SortDoubleArray(validData, true, validData.Length);
-			return sorted;
+			return NativeDataLayerUtility.SortDoubleArray(validData, true, validData.Length);
 		}
 
 		public static double[] GetDataOutliers(double[] data, int length)

@@ -962,9 +962,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Db
             
 
             var cnnStr = builder.ToString();
-            DbConnection connection = new SqliteConnection(cnnStr);
-
-            return connection;
+            return new SqliteConnection(cnnStr);
         }
 
 
@@ -978,9 +976,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Db
 
         private static DbConnection CreateSQliteConnection(IDataLayerContext context, string path)
         {
-            DbConnection connection = new SQLiteConnection("Data Source=" + path);
-
-            return connection;
+            return new SQLiteConnection("Data Source=" + path);
         }
         #endregion
 

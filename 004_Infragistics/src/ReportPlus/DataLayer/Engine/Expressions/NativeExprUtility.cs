@@ -271,8 +271,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Expressions
             Type t = typeof(ExprFunctionNode);
             string nameSpace = t.Namespace;
             string className = nameSpace + "." + ToUpperFirst(categoryName) + ".ExprFunctionNode" + ToUpperFirst(functionName);
-            ExprFunctionNode funct = (ExprFunctionNode)t.Assembly.CreateInstance(className);
-            return funct;
+            return (ExprFunctionNode)t.Assembly.CreateInstance(className);
         }
 
         /// <summary>

@@ -75,8 +75,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Pivot
 				return child;
 			}
 			
-			PivotAxisNode existingChild = (PivotAxisNode) this.children[index];
-			return existingChild;
+			return (PivotAxisNode) this.children[index];
 		}
 
 		private void LeafAdded()

@@ -142,8 +142,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Xmla
             {
                 int col = (int) rowColumnMapping[columnName];
                 DataColumn column = table.GetDataColumn(col);
-                object rowValue = column.GetObjectValue(row);
-                return rowValue;
+                return column.GetObjectValue(row);
             }
             return null;
         }

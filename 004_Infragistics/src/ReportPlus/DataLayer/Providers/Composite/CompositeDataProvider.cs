@@ -208,8 +208,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.Composite
                 return null;
             }
             var cqlEvaluator = new CqlEvaluator(new CqlEvaluationContext(), cqlExpr.Nodes);
-            var result = (CqlSelectStatementNode)cqlEvaluator.Evaluate();
-            return result;
+            return (CqlSelectStatementNode)cqlEvaluator.Evaluate();
         }
 
         public override bool IsFilterSupported(BaseDataSource ds, BaseDataSourceItem dsItem, Field field, Filter filter)

@@ -517,9 +517,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.JSON
 
             // check to see if the proposed coalescing
             // of this row into this group will be better than creating a new group
-            bool result = ShouldCoalesce(group.commonPath, path, cols.Count, _currentColumnsValues.Count, sameCols);
-
-            return result;
+            return ShouldCoalesce(group.commonPath, path, cols.Count, _currentColumnsValues.Count, sameCols);
         }
 
         /// <summary>
@@ -575,9 +573,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.JSON
 
             // check to see if the proposed coalescing
             // of this row into this group will be better than creating a new group
-            bool result = ShouldCoalesce(group.commonPath, other.commonPath, cols.Count, other._columns.Count, sameCols);
-
-            return result;
+            return ShouldCoalesce(group.commonPath, other.commonPath, cols.Count, other._columns.Count, sameCols);
         }
         #endregion //Methods
     }

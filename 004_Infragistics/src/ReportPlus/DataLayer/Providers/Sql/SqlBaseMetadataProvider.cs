@@ -149,8 +149,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.Sql
         protected virtual string GetProviderLocalizedName()
         {
             string id = GetProviderId();
-            string localized = NativeDataLayerLocalizeUtil.LocalizeWithContext(this, id);
-            return localized;
+            return NativeDataLayerLocalizeUtil.LocalizeWithContext(this, id);
         }
 
         /// <inheritdoc/>
