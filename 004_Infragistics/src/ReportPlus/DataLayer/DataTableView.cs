@@ -88,11 +88,11 @@ namespace Infragistics.ReportPlus.DataLayer
 		/// </summary>
 		public DataTableView(IDataLayerContext context, IDataTable dataTable, CPDictionary renameMap)
 		{
-			string text;
+			string newName;
 			object renamed;
 			int i;
-			string str;
-			int value;
+			string columnName;
+			int hiddenIndex;
 			this.context = context;
 			this.dataTable = dataTable;
 			this.renameMap = renameMap;
@@ -104,40 +104,40 @@ namespace Infragistics.ReportPlus.DataLayer
 			{
 				dataColumnList.Add(dataTable.GetDataColumn(j));
 			}
-			CPList cPList = new CPList();
+			CPList hiddenColumnIndexes = new CPList();
 			dimensionColumnCount = dataTable.GetDimensionColumnCount();
-			int num = 0;
-			// num counts hidden columns seen so far, which shifts later columns down in the
+			int hiddenCount = 0;
+			// hiddenCount counts hidden columns seen so far, which shifts later columns down in the
 			// mapping.
 			for (i = 0; i < dataTable.Columns.Count; i++)
 			{
-				str = dataTable.Columns[i].Name;
+				columnName = dataTable.Columns[i].Name;
 				// Written before the hide check, so a hidden column's slot is overwritten by the
 				// next visible one. With columns A, B(hidden), C the mapping becomes [0, 2], and
 				// view column 1 reads C.
-				columnMapping[i - num] = i;
-				if (!renameMap.ContainsKey(str))
+				columnMapping[i - hiddenCount] = i;
+				if (!renameMap.ContainsKey(columnName))
 				{
 					continue;
 				}
-				renamed = renameMap.Get(str);
+				renamed = renameMap.Get(columnName);
 				if (NativeNullableUtility.IsNull(renamed))
 				{
 					// Positions are recorded here and removed after the loop, because
 					// tableColumnList[i] and dataColumnList[i] must keep their source indexes
 					// while renaming.
-					cPList.Add(i);
-					num++;
+					hiddenColumnIndexes.Add(i);
+					hiddenCount++;
 					continue;
 				}
-				text = (string)renamed;
+				newName = (string)renamed;
 				// A rename to the same name is skipped, so no clone is made.
-				if (!string.Equals(text, str))
+				if (!string.Equals(newName, columnName))
 				{
 					// Cloned through a JSON round trip so that renaming never changes the source
 					// table's column.
 					Infragistics.ReportPlus.DataLayer.TableColumn tableColumn = Infragistics.ReportPlus.DataLayer.ClientDataTable.TableColumnFromJson(tableColumnList[i].ToJson());
-					tableColumn.Name = text;
+					tableColumn.Name = newName;
 					// A pivot measure renamed here becomes a plain field under its new name, with
 					// no calculation or expression left. Its SourceField and ValueField then point
 					// at the renamed column.
@@ -146,24 +146,24 @@ namespace Infragistics.ReportPlus.DataLayer
 						PivotMeasureColumn pivotMeasureColumn = (PivotMeasureColumn)tableColumn;
 						pivotMeasureColumn.SourceField.IsCalculated = false;
 						pivotMeasureColumn.SourceField.Expression = null;
-						pivotMeasureColumn.SourceField.FieldName = text;
+						pivotMeasureColumn.SourceField.FieldName = newName;
 						pivotMeasureColumn.ValueField.IsCalculated = false;
 						pivotMeasureColumn.ValueField.Expression = null;
-						pivotMeasureColumn.ValueField.FieldName = text;
+						pivotMeasureColumn.ValueField.FieldName = newName;
 					}
 					tableColumnList[i] = tableColumn;
 					Infragistics.ReportPlus.DataLayer.DataColumn dataColumn = ((Infragistics.ReportPlus.DataLayer.DataColumn)dataColumnList[i]).ShallowClone();
-					dataColumn.name = text;
+					dataColumn.name = newName;
 					dataColumnList[i] = dataColumn;
 				}
 			}
 			// Removes in descending order so the indexes still to be removed stay valid.
-			for (i = cPList.Count - 1; i >= 0; i--)
+			for (i = hiddenColumnIndexes.Count - 1; i >= 0; i--)
 			{
-				value = (int)cPList[i];
-				tableColumnList.RemoveAt(value);
-				dataColumnList.RemoveAt(value);
-				if (value < dataTable.GetDimensionColumnCount())
+				hiddenIndex = (int)hiddenColumnIndexes[i];
+				tableColumnList.RemoveAt(hiddenIndex);
+				dataColumnList.RemoveAt(hiddenIndex);
+				if (hiddenIndex < dataTable.GetDimensionColumnCount())
 				{
 					dimensionColumnCount--;
 				}
