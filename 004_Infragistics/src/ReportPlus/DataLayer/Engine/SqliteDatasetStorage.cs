@@ -152,7 +152,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
         {
             if (tsSubsecond)
             {
-                var v = (double)reader.GetDouble(column);
+                var v = reader.GetDouble(column);
                 // This reverses DateTimeValueSubSecondsResolution at millisecond precision.
                 return date1970.AddMilliseconds(v * 1000); 
             } else
