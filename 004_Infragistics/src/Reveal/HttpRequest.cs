@@ -36,18 +36,18 @@ namespace Infragistics.Reveal
 
     public class HttpResponse
     {
-        private readonly string str;
+        private readonly string responseText;
 
-        public HttpResponse(string str)
+        public HttpResponse(string responseText)
         {
-            this.str = str;
+            this.responseText = responseText;
         }
 
         public string ResponseText
         {
             get
             {
-                return this.str;
+                return this.responseText;
             }
         }
     }
