@@ -505,8 +505,8 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.AdHoc
             cloneDataColumn.name = adHocColumn.Name;
             cloneDataColumn.label = adHocColumn.Label;
             DataColumn newColumn = TransformColumnData(cloneDataColumn, hostColumn.type, adHocColumn.Type);
-            DataColumn childColumnTranformed = TransformColumnData(insertedColumn, insertedColumn.type, adHocColumn.Type);
-            newColumn.InsertDataOfDataColumnAtIndex(childColumnTranformed, indexOfInsertion);
+            DataColumn childColumnTransformed = TransformColumnData(insertedColumn, insertedColumn.type, adHocColumn.Type);
+            newColumn.InsertDataOfDataColumnAtIndex(childColumnTransformed, indexOfInsertion);
             return newColumn;
         }
 

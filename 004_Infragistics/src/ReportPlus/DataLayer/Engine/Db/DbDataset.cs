@@ -105,7 +105,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Db
                 List<object> columns = ((QueryResult)queryResultObject).Result;
                 int numOfColumns = columns.Count;
                 List<TableSchemaColumn> schema = DatasetMetadata.GetSchemaFromDatasetFields(query.ResultFields);
-                List<object> inMemoryDataColument = new List<object>();
+                List<object> inMemoryDataColumns = new List<object>();
                 int rowCount = 0;
                 for (int idx = 0; idx < numOfColumns; idx++)
                 {
@@ -130,7 +130,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Db
                             }
                             values = new double[values2.GetSize()];
                         }
-                        inMemoryDataColument.Add(new DataColumn(schemaColumn, values));
+                        inMemoryDataColumns.Add(new DataColumn(schemaColumn, values));
                         // The row count is taken from the first column with rows; all columns are
                         // expected to have the same length.
                         if (rowCount == 0) 
@@ -155,14 +155,14 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Db
                             }
                             values = new object[got];
                         }
-                        inMemoryDataColument.Add(new DataColumn(schemaColumn, values));
+                        inMemoryDataColumns.Add(new DataColumn(schemaColumn, values));
                         if (rowCount == 0)
                         {
                             rowCount = values.Length;
                         }
                     }
                 }
-                InMemoryDataset inMemoryResult = new InMemoryDataset(inMemoryDataColument, rowCount);
+                InMemoryDataset inMemoryResult = new InMemoryDataset(inMemoryDataColumns, rowCount);
                 handler(new TransformDataset(inMemoryResult, null));
             }, errorHandler);
         }
@@ -193,7 +193,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Db
                 }
                 List<TableSchemaColumn> schema = DatasetMetadata.GetSchemaFromDatasetFields(query.ResultFields);
                 int numOfColumns = schema.Count;
-                List<object> inMemoryDataColument = new List<object>();
+                List<object> inMemoryDataColumns = new List<object>();
                 int rowCount = 0;
                 for (int idx = 0; idx < numOfColumns; idx++)
                 {
@@ -207,7 +207,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Db
                         {
                             rowCount = column.GetSize();
                         }
-                        inMemoryDataColument.Add(new DataColumn(schemaColumn, column.GetBackingArray()));
+                        inMemoryDataColumns.Add(new DataColumn(schemaColumn, column.GetBackingArray()));
                     }
                     else
                     {
@@ -216,11 +216,11 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Db
                         {
                             rowCount = column.GetSize();
                         }
-                        inMemoryDataColument.Add(new DataColumn(schemaColumn, column.GetBackingArray()));
+                        inMemoryDataColumns.Add(new DataColumn(schemaColumn, column.GetBackingArray()));
                     }
                 }
 
-                handler(new InMemoryDataTable(inMemoryDataColument, rowCount, false, queryResult.Truncated));
+                handler(new InMemoryDataTable(inMemoryDataColumns, rowCount, false, queryResult.Truncated));
             }, errorHandler);
         }
 
