@@ -325,8 +325,8 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.Excel
             if (result?.ReferencedRegion?.Worksheet != null)
                 return result.ReferencedRegion.Worksheet;
 
-            var sheet2 = result?.ReferencedRegions?.FirstOrDefault()?.Worksheet;
-            if (sheet2 != null)
+            var regionSheet = result?.ReferencedRegions?.FirstOrDefault()?.Worksheet;
+            if (regionSheet != null)
                 return result.ReferencedRegions.First().Worksheet;
             
             // Fallback to looking up a sheet
