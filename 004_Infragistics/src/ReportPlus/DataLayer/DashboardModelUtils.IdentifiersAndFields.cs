@@ -862,13 +862,13 @@ public partial class DashboardModelUtils {
 		if (!target.OverrideDefaultSettings) {
 			// If the spec type is Number, copy all metadata properties onto it
 			if (target is NumberFormattingSpec && metadataSpec is NumberFormattingSpec) {
-				NumberFormattingSpec target2 = ((NumberFormattingSpec)target);
-				NumberFormattingSpec metadataSpec2 = ((NumberFormattingSpec)metadataSpec);
-				target2.FormatType = metadataSpec2.FormatType;
-				target2.DecimalDigits = metadataSpec2.DecimalDigits;
-				target2.CurrencySymbol = metadataSpec2.CurrencySymbol;
-				target2.ShowGroupingSeparator = metadataSpec2.ShowGroupingSeparator;
-				target2.ShowDataLabelsInChart = metadataSpec2.ShowDataLabelsInChart;
+				NumberFormattingSpec numberTarget = ((NumberFormattingSpec)target);
+				NumberFormattingSpec numberMetadataSpec = ((NumberFormattingSpec)metadataSpec);
+				numberTarget.FormatType = numberMetadataSpec.FormatType;
+				numberTarget.DecimalDigits = numberMetadataSpec.DecimalDigits;
+				numberTarget.CurrencySymbol = numberMetadataSpec.CurrencySymbol;
+				numberTarget.ShowGroupingSeparator = numberMetadataSpec.ShowGroupingSeparator;
+				numberTarget.ShowDataLabelsInChart = numberMetadataSpec.ShowDataLabelsInChart;
 			} else if (target is DateFormattingSpec && metadataSpec is DateFormattingSpec) {
 				String metadataDateFormat = ((DateFormattingSpec)metadataSpec).DateFormat;
 				// A null metadata date format keeps the target's current format.

@@ -80,10 +80,10 @@ namespace Infragistics.ReportPlus.DataLayer
                     singleResult.Value = GetSingleValueList(VisualizationDataSpec.SingleValueSection, summarization.Values, fields, valueColumn);
                     if (labelColumn != null)
                     {
-                        Field labelField2 = GetField(fields, labelColumn.FieldName);
-                        if (labelField2 == null)
+                        Field singleLabelField = GetField(fields, labelColumn.FieldName);
+                        if (singleLabelField == null)
                             return null;
-                        singleResult.Label = new DimensionColumnSpec(VisualizationDataSpec.LabelSection, labelField2, labelColumn);
+                        singleResult.Label = new DimensionColumnSpec(VisualizationDataSpec.LabelSection, singleLabelField, labelColumn);
                     }
                     return singleResult;
                 }

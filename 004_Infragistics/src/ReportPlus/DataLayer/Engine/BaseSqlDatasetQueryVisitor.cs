@@ -412,7 +412,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
         {
             var parameterCount = node.ParameterCount;
             List<string> parameters = new List<string>();
-            for (int index2 = 0; index2 < parameterCount; index2++)
+            for (int parameterIndex = 0; parameterIndex < parameterCount; parameterIndex++)
             {
                 // Each parameter's Visit pops that parameter's own operands, so the next Pop
                 // reaches the next argument.
@@ -439,14 +439,14 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
         {
             var parameterCount = node.ParameterCount;
             List<string> parameters = new List<string>();
-            for (int index2 = 0; index2 < parameterCount; index2++)
+            for (int parameterIndex = 0; parameterIndex < parameterCount; parameterIndex++)
             {
                 var constantParameter = false;
                 for (int constantIndex = 0; constantIndex < constantIndexes.Count; constantIndex++)
                 {
                     var index = constantIndexes[constantIndex];
                     // Entries that are not int are ignored.
-                    if (index is int && ((int)index) == index2)
+                    if (index is int && ((int)index) == parameterIndex)
                     {
                         constantParameter = true;
                         break;
@@ -461,19 +461,19 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
                     {
                         // The message numbers the parameter from 1 in pop order, which means 1 is
                         // the last formula argument.
-                        errorHandler(new ReportPlusError("Only constant string values are supported for function " + node.FunctionName + " in parameter number " + (index2 + 1)));
+                        errorHandler(new ReportPlusError("Only constant string values are supported for function " + node.FunctionName + " in parameter number " + (parameterIndex + 1)));
                         return null;
                     }
                 }
-                var param2 = (DatasetQueryNode)stack.Pop();
-                var param2Sql = Visit(param2, stack, errorHandler);
-                if (param2Sql == null)
+                var parameterNode = (DatasetQueryNode)stack.Pop();
+                var parameterSql = Visit(parameterNode, stack, errorHandler);
+                if (parameterSql == null)
                 {
                     return null;
                 }
                 else
                 {
-                    parameters.Add(param2Sql);
+                    parameters.Add(parameterSql);
                 }
             }
             return parameters;

@@ -208,11 +208,11 @@ namespace Infragistics.ReportPlus.DataLayer.Engine {
 						currentStats.isIgnored = true;
 					} else if (currentStats is ColumnNumericStats) {
 						ColumnNumericStats current = (ColumnNumericStats)currentStats;
-						ColumnNumericStats otherv1 = (ColumnNumericStats)otherStats;
-						current.minValue = Math.Min(current.minValue, otherv1.minValue);
-						current.maxValue = Math.Max(current.maxValue, otherv1.maxValue);
+						ColumnNumericStats otherNumericStats = (ColumnNumericStats)otherStats;
+						current.minValue = Math.Min(current.minValue, otherNumericStats.minValue);
+						current.maxValue = Math.Max(current.maxValue, otherNumericStats.maxValue);
 						if (current.isCategoryColumn) {
-							if (!otherv1.isCategoryColumn) {
+							if (!otherNumericStats.isCategoryColumn) {
 								current.isCategoryColumn = false;
 							} else {
 								distinctValues[i].UnionWith(other.distinctValues[i]);
@@ -224,7 +224,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine {
 						}
 					} else if (currentStats is ColumnStringStats) {
 						ColumnStringStats current = (ColumnStringStats)currentStats;
-						ColumnStringStats otherv1 = (ColumnStringStats)otherStats;
+						ColumnStringStats otherStringStats = (ColumnStringStats)otherStats;
 						distinctValues[i].UnionWith(other.distinctValues[i]);
 						current.distinctValuesCount = distinctValues[i].Count;
 						if (current.distinctValuesCount > InMemoryDataLoader.DistinctValuesThreshold) {
@@ -232,18 +232,18 @@ namespace Infragistics.ReportPlus.DataLayer.Engine {
 						}
 					} else if (currentStats is ColumnDateStats) {
 						ColumnDateStats current = (ColumnDateStats)currentStats;
-						ColumnDateStats otherv1 = (ColumnDateStats)otherStats;
+						ColumnDateStats otherDateStats = (ColumnDateStats)otherStats;
 						// An empty side takes the other side's range instead of comparing against
 						// unset dates.
 						if (current.isEmpty) {
-							if (!otherv1.isEmpty) {
+							if (!otherDateStats.isEmpty) {
 								current.isEmpty = false;
-								current.minDate = otherv1.minDate;
-								current.maxDate = otherv1.maxDate;
+								current.minDate = otherDateStats.minDate;
+								current.maxDate = otherDateStats.maxDate;
 							}
-						} else if (!otherv1.isEmpty) {
-							current.minDate = (current.minDate < otherv1.minDate) ? current.minDate : otherv1.minDate;
-							current.maxDate = (current.maxDate > otherv1.maxDate) ? current.maxDate : otherv1.maxDate;
+						} else if (!otherDateStats.isEmpty) {
+							current.minDate = (current.minDate < otherDateStats.minDate) ? current.minDate : otherDateStats.minDate;
+							current.maxDate = (current.maxDate > otherDateStats.maxDate) ? current.maxDate : otherDateStats.maxDate;
 						}
 					}
 				}

@@ -21,14 +21,14 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Analytics
 
 		private static Boolean IsResultCached(String widgetId, IDataTable data, String script)
 		{
-			String key2 = GetCachedData(widgetId, data, script);
+			String dataKey = GetCachedData(widgetId, data, script);
 			Object cachedValue = null;
 			NativeDataLayerUtility.Lock(cache, delegate ()
 			{
 				if (cache.ContainsKey(widgetId))
 					cachedValue = cache[widgetId];
 			});
-			return cachedValue != null && cachedValue is String && ((String)cachedValue) == key2;
+			return cachedValue != null && cachedValue is String && ((String)cachedValue) == dataKey;
 		}
 
 		private static void MarkResultAsCached(String widgetId, IDataTable data, String script)

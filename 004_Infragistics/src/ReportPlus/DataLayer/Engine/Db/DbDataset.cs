@@ -123,12 +123,12 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Db
                             // When a numeric column arrives as object values, it is replaced by a
                             // zero-filled array of the same length so the row count stays aligned
                             // with other columns.
-                            var values2 = ((ObjectArrayBackedList)obj);
-                            if (values2.GetSize() > 0)
+                            var objectValues = ((ObjectArrayBackedList)obj);
+                            if (objectValues.GetSize() > 0)
                             {
                                 logger.Error("Column was expected to be of type numeric but instead an object was found. {}", idx);
                             }
-                            values = new double[values2.GetSize()];
+                            values = new double[objectValues.GetSize()];
                         }
                         inMemoryDataColumns.Add(new DataColumn(schemaColumn, values));
                         // The row count is taken from the first column with rows; all columns are
@@ -147,8 +147,8 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Db
                         }
                         else
                         {
-                            var values2 = ((DoubleArrayBackedList)obj);
-                            var got = values2.GetSize();
+                            var doubleValues = ((DoubleArrayBackedList)obj);
+                            var got = doubleValues.GetSize();
                             if (got > 0)
                             {
                                 logger.Error("Column was expected to be of type date(time)/string but instead a number was found. {}", idx);

@@ -124,16 +124,16 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Db
 				{
 					return db.ExecuteWithConnection((EMSQLiteDatabaseConnection conn) => 
 					{
-						bool success2 = conn.InsertOrUpdate("files",
+						bool rowWritten = conn.InsertOrUpdate("files",
 						new CPList { "FileIdentifier", "Path", "Version" },
 						new CPList { fileIdentifier, relativePath, NativeNullableUtility.WrapNull(version) }) > 0;
 
 						// The cached mapping changes only after the row is written, keeping memory
 						// and fs.db in step.
-						if (success2)
+						if (rowWritten)
 							fileMapping[fileIdentifier] = new EMFileStorageItemInfo(relativePath, version, _storageBasePath + "/" + relativePath);
 
-						return success2;
+						return rowWritten;
 					});
 				}
 				else

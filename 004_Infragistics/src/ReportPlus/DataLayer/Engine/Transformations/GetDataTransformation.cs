@@ -140,17 +140,17 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Transformations
 
                     var dataLoaderSuccessHandler = delegate ()
                     {
-                        IDataset dataset2 = loader.GetDataset();
+                        IDataset loadedDataset = loader.GetDataset();
 
                         executionInfo.RowsLoaded = loader.GetRowCount();
 
                         var dlContext = context;
 
                         // Adds dataset to cache
-                        dlContext.Cache.DatasetCache.AddDataset(cacheKey, dataset2, delegate (object cachedDataset2)
+                        dlContext.Cache.DatasetCache.AddDataset(cacheKey, loadedDataset, delegate (object storedDataset)
                         {
                             executionInfo.LoadingTime = NativeDataLayerUtility.GetElapsedMilliseconds(startTime);
-                            finishCallback(true, (TransformDataset)cachedDataset2);
+                            finishCallback(true, (TransformDataset)storedDataset);
                         }, delegate (ReportPlusError e)
                         {
                             finishCallback(false, e);

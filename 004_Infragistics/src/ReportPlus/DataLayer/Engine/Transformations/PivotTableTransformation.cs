@@ -127,8 +127,8 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Transformations
                     tempDatasetObj.GetTabularData(context, request.RequestContext, maxRowsFetch, new DataLayerInMemoryTableSuccessBlock(delegate (InMemoryDataTable dataTable)
                     {
                     // Result is a new dataset with the resultant data
-                    var resultDataset1 = CreateResultDataset(context, request.DataSpec, dataTable);
-                        transformDataset.Dataset = resultDataset1;
+                    var resultDataset = CreateResultDataset(context, request.DataSpec, dataTable);
+                        transformDataset.Dataset = resultDataset;
                         handler.Invoke(transformDataset);
                     }), errorHandler);
                 }
