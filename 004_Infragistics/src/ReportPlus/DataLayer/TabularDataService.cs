@@ -324,8 +324,8 @@ namespace Infragistics.ReportPlus.DataLayer
 					{
 						if (result is IDataTableResult)
 						{
-							IDataTable dataTable3 = ((IDataTableResult)result).Table;
-							StoreTabularDataInCache(context, request, cacheKey, skipCache, () => finishBlock(true, dataTable3), (e) => finishBlock(false, e), dataTable3);
+							IDataTable resultTable = ((IDataTableResult)result).Table;
+							StoreTabularDataInCache(context, request, cacheKey, skipCache, () => finishBlock(true, resultTable), (e) => finishBlock(false, e), resultTable);
 						}
 						else
 						{

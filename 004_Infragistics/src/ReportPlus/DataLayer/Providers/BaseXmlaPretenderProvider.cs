@@ -411,18 +411,18 @@ namespace Infragistics.ReportPlus.DataLayer.Providers
                 }
                 dsi.Properties.SetObjectValue(SUBPROVIDER_PROPERTY, subProvider);
 
-                WidgetContext context2 = new WidgetContext();
-                context2.DataSources = request.RequestContext.DataSources;
-                context2.ProgressMonitor = request.RequestContext.ProgressMonitor;
+                WidgetContext subContext = new WidgetContext();
+                subContext.DataSources = request.RequestContext.DataSources;
+                subContext.ProgressMonitor = request.RequestContext.ProgressMonitor;
                 // The sub-context reuses the caller's data sources and progress monitor, so
                 // cancellation and progress reporting reach the nested request.
-                context2.CopyFromContext(request.RequestContext);
+                subContext.CopyFromContext(request.RequestContext);
                 Infragistics.ReportPlus.DashboardModel.TabularDataSpec dataSpec = new Infragistics.ReportPlus.DashboardModel.TabularDataSpec();
                 dataSpec.Fields = (List<Field>)subProviderFields[subProvider];
                 dataSpec.DataSourceItem = dsi;
 
                 Infragistics.ReportPlus.DashboardModel.Widget w = new Infragistics.ReportPlus.DashboardModel.Widget { DataSpec = dataSpec, Id = NativeDataLayerUtility.NewUuid() };
-                WidgetDataRequest subReq = new WidgetDataRequest(w, context2, request.CacheSettings);
+                WidgetDataRequest subReq = new WidgetDataRequest(w, subContext, request.CacheSettings);
                 return context.DataLayerService.GetWidgetDataset(context, subReq, new DataLayerTransformDatasetSuccessBlock((result =>
                     ((Engine.TransformDataset)result).Dataset.CopyToLoader(context, requestContext, loader, handler, errorHandler)
                 )), errorHandler);
@@ -432,21 +432,21 @@ namespace Infragistics.ReportPlus.DataLayer.Providers
             // C], so A becomes the main table and C is joined to it.
             CPList sorted = ArrayUtility.Intersect(GetSubProvidersNames(request.DataSourceItem), NativeDictionaryUtility.GetKeys(subProviderFields));
             string t = (string)sorted[0];
-            IComposableXmlaPretender recu = SubProviderImpl(t);
+            IComposableXmlaPretender mainSubProvider = SubProviderImpl(t);
             List<Field> currentFields = (List<Field>)subProviderFields[t];
             CompositeDataSourceBuilder builder = new CompositeDataSourceBuilder();
-            DataSourceItem dsi0 = new DataSourceItem(request.DataSourceItem.ToJson());
+            DataSourceItem mainTableItem = new DataSourceItem(request.DataSourceItem.ToJson());
             // When the first owner is not the first subprovider in the group, its query item gets
             // empty parameters and properties. The subprovider property is then set again on the
             // next line.
             if (t != insightsDataProvider.EntityName)
             {
                 // The main table has no filter or date, we must be discriminating by a subprovider first, so we don't need those.
-                dsi0.Parameters = new NativeTypedDictionary();
-                dsi0.Properties = new NativeTypedDictionary();
+                mainTableItem.Parameters = new NativeTypedDictionary();
+                mainTableItem.Properties = new NativeTypedDictionary();
             }
-            dsi0.Properties.SetObjectValue(SUBPROVIDER_PROPERTY, t);
-            builder.Join(dsi0, MAIN_TABLE, currentFields, null, null, null);
+            mainTableItem.Properties.SetObjectValue(SUBPROVIDER_PROPERTY, t);
+            builder.Join(mainTableItem, MAIN_TABLE, currentFields, null, null, null);
             List<Field> addedFieldsMainTable = new List<Field>();
             // Every other owner is left-joined to the main table. The join uses the main table's
             // foreign key for that entity and the other subprovider's id field.
@@ -454,7 +454,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers
             {
                 String subP = (String)sorted[i];
                 IComposableXmlaPretender sp = SubProviderImpl(subP);
-                Field fieldInMainTable = recu.ForeignKeyFieldForEntity(subP);
+                Field fieldInMainTable = mainSubProvider.ForeignKeyFieldForEntity(subP);
                 // With no foreign key from the main table to this entity, the two cannot be
                 // related, so the whole request fails.
                 if (fieldInMainTable == null)
@@ -509,8 +509,8 @@ namespace Infragistics.ReportPlus.DataLayer.Providers
             Infragistics.ReportPlus.DashboardModel.Widget fakeW = dm.Widgets[0];
             WidgetContext widgetContext = WidgetContext(request);
             widgetContext.DataSources.AddRange(dm.DataSources);
-            WidgetDataRequest subReq2 = new WidgetDataRequest(fakeW, widgetContext, request.CacheSettings);
-            return context.DataLayerService.GetWidgetDataset(context, subReq2, new DataLayerTransformDatasetSuccessBlock((result =>
+            WidgetDataRequest compositeRequest = new WidgetDataRequest(fakeW, widgetContext, request.CacheSettings);
+            return context.DataLayerService.GetWidgetDataset(context, compositeRequest, new DataLayerTransformDatasetSuccessBlock((result =>
                 ((Engine.TransformDataset)result).Dataset.CopyToLoader(context, requestContext, loader, handler, errorHandler)
             )), errorHandler);
         }

@@ -416,16 +416,16 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.JSON
                 handler(suggestions);
             };
             BaseDataSourceItem resourceItem = request.ParentItem.DataSourceItem.ResourceItem;
-            RequestContext context1 = new RequestContext();
-            context1.CopyFromContext(request.Context);
-            context1.DataSources.Add(request.DataSource);
+            RequestContext requestContext = new RequestContext();
+            requestContext.CopyFromContext(request.Context);
+            requestContext.DataSources.Add(request.DataSource);
             if (resourceItem != null)
             {
-                ProviderDataRequest request2 = new ProviderDataRequest(context1, null, request.DataSource, request.ParentItem.DataSourceItem, request.CacheSettings, null, null);
-                return LoadJsonFromResource(context, request2, resourceItem, finder, successHandler, errorHandler);
+                ProviderDataRequest dataRequest = new ProviderDataRequest(requestContext, null, request.DataSource, request.ParentItem.DataSourceItem, request.CacheSettings, null, null);
+                return LoadJsonFromResource(context, dataRequest, resourceItem, finder, successHandler, errorHandler);
             }
-            ProviderSchemaRequest request1 = new ProviderSchemaRequest(context1, request.ParentItem.DataSourceItem, request.CacheSettings);
-            return LoadJsonFromUrl(request1, finder, successHandler, errorHandler);
+            ProviderSchemaRequest schemaRequest = new ProviderSchemaRequest(requestContext, request.ParentItem.DataSourceItem, request.CacheSettings);
+            return LoadJsonFromUrl(schemaRequest, finder, successHandler, errorHandler);
         }
 
 

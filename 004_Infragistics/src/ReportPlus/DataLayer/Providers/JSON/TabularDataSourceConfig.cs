@@ -343,11 +343,11 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.JSON
         	}
         	for (int i = 0; i < columnsConfig.Count; i++) {
             	Dictionary<String, Object> colConfig = (Dictionary<String, Object>)NativeDataLayerUtility.GetJsonObject(columnsConfig[i]);
-            	String identifier2 = JsonUtility.LoadString(colConfig, "columnName");
-            	if (identifier2 == null) {
-                	identifier2 = JsonUtility.LoadString(colConfig, "key");
+            	String columnIdentifier = JsonUtility.LoadString(colConfig, "columnName");
+            	if (columnIdentifier == null) {
+                	columnIdentifier = JsonUtility.LoadString(colConfig, "key");
             	}
-            	if (identifier == identifier2) {
+            	if (identifier == columnIdentifier) {
                 	return colConfig;
             	}
         	}

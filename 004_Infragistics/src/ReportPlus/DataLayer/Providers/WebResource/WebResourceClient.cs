@@ -329,9 +329,9 @@ public class WebResourceClient
 		string cd = RQHTTPUtils.GetHeaderValue(headers, "Content-Disposition");
 		if (cd != null)
 		{
-			CPDictionary params2 = new CPDictionary();
-			string[] array = cd.Split(";");
-			foreach (string param in array)
+			CPDictionary parameters = new CPDictionary();
+			string[] parts = cd.Split(";");
+			foreach (string param in parts)
 			{
 				string t = param.Trim();
 				int separatorIndex = t.IndexOf("=");
@@ -347,14 +347,14 @@ public class WebResourceClient
 					{
 						value = value.SubstringToIndex(0, value.Length - 1);
 					}
-					((Dictionary<string, object>)params2)[key] = value;
+					((Dictionary<string, object>)parameters)[key] = value;
 				}
 				else
 				{
-					((Dictionary<string, object>)params2)["disposition-type"] = t;
+					((Dictionary<string, object>)parameters)["disposition-type"] = t;
 				}
 			}
-			return params2;
+			return parameters;
 		}
 		return null;
 	}
@@ -430,11 +430,11 @@ public class WebResourceClient
 		{
 			// Malformed header errors are wrapped as CloudError code 0. After a HEAD attempt, this
 			// path therefore also triggers the GET retry.
-			CloudError error2 = new CloudError(error.ErrorMessage, (Exception)null)
+			CloudError cloudError = new CloudError(error.ErrorMessage, (Exception)null)
 			{
 				ErrorCode = 0
 			};
-			errorHandler(error2);
+			errorHandler(cloudError);
 		}))
 		{
 			return null;

@@ -53,10 +53,10 @@ public class WebResourceMetadataProvider : BaseResourceMetadataProvider, ISdkMod
 		}
 		if (code == 404)
 		{
-			ReportPlusError error2 = new ReportPlusError(ReportPlusErrorCode.FileNotFound, e.ErrorMessage, null);
-			error2.AddAdditionalInfo(ReportPlusError.ADDITIONAL_INFO_DS_ID, dsId);
-			error2.AddAdditionalInfo(ReportPlusError.ADDITIONAL_INFO_NOT_FOUND, url);
-			return error2;
+			ReportPlusError notFoundError = new ReportPlusError(ReportPlusErrorCode.FileNotFound, e.ErrorMessage, null);
+			notFoundError.AddAdditionalInfo(ReportPlusError.ADDITIONAL_INFO_DS_ID, dsId);
+			notFoundError.AddAdditionalInfo(ReportPlusError.ADDITIONAL_INFO_NOT_FOUND, url);
+			return notFoundError;
 		}
 		if (code == CloudError.ErrorMaxDownloadSize)
 		{

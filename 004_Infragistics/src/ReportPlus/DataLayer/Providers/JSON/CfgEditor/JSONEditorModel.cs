@@ -449,20 +449,20 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.JSON.CfgEditor
             if (_tree == null) return false;
             var proj = ProjectionContainingPath(path);
             if (proj == null) return false;
-            int commonPathLength1 = _iterationPath.CommonPathLength(proj.path);
-            if (commonPathLength1 == _iterationPath.SegmentsCount)
+            int commonPathLength = _iterationPath.CommonPathLength(proj.path);
+            if (commonPathLength == _iterationPath.SegmentsCount)
             {
                 return false;
             }
-            object divergedSegment = _iterationPath.Segment(commonPathLength1);
+            object divergedSegment = _iterationPath.Segment(commonPathLength);
             // A property-name column directly at the fork names the row key itself, so it is never
             // restricted.
-            if (commonPathLength1 == proj.path.SegmentsCount - 1 && proj.path.LastSegment == JSONPathExpression.PROP)
+            if (commonPathLength == proj.path.SegmentsCount - 1 && proj.path.LastSegment == JSONPathExpression.PROP)
             {
                 return false;
             }
 
-            JSONTreeNode forkNode = _tree.SingleNode(path.PathTruncatedAtDepth(commonPathLength1 + 1));
+            JSONTreeNode forkNode = _tree.SingleNode(path.PathTruncatedAtDepth(commonPathLength + 1));
             if (forkNode == null) return false;
 
             if (divergedSegment == JSONPathExpression.ANY)
@@ -471,7 +471,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.JSON.CfgEditor
                 for (var i = 0; i < forkNode.Index; i++)
                 {
                     var sibl = forkNode.Parent.Child(i);
-                    var matchNode = sibl.SingleNodeRelative(basePath, commonPathLength1 + 1);
+                    var matchNode = sibl.SingleNodeRelative(basePath, commonPathLength + 1);
                     if (matchNode != null)
                     {
                         return true;

@@ -421,12 +421,12 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.JSON.CfgEditor
             {
                 return this;
             }
-            JSONTreeNode child2 = null;
+            JSONTreeNode segmentChild = null;
             if (segment is string)
             {
-                child2 = EntryWithKey((string)segment);
+                segmentChild = EntryWithKey((string)segment);
                 // guess has not-loaded node
-                if (child2 == null && IsDictionary && !IsFullyLoaded)
+                if (segmentChild == null && IsDictionary && !IsFullyLoaded)
                 {
                     BOOLWrapper.NullSafeSetTrue(missingNodes);
                 }
@@ -436,7 +436,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.JSON.CfgEditor
                 int arrayIdx = (int)segment;
                 if (arrayIdx >= 0 && arrayIdx < _orderedEntries.Count)
                 {
-                    child2 = (JSONTreeNode)_orderedEntries[arrayIdx];
+                    segmentChild = (JSONTreeNode)_orderedEntries[arrayIdx];
                 }
                 else if (arrayIdx >= 0 && arrayIdx < _childCountLazyLoad)
                 {
@@ -444,11 +444,11 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.JSON.CfgEditor
                 }
                 // else fall through to null
             }
-            if (child2 == null)
+            if (segmentChild == null)
             {
                 return null;
             }
-            return child2.SingleNodeRelative(path, startingDepth + 1, missingNodes);
+            return segmentChild.SingleNodeRelative(path, startingDepth + 1, missingNodes);
         }
 
         /// <summary>
