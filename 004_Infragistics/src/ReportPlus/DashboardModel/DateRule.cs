@@ -234,8 +234,8 @@ namespace Infragistics.ReportPlus.DashboardModel
 
         private static System.DateTime FirstDayOfNext(PeriodType period, System.DateTime nowDate, int fiscalYearStartMonth)
         {
-            System.DateTime tmp1 = AddTime(nowDate, period, 1);
-            return FirstDayOf(period, tmp1, fiscalYearStartMonth);
+            System.DateTime dateInNextPeriod = AddTime(nowDate, period, 1);
+            return FirstDayOf(period, dateInNextPeriod, fiscalYearStartMonth);
         }
 
         /// <summary>
