@@ -211,8 +211,8 @@ namespace Infragistics.ReportPlus.DataLayer
 		/// </summary>
 		public Infragistics.ReportPlus.DataLayer.IDataTable SortedTable(int[] sortMapping, int[] sortOrder)
 		{
-			Infragistics.ReportPlus.DataLayer.IDataTable iDataTable = dataTable.SortedTable(sortMapping, sortOrder);
-			return new Infragistics.ReportPlus.DataLayer.DataTableView(context, iDataTable, renameMap);
+			Infragistics.ReportPlus.DataLayer.IDataTable sortedTable = dataTable.SortedTable(sortMapping, sortOrder);
+			return new Infragistics.ReportPlus.DataLayer.DataTableView(context, sortedTable, renameMap);
 		}
 
 		public System.Collections.Generic.Dictionary<string, object> ToJson()
