@@ -236,12 +236,12 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.ML
                     // SortedTable takes a code for each column, where 1 is ascending, 2 is
                     // descending and 0 leaves the column unsorted, plus the list of key column
                     // indexes.
-                    sortTypes[i] = sorting == DashboardSortingType.Asc ? 1 : 2;    // 1 for asc, 2 for desc
+                    sortTypes[i] = sorting == DashboardSortingType.Asc ? Sorter.Sort_Asc : Sorter.Sort_Desc;    // 1 for asc, 2 for desc
                     sortIndexes[0] = columnIndex;
                 }
                 else
                 {
-                    sortTypes[i] = 0;                                            // 0 for no sorting                    
+                    sortTypes[i] = Sorter.Sort_None;                                            // 0 for no sorting                    
                 }
             }
 
