@@ -82,11 +82,11 @@ namespace Infragistics.ReportPlus.DashboardModel
 					// compares percentages or plain numbers.
 					this.RuleInputType = (lowBand.Type == DashboardBandType.Percentage) ? ConditionalFormattingInputType.Percentage : ConditionalFormattingInputType.NumberValue;
 
-					this.Definitions.Add((ConditionalFormattingNumberRuleDefinition)ResolveRuleFromBand(lowBand, DashboardNumericRuleOperator.GreaterThanOrEqual, lowBand.Value));
-					this.Definitions.Add((ConditionalFormattingNumberRuleDefinition)ResolveRuleFromBand(highBand, DashboardNumericRuleOperator.GreaterThanOrEqual, highBand.Value));
+					this.Definitions.Add(ResolveRuleFromBand(lowBand, DashboardNumericRuleOperator.GreaterThanOrEqual, lowBand.Value));
+					this.Definitions.Add(ResolveRuleFromBand(highBand, DashboardNumericRuleOperator.GreaterThanOrEqual, highBand.Value));
 					// The middle band has no threshold of its own: it becomes "less than the high
 					// band's value".
-					this.Definitions.Add((ConditionalFormattingNumberRuleDefinition)ResolveRuleFromBand(middleBand, DashboardNumericRuleOperator.LessThan, highBand.Value));
+					this.Definitions.Add(ResolveRuleFromBand(middleBand, DashboardNumericRuleOperator.LessThan, highBand.Value));
 				}
 				else
 				{
@@ -125,7 +125,7 @@ namespace Infragistics.ReportPlus.DashboardModel
 
 		public virtual object Clone()
 		{
-			return new ConditionalFormattingSpec((ConditionalFormattingSpec)this);
+			return new ConditionalFormattingSpec(this);
 		}
 
 		public virtual Dictionary<string, object> ToJson()

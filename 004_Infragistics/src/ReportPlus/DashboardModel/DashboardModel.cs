@@ -361,7 +361,7 @@ namespace Infragistics.ReportPlus.DashboardModel
 
 		public virtual object Clone()
 		{
-			return new DashboardModel((DashboardModel)this);
+			return new DashboardModel(this);
 		}
 
 		public virtual Dictionary<string, object> ToJson()

@@ -51,7 +51,7 @@ namespace Infragistics.ReportPlus.DashboardModel
 
 		public virtual object Clone()
 		{
-			return new DashboardRectangle((DashboardRectangle)this);
+			return new DashboardRectangle(this);
 		}
 
 		public virtual Dictionary<string, object> ToJson()

@@ -41,7 +41,7 @@ namespace Infragistics.ReportPlus.DashboardModel
 
 		public virtual object Clone()
 		{
-			return new DataBasedGlobalFilterBindingTarget((DataBasedGlobalFilterBindingTarget)this);
+			return new DataBasedGlobalFilterBindingTarget(this);
 		}
 
 		public override Dictionary<string, object> ToJson()

@@ -57,7 +57,7 @@ namespace Infragistics.ReportPlus.DashboardModel
 
 	   public virtual object Clone()
 	   {
-		   return new DataProcessingInputField((DataProcessingInputField)this);
+		   return new DataProcessingInputField(this);
 	   }
 
 	   public virtual Dictionary<string, object> ToJson()

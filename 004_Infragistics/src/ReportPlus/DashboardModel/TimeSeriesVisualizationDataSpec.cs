@@ -172,7 +172,7 @@ namespace   Infragistics.ReportPlus.DashboardModel
 				DimensionColumnSpec dcs = (DimensionColumnSpec)column;
 				if (dcs.SummarizationField is SummarizationDateField)
 				{
-		            ((SummarizationDateField)dcs.SummarizationField).DateAggregationType = (DashboardDateAggregationType)(dcs.Type == DashboardDataType.Time ? DashboardDateAggregationType.Hour : DashboardDateAggregationType.Day);
+		            ((SummarizationDateField)dcs.SummarizationField).DateAggregationType = dcs.Type == DashboardDataType.Time ? DashboardDateAggregationType.Hour : DashboardDateAggregationType.Day;
 				}
 			}
 		}

@@ -276,7 +276,7 @@ namespace Infragistics.ReportPlus.DataLayer
                     // A column with no typed value is text when every sampled cell was empty,
                     // otherwise number, which happens when empties are mixed with rows never
                     // reached.
-                    inferredType = (DashboardDataType)(colEmptySoFar == rowsToExplore ? DashboardDataType.String : DashboardDataType.Number);
+                    inferredType = colEmptySoFar == rowsToExplore ? DashboardDataType.String : DashboardDataType.Number;
                 }
                 else
                 {

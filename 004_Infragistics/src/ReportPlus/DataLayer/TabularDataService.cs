@@ -1090,9 +1090,9 @@ namespace Infragistics.ReportPlus.DataLayer
 		{
 			NativeDataLayerUtility.Assert(request != null, "No DataStatsRequest provided");
 
-			RequestContext requestContext = (RequestContext)request.Context;
+			RequestContext requestContext = request.Context;
 			BaseDataSource dataSource = request.DataSource;
-			BaseDataSourceItem dataSourceItem = (BaseDataSourceItem)request.DataSourceItem;
+			BaseDataSourceItem dataSourceItem = request.DataSourceItem;
 
 			NativeDataLayerUtility.Assert(requestContext != null, "No RequestContext provided");
 			NativeDataLayerUtility.Assert(dataSource != null, "No DataSource provided");

@@ -339,7 +339,7 @@ namespace Infragistics.ReportPlus.DataLayer
             SummarizationValueField svf = new SummarizationValueField();
             svf.AggregationType = DashboardAggregationType.CountRows;
             svf.FieldName = columnSpec.FieldName;
-            rowsCountSummarizationSpec.Values.Add((SummarizationValueField)svf);
+            rowsCountSummarizationSpec.Values.Add(svf);
             ((TabularDataSpec)this.Widget.DataSpec).SummarizationSpec = rowsCountSummarizationSpec;
             // Clearing the grid spec leaves the CountRows summarization as the only shape of the
             // query, so the result is a single count rather than grid rows.

@@ -368,7 +368,7 @@ namespace Infragistics.ReportPlus.DataLayer.Api
         {
             for (int i = 0; i < stringList.Count; i++)
             {
-                if ((String)stringList[i] == value)
+                if (stringList[i] == value)
                 {
                     return true;
                 }

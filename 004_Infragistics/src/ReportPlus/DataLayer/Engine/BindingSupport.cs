@@ -102,7 +102,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
             List<DM.Binding> bindings = dataSpecBindings.Bindings;            
             // Values are written into the item's existing parameter dictionary when there is one,
             // and a new dictionary is only attached below if it ends up non-empty.
-            NativeTypedDictionary parameters = (dataSourceItem.Parameters == null) ? new NativeTypedDictionary() : (NativeTypedDictionary)dataSourceItem.Parameters;
+            NativeTypedDictionary parameters = (dataSourceItem.Parameters == null) ? new NativeTypedDictionary() : dataSourceItem.Parameters;
             foreach (DM.Binding binding in bindings)
             {
                 DM.BindingSource source = binding.Source;
@@ -252,7 +252,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
             // rule holds one substring; an empty selection falls through and yields null.
             if (bindingOperator == DM.DashboardGlobalFilterBindingOperatorType.Contains && fieldType == DM.DashboardDataType.String && selectedValues.Count > 0)
             {
-                return CreateContainsStringFilter((string)selectedValues[0].Name);
+                return CreateContainsStringFilter(selectedValues[0].Name);
             }
             else
             {

@@ -187,7 +187,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers
                 // The search text is lowercased and has its quotes escaped, and it is matched
                 // against LOWER of the column, so the search is case-insensitive. LIKE wildcards
                 // in the text are not escaped.
-                query.Append(EscapeStringValue(((string)search).ToLowerInvariant()));
+                query.Append(EscapeStringValue(search.ToLowerInvariant()));
                 query.Append("%'\n");
                 where = "AND\n";
             }
@@ -1001,7 +1001,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers
             }
             // The rule text is lowercased. LowerSqlIfNeeded lowercases the column unless the
             // engine already compares case-insensitively. LIKE wildcards in the text stay active.
-            String escapedString = EscapeStringValue(((string)filter.Value).ToLowerInvariant());
+            String escapedString = EscapeStringValue(filter.Value.ToLowerInvariant());
             switch (filter.RuleType) {
                 case DashboardStringRuleType.None:
                     return;

@@ -33,7 +33,7 @@ namespace Infragistics.Reveal.Providers.SQLite
 				return null;
 
 			ExpressionNode columnNode = argumentsNodes[0];
-			ExpressionNode formatNode = (ExpressionNode)argumentsNodes[1];
+			ExpressionNode formatNode = argumentsNodes[1];
 			// The format must be a literal known at generation time because it is rewritten into
 			// strftime codes below.
 			if (!(formatNode is ConstantNode))

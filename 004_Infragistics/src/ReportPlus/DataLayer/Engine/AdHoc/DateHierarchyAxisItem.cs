@@ -58,7 +58,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.AdHoc
 					fiscalYear--;
 				}
 
-				DateTime? fiscalStartDate = NativeDateUtility.CreateUTCDateForYear(fiscalYear, (int)this.FiscalYearStartMonth);
+				DateTime? fiscalStartDate = NativeDateUtility.CreateUTCDateForYear(fiscalYear, this.FiscalYearStartMonth);
 				if (!NativeNullableUtility.IsNullDateTime(fiscalStartDate))
 				{
 					this.TargetDateValue = NativeNullableUtility.UnwrapDateTime(fiscalStartDate);
@@ -140,7 +140,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.AdHoc
 			string result = FieldName + "." + DashboardEnumSerialization.WriteDateAggregationType(AggregationLevel) + "Level&";
 			if (FilterUtility.IsValidFiscalYearStartMonth(this.FiscalYearStartMonth) && this.AggregationLevel == DashboardDateAggregationType.Year)
 			{
-				string fiscalValue = "FY" + NativeExprUtility.GetFiscalYear(TargetDateValue, (int)this.FiscalYearStartMonth);
+				string fiscalValue = "FY" + NativeExprUtility.GetFiscalYear(TargetDateValue, this.FiscalYearStartMonth);
 				return result + fiscalValue;
 			}
 			else

@@ -189,7 +189,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Expressions
 
 			if (references.Count > 0) {
 				for (int i = 0; i < references.Count; i++) {
-					String cName = (String)references[i];
+					String cName = references[i];
 					if (!fieldsContext.ContainsKey(cName)) {
 						return new RPObjectResult(new ReportPlusError("Referenced column [" + cName + "] not found."));
 					}
@@ -200,7 +200,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Expressions
 			// upper case, so the list is expected to hold upper-case names.
 			if ((functionRefs.Count > 0) && (availableFunctions != null) && (availableFunctions.Count > 0)) {
 				for (int i = 0; i < functionRefs.Count; i++) {
-					String fName = (String)functionRefs[i];
+					String fName = functionRefs[i];
 					if (EngineUtility.StringListContains(availableFunctions, fName.ToUpperInvariant()) == false) {
 						return new RPObjectResult(new ReportPlusError("Function not available: " + fName));
 					}

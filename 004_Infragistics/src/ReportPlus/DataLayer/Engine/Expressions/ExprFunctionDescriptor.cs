@@ -29,7 +29,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Expressions
 			this.localizedParameterNames = new List<String>();
 			if (parameterNames != null) {
 				for (int i = 0; i < parameterNames.Count; i++) {
-					String paramName = (String)parameterNames[i];
+					String paramName = parameterNames[i];
 					// Parameter names are localized by lower-case key.
 					this.localizedParameterNames.Add(NativeDataLayerLocalizeUtil.Localize(paramName.ToLowerInvariant()));
 				}
@@ -46,7 +46,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Expressions
 			this.localizedParameterNames = new List<String>();
 			if (parameterNames != null) {
 				for (int i = 0; i < parameterNames.Count; i++) {
-					String paramName = (String)parameterNames[i];
+					String paramName = parameterNames[i];
 					this.localizedParameterNames.Add(NativeDataLayerLocalizeUtil.Localize(paramName.ToLowerInvariant()));
 				}
 			}

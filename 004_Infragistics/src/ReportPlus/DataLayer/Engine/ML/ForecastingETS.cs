@@ -23,7 +23,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.ML
             // search.
             DoubleForObjectBlock f = delegate(object p) {
                 double[] arr = (double[])p;
-                double alpha = (double)arr[0], beta = (double)arr[1], gamma = (double)arr[2];
+                double alpha = arr[0], beta = arr[1], gamma = arr[2];
 
                 if (alpha <= 0 || alpha >= 1 ||
                    beta <= 0 || beta >= 1 ||

@@ -1043,14 +1043,14 @@ public class PivotTableBuilder
                     // January, so the fiscal year is labelled by the calendar year it ends in. A
                     // start month of 1 gives 12, which is a whole year: that year still ends up
                     // labelled by the following calendar year.
-                    month = 13 - (int)fiscalYearStartMonth;                
+                    month = 13 - fiscalYearStartMonth;                
                 } break;
                 case DashboardDateAggregationType.Semester:
                 case DashboardDateAggregationType.Quarter: {
                     // Semester and Quarter shift backwards instead, so the fiscal start month
                     // becomes January. Example: start month 4 gives -3, so April maps to January
                     // and becomes the first quarter.
-                    month = -((int)fiscalYearStartMonth - 1);
+                    month = -(fiscalYearStartMonth - 1);
                 } break;
             }
             if (month != 0) {

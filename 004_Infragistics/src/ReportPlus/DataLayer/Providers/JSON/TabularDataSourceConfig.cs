@@ -342,7 +342,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.JSON
             	return null;
         	}
         	for (int i = 0; i < columnsConfig.Count; i++) {
-            	Dictionary<String, Object> colConfig = (Dictionary<String, Object>)NativeDataLayerUtility.GetJsonObject(columnsConfig[i]);
+            	Dictionary<String, Object> colConfig = NativeDataLayerUtility.GetJsonObject(columnsConfig[i]);
             	String columnIdentifier = JsonUtility.LoadString(colConfig, "columnName");
             	if (columnIdentifier == null) {
                 	columnIdentifier = JsonUtility.LoadString(colConfig, "key");

@@ -32,7 +32,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.Composite.Cql
 
 		public virtual string BuildQuery(CqlSelectStatementNode node)
 		{
-			CqlSelectStatementNode newNode = (CqlSelectStatementNode)this.CqlPreprocess(node);
+			CqlSelectStatementNode newNode = this.CqlPreprocess(node);
 			StringBuilder builder = new StringBuilder();
 
 			// The union text goes only between selects, so one select yields no union keyword and
