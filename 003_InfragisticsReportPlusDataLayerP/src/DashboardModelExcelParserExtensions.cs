@@ -15,7 +15,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.Excel
                 return defaultValue;
             }
 
-            return (T)(object)datasourceItem.Properties.GetObjectValue(propertyName);
+            return (T)datasourceItem.Properties.GetObjectValue(propertyName);
         }
 
         /// <summary>
@@ -29,7 +29,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.Excel
                 return defaultValue;
             }
 
-            return (T)(object)datasourceItem.Parameters.GetObjectValue(parameterName);
+            return (T)datasourceItem.Parameters.GetObjectValue(parameterName);
         }
     }
 }

@@ -348,7 +348,7 @@ namespace Infragistics
                     string cellDateFormat = hierarchyLevelIndex > 0 ? null : GetCellDateFormat(0, c, dataTable);
                     if (cellDateFormat == null && data is DateTime)
                     {
-                        data = ((TableCell)c).FormattedValue;
+                        data = c.FormattedValue;
                     }
                     prevHierarchYValues[hierarchyLevelIndex] = data;
                     prevHierarchyValueFormats[hierarchyLevelIndex] = cellDateFormat;
@@ -698,7 +698,7 @@ namespace Infragistics
             WorksheetCell endCell = chartSheet.Rows[firstDataRow + chartRowCount - 1].Cells[chartRowOffset + chartColCount - 1];
             // The chart spans 30 rows by 13 columns, anchored from the top-left of chartStart to
             // the far corner of endCell.
-            var chart = chartSheet.Shapes.AddChart(chartType, chartStart, new PointF(0, 0), endCell, new PointF(100, 100)) as WorksheetChart;
+            var chart = chartSheet.Shapes.AddChart(chartType, chartStart, new PointF(0, 0), endCell, new PointF(100, 100));
 
             if (chartType == ChartType.BarStacked || chartType == ChartType.BarStacked100)
             {
