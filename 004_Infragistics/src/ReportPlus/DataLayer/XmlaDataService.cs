@@ -122,7 +122,7 @@ namespace Infragistics.ReportPlus.DataLayer {
 						}
 						
 						if (fetch) {
-							GetSchemaRoot1(context, request, delegate(XmlaCubeInfo cubeInfo) {
+							GetSchemaRootFromAgentOrProvider(context, request, delegate(XmlaCubeInfo cubeInfo) {
 
                                 DateTime fetchedLsu = NativeNullableUtility.UnwrapDateTime(cubeInfo.LastSchemaUpdate);
 								// If the server reports the same timestamp as the cached entry,
@@ -167,14 +167,14 @@ namespace Infragistics.ReportPlus.DataLayer {
 		/// Remote agent requests get the cube info from the agent's JSON response; all others query
 		/// the provider directly.
 		/// </summary>
-		private static void GetSchemaRoot1(IDataLayerContext context, BaseXmlaEditorRequest request, Action<XmlaCubeInfo> handler, DataLayerErrorBlock errorHandler) {
+		private static void GetSchemaRootFromAgentOrProvider(IDataLayerContext context, BaseXmlaEditorRequest request, Action<XmlaCubeInfo> handler, DataLayerErrorBlock errorHandler) {
 			if (IsRemoteAgentRequest(context, request)) {
 				context.OnPremService.SendRequest(context, AgentRequest.GetCubeInfo, request,
 					delegate(Object responseJson) {
 						handler(new XmlaCubeInfo((Dictionary<string, object>)responseJson));
 					}, errorHandler);
 			} else {
-				GetShemaRoot0(context, request, handler, errorHandler);
+				GetSchemaRootFromProvider(context, request, handler, errorHandler);
 			}
 		}
 		
@@ -182,7 +182,7 @@ namespace Infragistics.ReportPlus.DataLayer {
 		/// If no provider is found, the error has already been reported through errorHandler, so
 		/// the method just returns.
 		/// </summary>
-		private static void GetShemaRoot0(IDataLayerContext context, BaseXmlaEditorRequest request, Action<XmlaCubeInfo> handler, DataLayerErrorBlock errorHandler) {
+		private static void GetSchemaRootFromProvider(IDataLayerContext context, BaseXmlaEditorRequest request, Action<XmlaCubeInfo> handler, DataLayerErrorBlock errorHandler) {
 			IXmlaDataProvider provider = GetProvider(context, request.DataSource, errorHandler);
 			if (provider == null) {
 				return;
@@ -247,7 +247,7 @@ namespace Infragistics.ReportPlus.DataLayer {
                             return;
                         }
 
-                        GetDimensions1(context, request, delegate(List<XmlaDimension> result) {
+                        GetDimensionsFromAgentOrProvider(context, request, delegate(List<XmlaDimension> result) {
                             StoreMetadataObjectInCache(skipCache, cacheKey, result, validatedSchemaVersion, delegate() {
                                 finishCallback(true, result);
                             }, delegate (ReportPlusError e) {
@@ -265,14 +265,14 @@ namespace Infragistics.ReportPlus.DataLayer {
             );
         }
 
-        private static TaskHandle GetDimensions1(IDataLayerContext context, BaseXmlaEditorRequest request, DataLayerXmlaDimensionListSuccessBlock handler, DataLayerErrorBlock errorHandler) {
+        private static TaskHandle GetDimensionsFromAgentOrProvider(IDataLayerContext context, BaseXmlaEditorRequest request, DataLayerXmlaDimensionListSuccessBlock handler, DataLayerErrorBlock errorHandler) {
             if (IsRemoteAgentRequest(context, request)) {
 				return context.OnPremService.SendRequest(context, AgentRequest.GetDimensions, request,
 					delegate(Object responseJson) {
 						handler(XmlaDimension.ListFromJson((CPList)responseJson));
 					}, errorHandler);
 			} else {
-				return GetDimensions0(context, request, handler, errorHandler);
+				return GetDimensionsFromProvider(context, request, handler, errorHandler);
 			}
         }
 
@@ -280,7 +280,7 @@ namespace Infragistics.ReportPlus.DataLayer {
         /// The empty TaskHandle returned when the provider is missing has nothing to cancel; the
         /// error has already been sent to errorHandler.
         /// </summary>
-        private static TaskHandle GetDimensions0(IDataLayerContext context, BaseXmlaEditorRequest request, DataLayerXmlaDimensionListSuccessBlock handler, DataLayerErrorBlock errorHandler) {
+        private static TaskHandle GetDimensionsFromProvider(IDataLayerContext context, BaseXmlaEditorRequest request, DataLayerXmlaDimensionListSuccessBlock handler, DataLayerErrorBlock errorHandler) {
             IXmlaDataProvider provider = GetProvider(context, request.DataSource, errorHandler);
             if (provider == null) {
                 return new TaskHandle();
@@ -346,7 +346,7 @@ namespace Infragistics.ReportPlus.DataLayer {
 							return;
 						}
 
-                        GetHierarchies1(context, request, dimensionUniqueName, delegate(List<XmlaHierarchy> result) {
+                        GetHierarchiesFromAgentOrProvider(context, request, dimensionUniqueName, delegate(List<XmlaHierarchy> result) {
                             StoreHierarchiesResultInCache(cacheKey, skipCache, validatedSchemaVersion, context, request, dimensionUniqueName, result, delegate() {
                                 finishCallback(true, result);
                             }, delegate(ReportPlusError e) {
@@ -364,14 +364,14 @@ namespace Infragistics.ReportPlus.DataLayer {
 			);
         }
 
-        private static TaskHandle GetHierarchies1(IDataLayerContext context, BaseXmlaEditorRequest request, string dimensionUniqueName, DataLayerXmlaHierarchyListSuccessBlock handler, DataLayerErrorBlock errorHandler) {
+        private static TaskHandle GetHierarchiesFromAgentOrProvider(IDataLayerContext context, BaseXmlaEditorRequest request, string dimensionUniqueName, DataLayerXmlaHierarchyListSuccessBlock handler, DataLayerErrorBlock errorHandler) {
 			if (IsRemoteAgentRequest(context, request)) {
 				return context.OnPremService.SendRequest(context, AgentRequest.GetHierarchies, request,
 					delegate(Object responseJson) {
 						handler(XmlaHierarchy.ListFromJson((CPList)responseJson));
 					}, errorHandler);
 			} else {
-				return GetHierarchies0(context, request, dimensionUniqueName, handler, errorHandler);
+				return GetHierarchiesFromProvider(context, request, dimensionUniqueName, handler, errorHandler);
 			}
 		}
 
@@ -413,7 +413,7 @@ namespace Infragistics.ReportPlus.DataLayer {
 		/// Levels are fetched before hierarchies so that each hierarchy can be flagged as a date
 		/// hierarchy from its levels. Both requests use the same restrictions dictionary.
 		/// </summary>
-		private static TaskHandle GetHierarchies0(IDataLayerContext context, BaseXmlaEditorRequest request, string dimensionUniqueName, DataLayerXmlaHierarchyListSuccessBlock handler, DataLayerErrorBlock errorHandler) {
+		private static TaskHandle GetHierarchiesFromProvider(IDataLayerContext context, BaseXmlaEditorRequest request, string dimensionUniqueName, DataLayerXmlaHierarchyListSuccessBlock handler, DataLayerErrorBlock errorHandler) {
             TaskHandle task = new TaskHandle();
 			IXmlaDataProvider provider = GetProvider(context, request.DataSource, errorHandler);
 			if (provider == null) {
@@ -564,7 +564,7 @@ namespace Infragistics.ReportPlus.DataLayer {
                                 return;
                             }
 
-                            GetSets1(context, request, dimensionUniqueName, skipCache, validatedSchemaVersion, delegate(List<XmlaSet> result) {
+                            GetSetsFromAgentOrProvider(context, request, dimensionUniqueName, skipCache, validatedSchemaVersion, delegate(List<XmlaSet> result) {
                                 StoreMetadataObjectInCache(skipCache, cacheKey, result, validatedSchemaVersion, delegate () {
                                     finishCallback(true, result);
                                 }, delegate (ReportPlusError e) {
@@ -583,14 +583,14 @@ namespace Infragistics.ReportPlus.DataLayer {
             };
         }
 
-        private TaskHandle GetSets1(IDataLayerContext context, BaseXmlaEditorRequest request, string dimensionUniqueName, bool skipCache, DateTime? validatedSchemaVersion, DataLayerXmlaSetListSuccessBlock handler, DataLayerErrorBlock errorHandler) {
+        private TaskHandle GetSetsFromAgentOrProvider(IDataLayerContext context, BaseXmlaEditorRequest request, string dimensionUniqueName, bool skipCache, DateTime? validatedSchemaVersion, DataLayerXmlaSetListSuccessBlock handler, DataLayerErrorBlock errorHandler) {
 			if (IsRemoteAgentRequest(context, request)) {
 				return context.OnPremService.SendRequest(context, AgentRequest.GetSets, request,
 					delegate(Object responseJson) {
 						handler(XmlaSet.ListFromJson((CPList)responseJson));
 					}, errorHandler);
 			} else {
-				return GetSets0(context, request, dimensionUniqueName, skipCache, validatedSchemaVersion, handler, errorHandler);
+				return GetSetsFromProvider(context, request, dimensionUniqueName, skipCache, validatedSchemaVersion, handler, errorHandler);
 			}
 		}
 
@@ -598,7 +598,7 @@ namespace Infragistics.ReportPlus.DataLayer {
 		/// Hierarchies are loaded before sets because a set's DIMENSIONS entries are resolved
 		/// against them. The restrictions built here are not passed on; GetAllSets builds its own.
 		/// </summary>
-		private TaskHandle GetSets0(IDataLayerContext context, BaseXmlaEditorRequest request, string dimensionUniqueName, bool skipCache, DateTime? validatedSchemaVersion, DataLayerXmlaSetListSuccessBlock handler, DataLayerErrorBlock errorHandler) {
+		private TaskHandle GetSetsFromProvider(IDataLayerContext context, BaseXmlaEditorRequest request, string dimensionUniqueName, bool skipCache, DateTime? validatedSchemaVersion, DataLayerXmlaSetListSuccessBlock handler, DataLayerErrorBlock errorHandler) {
             
             return GetHierarchies(context, request, dimensionUniqueName, skipCache, validatedSchemaVersion, delegate(List<XmlaHierarchy> hierarchies) {
                         IXmlaDataProvider provider = GetProvider(context, request.DataSource, errorHandler);
@@ -720,7 +720,7 @@ namespace Infragistics.ReportPlus.DataLayer {
 								return;
 							}
 
-                            GetMeasures1(context, request, measureGroupName, delegate(List<XmlaMeasure> result) {
+                            GetMeasuresFromAgentOrProvider(context, request, measureGroupName, delegate(List<XmlaMeasure> result) {
                                 StoreMetadataObjectInCache(skipCache, cacheKey, result, validatedSchemaVersion, delegate() {
                                     finishCallback(true, result);
                                 }, delegate (ReportPlusError e) {
@@ -739,18 +739,18 @@ namespace Infragistics.ReportPlus.DataLayer {
 			};
 		}
 
-        private static TaskHandle GetMeasures1(IDataLayerContext context, BaseXmlaEditorRequest request, string measureGroupName, DataLayerXmlaMeasureListSuccessBlock handler, DataLayerErrorBlock errorHandler) {
+        private static TaskHandle GetMeasuresFromAgentOrProvider(IDataLayerContext context, BaseXmlaEditorRequest request, string measureGroupName, DataLayerXmlaMeasureListSuccessBlock handler, DataLayerErrorBlock errorHandler) {
 			if (IsRemoteAgentRequest(context, request)) {
 				return context.OnPremService.SendRequest(context, AgentRequest.GetMeasures, request,
 					delegate(Object responseJson) {
 						handler(XmlaMeasure.ListFromJson((CPList)responseJson));
 					}, errorHandler);
 			} else {
-				return GetMeasures0(context, request, measureGroupName, handler, errorHandler);
+				return GetMeasuresFromProvider(context, request, measureGroupName, handler, errorHandler);
 			}
         }
 
-        private static TaskHandle GetMeasures0(IDataLayerContext context, BaseXmlaEditorRequest request, string measureGroupName, DataLayerXmlaMeasureListSuccessBlock handler, DataLayerErrorBlock errorHandler) {
+        private static TaskHandle GetMeasuresFromProvider(IDataLayerContext context, BaseXmlaEditorRequest request, string measureGroupName, DataLayerXmlaMeasureListSuccessBlock handler, DataLayerErrorBlock errorHandler) {
             IXmlaDataProvider provider = GetProvider(context, request.DataSource, errorHandler);
             if (provider == null) {
                 return new TaskHandle();
@@ -868,7 +868,7 @@ namespace Infragistics.ReportPlus.DataLayer {
 								return;
 							}
 
-                            GetHierarchyLevels1(context, request, hierarchyUniqueName, delegate(List<XmlaHierarchyLevel> result) {
+                            GetHierarchyLevelsFromAgentOrProvider(context, request, hierarchyUniqueName, delegate(List<XmlaHierarchyLevel> result) {
                                 StoreLevelsResultInCache(skipCache, context, request, hierarchyUniqueName, result, validatedSchemaVersion, delegate() {
                                     finishCallback(true, result);
                                 }, delegate(ReportPlusError e) {
@@ -887,18 +887,18 @@ namespace Infragistics.ReportPlus.DataLayer {
 			};
 		}
 
-        private static TaskHandle GetHierarchyLevels1(IDataLayerContext context, BaseXmlaEditorRequest request, string hierarchyUniqueName, DataLayerXmlaLevelListSuccessBlock handler, DataLayerErrorBlock errorHandler) {
+        private static TaskHandle GetHierarchyLevelsFromAgentOrProvider(IDataLayerContext context, BaseXmlaEditorRequest request, string hierarchyUniqueName, DataLayerXmlaLevelListSuccessBlock handler, DataLayerErrorBlock errorHandler) {
 			if (IsRemoteAgentRequest(context, request)) {
 				return context.OnPremService.SendRequest(context, AgentRequest.GetHierarchyLevels, request,
 					delegate(Object responseJson) {
 						handler(XmlaHierarchyLevel.ListFromJson((CPList)responseJson));
 					}, errorHandler);
 			} else {
-				return GetHierarchyLevels0(context, request, hierarchyUniqueName, handler, errorHandler);
+				return GetHierarchyLevelsFromProvider(context, request, hierarchyUniqueName, handler, errorHandler);
 			}
 		}
 
-		private static TaskHandle GetHierarchyLevels0(IDataLayerContext context, BaseXmlaEditorRequest request, string hierarchyUniqueName, DataLayerXmlaLevelListSuccessBlock handler, DataLayerErrorBlock errorHandler) {
+		private static TaskHandle GetHierarchyLevelsFromProvider(IDataLayerContext context, BaseXmlaEditorRequest request, string hierarchyUniqueName, DataLayerXmlaLevelListSuccessBlock handler, DataLayerErrorBlock errorHandler) {
 			IXmlaDataProvider provider = GetProvider(context, request.DataSource, errorHandler);
 			if (provider == null) {
 				return new TaskHandle();
@@ -1284,7 +1284,7 @@ namespace Infragistics.ReportPlus.DataLayer {
         public TaskHandle GetData(IDataLayerContext context, XmlaDataServiceDataRequest request, DataLayerWidgetSuccessBlock handler, DataLayerErrorBlock errorHandler) {
             TaskHandle task = new TaskHandle();
             CacheKeyGenerator.GetCacheKey(context, request.RequestContext, request.DataSource, request.DataSpec.DataSourceItem, request.DataSpec, request.MaxCells, true, true, delegate(string cacheKey) {
-                task.InternalTask = GetData2(request, cacheKey, context, handler, errorHandler);
+                task.InternalTask = GetDataCached(request, cacheKey, context, handler, errorHandler);
             }, errorHandler);
             return task;
         }
@@ -1294,7 +1294,7 @@ namespace Infragistics.ReportPlus.DataLayer {
         /// query as a unique operation, then stores the table before finishing, so waiting callers
         /// get the cached copy.
         /// </summary>
-        private TaskHandle GetData2(XmlaDataServiceDataRequest request, string cacheKey, IDataLayerContext context, DataLayerWidgetSuccessBlock handler, DataLayerErrorBlock errorHandler) {
+        private TaskHandle GetDataCached(XmlaDataServiceDataRequest request, string cacheKey, IDataLayerContext context, DataLayerWidgetSuccessBlock handler, DataLayerErrorBlock errorHandler) {
             return TaskExecutionUtility.Instance.Execute(context.TaskExecutor, cacheKey, delegate (System.Action<object> cacheCallback, bool runningUniqueOperation) {
                 GetCachedTabularData(cacheKey, request.CacheSettings, context, delegate (IDataTable cachedTabularData) {
                     if (cachedTabularData != null) { 
@@ -1311,7 +1311,7 @@ namespace Infragistics.ReportPlus.DataLayer {
 					cacheCallback(e);
 				});
             }, delegate(TEUniqueOperationCompletionBlock finishCallback) {
-                GetData1(context, request, delegate (IDataTableResult result) {
+                GetDataFromAgentOrProvider(context, request, delegate (IDataTableResult result) {
                     AddTabularCacheData(context, cacheKey, result.Table, delegate () { 
                         finishCallback(true, result.Table);
                     }, delegate (ReportPlusError e) {
@@ -1345,14 +1345,14 @@ namespace Infragistics.ReportPlus.DataLayer {
             context.Cache.TabularDataCache.AddData(cacheKey, table, successHandler, errorHandler);
         }
 
-		private TaskHandle GetData1(IDataLayerContext context, XmlaDataServiceDataRequest request, DataLayerWidgetSuccessBlock handler, DataLayerErrorBlock errorHandler) {
+		private TaskHandle GetDataFromAgentOrProvider(IDataLayerContext context, XmlaDataServiceDataRequest request, DataLayerWidgetSuccessBlock handler, DataLayerErrorBlock errorHandler) {
 			if (DataLayerService.IsRemoteAgentRequest(context, request.WidgetRequest)) {
 				return context.OnPremService.SendRequest(context, AgentRequest.GetDataForWidget, request.WidgetRequest,
 					delegate(Object responseJson) {
 						handler(new DataTableResult((Dictionary<string, object>)responseJson));
 					}, errorHandler);
 			} else {
-				return GetData0(context, request, handler, errorHandler);
+				return GetDataFromProvider(context, request, handler, errorHandler);
 			}
 		}
 
@@ -1360,7 +1360,7 @@ namespace Infragistics.ReportPlus.DataLayer {
 		/// Metadata must be fully loaded before the query runs, because the provider builds and
 		/// reads the query through xmlaRequest.Metadata.
 		/// </summary>
-		private TaskHandle GetData0(IDataLayerContext context, XmlaDataServiceDataRequest request, DataLayerWidgetSuccessBlock handler, DataLayerErrorBlock errorHandler) {
+		private TaskHandle GetDataFromProvider(IDataLayerContext context, XmlaDataServiceDataRequest request, DataLayerWidgetSuccessBlock handler, DataLayerErrorBlock errorHandler) {
 			TaskHandle task = new TaskHandle();
 			
 			XmlaDataRequest xmlaRequest = new XmlaDataRequest(request.RequestContext, request.WidgetId, request.DataSource, request.DataSpec, request.CacheSettings);
