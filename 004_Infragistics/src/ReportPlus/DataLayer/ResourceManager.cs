@@ -86,7 +86,7 @@ namespace Infragistics.ReportPlus.DataLayer
                 request.RequestContext.ExecutionInfo.DownloadCacheHit = false;
 
                 long startTime = NativeDataLayerUtility.GetCurrentTime();
-                LoadResource0(context, request, delegate  (ResourceInfo resourceInfo, NativeStreamableResource streamableResource)
+                LoadResourceFromAgentOrProvider(context, request, delegate  (ResourceInfo resourceInfo, NativeStreamableResource streamableResource)
                 {
                     request.RequestContext.ExecutionInfo.ResourceDownloaded = true;
                     request.RequestContext.ExecutionInfo.DownloadTime = NativeDataLayerUtility.GetElapsedMilliseconds(startTime);
@@ -153,7 +153,7 @@ namespace Infragistics.ReportPlus.DataLayer
             return taskUtil.Execute(context.TaskExecutor, EngineConstants.DownloadCacheCategory + ":" + cacheKey, cacheRead, target, completion, errorBlock);
         }
 
-        private static TaskHandle LoadResource0(IDataLayerContext context, ProviderResourceRequest request, DataLayerResourceSuccessBlock handler, DataLayerErrorBlock errorHandler)
+        private static TaskHandle LoadResourceFromAgentOrProvider(IDataLayerContext context, ProviderResourceRequest request, DataLayerResourceSuccessBlock handler, DataLayerErrorBlock errorHandler)
         {
             // Agent requests are only possible when the original request is available to forward.
             if (DataLayerService.IsRemoteAgentRequest(context, request))
