@@ -98,7 +98,7 @@ namespace Infragistics
             }
         }
 
-        public static int ResolveForgroundColorForColor(int color)
+        public static int ResolveForegroundColorForColor(int color)
         {
             if (IsDarkColor(color))
             {

@@ -360,8 +360,8 @@ namespace Infragistics.ReportPlus.DashboardModel {
 
 		public DashboardDateAggregationType GetDrillUpDateAggregation()
 		{
-			var drilldedDown = GetDrilledDownDateAggregation();
-			return TabularField.GetPreviousDateAggregation(drilldedDown);
+			var drilledDown = GetDrilledDownDateAggregation();
+			return TabularField.GetPreviousDateAggregation(drilledDown);
 		}
 		/// <summary>
 		/// Steps forward once per drill-down element from the base aggregation. For example, with

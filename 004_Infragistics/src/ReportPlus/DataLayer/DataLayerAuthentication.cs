@@ -111,7 +111,7 @@ namespace Infragistics.ReportPlus.DataLayer
         /// <summary>
         /// The base ignores the encryptor. Only AuthenticationCredentials encrypts its fields.
         /// </summary>
-        public virtual Dictionary<string, object> ToJsonWithEncriptedData(StringForObjectBlock encriptor)
+        public virtual Dictionary<string, object> ToJsonWithEncriptedData(StringForObjectBlock encryptor)
         {
             return BaseJson();
         }
@@ -237,12 +237,12 @@ namespace Infragistics.ReportPlus.DataLayer
         /// The encryptor is applied to each field before it is saved. A null result leaves that key
         /// out.
         /// </summary>
-        public override Dictionary<string, object> ToJsonWithEncriptedData(StringForObjectBlock encriptor)
+        public override Dictionary<string, object> ToJsonWithEncriptedData(StringForObjectBlock encryptor)
         {
             var json = base.ToJson();
-            JsonUtility.SaveObject(json, DOMAIN, encriptor(this.Domain));
-            JsonUtility.SaveObject(json, USER, encriptor(this.User));
-            JsonUtility.SaveObject(json, PASSWORD, encriptor(this.Password));
+            JsonUtility.SaveObject(json, DOMAIN, encryptor(this.Domain));
+            JsonUtility.SaveObject(json, USER, encryptor(this.User));
+            JsonUtility.SaveObject(json, PASSWORD, encryptor(this.Password));
             return json;
         }
 

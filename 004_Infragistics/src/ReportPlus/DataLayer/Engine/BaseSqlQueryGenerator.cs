@@ -71,10 +71,10 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
             {
                 foreach (var additionalField in additionalSelectedFields)
                 {
-                    DatasetField additionalResulField = this.metadata.GetFieldWithName(additionalField);
-                    if (additionalResulField != null)
+                    DatasetField additionalResultField = this.metadata.GetFieldWithName(additionalField);
+                    if (additionalResultField != null)
                     {
-                        resultUnits.Add(additionalResulField);
+                        resultUnits.Add(additionalResultField);
                     }
                 }
             }

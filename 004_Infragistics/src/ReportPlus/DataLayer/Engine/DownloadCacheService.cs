@@ -165,8 +165,8 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
         /// </summary>
         private string GetExtensionForFile(ResourceInfo resourceInfo)
         {
-            string contenType = resourceInfo.ContentType;
-            string extension = GetFileExtension(contenType);
+            string contentType = resourceInfo.ContentType;
+            string extension = GetFileExtension(contentType);
             if (extension == null)
             {
                 extension = NativeDataLayerUtility.GetFileExtension(resourceInfo.FileName);

@@ -13,9 +13,9 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Db
 			_storageBasePath = NativeRequestUtility.Utility().CachePath + "/" + cacheName;
 		}
 
-		public EMFileStorage(string cacheName, string storgaeBasePath) : base(true)
+		public EMFileStorage(string cacheName, string storageBasePath) : base(true)
 		{
-			_storageBasePath = storgaeBasePath + "/" + cacheName;
+			_storageBasePath = storageBasePath + "/" + cacheName;
 		}
 		protected override string DBPath
 		{

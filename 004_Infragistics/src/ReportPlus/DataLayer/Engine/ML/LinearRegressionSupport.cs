@@ -60,9 +60,9 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.ML
                 yyValues[i] = yInt + (slope * xx);
             }
             
-            double rSqare = GetSquareR(yValues, yyValues, ymean, valueCount);
+            double rSquare = GetSquareR(yValues, yyValues, ymean, valueCount);
             
-            return new LinearRegressionResult(yyValues, null, null, yInt, slope, rSqare);
+            return new LinearRegressionResult(yyValues, null, null, yInt, slope, rSquare);
         }
 
         /// <summary>
