@@ -326,7 +326,7 @@ namespace Infragistics
             // Remembers the last value written at each indentation level. A deeper row repeats its
             // ancestors' values in the columns to its left, and MergeCellsVertical then merges
             // those repeats.
-            object[] prevHierarchYValues = new object[hierarchiesCount + 1];
+            object[] prevHierarchyValues = new object[hierarchiesCount + 1];
             string[] prevHierarchyValueFormats = new string[hierarchiesCount + 1];
 
             if (hierarchiesCount > 0)
@@ -350,7 +350,7 @@ namespace Infragistics
                     {
                         data = c.FormattedValue;
                     }
-                    prevHierarchYValues[hierarchyLevelIndex] = data;
+                    prevHierarchyValues[hierarchyLevelIndex] = data;
                     prevHierarchyValueFormats[hierarchyLevelIndex] = cellDateFormat;
 
                     if (rowIntr < dataTable.RowCount - 1)
@@ -363,7 +363,7 @@ namespace Infragistics
 
                     for (int i = 0; i < hierarchyLevelIndex; ++i)
                     {
-                        SetHeaderText(sheet, sheetRowIdx, i, prevHierarchYValues[i], prevHierarchyValueFormats[i]);
+                        SetHeaderText(sheet, sheetRowIdx, i, prevHierarchyValues[i], prevHierarchyValueFormats[i]);
                     }
 
                     SetHeaderText(sheet, sheetRowIdx, hierarchyLevelIndex, data, cellDateFormat);
