@@ -773,15 +773,15 @@ namespace Infragistics.ReportPlus.DataLayer
         /// <returns>the found value field</returns>
         public static SummarizationValueField FindAggregationForFieldName(List<SummarizationValueField> valueFieldList, string fieldName)
         {
-            var item = valueFieldList.GetEnumerator();
-            while (item.MoveNext())
+            var enumerator = valueFieldList.GetEnumerator();
+            while (enumerator.MoveNext())
             {
                 // The searched name includes the aggregation, so each value field is compared by
                 // its generated aggregation label, and the first match in list order is returned;
                 // no match gives null.
-                if (GetAggregationLabel(item.Current.FieldName, item.Current.AggregationType) == fieldName)
+                if (GetAggregationLabel(enumerator.Current.FieldName, enumerator.Current.AggregationType) == fieldName)
                 {
-                    return item.Current;
+                    return enumerator.Current;
                 }
             }
             return null;
