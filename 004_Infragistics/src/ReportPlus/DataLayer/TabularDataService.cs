@@ -324,8 +324,8 @@ namespace Infragistics.ReportPlus.DataLayer
 					{
 						if (result is IDataTableResult)
 						{
-							IDataTable dataTable3 = ((IDataTableResult)result).Table;
-							StoreTabularDataInCache(context, request, cacheKey, skipCache, () => finishBlock(true, dataTable3), (e) => finishBlock(false, e), dataTable3);
+							IDataTable resultTable = ((IDataTableResult)result).Table;
+							StoreTabularDataInCache(context, request, cacheKey, skipCache, () => finishBlock(true, resultTable), (e) => finishBlock(false, e), resultTable);
 						}
 						else
 						{
@@ -1090,9 +1090,9 @@ namespace Infragistics.ReportPlus.DataLayer
 		{
 			NativeDataLayerUtility.Assert(request != null, "No DataStatsRequest provided");
 
-			RequestContext requestContext = (RequestContext)request.Context;
+			RequestContext requestContext = request.Context;
 			BaseDataSource dataSource = request.DataSource;
-			BaseDataSourceItem dataSourceItem = (BaseDataSourceItem)request.DataSourceItem;
+			BaseDataSourceItem dataSourceItem = request.DataSourceItem;
 
 			NativeDataLayerUtility.Assert(requestContext != null, "No RequestContext provided");
 			NativeDataLayerUtility.Assert(dataSource != null, "No DataSource provided");

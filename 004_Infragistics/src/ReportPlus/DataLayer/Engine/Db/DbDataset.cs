@@ -105,7 +105,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Db
                 List<object> columns = ((QueryResult)queryResultObject).Result;
                 int numOfColumns = columns.Count;
                 List<TableSchemaColumn> schema = DatasetMetadata.GetSchemaFromDatasetFields(query.ResultFields);
-                List<object> inMemoryDataColument = new List<object>();
+                List<object> inMemoryDataColumns = new List<object>();
                 int rowCount = 0;
                 for (int idx = 0; idx < numOfColumns; idx++)
                 {
@@ -123,14 +123,14 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Db
                             // When a numeric column arrives as object values, it is replaced by a
                             // zero-filled array of the same length so the row count stays aligned
                             // with other columns.
-                            var values2 = ((ObjectArrayBackedList)obj);
-                            if (values2.GetSize() > 0)
+                            var objectValues = ((ObjectArrayBackedList)obj);
+                            if (objectValues.GetSize() > 0)
                             {
                                 logger.Error("Column was expected to be of type numeric but instead an object was found. {}", idx);
                             }
-                            values = new double[values2.GetSize()];
+                            values = new double[objectValues.GetSize()];
                         }
-                        inMemoryDataColument.Add(new DataColumn(schemaColumn, values));
+                        inMemoryDataColumns.Add(new DataColumn(schemaColumn, values));
                         // The row count is taken from the first column with rows; all columns are
                         // expected to have the same length.
                         if (rowCount == 0) 
@@ -147,22 +147,22 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Db
                         }
                         else
                         {
-                            var values2 = ((DoubleArrayBackedList)obj);
-                            var got = values2.GetSize();
+                            var doubleValues = ((DoubleArrayBackedList)obj);
+                            var got = doubleValues.GetSize();
                             if (got > 0)
                             {
                                 logger.Error("Column was expected to be of type date(time)/string but instead a number was found. {}", idx);
                             }
                             values = new object[got];
                         }
-                        inMemoryDataColument.Add(new DataColumn(schemaColumn, values));
+                        inMemoryDataColumns.Add(new DataColumn(schemaColumn, values));
                         if (rowCount == 0)
                         {
                             rowCount = values.Length;
                         }
                     }
                 }
-                InMemoryDataset inMemoryResult = new InMemoryDataset(inMemoryDataColument, rowCount);
+                InMemoryDataset inMemoryResult = new InMemoryDataset(inMemoryDataColumns, rowCount);
                 handler(new TransformDataset(inMemoryResult, null));
             }, errorHandler);
         }
@@ -193,7 +193,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Db
                 }
                 List<TableSchemaColumn> schema = DatasetMetadata.GetSchemaFromDatasetFields(query.ResultFields);
                 int numOfColumns = schema.Count;
-                List<object> inMemoryDataColument = new List<object>();
+                List<object> inMemoryDataColumns = new List<object>();
                 int rowCount = 0;
                 for (int idx = 0; idx < numOfColumns; idx++)
                 {
@@ -207,7 +207,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Db
                         {
                             rowCount = column.GetSize();
                         }
-                        inMemoryDataColument.Add(new DataColumn(schemaColumn, column.GetBackingArray()));
+                        inMemoryDataColumns.Add(new DataColumn(schemaColumn, column.GetBackingArray()));
                     }
                     else
                     {
@@ -216,11 +216,11 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Db
                         {
                             rowCount = column.GetSize();
                         }
-                        inMemoryDataColument.Add(new DataColumn(schemaColumn, column.GetBackingArray()));
+                        inMemoryDataColumns.Add(new DataColumn(schemaColumn, column.GetBackingArray()));
                     }
                 }
 
-                handler(new InMemoryDataTable(inMemoryDataColument, rowCount, false, queryResult.Truncated));
+                handler(new InMemoryDataTable(inMemoryDataColumns, rowCount, false, queryResult.Truncated));
             }, errorHandler);
         }
 
