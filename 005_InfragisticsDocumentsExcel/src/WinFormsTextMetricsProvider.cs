@@ -245,7 +245,7 @@ namespace Infragistics.Documents.Excel
             // Descent counts as at least 2. For example, ascent 15, descent 4, leading 1 and
             // internal leading 3 give 15 + 8 + 1 - 3 = 21.
             var rowHeight = tm.tmAscent + 2* Math.Max(2, tm.tmDescent) + externalLeading - tm.tmInternalLeading;
-            // CSDFF#31779: add the underline height to the row height if needed.
+            // Add the underline height to the row height if needed.
             if (addUnderlineHeight)
             {
                 rowHeight += underlineHeight;
@@ -395,7 +395,6 @@ namespace Infragistics.Documents.Excel
 
             if ((flags & TextFormatFlags.SingleLine) != 0)
             {
-                // CSDFF#26896:
                 // unlike GDI+ version, GDI strips out carriage returns and newlines so we have to do it as well otherwise
                 // measuring fails if there is text <CR> <LF> text in the string because the override is language sensitive
                 text = text.Replace("\r", string.Empty);

@@ -113,7 +113,7 @@ namespace Infragistics.Documents.Excel.CalcEngine
             }
             else
             {
-                // see TFS #60453 and the private method Round(number * Math.Pow(10, digits)) / Math.Pow(10, digits) derived by analyzing
+                // see the private method Round(number * Math.Pow(10, digits)) / Math.Pow(10, digits) derived by analyzing
                 // various files using different values for the round function
                 double mult = Math.Pow(10 , power);
                 double d1 = MathUtilities.RoundToExcelDisplayValue(number * mult);
