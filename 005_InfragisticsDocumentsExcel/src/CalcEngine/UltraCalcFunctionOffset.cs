@@ -98,7 +98,7 @@ namespace Infragistics.Documents.Excel.CalcEngine
 			int maxRowNumber = originWorksheet.Rows.MaxCount - 1;
 			int maxColumnNumber = originWorksheet.Columns.MaxCount - 1;
 
-			// Bug 47843: make sure "lastRow" is <= max size of row and
+			// Make sure "lastRow" is <= max size of row and
 			//			  "lastColumn" is <= max size of column...
 			if (maxRowNumber < lastRow || maxColumnNumber < lastColumn)
 				return new ExcelCalcValue(new ExcelCalcErrorValue(ExcelCalcErrorCode.Reference));
@@ -148,7 +148,7 @@ namespace Infragistics.Documents.Excel.CalcEngine
 		/// </summary>
 		internal override bool WillParameterBeDereferenced(int parameterIndex)
 		{
-			// Bug 46279, the first parameter won't be dereferenced because we want to use the ability to 
+			// The first parameter won't be dereferenced because we want to use the ability to 
 			// offset the reference to the originating cell.  All other parameters will be dereferenced.
 			if (parameterIndex == 0)
 				return false;

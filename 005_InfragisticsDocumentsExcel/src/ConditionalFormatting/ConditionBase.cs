@@ -329,7 +329,6 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 						this.Worksheet,
 						new WorksheetCellAddress(rowIndex, (short)columnIndex));
 
-				// CF-79782
 				// See comment in SingleTargetFormula.SetTargetReference for an explanation of why Conditional Format formulas are excepted from this.
 				if (formula.Type != FormulaType.ConditionalFormatFormula)
 					formula.SetTargetReference(cellRef, this.Workbook, false);
