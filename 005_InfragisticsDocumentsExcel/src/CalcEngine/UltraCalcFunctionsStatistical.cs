@@ -33,80 +33,80 @@ namespace Infragistics.Documents.Excel.CalcEngine
 				valueList.Reverse();
 				for (int j = 0; j < valueList.Count; j++)
 				{
-					ExcelCalcValue excelCalcValue = valueList[j];
-					if (excelCalcValue.IsError)
+					ExcelCalcValue argumentValue = valueList[j];
+					if (argumentValue.IsError)
 					{
-						return new ExcelCalcValue(excelCalcValue.ToErrorValue());
+						return new ExcelCalcValue(argumentValue.ToErrorValue());
 					}
 					// Values inside arrays and ranges are read as numbers only. A text or boolean
 					// given directly as an argument makes the whole call #VALUE.
-					if (excelCalcValue.IsArray || excelCalcValue.IsArrayGroup || (excelCalcValue.IsReference && excelCalcValue.ToReference().IsEnumerable))
+					if (argumentValue.IsArray || argumentValue.IsArrayGroup || (argumentValue.IsReference && argumentValue.ToReference().IsEnumerable))
 					{
-						ExcelCalcValue excelCalcValue2 = CalcArgumentHelper.AddValue(excelCalcValue, CalcArgumentSource.Direct, CalcArgumentFlags.EnumerableNumericOnlyFlags, numbers.Add);
-						if (excelCalcValue2 != null)
+						ExcelCalcValue addValueError = CalcArgumentHelper.AddValue(argumentValue, CalcArgumentSource.Direct, CalcArgumentFlags.EnumerableNumericOnlyFlags, numbers.Add);
+						if (addValueError != null)
 						{
-							return excelCalcValue2;
+							return addValueError;
 						}
 					}
-					else if (excelCalcValue.IsBoolean || excelCalcValue.IsString || excelCalcValue.IsNull)
+					else if (argumentValue.IsBoolean || argumentValue.IsString || argumentValue.IsNull)
 					{
 						return new ExcelCalcValue(new ExcelCalcErrorValue(ExcelCalcErrorCode.Value));
 					}
 					else
 					{
-						numbers.Add(excelCalcValue.ToDouble());
+						numbers.Add(argumentValue.ToDouble());
 					}
 				}
-				Dictionary<double, int> dictionary = new Dictionary<double, int>();
-				int num = 0;
+				Dictionary<double, int> countsByNumber = new Dictionary<double, int>();
+				int maxCount = 0;
 				for (int k = 0; k < numbers.Count; k++)
 				{
-					double num2 = numbers[k];
-					if (!dictionary.TryGetValue(num2, out var value))
+					double numberValue = numbers[k];
+					if (!countsByNumber.TryGetValue(numberValue, out var count))
 					{
-						dictionary[num2] = 1;
+						countsByNumber[numberValue] = 1;
 					}
 					else
 					{
-						dictionary[num2] = value + 1;
-						// num stays 0 unless some number repeats, so data with no duplicates
+						countsByNumber[numberValue] = count + 1;
+						// maxCount stays 0 unless some number repeats, so data with no duplicates
 						// yields #N/A.
-						if (value + 1 > num)
+						if (count + 1 > maxCount)
 						{
-							num = value + 1;
+							maxCount = count + 1;
 						}
 					}
 				}
-				if (num == 0)
+				if (maxCount == 0)
 				{
 					return new ExcelCalcValue(new ExcelCalcErrorValue(ExcelCalcErrorCode.NA));
 				}
-				List<double> list = new List<double>();
-				foreach (KeyValuePair<double, int> item in dictionary)
+				List<double> modeList = new List<double>();
+				foreach (KeyValuePair<double, int> item in countsByNumber)
 				{
-					if (item.Value == num)
+					if (item.Value == maxCount)
 					{
-						list.Add(item.Key);
+						modeList.Add(item.Key);
 					}
 				}
-				if (list.Count > 1)
+				if (modeList.Count > 1)
 				{
 					// Modes with equal counts are ordered by where each first appears in the
 					// input. The single-result form returns the earliest one.
-					list.Sort((double x, double y) => numbers.IndexOf(x).CompareTo(numbers.IndexOf(y)));
+					modeList.Sort((double x, double y) => numbers.IndexOf(x).CompareTo(numbers.IndexOf(y)));
 					if (isMulti)
 					{
 						// The multi form returns a one-row array of all tied modes. With a single
 						// mode, it falls through and returns a plain number.
-						ExcelCalcValue[,] array = new ExcelCalcValue[1, list.Count];
-						for (int l = 0; l < list.Count; l++)
+						ExcelCalcValue[,] modeArray = new ExcelCalcValue[1, modeList.Count];
+						for (int l = 0; l < modeList.Count; l++)
 						{
-							array[0, l] = new ExcelCalcValue(list[l]);
+							modeArray[0, l] = new ExcelCalcValue(modeList[l]);
 						}
-						return new ExcelCalcValue(array);
+						return new ExcelCalcValue(modeArray);
 					}
 				}
-				return new ExcelCalcValue(list[0]);
+				return new ExcelCalcValue(modeList[0]);
 			}
 			finally
 			{
