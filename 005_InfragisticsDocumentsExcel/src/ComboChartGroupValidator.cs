@@ -577,10 +577,10 @@ namespace Infragistics.Documents.Excel
             // more series than chart types, this is zero or negative, the loop adds nothing, and
             // the arrays come back unchanged in length.
             int missing = collection.Count - chartTypes.Length;
-            List<ChartType> list1 = new List<ChartType>();
-            list1.AddRange(chartTypes);
-            List<AxisGroup> list2 = new List<AxisGroup>();
-            list2.AddRange(axisGroups);
+            List<ChartType> chartTypeList = new List<ChartType>();
+            chartTypeList.AddRange(chartTypes);
+            List<AxisGroup> axisGroupList = new List<AxisGroup>();
+            axisGroupList.AddRange(axisGroups);
 
             // Copying the last entry means new series inherit the type and axis of the final known
             // series. This needs at least one entry in each array.
@@ -588,12 +588,12 @@ namespace Infragistics.Documents.Excel
             AxisGroup previousAxisGroup = axisGroups[axisGroups.Length - 1];
             for (int i = 0; i < missing; i++)
             {
-                list1.Add(previousChartType);
-                list2.Add(previousAxisGroup);
+                chartTypeList.Add(previousChartType);
+                axisGroupList.Add(previousAxisGroup);
             }
 
-            chartTypes = list1.ToArray();
-            axisGroups = list2.ToArray();
+            chartTypes = chartTypeList.ToArray();
+            axisGroups = axisGroupList.ToArray();
         }
 
         /// <summary>

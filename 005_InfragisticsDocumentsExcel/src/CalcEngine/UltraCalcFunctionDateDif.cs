@@ -18,21 +18,21 @@ namespace Infragistics.Documents.Excel.CalcEngine
 		/// </summary>
 		protected override ExcelCalcValue Evaluate(ExcelCalcNumberStack numberStack, int argumentCount) 
 		{ 
-			ExcelCalcValue arg1 = numberStack.Pop();
-			if (arg1.IsError)
-				return new ExcelCalcValue(arg1.ToErrorValue());
+			ExcelCalcValue unitArg = numberStack.Pop();
+			if (unitArg.IsError)
+				return new ExcelCalcValue(unitArg.ToErrorValue());
 			// Units ignore case, so "MD" and "md" match the same case.
-			string unitToCompare = arg1.ToString().ToLower();
+			string unitToCompare = unitArg.ToString().ToLower();
 
-			ExcelCalcValue arg2 = numberStack.Pop();
-			if (arg2.IsError)
-				return new ExcelCalcValue(arg2.ToErrorValue());
-			double endDateValue = Math.Floor(arg2.ToDouble());
+			ExcelCalcValue endDateArg = numberStack.Pop();
+			if (endDateArg.IsError)
+				return new ExcelCalcValue(endDateArg.ToErrorValue());
+			double endDateValue = Math.Floor(endDateArg.ToDouble());
 
-			ExcelCalcValue arg3 = numberStack.Pop();
-			if (arg3.IsError)
-				return new ExcelCalcValue(arg3.ToErrorValue());
-			double startDateValue = Math.Floor(arg3.ToDouble());
+			ExcelCalcValue startDateArg = numberStack.Pop();
+			if (startDateArg.IsError)
+				return new ExcelCalcValue(startDateArg.ToErrorValue());
+			double startDateValue = Math.Floor(startDateArg.ToDouble());
 
 			// An end date before the start date, or a negative start serial, is a range error.
 			if (startDateValue > endDateValue || startDateValue < 0)
@@ -105,8 +105,8 @@ namespace Infragistics.Documents.Excel.CalcEngine
 					}
 					else
 					{
-						int startYear2 = endMonth < startMonth || (startMonth == endMonth) ? startYear + 1 : startYear;
-						DateTime midDate = new DateTime(startYear2, endMonth, 1);
+						int midDateYear = endMonth < startMonth || (startMonth == endMonth) ? startYear + 1 : startYear;
+						DateTime midDate = new DateTime(midDateYear, endMonth, 1);
 						double? startYearExcelDays = ExcelCalcValue.DateTimeToExcelDate(workbook, midDate);
 						double? daysInStartYearUntilEndDay = startYearExcelDays + endDay - 1;
 						double? differenceInDays = daysInStartYearUntilEndDay - startDateValue;

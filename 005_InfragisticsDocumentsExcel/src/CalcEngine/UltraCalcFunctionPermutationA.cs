@@ -17,23 +17,23 @@ namespace Infragistics.Documents.Excel.CalcEngine
             {
                 return new ExcelCalcValue(valPop1.ToErrorValue());
             }
-            double num = valPop1.ToDouble();
+            double numberChosen = valPop1.ToDouble();
 
             valPop1 = numberStack.Pop();
             if (valPop1.IsError)
             {
                 return new ExcelCalcValue(valPop1.ToErrorValue());
             }
-            double num2 = valPop1.ToDouble();
+            double number = valPop1.ToDouble();
 
-            if (num2 < 0 || num < 0)
+            if (number < 0 || numberChosen < 0)
             {
                 return new ExcelCalcValue(new ExcelCalcErrorValue(ExcelCalcErrorCode.Num));
             }
             else
             {
                 // Fractional inputs are not truncated here; for example 3 and 2 give 3^2 = 9.
-                double result = Math.Pow(num2, num);
+                double result = Math.Pow(number, numberChosen);
 
                 return new ExcelCalcValue(result);
             }
