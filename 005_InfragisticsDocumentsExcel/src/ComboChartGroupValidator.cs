@@ -745,19 +745,19 @@ namespace Infragistics.Documents.Excel
         /// </summary>
         private ChartType[] FlattenGroups(ChartType[] checkAgainst)
         {
-            ChartType[] array = new ChartType[checkAgainst.Length];
-            checkAgainst.CopyTo(array, 0);
+            ChartType[] checkAgainstCopy = new ChartType[checkAgainst.Length];
+            checkAgainst.CopyTo(checkAgainstCopy, 0);
             List<ChartType> flattenedGroups = new List<ChartType>();
             foreach (SeriesAxisGroup group in this.SeriesAxisGroups)
             {
                 foreach (ChartType chartType in group)
                 {
                     flattenedGroups.Add(chartType);
-                    for (int i = 0; i < array.Length; i++)
+                    for (int i = 0; i < checkAgainstCopy.Length; i++)
                     {
-                        if (array[i] == chartType)
+                        if (checkAgainstCopy[i] == chartType)
                         {
-                            array[i] = ChartType.Unknown;
+                            checkAgainstCopy[i] = ChartType.Unknown;
                             break;
                         }
                     }
