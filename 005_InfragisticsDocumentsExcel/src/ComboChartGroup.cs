@@ -100,7 +100,7 @@ namespace Infragistics.Documents.Excel
 					this.SetProperty(this, ComboChartGroup.DoughnutHoleSizeID, ref _doughnutHoleSize, value, delegate(int? v)
 					{
 						if (v.HasValue)
-							Infragistics.Documents.Core.Utilities.VerifyValueInRange<int>((int)v.Value, "DoughnutHoleSize", 0, 90);
+							Infragistics.Documents.Core.Utilities.VerifyValueInRange<int>(v.Value, "DoughnutHoleSize", 0, 90);
 					});
 				}
 			}
@@ -123,7 +123,7 @@ namespace Infragistics.Documents.Excel
 					this.SetProperty(this, ComboChartGroup.FirstSliceAngleID, ref _firstSliceAngle, value, delegate(int? v)
 					{
 						if (v.HasValue)
-							Infragistics.Documents.Core.Utilities.VerifyValueInRange<int>((int)v.Value, "FirstSliceAngle", 0, 360);
+							Infragistics.Documents.Core.Utilities.VerifyValueInRange<int>(v.Value, "FirstSliceAngle", 0, 360);
 					});
 				}
 			}
@@ -146,7 +146,7 @@ namespace Infragistics.Documents.Excel
 					this.SetProperty(this, ComboChartGroup.GapWidthID, ref _gapWidth, value, delegate(int? v)
 					{
 						if (v.HasValue)
-							Infragistics.Documents.Core.Utilities.VerifyValueInRange<int>((int)v.Value, "GapWidth", 0, 500);
+							Infragistics.Documents.Core.Utilities.VerifyValueInRange<int>(v.Value, "GapWidth", 0, 500);
 					});
 				}
 			}
@@ -171,7 +171,7 @@ namespace Infragistics.Documents.Excel
 						ComboChartGroup.SeriesOverlapID, ref _seriesOverlap, value, delegate(int? v)
 					{
 						if (v.HasValue)
-							Infragistics.Documents.Core.Utilities.VerifyValueInRange<int>((int)v.Value, "SeriesOverlap", -100, 100);
+							Infragistics.Documents.Core.Utilities.VerifyValueInRange<int>(v.Value, "SeriesOverlap", -100, 100);
 					});
 				}
 			}

@@ -198,23 +198,23 @@ namespace Infragistics.Documents.Excel
         {
             if (format == null)
                 return null;
-            else if (format == (ImageFormat)ImageFormat.Bmp)
+            else if (format == ImageFormat.Bmp)
                 return System.Drawing.Imaging.ImageFormat.Bmp;
-            else if (format == (ImageFormat)ImageFormat.Dib)
+            else if (format == ImageFormat.Dib)
                 return System.Drawing.Imaging.ImageFormat.Bmp;
-            else if (format == (ImageFormat)ImageFormat.Emf)
+            else if (format == ImageFormat.Emf)
                 return System.Drawing.Imaging.ImageFormat.Emf;
-            else if (format == (ImageFormat)ImageFormat.Gif)
+            else if (format == ImageFormat.Gif)
                 return System.Drawing.Imaging.ImageFormat.Gif;
-            else if (format == (ImageFormat)ImageFormat.Jpeg)
+            else if (format == ImageFormat.Jpeg)
                 return System.Drawing.Imaging.ImageFormat.Jpeg;
-            else if (format == (ImageFormat)ImageFormat.MemoryBmp)
+            else if (format == ImageFormat.MemoryBmp)
                 return System.Drawing.Imaging.ImageFormat.MemoryBmp;
-            else if (format == (ImageFormat)ImageFormat.Png)
+            else if (format == ImageFormat.Png)
                 return System.Drawing.Imaging.ImageFormat.Png;
-            else if (format == (ImageFormat)ImageFormat.Tiff)
+            else if (format == ImageFormat.Tiff)
                 return System.Drawing.Imaging.ImageFormat.Tiff;
-            else if (format == (ImageFormat)ImageFormat.Wmf)
+            else if (format == ImageFormat.Wmf)
                 return System.Drawing.Imaging.ImageFormat.Wmf;
 
             // Any format not listed above is written as JPEG.

@@ -144,7 +144,7 @@ namespace Infragistics.Documents.Excel
                     // Let the runs determine if they are equal - it handles matching
                     // fonts with and without fonts (assumes that fonts without their
                     // own font are using the default font).
-                    if (false == this.FormattingRuns[i].Equals((FormattingRunBase)otherFormattedStringElement.FormattingRuns[i]))
+                    if (false == this.FormattingRuns[i].Equals(otherFormattedStringElement.FormattingRuns[i]))
                         return false;
                 }
             }
@@ -202,7 +202,7 @@ namespace Infragistics.Documents.Excel
 			if ( run as FormattedStringRun == null )
 				return;
 
-			this.FormattingRuns.Add( (FormattingRunBase)run );
+			this.FormattingRuns.Add( run );
 		}
 
 		FormattingRunBase IFormattedRunOwner.CreateRun( int absoluteStartIndex )
@@ -220,7 +220,7 @@ namespace Infragistics.Documents.Excel
 			if ( run as FormattedStringRun == null )
 				return;
 
-			this.FormattingRuns.Insert( runIndex, (FormattingRunBase)run );
+			this.FormattingRuns.Insert( runIndex, run );
 		}
 
 		/// <summary>

@@ -563,7 +563,7 @@ namespace Infragistics.Documents.Excel
 			}
 
 			if (maxRow < 0)
-				return new WorksheetRegionAddress(firstRow, Math.Max(firstRow, lastRow), firstColumn, (short)Math.Max(firstColumn, lastColumn));
+				return new WorksheetRegionAddress(firstRow, Math.Max(firstRow, lastRow), firstColumn, Math.Max(firstColumn, lastColumn));
 
 			return new WorksheetRegionAddress(Math.Min(minRow, firstRow), Math.Max(maxRow, lastRow), (short)Math.Min(minColumn, firstColumn), (short)Math.Max(maxColumn, lastColumn));
 		}
@@ -1076,7 +1076,7 @@ namespace Infragistics.Documents.Excel
 				bool visible = true;
 				foreach (WorksheetColumnFilter filter in filters)
 				{
-					if (!filter.Filter.MeetsCriteria(this, row, (short)filter.ColumnIndex))
+					if (!filter.Filter.MeetsCriteria(this, row, filter.ColumnIndex))
 					{
 						visible = false;
 						break;

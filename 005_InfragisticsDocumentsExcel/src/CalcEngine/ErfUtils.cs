@@ -135,7 +135,7 @@ namespace Infragistics.Documents.Excel.CalcEngine
                 if (ix < 0x3e300000) {	/* |x|<2**-28 */
                     // efx8 is 8 * efx (0.12837... * 8 = 1.02703...). Scaling up by 8 before
                     // multiplying keeps efx * x from underflowing for the smallest inputs.
-                    if (ix < (int)0x00800000)
+                    if (ix < 0x00800000)
                         return (8.0 * x + efx8 * x) / 8.0;	/* avoid underflow */
 							
                     // Below 2**-28, x * (1 + efx) already matches erf(x) to double precision, so
@@ -188,7 +188,7 @@ namespace Infragistics.Documents.Excel.CalcEngine
 
                 // Two tail fits split at about 2.857 (1/0.35). Both use s = 1/x² as their
                 // variable.
-                if (ix< (int) 0x4006DB6E) {	/* |x| < 1/0.35 */
+                if (ix< 0x4006DB6E) {	/* |x| < 1/0.35 */
                     r = ra0 + (s * (ra1 + (s * (ra2 + (s * (ra3 + (s * (ra4 + (s * (ra5 + (s * (ra6 + (s * ra7)))))))))))));
                     q = one + (s * (sa1 + (s * (sa2 + (s * (sa3 + (s * (sa4 + (s * (sa5 + (s * (sa6 + (s * (sa7 + (s * sa8)))))))))))))));
                 } else {			/* |x| > ~2.72 */

@@ -59,13 +59,13 @@ namespace Infragistics.Documents.Excel.CalcEngine
             {
                 // Numbers, booleans and any other value kinds yield #N/A.
                 return new ExcelCalcValue(
-                    (ExcelCalcErrorValue)new ExcelCalcErrorValue(ExcelCalcErrorCode.NA));
+                    new ExcelCalcErrorValue(ExcelCalcErrorCode.NA));
             }
 
             // If no worksheet found, return error
             if (sheet == null)
                 return new ExcelCalcValue(
-                    (ExcelCalcErrorValue)new ExcelCalcErrorValue(ExcelCalcErrorCode.Reference));
+                    new ExcelCalcErrorValue(ExcelCalcErrorCode.Reference));
 
             // Compensate for 0-based indexing
             return new ExcelCalcValue(sheet.SheetIndex + 1);

@@ -1136,12 +1136,12 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 								if (address.FirstRowIndex < 0)
 									newAddressContent = newAddressContent.Value.WithFirstRowIndex(0);
 								else if (address.FirstRowIndex >= maxRows)
-									newAddressContent = newAddressContent.Value.WithFirstRowIndex(unchecked((int)maxRows) - 1);
+									newAddressContent = newAddressContent.Value.WithFirstRowIndex(maxRows - 1);
 
 								// Check if the LastRowIndex of the newAddressContent has exceeded maxRows, then it should
 								// also be clipped . Below code handles that case.
 								if (address.LastRowIndex >= maxRows)
-									newAddressContent = newAddressContent.Value.WithLastRowIndex(unchecked((int)maxRows) - 1);
+									newAddressContent = newAddressContent.Value.WithLastRowIndex(maxRows - 1);
 							}
 							else
 							{

@@ -127,7 +127,7 @@ namespace Infragistics.Documents.Excel.FormulaUtilities.CalcEngine
         {
             // The column index is moved into the upper 16 bits before mixing with the row hash;
             // column 5 contributes 5 << 16 = 327680.
-            return this._rowReadOnly.GetHashCode() ^ ((int)(this._columnIndexReadOnly << 16));
+            return this._rowReadOnly.GetHashCode() ^ (this._columnIndexReadOnly << 16);
         }
         #endregion // GetHashCode
 
