@@ -168,8 +168,7 @@ namespace Infragistics.Documents.Excel
 
             // A text 45 high with a 15 high line and a 20 pixel default row rounds to 3 lines,
             // giving 60.
-            double result = RoundToIntegralLineRowHeight(measuredSize.Height, singleLineSize.Height, rowHeight);
-            return result;
+            return RoundToIntegralLineRowHeight(measuredSize.Height, singleLineSize.Height, rowHeight);
         }
 
         /// <summary>

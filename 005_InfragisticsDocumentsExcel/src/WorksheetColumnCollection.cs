@@ -353,8 +353,7 @@ namespace Infragistics.Documents.Excel
 
         internal override WorksheetColumn CreateValue( int index )
         {
-            WorksheetColumn column = new WorksheetColumn( this.Worksheet, (short)index );
-            return column;
+            return new WorksheetColumn( this.Worksheet, (short)index );
         }
 
 		#endregion //CreateValue

@@ -1987,8 +1987,7 @@ namespace Infragistics.Documents.Excel
 
             // A name that System.Drawing does not know yields a color that is not a known color,
             // with all ARGB components zero, and no exception.
-            Color color = Color.FromName(name);
-            return color;
+            return Color.FromName(name);
         }
 
         private class ColorTransformsApplicator : IEG_ColorTransformVisitor<Color, Color>

@@ -119,8 +119,7 @@ namespace Infragistics.Documents.Excel.CalcEngine
             FirstDayOfWeek dateTimeFirstDayOfWeek = (FirstDayOfWeek)((int)culture.DateTimeFormat.FirstDayOfWeek + 1);
             FirstWeekOfYear firstWeekOfYear = GetFirstWeekOfYear(culture.DateTimeFormat.CalendarWeekRule);
 
-            long result = CalcManagerUtilities.DateAndTimeDateDiff(interval, date1, date2, dateTimeFirstDayOfWeek, firstWeekOfYear);
-            return result;
+            return CalcManagerUtilities.DateAndTimeDateDiff(interval, date1, date2, dateTimeFirstDayOfWeek, firstWeekOfYear);
         }
 
         /// <summary>
@@ -131,8 +130,7 @@ namespace Infragistics.Documents.Excel.CalcEngine
             FirstDayOfWeek dateTimeFirstDayOfWeek = (FirstDayOfWeek)((int)culture.DateTimeFormat.FirstDayOfWeek + 1);
             FirstWeekOfYear firstWeekOfYear = GetFirstWeekOfYear(culture.DateTimeFormat.CalendarWeekRule);
 
-            long result = CalcManagerUtilities.DateAndTimeDateDiff(interval, date1, date2, dateTimeFirstDayOfWeek, firstWeekOfYear);
-            return result;
+            return CalcManagerUtilities.DateAndTimeDateDiff(interval, date1, date2, dateTimeFirstDayOfWeek, firstWeekOfYear);
         }
 
         #endregion //Date time date diff

@@ -56,8 +56,7 @@ namespace Infragistics.Documents.Excel.CalcEngine
             // bumped up once.
             if (result < denominator)
                 result *= 10;
-            double actualResult = Math.Round(result, 0);
-            return actualResult;
+            return Math.Round(result, 0);
         }
 
         public override string Name

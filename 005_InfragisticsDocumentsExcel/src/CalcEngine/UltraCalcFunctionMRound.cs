@@ -67,8 +67,7 @@ namespace Infragistics.Documents.Excel.CalcEngine
 			// -7/2 = -3.5 becomes -3, giving -6.
 			div = div + 0.5d;
 			div = Math.Floor(div);
-			double result = div * multiple;
-			return result;
+			return div * multiple;
 		}
 
 		#endregion //Properties

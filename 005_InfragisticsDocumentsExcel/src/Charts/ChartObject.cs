@@ -266,8 +266,7 @@ namespace Infragistics.Documents.Excel.Charts
 			{
 				if ( _owner == null )
 				{
-                    IChartObject chart = this.Chart;
-                    return chart;
+                    return this.Chart;
 				}
 				else
                     return _owner;

@@ -200,8 +200,7 @@ namespace Infragistics.Documents.Excel.Charts
 
                 // Hidden rows and columns are dropped from formula results only, never from
                 // literal lists.
-                object[] values = GetCellValues<object>(this._formula, this._sheet, SkipHiddenCells, valueProvider);
-                return values;
+                return GetCellValues<object>(this._formula, this._sheet, SkipHiddenCells, valueProvider);
             }
             else if (_values != null && _values.Length > 0)
             {

@@ -35,8 +35,7 @@ namespace Infragistics.Documents.Excel.Charts
             if (this.Fill != null)
                 return this.Fill;
 
-            var contrastFill = Utilities.GetContrastingFill(this, seriesIndex);
-            return contrastFill;
+            return Utilities.GetContrastingFill(this, seriesIndex);
         }
         #endregion //Internal
 

@@ -71,8 +71,7 @@ namespace Infragistics.Documents.Excel.Sorting
 
 		internal override SortCondition Clone( )
 		{
-			var clone = new IconSortCondition( this.SortDirection == SortDirection.Ascending, _iconSet, _iconIndex );
-			return clone;
+			return new IconSortCondition( this.SortDirection == SortDirection.Ascending, _iconSet, _iconIndex );
 		}
 
 		#endregion // Clone
