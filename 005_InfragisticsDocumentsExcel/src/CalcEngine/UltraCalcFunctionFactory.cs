@@ -398,8 +398,8 @@ namespace Infragistics.Documents.Excel.CalcEngine
             {
                 if (type.IsSubclassOf(typeof(ExcelCalcFunction)) && !type.IsAbstract)
                 {
-                    var o = assembly.CreateInstance(type.FullName);
-                    var calcFunction = o as ExcelCalcFunction;
+                    var instance = assembly.CreateInstance(type.FullName);
+                    var calcFunction = instance as ExcelCalcFunction;
                     if (calcFunction != null)
                         this.Add(calcFunction);
                 }
