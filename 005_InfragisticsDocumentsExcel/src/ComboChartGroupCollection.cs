@@ -146,12 +146,12 @@ namespace Infragistics.Documents.Excel
             // and changing it during enumeration of its Values would throw.
             for (int i = items.Count - 1; i >= 0; i--)
             {
-                var obj = items[i];
+                var group = items[i];
 
                 // Clear goes through the public Remove, so every group raises its own change
                 // notification; an empty collection raises none.
-                if (obj != null)
-                    this.Remove(obj);
+                if (group != null)
+                    this.Remove(group);
             }
         }
 
