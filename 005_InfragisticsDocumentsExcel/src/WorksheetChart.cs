@@ -2371,11 +2371,11 @@ namespace Infragistics.Documents.Excel
             int onXArray = -1;
             int onBubbleArray = -1;
             int onArray = 0;
-            int seperation = 1;
+            int separation = 1;
 
             bool isXYScatter = false;
 
-            // For bubble charts the value splits are consumed in groups of `seperation`. Within a
+            // For bubble charts the value splits are consumed in groups of `separation`. Within a
             // group, slot `start` becomes the values, `onXArray` the x values and `onBubbleArray`
             // the bubble sizes. Example: with 3 splits and no name splits, split 0 is x, split 1
             // is values, split 2 is sizes, and together they form one series.
@@ -2390,7 +2390,7 @@ namespace Infragistics.Documents.Excel
                     case 2:
                         // Bump the bubble array forward.
                         onBubbleArray = 1;
-                        seperation = 2;
+                        separation = 2;
                         break;
                     case 3:
                         // Either the first values is the xValue
@@ -2399,19 +2399,19 @@ namespace Infragistics.Documents.Excel
                             onXArray = 0;
                             start = 1;
                             onBubbleArray = 2;
-                            seperation = 3;
+                            separation = 3;
                         }
                         else
                         {
                             onBubbleArray = 1;
-                            seperation = 2;
+                            separation = 2;
                         }
                         break;
                     default:
                         {
                             // Split the bubble and the non-bubble. We should probably throw, but seems needlessly punishing.
                             isXYScatter = ( count % 2 != 0 );
-                            seperation = 2;
+                            separation = 2;
                             onBubbleArray = 1;
                         }
                         break;
@@ -2498,7 +2498,7 @@ namespace Infragistics.Documents.Excel
 
                     // A series is emitted when its group is complete, or at the final split, so a
                     // partial group still yields a series.
-                    if (i >= l - 1 || onArray >= seperation - 1)
+                    if (i >= l - 1 || onArray >= separation - 1)
                     {
                         Series series = this.SeriesCollection.Add();
                         if (chartType != null)

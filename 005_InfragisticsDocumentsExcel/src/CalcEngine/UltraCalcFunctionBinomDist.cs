@@ -35,11 +35,11 @@ namespace Infragistics.Documents.Excel.CalcEngine
             returnValue = numberStack.Pop();
             if (returnValue.IsError)
                 return new ExcelCalcValue(returnValue.ToErrorValue());
-            int numberSucess = (int)returnValue.ToDecimal();
+            int numberSuccess = (int)returnValue.ToDecimal();
 
             // A cumulative request sums every term from 0 up to the success count; otherwise the
             // range collapses to that single count.
-            return BinomDist(trials, probability, resultType ? 0 : numberSucess, numberSucess);
+            return BinomDist(trials, probability, resultType ? 0 : numberSuccess, numberSuccess);
         }
 
         /// <summary>
