@@ -188,8 +188,8 @@ namespace Infragistics.Documents.Excel.CalcEngine
 			if ( period == life + 1 && month == 12 )
 				return new ExcelCalcValue( new ExcelCalcErrorValue( ExcelCalcErrorCode.Num ) );
 
-			double dbdepretion = 0;
-			double totaldepretion = 0;
+			double dbDepreciation = 0;
+			double totalDepreciation = 0;
 			double remainingcost = cost;
 			// Each period's depreciation comes from the balance left after all earlier periods, so
 			// every period from 1 up to the requested one is walked and only the last is returned.
@@ -198,17 +198,17 @@ namespace Infragistics.Documents.Excel.CalcEngine
 				// The first year is prorated by month/12; for month 6 and cost 1000 at rate 0.369
 				// that is 184.5.
 				if ( i == 1 )
-					dbdepretion = remainingcost * dbrate * ( month / 12d );
+					dbDepreciation = remainingcost * dbrate * ( month / 12d );
 				else if ( i == life + 1 && month < 12 )
-					dbdepretion = remainingcost * dbrate * ( ( 12d - month ) / 12d );
+					dbDepreciation = remainingcost * dbrate * ( ( 12d - month ) / 12d );
 				else
-					dbdepretion = remainingcost * dbrate;
+					dbDepreciation = remainingcost * dbrate;
 
-				totaldepretion += dbdepretion;
-				remainingcost -= dbdepretion;
+				totalDepreciation += dbDepreciation;
+				remainingcost -= dbDepreciation;
 			}
 
-			return new ExcelCalcValue( dbdepretion );
+			return new ExcelCalcValue( dbDepreciation );
 		}
 
 		public override string Name { get { return "db"; } }

@@ -1362,7 +1362,7 @@ namespace Infragistics.Documents.Excel.CalcEngine
             if (argumentCount == 4)
                 instanceArg = numberStack.Pop();
 
-            ExcelCalcValue enginNewText = numberStack.Pop();
+            ExcelCalcValue newTextValue = numberStack.Pop();
 
             ExcelCalcValue targetValue = numberStack.Pop();
 
@@ -1374,8 +1374,8 @@ namespace Infragistics.Documents.Excel.CalcEngine
             if (targetValue.IsError)
                 return new ExcelCalcValue(targetValue.ToErrorValue());
 
-            if (enginNewText.IsError)
-                return new ExcelCalcValue(enginNewText.ToErrorValue());
+            if (newTextValue.IsError)
+                return new ExcelCalcValue(newTextValue.ToErrorValue());
 
             if (instanceArg != null)
             {
@@ -1399,7 +1399,7 @@ namespace Infragistics.Documents.Excel.CalcEngine
             // throw on an empty target.
             if(!string.IsNullOrEmpty(source) && !string.IsNullOrEmpty(target))
             {
-                string newText = enginNewText.ToString();
+                string newText = newTextValue.ToString();
 
                 // Instance 0 means the optional argument was not given, so every occurrence is
                 // replaced.
