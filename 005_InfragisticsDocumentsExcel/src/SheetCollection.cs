@@ -339,7 +339,7 @@ namespace Infragistics.Documents.Excel
 
 			this.RemoveAtInternal(index, true);
 		}
-		private void RemoveAtInternal(int index, bool raiseChangeEvemts)
+		private void RemoveAtInternal(int index, bool raiseChangeEvents)
 		{
 			Sheet sheet = this.sheets[index];
 			// This is captured before removal because OnSheetRemoved receives the worksheet index

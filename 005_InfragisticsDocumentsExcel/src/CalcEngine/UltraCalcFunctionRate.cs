@@ -44,8 +44,8 @@ namespace Infragistics.Documents.Excel.CalcEngine
 
             if (argumentCount == 6) {
                 // Arguments come off the stack last-first: guess, type, fv, then pv, pmt and term.
-                ExcelCalcValue guedssValue = numberStack.Pop();
-                if (!guedssValue.ToDouble(out dblGuess))
+                ExcelCalcValue guessValue = numberStack.Pop();
+                if (!guessValue.ToDouble(out dblGuess))
                     return new ExcelCalcValue(new ExcelCalcErrorValue(ExcelCalcErrorCode.Num));
             }
 
@@ -93,7 +93,7 @@ namespace Infragistics.Documents.Excel.CalcEngine
                        (Math.Pow(1.0 + guess, term) - 1.0) / guess + pv * Math.Pow(1.0 + guess, term));
             };
 
-            Func<double, double> funcDerivativ = delegate (double guess) {
+            Func<double, double> funcDerivative = delegate (double guess) {
                 // Derivative of f in r used for the Newton step.
                 return (pmt * (term * guess * Math.Pow(1.0 + guess, (term - 1.0 + iType)) - Math.Pow(1.0 + guess, term) + 1.0) / (guess * guess) + term * pv * Math.Pow(1.0 + guess, (term - 1.0)));
             };
@@ -106,7 +106,7 @@ namespace Infragistics.Documents.Excel.CalcEngine
             for (int i = 0; i < 40; i++) {
 
                 double funcResult = funcGuessf(newGuess);
-                double derivative = funcDerivativ(newGuess);
+                double derivative = funcDerivative(newGuess);
 
                 // A flat derivative would make the step unbounded, so iteration stops and #NUM
                 // follows.

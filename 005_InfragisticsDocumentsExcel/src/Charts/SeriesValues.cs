@@ -734,12 +734,12 @@ namespace Infragistics.Documents.Excel.Charts
             List<XValue> evaluatedValues = new List<XValue>(values.Length);
             for (int i = 0; i < lines.Count; i++)
             {
-                string[] xValulesArray = lines[i].ToArray();
+                string[] xValuesArray = lines[i].ToArray();
                 evaluatedValues.Add(new XValue()
                 {
                     Index = i,
                     Number = double.NaN,
-                    StringArrayValue = xValulesArray
+                    StringArrayValue = xValuesArray
                 });
             }
 
