@@ -114,14 +114,14 @@ namespace Infragistics.Documents.Excel.CalcEngine
                     break;
                 
 
-                double fuckingResult = newGuess - funcResult / derivative;
+                double nextGuess = newGuess - funcResult / derivative;
 
                 // Converged when successive estimates differ by at most 1e-8.
-                if ((Math.Abs(fuckingResult - newGuess)) <= 0.00000001) {
-                    return new ExcelCalcValue(fuckingResult);
+                if ((Math.Abs(nextGuess - newGuess)) <= 0.00000001) {
+                    return new ExcelCalcValue(nextGuess);
                 }
 
-                newGuess = fuckingResult;
+                newGuess = nextGuess;
             }
 
             return new ExcelCalcValue(new ExcelCalcErrorValue(ExcelCalcErrorCode.Num));
