@@ -20,17 +20,17 @@ namespace Infragistics.Documents.Excel
         /// these properties will be automatically shared between adjacent cells. If the flag is set, the property of the cfs
         /// won't be shared with its adjacent cell's.
         /// </summary>
-        PreventAdjacentBorderSyncronization = 0x0001,
+        PreventAdjacentBorderSynchronization = 0x0001,
 
         /// <summary>
         /// Do not update the merged region styles when a cell within a merged region is modified.
         /// </summary>
-        PreventCellToMergedRegionSyncronization = 0x0002,
+        PreventCellToMergedRegionSynchronization = 0x0002,
 
         /// <summary>
         /// Do not update styles with any changes made to the merged region styles.
         /// </summary>
-        PreventMergedRegionToCellSyncronization = 0x0004,
+        PreventMergedRegionToCellSynchronization = 0x0004,
 
         /// <summary>
         /// Do not update properties the owner (e.g. defined by a table, conditional format, etc.) of the cfs when changing one property of the cfs
@@ -58,6 +58,6 @@ namespace Infragistics.Documents.Excel
         /// <summary>
         /// Prevents synchronization of cell properties between other interrelated cells.
         /// </summary>
-        PreventAllSyncronization = ~(AlwaysSendChangeNotifications | SkipDirtyResolvedRowHeight),
+        PreventAllSynchronization = ~(AlwaysSendChangeNotifications | SkipDirtyResolvedRowHeight),
     }
 }

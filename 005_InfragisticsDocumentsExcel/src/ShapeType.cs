@@ -9,7 +9,7 @@ namespace Infragistics.Documents.Excel
 		Rectangle = 1,
 		Ellipse = 3,
 		Diamond = 4,
-		RightTriange = 6,
+		RightTriangle = 6,
 		Line = 20,
 		StraightConnector1 = 32,
 		Pentagon = 56,

@@ -630,7 +630,7 @@ namespace Infragistics.Documents.Excel
                 // Legend entries are rebuilt from the current series, but only if the series
                 // collection already exists.
                 if (_legend != null && _seriesCollection != null)
-                    _seriesCollection.SynchonizeLegendEntries();
+                    _seriesCollection.SynchronizeLegendEntries();
             }
         }
 
@@ -780,7 +780,7 @@ namespace Infragistics.Documents.Excel
                     _seriesCollection = new SeriesCollection(this);
                     // A newly created series collection immediately syncs its legend entries with
                     // the current legend.
-                    _seriesCollection.SynchonizeLegendEntries();
+                    _seriesCollection.SynchronizeLegendEntries();
                 }
 
                 return _seriesCollection;

@@ -240,7 +240,7 @@ namespace Infragistics.Documents.Excel
 				CellShiftInitializeFormatType.FromStationaryCellsAdjacentToInsertRegion,
 				operationWrapper,
 				false,
-				CellFormatValueChangedOptions.PreventCellToMergedRegionSyncronization );
+				CellFormatValueChangedOptions.PreventCellToMergedRegionSynchronization );
 
 			this.ProcessCellShiftResult( result.Result );
 

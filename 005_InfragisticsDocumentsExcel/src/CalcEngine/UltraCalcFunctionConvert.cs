@@ -523,7 +523,7 @@ namespace Infragistics.Documents.Excel.CalcEngine
             const double kTeaspoonsPerUkPint = 115.291192848466;
             const double kTeaspoonsPerPint = 96.0;
             const double kTeaspoonsPerCup = 48.0;
-            const double kTeaspooonsPerOunce = 6.0;
+            const double kTeaspoonsPerOunce = 6.0;
             const double kTeaspoonsPerTbs = 3.0;
 
             // PASS 1: CONVERT TAKEN UNIT TO TSP            
@@ -551,7 +551,7 @@ namespace Infragistics.Documents.Excel.CalcEngine
                     tsp = number * kTeaspoonsPerCup;
                     break;
                 case "oz":
-                    tsp = number * kTeaspooonsPerOunce;
+                    tsp = number * kTeaspoonsPerOunce;
                     break;
                 case "tbs":
                     tsp = number * kTeaspoonsPerTbs;
@@ -571,7 +571,7 @@ namespace Infragistics.Documents.Excel.CalcEngine
                 case "tbs":
                     return tsp / kTeaspoonsPerTbs;
                 case "oz":
-                    return tsp / kTeaspooonsPerOunce;
+                    return tsp / kTeaspoonsPerOunce;
                 case "cup":
                     return tsp / kTeaspoonsPerCup;
                 case "pt":
@@ -708,7 +708,7 @@ namespace Infragistics.Documents.Excel.CalcEngine
         {
             private string unit;
             private bool isMetric;
-            private double prefixMulitplier;
+            private double prefixMultiplier;
             private MeasurementUnitCategory measurementUnitCategory;
 
             public static UnitInfo FromString(string unit)
@@ -754,11 +754,11 @@ namespace Infragistics.Documents.Excel.CalcEngine
                 return new UnitInfo(unitString, metric, multiplier, category);
             }
 
-            private UnitInfo(string unit, bool isMetric, double prefixMulitplier, MeasurementUnitCategory measurementUnitCategory)
+            private UnitInfo(string unit, bool isMetric, double prefixMultiplier, MeasurementUnitCategory measurementUnitCategory)
             {
                 this.unit = unit;
                 this.isMetric = isMetric;
-                this.prefixMulitplier = prefixMulitplier;
+                this.prefixMultiplier = prefixMultiplier;
                 this.measurementUnitCategory = measurementUnitCategory;
             }
 
@@ -782,7 +782,7 @@ namespace Infragistics.Documents.Excel.CalcEngine
             {
                 get
                 {
-                    return this.prefixMulitplier;
+                    return this.prefixMultiplier;
                 }
             }
 

@@ -217,7 +217,7 @@ namespace Infragistics.Documents.Excel.Charts
 		/// Gives the chart's legend one entry per series (entries match series by position):
 		/// missing entries are added, extra ones removed from the end.
 		/// </summary>
-		internal void SynchonizeLegendEntries()
+		internal void SynchronizeLegendEntries()
 		{
 			WorksheetChart chart = this.Chart;
 			Legend legend = chart == null ? null : chart.Legend;

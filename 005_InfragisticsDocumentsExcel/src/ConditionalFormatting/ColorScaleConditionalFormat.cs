@@ -195,7 +195,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
             if (false == this.ShouldProcessCell(cellRef) )
                 return ConditionMatchResult.NoMatch;
 
-            double cellVal = ConditionBase.GetCellValueForComparision(this.Workbook, cellValue, cellRef, null);
+            double cellVal = ConditionBase.GetCellValueForComparison(this.Workbook, cellValue, cellRef, null);
             if (double.IsNaN(cellVal))
                 return ConditionMatchResult.NoMatch;
 

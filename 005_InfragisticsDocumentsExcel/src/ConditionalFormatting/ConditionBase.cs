@@ -89,7 +89,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 
 		internal virtual bool CanMatchOnBlanks { get { return false; } }
 
-		internal virtual FormatConditionNotificationType NotificationType { get { return FormatConditionNotificationType.NoneRquired; } }
+		internal virtual FormatConditionNotificationType NotificationType { get { return FormatConditionNotificationType.NoneRequired; } }
 
 		/// <summary>
 		/// Gets/sets the priority of the condition within its worksheet's <see cref="ConditionalFormats"/> collection.
@@ -185,7 +185,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 			return result;
 		}
 
-		internal bool ExpandRegion(int rowToInclude, short columnToInlcude, bool adjustVertically)
+		internal bool ExpandRegion(int rowToInclude, short columnToInclude, bool adjustVertically)
 		{
 			for (int i = 0; i < _regionsinternal.Count; i++)
 			{
@@ -196,7 +196,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 
 				if (adjustVertically)
 				{
-					if (region.FirstColumn <= columnToInlcude && region.LastColumn >= columnToInlcude
+					if (region.FirstColumn <= columnToInclude && region.LastColumn >= columnToInclude
 						// We only support vertical expanding for "sparkline" ranges - ranges that have a width of 1 and a 
 						// height >= 3.
 						&& region.Height >= 3)
@@ -219,7 +219,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 					{
 						canExpandRegion = true;
 
-						if (columnToInlcude == region.LastColumn + 1
+						if (columnToInclude == region.LastColumn + 1
 							&& region.FirstRow == region.LastRow)
 						{
 							combineWithNeighboringRegion = true;
@@ -239,7 +239,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 							if (adjustVertically)
 								newAddress = newAddress.WithLastRowIndex(rowToInclude);
 							else
-								newAddress = newAddress.WithLastColumnIndex(columnToInlcude);
+								newAddress = newAddress.WithLastColumnIndex(columnToInclude);
 							newRegions.Add(this.Worksheet.GetCachedRegion(newAddress));
 						}
 						else
@@ -248,7 +248,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 						}
 					}
 					if (!combineWithNeighboringRegion)
-						newRegions.Add(this.Worksheet.GetCachedRegion(rowToInclude, columnToInlcude, rowToInclude, columnToInlcude));
+						newRegions.Add(this.Worksheet.GetCachedRegion(rowToInclude, columnToInclude, rowToInclude, columnToInclude));
 
 					// Does not support redo right now.
 					ReplaceRegions(newRegions, true);
@@ -286,7 +286,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 			return dblCellValue;
 		}
 
-		internal static double GetCellValueForComparision(
+		internal static double GetCellValueForComparison(
 			Workbook workbook,
 			object cellValue,
 			RefBase cellRef,

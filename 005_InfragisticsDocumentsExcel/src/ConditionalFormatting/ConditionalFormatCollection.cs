@@ -598,10 +598,10 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 
 				// WhenAnyCellChanges notifies for every edit anywhere on the sheet. Only
 				// WhenCellInRegionChanges falls through to the region test below. Unknown types
-				// are ignored, the same as NoneRquired.
+				// are ignored, the same as NoneRequired.
 				switch (notificationType)
 				{
-					case FormatConditionNotificationType.NoneRquired:
+					case FormatConditionNotificationType.NoneRequired:
 						{
 							continue;
 						}

@@ -576,7 +576,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
             }
 
             // Step 1- Get the value of the cell to test
-            double val = ConditionBase.GetCellValueForComparision(this.Workbook, cellValue, cellRef, null);
+            double val = ConditionBase.GetCellValueForComparison(this.Workbook, cellValue, cellRef, null);
 
             if (double.IsNaN(val))
             {

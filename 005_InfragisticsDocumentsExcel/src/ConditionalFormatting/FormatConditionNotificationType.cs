@@ -5,7 +5,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting;
 /// </summary>
 internal enum FormatConditionNotificationType
 {
-	NoneRquired,
+	NoneRequired,
 	WhenCellInRegionChanges,
 	WhenAnyCellChanges
 }

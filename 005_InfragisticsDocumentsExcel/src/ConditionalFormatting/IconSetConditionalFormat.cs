@@ -633,7 +633,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
             if (iconCount == 0 || !this.ShouldProcessCell(cellRef))
                 return ConditionMatchResult.NoMatch;
 
-            double cellValueDbl = ConditionBase.GetCellValueForComparision(this.Workbook, cellValue, cellRef, null);
+            double cellValueDbl = ConditionBase.GetCellValueForComparison(this.Workbook, cellValue, cellRef, null);
 
             if (double.IsNaN(cellValueDbl))
                 return ConditionMatchResult.NoMatch;

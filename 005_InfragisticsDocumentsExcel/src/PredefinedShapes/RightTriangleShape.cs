@@ -31,7 +31,7 @@ namespace Infragistics.Documents.Excel.PredefinedShapes
             return visitor.VisitRightTriangleShape(this, argument);
         }
 
-        internal override Nullable<ShapeType> Type2003 => ShapeType.RightTriange;
+        internal override Nullable<ShapeType> Type2003 => ShapeType.RightTriangle;
         /// <summary>
         /// The modern schema names this shape rtTriangle; both codes must refer to the right
         /// triangle.

@@ -184,7 +184,7 @@ namespace Infragistics.Documents.Excel
 				case ShapeType.Rectangle: return ST_ShapeType.rect;
 				case ShapeType.Ellipse: return ST_ShapeType.ellipse;
 				case ShapeType.Diamond: return ST_ShapeType.diamond;
-				case ShapeType.RightTriange: return ST_ShapeType.rtTriangle;
+				case ShapeType.RightTriangle: return ST_ShapeType.rtTriangle;
 				case ShapeType.Line: return ST_ShapeType.line;
 				case ShapeType.StraightConnector1: return ST_ShapeType.straightConnector1;
 				case ShapeType.Pentagon: return ST_ShapeType.homePlate;
@@ -206,7 +206,7 @@ namespace Infragistics.Documents.Excel
 				case ST_ShapeType.rect: return ShapeType.Rectangle;
 				case ST_ShapeType.ellipse: return ShapeType.Ellipse;
 				case ST_ShapeType.diamond: return ShapeType.Diamond;
-				case ST_ShapeType.rtTriangle: return ShapeType.RightTriange;
+				case ST_ShapeType.rtTriangle: return ShapeType.RightTriangle;
 				case ST_ShapeType.line: return ShapeType.Line;
 				case ST_ShapeType.straightConnector1: return ShapeType.StraightConnector1;
 				case ST_ShapeType.homePlate: return ShapeType.Pentagon;

@@ -126,7 +126,7 @@ namespace Infragistics.Documents.Excel.Sparklines
             RightToLeft = 1 << 9,
 
             Isinitialized = 1 << 10,
-            IsRemovedFromColection = 1 << 11,
+            IsRemovedFromCollection = 1 << 11,
         }
 
         #endregion // BitValues
@@ -586,9 +586,9 @@ namespace Infragistics.Documents.Excel.Sparklines
             get { return this.GetBit(BitValues.Isinitialized); }
         }
 
-        internal bool IsRemovedFromColection
+        internal bool IsRemovedFromCollection
         {
-            get { return this.GetBit(BitValues.IsRemovedFromColection); }
+            get { return this.GetBit(BitValues.IsRemovedFromCollection); }
         }
 
         #endregion // Internal Properties
