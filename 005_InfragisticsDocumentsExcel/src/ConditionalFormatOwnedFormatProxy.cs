@@ -15,7 +15,7 @@ namespace Infragistics.Documents.Excel
         public override void AfterSet(GenericCachedCollection<WorksheetCellFormatData> collection)
         {
             base.AfterSet(collection);
-            ((ConditionalFormatBase) base.Owner).NotifyWorkbookOnConditonalFormatChanged();
+            ((ConditionalFormatBase) base.Owner).NotifyWorkbookOnConditionalFormatChanged();
         }
 
         public override GenericCachedCollection<WorksheetCellFormatData> BeforeSet(bool willModifyElement)

@@ -944,7 +944,7 @@ namespace Infragistics.Documents.Excel
 		public CellConditionalFormat GetCellConditionalFormat(int rowIndex, int columnIndex)
 		{
 			if (_conditionalFormats == null || _conditionalFormats.Count == 0)
-				return CellConditionalFormat.NoConditonalFormatting;
+				return CellConditionalFormat.NoConditionalFormatting;
 
 			WorksheetRow row = _rows[rowIndex];
 			object cellValue = row.GetCellValue(columnIndex);
@@ -1005,7 +1005,7 @@ namespace Infragistics.Documents.Excel
 					break;
 			}
 
-			return matched ? new CellConditionalFormat(format, dataBar, icon) : CellConditionalFormat.NoConditonalFormatting;
+			return matched ? new CellConditionalFormat(format, dataBar, icon) : CellConditionalFormat.NoConditionalFormatting;
 		}
 
 		internal WorksheetCellFormatData GetCellFormatElementReadOnly(WorksheetRow row, short columnIndex)

@@ -44,7 +44,7 @@ namespace Infragistics.Documents.Excel.CalcEngine
             // The prefix is applied before the base conversion and undone afterwards. For example,
             // 2 "km" to "m": 2 * 1000 = 2000 m, converted to 2000 m, divided by the target prefix
             // of 1, giving 2000.
-            number = number * fromUnitInfo.PrefixMultipler;
+            number = number * fromUnitInfo.PrefixMultiplier;
             double ret;
             switch (fromCategory)
             {
@@ -86,7 +86,7 @@ namespace Infragistics.Documents.Excel.CalcEngine
 
             // The prefix of the target unit is removed here; for example, 1500 m to "km" is 1500 /
             // 1000 = 1.5.
-            ret = ret / toUnitInfo.PrefixMultipler;
+            ret = ret / toUnitInfo.PrefixMultiplier;
             // The result is rounded to the precision Excel displays, so tiny floating error from
             // the two-pass conversion does not show up in the value.
             ret = MathUtilities.RoundToExcelDisplayValue(ret);
@@ -778,7 +778,7 @@ namespace Infragistics.Documents.Excel.CalcEngine
                 }
             }
 
-            public double PrefixMultipler
+            public double PrefixMultiplier
             {
                 get
                 {
@@ -933,28 +933,28 @@ namespace Infragistics.Documents.Excel.CalcEngine
             /// Prefix letters are case-sensitive: "m" is milli, "M" is mega. "e" is deka (1E+1),
             /// not exa (which is "E"). On failure the multiplier is set to 1.
             /// </summary>
-            private static bool TryGetPrefixMultiplier(string prefix, out double multipler)
+            private static bool TryGetPrefixMultiplier(string prefix, out double multiplier)
             {
                 switch (prefix)
                 {
-                    case "E": multipler = 1E+18; return true;
-                    case "P": multipler = 1E+15; return true;
-                    case "T": multipler = 1E+12; return true;
-                    case "G": multipler = 1E+9; return true;
-                    case "M": multipler = 1E+6; return true;
-                    case "k": multipler = 1E+3; return true;
-                    case "h": multipler = 1E+2; return true;
-                    case "e": multipler = 1E+1; return true;
-                    case "d": multipler = 1E-1; return true;
-                    case "c": multipler = 1E-2; return true;
-                    case "m": multipler = 1E-3; return true;
-                    case "u": multipler = 1E-6; return true;
-                    case "n": multipler = 1E-9; return true;
-                    case "p": multipler = 1E-12; return true;
-                    case "f": multipler = 1E-15; return true;
-                    case "a": multipler = 1E-18; return true;
+                    case "E": multiplier = 1E+18; return true;
+                    case "P": multiplier = 1E+15; return true;
+                    case "T": multiplier = 1E+12; return true;
+                    case "G": multiplier = 1E+9; return true;
+                    case "M": multiplier = 1E+6; return true;
+                    case "k": multiplier = 1E+3; return true;
+                    case "h": multiplier = 1E+2; return true;
+                    case "e": multiplier = 1E+1; return true;
+                    case "d": multiplier = 1E-1; return true;
+                    case "c": multiplier = 1E-2; return true;
+                    case "m": multiplier = 1E-3; return true;
+                    case "u": multiplier = 1E-6; return true;
+                    case "n": multiplier = 1E-9; return true;
+                    case "p": multiplier = 1E-12; return true;
+                    case "f": multiplier = 1E-15; return true;
+                    case "a": multiplier = 1E-18; return true;
                 }
-                multipler = 1;
+                multiplier = 1;
                 return false;
             }
 

@@ -13,7 +13,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
         private CellIconInfo _iconInfo;
         private bool _hasConditionalFormatting;
 
-        internal static CellConditionalFormat NoConditonalFormatting = new CellConditionalFormat();
+        internal static CellConditionalFormat NoConditionalFormatting = new CellConditionalFormat();
 
         private CellConditionalFormat()
         {

@@ -31,7 +31,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 
 		private bool _stopIfTrue;
 		private bool _isRemovedFromCollection;
-		private ObservableCollection<WorksheetRegion> _regionsinternal;
+		private ObservableCollection<WorksheetRegion> _regionsInternal;
 		private ReadOnlyCollection<WorksheetRegion> _regions;
 		private Worksheet _worksheet;
 		private bool _isPivotTable;
@@ -187,9 +187,9 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 
 		internal bool ExpandRegion(int rowToInclude, short columnToInclude, bool adjustVertically)
 		{
-			for (int i = 0; i < _regionsinternal.Count; i++)
+			for (int i = 0; i < _regionsInternal.Count; i++)
 			{
-				WorksheetRegion region = _regionsinternal[i];
+				WorksheetRegion region = _regionsInternal[i];
 
 				bool combineWithNeighboringRegion = false;
 				bool canExpandRegion = false;
@@ -231,11 +231,11 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 				{
 					List<WorksheetRegion> newRegions = new List<WorksheetRegion>();
 
-					for (int regionIndex = 0; regionIndex < _regionsinternal.Count; regionIndex++)
+					for (int regionIndex = 0; regionIndex < _regionsInternal.Count; regionIndex++)
 					{
 						if (combineWithNeighboringRegion && regionIndex == i)
 						{
-							WorksheetRegionAddress newAddress = _regionsinternal[regionIndex].Address;
+							WorksheetRegionAddress newAddress = _regionsInternal[regionIndex].Address;
 							if (adjustVertically)
 								newAddress = newAddress.WithLastRowIndex(rowToInclude);
 							else
@@ -244,7 +244,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 						}
 						else
 						{
-							newRegions.Add(_regionsinternal[regionIndex]);
+							newRegions.Add(_regionsInternal[regionIndex]);
 						}
 					}
 					if (!combineWithNeighboringRegion)
@@ -345,7 +345,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 
 		internal WorksheetCellAddress GetUpperLeftCell()
 		{
-			if (_regionsinternal.Count == 0)
+			if (_regionsInternal.Count == 0)
 				return WorksheetCellAddress.InvalidReference;
 
 			int topRow = Regions[0].FirstRow;
@@ -392,8 +392,8 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 		{
 			if (regions == null) throw new ArgumentNullException("regions");
 
-			if (_regionsinternal != null)
-				_regionsinternal.Clear();
+			if (_regionsInternal != null)
+				_regionsInternal.Clear();
 
 			foreach (WorksheetRegion rgn in regions)
 			{
@@ -412,14 +412,14 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 					throw new ArgumentException("regions");
 				}
 
-				if (_regionsinternal != null)
+				if (_regionsInternal != null)
 					// Need to create a new WorksheetRegion instance
 					// as this one may be pre-cached and we need to be able to 
-					// generate events with our private _regionsinternal 
+					// generate events with our private _regionsInternal 
 					// collection since WorksheetRegion.ClearConditionalFormat is 
 					// not publically available, etc.
 					//
-					_regionsinternal.Add(new WorksheetRegion(_worksheet, rgn.FirstRow, rgn.FirstColumn, rgn.LastRow, rgn.LastColumn, false));
+					_regionsInternal.Add(new WorksheetRegion(_worksheet, rgn.FirstRow, rgn.FirstColumn, rgn.LastRow, rgn.LastColumn, false));
 			}
 
 			if (_worksheet == null)
@@ -428,29 +428,29 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 				throw new ArgumentException("regions");
 			}
 
-			if (_regionsinternal != null)
+			if (_regionsInternal != null)
 				return;
 
-			this._regionsinternal = new ObservableCollection<WorksheetRegion>();
+			this._regionsInternal = new ObservableCollection<WorksheetRegion>();
 			foreach (WorksheetRegion rgn in regions)
 			{
 				// Cannot use the same WorksheetRegion instance.
 				// There may be more than one condition with the same region since each condition must create its own
-				// WorksheetRegion instance for its _regionsinternal collection. We therefore cannot cache it in a
+				// WorksheetRegion instance for its _regionsInternal collection. We therefore cannot cache it in a
 				// private member var or that would defeat the caching mechanism.
-				this._regionsinternal.Add(new WorksheetRegion(_worksheet, rgn.FirstRow, rgn.FirstColumn, rgn.LastRow, rgn.LastColumn, false));
+				this._regionsInternal.Add(new WorksheetRegion(_worksheet, rgn.FirstRow, rgn.FirstColumn, rgn.LastRow, rgn.LastColumn, false));
 			}
 
-			_regions = new ReadOnlyCollection<WorksheetRegion>(this._regionsinternal);
+			_regions = new ReadOnlyCollection<WorksheetRegion>(this._regionsInternal);
 		}
 
 		internal bool IntersectsWith(WorksheetRegionAddress address)
 		{
-			if (_regionsinternal != null)
+			if (_regionsInternal != null)
 			{
-				for (int i = 0, count = _regionsinternal.Count; i < count; ++i)
+				for (int i = 0, count = _regionsInternal.Count; i < count; ++i)
 				{
-					if (_regionsinternal[i].IntersectsWith(address.FirstRowIndex, address.FirstColumnIndex, address.LastRowIndex, address.LastColumnIndex))
+					if (_regionsInternal[i].IntersectsWith(address.FirstRowIndex, address.FirstColumnIndex, address.LastRowIndex, address.LastColumnIndex))
 						return true;
 				}
 			}
@@ -459,7 +459,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 
 		internal bool IntersectsWith(WorksheetRegionAddress[] addresses)
 		{
-			if (addresses != null && _regionsinternal != null)
+			if (addresses != null && _regionsInternal != null)
 			{
 				for (int i = 0; i < addresses.Length; i++)
 				{
@@ -477,9 +477,9 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 		{
 			// This could be more efficient but it is probably fairly atypical for a CF to span multiple regions.
 			//
-			for (int i = 0; i < _regionsinternal.Count; i++)
+			for (int i = 0; i < _regionsInternal.Count; i++)
 			{
-				WorksheetRegion rgn = _regionsinternal[i];
+				WorksheetRegion rgn = _regionsInternal[i];
 				if (rgn.Contains(rowIndex, columnIndex))
 					return true;
 			}
@@ -497,7 +497,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 			// To be overridden.
 		}
 
-		internal void NotifyWorkbookOnConditonalFormatChanged()
+		internal void NotifyWorkbookOnConditionalFormatChanged()
 		{
 			if (this._worksheet == null || this._worksheet.IsLoading || this._isInInitializeFrom)
 				return;
@@ -527,14 +527,14 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 			int rowMax = _worksheet.Rows.MaxCount;
 			int colMax = _worksheet.Columns.MaxCount;
 
-			for (int i = 0; i < _regionsinternal.Count; i++)
+			for (int i = 0; i < _regionsInternal.Count; i++)
 			{
-				WorksheetRegion region = _regionsinternal[i];
+				WorksheetRegion region = _regionsInternal[i];
 
 				if (region.FirstRow >= rowMax || region.FirstColumn >= colMax)
 				{
 					// remove this region if its first row/column is beyond our maximums.
-					_regionsinternal.RemoveAt(i);
+					_regionsInternal.RemoveAt(i);
 					i--;
 				}
 				else if (region.LastRow >= rowMax || region.LastColumn >= colMax)
@@ -547,7 +547,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 					if (region.LastColumn >= colMax)
 						newAddress = newAddress.WithLastColumnIndex((short)(colMax - 1));
 
-					_regionsinternal[i] = _worksheet.GetCachedRegion(newAddress);
+					_regionsInternal[i] = _worksheet.GetCachedRegion(newAddress);
 				}
 			}
 		}
@@ -558,7 +558,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 			{
 				DirtyCachedValues();
 
-				this.NotifyWorkbookOnConditonalFormatChanged();
+				this.NotifyWorkbookOnConditionalFormatChanged();
 			}
 		}
 
@@ -629,7 +629,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 		internal void ProcessMergedCellAdd(WorksheetCellAddress topLeft, WorksheetReferenceCollection nonTopLeft)
 		{
 			List<WorksheetRegion> newRegions = null;
-			for (int regionIndex = 0; regionIndex < _regionsinternal.Count; regionIndex++)
+			for (int regionIndex = 0; regionIndex < _regionsInternal.Count; regionIndex++)
 			{
 				WorksheetRegion region = _regions[regionIndex];
 				bool intersects = false;
@@ -649,7 +649,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 						{
 							// Add the regions we already processed.
 							for (int j = 0; j < regionIndex; j++)
-								newRegions.Add(_regionsinternal[j]);
+								newRegions.Add(_regionsInternal[j]);
 						}
 					}
 
@@ -690,19 +690,19 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 			_isRemovedFromCollection = true;
 
 			OnRemoved();
-			_regionsinternal.Clear();
+			_regionsInternal.Clear();
 		}
 
 		internal void ReplaceAddresses(Worksheet ws, WorksheetRegionAddress[] newAddresses)
 		{
-			_regionsinternal.Clear();
+			_regionsInternal.Clear();
 
 			for (int i = 0; i < newAddresses.Length; i++)
 			{
 				WorksheetRegionAddress addr = newAddresses[i];
 
 				WorksheetRegion rgn = new WorksheetRegion(ws, addr.FirstRowIndex, addr.FirstColumnIndex, addr.LastRowIndex, addr.LastColumnIndex, false);
-				_regionsinternal.Add(rgn);
+				_regionsInternal.Add(rgn);
 			}
 		}
 
@@ -710,9 +710,9 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 		{
 			WorksheetCellAddress origTopLeft = this.GetUpperLeftCell();
 
-			_regionsinternal.Clear();
+			_regionsInternal.Clear();
 			for (int i = 0; i < newRgns.Count; i++)
-				_regionsinternal.Add(newRgns[i]);
+				_regionsInternal.Add(newRgns[i]);
 
 			WorksheetCellAddress newTopLeft = this.GetUpperLeftCell();
 			if (newTopLeft.IsValid)
@@ -723,7 +723,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 				}
 			}
 
-			this.NotifyWorkbookOnConditonalFormatChanged();
+			this.NotifyWorkbookOnConditionalFormatChanged();
 		}
 
 		internal virtual void OnFormulaTargetReferenceChanged()
@@ -813,11 +813,11 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 		{
 			// We only want to do this in cell insert/delete - not row/col insert/delete
 			bool regionsChanged = false;
-			for (int i = 0; i < _regionsinternal.Count; i++)
+			for (int i = 0; i < _regionsInternal.Count; i++)
 			{
 				WorksheetRegionAddress regionAddr;
 				{
-					WorksheetRegionAddress orig = _regionsinternal[i].Address;
+					WorksheetRegionAddress orig = _regionsInternal[i].Address;
 					regionAddr = orig.Clone();
 				}
 
@@ -828,12 +828,12 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 					regionsChanged = true;
 					if (shiftResult.IsDeleted)
 					{
-						_regionsinternal.RemoveAt(i);
+						_regionsInternal.RemoveAt(i);
 						i--;
 					}
 					else
 					{
-						_regionsinternal[i] = new WorksheetRegion(this.Worksheet, regionAddr.FirstRowIndex, regionAddr.FirstColumnIndex, regionAddr.LastRowIndex, regionAddr.LastColumnIndex, false);
+						_regionsInternal[i] = new WorksheetRegion(this.Worksheet, regionAddr.FirstRowIndex, regionAddr.FirstColumnIndex, regionAddr.LastRowIndex, regionAddr.LastColumnIndex, false);
 					}
 				}
 			}
@@ -841,7 +841,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 			if (regionsChanged)
 				this.OnCellInRegionChanged();
 
-			if (0 == _regionsinternal.Count || !isInCellInsertDelete)
+			if (0 == _regionsInternal.Count || !isInCellInsertDelete)
 				return regionsChanged;
 
 			int shiftAmount = shiftOperation.ShiftAmount;
@@ -863,10 +863,10 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 			//
 			List<WorksheetRegion> tempRegionWorkList = shiftOperation.TempRegionWorkList;
 
-			for (int regionsIndex = 0; regionsIndex < _regionsinternal.Count; regionsIndex++)
+			for (int regionsIndex = 0; regionsIndex < _regionsInternal.Count; regionsIndex++)
 			{
-				WorksheetRegion reg = _regionsinternal[regionsIndex];
-				WorksheetRegionAddress originalRegAddress = originalAddresses != null ? originalAddresses[regionsIndex] : _regionsinternal[regionsIndex].Address;
+				WorksheetRegion reg = _regionsInternal[regionsIndex];
+				WorksheetRegionAddress originalRegAddress = originalAddresses != null ? originalAddresses[regionsIndex] : _regionsInternal[regionsIndex].Address;
 
 				WorksheetRegionAddress? newAddressLeft = null, newAddressContent = null, newAddressRight = null;
 

@@ -129,7 +129,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 				condition.UndoRemove( undoneAddresses );
 
 			if ( notify )
-				condition.NotifyWorkbookOnConditonalFormatChanged();
+				condition.NotifyWorkbookOnConditionalFormatChanged();
 		}
 		#endregion //Add
 
@@ -607,7 +607,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 						}
 					case FormatConditionNotificationType.WhenAnyCellChanges:
 						{
-							format.NotifyWorkbookOnConditonalFormatChanged();
+							format.NotifyWorkbookOnConditionalFormatChanged();
                             continue;
 						}
 					case FormatConditionNotificationType.WhenCellInRegionChanges:
@@ -870,7 +870,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 			// its final shifted state.
 			foreach (var tuple in _ModifiedConditionsWork)
 				// the condition has already been updated with the new regions
-				tuple.Item1.NotifyWorkbookOnConditonalFormatChanged();
+				tuple.Item1.NotifyWorkbookOnConditionalFormatChanged();
 
 			// for now, don't bother with the notification
 			_ModifiedFormulasWork.Clear();
@@ -908,7 +908,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 			condition.Remove();
 			_sortedConditions.RemoveAt( index );
 
-			condition.NotifyWorkbookOnConditonalFormatChanged();
+			condition.NotifyWorkbookOnConditionalFormatChanged();
 		}
 		#endregion //RemoveAt
 
@@ -931,7 +931,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 			// to priority 3 in a list of 3 inserts it at index 2, the end of the 2-item list.
 			_sortedConditions.RemoveAt( index );
 			_sortedConditions.Insert( newIndex, condition );
-			condition.NotifyWorkbookOnConditonalFormatChanged();
+			condition.NotifyWorkbookOnConditionalFormatChanged();
 		}
 
 		#endregion // SetPriority

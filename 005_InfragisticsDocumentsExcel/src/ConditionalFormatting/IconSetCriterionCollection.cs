@@ -216,7 +216,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 
 			this._isInitializing = false;
 
-			this._owner.NotifyWorkbookOnConditonalFormatChanged(); 
+			this._owner.NotifyWorkbookOnConditionalFormatChanged(); 
         }
 
         #endregion //InitializeCriteria
@@ -279,7 +279,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
             for (int i = 0; i < index; i++)
                 _items[i].InitializeIcon(icons[i]);
 
-			this._owner.NotifyWorkbookOnConditonalFormatChanged();
+			this._owner.NotifyWorkbookOnConditionalFormatChanged();
         }
 
         #endregion //ReverseOrderOfIcons
