@@ -1297,14 +1297,14 @@ namespace Infragistics.Documents.Excel.CalcEngine
 
 		#region EnsureFinishTimesDontOverlap
 
-		private static void EnsureFinishTimesDontOverlap(RefBase referencePotentallyOverlappingPrevious)
+		private static void EnsureFinishTimesDontOverlap(RefBase referencePotentiallyOverlappingPrevious)
 		{
-			if (referencePotentallyOverlappingPrevious == null)
+			if (referencePotentiallyOverlappingPrevious == null)
 			{
 				return;
 			}
 
-			RefBase previousReference = referencePotentallyOverlappingPrevious.PreviousReferenceInCalcNetwork;
+			RefBase previousReference = referencePotentiallyOverlappingPrevious.PreviousReferenceInCalcNetwork;
 
 			if (previousReference == null)
 			{
@@ -1314,10 +1314,10 @@ namespace Infragistics.Documents.Excel.CalcEngine
 			// Finish times must strictly increase along the list. Each reference that does not
 			// exceed its predecessor is bumped up, and the repair stops at the first one that is
 			// already larger.
-			while (referencePotentallyOverlappingPrevious != null
-				&& referencePotentallyOverlappingPrevious.CalcNetworkFinishTime <= previousReference.CalcNetworkFinishTime)
+			while (referencePotentiallyOverlappingPrevious != null
+				&& referencePotentiallyOverlappingPrevious.CalcNetworkFinishTime <= previousReference.CalcNetworkFinishTime)
 			{
-				RefBase nextReference = referencePotentallyOverlappingPrevious.NextReferenceInCalcNetwork;
+				RefBase nextReference = referencePotentiallyOverlappingPrevious.NextReferenceInCalcNetwork;
 				int desiredFinishTime = previousReference.CalcNetworkFinishTime + 1;
 
 				// to conserve the number of instances where we have to resort the dependency graph, since the references don't have to be consecutive in the linked list,
@@ -1325,15 +1325,15 @@ namespace Infragistics.Documents.Excel.CalcEngine
 				// it comes after.
 				if (nextReference != null && desiredFinishTime < nextReference.CalcNetworkFinishTime)
 				{
-					referencePotentallyOverlappingPrevious.CalcNetworkFinishTime = desiredFinishTime;
+					referencePotentiallyOverlappingPrevious.CalcNetworkFinishTime = desiredFinishTime;
 				}
 				else
 				{
-					referencePotentallyOverlappingPrevious.CalcNetworkFinishTime = previousReference.CalcNetworkFinishTime + SafeFinishTimeGap;
+					referencePotentiallyOverlappingPrevious.CalcNetworkFinishTime = previousReference.CalcNetworkFinishTime + SafeFinishTimeGap;
 				}
 
-				previousReference = referencePotentallyOverlappingPrevious;
-				referencePotentallyOverlappingPrevious = referencePotentallyOverlappingPrevious.NextReferenceInCalcNetwork;
+				previousReference = referencePotentiallyOverlappingPrevious;
+				referencePotentiallyOverlappingPrevious = referencePotentiallyOverlappingPrevious.NextReferenceInCalcNetwork;
 			}
 		}
 
