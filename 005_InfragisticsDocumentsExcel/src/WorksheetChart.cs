@@ -1983,10 +1983,10 @@ namespace Infragistics.Documents.Excel
             if (Is3D(chartType))
             {
                 // The default gap value only applies to bar and column charts.
-                bool[] columnAndClustedResults = new bool[2];
+                bool[] columnAndClusteredResults = new bool[2];
                 // Only 3D bar and column types take the default gap width and depth. Other 3D
                 // types are left unchanged.
-                if (IsBarChart(chartType, out columnAndClustedResults[0], out columnAndClustedResults[1]))
+                if (IsBarChart(chartType, out columnAndClusteredResults[0], out columnAndClusteredResults[1]))
                 {
                     this._gapWidth = DefaultGapWidth;
                     this._gapDepth = DefaultGapDepth;
