@@ -289,7 +289,7 @@ namespace Infragistics.Documents.Excel.Charts
 						{
 							// Limits are inclusive: 0 and 400 are accepted. Null compares false
 							// here, so clearing the value to default never throws.
-							if (v < 0 || v > 400)
+							if (v < 0 || v > Series.MaxPieExplosion)
 								throw new ArgumentOutOfRangeException("value", Utilities.GetString("LE_Series_Explosion_OutOfRange"));
 						});
 				}
