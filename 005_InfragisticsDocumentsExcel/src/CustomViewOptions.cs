@@ -140,7 +140,7 @@ namespace Infragistics.Documents.Excel
         {
             // Restores left 10, top 50 and a height of 400, along with the maximized, formula bar
             // and status bar defaults.
-            this.boundsInPixels = new Rectangle(10, 50, defaultTabBarWidth, 0x190);
+            this.boundsInPixels = defaultBoundsInPixels;
             this.maximized = true;
             this.showFormulaBar = true;
             this.showStatusBar = true;
