@@ -159,13 +159,13 @@ namespace Infragistics.Documents.Excel
                 if (this.boundsInPixels != value)
                 {
                     // Left and Top must fit a signed 16-bit value, -32768 through 32767.
-                    if (((value.Left < -32768) || (0x7fff < value.Left)) || ((value.Top < -32768) || (0x7fff < value.Top)))
+                    if (((value.Left < short.MinValue) || (short.MaxValue < value.Left)) || ((value.Top < short.MinValue) || (short.MaxValue < value.Top)))
                     {
                         throw new ArgumentException(Utilities.GetString("LE_ArgumentException_TopLeftWindowBounds"), "value");
                     }
                     // Width and Height must fit an unsigned 16-bit value, 0 through 65535, so a
                     // width of 70000 throws.
-                    if (((value.Width < 0) || (0xffff < value.Width)) || ((value.Height < 0) || (0xffff < value.Height)))
+                    if (((value.Width < 0) || (ushort.MaxValue < value.Width)) || ((value.Height < 0) || (ushort.MaxValue < value.Height)))
                     {
                         throw new ArgumentException(Utilities.GetString("LE_ArgumentException_WidthHeightWindowBounds"), "value");
                     }
