@@ -68,9 +68,7 @@ namespace Infragistics.Documents.Excel.CalcEngine
                 int numberLessNumberChosen = number - numberChosen;
                 double denominator = UltraCalcFunctionFact.Factorial(numberLessNumberChosen, 1);
 
-                double result = numerator / (chosenFact * denominator);
-
-                return result;
+                return numerator / (chosenFact * denominator);
             }
             else // when number is bigger than 170, calculate the number with another method to avoid the bondary problem
             {

@@ -239,9 +239,7 @@ namespace Infragistics.Documents.Excel.CalcEngine
 			double realNumber = (dividend.RealNumber * divisor.RealNumber + dividend.imaginaryNumber * divisor.imaginaryNumber) / denominator;
 			double imaginaryNumber = (dividend.imaginaryNumber * divisor.RealNumber - dividend.RealNumber * divisor.imaginaryNumber) / denominator;
 
-			ComplexNumber newComplexNumber = new ComplexNumber(realNumber, imaginaryNumber, dividend.Suffix);
-
-			return newComplexNumber;
+			return new ComplexNumber(realNumber, imaginaryNumber, dividend.Suffix);
 		}
 
 				#endregion //Divide
@@ -258,9 +256,7 @@ namespace Infragistics.Documents.Excel.CalcEngine
 			double realNumber = complexNumber1.RealNumber * complexNumber2.RealNumber - complexNumber1.imaginaryNumber * complexNumber2.imaginaryNumber;
 			double imaginaryNumber = complexNumber1.RealNumber * complexNumber2.imaginaryNumber + complexNumber1.imaginaryNumber * complexNumber2.RealNumber;
 
-			ComplexNumber newComplexNumber = new ComplexNumber(realNumber, imaginaryNumber, complexNumber1.Suffix);
-
-			return newComplexNumber;
+			return new ComplexNumber(realNumber, imaginaryNumber, complexNumber1.Suffix);
 		}
 
 		/// <summary>
@@ -289,9 +285,7 @@ namespace Infragistics.Documents.Excel.CalcEngine
 			double realNumber = complexNumber1.RealNumber + complexNumber2.RealNumber;
 			double imaginaryNumber = complexNumber1.imaginaryNumber + complexNumber2.imaginaryNumber;
 
-			ComplexNumber newComplexNumber = new ComplexNumber(realNumber, imaginaryNumber, complexNumber1.Suffix);
-
-			return newComplexNumber;
+			return new ComplexNumber(realNumber, imaginaryNumber, complexNumber1.Suffix);
 		}
 
 				#endregion //Add
@@ -307,9 +301,7 @@ namespace Infragistics.Documents.Excel.CalcEngine
 			double realNumber = complexNumber1.RealNumber - complexNumber2.RealNumber;
 			double imaginaryNumber = complexNumber1.imaginaryNumber - complexNumber2.imaginaryNumber;
 
-			ComplexNumber newComplexNumber = new ComplexNumber(realNumber, imaginaryNumber, complexNumber1.Suffix);
-
-			return newComplexNumber;
+			return new ComplexNumber(realNumber, imaginaryNumber, complexNumber1.Suffix);
 		}
 
 				#endregion //Subtract
