@@ -48,7 +48,7 @@ namespace Infragistics
 
     interface IUndoRedoTransactionObserver
     {
-        void TransactionClosed(IUndoRedoTransaction tr, TransactionClosedMetadata args);
+        void TransactionClosed(IUndoRedoTransaction tr, TransactonClosedMetadata args);
     }
 
     interface IUndoRedoItemsCollection

@@ -96,7 +96,7 @@ namespace Infragistics
             return transaction;
         }
 
-        void IUndoRedoTransactionObserver.TransactionClosed(IUndoRedoTransaction tr, TransactionClosedMetadata args)
+        void IUndoRedoTransactionObserver.TransactionClosed(IUndoRedoTransaction tr, TransactonClosedMetadata args)
         {
             if (_currentTransaction == tr)
             {

@@ -3,7 +3,7 @@ using System.Collections;
 namespace Infragistics
 {
     // Class holds metadata associated with transaction clossing evnet
-    internal class TransactionClosedMetadata
+    internal class TransactonClosedMetadata
     {
         public bool Committed
         {
@@ -11,7 +11,7 @@ namespace Infragistics
             private set;
         }
 
-        public TransactionClosedMetadata(bool committed)
+        public TransactonClosedMetadata(bool committed)
         {
             this.Committed = committed;
         }
@@ -147,7 +147,7 @@ namespace Infragistics
 
             if (this._observer != null)
             {
-                this._observer.TransactionClosed(this, new TransactionClosedMetadata(isCommitted));
+                this._observer.TransactionClosed(this, new TransactonClosedMetadata(isCommitted));
             }
         }
 

@@ -837,7 +837,7 @@ namespace Infragistics.Documents.Excel
 
 				foreach (FormulaToken token in this._postfixTokenList)
 				{
-					if (token is AttrVolatileToken || token is AttrSpaceVolatileToken)
+					if (token is AttrVolatileToken || token is AttrSpaceVolitileToken)
 						return true;
 				}
 

@@ -1066,12 +1066,12 @@ internal static class CalcManagerUtilities
 
 	internal static System.DateTime DateAndTimeDateAdd(string interval, double number, System.DateTime dateValue)
 	{
-		return DateAndTimeUtilities.DateAndTimeDateAdd(DateAndTimeUtilities.DateIntervalFromString(interval), number, dateValue);
+		return SilverlightFixes.DateAndTimeDateAdd(SilverlightFixes.DateIntervalFromString(interval), number, dateValue);
 	}
 
 	internal static System.DateTime DateAndTimeDateAdd(DateInterval interval, double number, System.DateTime dateValue)
 	{
-		return DateAndTimeUtilities.DateAndTimeDateAdd(interval, number, dateValue);
+		return SilverlightFixes.DateAndTimeDateAdd(interval, number, dateValue);
 	}
 
 	#endregion // DateAndTimeDateAdd
@@ -1080,12 +1080,12 @@ internal static class CalcManagerUtilities
 
 	internal static long DateAndTimeDateDiff(string interval, System.DateTime date1, System.DateTime date2, FirstDayOfWeek firstDayOfWeek, FirstWeekOfYear firstWeekOfYear)
 	{
-		return DateAndTimeUtilities.DateAndTimeDateDiff(DateAndTimeUtilities.DateIntervalFromString(interval), date1, date2, firstDayOfWeek, firstWeekOfYear);
+		return SilverlightFixes.DateAndTimeDateDiff(SilverlightFixes.DateIntervalFromString(interval), date1, date2, firstDayOfWeek, firstWeekOfYear);
 	}
 
 	internal static long DateAndTimeDateDiff(DateInterval interval, System.DateTime date1, System.DateTime date2, FirstDayOfWeek firstDayOfWeek, FirstWeekOfYear firstWeekOfYear)
 	{
-		return DateAndTimeUtilities.DateAndTimeDateDiff(interval, date1, date2, firstDayOfWeek, firstWeekOfYear);
+		return SilverlightFixes.DateAndTimeDateDiff(interval, date1, date2, firstDayOfWeek, firstWeekOfYear);
 	}
 
 	#endregion // DateAndTimeDateDiff

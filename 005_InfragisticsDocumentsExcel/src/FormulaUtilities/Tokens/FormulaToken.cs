@@ -97,7 +97,7 @@ namespace Infragistics.Documents.Excel.FormulaUtilities.Tokens
 				case 0x08: return new AttrSkipToken();
 				case 0x10: return new AttrSumToken();
 				case 0x40: return new AttrSpaceToken();
-				case 0x41: return new AttrSpaceVolatileToken();
+				case 0x41: return new AttrSpaceVolitileToken();
 				default: return null;
 			}
 		}

@@ -9,18 +9,18 @@ namespace Infragistics.Documents.Excel.FormulaUtilities.Tokens
     /// of dependency trimming).  In practice this is relevant when a formula depends on whitespace
     /// when comparing strings and may not be relevant if you are interpreting the formulas.
     /// </summary>
-    internal class AttrSpaceVolatileToken : AttrSpaceToken
+    internal class AttrSpaceVolitileToken : AttrSpaceToken
     {
         #region Constructors
 
-        public AttrSpaceVolatileToken() 
+        public AttrSpaceVolitileToken() 
             : base() { }
 
         /// <summary>
         /// Copies the count and type from spaceToken, which must not be null. The result is a new
         /// instance and is never placed in the Create cache.
         /// </summary>
-        public AttrSpaceVolatileToken(AttrSpaceToken spaceToken) 
+        public AttrSpaceVolitileToken(AttrSpaceToken spaceToken) 
             : base(spaceToken.NumberOfWhitespaceChars, spaceToken.WhitespaceType) { }
 
         #endregion

@@ -6,7 +6,7 @@ namespace Infragistics.Documents.Excel.CalcEngine
 	/// <summary>
 	/// Date difference and addition by interval, as the DATEDIFF and DATEADD style functions count them.
 	/// </summary>
-	internal static class DateAndTimeUtilities
+	internal static class SilverlightFixes
 	{
 		/// <summary>
 		/// The interval named by <paramref name="interval"/>: yyyy, q, m, y, d, w, ww, h, n or s.
