@@ -993,10 +993,10 @@ namespace Infragistics.Documents.Excel.Serialization
 
 					// If there is already a name with this name, the named reference we create below will conflict with it,
 					// so it is removed from the hidden names first.
-					NamedReference referenceName2 = workbook.GetNormalNamedItem(referenceName, null) as NamedReference;
-					if (referenceName2 != null)
+					NamedReference existingNamedReference = workbook.GetNormalNamedItem(referenceName, null) as NamedReference;
+					if (existingNamedReference != null)
 					{
-						workbook.HiddenNamedReferences.Remove(referenceName2);
+						workbook.HiddenNamedReferences.Remove(existingNamedReference);
 					}
 
 					ChartExNamedReferenceMap[f] = referenceName;

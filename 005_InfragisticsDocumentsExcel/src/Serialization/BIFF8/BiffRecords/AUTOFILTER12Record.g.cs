@@ -303,11 +303,11 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
             }
 
             CustomView curCustomView = loadManager.ContextStack.Get<CustomView>( );
-            WorksheetFilterSettings filterSettings2 = curCustomView != null ? curCustomView.GetFilterSettings( worksheet, true ) : worksheet.FilterSettings;
+            WorksheetFilterSettings sheetFilterSettings = curCustomView != null ? curCustomView.GetFilterSettings( worksheet, true ) : worksheet.FilterSettings;
 
             WorksheetColumnFilter colFilter = filterable as WorksheetColumnFilter;
             colFilter.InitializeFilter( filter );
-            filterSettings2.AddFilter( colFilter );
+            sheetFilterSettings.AddFilter( colFilter );
         }
 
         public override void Save( WorkbookSaveManagerExcel2003 saveManager )

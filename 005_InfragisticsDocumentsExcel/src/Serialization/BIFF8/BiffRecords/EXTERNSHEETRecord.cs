@@ -44,8 +44,8 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 				}
 				else
 				{
-					WorksheetReferenceSingle worksheetReference2 = workbookReference.GetWorksheetReference( itabLast );
-					reference = workbookReference.GetMultiSheetReference( worksheetReference, worksheetReference2 );
+					WorksheetReferenceSingle lastWorksheetReference = workbookReference.GetWorksheetReference( itabLast );
+					reference = workbookReference.GetMultiSheetReference( worksheetReference, lastWorksheetReference );
 				}
 				// List order is the index that formulas use for these references.
 				worksheetReferences.Add( reference );

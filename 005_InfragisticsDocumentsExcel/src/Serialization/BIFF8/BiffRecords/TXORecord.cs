@@ -71,8 +71,8 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
                 }
                 else
                 {
-                    StringElement stringElement2 = loadManager.CurrentRecordStream.ReadFormattedString(textLength);
-                    formattedText = new FormattedText(stringElement2.UnformattedString);
+                    StringElement textElement = loadManager.CurrentRecordStream.ReadFormattedString(textLength);
+                    formattedText = new FormattedText(textElement.UnformattedString);
                     // Runs in the file use absolute character positions, but FormattedText stores
                     // runs per paragraph, so each run has to be moved to the paragraph that
                     // contains it.
@@ -294,14 +294,14 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
                 {
                     formattedStringElement = worksheetCellComment.Text.ConvertToFormattedStringElement();
                 }
-                System.Collections.Generic.List<FormattingRunBase> list = new System.Collections.Generic.List<FormattingRunBase>(formattedStringElement.FormattingRuns);
+                System.Collections.Generic.List<FormattingRunBase> formattingRuns = new System.Collections.Generic.List<FormattingRunBase>(formattedStringElement.FormattingRuns);
                 // A run at character 0 is always written, so the text has at least one run with a
                 // font.
-                if (list.Count == 0)
+                if (formattingRuns.Count == 0)
                 {
-                    list.Add(new FormattedStringRun(formattedStringElement, 0));
+                    formattingRuns.Add(new FormattedStringRun(formattedStringElement, 0));
                 }
-                TXORecord.SaveText(saveManager, formattedStringElement.UnformattedString, list);
+                TXORecord.SaveText(saveManager, formattedStringElement.UnformattedString, formattingRuns);
                 return;
             }
             if (worksheetShapeWithText != null)
@@ -315,13 +315,13 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
                     saveManager.CurrentRecordStream.Write(new byte[4]);
                     return;
                 }
-                System.Collections.Generic.List <FormattingRunBase> list2 = new System.Collections.Generic.List <FormattingRunBase>();
+                System.Collections.Generic.List <FormattingRunBase> formattingRuns = new System.Collections.Generic.List <FormattingRunBase>();
                 for (int i = 0; i < worksheetShapeWithText.Text.Paragraphs.Count; i++)
                 {
                     FormattedTextParagraph formattedTextParagraph = worksheetShapeWithText.Text.Paragraphs[i];
-                    list2.AddRange(formattedTextParagraph.GetFormattingRuns(saveManager.Workbook));
+                    formattingRuns.AddRange(formattedTextParagraph.GetFormattingRuns(saveManager.Workbook));
                 }
-                if (list2.Count == 0)
+                if (formattingRuns.Count == 0)
                 {
                     FormattedTextParagraph firstParagraph;
                     if (worksheetShapeWithText.Text.Paragraphs.Count == 0)
@@ -332,9 +332,9 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
                     {
                         firstParagraph = worksheetShapeWithText.Text.Paragraphs[0];
                     }
-                    list2.Add(new FormattedTextRun(firstParagraph, 0));
+                    formattingRuns.Add(new FormattedTextRun(firstParagraph, 0));
                 }
-                TXORecord.SaveText(saveManager, worksheetShapeWithText.Text.ToString(), list2);
+                TXORecord.SaveText(saveManager, worksheetShapeWithText.Text.ToString(), formattingRuns);
             }
         }
         /// <summary>

@@ -48,10 +48,10 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
             loadManager.CurrentRecordStream.ReadUInt16();
             ushort firstColumn = loadManager.CurrentRecordStream.ReadUInt16();
             loadManager.CurrentRecordStream.ReadUInt16();
-            // value is the frozen or split column extent and value2 the row extent, both as
-            // doubles of whole or partial cells.
-            double value = loadManager.CurrentRecordStream.ReadDouble();
-            double value2 = loadManager.CurrentRecordStream.ReadDouble();
+            // The frozen or split column extent and row extent, both as doubles of whole or
+            // partial cells.
+            double columnExtent = loadManager.CurrentRecordStream.ReadDouble();
+            double rowExtent = loadManager.CurrentRecordStream.ReadDouble();
             ushort firstColumnInRightPane = loadManager.CurrentRecordStream.ReadUInt16();
             ushort firstRowInBottomPane = loadManager.CurrentRecordStream.ReadUInt16();
             CustomViewDisplayOptions displayOptions = customView.GetDisplayOptions(context, true);
@@ -68,7 +68,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
                         displayOptions.UnfrozenPaneSettings.FirstRowInTopPane = (int)firstRow;
                         // Frozen panes need whole rows, so the double is rounded. For example, 2.5
                         // becomes 3.
-                        displayOptions.FrozenPaneSettings.FrozenRows = (int)MathUtilities.MidpointRoundingAwayFromZero(value2);
+                        displayOptions.FrozenPaneSettings.FrozenRows = (int)MathUtilities.MidpointRoundingAwayFromZero(rowExtent);
                         displayOptions.FrozenPaneSettings.FirstRowInBottomPane = (int)firstRowInBottomPane;
                     }
                     else
@@ -78,7 +78,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
                     if (splitPanesAtFirstRowInBottomPane)
                     {
                         displayOptions.UnfrozenPaneSettings.FirstColumnInLeftPane = (int)firstColumn;
-                        displayOptions.FrozenPaneSettings.FrozenColumns = (int)MathUtilities.MidpointRoundingAwayFromZero(value);
+                        displayOptions.FrozenPaneSettings.FrozenColumns = (int)MathUtilities.MidpointRoundingAwayFromZero(columnExtent);
                         displayOptions.FrozenPaneSettings.FirstColumnInRightPane = (int)firstColumnInRightPane;
                     }
                     else
@@ -95,19 +95,19 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
                         displayOptions.UnfrozenPaneSettings.TopPaneHeight = 0;
                         // Turns a fractional row count into a height in twips. For example, 1.5
                         // rows of 300-twip rows starting at firstRow give 300 + 150 = 450. The
-                        // loop ends once value2 is used up.
+                        // loop ends once rowExtent is used up.
                         for (int i = (int)firstRow; i < 2147483647; i++)
                         {
-                            if (value2 <= 0.0)
+                            if (rowExtent <= 0.0)
                             {
                                 break;
                             }
                             // context is used without a null check, so a Worksheet must be on the
                             // stack whenever panes are split.
                             int rowHeightInTwips = context.GetRowHeightInTwips(i, false, false);
-                            double rows = Math.Min(1.0, value2) * rowHeightInTwips;
+                            double rows = Math.Min(1.0, rowExtent) * rowHeightInTwips;
                             displayOptions.UnfrozenPaneSettings.TopPaneHeight += (int)rows;
-                            value2 -= 1.0;
+                            rowExtent -= 1.0;
                         }
                     }
                     else
@@ -121,14 +121,14 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
                         displayOptions.UnfrozenPaneSettings.LeftPaneWidth = 0;
                         for (int j = (int)firstColumn; j < 2147483647; j++)
                         {
-                            if (value <= 0.0)
+                            if (columnExtent <= 0.0)
                             {
                                 break;
                             }
                             int columnWidthInTwips = context.GetColumnWidthInTwips(j, false);
-                            double columns = Math.Min(1.0, value) * (double)columnWidthInTwips;
+                            double columns = Math.Min(1.0, columnExtent) * (double)columnWidthInTwips;
                             displayOptions.UnfrozenPaneSettings.LeftPaneWidth += (int)columns;
-                            value -= 1.0;
+                            columnExtent -= 1.0;
                         }
                     }
                     else
