@@ -181,12 +181,12 @@ internal sealed class ObjectModelThemePartManager : ThemePartManager
             {
                 // Only the DrawingML main namespace is swapped, and every occurrence of its URI in
                 // the text is replaced.
-                string csontent = sr.ReadToEnd();
+                string content = sr.ReadToEnd();
 
-                csontent = csontent.Replace(this.Namespace_DrawingMLMain.GetNamespaceUri(sourceConformance), this.Namespace_DrawingMLMain.GetNamespaceUri(this.DocumentManager.Conformance));
+                content = content.Replace(this.Namespace_DrawingMLMain.GetNamespaceUri(sourceConformance), this.Namespace_DrawingMLMain.GetNamespaceUri(this.DocumentManager.Conformance));
 
                 // The text is written back as UTF-8 whatever encoding the source declared.
-                var buf = System.Text.Encoding.UTF8.GetBytes(csontent);
+                var buf = System.Text.Encoding.UTF8.GetBytes(content);
 
                 this.PartStream.Write(buf, 0, buf.Length);
             }
