@@ -981,9 +981,9 @@ namespace Infragistics.Documents.Excel.Serialization
 		{
 			// A style index of -1 means the style is inherited, and null is returned for it. Any
 			// index outside the range of loaded styles also gives null.
-			const int InherittedStyle = -1;
+			const int InheritedStyle = -1;
 
-			if (styleIndex == InherittedStyle)
+			if (styleIndex == InheritedStyle)
 				return null;
 
 			if (0 <= styleIndex && styleIndex < this.LoadedStyles.Count)

@@ -518,13 +518,13 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 		public static void LoadHighlight ( XmlPartManagerBase partManager )
 		{
 			ObjectModelChartPartManager partManagerAsObjectModelChartPartManager = partManager as ObjectModelChartPartManager;
-			CT_TextCharacterProperties_DML textcharactereigtproperties = Get<CT_TextCharacterProperties_DML>( partManagerAsObjectModelChartPartManager, false );
-			if ( textcharactereigtproperties == null )
+			CT_TextCharacterProperties_DML textCharacterProperties = Get<CT_TextCharacterProperties_DML>( partManagerAsObjectModelChartPartManager, false );
+			if ( textCharacterProperties == null )
 				return;
 			CT_Color_DML ct_color = new CT_Color_DML();
 			// The highlight color starts blank. It is pushed so the nested color element can set
 			// its value.
-			textcharactereigtproperties.Highlight = ct_color;
+			textCharacterProperties.Highlight = ct_color;
 			Push( partManagerAsObjectModelChartPartManager, ct_color );
 		}
 
@@ -536,13 +536,13 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			XmlPartManagerBase partManager )
 		{
 			ObjectModelChartPartManager partManagerAsObjectModelChartPartManager = partManager as ObjectModelChartPartManager;
-			CT_TextCharacterProperties_DML textcharactereigtproperties = Get<CT_TextCharacterProperties_DML>( partManagerAsObjectModelChartPartManager, false );
-			if ( textcharactereigtproperties == null )
+			CT_TextCharacterProperties_DML textCharacterProperties = Get<CT_TextCharacterProperties_DML>( partManagerAsObjectModelChartPartManager, false );
+			if ( textCharacterProperties == null )
 				return;
 			CT_TextUnderlineLineFollowText ct_unln = new CT_TextUnderlineLineFollowText();
 			// This is a marker object with no data. It is pushed only to keep the nesting
 			// consistent for any children.
-			textcharactereigtproperties.SetProperty( ElementPropertyIds.TextCharacterProperties_UlnTx, ct_unln );
+			textCharacterProperties.SetProperty( ElementPropertyIds.TextCharacterProperties_UlnTx, ct_unln );
 			Push( partManagerAsObjectModelChartPartManager, ct_unln );
 		}
 
@@ -554,13 +554,13 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			XmlPartManagerBase partManager )
 		{
 			ObjectModelChartPartManager partManagerAsObjectModelChartPartManager = partManager as ObjectModelChartPartManager;
-			CT_TextCharacterProperties_DML textcharactereigtproperties = Get<CT_TextCharacterProperties_DML>( partManagerAsObjectModelChartPartManager, false );
-			if ( textcharactereigtproperties == null )
+			CT_TextCharacterProperties_DML textCharacterProperties = Get<CT_TextCharacterProperties_DML>( partManagerAsObjectModelChartPartManager, false );
+			if ( textCharacterProperties == null )
 				return;
 			CT_LineProperties_DML lineProperties_DML = CT_LineProperties_DML.Read( partManagerAsObjectModelChartPartManager );
 			// This is stored under the underline-line property id, not the general line id, so it
 			// does not replace the text's ln.
-			textcharactereigtproperties.SetProperty( ElementPropertyIds.TextCharacterProperties_Uln, lineProperties_DML );
+			textCharacterProperties.SetProperty( ElementPropertyIds.TextCharacterProperties_Uln, lineProperties_DML );
 			// The underline line uses the same line-properties type as ln and is pushed. Fills
 			// nested in uLn then attach to it through the CT_LineProperties_DML entry in the fill
 			// handlers' type lists.

@@ -414,12 +414,12 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                 return;
 
 
-            CT_StretchInfoProperties strechInfo =
+            CT_StretchInfoProperties stretchInfo =
                 new CT_StretchInfoProperties();
 
-            blipFill.Group.Stretch = strechInfo;
+            blipFill.Group.Stretch = stretchInfo;
 
-            Push(chartExPartManager, strechInfo);
+            Push(chartExPartManager, stretchInfo);
         }
 
         #endregion LoadStretch
@@ -433,15 +433,15 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
         {
             ObjectModelChartExPartManager chartExPartManager = partManager as ObjectModelChartExPartManager;
 
-            CT_StretchInfoProperties strechInfo = Get<CT_StretchInfoProperties>(chartExPartManager, true);
+            CT_StretchInfoProperties stretchInfo = Get<CT_StretchInfoProperties>(chartExPartManager, true);
 
-            if (strechInfo == null)
+            if (stretchInfo == null)
                 return;
 
             CT_RelativeRect rect =
                 DMLUtils.Read_CT_RelativeRect(chartExPartManager);
 
-            strechInfo.FillRect = rect;
+            stretchInfo.FillRect = rect;
         }
 
         #endregion LoadFillRect

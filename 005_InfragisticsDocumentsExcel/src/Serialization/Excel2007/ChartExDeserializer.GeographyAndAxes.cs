@@ -387,13 +387,13 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
         {
             ObjectModelChartExPartManager p = partManager as ObjectModelChartExPartManager;
 
-            CT_GeoChildEntities geoChildEntites = Get<CT_GeoChildEntities>(p, true);
-            if (null == geoChildEntites)
+            CT_GeoChildEntities geoChildEntities = Get<CT_GeoChildEntities>(p, true);
+            if (null == geoChildEntities)
                 return;
 
-            CT_GeoHierarchyEntity geoHisearchyEntity = CT_GeoHierarchyEntity.Read(p);
+            CT_GeoHierarchyEntity geoHierarchyEntity = CT_GeoHierarchyEntity.Read(p);
 
-            geoChildEntites.GeoHierarchyEntity.Add(geoHisearchyEntity);
+            geoChildEntities.GeoHierarchyEntity.Add(geoHierarchyEntity);
         }
 
         public static void LoadIdx(XmlPartManagerBase partManager)

@@ -552,19 +552,19 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                 return null;
             }
 
-            var visiblitilies = new CT_DataLabelVisibilities();
+            var visibilities = new CT_DataLabelVisibilities();
 
             // hook up values only if they're set on the datalabel
             if( igDataLabel.ShowCategoryName != ExcelDefaultableBoolean.Default )
-                visiblitilies.CategoryName = igDataLabel.ShowCategoryName == ExcelDefaultableBoolean.True;
+                visibilities.CategoryName = igDataLabel.ShowCategoryName == ExcelDefaultableBoolean.True;
 
             if( igDataLabel.ShowSeriesName != ExcelDefaultableBoolean.Default )
-                visiblitilies.SeriesName = igDataLabel.ShowSeriesName == ExcelDefaultableBoolean.True;
+                visibilities.SeriesName = igDataLabel.ShowSeriesName == ExcelDefaultableBoolean.True;
 
             if( igDataLabel.ShowValue != ExcelDefaultableBoolean.Default )
-                visiblitilies.Value = igDataLabel.ShowValue == ExcelDefaultableBoolean.True;
+                visibilities.Value = igDataLabel.ShowValue == ExcelDefaultableBoolean.True;
 
-            return visiblitilies;
+            return visibilities;
         }
 
         private static CT_SeriesLayoutProperties To_CT_SeriesLayoutProperties( Series igSeries, ChartType chartChartType, Sheet sheet )

@@ -1161,11 +1161,11 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             CT_SeriesLayoutProperties layoutPr = series.LayoutPr;
 
             // binning
-            CT_Binning binninigtro = layoutPr != null ? layoutPr.Binning : null;
-            if (binninigtro != null)
+            CT_Binning binning = layoutPr != null ? layoutPr.Binning : null;
+            if (binning != null)
             {
                 // Binning is read only from the layout properties.
-                igSeries.AxisBinning = ChartExDeserializer.ToCategoryAxisBinning(binninigtro);
+                igSeries.AxisBinning = ChartExDeserializer.ToCategoryAxisBinning(binning);
             }
 
             // box and whisker
@@ -1586,15 +1586,15 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                         // The file stores gap width as a fraction; it is scaled to a percentage
                         // and clamped to the range 0 to 500. Example: 1.5 becomes 150, 7 becomes
                         // 500, and -1 becomes 0.
-                        double normilizedValue = catScaling.GapWidth.Value.Value * multiplier;
+                        double normalizedValue = catScaling.GapWidth.Value.Value * multiplier;
 
                         const double maximalValue = 500.0;
-                        normilizedValue = Math.Min(normilizedValue, maximalValue);
+                        normalizedValue = Math.Min(normalizedValue, maximalValue);
 
                         const double minimalValue = 0.0;
-                        normilizedValue = Math.Max(normilizedValue, minimalValue);
+                        normalizedValue = Math.Max(normalizedValue, minimalValue);
 
-                        igAxis.GapWidth = normilizedValue;
+                        igAxis.GapWidth = normalizedValue;
                     }
                 }
             }
@@ -1786,13 +1786,13 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
         /// </summary>
         public static ChartType GetChartType(this CT_ChartSpaceEx instance, List<CT_Series> seriesList)
         {
-            int pareteoSeriesCount = 0;
+            int paretoSeriesCount = 0;
             foreach (CT_Series series in seriesList)
             {
                 switch (series.LayoutId)
                 {
                     case ST_SeriesLayout.clusteredColumn:
-                        pareteoSeriesCount++;
+                        paretoSeriesCount++;
                         break;
 
                     case ST_SeriesLayout.paretoLine:
@@ -1818,7 +1818,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                 }
             }
 
-            if (pareteoSeriesCount > 0)
+            if (paretoSeriesCount > 0)
             {
                 return ChartType.Histogram;
             }
@@ -1920,7 +1920,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             AxisGroup catAxisGroup = AxisGroup.Primary;
 
             Dictionary<uint, Axis> axesById = new Dictionary<uint, Axis>(4);
-            List<Tuple<uint /*crossAxis*/, Axis /*axis*/>> axisCrossRefenceList = new List<Tuple<uint, Axis>>();
+            List<Tuple<uint /*crossAxis*/, Axis /*axis*/>> axisCrossReferenceList = new List<Tuple<uint, Axis>>();
             int valueAxesCount = 0;
 
             for (int i = 0; i < openXmlAxes.Count; i++)
@@ -1981,7 +1981,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                 InitializeAxis(igAxis, openXmlAxis, chartSpace, sheet, loadManager );
 
                 axesById.Add(openXmlAxis.Id, igAxis);
-                axisCrossRefenceList.Add(new Tuple<uint,Axis>(openXmlAxis.CrossAxId, igAxis));
+                axisCrossReferenceList.Add(new Tuple<uint,Axis>(openXmlAxis.CrossAxId, igAxis));
                 axisIDTable.Add(openXmlAxis.Id, new Tuple<Axis,IAxis>(igAxis, openXmlAxis));
             }
 
@@ -2005,7 +2005,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             }
 
             // hook up cross axes
-            foreach (Tuple<uint /*crossAxis*/, Axis /*axis*/> row in axisCrossRefenceList)
+            foreach (Tuple<uint /*crossAxis*/, Axis /*axis*/> row in axisCrossReferenceList)
             {
                 Axis igAxisCross = null;
                 if (axesById.TryGetValue(row.Item1, out igAxisCross))
@@ -2257,10 +2257,10 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             CT_TextBody_DML txPr = sharedProps.TxPr;
             igAxis.InitializeFromTxPr(txPr, wb, false);
 
-            ST_LblAlgn? tickLabelAlginment = axis.TickLabelAlignment;
-            if (tickLabelAlginment != null)
+            ST_LblAlgn? tickLabelAlignment = axis.TickLabelAlignment;
+            if (tickLabelAlignment != null)
             {
-                igAxis.TickLabels.Alignment = tickLabelAlginment.Value.ToTickLabelAlignment();
+                igAxis.TickLabels.Alignment = tickLabelAlignment.Value.ToTickLabelAlignment();
             }
 
             // MultiLevel

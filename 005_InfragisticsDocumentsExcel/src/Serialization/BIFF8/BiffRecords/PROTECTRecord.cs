@@ -44,19 +44,19 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 		{
 			// This method works for all three scenarios: Document protection, worksheet protection or no protection
 			Worksheet worksheet = saveManager.ContextStack.Get<Worksheet>();
-			bool isProctected;
+			bool isProtected;
 
 			if ( worksheet != null )
-				isProctected = worksheet.IsProtected;
+				isProtected = worksheet.IsProtected;
 			else
 			{
 				Workbook workbook = saveManager.Workbook;
 				// A workbook is written as locked only when it is protected and its structure
 				// cannot be edited, the inverse of the Load mapping.
-				isProctected = workbook.IsProtected && workbook.Protection.AllowEditStructure == false;
+				isProtected = workbook.IsProtected && workbook.Protection.AllowEditStructure == false;
 			}
 
-			saveManager.CurrentRecordStream.Write( Convert.ToUInt16( isProctected ) );
+			saveManager.CurrentRecordStream.Write( Convert.ToUInt16( isProtected ) );
 		}
 
 		public override BIFF8RecordType Type

@@ -602,7 +602,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.ChartStyle
         /// </summary>
         public static CT_ChartStyle CreateDefault()
         {
-            CT_ChartStyle defaultStlye = new CT_ChartStyle
+            CT_ChartStyle defaultStyle = new CT_ChartStyle
             {
                 Id = 10,
                 AxisTitle = new CT_StyleEntry
@@ -616,29 +616,29 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.ChartStyle
             // The minor theme font in tx1, with the luminance pair 65 and 35 handed to
             // CT_SchemeColor_DML.Create. This same pair is reused for most text-bearing elements,
             // so they share one grey tone.
-            defaultStlye.AxisTitle.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, 
+            defaultStyle.AxisTitle.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, 
                 ST_SchemeColorVal.tx1, 65d, 35d);
 
             // DrawingML sizes are in hundredths of a point, so 900 is 9 pt. Elsewhere 1000 is 10
             // pt and 1400 is 14 pt.
-            defaultStlye.AxisTitle.DefRPr = new CT_TextCharacterProperties_DML()
+            defaultStyle.AxisTitle.DefRPr = new CT_TextCharacterProperties_DML()
             {
                 Sz = 900
             };
 
-            defaultStlye.CategoryAxis = new CT_StyleEntry
+            defaultStyle.CategoryAxis = new CT_StyleEntry
             {
                 LnRef = new CT_StyleReference { Idx = 0 },
                 FillRef = new CT_StyleReference { Idx = 0 },
                 EffectRef = new CT_StyleReference { Idx = 0 },
             };
 
-            defaultStlye.CategoryAxis.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor,
+            defaultStyle.CategoryAxis.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor,
                 ST_SchemeColorVal.tx1, 65d, 35d);
 
             // Line widths are in EMUs, where 12700 EMU is one point. So 9525 is 0.75 pt, and 28575
             // is 2.25 pt.
-            defaultStlye.CategoryAxis.SpPr = new CT_ShapeProperties_DML()
+            defaultStyle.CategoryAxis.SpPr = new CT_ShapeProperties_DML()
             {
                 Ln = new CT_LineProperties_DML()
                 {
@@ -651,17 +651,17 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.ChartStyle
 
             // The line fill goes into Group_Fill and the join into Group_Join. These calls assume
             // both groups already exist on a newly built CT_LineProperties_DML.
-            defaultStlye.CategoryAxis.SpPr.Ln.Group_Fill.SolidFill = To_CT_SolidColorFillProperties(ST_SchemeColorVal.tx1, 15, 85);
-            defaultStlye.CategoryAxis.SpPr.Ln.Group_Join.Round = new CT_LineJoinRound();
+            defaultStyle.CategoryAxis.SpPr.Ln.Group_Fill.SolidFill = To_CT_SolidColorFillProperties(ST_SchemeColorVal.tx1, 15, 85);
+            defaultStyle.CategoryAxis.SpPr.Ln.Group_Join.Round = new CT_LineJoinRound();
 
             // Kern is also in hundredths of a point. 1200 means text of 12 pt and above is kerned.
-            defaultStlye.CategoryAxis.DefRPr = new CT_TextCharacterProperties_DML()
+            defaultStyle.CategoryAxis.DefRPr = new CT_TextCharacterProperties_DML()
             {
                 Sz = 900,
                 Kern = 1200
             };
 
-            defaultStlye.ChartArea = new CT_StyleEntry
+            defaultStyle.ChartArea = new CT_StyleEntry
             {
                 LnRef = new CT_StyleReference() { Idx = 0 },
                 FillRef = new CT_StyleReference() { Idx = 0 },
@@ -670,60 +670,60 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.ChartStyle
 
             // Both modifiers let a chart remove this element's fill or line without breaking the
             // style. The same modifiers are set on PlotArea and PlotArea3D.
-            defaultStlye.ChartArea.Mods = ToMods();
+            defaultStyle.ChartArea.Mods = ToMods();
 
-            defaultStlye.ChartArea.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor,
+            defaultStyle.ChartArea.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor,
                 ST_SchemeColorVal.tx1, 65d, 35d);
 
             // The chart area is filled with the background colour bg1. Its border uses tx1 with
             // luminance 15 and 85, the same tint as the axis and major gridline lines.
-            defaultStlye.ChartArea.SpPr = FromSchemeColor(ST_SchemeColorVal.bg1);
+            defaultStyle.ChartArea.SpPr = FromSchemeColor(ST_SchemeColorVal.bg1);
 
             // The line object must be assigned before its Group_Fill is written. FromSchemeColor
             // sets only the shape fill and leaves Ln unset.
-            defaultStlye.ChartArea.SpPr.Ln = new CT_LineProperties_DML();
-            defaultStlye.ChartArea.SpPr.Ln.Group_Fill.SolidFill = To_CT_SolidColorFillProperties(ST_SchemeColorVal.tx1, 15, 85);
-            defaultStlye.ChartArea.SpPr.Ln.Group_Join.Round = new CT_LineJoinRound();
+            defaultStyle.ChartArea.SpPr.Ln = new CT_LineProperties_DML();
+            defaultStyle.ChartArea.SpPr.Ln.Group_Fill.SolidFill = To_CT_SolidColorFillProperties(ST_SchemeColorVal.tx1, 15, 85);
+            defaultStyle.ChartArea.SpPr.Ln.Group_Join.Round = new CT_LineJoinRound();
 
-            defaultStlye.ChartArea.DefRPr = new CT_TextCharacterProperties_DML()
+            defaultStyle.ChartArea.DefRPr = new CT_TextCharacterProperties_DML()
             {
                 Sz = 1000,
                 Kern = 1200
             };
 
-            defaultStlye.DataLabel = new CT_StyleEntry
+            defaultStyle.DataLabel = new CT_StyleEntry
             {
                 LnRef = new CT_StyleReference() { Idx = 0 },
                 FillRef = new CT_StyleReference() { Idx = 0 },
                 EffectRef = new CT_StyleReference() { Idx = 0 },
             };
 
-            defaultStlye.DataLabel.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor,
+            defaultStyle.DataLabel.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor,
                 ST_SchemeColorVal.tx1, 65d, 35d);
 
-            defaultStlye.DataLabel.DefRPr = new CT_TextCharacterProperties_DML()
+            defaultStyle.DataLabel.DefRPr = new CT_TextCharacterProperties_DML()
             {
                 Sz = 900
             };
 
-            defaultStlye.DataLabelCallout = new CT_StyleEntry
+            defaultStyle.DataLabelCallout = new CT_StyleEntry
             {
                 LnRef = new CT_StyleReference() { Idx = 0 },
                 FillRef = new CT_StyleReference() { Idx = 0 },
                 EffectRef = new CT_StyleReference() { Idx = 0 },
             };
 
-            defaultStlye.DataLabelCallout.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor,
+            defaultStyle.DataLabelCallout.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor,
                 ST_SchemeColorVal.tx1, 65d, 35d);
 
             // The callout box is filled with lt1 and outlined with dk1 at luminance 25 and 75. Its
             // text frame is set up just below.
-            defaultStlye.DataLabelCallout.SpPr = FromSchemeColor(ST_SchemeColorVal.lt1);
+            defaultStyle.DataLabelCallout.SpPr = FromSchemeColor(ST_SchemeColorVal.lt1);
 
-            defaultStlye.DataLabelCallout.SpPr.Ln = new CT_LineProperties_DML();
-            defaultStlye.DataLabelCallout.SpPr.Ln.Group_Fill.SolidFill = To_CT_SolidColorFillProperties(ST_SchemeColorVal.dk1, 25, 75);
+            defaultStyle.DataLabelCallout.SpPr.Ln = new CT_LineProperties_DML();
+            defaultStyle.DataLabelCallout.SpPr.Ln.Group_Fill.SolidFill = To_CT_SolidColorFillProperties(ST_SchemeColorVal.dk1, 25, 75);
 
-            defaultStlye.DataLabelCallout.DefRPr = new CT_TextCharacterProperties_DML()
+            defaultStyle.DataLabelCallout.DefRPr = new CT_TextCharacterProperties_DML()
             {
                 Sz = 900
             };
@@ -731,7 +731,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.ChartStyle
             // Insets are in EMUs at 914400 per inch. 36576 is 0.04 inch on the left and right, and
             // 18288 is 0.02 inch on the top and bottom. Text is clipped both ways, wraps in a
             // square, and is centred.
-            defaultStlye.DataLabelCallout.BodyPr = new CT_TextBodyProperties_DML()
+            defaultStyle.DataLabelCallout.BodyPr = new CT_TextBodyProperties_DML()
             {
                 Rot = 0,
                 SpcFirstLastPara = true,
@@ -748,9 +748,9 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.ChartStyle
             };
             // SpAutoFit sits in its own group, so it is set after the object initializer. The
             // initializer cannot reach into Group1.
-            defaultStlye.DataLabelCallout.BodyPr.Group1.SpAutoFit = new CT_TextShapeAutofit();
+            defaultStyle.DataLabelCallout.BodyPr.Group1.SpAutoFit = new CT_TextShapeAutofit();
 
-            defaultStlye.DataPoint = new CT_StyleEntry
+            defaultStyle.DataPoint = new CT_StyleEntry
             {
                 LnRef = new CT_StyleReference() { Idx = 0 },
                 FillRef = new CT_StyleReference() { Idx = 0 },
@@ -759,23 +759,23 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.ChartStyle
             // With the auto style colour on the fill reference, each data point takes its series
             // colour. phClr in SpPr is the placeholder that this colour fills in. DataPoint3D and
             // DataPointMarker follow the same pattern.
-            defaultStlye.DataPoint.FillRef.StyleClr = new CT_StyleColor() { Val = new ST_StyleColorVal() { Value2 = ST_StyleColorEnum.auto} };
+            defaultStyle.DataPoint.FillRef.StyleClr = new CT_StyleColor() { Val = new ST_StyleColorVal() { Value2 = ST_StyleColorEnum.auto} };
             // Here, and for other non-text entries, the font reference has no luminance change.
             // Only elements that show text use the 65/35 tint.
-            defaultStlye.DataPoint.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.tx1);
-            defaultStlye.DataPoint.SpPr = FromSchemeColor(ST_SchemeColorVal.phClr);
+            defaultStyle.DataPoint.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.tx1);
+            defaultStyle.DataPoint.SpPr = FromSchemeColor(ST_SchemeColorVal.phClr);
 
-            defaultStlye.DataPoint3D = new CT_StyleEntry
+            defaultStyle.DataPoint3D = new CT_StyleEntry
             {
                 LnRef = new CT_StyleReference() { Idx = 0 },
                 FillRef = new CT_StyleReference() { Idx = 0 },
                 EffectRef = new CT_StyleReference() { Idx = 0 },
             };
-            defaultStlye.DataPoint3D.FillRef.StyleClr = new CT_StyleColor() { Val = new ST_StyleColorVal() { Value2 = ST_StyleColorEnum.auto } };
-            defaultStlye.DataPoint3D.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.tx1);
-            defaultStlye.DataPoint3D.SpPr = FromSchemeColor(ST_SchemeColorVal.phClr);
+            defaultStyle.DataPoint3D.FillRef.StyleClr = new CT_StyleColor() { Val = new ST_StyleColorVal() { Value2 = ST_StyleColorEnum.auto } };
+            defaultStyle.DataPoint3D.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.tx1);
+            defaultStyle.DataPoint3D.SpPr = FromSchemeColor(ST_SchemeColorVal.phClr);
 
-            defaultStlye.DataPointLine = new CT_StyleEntry
+            defaultStyle.DataPointLine = new CT_StyleEntry
             {
                 LnRef = new CT_StyleReference() { Idx = 0 },
                 FillRef = new CT_StyleReference() { Idx = 0 },
@@ -784,9 +784,9 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.ChartStyle
             // Line series put the auto colour on the line reference instead of the fill reference.
             // That is because the series colour must reach the 2.25 pt round-capped line filled
             // with phClr.
-            defaultStlye.DataPointLine.LnRef.StyleClr = new CT_StyleColor() { Val = new ST_StyleColorVal() { Value2 = ST_StyleColorEnum.auto } };
-            defaultStlye.DataPointLine.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.tx1);
-            defaultStlye.DataPointLine.SpPr = new CT_ShapeProperties_DML()
+            defaultStyle.DataPointLine.LnRef.StyleClr = new CT_StyleColor() { Val = new ST_StyleColorVal() { Value2 = ST_StyleColorEnum.auto } };
+            defaultStyle.DataPointLine.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.tx1);
+            defaultStyle.DataPointLine.SpPr = new CT_ShapeProperties_DML()
             {
                 Ln = new CT_LineProperties_DML()
                 {
@@ -794,10 +794,10 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.ChartStyle
                     Cap = ST_LineCap.rnd
                 }
             };
-            defaultStlye.DataPointLine.SpPr.Ln.Group_Fill.SolidFill = To_CT_SolidColorFillProperties(ST_SchemeColorVal.phClr);
-            defaultStlye.DataPointLine.SpPr.Ln.Group_Join.Round = new CT_LineJoinRound();
+            defaultStyle.DataPointLine.SpPr.Ln.Group_Fill.SolidFill = To_CT_SolidColorFillProperties(ST_SchemeColorVal.phClr);
+            defaultStyle.DataPointLine.SpPr.Ln.Group_Join.Round = new CT_LineJoinRound();
 
-            defaultStlye.DataPointMarker = new CT_StyleEntry
+            defaultStyle.DataPointMarker = new CT_StyleEntry
             {
                 LnRef = new CT_StyleReference() { Idx = 0 },
                 FillRef = new CT_StyleReference() { Idx = 0 },
@@ -805,19 +805,19 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.ChartStyle
             };
             // Markers take the series colour as their fill and get an lt1 outline. The layout just
             // below sets them to circles of size 5.
-            defaultStlye.DataPointMarker.FillRef.StyleClr = new CT_StyleColor() { Val = new ST_StyleColorVal() { Value2 = ST_StyleColorEnum.auto } };
-            defaultStlye.DataPointMarker.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.tx1);
-            defaultStlye.DataPointMarker.SpPr = FromSchemeColor(ST_SchemeColorVal.phClr);
-            defaultStlye.DataPointMarker.SpPr.Ln = new CT_LineProperties_DML();
-            defaultStlye.DataPointMarker.SpPr.Ln.Group_Fill.SolidFill = To_CT_SolidColorFillProperties(ST_SchemeColorVal.lt1);
+            defaultStyle.DataPointMarker.FillRef.StyleClr = new CT_StyleColor() { Val = new ST_StyleColorVal() { Value2 = ST_StyleColorEnum.auto } };
+            defaultStyle.DataPointMarker.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.tx1);
+            defaultStyle.DataPointMarker.SpPr = FromSchemeColor(ST_SchemeColorVal.phClr);
+            defaultStyle.DataPointMarker.SpPr.Ln = new CT_LineProperties_DML();
+            defaultStyle.DataPointMarker.SpPr.Ln.Group_Fill.SolidFill = To_CT_SolidColorFillProperties(ST_SchemeColorVal.lt1);
 
-            defaultStlye.DataPointMarkerLayout = new CT_MarkerLayout()
+            defaultStyle.DataPointMarkerLayout = new CT_MarkerLayout()
             {
                 Symbol = ST_MarkerStyle.circle,
                 Size = 5,
             };
 
-            defaultStlye.DataPointWireframe = new CT_StyleEntry
+            defaultStyle.DataPointWireframe = new CT_StyleEntry
             {
                 LnRef = new CT_StyleReference() { Idx = 0 },
                 FillRef = new CT_StyleReference() { Idx = 0 },
@@ -825,184 +825,184 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.ChartStyle
             };
             // Wireframe surfaces, like line series, colour the line from the series through the
             // auto line reference and phClr.
-            defaultStlye.DataPointWireframe.LnRef.StyleClr = new CT_StyleColor() { Val = new ST_StyleColorVal() { Value2 = ST_StyleColorEnum.auto } };
-            defaultStlye.DataPointWireframe.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.tx1);
-            defaultStlye.DataPointWireframe.SpPr = new CT_ShapeProperties_DML();
-            defaultStlye.DataPointWireframe.SpPr.Ln= new CT_LineProperties_DML();
-            defaultStlye.DataPointWireframe.SpPr.Ln.Group_Fill.SolidFill = To_CT_SolidColorFillProperties(ST_SchemeColorVal.phClr);
-            defaultStlye.DataPointWireframe.SpPr.Ln.Group_Join.Round = new CT_LineJoinRound();
+            defaultStyle.DataPointWireframe.LnRef.StyleClr = new CT_StyleColor() { Val = new ST_StyleColorVal() { Value2 = ST_StyleColorEnum.auto } };
+            defaultStyle.DataPointWireframe.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.tx1);
+            defaultStyle.DataPointWireframe.SpPr = new CT_ShapeProperties_DML();
+            defaultStyle.DataPointWireframe.SpPr.Ln= new CT_LineProperties_DML();
+            defaultStyle.DataPointWireframe.SpPr.Ln.Group_Fill.SolidFill = To_CT_SolidColorFillProperties(ST_SchemeColorVal.phClr);
+            defaultStyle.DataPointWireframe.SpPr.Ln.Group_Join.Round = new CT_LineJoinRound();
 
-            defaultStlye.DataTable = new CT_StyleEntry
+            defaultStyle.DataTable = new CT_StyleEntry
             {
                 LnRef = new CT_StyleReference() { Idx = 0 },
                 FillRef = new CT_StyleReference() { Idx = 0 },
                 EffectRef = new CT_StyleReference() { Idx = 0 },
             };
-            defaultStlye.DataTable.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor,
+            defaultStyle.DataTable.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor,
                 ST_SchemeColorVal.tx1, 65d, 35d);
-            defaultStlye.DataTable.SpPr = new CT_ShapeProperties_DML();
-            defaultStlye.DataTable.SpPr.Ln = new CT_LineProperties_DML() { W = (ST_Coordinate32Unqualified)9525 };
-            defaultStlye.DataTable.SpPr.Ln.Group_Fill.SolidFill = To_CT_SolidColorFillProperties(ST_SchemeColorVal.tx1, 15, 85);
-            defaultStlye.DataTable.DefRPr = new CT_TextCharacterProperties_DML() { Sz = 900 };
+            defaultStyle.DataTable.SpPr = new CT_ShapeProperties_DML();
+            defaultStyle.DataTable.SpPr.Ln = new CT_LineProperties_DML() { W = (ST_Coordinate32Unqualified)9525 };
+            defaultStyle.DataTable.SpPr.Ln.Group_Fill.SolidFill = To_CT_SolidColorFillProperties(ST_SchemeColorVal.tx1, 15, 85);
+            defaultStyle.DataTable.DefRPr = new CT_TextCharacterProperties_DML() { Sz = 900 };
 
 
 
             // Down bars are filled with dk1 and up bars with lt1. Both use a dk1 font reference,
             // unlike the tx1 used elsewhere.
-            defaultStlye.DownBar = new CT_StyleEntry
+            defaultStyle.DownBar = new CT_StyleEntry
             {
                 LnRef = new CT_StyleReference() { Idx = 0 },
                 FillRef = new CT_StyleReference() { Idx = 0 },
                 EffectRef = new CT_StyleReference() { Idx = 0 },
             };
-            defaultStlye.DownBar.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.dk1);
-            defaultStlye.DownBar.SpPr = FromSchemeColor(ST_SchemeColorVal.dk1);
-            defaultStlye.DropLine = new CT_StyleEntry
+            defaultStyle.DownBar.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.dk1);
+            defaultStyle.DownBar.SpPr = FromSchemeColor(ST_SchemeColorVal.dk1);
+            defaultStyle.DropLine = new CT_StyleEntry
             {
                 LnRef = new CT_StyleReference() { Idx = 0 },
                 FillRef = new CT_StyleReference() { Idx = 0 },
                 EffectRef = new CT_StyleReference() { Idx = 0 },
             };
-            defaultStlye.DropLine.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.tx1);
-            defaultStlye.ErrorBar = new CT_StyleEntry
+            defaultStyle.DropLine.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.tx1);
+            defaultStyle.ErrorBar = new CT_StyleEntry
             {
                 LnRef = new CT_StyleReference() { Idx = 0 },
                 FillRef = new CT_StyleReference() { Idx = 0 },
                 EffectRef = new CT_StyleReference() { Idx = 0 },
             };
-            defaultStlye.ErrorBar.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.tx1);
-            defaultStlye.Floor = new CT_StyleEntry
+            defaultStyle.ErrorBar.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.tx1);
+            defaultStyle.Floor = new CT_StyleEntry
             {
                 LnRef = new CT_StyleReference() { Idx = 0 },
                 FillRef = new CT_StyleReference() { Idx = 0 },
                 EffectRef = new CT_StyleReference() { Idx = 0 },
             };
-            defaultStlye.Floor.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.tx1);
-            defaultStlye.GridlineMajor = new CT_StyleEntry
+            defaultStyle.Floor.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.tx1);
+            defaultStyle.GridlineMajor = new CT_StyleEntry
             {
                 LnRef = new CT_StyleReference() { Idx = 0 },
                 FillRef = new CT_StyleReference() { Idx = 0 },
                 EffectRef = new CT_StyleReference() { Idx = 0 },
             };
-            defaultStlye.GridlineMajor.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.tx1);
-            defaultStlye.GridlineMajor.SpPr = new CT_ShapeProperties_DML();
-            defaultStlye.GridlineMajor.SpPr.Ln = new CT_LineProperties_DML() { W = (ST_Coordinate32Unqualified)9525, Cap = ST_LineCap.flat, Cmpd = ST_CompoundLine.sng, Algn = ST_PenAlignment.ctr };
-            defaultStlye.GridlineMajor.SpPr.Ln.Group_Fill.SolidFill = To_CT_SolidColorFillProperties(ST_SchemeColorVal.tx1, 15, 85);
-            defaultStlye.GridlineMajor.SpPr.Ln.Group_Join.Round = new CT_LineJoinRound();
+            defaultStyle.GridlineMajor.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.tx1);
+            defaultStyle.GridlineMajor.SpPr = new CT_ShapeProperties_DML();
+            defaultStyle.GridlineMajor.SpPr.Ln = new CT_LineProperties_DML() { W = (ST_Coordinate32Unqualified)9525, Cap = ST_LineCap.flat, Cmpd = ST_CompoundLine.sng, Algn = ST_PenAlignment.ctr };
+            defaultStyle.GridlineMajor.SpPr.Ln.Group_Fill.SolidFill = To_CT_SolidColorFillProperties(ST_SchemeColorVal.tx1, 15, 85);
+            defaultStyle.GridlineMajor.SpPr.Ln.Group_Join.Round = new CT_LineJoinRound();
 
-            defaultStlye.GridlineMinor = new CT_StyleEntry
+            defaultStyle.GridlineMinor = new CT_StyleEntry
             {
                 LnRef = new CT_StyleReference() { Idx = 0 },
                 FillRef = new CT_StyleReference() { Idx = 0 },
                 EffectRef = new CT_StyleReference() { Idx = 0 },
             };
-            defaultStlye.GridlineMinor.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.tx1);
-            defaultStlye.GridlineMinor.SpPr = new CT_ShapeProperties_DML();
-            defaultStlye.GridlineMinor.SpPr.Ln = new CT_LineProperties_DML() { W = (ST_Coordinate32Unqualified)9525, Cap = ST_LineCap.flat, Cmpd = ST_CompoundLine.sng, Algn = ST_PenAlignment.ctr };
+            defaultStyle.GridlineMinor.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.tx1);
+            defaultStyle.GridlineMinor.SpPr = new CT_ShapeProperties_DML();
+            defaultStyle.GridlineMinor.SpPr.Ln = new CT_LineProperties_DML() { W = (ST_Coordinate32Unqualified)9525, Cap = ST_LineCap.flat, Cmpd = ST_CompoundLine.sng, Algn = ST_PenAlignment.ctr };
             // Minor gridlines use a lighter tint than major ones: luminance 5 and 95 here, against
             // 15 and 85 on the major lines.
-            defaultStlye.GridlineMinor.SpPr.Ln.Group_Fill.SolidFill = To_CT_SolidColorFillProperties(ST_SchemeColorVal.tx1, 5, 95);
-            defaultStlye.GridlineMinor.SpPr.Ln.Group_Join.Round = new CT_LineJoinRound();
+            defaultStyle.GridlineMinor.SpPr.Ln.Group_Fill.SolidFill = To_CT_SolidColorFillProperties(ST_SchemeColorVal.tx1, 5, 95);
+            defaultStyle.GridlineMinor.SpPr.Ln.Group_Join.Round = new CT_LineJoinRound();
 
-            defaultStlye.HiLoLine = new CT_StyleEntry
+            defaultStyle.HiLoLine = new CT_StyleEntry
             {
                 LnRef = new CT_StyleReference() { Idx = 0 },
                 FillRef = new CT_StyleReference() { Idx = 0 },
                 EffectRef = new CT_StyleReference() { Idx = 0 },
             };
-            defaultStlye.HiLoLine.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.tx1);
+            defaultStyle.HiLoLine.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.tx1);
 
-            defaultStlye.LeaderLine = new CT_StyleEntry
+            defaultStyle.LeaderLine = new CT_StyleEntry
             {
                 LnRef = new CT_StyleReference() { Idx = 0 },
                 FillRef = new CT_StyleReference() { Idx = 0 },
                 EffectRef = new CT_StyleReference() { Idx = 0 },
             };
-            defaultStlye.LeaderLine.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.tx1);
+            defaultStyle.LeaderLine.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.tx1);
 
-            defaultStlye.LeaderLine = new CT_StyleEntry
+            defaultStyle.LeaderLine = new CT_StyleEntry
             {
                 LnRef = new CT_StyleReference() { Idx = 0 },
                 FillRef = new CT_StyleReference() { Idx = 0 },
                 EffectRef = new CT_StyleReference() { Idx = 0 },
             };
-            defaultStlye.LeaderLine.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.tx1);
+            defaultStyle.LeaderLine.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.tx1);
 
-            defaultStlye.Legend = new CT_StyleEntry
+            defaultStyle.Legend = new CT_StyleEntry
             {
                 LnRef = new CT_StyleReference() { Idx = 0 },
                 FillRef = new CT_StyleReference() { Idx = 0 },
                 EffectRef = new CT_StyleReference() { Idx = 0 },
             };
-            defaultStlye.Legend.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor,
+            defaultStyle.Legend.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor,
                 ST_SchemeColorVal.tx1, 65d, 35d);
-            defaultStlye.Legend.DefRPr = new CT_TextCharacterProperties_DML() { Sz = 900 };
+            defaultStyle.Legend.DefRPr = new CT_TextCharacterProperties_DML() { Sz = 900 };
             
-            defaultStlye.PlotArea = new CT_StyleEntry
+            defaultStyle.PlotArea = new CT_StyleEntry
             {
                 LnRef = new CT_StyleReference() { Idx = 0 },
                 FillRef = new CT_StyleReference() { Idx = 0 },
                 EffectRef = new CT_StyleReference() { Idx = 0 },
             };
 
-            defaultStlye.PlotArea.Mods = ToMods();
-            defaultStlye.PlotArea.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.tx1);
+            defaultStyle.PlotArea.Mods = ToMods();
+            defaultStyle.PlotArea.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.tx1);
 
-            defaultStlye.PlotArea3D = new CT_StyleEntry
+            defaultStyle.PlotArea3D = new CT_StyleEntry
             {
                 LnRef = new CT_StyleReference() { Idx = 0 },
                 FillRef = new CT_StyleReference() { Idx = 0 },
                 EffectRef = new CT_StyleReference() { Idx = 0 },
             };
-            defaultStlye.PlotArea3D.Mods = ToMods();
+            defaultStyle.PlotArea3D.Mods = ToMods();
             
-            defaultStlye.PlotArea3D.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.tx1);
-            defaultStlye.SeriesAxis = new CT_StyleEntry
+            defaultStyle.PlotArea3D.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.tx1);
+            defaultStyle.SeriesAxis = new CT_StyleEntry
             {
                 LnRef = new CT_StyleReference() { Idx = 0 },
                 FillRef = new CT_StyleReference() { Idx = 0 },
                 EffectRef = new CT_StyleReference() { Idx = 0 },
             };
             
-            defaultStlye.SeriesAxis.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.tx1, 65, 35);
-            defaultStlye.SeriesAxis.SpPr = new CT_ShapeProperties_DML();
-            defaultStlye.SeriesAxis.SpPr.Ln = new CT_LineProperties_DML() {Algn = ST_PenAlignment.ctr,
+            defaultStyle.SeriesAxis.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.tx1, 65, 35);
+            defaultStyle.SeriesAxis.SpPr = new CT_ShapeProperties_DML();
+            defaultStyle.SeriesAxis.SpPr.Ln = new CT_LineProperties_DML() {Algn = ST_PenAlignment.ctr,
                 Cap = ST_LineCap.flat, Cmpd = ST_CompoundLine.sng, W = (ST_Coordinate32Unqualified)9525};
             // The series axis line passes the luminance values in the order 85 then 15. The
             // category axis, gridlines and chart border pass 15 then 85.
-            defaultStlye.SeriesAxis.SpPr.Ln.Group_Fill.SolidFill = To_CT_SolidColorFillProperties(ST_SchemeColorVal.tx1, 85, 15);
-            defaultStlye.SeriesAxis.SpPr.Ln.Group_Join.Round = new CT_LineJoinRound();
-            defaultStlye.SeriesAxis.DefRPr = new CT_TextCharacterProperties_DML() { Sz = 900 };
+            defaultStyle.SeriesAxis.SpPr.Ln.Group_Fill.SolidFill = To_CT_SolidColorFillProperties(ST_SchemeColorVal.tx1, 85, 15);
+            defaultStyle.SeriesAxis.SpPr.Ln.Group_Join.Round = new CT_LineJoinRound();
+            defaultStyle.SeriesAxis.DefRPr = new CT_TextCharacterProperties_DML() { Sz = 900 };
             
-            defaultStlye.SeriesLine = new CT_StyleEntry
+            defaultStyle.SeriesLine = new CT_StyleEntry
             {
                 LnRef = new CT_StyleReference() { Idx = 0 },
                 FillRef = new CT_StyleReference() { Idx = 0 },
                 EffectRef = new CT_StyleReference() { Idx = 0 },
             };
-            defaultStlye.SeriesLine.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.tx1, 65, 35);
-            defaultStlye.SeriesLine.SpPr = new CT_ShapeProperties_DML();
-            defaultStlye.SeriesLine.SpPr.Ln = new CT_LineProperties_DML() { Cap = ST_LineCap.flat, W = (ST_Coordinate32Unqualified)9525 };
+            defaultStyle.SeriesLine.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.tx1, 65, 35);
+            defaultStyle.SeriesLine.SpPr = new CT_ShapeProperties_DML();
+            defaultStyle.SeriesLine.SpPr.Ln = new CT_LineProperties_DML() { Cap = ST_LineCap.flat, W = (ST_Coordinate32Unqualified)9525 };
             // Series lines are the only entry with a fixed sRGB colour instead of a scheme colour.
             // The fill is built empty first so that its Group exists before SrgbClr is assigned.
-            defaultStlye.SeriesLine.SpPr.Ln.Group_Fill.SolidFill = new CT_SolidColorFillProperties();
-            defaultStlye.SeriesLine.SpPr.Ln.Group_Fill.SolidFill.Group.SrgbClr = new CT_SRgbColor_DML() { Val = new ST_HexColorRGB(217, 217, 217) };
-            defaultStlye.SeriesLine.SpPr.Ln.Group_Join.Round = new CT_LineJoinRound();
+            defaultStyle.SeriesLine.SpPr.Ln.Group_Fill.SolidFill = new CT_SolidColorFillProperties();
+            defaultStyle.SeriesLine.SpPr.Ln.Group_Fill.SolidFill.Group.SrgbClr = new CT_SRgbColor_DML() { Val = new ST_HexColorRGB(217, 217, 217) };
+            defaultStyle.SeriesLine.SpPr.Ln.Group_Join.Round = new CT_LineJoinRound();
 
 
-            defaultStlye.Title = new CT_StyleEntry
+            defaultStyle.Title = new CT_StyleEntry
             {
                 LnRef = new CT_StyleReference() { Idx = 0 },
                 FillRef = new CT_StyleReference() { Idx = 0 },
                 EffectRef = new CT_StyleReference() { Idx = 0 },
             };
 
-            defaultStlye.Title.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor,
+            defaultStyle.Title.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor,
                 ST_SchemeColorVal.tx1, 65d, 35d);
 
             // The title is 14 pt, not bold, with no extra letter spacing and no baseline shift.
             // Its kerning starts at 12 pt.
-            defaultStlye.Title.DefRPr = new CT_TextCharacterProperties_DML()
+            defaultStyle.Title.DefRPr = new CT_TextCharacterProperties_DML()
             {
                 Sz = 1400,
                 B = false,
@@ -1011,7 +1011,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.ChartStyle
                 Baseline = 0d,
             };
 
-            defaultStlye.Trendline = new CT_StyleEntry
+            defaultStyle.Trendline = new CT_StyleEntry
             {
                 LnRef = new CT_StyleReference() { Idx = 0 },
                 FillRef = new CT_StyleReference() { Idx = 0 },
@@ -1019,54 +1019,54 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.ChartStyle
             };
             // Trendlines take the series colour through the auto line reference and phClr, drawn
             // with the system dash preset.
-            defaultStlye.Trendline.LnRef.StyleClr = new CT_StyleColor() { Val = new ST_StyleColorVal() { Value2 = ST_StyleColorEnum.auto } };
-            defaultStlye.Trendline.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.tx1);
-            defaultStlye.Trendline.SpPr = new CT_ShapeProperties_DML() { Ln = new CT_LineProperties_DML() };
-            defaultStlye.Trendline.SpPr.Ln.Group_Fill.SolidFill = To_CT_SolidColorFillProperties(ST_SchemeColorVal.phClr);
-            defaultStlye.Trendline.SpPr.Ln.Group_Dash.PrstDash = new CT_PresetLineDashProperties() { Val = ST_PresetLineDashVal.sysDash };
+            defaultStyle.Trendline.LnRef.StyleClr = new CT_StyleColor() { Val = new ST_StyleColorVal() { Value2 = ST_StyleColorEnum.auto } };
+            defaultStyle.Trendline.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.tx1);
+            defaultStyle.Trendline.SpPr = new CT_ShapeProperties_DML() { Ln = new CT_LineProperties_DML() };
+            defaultStyle.Trendline.SpPr.Ln.Group_Fill.SolidFill = To_CT_SolidColorFillProperties(ST_SchemeColorVal.phClr);
+            defaultStyle.Trendline.SpPr.Ln.Group_Dash.PrstDash = new CT_PresetLineDashProperties() { Val = ST_PresetLineDashVal.sysDash };
 
-            defaultStlye.TrendlineLabel = new CT_StyleEntry
+            defaultStyle.TrendlineLabel = new CT_StyleEntry
             {
                 LnRef = new CT_StyleReference() { Idx = 0 },
                 FillRef = new CT_StyleReference() { Idx = 0 },
                 EffectRef = new CT_StyleReference() { Idx = 0 },
             };
-            defaultStlye.TrendlineLabel.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.tx1, 65d, 35d);
-            defaultStlye.TrendlineLabel.DefRPr = new CT_TextCharacterProperties_DML() { Sz = 900 };
+            defaultStyle.TrendlineLabel.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.tx1, 65d, 35d);
+            defaultStyle.TrendlineLabel.DefRPr = new CT_TextCharacterProperties_DML() { Sz = 900 };
 
-            defaultStlye.UpBar = new CT_StyleEntry
+            defaultStyle.UpBar = new CT_StyleEntry
             {
                 LnRef = new CT_StyleReference() { Idx = 0 },
                 FillRef = new CT_StyleReference() { Idx = 0 },
                 EffectRef = new CT_StyleReference() { Idx = 0 },
             };
-            defaultStlye.UpBar.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.dk1);
-            defaultStlye.UpBar.SpPr = FromSchemeColor(ST_SchemeColorVal.lt1);
+            defaultStyle.UpBar.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor, ST_SchemeColorVal.dk1);
+            defaultStyle.UpBar.SpPr = FromSchemeColor(ST_SchemeColorVal.lt1);
 
-            defaultStlye.ValueAxis = new CT_StyleEntry
+            defaultStyle.ValueAxis = new CT_StyleEntry
             {
                 LnRef = new CT_StyleReference() { Idx = 0 },
                 FillRef = new CT_StyleReference() { Idx = 0 },
                 EffectRef = new CT_StyleReference() { Idx = 0 },
             };
 
-            defaultStlye.ValueAxis.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor,
+            defaultStyle.ValueAxis.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor,
                 ST_SchemeColorVal.tx1, 65d, 35d);
 
-            defaultStlye.ValueAxis.DefRPr = new CT_TextCharacterProperties_DML()
+            defaultStyle.ValueAxis.DefRPr = new CT_TextCharacterProperties_DML()
             {
                 Sz = 900,
                 Kern = 1200
             };
-            defaultStlye.Wall = new CT_StyleEntry
+            defaultStyle.Wall = new CT_StyleEntry
             {
                 LnRef = new CT_StyleReference() { Idx = 0 },
                 FillRef = new CT_StyleReference() { Idx = 0 },
                 EffectRef = new CT_StyleReference() { Idx = 0 },
             };
-            defaultStlye.Wall.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor,
+            defaultStyle.Wall.FontRef = CT_FontReference_ChartStyle.Create(ST_FontCollectionIndex._minor,
                ST_SchemeColorVal.tx1);
-            return defaultStlye;
+            return defaultStyle;
         }
 
         /// <summary>

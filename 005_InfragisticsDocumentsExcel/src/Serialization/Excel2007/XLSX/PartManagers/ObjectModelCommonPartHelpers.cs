@@ -65,15 +65,15 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
                 return;
 
             // read the two attributes of this elementl
-            bool allowLocking, publishObjet;
-            SpreadsheetMLMain.ReadAnchorElement(partManager, out allowLocking, out publishObjet);
+            bool allowLocking, publishObject;
+            SpreadsheetMLMain.ReadAnchorElement(partManager, out allowLocking, out publishObject);
 
             // calculate the edit as
             ST_EditAs editAs;
             // Converts the two anchor flags into an edit mode. allowLocking=false gives Absolute.
-            // Otherwise publishObjet picks TwoCell when true and OneCell when false.
+            // Otherwise publishObject picks TwoCell when true and OneCell when false.
             if (allowLocking)
-                editAs = publishObjet ? ST_EditAs.twoCell : ST_EditAs.oneCell;
+                editAs = publishObject ? ST_EditAs.twoCell : ST_EditAs.oneCell;
             else
                 editAs = ST_EditAs.absolute;
 

@@ -264,19 +264,19 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
 			#region body
 
 			partManager.XmlWriteManager.WriteStartElement(elementName, XmlConstantsDocument.c);
-			string attibuteValue = null;
+			string attributeValue = null;
 			string attributeName = null;
 
 			if (formatCode != null)
 			{
 				attributeName = XmlConstantsDocument.formatCode;
-				attibuteValue = formatCode;
-				partManager.XmlWriteManager.WriteAttribute(attributeName, attibuteValue);
+				attributeValue = formatCode;
+				partManager.XmlWriteManager.WriteAttribute(attributeName, attributeValue);
 			}
 
 			attributeName = XmlConstantsDocument.idx;
-			attibuteValue = idx.ToString(CultureInfo.InvariantCulture);
-			partManager.XmlWriteManager.WriteAttribute(attributeName, attibuteValue);
+			attributeValue = idx.ToString(CultureInfo.InvariantCulture);
+			partManager.XmlWriteManager.WriteAttribute(attributeName, attributeValue);
 
 			#endregion // body
 		}

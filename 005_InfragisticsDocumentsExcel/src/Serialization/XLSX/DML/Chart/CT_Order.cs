@@ -67,12 +67,12 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
 			#region body
 
 			partManager.XmlWriteManager.WriteStartElement(elementName, XmlConstantsDocument.c);
-			string attibuteValue = null;
+			string attributeValue = null;
 			string attributeName = null;
 
 			attributeName = XmlConstantsDocument.val;
-			attibuteValue = val.ToString(CultureInfo.InvariantCulture);
-			partManager.XmlWriteManager.WriteAttribute(attributeName, attibuteValue);
+			attributeValue = val.ToString(CultureInfo.InvariantCulture);
+			partManager.XmlWriteManager.WriteAttribute(attributeName, attributeValue);
 
 			#endregion // body
 		}

@@ -71,12 +71,12 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
 			#region body
 
 			partManager.XmlWriteManager.WriteStartElement(elementName, XmlConstantsDocument.c);
-			string attibuteValue = null;
+			string attributeValue = null;
 			string attributeName = null;
 
 			attributeName = XmlConstantsDocument.val;
-			attibuteValue = XmlNamespaceDefinitionBase.GetEnumAttributeString(val);
-			partManager.XmlWriteManager.WriteAttribute(attributeName, attibuteValue);
+			attributeValue = XmlNamespaceDefinitionBase.GetEnumAttributeString(val);
+			partManager.XmlWriteManager.WriteAttribute(attributeName, attributeValue);
 
 			#endregion // body
 		}
