@@ -7,5 +7,5 @@ internal enum ErrorAlertStyle : byte
 {
     Stop = 0x00,
     Warning = 0x01,
-    Infromation = 0x02
+    Information = 0x02
 }

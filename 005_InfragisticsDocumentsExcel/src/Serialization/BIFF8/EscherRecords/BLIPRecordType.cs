@@ -5,7 +5,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.EscherRecords;
 /// </summary>
 internal enum BLIPRecordType : ushort 
 {
-    Unknwon  = 0x0,
+    Unknown  = 0x0,
     // MetaFromatWindowsMetafile   
     WMF      = 0x216,
     // MetaFormatEnhancedMetafile  
