@@ -11,7 +11,7 @@ namespace Infragistics.Documents.Excel.Serialization
     /// </summary>
     internal class StringElementIndex
     {
-        #region Private Construtor
+        #region Private Constructor
         /// <summary>
         /// Private so that instances come only from GetOrCreate.
         /// </summary>
@@ -19,7 +19,7 @@ namespace Infragistics.Documents.Excel.Serialization
         {
             this.IndexInSharedStringTable = indexInSharedStringTable;
         }
-        #endregion //Private Construtor
+        #endregion //Private Constructor
 
         #region GetOrCreate StringElementIndex
 

@@ -55,7 +55,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
         }
         #endregion //LoadMinorTickMarks
 
-        #region LoadTickLables
+        #region LoadTickLabels
         /// <summary>
         /// Tick labels have no attributes to read. The object exists only so it can be attached and
         /// pushed for its nested children.
@@ -72,7 +72,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 
             Push(xmlPart, tickLabels);
         }
-        #endregion //LoadTickLables
+        #endregion //LoadTickLabels
 
         #region LoadUnitsLabel
         public static void LoadUnitsLabel(XmlPartManagerBase partManager)

@@ -113,12 +113,12 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
         }
         #endregion Internal Methods
 
-        #region Private Vairables
+        #region Private Variables
 
         private bool? hidden;
         private bool? locked;
 
-        #endregion Private Vairables
+        #endregion Private Variables
 
     }
 }

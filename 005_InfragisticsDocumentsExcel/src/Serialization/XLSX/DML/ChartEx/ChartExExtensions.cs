@@ -1679,7 +1679,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.ChartEx
 
 		#endregion //CT_GeoChildTypes
 
-		#region ST_EntityType : enumeraiton of strings
+		#region ST_EntityType : enumeration of strings
 
 		public static void Save( this ST_EntityType instance,
 			XmlPartManagerBase partManager,
@@ -1697,7 +1697,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.ChartEx
 			writer.WriteEndElement();
 		}
 
-		#endregion //ST_EntityType : enumeraiton of strings
+		#endregion //ST_EntityType : enumeration of strings
 
 		#region CT_GeoHierarchyEntity
 
