@@ -128,7 +128,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 		{
 			ObjectModelChartPartManager om = partManager as ObjectModelChartPartManager;
 
-			CT_TextListStyle_DML x = Get<CT_TextListStyle_DML>(om, false) as CT_TextListStyle_DML;
+			CT_TextListStyle_DML x = Get<CT_TextListStyle_DML>(om, false);
 
 			// Without a list style as the current parent there is nowhere to attach the
 			// properties, so the element is skipped and nothing is pushed.
@@ -227,7 +227,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 		{			
 			ObjectModelChartPartManager om = partManager as ObjectModelChartPartManager;
 
-			CT_TextParagraphProperties_DML propList = Get<CT_TextParagraphProperties_DML>(om, false) as CT_TextParagraphProperties_DML;
+			CT_TextParagraphProperties_DML propList = Get<CT_TextParagraphProperties_DML>(om, false);
 
 			if (propList == null)
 				return;
@@ -247,7 +247,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 		{
 			ObjectModelChartPartManager om = partManager as ObjectModelChartPartManager;
 
-			CT_TextParagraphProperties_DML propList = Get<CT_TextParagraphProperties_DML>(om, false) as CT_TextParagraphProperties_DML;
+			CT_TextParagraphProperties_DML propList = Get<CT_TextParagraphProperties_DML>(om, false);
 
 			if (propList == null)
 				return;
@@ -265,7 +265,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 		{
 			ObjectModelChartPartManager om = partManager as ObjectModelChartPartManager;
 
-			CT_TextParagraphProperties_DML propList = Get<CT_TextParagraphProperties_DML>(om, false) as CT_TextParagraphProperties_DML;
+			CT_TextParagraphProperties_DML propList = Get<CT_TextParagraphProperties_DML>(om, false);
 
 			if (propList == null)
 				return;
@@ -283,7 +283,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 		{			
 			ObjectModelChartPartManager om = partManager as ObjectModelChartPartManager;
 
-			CT_TextParagraphProperties_DML propList = Get<CT_TextParagraphProperties_DML>(om, false) as CT_TextParagraphProperties_DML;
+			CT_TextParagraphProperties_DML propList = Get<CT_TextParagraphProperties_DML>(om, false);
 
 			if (propList == null)
 				return;
@@ -302,7 +302,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 		{	
 			ObjectModelChartPartManager om = partManager as ObjectModelChartPartManager;
 
-			CT_TextParagraphProperties_DML propList = Get<CT_TextParagraphProperties_DML>(om, false) as CT_TextParagraphProperties_DML;
+			CT_TextParagraphProperties_DML propList = Get<CT_TextParagraphProperties_DML>(om, false);
 
 			if (propList == null)
 				return;
@@ -322,7 +322,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 		{
 			ObjectModelChartPartManager om = partManager as ObjectModelChartPartManager;
 
-			CT_TextParagraphProperties_DML propList = Get<CT_TextParagraphProperties_DML>(om, false) as CT_TextParagraphProperties_DML;
+			CT_TextParagraphProperties_DML propList = Get<CT_TextParagraphProperties_DML>(om, false);
 
 			if (propList == null)
 				return;
@@ -342,7 +342,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 		{	
 			ObjectModelChartPartManager om = partManager as ObjectModelChartPartManager;
 
-			CT_TextParagraphProperties_DML propList = Get<CT_TextParagraphProperties_DML>(om, false) as CT_TextParagraphProperties_DML;
+			CT_TextParagraphProperties_DML propList = Get<CT_TextParagraphProperties_DML>(om, false);
 
 			if (propList == null)
 				return;
@@ -363,7 +363,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 		{
 			ObjectModelChartPartManager om = partManager as ObjectModelChartPartManager;
 
-			CT_TextParagraphProperties_DML propList = Get<CT_TextParagraphProperties_DML>(om, false) as CT_TextParagraphProperties_DML;
+			CT_TextParagraphProperties_DML propList = Get<CT_TextParagraphProperties_DML>(om, false);
 
 			if (propList == null)
 				return;
@@ -382,7 +382,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 		{
 			ObjectModelChartPartManager om = partManager as ObjectModelChartPartManager;
 
-			CT_TextParagraphProperties_DML propList = Get<CT_TextParagraphProperties_DML>(om, false) as CT_TextParagraphProperties_DML;
+			CT_TextParagraphProperties_DML propList = Get<CT_TextParagraphProperties_DML>(om, false);
 
 			if (propList == null)
 				return;
@@ -398,7 +398,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 		{	
 			ObjectModelChartPartManager om = partManager as ObjectModelChartPartManager;
 
-			CT_TextParagraphProperties_DML propList = Get<CT_TextParagraphProperties_DML>(om, false) as CT_TextParagraphProperties_DML;
+			CT_TextParagraphProperties_DML propList = Get<CT_TextParagraphProperties_DML>(om, false);
 
 			if (propList == null)
 				return;
@@ -417,7 +417,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 		{		
 			ObjectModelChartPartManager om = partManager as ObjectModelChartPartManager;
 
-			CT_TextParagraphProperties_DML propList = Get<CT_TextParagraphProperties_DML>(om, false) as CT_TextParagraphProperties_DML;
+			CT_TextParagraphProperties_DML propList = Get<CT_TextParagraphProperties_DML>(om, false);
 
 			if (propList == null)
 				return;
@@ -433,7 +433,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 		{
 			ObjectModelChartPartManager om = partManager as ObjectModelChartPartManager;
 
-			CT_TextParagraphProperties_DML propList = Get<CT_TextParagraphProperties_DML>(om, false) as CT_TextParagraphProperties_DML;
+			CT_TextParagraphProperties_DML propList = Get<CT_TextParagraphProperties_DML>(om, false);
 
 			if (propList == null)
 				return;
@@ -456,7 +456,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 		{
 			ObjectModelChartPartManager om = partManager as ObjectModelChartPartManager;
 
-			CT_TextParagraphProperties_DML propList = Get<CT_TextParagraphProperties_DML>(om, false) as CT_TextParagraphProperties_DML;
+			CT_TextParagraphProperties_DML propList = Get<CT_TextParagraphProperties_DML>(om, false);
 
 			if (propList == null)
 				return;
@@ -476,7 +476,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 		{
 			ObjectModelChartPartManager om = partManager as ObjectModelChartPartManager;
 
-			CT_TextParagraphProperties_DML propList = Get<CT_TextParagraphProperties_DML>(om, false) as CT_TextParagraphProperties_DML;
+			CT_TextParagraphProperties_DML propList = Get<CT_TextParagraphProperties_DML>(om, false);
 
 			if (propList == null)
 				return;
@@ -495,7 +495,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 		{
 			ObjectModelChartPartManager om = partManager as ObjectModelChartPartManager;
 
-			CT_TextParagraphProperties_DML propList = Get<CT_TextParagraphProperties_DML>(om, false) as CT_TextParagraphProperties_DML;
+			CT_TextParagraphProperties_DML propList = Get<CT_TextParagraphProperties_DML>(om, false);
 
 			if (propList == null)
 				return;
@@ -522,7 +522,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 		{
 			ObjectModelChartPartManager om = partManager as ObjectModelChartPartManager;
 
-			CT_TextParagraphProperties_DML propList = Get<CT_TextParagraphProperties_DML>(om, false) as CT_TextParagraphProperties_DML;
+			CT_TextParagraphProperties_DML propList = Get<CT_TextParagraphProperties_DML>(om, false);
 
 			if (propList == null)
 				return;
@@ -543,7 +543,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 
 			// This only runs under a spacing element that was pushed by LoadLnSpc, LoadSpcBef or
 			// LoadSpcAft. Any other parent makes it return without reading the value.
-			CT_TextSpacing textSpacing = Get<CT_TextSpacing>(om, false) as CT_TextSpacing;
+			CT_TextSpacing textSpacing = Get<CT_TextSpacing>(om, false);
 
 			if (textSpacing == null)
 				return;
@@ -564,7 +564,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 		{	
 			ObjectModelChartPartManager om = partManager as ObjectModelChartPartManager;
 
-			CT_TextSpacing textSpacing = Get<CT_TextSpacing>(om, false) as CT_TextSpacing;
+			CT_TextSpacing textSpacing = Get<CT_TextSpacing>(om, false);
 
 			if (textSpacing == null)
 				return;

@@ -1627,7 +1627,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                 group.SpPr.Group2.ClearAllFills( );
                 group.SpPr.Ln = new global::Infragistics.Documents.Excel.Serialization.XLSX.DML.CT_LineProperties_DML( )
                 {
-                    Cap = (Documents.OfficeOpenXml.Core.ST_LineCap)( Documents.OfficeOpenXml.Core.ST_LineCap.sq ),
+                    Cap = Documents.OfficeOpenXml.Core.ST_LineCap.sq,
                     WidthInEMUs = emuWidth
                 };
                 group.SpPr.Ln.Group_Fill.NoFill = new Documents.OfficeOpenXml.Core.CT_NoFillProperties( );

@@ -2146,7 +2146,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             // dispUnits
             CT_DispUnits dispUnits = axis.DispUnits;
             double? customDisplayUnit = null;
-            igAxis.DisplayUnit = (DisplayUnit)(dispUnits != null ? dispUnits.ToDisplayUnit(out customDisplayUnit) : DisplayUnit.None);
+            igAxis.DisplayUnit = dispUnits != null ? dispUnits.ToDisplayUnit(out customDisplayUnit) : DisplayUnit.None;
 
             if (customDisplayUnit != null)
                 igAxis.DisplayUnitCustom = customDisplayUnit.Value;
@@ -2235,11 +2235,11 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 
             // majorTickMark
             ST_TickMark majorTickMark = sharedProps.MajorTickMark != null ? sharedProps.MajorTickMark.Val : ST_TickMark.cross;
-            igAxis.MajorTickMark = (TickMark)majorTickMark.ToTickMark();
+            igAxis.MajorTickMark = majorTickMark.ToTickMark();
 
             // minorTickMark
             ST_TickMark minorTickMark = sharedProps.MinorTickMark != null ? sharedProps.MinorTickMark.Val : ST_TickMark.cross;
-            igAxis.MinorTickMark = (TickMark)minorTickMark.ToTickMark();
+            igAxis.MinorTickMark = minorTickMark.ToTickMark();
 
             // TickLines
             if (ln != null)

@@ -13,7 +13,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 	{
 		public override void Load(WorkbookLoadManagerExcel2003 loadManager)
 		{
-			Biff8RecordStream stream = (Biff8RecordStream)loadManager.CurrentRecordStream;
+			Biff8RecordStream stream = loadManager.CurrentRecordStream;
 			FONTRecordInfo info = new FONTRecordInfo();
 			info.dyHeight = stream.ReadUInt16();
 			ushort grbit = stream.ReadUInt16();
@@ -92,7 +92,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 	{
 		public override void Load(WorkbookLoadManagerExcel2003 loadManager)
 		{
-			Biff8RecordStream stream = (Biff8RecordStream)loadManager.CurrentRecordStream;
+			Biff8RecordStream stream = loadManager.CurrentRecordStream;
 			XFRecordInfo info = new XFRecordInfo();
 			info.ifnt = stream.ReadUInt16();
 			info.ifmt = stream.ReadUInt16();
@@ -258,7 +258,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 	{
 		public override void Load(WorkbookLoadManagerExcel2003 loadManager)
 		{
-			Biff8RecordStream stream = (Biff8RecordStream)loadManager.CurrentRecordStream;
+			Biff8RecordStream stream = loadManager.CurrentRecordStream;
 			STYLERecordInfo info = new STYLERecordInfo();
 			ushort ixfe = stream.ReadUInt16();
 			info.ixfe = (ushort)(ixfe & 0x0FFF);

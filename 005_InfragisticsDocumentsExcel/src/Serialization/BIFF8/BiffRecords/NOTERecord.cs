@@ -95,7 +95,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 			saveManager.CurrentRecordStream.Write((ushort)cell.RowIndex);
 			saveManager.CurrentRecordStream.Write((ushort)cell.ColumnIndex);
 				
-			saveManager.CurrentRecordStream.Write((ushort)cell.Comment.NoteOptionFlags);
+			saveManager.CurrentRecordStream.Write(cell.Comment.NoteOptionFlags);
 			saveManager.CurrentRecordStream.Write(cell.Comment.Obj.Cmo.Id);
 			saveManager.CurrentRecordStream.Write(cell.Comment.Author, LengthType.SixteenBit);
 

@@ -124,16 +124,16 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
 
             // write
             saveManager.CurrentRecordStream.Write((ushort)papersize);
-            saveManager.CurrentRecordStream.Write((ushort)scalingFactor);
+            saveManager.CurrentRecordStream.Write(scalingFactor);
             saveManager.CurrentRecordStream.Write((ushort)firstPageNumber);
-            saveManager.CurrentRecordStream.Write((ushort)fitToWidth);
-            saveManager.CurrentRecordStream.Write((ushort)fitToHeight);
-            saveManager.CurrentRecordStream.Write((ushort)flags);
-            saveManager.CurrentRecordStream.Write((ushort)dpi);
-            saveManager.CurrentRecordStream.Write((ushort)vdpi);
+            saveManager.CurrentRecordStream.Write(fitToWidth);
+            saveManager.CurrentRecordStream.Write(fitToHeight);
+            saveManager.CurrentRecordStream.Write(flags);
+            saveManager.CurrentRecordStream.Write(dpi);
+            saveManager.CurrentRecordStream.Write(vdpi);
             saveManager.CurrentRecordStream.Write((double)hdrMargin);
             saveManager.CurrentRecordStream.Write((double)ftrMargin);
-            saveManager.CurrentRecordStream.Write((ushort)copies);
+            saveManager.CurrentRecordStream.Write(copies);
         }
 
         public override BIFF8RecordType Type { get { return BIFF8RecordType.SETUP; } }

@@ -21,8 +21,8 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
             int offset = 0;
 
             // read the formula region
-            ushort rwFirst = (ushort)loadManager.CurrentRecordStream.ReadUInt16FromBuffer(ref buffer, ref offset);
-            ushort rwLast = (ushort)loadManager.CurrentRecordStream.ReadUInt16FromBuffer(ref buffer, ref offset);
+            ushort rwFirst = loadManager.CurrentRecordStream.ReadUInt16FromBuffer(ref buffer, ref offset);
+            ushort rwLast = loadManager.CurrentRecordStream.ReadUInt16FromBuffer(ref buffer, ref offset);
             byte colFirst = loadManager.CurrentRecordStream.ReadByteFromBuffer(ref buffer, ref offset);
             byte colLast = loadManager.CurrentRecordStream.ReadByteFromBuffer(ref buffer, ref offset);
 

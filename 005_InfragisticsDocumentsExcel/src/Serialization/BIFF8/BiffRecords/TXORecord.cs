@@ -371,7 +371,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
                 // A font with no save index is written as font 0.
                 ushort fontIndex = fontInternal.SaveIndex.GetValueOrDefault();
                 saveManager.CurrentRecordStream.Write((ushort)run.FirstFormattedCharAbsolute);
-                saveManager.CurrentRecordStream.Write((ushort)fontIndex);
+                saveManager.CurrentRecordStream.Write(fontIndex);
                 saveManager.CurrentRecordStream.Write(new byte[4]);
             }
             // Terminating run: it starts at the text length and uses font 0, so Load drops it.

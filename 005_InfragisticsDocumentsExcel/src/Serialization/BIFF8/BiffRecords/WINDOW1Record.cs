@@ -59,7 +59,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
             if (options.TabBarVisible)
                 flags |= 32;
 
-            saveManager.CurrentRecordStream.Write((UInt16)flags);
+            saveManager.CurrentRecordStream.Write(flags);
 
             // IndexOf gives -1 for an unknown sheet, which the cast writes as 65535.
             var selectedSheetIndex = saveManager.Sheets.IndexOf(options.SelectedSheet);

@@ -134,7 +134,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
             if (worksheet.DisplayOptions.View == WorksheetView.PageBreakPreview)
                 flags |= 2048;
 
-            saveManager.CurrentRecordStream.Write((UInt16)flags);
+            saveManager.CurrentRecordStream.Write(flags);
 
             if (worksheet.DisplayOptions.PanesAreFrozen)
             {

@@ -44,7 +44,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
             if (worksheet.PrintOptions.ScalingType == ScalingType.FitToPages)
                 flags |= 256;
 
-            saveManager.CurrentRecordStream.Write((UInt16)flags);
+            saveManager.CurrentRecordStream.Write(flags);
         }
 
         public override BIFF8RecordType Type => BIFF8RecordType.WSBOOL;

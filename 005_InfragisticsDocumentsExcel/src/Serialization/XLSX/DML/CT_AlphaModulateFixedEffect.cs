@@ -97,7 +97,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
 			// absent.
 			if (amt.HasValue == true)
 			{
-				attribName = (string)@"amt";
+				attribName = @"amt";
 				// The invariant culture keeps the digits free of group separators whatever the
 				// current culture is.
 				attribValue = amt.Value.ToString(CultureInfo.InvariantCulture);

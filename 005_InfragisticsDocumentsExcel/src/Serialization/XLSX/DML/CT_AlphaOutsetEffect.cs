@@ -93,7 +93,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
 			// A null rad is left off entirely instead of being written as 0.
 			if (rad.HasValue == true)
 			{
-				attribName = (string)@"rad";
+				attribName = @"rad";
 				attribValue = rad.Value.ToString(CultureInfo.InvariantCulture);
 				partManager.XmlWriteManager.WriteAttribute(attribName, attribValue);
 			}

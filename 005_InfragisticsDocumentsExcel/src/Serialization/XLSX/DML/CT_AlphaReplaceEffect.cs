@@ -85,7 +85,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
 			string attribName = null;
 			// a is always written, even when it is 0, because this attribute has no optional form
 			// here.
-			attribName = (string)@"a";
+			attribName = @"a";
 			attribValue = a.ToString(CultureInfo.InvariantCulture);
 			partManager.XmlWriteManager.WriteAttribute(attribName, attribValue);
 		}

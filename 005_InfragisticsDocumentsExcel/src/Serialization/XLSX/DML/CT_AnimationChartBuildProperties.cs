@@ -26,7 +26,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
 		/// <summary>
 		/// This is the schema default only. Read leaves animBg null when the attribute is absent.
 		/// </summary>
-		internal const bool DefaultAnimBg = (bool)true;
+		internal const bool DefaultAnimBg = true;
 
 		#endregion // Значения атрибутов
 

@@ -27,7 +27,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
 		/// This is the schema default only. Read leaves rev null when the attribute is absent, and
 		/// does not substitute this value.
 		/// </summary>
-		internal const bool DefaultRev = (bool)false;
+		internal const bool DefaultRev = false;
 		
 		#endregion // Значения атрибутов
 

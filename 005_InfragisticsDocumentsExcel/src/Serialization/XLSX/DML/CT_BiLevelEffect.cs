@@ -83,7 +83,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
 			string attribValue = null;
 			string attribName = null;
 			// thresh is always written, including the default 0.
-			attribName = (string)@"thresh";
+			attribName = @"thresh";
 			attribValue = thresh.ToString(CultureInfo.InvariantCulture);
 			partManager.XmlWriteManager.WriteAttribute(attribName, attribValue);
 		}

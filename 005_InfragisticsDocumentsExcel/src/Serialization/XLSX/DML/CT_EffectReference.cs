@@ -85,7 +85,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
 			// Only null suppresses the attribute. An empty string is still written as ref="".
 			if (@ref != null)
 			{
-				attribName = (string)@"ref";
+				attribName = @"ref";
 				attribValue = @ref;
 				partManager.XmlWriteManager.WriteAttribute(attribName, attribValue);
 			}

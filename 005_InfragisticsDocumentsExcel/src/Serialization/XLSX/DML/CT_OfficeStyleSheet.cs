@@ -130,7 +130,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
 			// Only null suppresses the attribute. An empty string is still written as name="".
 			if (name != null)
 			{
-				attribName = (string)@"name";
+				attribName = @"name";
 				attribValue = name;
 				partManager.XmlWriteManager.WriteAttribute(attribName, attribValue);
 			}

@@ -94,7 +94,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
 			string attribValue = null;
 			string attribName = null;
 			// prst is always written, so the default textNoShape is emitted explicitly.
-			attribName = (string)@"prst";
+			attribName = @"prst";
 			attribValue = XmlNamespaceDefinitionBase.GetEnumAttributeString(prst);
 			partManager.XmlWriteManager.WriteAttribute(attribName, attribValue);
 		}

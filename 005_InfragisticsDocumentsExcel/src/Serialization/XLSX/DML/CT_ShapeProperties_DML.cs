@@ -147,7 +147,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
 			string attribName = null;
 			if (bwMode.HasValue == true)
 			{
-				attribName = (string)@"bwMode";
+				attribName = @"bwMode";
 				attribValue = XmlNamespaceDefinitionBase.GetEnumAttributeString(bwMode.Value);
 				partManager.XmlWriteManager.WriteAttribute(attribName, attribValue);
 			}

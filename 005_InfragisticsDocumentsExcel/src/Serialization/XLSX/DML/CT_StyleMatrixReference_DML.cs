@@ -97,7 +97,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
 			string attribValue = null;
 			string attribName = null;
 			// idx is always written, including 0.
-			attribName = (string)@"idx";
+			attribName = @"idx";
 			attribValue = idx.ToString(CultureInfo.InvariantCulture);
 			partManager.XmlWriteManager.WriteAttribute(attribName, attribValue);
 		}

@@ -68,7 +68,7 @@ internal class CT_TextSpacingPercent
                     // Parsing uses the invariant culture. Non-numeric or out-of-range text throws
                     // FormatException or OverflowException instead of being skipped.
                     case DMLAttributes.val:
-                    {val = (int) int.Parse(attribute.Value, CultureInfo.InvariantCulture);
+                    {val = int.Parse(attribute.Value, CultureInfo.InvariantCulture);
                             break;
                         }
 

@@ -68,7 +68,7 @@ internal class CT_TextSpacingPoint
                     // Parsed with the invariant culture. Bad or overflowing text throws rather
                     // than falling back to 0.
                     case DMLAttributes.val:
-                    {val = (int) int.Parse(attribute.Value, CultureInfo.InvariantCulture);
+                    {val = int.Parse(attribute.Value, CultureInfo.InvariantCulture);
                             break;
                         }
 

@@ -89,7 +89,7 @@ internal class CT_TextTabStop
                     #region Case 'pos'
 
                     case DMLAttributes.pos:
-                    {pos = (int) int.Parse(attribute.Value, CultureInfo.InvariantCulture);
+                    {pos = int.Parse(attribute.Value, CultureInfo.InvariantCulture);
                             break;
                         }
 

@@ -65,7 +65,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.SML {
                     case "operator":
                         // An operator text that fails to parse yields ST_FilterOperator.none and
                         // not null, so null means only that the attribute was absent.
-                        @operator = (ST_FilterOperator)XmlNamespaceDefinitionBase.ParseAttributeEnumValue<ST_FilterOperator>(attr.Value, ST_FilterOperator.none);
+                        @operator = XmlNamespaceDefinitionBase.ParseAttributeEnumValue<ST_FilterOperator>(attr.Value, ST_FilterOperator.none);
                         break;
                     // The val text is kept exactly as read, with no parsing, trimming or type
                     // conversion.

@@ -50,11 +50,11 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.SML
 				switch( attributeName.GetStrictQualifiedName( partManager.DocumentManager ) )
 				{
 					case "rows" :
-						rows = (uint)uint.Parse( nextAttribute.Value, System.Globalization.CultureInfo.InvariantCulture );
+						rows = uint.Parse( nextAttribute.Value, System.Globalization.CultureInfo.InvariantCulture );
 						break;
 
 					case "cols" :
-						cols = (uint)uint.Parse( nextAttribute.Value, System.Globalization.CultureInfo.InvariantCulture );
+						cols = uint.Parse( nextAttribute.Value, System.Globalization.CultureInfo.InvariantCulture );
 						break;
 				}
 			}
@@ -157,9 +157,9 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.SML
 		/// Read does not fall back to these when an attribute is missing. Rows and Cols stay null
 		/// in that case.
 		/// </summary>
-		internal const uint DefaultCols = (uint) 1u;
+		internal const uint DefaultCols = 1u;
 
-		internal const uint DefaultRows = (uint) 1u;
+		internal const uint DefaultRows = 1u;
 		#endregion //Member Variables
 	}
 }

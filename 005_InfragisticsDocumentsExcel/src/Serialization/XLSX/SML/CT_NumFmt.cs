@@ -47,7 +47,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.SML
 						numFmtId = UInt32.Parse( attribute.Value, System.Globalization.CultureInfo.InvariantCulture );
 						break;
 					case "formatCode":
-						formatCode = ( String ) attribute.Value;
+						formatCode = attribute.Value;
 						break;
 					default:
 						break;

@@ -57,7 +57,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.SML
 					case "field" :
 						// int.Parse throws on non-numeric or out-of-range text. Negative numbers
 						// are accepted, unlike the uint fields.
-						field = (int)int.Parse( nextAttribute.Value, System.Globalization.CultureInfo.InvariantCulture );
+						field = int.Parse( nextAttribute.Value, System.Globalization.CultureInfo.InvariantCulture );
 						break;
 
 					case "type" :
@@ -104,7 +104,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.SML
 						break;
 
 					case "fieldPosition" :
-						fieldPosition = (uint)uint.Parse( nextAttribute.Value, System.Globalization.CultureInfo.InvariantCulture );
+						fieldPosition = uint.Parse( nextAttribute.Value, System.Globalization.CultureInfo.InvariantCulture );
 						break;
 				}
 			}

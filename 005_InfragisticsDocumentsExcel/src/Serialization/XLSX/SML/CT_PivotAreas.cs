@@ -33,7 +33,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.SML
 		{
 			// set all out variables to their defaults
 			//
-			count = (uint)0u;
+			count = 0u;
 
 			// pass out the values of the attributes
 			//

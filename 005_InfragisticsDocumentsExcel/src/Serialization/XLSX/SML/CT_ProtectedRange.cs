@@ -56,7 +56,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.SML
 				switch ( attributeName.GetStrictQualifiedName( partManager.DocumentManager ) )
 				{
 					case "password":
-						password = ( String ) attribute.Value;
+						password = attribute.Value;
 						break;
 					case "sqref":
 						// The range list is parsed from its attribute text, and the text
@@ -64,10 +64,10 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.SML
 						sqref = ST_Sqref.Parse( attribute.Value );
 						break;
 					case "name":
-						name = ( String ) attribute.Value;
+						name = attribute.Value;
 						break;
 					case "securityDescriptor":
-						securityDescriptor = ( String ) attribute.Value;
+						securityDescriptor = attribute.Value;
 						break;
 					default:
 						break;
