@@ -2277,8 +2277,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
         #region To_CT_NoFillProperties_DML
         public static Documents.OfficeOpenXml.Core.CT_NoFillProperties To_CT_NoFillProperties( Sheet sheet, ChartNamespace.ChartEmptyFill igFill )
         {
-            Documents.OfficeOpenXml.Core.CT_NoFillProperties noFill = new Documents.OfficeOpenXml.Core.CT_NoFillProperties();
-            return noFill;
+            return new Documents.OfficeOpenXml.Core.CT_NoFillProperties();
         }
 
         #endregion // To_CT_NoFillProperties_DML
@@ -2839,8 +2838,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                 formatCode = "General";
             }
 
-            Chart.CT_NumFmt_Chart numFmt = new Chart.CT_NumFmt_Chart { FormatCode = formatCode, SourceLinked = sourceLinked };
-            return numFmt;
+            return new Chart.CT_NumFmt_Chart { FormatCode = formatCode, SourceLinked = sourceLinked };
         }
 
         public static Chart.CT_UpDownBars To_CT_UpDownBars( ChartNamespace.UpDownBars igUpDownBars, Sheet sheet )

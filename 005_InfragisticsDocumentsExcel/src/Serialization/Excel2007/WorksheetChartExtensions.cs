@@ -1905,8 +1905,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                 }
             }
 
-            GeographicMapSettings geoMapSettings = new GeographicMapSettings(cultureLan, cultureRegion, attribution, projection, area, geoLabel, mapping);
-            return geoMapSettings;
+            return new GeographicMapSettings(cultureLan, cultureRegion, attribution, projection, area, geoLabel, mapping);
         }
 
         #endregion // ct_chartspaceex

@@ -55,9 +55,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX
 			if (list == null)
 				return null;
 
-			CT_ExtensionList result = new CT_ExtensionList { _list = list };
-
-			return result;
+			return new CT_ExtensionList { _list = list };
 		}
 		#endregion Implicit Operators
 		#region Operators

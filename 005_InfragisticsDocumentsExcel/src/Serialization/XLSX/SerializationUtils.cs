@@ -1241,8 +1241,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX
             // valid value.
             double tint = double.NaN;
             Infragistics.Documents.OfficeOpenXml.Excel.NamespaceDefinitions.SpreadsheetMLMain.ReadCT_ColorElement(pm, elementName, out auto, out indexed, out rgb, out theme, out tint);
-            ColorInfo ele = new ColorInfo { Auto = auto, Indexed = indexed, RGB = rgb, Theme = theme, Tint = tint };
-            return ele;
+            return new ColorInfo { Auto = auto, Indexed = indexed, RGB = rgb, Theme = theme, Tint = tint };
         }
 
         public static DML.CT_TextBodyProperties_DML Read_CT_TextBodyProperties_DML(XmlPartManagerBase partManager)
@@ -1299,16 +1298,14 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX
             uint idx = 0;
             ST_StyleReferenceModifierList mods = null;
             Infragistics.Documents.Excel.Serialization.XLSX.ChartStyle.CT_StyleReference.Read(partManager, out idx, out mods);
-            var ele = new CT_StyleReference { Idx = idx, Mods = mods };
-            return ele;
+            return new CT_StyleReference { Idx = idx, Mods = mods };
         }
 
         public static CT_StyleEntry Read_CT_StyleEntry(XmlPartManagerBase partManager)
         {
             ST_StyleEntryModifierList mods = null;
             Infragistics.Documents.Excel.Serialization.XLSX.ChartStyle.CT_StyleEntry.Read(partManager, out mods);
-            var ele = new CT_StyleEntry { Mods = mods };
-            return ele;
+            return new CT_StyleEntry { Mods = mods };
         }
 
         public static CT_FontReference_ChartStyle Read_CT_FontReference(XmlPartManagerBase partManager)
@@ -1316,8 +1313,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX
             ST_FontCollectionIndex idx;
             ST_StyleReferenceModifierList mods;
             Infragistics.Documents.Excel.Serialization.XLSX.ChartStyle.CT_FontReference_ChartStyle.Read(partManager, out idx, out mods);
-            var ele = new CT_FontReference_ChartStyle { Idx = idx, Mods = mods };
-            return ele;
+            return new CT_FontReference_ChartStyle { Idx = idx, Mods = mods };
         }
 
         public static CT_Shape3D Read_CT_Shape3D(XmlPartManagerBase partManager)
@@ -1343,8 +1339,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX
             long dy = 0;
             long dz = 0;
             CT_Vector3D.Read(partManager, out dx, out dy, out dz);
-            var ele = new CT_Vector3D { Dx = dx, Dy = dy, Dz = dz };
-            return ele;
+            return new CT_Vector3D { Dx = dx, Dy = dy, Dz = dz };
         }
 
         /// <summary>
@@ -1465,8 +1460,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX
         public static double TwipsToPoints(int twips)
         {
             // Floating division keeps fractions. For example, 250 twips gives 12.5 points.
-            var points = twips == 0 ? 0 :  twips / 20.0;
-            return points;
+            return twips == 0 ? 0 :  twips / 20.0;
         }
 
         public static int TwipsToHundredthPoints(int twips)

@@ -40,8 +40,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.ChartStyle
                 }
             }
 
-            CT_StyleColor retVal = new CT_StyleColor() { Val = val };
-            return retVal;
+            return new CT_StyleColor() { Val = val };
         }
         #endregion
 

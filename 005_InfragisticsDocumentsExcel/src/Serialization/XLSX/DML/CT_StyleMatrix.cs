@@ -188,8 +188,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
 		public static int AdjustIndex(uint value, out bool isBackground)
 		{
 			isBackground = value > 1000;
-			int retValue = (int)(isBackground ? value - 1001 : value - 1);
-			return retValue;
+			return (int)(isBackground ? value - 1001 : value - 1);
 		}
 
 		#endregion AdjustIndex

@@ -63,9 +63,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
         private static ObjectModelExcelDocumentManager GetExcelDocumentManager(XmlPartManagerBase partManager)
         {
             OfficeDocumentManager omDocManager = partManager.DocumentManager;
-            ObjectModelExcelDocumentManager docManager = (ObjectModelExcelDocumentManager)omDocManager;
-
-            return docManager;
+            return (ObjectModelExcelDocumentManager)omDocManager;
         }
 
         #region Private Methods

@@ -1469,8 +1469,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
             var marker = series != null ? series.CT_Marker : null;
 
             var _marker_style = marker != null ? marker.Symbol : null;
-            var markerStyle = _marker_style == null ? (ST_MarkerStyle?)null : _marker_style.Val;
-            return markerStyle;
+            return _marker_style == null ? (ST_MarkerStyle?)null : _marker_style.Val;
         }
         #endregion // GetMarkerStyle
 

@@ -103,9 +103,7 @@ internal class CT_Address
 
         Read( partManager,  out address1, out countryRegion, out adminDistrict1, out adminDistrict2, out postalCode, out locality, out isoCountryCode );
 
-        CT_Address CT_Address = new CT_Address( ) { Address1 = address1, CountryRegion = countryRegion, AdminDistrict1 = adminDistrict1, AdminDistrict2 = adminDistrict2, IsoCountryCode = isoCountryCode, PostalCode = postalCode, Locality = locality };
-    
-        return CT_Address;
+        return new CT_Address( ) { Address1 = address1, CountryRegion = countryRegion, AdminDistrict1 = adminDistrict1, AdminDistrict2 = adminDistrict2, IsoCountryCode = isoCountryCode, PostalCode = postalCode, Locality = locality };
     }
 
     /// <summary>

@@ -109,9 +109,7 @@ internal class CT_GeoData : ISupportSetProperty
 
         Read( partManager,  out entityName, out entityId, out east, out west, out north, out south );
 
-        CT_GeoData CT_GeoData = new CT_GeoData( ) { East = east, West = west, North = north, South = south, EntityId = entityId, EntityName = entityName };
-    
-        return CT_GeoData;
+        return new CT_GeoData( ) { East = east, West = west, North = north, South = south, EntityId = entityId, EntityName = entityName };
     }
 
     /// <summary>

@@ -47,9 +47,7 @@ internal class CT_GeoPolygon
 
         Read( partManager,  out polygonId, out numPoints, out pcaRings );
 
-        CT_GeoPolygon CT_GeoPolygon = new CT_GeoPolygon( ) { NumPoints = numPoints, PcaRings = pcaRings, PolygonId = polygonId };
-    
-        return CT_GeoPolygon;
+        return new CT_GeoPolygon( ) { NumPoints = numPoints, PcaRings = pcaRings, PolygonId = polygonId };
     }
 
     /// <summary>
