@@ -139,13 +139,13 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			{
 				ST_BarGrouping value;
 				CT_BarGrouping.Read( pm, out value );
-				CT_BarGrouping obj = new CT_BarGrouping()
+				CT_BarGrouping grouping = new CT_BarGrouping()
 				{
 					Val = value
 				};
 				// Both grouping forms are stored under the same property id, so the parent chart
 				// type alone decides which object type ends up there.
-				parent.SetProperty( ElementPropertyIds.Property749, obj );
+				parent.SetProperty( ElementPropertyIds.Property749, grouping );
 			}
 			else
 			{
@@ -161,11 +161,11 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 				{
 					ST_Grouping value;
 					CT_Grouping.Read( pm, out value );
-					CT_Grouping obj = new CT_Grouping()
+					CT_Grouping grouping = new CT_Grouping()
 					{
 						Val = value
 					};
-					parent.SetProperty( ElementPropertyIds.Property749, obj );
+					parent.SetProperty( ElementPropertyIds.Property749, grouping );
 				}
 			}
 		}
@@ -198,8 +198,8 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			ISupportSetProperty parent = SerializationUtils.GetISupportSetPropertyImpl( pm, types, false );
 			if ( parent == null )
 				return;
-			CT_Boolean obj = CT_Boolean.Read( pm, ElementNamespaceContext.Chart );
-			parent.SetProperty( ElementPropertyIds.Property1833, obj );
+			CT_Boolean varyColors = CT_Boolean.Read( pm, ElementNamespaceContext.Chart );
+			parent.SetProperty( ElementPropertyIds.Property1833, varyColors );
 		}
 		#endregion
 
@@ -244,7 +244,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 
 			// ParentChart is set through an as-cast, so it is null if the found parent does not
 			// implement IChart.
-			CT_AreaSer obj = new CT_AreaSer()
+			CT_AreaSer areaSer = new CT_AreaSer()
 			{
 				DPt = new List<CT_DPt>(),
 				Trendline = new List<CT_Trendline>(),
@@ -254,8 +254,8 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			};
 			// The series is handed to the chart through its generic property setter under the
 			// series id, and the chart decides how to store it.
-			parent.SetProperty( ElementPropertyIds.Property1446, obj );
-			Push( pm, obj );
+			parent.SetProperty( ElementPropertyIds.Property1446, areaSer );
+			Push( pm, areaSer );
 			return true;
 		}
 		#endregion //TryLoad_CT_AreaSer
@@ -272,15 +272,15 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			if ( parent == null )
 				return false;
 
-			CT_BarSer obj = new CT_BarSer()
+			CT_BarSer barSer = new CT_BarSer()
 			{
 				DPt = new List<CT_DPt>(),
 				ExtLst = new List<CT_Extension>(),
 				Trendline = new List<CT_Trendline>(),
 				ParentChart = parent as IChart
 			};
-			parent.SetProperty( ElementPropertyIds.Property1446, obj );
-			Push( pm, obj );
+			parent.SetProperty( ElementPropertyIds.Property1446, barSer );
+			Push( pm, barSer );
 			return true;
 		}
 		#endregion
@@ -295,7 +295,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			if ( parent == null )
 				return false;
 
-			CT_BubbleSer obj = new CT_BubbleSer()
+			CT_BubbleSer bubbleSer = new CT_BubbleSer()
 			{
 				DPt = new List<CT_DPt>(),
 				ExtLst = new List<CT_Extension>(),
@@ -303,8 +303,8 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 				ErrBars = new List<CT_ErrBars>(),
 				ParentChart = parent
 			};
-			parent.Ser.Add( obj );
-			Push( pm, obj );
+			parent.Ser.Add( bubbleSer );
+			Push( pm, bubbleSer );
 			return true;
 		}
 		#endregion
@@ -321,15 +321,15 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			if ( parent == null )
 				return false;
 
-			CT_LineSer obj = new CT_LineSer()
+			CT_LineSer lineSer = new CT_LineSer()
 			{
 				DPt = new List<CT_DPt>(),
 				ExtLst = new List<CT_Extension>(),
 				Trendline = new List<CT_Trendline>(),
 				ParentChart = parent as IChart
 			};
-			parent.SetProperty( ElementPropertyIds.Property1446, obj );
-			Push( pm, obj );
+			parent.SetProperty( ElementPropertyIds.Property1446, lineSer );
+			Push( pm, lineSer );
 			return true;
 		}
 		#endregion
@@ -350,14 +350,14 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			if ( parent == null )
 				return false;
 
-			CT_PieSer obj = new CT_PieSer()
+			CT_PieSer pieSer = new CT_PieSer()
 			{
 				DPt = new List<CT_DPt>(),
 				ExtLst = new List<CT_Extension>(),
 				ParentChart = parent as IChart
 			};
-			parent.SetProperty( ElementPropertyIds.Property1446, obj );
-			Push( pm, obj );
+			parent.SetProperty( ElementPropertyIds.Property1446, pieSer );
+			Push( pm, pieSer );
 			return true;
 		}
 		#endregion
@@ -368,14 +368,14 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			if ( parent == null )
 				return false;
 
-			CT_RadarSer obj = new CT_RadarSer()
+			CT_RadarSer radarSer = new CT_RadarSer()
 			{
 				DPt = new List<CT_DPt>(),
 				ExtLst = new List<CT_Extension>(),
 				ParentChart = parent
 			};
-			parent.Ser.Add( obj );
-			Push( pm, obj );
+			parent.Ser.Add( radarSer );
+			Push( pm, radarSer );
 			return true;
 		}
 		#endregion
@@ -386,7 +386,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			if ( parent == null )
 				return false;
 
-			CT_ScatterSer obj = new CT_ScatterSer()
+			CT_ScatterSer scatterSer = new CT_ScatterSer()
 			{
 				DPt = new List<CT_DPt>(),
 				ExtLst = new List<CT_Extension>(),
@@ -394,8 +394,8 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 				Trendline = new List<CT_Trendline>(),
 				ParentChart = parent
 			};
-			parent.Ser.Add( obj );
-			Push( pm, obj );
+			parent.Ser.Add( scatterSer );
+			Push( pm, scatterSer );
 			return true;
 		}
 		#endregion
@@ -411,13 +411,13 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			if ( parent == null )
 				return false;
 
-			CT_SurfaceSer obj = new CT_SurfaceSer()
+			CT_SurfaceSer surfaceSer = new CT_SurfaceSer()
 			{
 				ExtLst = new List<CT_Extension>(),
 				ParentChart = parent as IChart
 			};
-			parent.SetProperty( ElementPropertyIds.Property1446, obj );
-			Push( pm, obj );
+			parent.SetProperty( ElementPropertyIds.Property1446, surfaceSer );
+			Push( pm, surfaceSer );
 			return true;
 		}
 		#endregion
@@ -460,10 +460,10 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			ISupportSetProperty parent = SerializationUtils.GetISupportSetPropertyImpl( pm, types, false );
 			if ( parent == null )
 				return;
-			CT_DLbls obj = new CT_DLbls();
-			parent.SetProperty( ElementPropertyIds.Property406, obj );
+			CT_DLbls dLbls = new CT_DLbls();
+			parent.SetProperty( ElementPropertyIds.Property406, dLbls );
 			// The labels object is pushed so that its nested label settings have a current target.
-			Push( pm, obj );
+			Push( pm, dLbls );
 		}
 		#endregion
 
@@ -486,9 +486,9 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			ISupportSetProperty parent = SerializationUtils.GetISupportSetPropertyImpl( pm, types, false );
 			if ( parent == null )
 				return;
-			CT_ChartLines obj = new CT_ChartLines();
-			parent.SetProperty( ElementPropertyIds.Property543, obj );
-			Push( pm, obj );
+			CT_ChartLines dropLines = new CT_ChartLines();
+			parent.SetProperty( ElementPropertyIds.Property543, dropLines );
+			Push( pm, dropLines );
 		}
 		#endregion
 

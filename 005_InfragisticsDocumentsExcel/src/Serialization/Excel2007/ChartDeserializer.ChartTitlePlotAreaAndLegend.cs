@@ -61,14 +61,14 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             var objPartManager = partManager as ObjectModelChartPartManager;
             string uri = null;
             CT_OfficeArtExtension.Read(objPartManager, out uri);
-            var obj = new CT_OfficeArtExtension
+            var officeArtExtension = new CT_OfficeArtExtension
             {
                 Uri = uri
             };
             var box = Get<CT_OfficeArtExtensionList>(objPartManager, false);
             if (box == null)
                 return;
-            box.Group.Ext.Add(obj);
+            box.Group.Ext.Add(officeArtExtension);
             #endregion // Infrastructure
         }
         #endregion // LoadExt_DML
@@ -110,8 +110,8 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             var box = Get<CT_PivotSource>(objPartManager, false);
             if (box == null)
                 return;
-            var obj = CT_UnsignedInt.Read(objPartManager, false);
-            box.FmtId = obj;
+            var fmtId = CT_UnsignedInt.Read(objPartManager, false);
+            box.FmtId = fmtId;
             #endregion // Infrastructure
         }
         #endregion // LoadFmtId
@@ -128,8 +128,8 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             var box = Get<CT_Protection>(objPartManager, false);
             if (box == null)
                 return;
-            var obj = CT_Boolean.Read(objPartManager, ElementNamespaceContext.Chart);
-            box.ChartObject = obj;
+            var chartObject = CT_Boolean.Read(objPartManager, ElementNamespaceContext.Chart);
+            box.ChartObject = chartObject;
             #endregion // Infrastructure
         }
         #endregion // LoadChartObject
@@ -146,8 +146,8 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             var box = Get<CT_Protection>(objPartManager, false);
             if (box == null)
                 return;
-            var obj = CT_Boolean.Read(objPartManager, ElementNamespaceContext.Chart);
-            box.Data = obj;
+            var data = CT_Boolean.Read(objPartManager, ElementNamespaceContext.Chart);
+            box.Data = data;
             #endregion // Infrastructure
         }
         #endregion // LoadData
@@ -164,8 +164,8 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             var box = Get<CT_Protection>(objPartManager, false);
             if (box == null)
                 return;
-            var obj = CT_Boolean.Read(objPartManager, ElementNamespaceContext.Chart);
-            box.Formatting = obj;
+            var formatting = CT_Boolean.Read(objPartManager, ElementNamespaceContext.Chart);
+            box.Formatting = formatting;
             #endregion // Infrastructure
         }
         #endregion // LoadFormatting
@@ -182,8 +182,8 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             var box = Get<CT_Protection>(objPartManager, false);
             if (box == null)
                 return;
-            var obj = CT_Boolean.Read(objPartManager, ElementNamespaceContext.Chart);
-            box.Selection = obj;
+            var selection = CT_Boolean.Read(objPartManager, ElementNamespaceContext.Chart);
+            box.Selection = selection;
             #endregion // Infrastructure
         }
         #endregion // LoadSelection
@@ -200,8 +200,8 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             var box = Get<CT_Protection>(objPartManager, false);
             if (box == null)
                 return;
-            var obj = CT_Boolean.Read(objPartManager, ElementNamespaceContext.Chart);
-            box.UserInterface = obj;
+            var userInterface = CT_Boolean.Read(objPartManager, ElementNamespaceContext.Chart);
+            box.UserInterface = userInterface;
             #endregion // Infrastructure
         }
         #endregion // LoadUserInterface
@@ -245,8 +245,8 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             var box = Get<CT_Chart>(objPartManager, false);
             if (box == null)
                 return;
-            var obj = CT_Boolean.Read(objPartManager, ElementNamespaceContext.Chart);
-            box.AutoTitleDeleted = obj;
+            var autoTitleDeleted = CT_Boolean.Read(objPartManager, ElementNamespaceContext.Chart);
+            box.AutoTitleDeleted = autoTitleDeleted;
             #endregion // Infrastructure
         }
         #endregion // LoadAutoTitleDeleted
@@ -263,12 +263,12 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             var box = Get<CT_Chart>(objPartManager, false);
             if (box == null)
                 return;
-            var obj = new CT_PivotFmts
+            var pivotFmts = new CT_PivotFmts
             {
                 PivotFmt = new List<CT_PivotFmt>(),
             };
-            box.PivotFmts = (List<CT_PivotFmt>)obj;
-            Push(objPartManager, obj);
+            box.PivotFmts = (List<CT_PivotFmt>)pivotFmts;
+            Push(objPartManager, pivotFmts);
             #endregion // Infrastructure
         }
         #endregion // LoadPivotFmts
@@ -285,9 +285,9 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             var box = Get<CT_Chart>(objPartManager, false);
             if (box == null)
                 return;
-            var obj = new CT_View3D();
-            box.View3D = obj;
-            Push(objPartManager, obj);
+            var view3D = new CT_View3D();
+            box.View3D = view3D;
+            Push(objPartManager, view3D);
             #endregion // Infrastructure
         }
         #endregion // LoadView3D
@@ -304,9 +304,9 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             var box = Get<CT_Chart>(objPartManager, false);
             if (box == null)
                 return;
-            var obj = new CT_Surface();
-            box.Floor = obj;
-            Push(objPartManager, obj);
+            var floor = new CT_Surface();
+            box.Floor = floor;
+            Push(objPartManager, floor);
             #endregion // Infrastructure
         }
         #endregion // LoadFloor
@@ -323,9 +323,9 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             var box = Get<CT_Chart>(objPartManager, false);
             if (box == null)
                 return;
-            var obj = new CT_Surface();
-            box.SideWall = obj;
-            Push(objPartManager, obj);
+            var sideWall = new CT_Surface();
+            box.SideWall = sideWall;
+            Push(objPartManager, sideWall);
             #endregion // Infrastructure
         }
         #endregion // LoadSideWall
@@ -342,9 +342,9 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             var box = Get<CT_Chart>(objPartManager, false);
             if (box == null)
                 return;
-            var obj = new CT_Surface();
-            box.BackWall = obj;
-            Push(objPartManager, obj);
+            var backWall = new CT_Surface();
+            box.BackWall = backWall;
+            Push(objPartManager, backWall);
             #endregion // Infrastructure
         }
         #endregion // LoadBackWall
@@ -361,9 +361,9 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             var box = Get<CT_Chart>(objPartManager, false);
             if (box == null)
                 return;
-            var obj = new CT_PlotArea();
-            box.PlotArea = obj;
-            Push(objPartManager, obj);
+            var plotArea = new CT_PlotArea();
+            box.PlotArea = plotArea;
+            Push(objPartManager, plotArea);
             #endregion // Infrastructure
         }
         #endregion // LoadPlotArea
@@ -380,13 +380,13 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             var box = Get<CT_Chart>(objPartManager, false);
             if (box == null)
                 return;
-            var obj = new CT_Legend
+            var legend = new CT_Legend
             {
                 LegendEntry = new List<CT_LegendEntry>(),
                 ExtLst = new List<CT_Extension>(),
             };
-            box.Legend = obj;
-            Push(objPartManager, obj);
+            box.Legend = legend;
+            Push(objPartManager, legend);
             #endregion // Infrastructure
         }
         #endregion // LoadLegend
@@ -403,8 +403,8 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             var box = Get<CT_Chart>(objPartManager, false);
             if (box == null)
                 return;
-            var obj = CT_Boolean.Read(objPartManager, ElementNamespaceContext.Chart);
-            box.PlotVisOnly = obj;
+            var plotVisOnly = CT_Boolean.Read(objPartManager, ElementNamespaceContext.Chart);
+            box.PlotVisOnly = plotVisOnly;
             #endregion // Infrastructure
         }
         #endregion // LoadPlotVisOnly
@@ -423,11 +423,11 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                 return;
             ST_DispBlanksAs val;
             CT_DispBlanksAs.Read(objPartManager, out val);
-            var obj = new CT_DispBlanksAs
+            var dispBlanksAs = new CT_DispBlanksAs
             {
                 Val = val
             };
-            box.DispBlanksAs = obj;
+            box.DispBlanksAs = dispBlanksAs;
             #endregion // Infrastructure
         }
         #endregion // LoadDispBlanksAs
@@ -444,8 +444,8 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             var box = Get<CT_Chart>(objPartManager, false);
             if (box == null)
                 return;
-            var obj = CT_Boolean.Read(objPartManager, ElementNamespaceContext.Chart);
-            box.ShowDLblsOverMax = obj;
+            var showDLblsOverMax = CT_Boolean.Read(objPartManager, ElementNamespaceContext.Chart);
+            box.ShowDLblsOverMax = showDLblsOverMax;
             #endregion // Infrastructure
         }
         #endregion // LoadShowDLblsOverMax
@@ -557,8 +557,8 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             ISupportSetProperty isp = SerializationUtils.GetISupportSetPropertyImpl(objPartManager, types);
             if (isp == null)
                 return;
-            var obj = CT_Boolean.Read(objPartManager, ElementNamespaceContext.Chart);
-            isp.SetProperty(ElementPropertyIds.Overlay, obj);
+            var overlay = CT_Boolean.Read(objPartManager, ElementNamespaceContext.Chart);
+            isp.SetProperty(ElementPropertyIds.Overlay, overlay);
             #endregion // Infrastructure
         }
         #endregion // LoadOverlay

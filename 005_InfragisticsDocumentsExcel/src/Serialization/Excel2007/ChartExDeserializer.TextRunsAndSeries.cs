@@ -27,8 +27,8 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			// element out of place is skipped without throwing.
 			if (f == null) return;
 
-			var obj = DMLUtils.Read_CT_TextFont(omPartManager, "http://purl.oclc.org/ooxml/drawingml/main/ea");
-			f.Ea = obj;
+			var ea = DMLUtils.Read_CT_TextFont(omPartManager, "http://purl.oclc.org/ooxml/drawingml/main/ea");
+			f.Ea = ea;
 		}
 
 		public static void LoadCs(XmlPartManagerBase partManager)
@@ -38,8 +38,8 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			var f = Get<CT_TextCharacterProperties_DML>(omPartManager, true);
 			if (f == null) return;
 
-			var obj = DMLUtils.Read_CT_TextFont(omPartManager, "http://purl.oclc.org/ooxml/drawingml/main/cs");
-			f.Cs = obj;
+			var cs = DMLUtils.Read_CT_TextFont(omPartManager, "http://purl.oclc.org/ooxml/drawingml/main/cs");
+			f.Cs = cs;
 		}
 
 		public static void LoadSym(XmlPartManagerBase partManager)
@@ -49,8 +49,8 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			var f = Get<CT_TextCharacterProperties_DML>(omPartManager, true);
 			if (f == null) return;
 
-			var obj = DMLUtils.Read_CT_TextFont(omPartManager, "http://purl.oclc.org/ooxml/drawingml/main/sym");
-			f.Sym = obj;
+			var sym = DMLUtils.Read_CT_TextFont(omPartManager, "http://purl.oclc.org/ooxml/drawingml/main/sym");
+			f.Sym = sym;
 		}
 
 		public static void LoadHlinkClick(XmlPartManagerBase partManager)
@@ -60,11 +60,11 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			var f = Get<CT_TextCharacterProperties_DML>(omPartManager, true);
 			if (f == null) return;
 
-			var obj = DMLUtils.Read_CT_Hyperlink(omPartManager, "http://purl.oclc.org/ooxml/drawingml/main/hlinkClick");
-			f.HlinkClick = obj;
+			var hlinkClick = DMLUtils.Read_CT_Hyperlink(omPartManager, "http://purl.oclc.org/ooxml/drawingml/main/hlinkClick");
+			f.HlinkClick = hlinkClick;
 
 			// Pushed so a nested sound element (LoadSnd) finds this hyperlink as its parent.
-			Push(omPartManager, obj);
+			Push(omPartManager, hlinkClick);
 		}
 
 		public static void LoadHlinkMouseOver(XmlPartManagerBase partManager)
@@ -74,10 +74,10 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			var f = Get<CT_TextCharacterProperties_DML>(omPartManager, true);
 			if (f == null) return;
 
-			var obj = DMLUtils.Read_CT_Hyperlink(omPartManager, "http://purl.oclc.org/ooxml/drawingml/main/hlinkMouseOver");
-			f.HlinkMouseOver = obj;
+			var hlinkMouseOver = DMLUtils.Read_CT_Hyperlink(omPartManager, "http://purl.oclc.org/ooxml/drawingml/main/hlinkMouseOver");
+			f.HlinkMouseOver = hlinkMouseOver;
 
-			Push(omPartManager, obj);
+			Push(omPartManager, hlinkMouseOver);
 		}
 
 		public static void LoadPrstDash(XmlPartManagerBase partManager)
@@ -88,8 +88,8 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			if (f == null) return;
 
 			// Not pushed: a preset dash has no child elements handled here.
-			var obj = DMLUtils.Read_CT_PresetLineDashProperties(omPartManager);
-			f.Group_Dash.PrstDash = obj;
+			var prstDash = DMLUtils.Read_CT_PresetLineDashProperties(omPartManager);
+			f.Group_Dash.PrstDash = prstDash;
 		}
 
 		public static void LoadCustDash(XmlPartManagerBase partManager)
@@ -101,10 +101,10 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 
 			// The custom dash list starts empty and is pushed, so each nested dash stop (LoadDs)
 			// is appended to it in document order.
-			var obj = new CT_DashStopList();
-			f.Group_Dash.CustDash = obj;
+			var custDash = new CT_DashStopList();
+			f.Group_Dash.CustDash = custDash;
 
-			Push(omPartManager, obj);
+			Push(omPartManager, custDash);
 		}
 
 		public static void LoadRound(XmlPartManagerBase partManager)
@@ -116,8 +116,8 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 
 			// The round and bevel joins carry no attributes, so nothing is read; the empty object
 			// only marks which join was chosen.
-			var obj = new CT_LineJoinRound();
-			f.Group_Join.Round = obj;
+			var round = new CT_LineJoinRound();
+			f.Group_Join.Round = round;
 		}
 
 		public static void LoadBevel(XmlPartManagerBase partManager)
@@ -127,8 +127,8 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			var f = Get<CT_LineProperties_DML>(omPartManager, true);
 			if (f == null) return;
 
-			var obj = new CT_LineJoinBevel();
-			f.Group_Join.Bevel = obj;
+			var bevel = new CT_LineJoinBevel();
+			f.Group_Join.Bevel = bevel;
 		}
 
 		public static void LoadMiter(XmlPartManagerBase partManager)
@@ -138,8 +138,8 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			var f = Get<CT_LineProperties_DML>(omPartManager, true);
 			if (f == null) return;
 
-			var obj = DMLUtils.Read_CT_LineJoinMiterProperties(omPartManager);
-			f.Group_Join.Miter = obj;
+			var miter = DMLUtils.Read_CT_LineJoinMiterProperties(omPartManager);
+			f.Group_Join.Miter = miter;
 		}
 
 		public static void LoadHeadEnd(XmlPartManagerBase partManager)
@@ -149,8 +149,8 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			var f = Get<CT_LineProperties_DML>(omPartManager, true);
 			if (f == null) return;
 
-			var obj = DMLUtils.Read_CT_LineEndProperties(omPartManager);
-			f.HeadEnd = obj;
+			var headEnd = DMLUtils.Read_CT_LineEndProperties(omPartManager);
+			f.HeadEnd = headEnd;
 		}
 
 		public static void LoadTailEnd(XmlPartManagerBase partManager)
@@ -160,8 +160,8 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			var f = Get<CT_LineProperties_DML>(omPartManager, true);
 			if (f == null) return;
 
-			var obj = DMLUtils.Read_CT_LineEndProperties(omPartManager);
-			f.TailEnd = obj;
+			var tailEnd = DMLUtils.Read_CT_LineEndProperties(omPartManager);
+			f.TailEnd = tailEnd;
 		}
 
 		public static void LoadDs(XmlPartManagerBase partManager)
@@ -171,9 +171,9 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			var f = Get<CT_DashStopList>(omPartManager, true);
 			if (f == null) return;
 
-			var obj = DMLUtils.Read_CT_DashStop(omPartManager);
+			var dashStop = DMLUtils.Read_CT_DashStop(omPartManager);
 			// Stops are appended, so a repeated stop is kept, not merged.
-			f.Ds.Add(obj);
+			f.Ds.Add(dashStop);
 		}
 
 		public static void LoadSnd(XmlPartManagerBase partManager)
@@ -183,8 +183,8 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			var f = Get<CT_Hyperlink>(omPartManager, true);
 			if (f == null) return;
 
-			var obj = DMLUtils.Read_CT_EmbeddedWAVAudioFile(omPartManager);
-			f.Snd = obj;
+			var snd = DMLUtils.Read_CT_EmbeddedWAVAudioFile(omPartManager);
+			f.Snd = snd;
 		}
 
 		public static void LoadPPr(XmlPartManagerBase partManager)
@@ -200,12 +200,12 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			// The properties are read before the parent lookup and pushed even when no acceptor is
 			// found. Nested elements still get a target, but the object is then attached to
 			// nothing.
-			var obj = CT_TextParagraphProperties_DML.Read(omPartManager);
+			var textParagraphProperties = CT_TextParagraphProperties_DML.Read(omPartManager);
 			var f = SerializationUtils.GetISupportSetPropertyImpl(omPartManager, acceptorTypes, false);
 			if (f != null)
-				f.SetProperty(ElementPropertyIds.pPr_CT_TextParagraph_DML, obj);
+				f.SetProperty(ElementPropertyIds.pPr_CT_TextParagraph_DML, textParagraphProperties);
 
-			Push(omPartManager, obj);
+			Push(omPartManager, textParagraphProperties);
 		}
 
 		public static void LoadR(XmlPartManagerBase partManager)
@@ -217,10 +217,10 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			var parentElement = Get<CT_TextParagraph_DML>(omPartManager, true);
 			if (parentElement == null) return;
 
-			var obj = new CT_RegularTextRun_DML();
-			parentElement.SetProperty(ElementPropertyIds.r_CT_RegularTextRun_DML, obj);
+			var regularTextRun = new CT_RegularTextRun_DML();
+			parentElement.SetProperty(ElementPropertyIds.r_CT_RegularTextRun_DML, regularTextRun);
 
-			Push(omPartManager, obj);
+			Push(omPartManager, regularTextRun);
 		}
 
 		public static void LoadBr(XmlPartManagerBase partManager)
@@ -230,10 +230,10 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			var parentElement = Get<CT_TextParagraph_DML>(omPartManager, true);
 			if (parentElement == null) return;
 
-			var obj = new CT_TextLineBreak();
-			parentElement.SetProperty(ElementPropertyIds.br_CT_TextLineBreak, obj);
+			var textLineBreak = new CT_TextLineBreak();
+			parentElement.SetProperty(ElementPropertyIds.br_CT_TextLineBreak, textLineBreak);
 
-			Push(omPartManager, obj);
+			Push(omPartManager, textLineBreak);
 		}
 
 		public static void LoadFld(XmlPartManagerBase partManager)
@@ -247,10 +247,10 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			// its rPr, pPr and t children attach to it.
 			string id, type;
 			CT_TextField.Read(omPartManager, out id, out type);
-			var obj = new CT_TextField { Id = id, Type = type };
-			parentElement.SetProperty(ElementPropertyIds.fld_CT_TextField, obj);
+			var textField = new CT_TextField { Id = id, Type = type };
+			parentElement.SetProperty(ElementPropertyIds.fld_CT_TextField, textField);
 
-			Push(omPartManager, obj);
+			Push(omPartManager, textField);
 		}
 
 		public static void LoadEndParaRPr(XmlPartManagerBase partManager)
@@ -262,10 +262,10 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 
 			// End-of-paragraph properties use the same type as run properties. They are pushed so
 			// their font and line children resolve against them.
-			var obj = CT_TextCharacterProperties_DML.Read(omPartManager, "http://purl.oclc.org/ooxml/drawingml/main/endParaRPr");
-			f.EndParaRPr = obj;
+			var endParaRPr = CT_TextCharacterProperties_DML.Read(omPartManager, "http://purl.oclc.org/ooxml/drawingml/main/endParaRPr");
+			f.EndParaRPr = endParaRPr;
 
-			Push(omPartManager, obj);
+			Push(omPartManager, endParaRPr);
 		}
 
 		public static void LoadRPr(XmlPartManagerBase partManager)
@@ -281,12 +281,12 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 
 			// Read and pushed regardless of whether a parent accepts it, so child handlers such as
 			// LoadEa, LoadCs, LoadSym and the hyperlink handlers can find it with Get.
-			var obj = CT_TextCharacterProperties_DML.Read(omPartManager, "http://purl.oclc.org/ooxml/drawingml/main/rPr");
+			var textCharacterProperties = CT_TextCharacterProperties_DML.Read(omPartManager, "http://purl.oclc.org/ooxml/drawingml/main/rPr");
 			var f = SerializationUtils.GetISupportSetPropertyImpl(omPartManager, acceptorTypes, false);
 			if (f != null)
-				f.SetProperty(ElementPropertyIds.rPr_CT_TextCharacterProperties, obj);
+				f.SetProperty(ElementPropertyIds.rPr_CT_TextCharacterProperties, textCharacterProperties);
 
-			Push(omPartManager, obj);
+			Push(omPartManager, textCharacterProperties);
 		}
 
 		public static void LoadT(XmlPartManagerBase partManager)
@@ -322,10 +322,10 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			var plotAreaEx = Get<CT_PlotAreaEx>(omPartManager, true);
 			if (plotAreaEx == null) return;
 
-			var obj = new CT_PlotAreaRegion();
-			plotAreaEx.PlotAreaRegion = obj;
+			var plotAreaRegion = new CT_PlotAreaRegion();
+			plotAreaEx.PlotAreaRegion = plotAreaRegion;
 
-			Push(omPartManager, obj);
+			Push(omPartManager, plotAreaRegion);
 		}
 
 		public static void LoadAxis(XmlPartManagerBase partManager)
@@ -340,11 +340,11 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			// Axis attributes are read first because the object is built with them. An absent
 			// hidden attribute stays null, not false.
 			CT_Axis.Read(omPartManager, out id, out hidden);
-			var obj = new CT_Axis { Id = id, Hidden = hidden };
+			var axis = new CT_Axis { Id = id, Hidden = hidden };
 			// Axes are appended in file order; duplicate ids are not checked here.
-			plotAreaEx.Axes.Add(obj);
+			plotAreaEx.Axes.Add(axis);
 
-			Push(omPartManager, obj);
+			Push(omPartManager, axis);
 		}
 
 		public static void LoadPlotSurface(XmlPartManagerBase partManager)
@@ -354,10 +354,10 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			var plotAreaEx = Get<CT_PlotAreaRegion>(omPartManager, true);
 			if (plotAreaEx == null) return;
 
-			var obj = new CT_PlotSurface();
-			plotAreaEx.PlotSurface = obj;
+			var plotSurface = new CT_PlotSurface();
+			plotAreaEx.PlotSurface = plotSurface;
 
-			Push(omPartManager, obj);
+			Push(omPartManager, plotSurface);
 		}
 
 		public static void LoadSeries(XmlPartManagerBase partManager)
@@ -369,10 +369,10 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 
 			// The series reads its own attributes. It is pushed so value colors, data points, data
 			// labels, the data id and layout properties can attach to it.
-			var obj = CT_Series.Read(omPartManager);
-			plotAreaEx.Series.Add(obj);
+			var series = CT_Series.Read(omPartManager);
+			plotAreaEx.Series.Add(series);
 
-			Push(omPartManager, obj);
+			Push(omPartManager, series);
 		}
 
 		public static void LoadValueColors(XmlPartManagerBase partManager)
@@ -382,10 +382,10 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			var f = Get<CT_Series>(omPartManager, true);
 			if (f == null) return;
 
-			var obj = new CT_ValueColors();
-			f.ValueColors = obj;
+			var valueColors = new CT_ValueColors();
+			f.ValueColors = valueColors;
 
-			Push(omPartManager, obj);
+			Push(omPartManager, valueColors);
 		}
 
 		public static void LoadValueColorPositions(XmlPartManagerBase partManager)
@@ -398,10 +398,10 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			int? count;
 			// A missing count attribute leaves Count null.
 			CT_ValueColorPositions.Read(omPartManager, out count);
-			var obj = new CT_ValueColorPositions { Count = count };
-			f.ValueColorPositions = obj;
+			var valueColorPositions = new CT_ValueColorPositions { Count = count };
+			f.ValueColorPositions = valueColorPositions;
 
-			Push(omPartManager, obj);
+			Push(omPartManager, valueColorPositions);
 		}
 
 		public static void LoadDataPt(XmlPartManagerBase partManager)
@@ -414,10 +414,10 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			uint idx;
 			// Points are appended in file order; nothing here checks for a repeated idx.
 			CT_DataPoint.Read(omPartManager, out idx);
-			var obj = new CT_DataPoint { Idx = idx };
-			f.DataPoints.Add(obj);
+			var dataPoint = new CT_DataPoint { Idx = idx };
+			f.DataPoints.Add(dataPoint);
 
-			Push(omPartManager, obj);
+			Push(omPartManager, dataPoint);
 		}
 
 		public static void LoadDataLabels(XmlPartManagerBase partManager)
@@ -430,10 +430,10 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			ST_DataLabelPos? pos;
 			// The label position stays null when the attribute is absent.
 			CT_DataLabels.Read(omPartManager, out pos);
-			var obj = new CT_DataLabels { Pos = pos };
-			f.DataLabels = obj;
+			var dataLabels = new CT_DataLabels { Pos = pos };
+			f.DataLabels = dataLabels;
 
-			Push(omPartManager, obj);
+			Push(omPartManager, dataLabels);
 		}
 
 		public static void LoadDataId(XmlPartManagerBase partManager)
@@ -446,8 +446,8 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			// The data id is not pushed because it has no child elements handled here.
 			uint val;
 			CT_DataId.Read(omPartManager, out val);
-			var obj = new CT_DataId { Val = val };
-			f.DataId = obj;
+			var dataId = new CT_DataId { Val = val };
+			f.DataId = dataId;
 		}
 
 		public static void LoadLayoutPr(XmlPartManagerBase partManager)
@@ -456,10 +456,10 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			var f = Get<CT_Series>(omPartManager, true);
 			if (f == null) return;
 
-			var obj = new CT_SeriesLayoutProperties();
-			f.LayoutPr = obj;
+			var layoutPr = new CT_SeriesLayoutProperties();
+			f.LayoutPr = layoutPr;
 
-			Push(omPartManager, obj);
+			Push(omPartManager, layoutPr);
 		}
 
 		#endregion // ChartEx Tag Handlers
