@@ -73,29 +73,25 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
 		/// </summary>
 		internal static ST_AnimationChartBuildType ParseInternal(string attributeValue)
 		{
-			ST_AnimationChartBuildType obj = new ST_AnimationChartBuildType();
+			ST_AnimationChartBuildType result = new ST_AnimationChartBuildType();
 
-			ST_AnimationBuildType result_1;
+			ST_AnimationBuildType buildType;
 
-			var temp_1 = Enum.TryParse<ST_AnimationBuildType>(attributeValue, true, out result_1);
-
-			if (temp_1 == true)
+			if (Enum.TryParse<ST_AnimationBuildType>(attributeValue, true, out buildType))
 			{
-				obj.Value1 = result_1;
-				return obj;
+				result.Value1 = buildType;
+				return result;
 			}
-			ST_AnimationChartOnlyBuildType result_2;
+			ST_AnimationChartOnlyBuildType chartOnlyBuildType;
 
-			var temp_2 = Enum.TryParse<ST_AnimationChartOnlyBuildType>(attributeValue, true,
-						 out result_2);
-
-			if (temp_2 == true)
+			if (Enum.TryParse<ST_AnimationChartOnlyBuildType>(attributeValue, true,
+						 out chartOnlyBuildType))
 			{
-				obj.Value2 = result_2;
-				return obj;
+				result.Value2 = chartOnlyBuildType;
+				return result;
 			}
 
-			return obj;
+			return result;
 		}
 
 		internal String ToXLSXInternal()

@@ -73,26 +73,24 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
 		/// </summary>
 		internal static ST_AnimationDgmBuildType ParseInternal(string attributeValue)
 		{
-			ST_AnimationDgmBuildType obj = new ST_AnimationDgmBuildType();
+			ST_AnimationDgmBuildType result = new ST_AnimationDgmBuildType();
 
-			ST_AnimationDgmOnlyBuildType result_2;
-			ST_AnimationBuildType result_1;
+			ST_AnimationDgmOnlyBuildType dgmOnlyBuildType;
+			ST_AnimationBuildType buildType;
 
-			if (Enum.TryParse<ST_AnimationBuildType>(attributeValue, true, out result_1))
+			if (Enum.TryParse<ST_AnimationBuildType>(attributeValue, true, out buildType))
 			{
-				obj.Value1 = result_1;
-				return obj;
+				result.Value1 = buildType;
+				return result;
 			}
 
-			var temp_1 = Enum.TryParse<ST_AnimationDgmOnlyBuildType>(attributeValue, true,
-						 out result_2);
-
-			if (temp_1)
+			if (Enum.TryParse<ST_AnimationDgmOnlyBuildType>(attributeValue, true,
+						 out dgmOnlyBuildType))
 			{
-				obj.Value2 = result_2;
-				return obj;
+				result.Value2 = dgmOnlyBuildType;
+				return result;
 			}
-			return obj;
+			return result;
 		}
 
 		internal String ToXLSXInternal()
