@@ -1468,8 +1468,8 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
         {
             var marker = series != null ? series.CT_Marker : null;
 
-            var _marker_style = marker != null ? marker.Symbol : null;
-            return _marker_style == null ? (ST_MarkerStyle?)null : _marker_style.Val;
+            var symbol = marker != null ? marker.Symbol : null;
+            return symbol == null ? (ST_MarkerStyle?)null : symbol.Val;
         }
         #endregion // GetMarkerStyle
 
