@@ -96,7 +96,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
                         // Turns a fractional row count into a height in twips. For example, 1.5
                         // rows of 300-twip rows starting at firstRow give 300 + 150 = 450. The
                         // loop ends once rowExtent is used up.
-                        for (int i = (int)firstRow; i < 2147483647; i++)
+                        for (int i = (int)firstRow; i < int.MaxValue; i++)
                         {
                             if (rowExtent <= 0.0)
                             {
@@ -119,7 +119,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
                         displayOptions.UnfrozenPaneSettings.FirstColumnInLeftPane = (int)firstColumn;
                         displayOptions.UnfrozenPaneSettings.FirstColumnInRightPane = (int)firstColumnInRightPane;
                         displayOptions.UnfrozenPaneSettings.LeftPaneWidth = 0;
-                        for (int j = (int)firstColumn; j < 2147483647; j++)
+                        for (int j = (int)firstColumn; j < int.MaxValue; j++)
                         {
                             if (columnExtent <= 0.0)
                             {
