@@ -378,8 +378,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 			if (saveManager._cfSerializers != null)
 			{
 				ConditionalFormattingSerializer serializer = null;
-				var b = saveManager._cfSerializers.TryGetValue(_worksheet, out serializer);
-				if (b)
+				if (saveManager._cfSerializers.TryGetValue(_worksheet, out serializer))
 					serializer.SaveConditionalFormatting(this, saveManager, XmlWriteManager);
 			}
 		}
