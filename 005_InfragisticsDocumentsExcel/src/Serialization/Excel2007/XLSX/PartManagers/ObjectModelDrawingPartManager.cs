@@ -902,8 +902,8 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             {
                 var graphicalObjectContent = t.GetResult();
                 graphicalObjectContent = Utilities.MergeObject(graphicalObjectContent, shape.Excel2007GraphicalObjectContent);
-                var slicerHack = CreateCT_GraphicalObjectFrameForSlicer(shape);
-                if (slicerHack != null)
+                var slicerGraphicFrame = CreateCT_GraphicalObjectFrameForSlicer(shape);
+                if (slicerGraphicFrame != null)
                 {
                     var alternateContent = new AlternateGraphicalObjectContent
                     {
@@ -911,7 +911,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
                         {
                             Tuple.Create(
                                 new XmlNamespaceDefinitionBase[]{Drawing2010Main.Instance},
-                                (IGraphicalObjectContent)slicerHack)
+                                slicerGraphicFrame)
                         },
                         FallbackContent = graphicalObjectContent
                     };
