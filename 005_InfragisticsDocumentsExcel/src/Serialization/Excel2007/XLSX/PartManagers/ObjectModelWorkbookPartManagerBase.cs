@@ -368,15 +368,15 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             string name = default;
             ST_Guid guid = default;
             uint activeSheetId = default, windowWidth = default, windowHeight = default;
-            bool mergeInterval = default;
-            uint? autoUpdateInterval = default;
+            bool autoUpdate = default;
+            uint? mergeInterval = default;
             bool changesSavedWin = default, onlySyncInterval = default, personalView = default, includePrintSettings = default, includeHiddenRowsColumns = default, maximized = default, minimized = default, h = default, v = default, tabVisible = default;
             int windowLeft = default, windowTop = default;
-            uint xWindow2 = default;
+            uint tabRatio = default;
             bool showFormulaBar = default, showStatusBar = default;
             ST_Comments comments = default;
             ST_Objects visibleObjects = default;
-            SpreadsheetMLMain.ReadCustomWorkbookViewElement( partManager, out name, out guid, out activeSheetId, out windowWidth, out windowHeight, out mergeInterval, out autoUpdateInterval, out changesSavedWin, out onlySyncInterval, out personalView, out includePrintSettings, out includeHiddenRowsColumns, out maximized, out minimized, out h, out v, out tabVisible, out windowLeft, out windowTop, out xWindow2, out showFormulaBar, out showStatusBar, out comments, out visibleObjects );
+            SpreadsheetMLMain.ReadCustomWorkbookViewElement( partManager, out name, out guid, out activeSheetId, out windowWidth, out windowHeight, out autoUpdate, out mergeInterval, out changesSavedWin, out onlySyncInterval, out personalView, out includePrintSettings, out includeHiddenRowsColumns, out maximized, out minimized, out h, out v, out tabVisible, out windowLeft, out windowTop, out tabRatio, out showFormulaBar, out showStatusBar, out comments, out visibleObjects );
 
             // A view that already has this GUID is updated rather than added a second time, so
             // repeated GUIDs merge into a single view.
@@ -409,7 +409,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             // Custom view bounds are stored in pixels, while workbookView bounds use twips.
             windowOptions.BoundsInPixels = Utilities.CreateRectangle( windowLeft, windowTop, (int)windowWidth, (int)windowHeight );
 
-            windowOptions.TabBarWidth = (int)xWindow2;
+            windowOptions.TabBarWidth = (int)tabRatio;
             windowOptions.SelectedWorksheetTabId = (int)activeSheetId;
 
             windowOptions.ShowFormulaBar = showFormulaBar;

@@ -793,19 +793,19 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
     	{
     		ST_Guid guidId;
     		uint colorId, scale;
-	    	bool showFormulas, showGridLines, showRowCol, showOutline, showZeros, rightToLeft, tabSelected, showRuler, 
-				showPageBreaks, freezePanes, filter, showAutoFilter;
+	    	bool showFormulas, showGridLines, showRowCol, showOutline, showZeros, fitToPage, printArea, filter, 
+				showPageBreaks, hiddenRows, hiddenColumns, showAutoFilter;
     		ST_SheetState state;
     		bool filterUnique;
     		ST_SheetViewType view;
-    		bool showRuler2;
+    		bool showRuler;
     		string topLeftCell;
 
     	    NamespaceDefinitions.SpreadsheetMLMain.ReadCustomSheetViewElement(
 				this, out guidId, out scale, out colorId, out showPageBreaks, out showFormulas,
-				out showGridLines, out showRowCol, out showOutline, out showZeros, out rightToLeft,
-				out tabSelected, out showRuler, out showAutoFilter, out freezePanes, out filter,
-				out state, out filterUnique, out view, out showRuler2, out topLeftCell);
+				out showGridLines, out showRowCol, out showOutline, out showZeros, out fitToPage,
+				out printArea, out filter, out showAutoFilter, out hiddenRows, out hiddenColumns,
+				out state, out filterUnique, out view, out showRuler, out topLeftCell);
 
     		ObjectModelExcelDocumentManager manager = this.ExcelDocumentManager;
     		Workbook workbook = manager.Workbook;
@@ -848,7 +848,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 			cvo.Visibility = XlsxUtilities.ToWorksheetVisibility(state);
 			cvo.View = XlsxUtilities.ToWorksheetView(view);
 
-			cvo.ShowRulerInPageLayoutView = showRuler2;
+			cvo.ShowRulerInPageLayoutView = showRuler;
     		if (null != topLeftCell)
     		{
     			short column;
