@@ -728,26 +728,26 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
         #region LoadControlPrElement
         private static void LoadControlPrElement(XmlPartManagerBase partManager)
         {
-            bool autoFill, 
-                autoLine, 
-                autoPict, 
+            bool locked, 
                 defaultSize, 
-                disabled,
-                locked,
-                print,
+                print, 
+                disabled, 
                 recalcAlways,
-                uiObject;
-            string linkedCell,
+                uiObject,
+                autoFill,
+                autoLine,
+                autoPict;
+            string macro,
+                   altText,
+                   linkedCell,
                    listFillRange,
                    cf,
-                   objectType,
-                   fmlaLink,
-                   fmlaPict;
+                   id;
             NamespaceDefinitions.SpreadsheetMLMain.ReadControlPrElement(
-                partManager, out autoFill, out autoLine, out autoPict, out defaultSize, out disabled,
-                out locked, out print, out recalcAlways, out uiObject, out linkedCell,
-                out listFillRange, out cf, out objectType,
-                out fmlaLink, out fmlaPict);
+                partManager, out locked, out defaultSize, out print, out disabled, out recalcAlways,
+                out uiObject, out autoFill, out autoLine, out autoPict, out macro,
+                out altText, out linkedCell, out listFillRange,
+                out cf, out id);
         }
         #endregion //LoadControlPrElement
 
@@ -882,7 +882,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
         {
     		var info = new DVInfo();
     		ST_DataValidationType type;
-    		ST_DataValidationErrorStyle error;
+    		ST_DataValidationErrorStyle errorStyle;
     		ST_DataValidationImeMode imeMode;
     		ST_DataValidationOperator op;
     		bool allowBlank, showDropDown, showInput, showError;
@@ -892,12 +892,12 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
     		// main-namespace element.
     		if (base.XmlReadManager.CurrentElementName.GetStrictQualifiedName(base.DocumentManager) == "http://schemas.microsoft.com/office/spreadsheetml/2009/9/main/dataValidation")
     		{
-    			NamespaceDefinitions.SpreadsheetML2009Main.ReadDataValidationElement(this, out type, out error, out imeMode, out op, out allowBlank, out showDropDown,
+    			NamespaceDefinitions.SpreadsheetML2009Main.ReadDataValidationElement(this, out type, out errorStyle, out imeMode, out op, out allowBlank, out showDropDown,
     				out showInput, out showError, out errorTitle, out errorText, out promptTitle, out prompt);
     		}
     		else
     		{
-				NamespaceDefinitions.SpreadsheetMLMain.ReadDataValidationElement(this, out info.Sqref, out type, out error, out imeMode, out op, out allowBlank, out showDropDown,
+				NamespaceDefinitions.SpreadsheetMLMain.ReadDataValidationElement(this, out info.Sqref, out type, out errorStyle, out imeMode, out op, out allowBlank, out showDropDown,
     				out showInput, out showError, out errorTitle, out errorText, out promptTitle, out prompt);
     		}
 
@@ -954,7 +954,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
     		prompt = DataValidationUnescapeDescription(prompt);
 
 			rule.AllowNullInternal = allowBlank;
-    		rule.ErrorStyle = XlsxUtilities.ToDataValidationErrorStyle(error);
+    		rule.ErrorStyle = XlsxUtilities.ToDataValidationErrorStyle(errorStyle);
     		rule.ImeMode = XlsxUtilities.ToDataValidationImeMode(imeMode);
     		rule.ShowInputMessage = showInput;
     		rule.ShowErrorMessageForInvalidValue = showError;

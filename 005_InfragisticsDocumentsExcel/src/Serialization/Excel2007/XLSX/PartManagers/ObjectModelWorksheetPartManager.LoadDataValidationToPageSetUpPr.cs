@@ -409,10 +409,10 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 			if (printOptions == null)
 				return;
 
-			bool differentFirst, differentOddEven, scaleWithDoc, alignWithMargins;
+			bool differentOddEven, differentFirst, scaleWithDoc, alignWithMargins;
 
 			NamespaceDefinitions.SpreadsheetMLMain.ReadHeaderFooterElement(partManager,
-				out differentFirst, out differentOddEven, out scaleWithDoc, out alignWithMargins);
+				out differentOddEven, out differentFirst, out scaleWithDoc, out alignWithMargins);
 
 			printOptions.AlignHeadersAndFootersWithMargins = alignWithMargins;
 			printOptions.ScaleHeadersAndFootersWithDocument = scaleWithDoc;
@@ -793,11 +793,11 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 				return;
 
 			uint paperSize = 0;
-			string orientation = null, blackAndWhite = null;
+			string paperHeight = null, paperWidth = null;
 			uint scaleFactor = 0, startPageNumber = 0, ucFitToWidth = 0, ucFitToHeight = 0;
 			ST_PageOrder pageOrder = default(ST_PageOrder);
 			ST_Orientation orientationValue = default(ST_Orientation);
-			bool ucPageOrderOverThenDown = false, ucPrintInBlackAndWhite = false, ucDraftQuality = false;
+			bool usePrinterDefaults = false, ucPrintInBlackAndWhite = false, ucDraftQuality = false;
 			ST_CellComments cellComments = default(ST_CellComments);
 			bool pageNumbering = false;
 			ST_PrintError printErrors = default(ST_PrintError);
@@ -805,9 +805,9 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 			string sRelId = null;
 
 			NamespaceDefinitions.SpreadsheetMLMain.ReadPageSetupElement(partManager,
-				out paperSize, out orientation, out blackAndWhite, out scaleFactor, out startPageNumber,
+				out paperSize, out paperHeight, out paperWidth, out scaleFactor, out startPageNumber,
 				out ucFitToWidth, out ucFitToHeight, out pageOrder, out orientationValue,
-				out ucPageOrderOverThenDown, out ucPrintInBlackAndWhite, out ucDraftQuality,
+				out usePrinterDefaults, out ucPrintInBlackAndWhite, out ucDraftQuality,
 				out cellComments, out pageNumbering, out printErrors, out resolution,
 				out verticalResolution, out copies, out sRelId);
 

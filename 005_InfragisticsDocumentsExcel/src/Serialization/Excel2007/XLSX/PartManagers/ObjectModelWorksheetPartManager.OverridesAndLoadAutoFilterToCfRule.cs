@@ -690,10 +690,10 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 			uint minimum, maximum;
 			double? width;
 			uint xf;
-			bool hidden, bestFit, customWidth, collapsed;
+			bool hidden, bestFit, customWidth, phonetic;
 			byte outlineLevel;
-			bool phonetic;
-			SpreadsheetMLMain.ReadColElement(this, out minimum, out maximum, out width, out xf, out hidden, out bestFit, out customWidth, out collapsed, out outlineLevel, out phonetic);
+			bool collapsed;
+			SpreadsheetMLMain.ReadColElement(this, out minimum, out maximum, out width, out xf, out hidden, out bestFit, out customWidth, out phonetic, out outlineLevel, out collapsed);
 			ObjectModelExcelDocumentManager excelDocumentManager = GetExcelDocumentManager(this);
 			Workbook wb = excelDocumentManager.Workbook;
 			int columnPixelWidth = _worksheet.DefaultColumnWidth;
