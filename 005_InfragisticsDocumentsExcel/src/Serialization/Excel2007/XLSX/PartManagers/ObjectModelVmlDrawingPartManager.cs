@@ -474,7 +474,8 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 			if ( legacyShapeData == null )
 				return;
 
-			string action;
+			string id;
+			string src;
 			string cropleft;
 			string croptop;
 			string cropright;
@@ -482,34 +483,33 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 			string gain;
 			string blacklevel;
 			string gamma;
-			string title;
 			bool? grayscale;
 			bool? bilevel;
+			string chromakey;
+			string embosscolor;
+			string recolortarget;
 			string href;
-			string target;
-			string imagetype;
-			string alt1;
-			string alt2;
-			string opacity;
-			float? alphaFactor;
+			string althref;
+			string title;
+			float? oleid;
 			bool? detectMouseClick;
-			float? skewOffset;
-			string id;
+			float? movie;
+			string relid;
+			string relationshipId;
 			string pict;
-			string relHref;
-			string embossColor;
-			OXC.NamespaceDefinitions.VmlNamespace.ReadImagedataElement( partManager, out action, out cropleft, out croptop, out cropright, out cropbottom, out gain, out blacklevel, out gamma, out title, out grayscale, out bilevel, out href, out target, out imagetype, out alt1, out alt2, out opacity, out alphaFactor, out detectMouseClick, out skewOffset, out id, out pict, out relHref, out embossColor );
+			string relationshipHref;
+			OXC.NamespaceDefinitions.VmlNamespace.ReadImagedataElement( partManager, out id, out src, out cropleft, out croptop, out cropright, out cropbottom, out gain, out blacklevel, out gamma, out grayscale, out bilevel, out chromakey, out embosscolor, out recolortarget, out href, out althref, out title, out oleid, out detectMouseClick, out movie, out relid, out relationshipId, out pict, out relationshipHref );
 
-			if ( id == null )
+			if ( relid == null )
 				return;
 
 			var documentManager = ObjectModelVmlDrawingPartManager.GetExcelDocumentManager( partManager );
-			var imageData = documentManager.GetRelationshipDataFromActivePart( id ) as ImageData;
+			var imageData = documentManager.GetRelationshipDataFromActivePart( relid ) as ImageData;
 
 			if ( imageData == null )
 				return;
 
-			legacyShapeData.ImageId = id;
+			legacyShapeData.ImageId = relid;
 			legacyShapeData.ImageHolder = XlsxUtilities.GetImageHolder( imageData );
 		}
 
@@ -548,18 +548,18 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 				return;
 
 			OXC.ST_Ext? extension;
-			bool? adjustHandles;
 			bool? position;
-			bool? grouping;
 			bool? selection;
+			bool? grouping;
+			bool? ungrouping;
 			bool? rotation;
 			bool? cropping;
 			bool? verticies;
-			bool? adjustHandles2;
+			bool? adjustHandles;
 			bool? text;
 			bool? aspectratio;
 			bool? shapeType;
-			OXC.NamespaceDefinitions.OfficeNamespace.ReadLockElement( partManager, out extension, out adjustHandles, out position, out grouping, out selection, out rotation, out cropping, out verticies, out adjustHandles2, out text, out aspectratio, out shapeType );
+			OXC.NamespaceDefinitions.OfficeNamespace.ReadLockElement( partManager, out extension, out position, out selection, out grouping, out ungrouping, out rotation, out cropping, out verticies, out adjustHandles, out text, out aspectratio, out shapeType );
 
 			LegacyShapeLockData lockData = new LegacyShapeLockData();
 
@@ -754,13 +754,13 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 			OXC.ST_ShadowType? type;
 			bool? obscured;
 			string color;
+			string opacity;
 			string offset;
+			string color2;
 			string offset2;
 			string origin;
 			string matrix;
-			string opacity;
-			string color2;
-			OXC.NamespaceDefinitions.VmlNamespace.ReadShadowElement( partManager, out id, out on, out type, out obscured, out color, out offset, out offset2, out origin, out matrix, out opacity, out color2 );
+			OXC.NamespaceDefinitions.VmlNamespace.ReadShadowElement( partManager, out id, out on, out type, out obscured, out color, out opacity, out offset, out color2, out offset2, out origin, out matrix );
 
 			legacyShapeData.HasShadow = true;
 		}
@@ -953,30 +953,30 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 			string color;
 			string opacity;
 			OXC.ST_StrokeLineStyle? stLineStyle;
-			decimal? dashstyle;
+			decimal? miterlimit;
 			OXC.ST_StrokeJoinStyle? stJoinStyle;
 			OXC.ST_StrokeEndCap? stEndcap;
-			string color2;
+			string dashstyle;
 			OXC.ST_FillType? stFillType;
 			string src;
 			OXC.ST_ImageAspect? stImageAspect;
-			string imageAlignShape;
-			bool? colors;
-			string href;
+			string imagesize;
+			bool? imageAlignShape;
+			string color2;
 			OXC.ST_StrokeArrowType? startArrow;
 			OXC.ST_StrokeArrowWidth? startArrowWidth;
 			OXC.ST_StrokeArrowLength? startArrowLength;
 			OXC.ST_StrokeArrowType? endArrow;
 			OXC.ST_StrokeArrowWidth? endArrowWidth;
 			OXC.ST_StrokeArrowLength? endArrowLength;
-			string insetpen;
+			string href;
 			string altHref;
 			string title;
 			bool? forceDash;
-			string relId;
-			bool? imageAlign;
 			string relationshipId;
-			OXC.NamespaceDefinitions.VmlNamespace.ReadStrokeElement( partManager, out id, out on, out weight, out color, out opacity, out stLineStyle, out dashstyle, out stJoinStyle, out stEndcap, out color2, out stFillType, out src, out stImageAspect, out imageAlignShape, out colors, out href, out startArrow, out startArrowWidth, out startArrowLength, out endArrow, out endArrowWidth, out endArrowLength, out insetpen, out altHref, out title, out forceDash, out relId, out imageAlign, out relationshipId );
+			bool? insetpen;
+			string relid;
+			OXC.NamespaceDefinitions.VmlNamespace.ReadStrokeElement( partManager, out id, out on, out weight, out color, out opacity, out stLineStyle, out miterlimit, out stJoinStyle, out stEndcap, out dashstyle, out stFillType, out src, out stImageAspect, out imagesize, out imageAlignShape, out color2, out startArrow, out startArrowWidth, out startArrowLength, out endArrow, out endArrowWidth, out endArrowLength, out href, out altHref, out title, out forceDash, out relationshipId, out insetpen, out relid );
 
 			LegacyShapeStrokeData strokeData = new LegacyShapeStrokeData
 			{
