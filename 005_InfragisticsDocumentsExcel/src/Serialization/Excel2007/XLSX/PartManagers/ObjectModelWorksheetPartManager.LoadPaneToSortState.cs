@@ -39,7 +39,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
                 return;
 
             double x, y;
-            SpreadsheetMLMain.ReadPaneElement(partManager, out x, out y, out var topLeftCell, out var activePaneId, out var pane);
+            SpreadsheetMLMain.ReadPaneElement(partManager, out x, out y, out var topLeftCell, out var activePaneId, out var paneState);
 
             short paneColumnIndex = -1;
             int paneRowIndex = -1;
@@ -50,7 +50,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             // The active pane is set for both split and frozen panes.
             displayOptions.ActivePane = activePaneId.ToPaneLocation();
 
-            switch (pane)
+            switch (paneState)
             {
                 // A plain split returns early, so its x and y become pane sizes rather than counts
                 // of frozen columns and rows.
@@ -356,7 +356,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             // A selection without an active cell defaults to A1.
             if (cellReference != null)
                 Utilities.ParseA1CellAddress(cellReference, workbook.CurrentFormat, ci, out columnIndex, out rowIndex);
-            else // TFS59752
+            else
                 rowIndex = columnIndex = 0;
             paneSelection.ActiveCell = new WorksheetCellAddress(rowIndex, columnIndex);
 
@@ -504,7 +504,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
                 this._worksheet.hasExplicitlyLoadedDefaultColumnWidth = true; 
                 this._worksheet.ShouldSaveDefaultColumnWidths256th = true;
 
-                // TFS49240 - Note, we need to track whether there was a specific default column width specified in the doc.
+                // Note, we need to track whether there was a specific default column width specified in the doc.
 
                 this._worksheet.SetDefaultColumnWidth(defaultColumnWidthProvided.Value, WorksheetColumnWidthUnit.Character);
             }
