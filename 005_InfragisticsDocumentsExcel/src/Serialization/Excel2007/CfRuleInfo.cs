@@ -263,7 +263,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             Int32? stdDev;
             Boolean equalAverage;
             String id;
-            Boolean? additionalFlag;
+            Boolean? activePresent;
 
             SpreadsheetMLMain.ReadCfRuleElement(partManager, strictElementName,
                 out type,
@@ -280,7 +280,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                 out stdDev,
                 out equalAverage,
                 out id,
-                out additionalFlag);
+                out activePresent);
 
             CfRuleInfo cfri = new CfRuleInfo()
             {

@@ -125,14 +125,14 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             if (po == null)
                 return;
 
-            SpreadsheetMLMain.ReadPrintOptionsElement(partManager, out var horizontalCentered, out var verticalCentered, out var printHeadings, out var printGridLines, out var printHeadingsProvided);
+            SpreadsheetMLMain.ReadPrintOptionsElement(partManager, out var horizontalCentered, out var verticalCentered, out var printHeadings, out var printGridLines, out var gridLinesSet);
 
             po.CenterHorizontally = horizontalCentered;
             po.CenterVertically = verticalCentered;
             po.PrintRowAndColumnHeaders = printHeadings;
-            // Gridlines are printed only if the element also supplied the headings attribute, so
-            // both conditions must hold.
-            po.PrintGridlines = printGridLines && printHeadingsProvided;
+            // Gridlines are printed only if the gridLinesSet attribute is also true, so both
+            // conditions must hold.
+            po.PrintGridlines = printGridLines && gridLinesSet;
         }
 
         #endregion //LoadPrintOptionsElement
@@ -489,7 +489,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             SpreadsheetMLMain.ReadSheetFormatPrElement(this,
                 out var defaultHeight,
                 out var defaultColumnWidthInCharacters,
-                out var defaultColumnWidthProvided,
+                out var defaultColumnWidth,
                 out var defaultHeightProvided,
                 out var defaultRowHidden,
                 out var thickTop,
@@ -499,14 +499,14 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 
             // An explicit defaultColWidth takes priority over baseColWidth, is applied in full
             // character units, and is flagged so that it is written back when saving.
-            if (defaultColumnWidthProvided != null)
+            if (defaultColumnWidth != null)
             {
                 this._worksheet.hasExplicitlyLoadedDefaultColumnWidth = true; 
                 this._worksheet.ShouldSaveDefaultColumnWidths256th = true;
 
                 // Note, we need to track whether there was a specific default column width specified in the doc.
 
-                this._worksheet.SetDefaultColumnWidth(defaultColumnWidthProvided.Value, WorksheetColumnWidthUnit.Character);
+                this._worksheet.SetDefaultColumnWidth(defaultColumnWidth.Value, WorksheetColumnWidthUnit.Character);
             }
             else if (defaultColumnWidthInCharacters > 0)
             {
