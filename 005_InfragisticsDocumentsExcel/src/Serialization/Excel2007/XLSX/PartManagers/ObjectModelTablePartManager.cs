@@ -979,22 +979,22 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
         private static void LoadTableElement(XmlPartManagerBase partManager)
         {
             uint idValue;
-            string displayNameValue, nameValue, commentValue, refValue;
+            string nameValue, displayNameValue, commentValue, refValue;
             ST_TableType typeValue;
             uint headerRowCountValue;
             bool insertRowValue, insertRowShiftValue;
             uint totalsRowCountValue;
             bool totalsRowValue, publishedValue;
             uint? headerRowDxfIdValue, dataDxfIdValue, totalsRowDxfIdValue;
-            uint? headerRowBorderDxfIdValue, dataBorderDxfIdValue, totalsRowBorderDxfIdValue;
-            string headerRowCellStyleValue, tableStyleValue, totalsRowCellStyleValue;
-            uint? dxfIdValue;
+            uint? headerRowBorderDxfIdValue, tableBorderDxfIdValue, totalsRowBorderDxfIdValue;
+            string headerRowCellStyleValue, dataCellStyleValue, totalsRowCellStyleValue;
+            uint? connectionIdValue;
 
             NamespaceDefinitions.SpreadsheetMLMain.ReadTableElement(
                 partManager,
                 out idValue,
-                out displayNameValue,
                 out nameValue,
+                out displayNameValue,
                 out commentValue,
                 out refValue,
                 out typeValue,
@@ -1008,12 +1008,12 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
                 out dataDxfIdValue,
                 out totalsRowDxfIdValue,
                 out headerRowBorderDxfIdValue,
-                out dataBorderDxfIdValue,
+                out tableBorderDxfIdValue,
                 out totalsRowBorderDxfIdValue,
                 out headerRowCellStyleValue,
-                out tableStyleValue,
+                out dataCellStyleValue,
                 out totalsRowCellStyleValue,
-                out dxfIdValue
+                out connectionIdValue
                 );
 
             ObjectModelExcelDocumentManager excelDocManager = GetExcelDocumentManager(partManager);
@@ -1035,9 +1035,9 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             short lastColumn;
             Utilities.ParseRegionAddress(refValue, workbook.CurrentFormat, CellReferenceMode.A1, CultureInfo.InvariantCulture, null, -1, out firstRow, out firstColumn, out lastRow, out lastColumn);
 
-            // The name attribute is optional, so the display name is used as a fallback for both
-            // the internal and the display name.
-            string tableName = String.IsNullOrEmpty(nameValue) ? displayNameValue : nameValue;
+            // When the displayName attribute is empty, the name attribute stands in for it, and
+            // the result is used as both the internal and the display name.
+            string tableName = String.IsNullOrEmpty(displayNameValue) ? nameValue : displayNameValue;
             WorksheetTable table = new WorksheetTable(tableName, idValue, firstRow, lastRow, firstColumn, lastColumn);
             partManager.LoadedData = table;
 
@@ -1049,21 +1049,21 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             table.IsTotalsRowVisible = totalsRowCountValue == 1;
             table.HasTotalsRowEverBeenVisible = totalsRowValue;
             table.Name = tableName;
-            table.ItemName = displayNameValue;
+            table.ItemName = nameValue;
             table.Published = publishedValue;
             // The filter button visibility starts off false. It is only turned on if an autoFilter
             // element follows and the header row is shown.
             table.IsFilterUIVisible = false;
             table.WereCellsShiftedToShowInsertRow = insertRowShiftValue;
 
-            LoadAreaFormat(excelDocManager, table.AreaFormats, WorksheetTableArea.DataArea, WorksheetTable.CanAreaFormatValueBeSet, tableStyleValue, dataDxfIdValue);
+            LoadAreaFormat(excelDocManager, table.AreaFormats, WorksheetTableArea.DataArea, WorksheetTable.CanAreaFormatValueBeSet, dataCellStyleValue, dataDxfIdValue);
             // Only the bottom border of the header row comes from the separate header border dxf.
             LoadAreaFormat(excelDocManager, table.AreaFormats, WorksheetTableArea.HeaderRow, WorksheetTable.CanAreaFormatValueBeSet, headerRowCellStyleValue, headerRowDxfIdValue, headerRowBorderDxfIdValue, CellFormatValue.BottomBorderColorInfo, CellFormatValue.BottomBorderStyle);
             // Only the top border of the totals row comes from the separate totals border dxf.
             LoadAreaFormat(excelDocManager, table.AreaFormats, WorksheetTableArea.TotalsRow, WorksheetTable.CanAreaFormatValueBeSet, totalsRowCellStyleValue, totalsRowDxfIdValue, totalsRowBorderDxfIdValue, CellFormatValue.TopBorderColorInfo, CellFormatValue.TopBorderStyle);
             // The whole table area has no style or dxf attribute of its own in the table element.
             // Only the border dxf applies to it, restricted to the four outer borders.
-            LoadAreaFormat(excelDocManager, table.AreaFormats, WorksheetTableArea.WholeTable, WorksheetTable.CanAreaFormatValueBeSet, null, null, dataBorderDxfIdValue, CellFormatValue.LeftBorderColorInfo, CellFormatValue.LeftBorderStyle, CellFormatValue.TopBorderColorInfo, CellFormatValue.TopBorderStyle, CellFormatValue.RightBorderColorInfo, CellFormatValue.RightBorderStyle, CellFormatValue.BottomBorderColorInfo, CellFormatValue.BottomBorderStyle);
+            LoadAreaFormat(excelDocManager, table.AreaFormats, WorksheetTableArea.WholeTable, WorksheetTable.CanAreaFormatValueBeSet, null, null, tableBorderDxfIdValue, CellFormatValue.LeftBorderColorInfo, CellFormatValue.LeftBorderStyle, CellFormatValue.TopBorderColorInfo, CellFormatValue.TopBorderStyle, CellFormatValue.RightBorderColorInfo, CellFormatValue.RightBorderStyle, CellFormatValue.BottomBorderColorInfo, CellFormatValue.BottomBorderStyle);
 
             // The TableContext is pushed before the table itself. Both are needed: child handlers
             // look up either the table or the context that collects filters and sort conditions.
