@@ -65,15 +65,15 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
                 return;
 
             // read the two attributes of this elementl
-            bool allowLocking, publishObject;
-            SpreadsheetMLMain.ReadAnchorElement(partManager, out allowLocking, out publishObject);
+            bool moveWithCells, sizeWithCells;
+            SpreadsheetMLMain.ReadAnchorElement(partManager, out moveWithCells, out sizeWithCells);
 
             // calculate the edit as
             ST_EditAs editAs;
-            // Converts the two anchor flags into an edit mode. allowLocking=false gives Absolute.
-            // Otherwise publishObject picks TwoCell when true and OneCell when false.
-            if (allowLocking)
-                editAs = publishObject ? ST_EditAs.twoCell : ST_EditAs.oneCell;
+            // Converts the two anchor flags into an edit mode. moveWithCells=false gives Absolute.
+            // Otherwise sizeWithCells picks TwoCell when true and OneCell when false.
+            if (moveWithCells)
+                editAs = sizeWithCells ? ST_EditAs.twoCell : ST_EditAs.oneCell;
             else
                 editAs = ST_EditAs.absolute;
 
