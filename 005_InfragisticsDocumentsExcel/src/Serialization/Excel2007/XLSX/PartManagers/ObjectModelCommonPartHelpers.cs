@@ -295,8 +295,8 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 
             string name, comment, serializedRef, customMenu, description, help, statusBar;
             uint? localSheetId;
-            bool hidden, isFunction, useHpaz;
-            bool isVbaProc;
+            bool hidden, isFunction, vbProcedure;
+            bool xlm;
             uint? functionGroupId;
             string shortcutKey;
             bool publishToServer, workbookParameter;
@@ -305,7 +305,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
                 partManager,
                 out serializedRef, out name, out comment,
                 out customMenu, out description, out help, out statusBar,
-                out localSheetId, out hidden, out isFunction, out useHpaz, out isVbaProc, out functionGroupId, out shortcutKey, out publishToServer, out workbookParameter);
+                out localSheetId, out hidden, out isFunction, out vbProcedure, out xlm, out functionGroupId, out shortcutKey, out publishToServer, out workbookParameter);
             
             bool useDefinedNameCloneOnEachSheet = false;
             // Built-in names carry the "_xlnm." prefix in the file. It is stripped here and put
@@ -1207,7 +1207,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
                     serializedRef, name, namedRef.Comment,
                     null /*customMenu*/, null /*description*/, null /*help*/,
                     null /*statusBar*/,
-                    localSheetId, namedRef.Hidden, namedRef.IsFunction, false /*useHPAZ*/, false /*isVbaProc*/,
+                    localSheetId, namedRef.Hidden, namedRef.IsFunction, false /*vbProcedure*/, false /*xlm*/,
                     null /*functionGroupId*/, null /*shortcutKey*/, false /*publishToServer*/, false /*workbookParameter*/);
 
                 partManager.XmlWriteManager.WriteEndElement();
