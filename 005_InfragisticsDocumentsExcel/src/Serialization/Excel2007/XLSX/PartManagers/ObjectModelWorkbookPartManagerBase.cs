@@ -809,7 +809,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 
             bool lockStructure;
             bool lockWindows;
-            bool revisionsLockStructure;
+            bool lockRevision;
             ProtectionValidationInfo pvi = null;
 
             //<xsd:complexType name="CT_WorkbookProtection">
@@ -837,7 +837,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
                 string saltValue;
                 uint? spinCount;
 
-                SpreadsheetMLMain.ReadWorkbookProtectionElement( partManager, out lockStructure, out lockWindows, out revisionsLockStructure, out revisionsAlgorithmName, out revisionsHashValue, out revisionsSaltValue, out revisionsSpinCount, out algorithmName, out hashValue, out saltValue, out spinCount );
+                SpreadsheetMLMain.ReadWorkbookProtectionElement( partManager, out lockStructure, out lockWindows, out lockRevision, out revisionsAlgorithmName, out revisionsHashValue, out revisionsSaltValue, out revisionsSpinCount, out algorithmName, out hashValue, out saltValue, out spinCount );
 
                 if ( hashValue != null && saltValue != null && spinCount.HasValue )
                     pvi = ProtectionValidationInfo.Create( algorithmName, Convert.FromBase64String( hashValue ), Convert.FromBase64String( saltValue ), spinCount.Value );
@@ -847,7 +847,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
                 ushort? obfuscatedHash;
                 ushort? revisionsObfuscatedHash;
 
-                SpreadsheetMLMain.ReadWorkbookProtectionElement( partManager, out lockStructure, out lockWindows, out revisionsLockStructure, out obfuscatedHash, out revisionsObfuscatedHash );
+                SpreadsheetMLMain.ReadWorkbookProtectionElement( partManager, out lockStructure, out lockWindows, out lockRevision, out obfuscatedHash, out revisionsObfuscatedHash );
 
                 if ( obfuscatedHash.HasValue )
                     pvi = ProtectionValidationInfo.Create( obfuscatedHash.Value );
@@ -879,7 +879,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 
             int? xWindow = default, yWindow = default;
             uint? windowWidth = default, windowHeight = default;
-            uint xWindow2 = default;
+            uint tabRatio = default;
             uint activeTab = default, firstSheet = default;
             bool showHorizontalScroll = default, showVerticalScroll = default, showSheetTabs = default, minimized = default;
             bool autoFilterDateGrouping = default;
@@ -905,7 +905,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             //      <xsd:documentation>Window height in twips</xsd:documentation>
             //    </xsd:annotation>
             //  </xsd:attribute>
-            //  <xsd:attribute name="xWindow2" type="ST_UnsignedInt" use="optional">
+            //  <xsd:attribute name="tabRatio" type="ST_UnsignedInt" use="optional">
             //    <xsd:annotation>
             //      <xsd:documentation>Width of the sheet tab bar in twips</xsd:documentation>
             //    </xsd:annotation>
@@ -951,7 +951,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             //    </xsd:attribute>
 
             ST_Visibility visibility = default;
-            SpreadsheetMLMain.ReadWorkbookViewElement( partManager, out visibility, out minimized, out showHorizontalScroll, out showVerticalScroll, out showSheetTabs, out xWindow, out yWindow, out windowWidth, out windowHeight, out xWindow2, out firstSheet, out activeTab, out autoFilterDateGrouping );
+            SpreadsheetMLMain.ReadWorkbookViewElement( partManager, out visibility, out minimized, out showHorizontalScroll, out showVerticalScroll, out showSheetTabs, out xWindow, out yWindow, out windowWidth, out windowHeight, out tabRatio, out firstSheet, out activeTab, out autoFilterDateGrouping );
 
             options.Minimized = minimized;
 
@@ -967,7 +967,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             // out zero values.
             options.BoundsInTwips = Utilities.CreateRectangle( xWindow.GetValueOrDefault(), yWindow.GetValueOrDefault(), (int)windowWidth.GetValueOrDefault(), (int)windowHeight.GetValueOrDefault() );
 
-            options.TabBarWidth = (int)xWindow2;
+            options.TabBarWidth = (int)tabRatio;
             options.FirstVisibleTabIndex = (int)firstSheet;
             options.SelectedSheetIndex = (int)activeTab;
         }
