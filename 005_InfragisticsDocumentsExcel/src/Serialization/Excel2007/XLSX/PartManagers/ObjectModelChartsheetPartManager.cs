@@ -238,9 +238,9 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             ST_Guid guid = default(ST_Guid);
             uint zoomScale = 0;
             ST_SheetState sheetState = default(ST_SheetState);
-            bool showRuler = false;
+            bool zoomToFit = false;
 
-            SpreadsheetMLMain.ReadCustomChartSheetViewElement(this, out guid, out zoomScale, out sheetState, out showRuler);
+            SpreadsheetMLMain.ReadCustomChartSheetViewElement(this, out guid, out zoomScale, out sheetState, out zoomToFit);
 
             // At the time of loading this element, the custom views must be loaded already, or
             // else the guid will simply not exist, so we should be safe to go ahead and retrieve
@@ -268,9 +268,9 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 
             displayOptions.Magnification = (int)zoomScale;
             displayOptions.Visibility = XlsxUtilities.ToWorksheetVisibility(sheetState);
-            // The value read as showRuler is stored in SizeWithWindow; the save path writes it
+            // The zoomToFit value is stored in SizeWithWindow; the save path writes it
             // back from the same property.
-            displayOptions.SizeWithWindow = showRuler;
+            displayOptions.SizeWithWindow = zoomToFit;
         }
 
         private void LoadDrawingElement()
@@ -321,9 +321,9 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 
         private void LoadSheetPrElement()
         {
-            bool codeNameIsNull;
+            bool published;
             string codeName;
-            SpreadsheetMLMain.ReadChartsheetPrElement(this, out codeNameIsNull, out codeName);
+            SpreadsheetMLMain.ReadChartsheetPrElement(this, out published, out codeName);
             _chartsheet.VBAObjectName = codeName;
         }
 
