@@ -157,11 +157,11 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             var documentProperties = partManager.ContextStack.Get<DocumentProperties>();
             if (documentProperties == null)
                 return;
-            string scheme;
+            string lang;
             string keyword;
-            // Only the keyword text is kept; the scheme is discarded, and Save writes a null
-            // scheme.
-            CoreProperties.ReadKeywordsElement(partManager, out scheme, out keyword);
+            // Only the keyword text is kept; the xml:lang value is discarded, and Save writes a
+            // null one.
+            CoreProperties.ReadKeywordsElement(partManager, out lang, out keyword);
             documentProperties.Keywords = keyword;
         }
 

@@ -98,8 +98,8 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 
 			string cellReferenceString = null;
 			ST_CellType type = default(ST_CellType);
-			uint s = 0;
-			SpreadsheetMLMain.ReadCellElement(partManager, out cellReferenceString, out type, out s);
+			uint valueMetadataIndex = 0;
+			SpreadsheetMLMain.ReadCellElement(partManager, out cellReferenceString, out type, out valueMetadataIndex);
 
 			ObjectModelExternalLinkPartManager emlpm = (ObjectModelExternalLinkPartManager)partManager;
 			int rowIndex;

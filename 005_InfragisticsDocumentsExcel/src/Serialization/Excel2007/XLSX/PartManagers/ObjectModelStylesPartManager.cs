@@ -758,8 +758,8 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 
 			ST_TableStyleType type;
 			uint size;
-			uint? dxd;
-			NamespaceDefinitions.SpreadsheetMLMain.ReadTableStyleElementElement(partManager, out type, out size, out dxd);
+			uint? dxfId;
+			NamespaceDefinitions.SpreadsheetMLMain.ReadTableStyleElementElement(partManager, out type, out size, out dxfId);
 
 			// Area values that the object model does not define, such as the whole-table entry,
 			// are dropped and nothing is stored for them.
@@ -785,18 +785,18 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 			// Dxf ids in the preset table style data are one-based here and are shifted down by
 			// one. Workbook files use the id as a direct index into Dxfs. An id outside the list
 			// throws.
-			if (dxd.HasValue)
+			if (dxfId.HasValue)
 				if (documentManager.LoadManager.IsLoadingPresetTableStyles)
-					dxd--;
+					dxfId--;
 
-			WorksheetCellFormatData dxdFormat = null;
-			if (dxd.HasValue)
-				dxdFormat = documentManager.LoadManager.Dxfs[(int)dxd.Value];
+			WorksheetCellFormatData dxfFormat = null;
+			if (dxfId.HasValue)
+				dxfFormat = documentManager.LoadManager.Dxfs[(int)dxfId.Value];
 
-			if (dxdFormat != null)
+			if (dxfFormat != null)
 			{
 				// Don't really need to save off the preset table style formatting, so just skip it here
-				if (!dxdFormat.IsEmpty || documentManager.LoadManager.IsLoadingPresetTableStyles)
+				if (!dxfFormat.IsEmpty || documentManager.LoadManager.IsLoadingPresetTableStyles)
 				{
 					Workbook workbook = documentManager.Workbook;
 					if (documentManager.LoadManager.IsLoadingPresetTableStyles)
@@ -809,7 +809,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 					{
 						if (WorksheetTableStyle.CanAreaFormatValueBeSet(val))
 						{
-							Utilities.CopyCellFormatValue(dxdFormat, areaFormat, val);
+							Utilities.CopyCellFormatValue(dxfFormat, areaFormat, val);
 						}
 					}
 				}

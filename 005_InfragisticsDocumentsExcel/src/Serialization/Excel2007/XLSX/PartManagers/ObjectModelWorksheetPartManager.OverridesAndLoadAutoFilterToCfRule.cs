@@ -630,10 +630,10 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 			string referenceAddress = default(string);
 			uint styleId = default(uint);
 			ST_CellType dataType = default(ST_CellType);
-			uint aboveCellCount = default(uint), belowCellCount = default(uint);
+			uint cellMetadataIndex = default(uint), valueMetadataIndex = default(uint);
 			bool showPhonetic = default(bool);
 
-			SpreadsheetMLMain.ReadCElement(partManager, out referenceAddress, out styleId, out dataType, out aboveCellCount, out belowCellCount, out showPhonetic);
+			SpreadsheetMLMain.ReadCElement(partManager, out referenceAddress, out styleId, out dataType, out cellMetadataIndex, out valueMetadataIndex, out showPhonetic);
 			ObjectModelWorksheetPartManager omPartManager = (ObjectModelWorksheetPartManager)partManager;
 			ObjectModelExcelDocumentManager excelDocumentManager = GetExcelDocumentManager(partManager);
 			if (referenceAddress != null)
