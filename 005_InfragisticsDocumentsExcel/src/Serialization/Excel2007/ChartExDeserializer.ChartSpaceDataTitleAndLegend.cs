@@ -125,13 +125,13 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 
             ObjectModelChartExPartManager part = partManager as ObjectModelChartExPartManager;
 
-			ST_BlackWhiteMode? hidden;
+			ST_BlackWhiteMode? bwMode;
 
-			CT_ShapeProperties_DML.Read(part, out hidden);
+			CT_ShapeProperties_DML.Read(part, out bwMode);
 
 			CT_ShapeProperties_DML shapeProperties = new CT_ShapeProperties_DML()
 			{
-				BwMode = hidden
+				BwMode = bwMode
 			};
 
 			// The parent is looked up among the types listed above. If none is found, nothing is

@@ -172,12 +172,12 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                 {
                     ObjectModelThemePartManager pm = partManager as ObjectModelThemePartManager;
 
-                    // get the style property
-                    string style = null;
-                    CT_StyleMatrix.Read(pm, out style);
-                    // The style attribute read from fmtScheme becomes the matrix name. All child
+                    // get the name property
+                    string name = null;
+                    CT_StyleMatrix.Read(pm, out name);
+                    // The name attribute read from fmtScheme becomes the matrix name. All child
                     // lists are attached to this object as their elements are met.
-                    CT_StyleMatrix fmtScheme = new CT_StyleMatrix() { Name = style };
+                    CT_StyleMatrix fmtScheme = new CT_StyleMatrix() { Name = name };
 
                     FormatSchemeDeserializer formatSchemeDeserializer = Get<FormatSchemeDeserializer>(pm, false);
                     formatSchemeDeserializer = new FormatSchemeDeserializer() { FormatScheme = fmtScheme };
