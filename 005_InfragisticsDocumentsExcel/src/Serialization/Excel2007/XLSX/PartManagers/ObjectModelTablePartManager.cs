@@ -956,13 +956,13 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
                 return;
 
             string refValue = null;
-            bool descendingValue = false, caseSensitive = false;
+            bool columnSortValue = false, caseSensitive = false;
 
             ST_SortMethod sortMethod = default(ST_SortMethod);
             NamespaceDefinitions.SpreadsheetMLMain.ReadSortStateElement(
                 partManager,
                 out refValue,
-                out descendingValue,
+                out columnSortValue,
                 out caseSensitive,
                 out sortMethod
                 );

@@ -57,16 +57,16 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 		private static void LoadDataValidationsElement(XmlPartManagerBase partManager)
 		{
 			bool disablePrompts;
+			uint? xWindow;
+			uint? yWindow;
 			uint? count;
-			uint? xuseq;
-			uint? yuseq;
 
 			if (partManager.XmlReadManager.CurrentElementName.GetStrictQualifiedName(partManager.DocumentManager) == "http://schemas.microsoft.com/office/spreadsheetml/2009/9/main/dataValidations")
 				NamespaceDefinitions.SpreadsheetML2009Main.ReadDataValidationsElement(partManager,
-					out disablePrompts, out count, out xuseq, out yuseq);
+					out disablePrompts, out xWindow, out yWindow, out count);
 			else
 				NamespaceDefinitions.SpreadsheetMLMain.ReadDataValidationsElement(partManager,
-					out disablePrompts, out count, out xuseq, out yuseq);
+					out disablePrompts, out xWindow, out yWindow, out count);
 		}
 
 		private static void LoadDimensionElement(XmlPartManagerBase partManager)
