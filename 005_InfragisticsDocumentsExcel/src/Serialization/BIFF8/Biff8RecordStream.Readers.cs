@@ -266,7 +266,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8
 
 		private byte[] GetXFPropColorBytes(Workbook workbook, WorkbookColorInfo colorInfo, ColorableItem item)
 		{
-			byte temp8 = 0;
+			byte flags = 0;
 			byte icv = 0;
 			uint rgba = 0;
 
@@ -274,12 +274,12 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8
 			{
 				if (colorInfo.ThemeColorType.HasValue)
 				{
-					temp8 = 3 << 1;
+					flags = 3 << 1;
 					icv = (byte)colorInfo.ThemeColorType.Value;
 				}
 				else
 				{
-					temp8 = (2 << 1) | 1; // fValidRGBA
+					flags = (2 << 1) | 1; // fValidRGBA
 					System.Drawing.Color color = colorInfo.GetResolvedColor(workbook);
 					rgba = (uint)(color.R | (color.G << 8) | (color.B << 16) | (0xFFu << 24));
 				}
@@ -290,7 +290,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8
 				tintShade = (short)Math.Round(colorInfo.Tint.Value * short.MaxValue);
 
 			byte[] data = new byte[8];
-			data[0] = temp8;
+			data[0] = flags;
 			data[1] = icv;
 			BitConverter.GetBytes(tintShade).CopyTo(data, 2);
 			BitConverter.GetBytes(rgba).CopyTo(data, 4);

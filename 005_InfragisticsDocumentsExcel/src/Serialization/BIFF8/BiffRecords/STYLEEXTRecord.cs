@@ -13,7 +13,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
             // collect the unprocessed records into a buffer 
             STYLEEXTRecordInfo styleExtInfo = new STYLEEXTRecordInfo();
             loadManager.CurrentRecordStream.ReadFrtHeader();
-            styleExtInfo.temp8 = (byte)loadManager.CurrentRecordStream.ReadByte();
+            styleExtInfo.flags = (byte)loadManager.CurrentRecordStream.ReadByte();
             styleExtInfo.iCategory = (byte)loadManager.CurrentRecordStream.ReadByte();
             styleExtInfo.builtInData = loadManager.CurrentRecordStream.ReadUInt16();
             styleExtInfo.stName = loadManager.CurrentRecordStream.ReadLPWideString();
@@ -34,9 +34,9 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
             List<WorkbookStyle> loadedStyles = loadManager.LoadedStyles;
 
             // we need to know these properties from the flags
-            bool fBuiltIn = Utilities.TestBit(info.temp8, 0);
-            bool fHidden = Utilities.TestBit(info.temp8, 1);
-            bool fCustom = Utilities.TestBit(info.temp8, 2);
+            bool fBuiltIn = Utilities.TestBit(info.flags, 0);
+            bool fHidden = Utilities.TestBit(info.flags, 1);
+            bool fCustom = Utilities.TestBit(info.flags, 2);
 
             // and these, too, from the built-in info
             // 15819 - Properly split up the built-in style info.
@@ -110,12 +110,12 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
             saveManager.CurrentRecordStream.WriteFrtHeader();
 
             // write flags
-            byte temp8 = 0;
-            Utilities.SetBit(ref temp8, style.IsBuiltIn, 0);
+            byte flags = 0;
+            Utilities.SetBit(ref flags, style.IsBuiltIn, 0);
             // The hidden bit is always written clear.
-            Utilities.SetBit(ref temp8, false, 1);
-            Utilities.SetBit(ref temp8, fCustom, 2);
-            saveManager.CurrentRecordStream.Write(temp8);
+            Utilities.SetBit(ref flags, false, 1);
+            Utilities.SetBit(ref flags, fCustom, 2);
+            saveManager.CurrentRecordStream.Write(flags);
 
             // write style category
             saveManager.CurrentRecordStream.Write((byte)style.Category);
@@ -144,7 +144,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.BiffRecords
     /// </summary>
     internal class STYLEEXTRecordInfo
     {
-        public byte temp8;
+        public byte flags;
         public byte iCategory;
         public ushort builtInData;
         public string stName;
