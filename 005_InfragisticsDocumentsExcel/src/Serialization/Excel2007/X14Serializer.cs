@@ -233,10 +233,10 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             ST_IconSetType iconSetType = Utilities.FromFormatConditionIconSet( condition.IconSet );
             bool isCustom = condition.IsCustom;
 
-            // Left null so the reverse and showIconOnly attributes are not written; reversal is
+            // Left null so the percent and reverse attributes are not written; reversal is
             // handled by the cfIcon order below.
+            bool? percent = null;
             bool? reverse = null;
-            bool? showIconOnly = null;
             bool showValue = condition.ShowValue; // true by default (not really an x14 thing)
 
             // the iconset element begins here, on the same level as the cfvo and cfIcons
@@ -244,8 +244,8 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                 partManager,
                 "http://schemas.microsoft.com/office/spreadsheetml/2009/9/main/iconSet",
                 iconSetType,
+                percent,
                 reverse,
-                showIconOnly,
                 showValue,
                 isCustom );
 

@@ -332,9 +332,9 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 			bool bestFit = false; // bestFit = autofit
 			// if width is an actual value (!= -1) and the column displays with a custom width - then write true
 			bool customWidth = (columnBlock.Width >= 0 && (columnBlock.Width != _worksheet.DefaultColumnWidth || columnBlock.IsCustomWidth));
-			bool collapsed = false;
+			bool phonetic = false;
 			byte outlineLevel = columnBlock.OutlineLevel;
-			bool guessDefaultWidth = saveManager.DoesColumnBlockHaveCollapseIndicator(columnBlock);
+			bool collapsed = saveManager.DoesColumnBlockHaveCollapseIndicator(columnBlock);
 
 			SpreadsheetMLMain.WriteColElement(
 				mgr,
@@ -345,9 +345,9 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 				isHidden,
 				bestFit,
 				customWidth,
-				collapsed,
+				phonetic,
 				outlineLevel,
-				guessDefaultWidth);
+				collapsed);
 
 			this.XmlWriteManager.WriteEndElement();
 		}
@@ -487,9 +487,9 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 			bool showRowCol = displayOptions.ShowRowAndColumnHeaders;
 			bool outlineSymbols = displayOptions.ShowOutlineSymbols;
 			bool zeroValues = displayOptions.ShowZeroValues;
-			bool selected = false;
-			bool showRuler = false;
-			bool showWhiteSpace = false;
+			bool fitToPage = false;
+			bool printArea = false;
+			bool filterUnique = false;
 			bool filter = filterSettings != null && filterSettings.FiltersCount > 0;
 			ST_SheetState state = XlsxUtilities.ToST_SheetState(displayOptions.Visibility);
 			ST_SheetViewType view = XlsxUtilities.ToST_SheetViewType(displayOptions.View);
@@ -507,14 +507,14 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 				showRowCol,
 				outlineSymbols,
 				zeroValues,
-				selected,
-				showRuler,
+				fitToPage,
+				printArea,
 				filter,
 				showAutoFilter,
 				hiddenRows != null && hiddenRows.Count > 0,
 				hiddenColumns != null && hiddenColumns.Count > 0,
 				state,
-				showWhiteSpace,
+				filterUnique,
 				view,
 				showRulerInPageLayoutView,
 				topLeftCell);
