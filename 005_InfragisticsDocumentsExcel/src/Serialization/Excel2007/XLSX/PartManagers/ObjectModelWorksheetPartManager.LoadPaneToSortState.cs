@@ -39,7 +39,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
                 return;
 
             double x, y;
-            SpreadsheetMLMain.ReadPaneElement(partManager, out x, out y, out var topLeftCell, out var activePaneId, out var pane);
+            SpreadsheetMLMain.ReadPaneElement(partManager, out x, out y, out var topLeftCell, out var activePaneId, out var paneState);
 
             short paneColumnIndex = -1;
             int paneRowIndex = -1;
@@ -50,7 +50,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             // The active pane is set for both split and frozen panes.
             displayOptions.ActivePane = activePaneId.ToPaneLocation();
 
-            switch (pane)
+            switch (paneState)
             {
                 // A plain split returns early, so its x and y become pane sizes rather than counts
                 // of frozen columns and rows.
@@ -125,14 +125,14 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             if (po == null)
                 return;
 
-            SpreadsheetMLMain.ReadPrintOptionsElement(partManager, out var horizontalCentered, out var verticalCentered, out var printHeadings, out var printGridLines, out var printHeadingsProvided);
+            SpreadsheetMLMain.ReadPrintOptionsElement(partManager, out var horizontalCentered, out var verticalCentered, out var printHeadings, out var printGridLines, out var gridLinesSet);
 
             po.CenterHorizontally = horizontalCentered;
             po.CenterVertically = verticalCentered;
             po.PrintRowAndColumnHeaders = printHeadings;
-            // Gridlines are printed only if the element also supplied the headings attribute, so
-            // both conditions must hold.
-            po.PrintGridlines = printGridLines && printHeadingsProvided;
+            // Gridlines are printed only if the gridLinesSet attribute is also true, so both
+            // conditions must hold.
+            po.PrintGridlines = printGridLines && gridLinesSet;
         }
 
         #endregion //LoadPrintOptionsElement
@@ -356,7 +356,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             // A selection without an active cell defaults to A1.
             if (cellReference != null)
                 Utilities.ParseA1CellAddress(cellReference, workbook.CurrentFormat, ci, out columnIndex, out rowIndex);
-            else // TFS59752
+            else
                 rowIndex = columnIndex = 0;
             paneSelection.ActiveCell = new WorksheetCellAddress(rowIndex, columnIndex);
 
@@ -489,7 +489,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
             SpreadsheetMLMain.ReadSheetFormatPrElement(this,
                 out var defaultHeight,
                 out var defaultColumnWidthInCharacters,
-                out var defaultColumnWidthProvided,
+                out var defaultColumnWidth,
                 out var defaultHeightProvided,
                 out var defaultRowHidden,
                 out var thickTop,
@@ -499,14 +499,14 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 
             // An explicit defaultColWidth takes priority over baseColWidth, is applied in full
             // character units, and is flagged so that it is written back when saving.
-            if (defaultColumnWidthProvided != null)
+            if (defaultColumnWidth != null)
             {
                 this._worksheet.hasExplicitlyLoadedDefaultColumnWidth = true; 
                 this._worksheet.ShouldSaveDefaultColumnWidths256th = true;
 
-                // TFS49240 - Note, we need to track whether there was a specific default column width specified in the doc.
+                // Note, we need to track whether there was a specific default column width specified in the doc.
 
-                this._worksheet.SetDefaultColumnWidth(defaultColumnWidthProvided.Value, WorksheetColumnWidthUnit.Character);
+                this._worksheet.SetDefaultColumnWidth(defaultColumnWidth.Value, WorksheetColumnWidthUnit.Character);
             }
             else if (defaultColumnWidthInCharacters > 0)
             {

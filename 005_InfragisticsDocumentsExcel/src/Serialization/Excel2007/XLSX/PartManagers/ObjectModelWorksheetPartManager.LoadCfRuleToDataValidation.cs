@@ -728,26 +728,26 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
         #region LoadControlPrElement
         private static void LoadControlPrElement(XmlPartManagerBase partManager)
         {
-            bool autoFill, 
-                autoLine, 
-                autoPict, 
+            bool locked, 
                 defaultSize, 
-                disabled,
-                locked,
-                print,
+                print, 
+                disabled, 
                 recalcAlways,
-                uiObject;
-            string linkedCell,
+                uiObject,
+                autoFill,
+                autoLine,
+                autoPict;
+            string macro,
+                   altText,
+                   linkedCell,
                    listFillRange,
                    cf,
-                   objectType,
-                   fmlaLink,
-                   fmlaPict;
+                   id;
             NamespaceDefinitions.SpreadsheetMLMain.ReadControlPrElement(
-                partManager, out autoFill, out autoLine, out autoPict, out defaultSize, out disabled,
-                out locked, out print, out recalcAlways, out uiObject, out linkedCell,
-                out listFillRange, out cf, out objectType,
-                out fmlaLink, out fmlaPict);
+                partManager, out locked, out defaultSize, out print, out disabled, out recalcAlways,
+                out uiObject, out autoFill, out autoLine, out autoPict, out macro,
+                out altText, out linkedCell, out listFillRange,
+                out cf, out id);
         }
         #endregion //LoadControlPrElement
 
@@ -793,19 +793,19 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
     	{
     		ST_Guid guidId;
     		uint colorId, scale;
-	    	bool showFormulas, showGridLines, showRowCol, showOutline, showZeros, rightToLeft, tabSelected, showRuler, 
-				showPageBreaks, freezePanes, filter, showAutoFilter;
+	    	bool showFormulas, showGridLines, showRowCol, showOutline, showZeros, fitToPage, printArea, filter, 
+				showPageBreaks, hiddenRows, hiddenColumns, showAutoFilter;
     		ST_SheetState state;
     		bool filterUnique;
     		ST_SheetViewType view;
-    		bool showRuler2;
+    		bool showRuler;
     		string topLeftCell;
 
     	    NamespaceDefinitions.SpreadsheetMLMain.ReadCustomSheetViewElement(
 				this, out guidId, out scale, out colorId, out showPageBreaks, out showFormulas,
-				out showGridLines, out showRowCol, out showOutline, out showZeros, out rightToLeft,
-				out tabSelected, out showRuler, out showAutoFilter, out freezePanes, out filter,
-				out state, out filterUnique, out view, out showRuler2, out topLeftCell);
+				out showGridLines, out showRowCol, out showOutline, out showZeros, out fitToPage,
+				out printArea, out filter, out showAutoFilter, out hiddenRows, out hiddenColumns,
+				out state, out filterUnique, out view, out showRuler, out topLeftCell);
 
     		ObjectModelExcelDocumentManager manager = this.ExcelDocumentManager;
     		Workbook workbook = manager.Workbook;
@@ -848,7 +848,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
 			cvo.Visibility = XlsxUtilities.ToWorksheetVisibility(state);
 			cvo.View = XlsxUtilities.ToWorksheetView(view);
 
-			cvo.ShowRulerInPageLayoutView = showRuler2;
+			cvo.ShowRulerInPageLayoutView = showRuler;
     		if (null != topLeftCell)
     		{
     			short column;
@@ -882,7 +882,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
         {
     		var info = new DVInfo();
     		ST_DataValidationType type;
-    		ST_DataValidationErrorStyle error;
+    		ST_DataValidationErrorStyle errorStyle;
     		ST_DataValidationImeMode imeMode;
     		ST_DataValidationOperator op;
     		bool allowBlank, showDropDown, showInput, showError;
@@ -892,12 +892,12 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
     		// main-namespace element.
     		if (base.XmlReadManager.CurrentElementName.GetStrictQualifiedName(base.DocumentManager) == "http://schemas.microsoft.com/office/spreadsheetml/2009/9/main/dataValidation")
     		{
-    			NamespaceDefinitions.SpreadsheetML2009Main.ReadDataValidationElement(this, out type, out error, out imeMode, out op, out allowBlank, out showDropDown,
+    			NamespaceDefinitions.SpreadsheetML2009Main.ReadDataValidationElement(this, out type, out errorStyle, out imeMode, out op, out allowBlank, out showDropDown,
     				out showInput, out showError, out errorTitle, out errorText, out promptTitle, out prompt);
     		}
     		else
     		{
-				NamespaceDefinitions.SpreadsheetMLMain.ReadDataValidationElement(this, out info.Sqref, out type, out error, out imeMode, out op, out allowBlank, out showDropDown,
+				NamespaceDefinitions.SpreadsheetMLMain.ReadDataValidationElement(this, out info.Sqref, out type, out errorStyle, out imeMode, out op, out allowBlank, out showDropDown,
     				out showInput, out showError, out errorTitle, out errorText, out promptTitle, out prompt);
     		}
 
@@ -954,7 +954,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
     		prompt = DataValidationUnescapeDescription(prompt);
 
 			rule.AllowNullInternal = allowBlank;
-    		rule.ErrorStyle = XlsxUtilities.ToDataValidationErrorStyle(error);
+    		rule.ErrorStyle = XlsxUtilities.ToDataValidationErrorStyle(errorStyle);
     		rule.ImeMode = XlsxUtilities.ToDataValidationImeMode(imeMode);
     		rule.ShowInputMessage = showInput;
     		rule.ShowErrorMessageForInvalidValue = showError;
