@@ -231,7 +231,7 @@ namespace Infragistics.Documents.Excel
 
 			var passwordUnicode = GetPasswordUnicode();
 			if (passwordUnicode != null)
-				return MsoCrypto.InPlaceXorObfuscationTransform.CreateXorPasswordHashUnciode(passwordUnicode);
+				return MsoCrypto.InPlaceXorObfuscationTransform.CreateXorPasswordHashUnicode(passwordUnicode);
 
 			return null;
 		}

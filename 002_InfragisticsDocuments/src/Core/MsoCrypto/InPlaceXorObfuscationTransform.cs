@@ -331,7 +331,7 @@ namespace Infragistics.Documents.Core.MsoCrypto
         /// </summary>
         /// <param name="passwordUnicode">The password.</param>
         /// <returns>The verification key for the XOR obfuscation.</returns>
-        public static ushort CreateXorPasswordHashUnciode(byte[] passwordUnicode)
+        public static ushort CreateXorPasswordHashUnicode(byte[] passwordUnicode)
         {
             return CreateXorPasswordHash(GetPasswordAnsi(passwordUnicode));
         }

@@ -75,7 +75,7 @@ namespace Infragistics.Documents.Core.MsoCrypto {
             }
 
             public static ushort GetVerifier(byte[] passwordUnicode) {
-                return InPlaceXorObfuscationTransform.CreateXorPasswordHashUnciode(passwordUnicode);
+                return InPlaceXorObfuscationTransform.CreateXorPasswordHashUnicode(passwordUnicode);
             }
 
         }

@@ -123,7 +123,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8
 		private XFPropColorInfo ReadXFPropColor()
 		{
 			XFPropColorInfo info = new XFPropColorInfo();
-			info.temp8 = (byte)this.ReadByte();
+			info.flags = (byte)this.ReadByte();
 			info.icv = (byte)this.ReadByte();
 			info.nTintShade = this.ReadInt16();
 			info.dwRgba = this.ReadUInt32();

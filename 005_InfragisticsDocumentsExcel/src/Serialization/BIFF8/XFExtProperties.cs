@@ -46,7 +46,7 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8
 	{
 		#region Members
 
-		public byte temp8;
+		public byte flags;
 		public byte icv;
 		public short nTintShade;
 		public uint dwRgba;

@@ -145,7 +145,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 				};
 				// Both grouping forms are stored under the same property id, so the parent chart
 				// type alone decides which object type ends up there.
-				parent.SetProperty( ElementPropertyIds.Property749, grouping );
+				parent.SetProperty( ElementPropertyIds.Grouping749, grouping );
 			}
 			else
 			{
@@ -165,7 +165,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 					{
 						Val = value
 					};
-					parent.SetProperty( ElementPropertyIds.Property749, grouping );
+					parent.SetProperty( ElementPropertyIds.Grouping749, grouping );
 				}
 			}
 		}
@@ -199,7 +199,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			if ( parent == null )
 				return;
 			CT_Boolean varyColors = CT_Boolean.Read( pm, ElementNamespaceContext.Chart );
-			parent.SetProperty( ElementPropertyIds.Property1833, varyColors );
+			parent.SetProperty( ElementPropertyIds.VaryColors1833, varyColors );
 		}
 		#endregion
 
@@ -254,7 +254,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			};
 			// The series is handed to the chart through its generic property setter under the
 			// series id, and the chart decides how to store it.
-			parent.SetProperty( ElementPropertyIds.Property1446, areaSer );
+			parent.SetProperty( ElementPropertyIds.Ser1446, areaSer );
 			Push( pm, areaSer );
 			return true;
 		}
@@ -279,7 +279,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 				Trendline = new List<CT_Trendline>(),
 				ParentChart = parent as IChart
 			};
-			parent.SetProperty( ElementPropertyIds.Property1446, barSer );
+			parent.SetProperty( ElementPropertyIds.Ser1446, barSer );
 			Push( pm, barSer );
 			return true;
 		}
@@ -328,7 +328,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 				Trendline = new List<CT_Trendline>(),
 				ParentChart = parent as IChart
 			};
-			parent.SetProperty( ElementPropertyIds.Property1446, lineSer );
+			parent.SetProperty( ElementPropertyIds.Ser1446, lineSer );
 			Push( pm, lineSer );
 			return true;
 		}
@@ -356,7 +356,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 				ExtLst = new List<CT_Extension>(),
 				ParentChart = parent as IChart
 			};
-			parent.SetProperty( ElementPropertyIds.Property1446, pieSer );
+			parent.SetProperty( ElementPropertyIds.Ser1446, pieSer );
 			Push( pm, pieSer );
 			return true;
 		}
@@ -416,7 +416,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 				ExtLst = new List<CT_Extension>(),
 				ParentChart = parent as IChart
 			};
-			parent.SetProperty( ElementPropertyIds.Property1446, surfaceSer );
+			parent.SetProperty( ElementPropertyIds.Ser1446, surfaceSer );
 			Push( pm, surfaceSer );
 			return true;
 		}
@@ -461,7 +461,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			if ( parent == null )
 				return;
 			CT_DLbls dLbls = new CT_DLbls();
-			parent.SetProperty( ElementPropertyIds.Property406, dLbls );
+			parent.SetProperty( ElementPropertyIds.DLbls406, dLbls );
 			// The labels object is pushed so that its nested label settings have a current target.
 			Push( pm, dLbls );
 		}
@@ -487,7 +487,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			if ( parent == null )
 				return;
 			CT_ChartLines dropLines = new CT_ChartLines();
-			parent.SetProperty( ElementPropertyIds.Property543, dropLines );
+			parent.SetProperty( ElementPropertyIds.DropLines543, dropLines );
 			Push( pm, dropLines );
 		}
 		#endregion
