@@ -5,15 +5,15 @@ namespace Infragistics
     // Class holds metadata associated with transaction clossing evnet
     internal class TransactonClosedMetadata
     {
-        public bool Commited
+        public bool Committed
         {
             get;
             private set;
         }
 
-        public TransactonClosedMetadata(bool commited)
+        public TransactonClosedMetadata(bool committed)
         {
-            this.Commited = commited;
+            this.Committed = committed;
         }
     }
 
@@ -141,13 +141,13 @@ namespace Infragistics
             }
         }
 
-        private void CloseTransaction(bool isCommited)
+        private void CloseTransaction(bool isCommitted)
         {
             this.IsClosed = true;
 
             if (this._observer != null)
             {
-                this._observer.TransactionClosed(this, new TransactonClosedMetadata(isCommited));
+                this._observer.TransactionClosed(this, new TransactonClosedMetadata(isCommitted));
             }
         }
 

@@ -1,234 +1,173 @@
+using System;
+using System.Collections.Generic;
+using Infragistics.Documents.Excel.Filtering;
+
 namespace Infragistics.Documents.Excel
 {
-    using System;
-    using System.Drawing;
+	/// <summary>
+	/// A saved view of a workbook: window, display settings and (optionally) print settings and
+	/// hidden rows and columns of each sheet, applied all at once.
+	/// </summary>
+	public class CustomView
+	{
+		private readonly CustomViewCollection _collection;
+		private string _name;
+		private CustomViewWindowOptions _windowOptions;
+		private readonly Dictionary<Sheet, DisplayOptionsBase> _displayOptions = new Dictionary<Sheet, DisplayOptionsBase>();
+		private readonly Dictionary<Sheet, PrintOptionsBase> _printOptions = new Dictionary<Sheet, PrintOptionsBase>();
+		private readonly Dictionary<Worksheet, HiddenRowCollection> _hiddenRows = new Dictionary<Worksheet, HiddenRowCollection>();
+		private readonly Dictionary<Worksheet, HiddenColumnCollection> _hiddenColumns = new Dictionary<Worksheet, HiddenColumnCollection>();
+		private readonly Dictionary<Worksheet, WorksheetFilterSettings> _filterSettings = new Dictionary<Worksheet, WorksheetFilterSettings>();
 
-    /// <summary>
-    /// Display settings saved with a custom view. It keeps a single zoom level for whichever view
-    /// was current, defaulting to 100.
-    /// </summary>
-    public class CustomViewDisplayOptions : DisplayOptions
-    {
-        internal readonly CustomView Owner;
-        private int magnificationInCurrentView = 100;
+		internal CustomView(CustomViewCollection collection, string name, bool savePrintOptions, bool saveHiddenRowsAndColumns)
+		{
+			_collection = collection;
+			_name = name;
+			this.Id = Guid.NewGuid();
+			this.SavePrintOptions = savePrintOptions;
+			this.SaveHiddenRowsAndColumns = saveHiddenRowsAndColumns;
+		}
 
-        internal CustomViewDisplayOptions(Worksheet worksheet, CustomView owner) : base(worksheet)
-        {
-            this.Owner = owner;
-        }
+		// A view made by a loader; its id and name are set by the loader afterwards.
+		internal CustomView(Workbook workbook, bool savePrintOptions, bool saveHiddenRowsAndColumns)
+			: this(workbook == null ? null : workbook.CustomViews, null, savePrintOptions, saveHiddenRowsAndColumns)
+		{
+		}
 
-        internal override void InitializeFrom(DisplayOptionsBase displayOptions)
-        {
-            base.InitializeFrom(displayOptions);
-            WorksheetDisplayOptions options = displayOptions as WorksheetDisplayOptions;
-            if (options != null)
-            {
-                // Only the zoom of the view that is current in the source sheet is kept. A view
-                // outside these three cases leaves the zoom unchanged.
-                switch (options.View)
-                {
-                    case WorksheetView.Normal:
-                        this.magnificationInCurrentView = options.MagnificationInNormalView;
-                        break;
+		#region Properties
 
-                    case WorksheetView.PageBreakPreview:
-                        this.magnificationInCurrentView = options.MagnificationInPageBreakView;
-                        break;
+		/// <summary>The name of the view.</summary>
+		public string Name
+		{
+			get { return _name; }
+			set
+			{
+				if (string.IsNullOrEmpty(value))
+					throw new ArgumentException(Utilities.GetString("LE_ArgumentException_CustomViewNameEmpty"), "value");
+				_name = value;
+			}
+		}
 
-                    case WorksheetView.PageLayout:
-                        this.magnificationInCurrentView = options.MagnificationInPageLayoutView;
-                        break;
-                }
-                // A custom view keeps the selection of the active pane only. The loop runs
-                // backwards so RemoveAt does not shift entries that have not been visited yet.
-                if (base.HasSelection)
-                {
-                    for (int i = base.Selection.PaneSelections.Count - 1; i >= 0; i--)
-                    {
-                        WorksheetPaneSelection selection = base.Selection.PaneSelections[i];
-                        if (selection.Location != base.ActivePane)
-                        {
-                            base.Selection.PaneSelections.RemoveAt(i);
-                        }
-                    }
-                }
-            }
-            else
-            {
-                // When copying from another custom view, its zoom is carried over directly.
-                CustomViewDisplayOptions options2 = displayOptions as CustomViewDisplayOptions;
-                if (options2 != null)
-                {
-                    this.magnificationInCurrentView = options2.magnificationInCurrentView;
-                }
-            }
-        }
+		internal Guid Id { get; set; }
 
-        internal override bool IsSheetOptions
-        {
-            get
-            {
-                return false;
-            }
-        }
+		/// <summary>Whether the view holds print settings.</summary>
+		public bool SavePrintOptions { get; private set; }
 
-        protected override void ResetCore()
-        {
-            base.ResetCore();
-            this.magnificationInCurrentView = 100;
-        }
+		/// <summary>Whether the view holds hidden rows and columns.</summary>
+		public bool SaveHiddenRowsAndColumns { get; private set; }
 
-        public int MagnificationInCurrentView
-        {
-            get
-            {
-                return this.magnificationInCurrentView;
-            }
-            set
-            {
-                // Assigning the current value skips the range check.
-                if (this.magnificationInCurrentView != value)
-                {
-                    // Accepts 10 through 400 inclusive, so 9 or 401 throws.
-                    if ((value < 10) || (400 < value))
-                    {
-                        throw Utilities.CreateArgumentOutOfRangeException("value", value, Utilities.GetString("LE_ArgumentOutOfRangeException_MagnificationLevel"));
-                    }
-                    this.magnificationInCurrentView = value;
-                }
-            }
-        }
+		/// <summary>The window settings of the view.</summary>
+		public CustomViewWindowOptions WindowOptions
+		{
+			get
+			{
+				if (_windowOptions == null)
+					_windowOptions = new CustomViewWindowOptions(this);
+				return _windowOptions;
+			}
+		}
 
-        internal bool ShowAutoFilter { get; set; }
-    }
+		internal Workbook Workbook
+		{
+			get { return _collection == null ? null : _collection.Workbook; }
+		}
 
-    public class CustomViewWindowOptions : WindowOptions
-    {
-        private CustomView customView;
-        private int selectedWorksheetTabId;
-        /// <summary>
-        /// Left 10, top 50, 600 wide and 400 high.
-        /// </summary>
-        internal static readonly Rectangle defaultBoundsInPixels = new Rectangle(10, 50, 600, 400);
-        private Rectangle boundsInPixels = defaultBoundsInPixels;
-        private bool maximized = true;
-        private bool showFormulaBar = true;
-        private bool showStatusBar = true;
+		#endregion // Properties
 
-        internal CustomViewWindowOptions(CustomView customView) : base(customView.Workbook)
-        {
-            this.customView = customView;
-        }
+		#region Methods
 
-        /// <summary>
-        /// A custom view may be saved without a selected sheet.
-        /// </summary>
-        internal override bool AllowNullSelectedSheet
-        {
-            get
-            {
-                return true;
-            }
-        }
+		internal void SetSavePrintOptions(bool value)
+		{
+			this.SavePrintOptions = value;
+		}
 
-        internal override DisplayOptionsBase GetDisplayOptionsForSheet(Sheet sheet)
-        {
-            return this.customView.GetSheetDisplayOptions(sheet, false);
-        }
+		internal void SetSaveHiddenRowsAndColumns(bool value)
+		{
+			this.SaveHiddenRowsAndColumns = value;
+		}
 
-        public override void Reset()
-        {
-            // Restores left 10, top 50 and a height of 400, along with the maximized, formula bar
-            // and status bar defaults.
-            this.boundsInPixels = new Rectangle(10, 50, defaultTabBarWidth, 0x190);
-            this.maximized = true;
-            this.showFormulaBar = true;
-            this.showStatusBar = true;
-            base.Reset();
-        }
+		internal CustomViewDisplayOptions GetDisplayOptions(Worksheet worksheet, bool createIfNull)
+		{
+			return (CustomViewDisplayOptions)this.GetSheetDisplayOptions(worksheet, createIfNull);
+		}
 
-        public Rectangle BoundsInPixels
-        {
-            get
-            {
-                return this.boundsInPixels;
-            }
-            set
-            {
-                // Assigning the current bounds skips validation.
-                if (this.boundsInPixels != value)
-                {
-                    // Left and Top must fit a signed 16-bit value, -32768 through 32767.
-                    if (((value.Left < -32768) || (0x7fff < value.Left)) || ((value.Top < -32768) || (0x7fff < value.Top)))
-                    {
-                        throw new ArgumentException(Utilities.GetString("LE_ArgumentException_TopLeftWindowBounds"), "value");
-                    }
-                    // Width and Height must fit an unsigned 16-bit value, 0 through 65535, so a
-                    // width of 70000 throws.
-                    if (((value.Width < 0) || (0xffff < value.Width)) || ((value.Height < 0) || (0xffff < value.Height)))
-                    {
-                        throw new ArgumentException(Utilities.GetString("LE_ArgumentException_WidthHeightWindowBounds"), "value");
-                    }
-                    this.boundsInPixels = value;
-                }
-            }
-        }
+		internal DisplayOptionsBase GetSheetDisplayOptions(Sheet sheet, bool createIfNull)
+		{
+			DisplayOptionsBase options;
+			if (!_displayOptions.TryGetValue(sheet, out options) && createIfNull)
+			{
+				options = sheet.CreateCustomViewDisplayOptions(this);
+				options.InitializeFrom(sheet.DisplayOptionsInternal);
+				_displayOptions.Add(sheet, options);
+			}
+			return options;
+		}
 
-        public bool Maximized
-        {
-            get
-            {
-                return this.maximized;
-            }
-            set
-            {
-                if (value != this.maximized)
-                {
-                    this.maximized = value;
-                }
-            }
-        }
+		internal PrintOptions GetPrintOptions(Worksheet worksheet, bool createIfNull)
+		{
+			return (PrintOptions)this.GetSheetPrintOptions(worksheet, createIfNull);
+		}
 
-        public bool ShowFormulaBar
-        {
-            get
-            {
-                return this.showFormulaBar;
-            }
-            set
-            {
-                if (value != this.showFormulaBar)
-                {
-                    this.showFormulaBar = value;
-                }
-            }
-        }
+		internal PrintOptionsBase GetSheetPrintOptions(Sheet sheet, bool createIfNull)
+		{
+			PrintOptionsBase options;
+			if (!_printOptions.TryGetValue(sheet, out options) && createIfNull)
+			{
+				options = sheet.CreateCustomViewPrintOptions();
+				options.InitializeFrom(sheet.PrintOptionsBase);
+				_printOptions.Add(sheet, options);
+			}
+			return options;
+		}
 
-        public bool ShowStatusBar
-        {
-            get
-            {
-                return this.showStatusBar;
-            }
-            set
-            {
-                if (value != this.showStatusBar)
-                {
-                    this.showStatusBar = value;
-                }
-            }
-        }
+		internal HiddenRowCollection GetHiddenRows(Worksheet worksheet, bool createIfNull)
+		{
+			HiddenRowCollection rows;
+			if (!_hiddenRows.TryGetValue(worksheet, out rows) && createIfNull)
+			{
+				rows = new HiddenRowCollection(this, worksheet);
+				foreach (WorksheetRow row in worksheet.Rows)
+				{
+					if (row.Hidden)
+						rows.Add(row);
+				}
+				_hiddenRows.Add(worksheet, rows);
+			}
+			return rows;
+		}
 
-        internal int SelectedWorksheetTabId
-        {
-            get
-            {
-                return this.selectedWorksheetTabId;
-            }
-            set
-            {
-                this.selectedWorksheetTabId = value;
-            }
-        }
-    }
+		internal HiddenColumnCollection GetHiddenColumns(Worksheet worksheet, bool createIfNull)
+		{
+			HiddenColumnCollection columns;
+			if (!_hiddenColumns.TryGetValue(worksheet, out columns) && createIfNull)
+			{
+				columns = new HiddenColumnCollection(this, worksheet);
+				foreach (WorksheetColumnBlock block in worksheet.ColumnBlocks)
+				{
+					if (block.Hidden)
+						columns.AddRange(block.FirstColumnIndex, block.LastColumnIndex);
+				}
+				_hiddenColumns.Add(worksheet, columns);
+			}
+			return columns;
+		}
+
+		internal WorksheetFilterSettings GetFilterSettings(Worksheet worksheet, bool createIfNull)
+		{
+			WorksheetFilterSettings settings;
+			if (!_filterSettings.TryGetValue(worksheet, out settings) && createIfNull)
+			{
+				settings = new WorksheetFilterSettings(worksheet, true);
+				_filterSettings.Add(worksheet, settings);
+			}
+			return settings;
+		}
+
+		public override string ToString()
+		{
+			return _name;
+		}
+
+		#endregion // Methods
+	}
 }

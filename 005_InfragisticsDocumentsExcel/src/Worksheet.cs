@@ -563,7 +563,7 @@ namespace Infragistics.Documents.Excel
 			}
 
 			if (maxRow < 0)
-				return new WorksheetRegionAddress(firstRow, Math.Max(firstRow, lastRow), firstColumn, (short)Math.Max(firstColumn, lastColumn));
+				return new WorksheetRegionAddress(firstRow, Math.Max(firstRow, lastRow), firstColumn, Math.Max(firstColumn, lastColumn));
 
 			return new WorksheetRegionAddress(Math.Min(minRow, firstRow), Math.Max(maxRow, lastRow), (short)Math.Min(minColumn, firstColumn), (short)Math.Max(maxColumn, lastColumn));
 		}
@@ -944,7 +944,7 @@ namespace Infragistics.Documents.Excel
 		public CellConditionalFormat GetCellConditionalFormat(int rowIndex, int columnIndex)
 		{
 			if (_conditionalFormats == null || _conditionalFormats.Count == 0)
-				return CellConditionalFormat.NoConditonalFormatting;
+				return CellConditionalFormat.NoConditionalFormatting;
 
 			WorksheetRow row = _rows[rowIndex];
 			object cellValue = row.GetCellValue(columnIndex);
@@ -1005,7 +1005,7 @@ namespace Infragistics.Documents.Excel
 					break;
 			}
 
-			return matched ? new CellConditionalFormat(format, dataBar, icon) : CellConditionalFormat.NoConditonalFormatting;
+			return matched ? new CellConditionalFormat(format, dataBar, icon) : CellConditionalFormat.NoConditionalFormatting;
 		}
 
 		internal WorksheetCellFormatData GetCellFormatElementReadOnly(WorksheetRow row, short columnIndex)
@@ -1076,7 +1076,7 @@ namespace Infragistics.Documents.Excel
 				bool visible = true;
 				foreach (WorksheetColumnFilter filter in filters)
 				{
-					if (!filter.Filter.MeetsCriteria(this, row, (short)filter.ColumnIndex))
+					if (!filter.Filter.MeetsCriteria(this, row, filter.ColumnIndex))
 					{
 						visible = false;
 						break;

@@ -326,7 +326,7 @@ namespace Infragistics
             // Remembers the last value written at each indentation level. A deeper row repeats its
             // ancestors' values in the columns to its left, and MergeCellsVertical then merges
             // those repeats.
-            object[] prevHierarchYValues = new object[hierarchiesCount + 1];
+            object[] prevHierarchyValues = new object[hierarchiesCount + 1];
             string[] prevHierarchyValueFormats = new string[hierarchiesCount + 1];
 
             if (hierarchiesCount > 0)
@@ -348,9 +348,9 @@ namespace Infragistics
                     string cellDateFormat = hierarchyLevelIndex > 0 ? null : GetCellDateFormat(0, c, dataTable);
                     if (cellDateFormat == null && data is DateTime)
                     {
-                        data = ((TableCell)c).FormattedValue;
+                        data = c.FormattedValue;
                     }
-                    prevHierarchYValues[hierarchyLevelIndex] = data;
+                    prevHierarchyValues[hierarchyLevelIndex] = data;
                     prevHierarchyValueFormats[hierarchyLevelIndex] = cellDateFormat;
 
                     if (rowIntr < dataTable.RowCount - 1)
@@ -363,7 +363,7 @@ namespace Infragistics
 
                     for (int i = 0; i < hierarchyLevelIndex; ++i)
                     {
-                        SetHeaderText(sheet, sheetRowIdx, i, prevHierarchYValues[i], prevHierarchyValueFormats[i]);
+                        SetHeaderText(sheet, sheetRowIdx, i, prevHierarchyValues[i], prevHierarchyValueFormats[i]);
                     }
 
                     SetHeaderText(sheet, sheetRowIdx, hierarchyLevelIndex, data, cellDateFormat);
@@ -698,7 +698,7 @@ namespace Infragistics
             WorksheetCell endCell = chartSheet.Rows[firstDataRow + chartRowCount - 1].Cells[chartRowOffset + chartColCount - 1];
             // The chart spans 30 rows by 13 columns, anchored from the top-left of chartStart to
             // the far corner of endCell.
-            var chart = chartSheet.Shapes.AddChart(chartType, chartStart, new PointF(0, 0), endCell, new PointF(100, 100)) as WorksheetChart;
+            var chart = chartSheet.Shapes.AddChart(chartType, chartStart, new PointF(0, 0), endCell, new PointF(100, 100));
 
             if (chartType == ChartType.BarStacked || chartType == ChartType.BarStacked100)
             {

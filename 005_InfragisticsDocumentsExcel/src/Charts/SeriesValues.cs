@@ -200,8 +200,7 @@ namespace Infragistics.Documents.Excel.Charts
 
                 // Hidden rows and columns are dropped from formula results only, never from
                 // literal lists.
-                object[] values = GetCellValues<object>(this._formula, this._sheet, SkipHiddenCells, valueProvider);
-                return values;
+                return GetCellValues<object>(this._formula, this._sheet, SkipHiddenCells, valueProvider);
             }
             else if (_values != null && _values.Length > 0)
             {
@@ -735,12 +734,12 @@ namespace Infragistics.Documents.Excel.Charts
             List<XValue> evaluatedValues = new List<XValue>(values.Length);
             for (int i = 0; i < lines.Count; i++)
             {
-                string[] xValulesArray = lines[i].ToArray();
+                string[] xValuesArray = lines[i].ToArray();
                 evaluatedValues.Add(new XValue()
                 {
                     Index = i,
                     Number = double.NaN,
-                    StringArrayValue = xValulesArray
+                    StringArrayValue = xValuesArray
                 });
             }
 

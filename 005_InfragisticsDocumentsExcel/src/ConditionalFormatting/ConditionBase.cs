@@ -31,7 +31,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 
 		private bool _stopIfTrue;
 		private bool _isRemovedFromCollection;
-		private ObservableCollection<WorksheetRegion> _regionsinternal;
+		private ObservableCollection<WorksheetRegion> _regionsInternal;
 		private ReadOnlyCollection<WorksheetRegion> _regions;
 		private Worksheet _worksheet;
 		private bool _isPivotTable;
@@ -89,7 +89,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 
 		internal virtual bool CanMatchOnBlanks { get { return false; } }
 
-		internal virtual FormatConditionNotificationType NotificationType { get { return FormatConditionNotificationType.NoneRquired; } }
+		internal virtual FormatConditionNotificationType NotificationType { get { return FormatConditionNotificationType.NoneRequired; } }
 
 		/// <summary>
 		/// Gets/sets the priority of the condition within its worksheet's <see cref="ConditionalFormats"/> collection.
@@ -185,18 +185,18 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 			return result;
 		}
 
-		internal bool ExpandRegion(int rowToInclude, short columnToInlcude, bool adjustVertically)
+		internal bool ExpandRegion(int rowToInclude, short columnToInclude, bool adjustVertically)
 		{
-			for (int i = 0; i < _regionsinternal.Count; i++)
+			for (int i = 0; i < _regionsInternal.Count; i++)
 			{
-				WorksheetRegion region = _regionsinternal[i];
+				WorksheetRegion region = _regionsInternal[i];
 
 				bool combineWithNeighboringRegion = false;
 				bool canExpandRegion = false;
 
 				if (adjustVertically)
 				{
-					if (region.FirstColumn <= columnToInlcude && region.LastColumn >= columnToInlcude
+					if (region.FirstColumn <= columnToInclude && region.LastColumn >= columnToInclude
 						// We only support vertical expanding for "sparkline" ranges - ranges that have a width of 1 and a 
 						// height >= 3.
 						&& region.Height >= 3)
@@ -219,7 +219,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 					{
 						canExpandRegion = true;
 
-						if (columnToInlcude == region.LastColumn + 1
+						if (columnToInclude == region.LastColumn + 1
 							&& region.FirstRow == region.LastRow)
 						{
 							combineWithNeighboringRegion = true;
@@ -231,24 +231,24 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 				{
 					List<WorksheetRegion> newRegions = new List<WorksheetRegion>();
 
-					for (int regionIndex = 0; regionIndex < _regionsinternal.Count; regionIndex++)
+					for (int regionIndex = 0; regionIndex < _regionsInternal.Count; regionIndex++)
 					{
 						if (combineWithNeighboringRegion && regionIndex == i)
 						{
-							WorksheetRegionAddress newAddress = _regionsinternal[regionIndex].Address;
+							WorksheetRegionAddress newAddress = _regionsInternal[regionIndex].Address;
 							if (adjustVertically)
 								newAddress = newAddress.WithLastRowIndex(rowToInclude);
 							else
-								newAddress = newAddress.WithLastColumnIndex(columnToInlcude);
+								newAddress = newAddress.WithLastColumnIndex(columnToInclude);
 							newRegions.Add(this.Worksheet.GetCachedRegion(newAddress));
 						}
 						else
 						{
-							newRegions.Add(_regionsinternal[regionIndex]);
+							newRegions.Add(_regionsInternal[regionIndex]);
 						}
 					}
 					if (!combineWithNeighboringRegion)
-						newRegions.Add(this.Worksheet.GetCachedRegion(rowToInclude, columnToInlcude, rowToInclude, columnToInlcude));
+						newRegions.Add(this.Worksheet.GetCachedRegion(rowToInclude, columnToInclude, rowToInclude, columnToInclude));
 
 					// Does not support redo right now.
 					ReplaceRegions(newRegions, true);
@@ -286,7 +286,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 			return dblCellValue;
 		}
 
-		internal static double GetCellValueForComparision(
+		internal static double GetCellValueForComparison(
 			Workbook workbook,
 			object cellValue,
 			RefBase cellRef,
@@ -329,7 +329,6 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 						this.Worksheet,
 						new WorksheetCellAddress(rowIndex, (short)columnIndex));
 
-				// CF-79782
 				// See comment in SingleTargetFormula.SetTargetReference for an explanation of why Conditional Format formulas are excepted from this.
 				if (formula.Type != FormulaType.ConditionalFormatFormula)
 					formula.SetTargetReference(cellRef, this.Workbook, false);
@@ -346,7 +345,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 
 		internal WorksheetCellAddress GetUpperLeftCell()
 		{
-			if (_regionsinternal.Count == 0)
+			if (_regionsInternal.Count == 0)
 				return WorksheetCellAddress.InvalidReference;
 
 			int topRow = Regions[0].FirstRow;
@@ -393,8 +392,8 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 		{
 			if (regions == null) throw new ArgumentNullException("regions");
 
-			if (_regionsinternal != null)
-				_regionsinternal.Clear();
+			if (_regionsInternal != null)
+				_regionsInternal.Clear();
 
 			foreach (WorksheetRegion rgn in regions)
 			{
@@ -413,14 +412,14 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 					throw new ArgumentException("regions");
 				}
 
-				if (_regionsinternal != null)
+				if (_regionsInternal != null)
 					// Need to create a new WorksheetRegion instance
 					// as this one may be pre-cached and we need to be able to 
-					// generate events with our private _regionsinternal 
+					// generate events with our private _regionsInternal 
 					// collection since WorksheetRegion.ClearConditionalFormat is 
 					// not publically available, etc.
 					//
-					_regionsinternal.Add(new WorksheetRegion(_worksheet, rgn.FirstRow, rgn.FirstColumn, rgn.LastRow, rgn.LastColumn, false));
+					_regionsInternal.Add(new WorksheetRegion(_worksheet, rgn.FirstRow, rgn.FirstColumn, rgn.LastRow, rgn.LastColumn, false));
 			}
 
 			if (_worksheet == null)
@@ -429,29 +428,29 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 				throw new ArgumentException("regions");
 			}
 
-			if (_regionsinternal != null)
+			if (_regionsInternal != null)
 				return;
 
-			this._regionsinternal = new ObservableCollection<WorksheetRegion>();
+			this._regionsInternal = new ObservableCollection<WorksheetRegion>();
 			foreach (WorksheetRegion rgn in regions)
 			{
 				// Cannot use the same WorksheetRegion instance.
 				// There may be more than one condition with the same region since each condition must create its own
-				// WorksheetRegion instance for its _regionsinternal collection. We therefore cannot cache it in a
+				// WorksheetRegion instance for its _regionsInternal collection. We therefore cannot cache it in a
 				// private member var or that would defeat the caching mechanism.
-				this._regionsinternal.Add(new WorksheetRegion(_worksheet, rgn.FirstRow, rgn.FirstColumn, rgn.LastRow, rgn.LastColumn, false));
+				this._regionsInternal.Add(new WorksheetRegion(_worksheet, rgn.FirstRow, rgn.FirstColumn, rgn.LastRow, rgn.LastColumn, false));
 			}
 
-			_regions = new ReadOnlyCollection<WorksheetRegion>(this._regionsinternal);
+			_regions = new ReadOnlyCollection<WorksheetRegion>(this._regionsInternal);
 		}
 
 		internal bool IntersectsWith(WorksheetRegionAddress address)
 		{
-			if (_regionsinternal != null)
+			if (_regionsInternal != null)
 			{
-				for (int i = 0, count = _regionsinternal.Count; i < count; ++i)
+				for (int i = 0, count = _regionsInternal.Count; i < count; ++i)
 				{
-					if (_regionsinternal[i].IntersectsWith(address.FirstRowIndex, address.FirstColumnIndex, address.LastRowIndex, address.LastColumnIndex))
+					if (_regionsInternal[i].IntersectsWith(address.FirstRowIndex, address.FirstColumnIndex, address.LastRowIndex, address.LastColumnIndex))
 						return true;
 				}
 			}
@@ -460,7 +459,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 
 		internal bool IntersectsWith(WorksheetRegionAddress[] addresses)
 		{
-			if (addresses != null && _regionsinternal != null)
+			if (addresses != null && _regionsInternal != null)
 			{
 				for (int i = 0; i < addresses.Length; i++)
 				{
@@ -478,9 +477,9 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 		{
 			// This could be more efficient but it is probably fairly atypical for a CF to span multiple regions.
 			//
-			for (int i = 0; i < _regionsinternal.Count; i++)
+			for (int i = 0; i < _regionsInternal.Count; i++)
 			{
-				WorksheetRegion rgn = _regionsinternal[i];
+				WorksheetRegion rgn = _regionsInternal[i];
 				if (rgn.Contains(rowIndex, columnIndex))
 					return true;
 			}
@@ -498,7 +497,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 			// To be overridden.
 		}
 
-		internal void NotifyWorkbookOnConditonalFormatChanged()
+		internal void NotifyWorkbookOnConditionalFormatChanged()
 		{
 			if (this._worksheet == null || this._worksheet.IsLoading || this._isInInitializeFrom)
 				return;
@@ -528,14 +527,14 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 			int rowMax = _worksheet.Rows.MaxCount;
 			int colMax = _worksheet.Columns.MaxCount;
 
-			for (int i = 0; i < _regionsinternal.Count; i++)
+			for (int i = 0; i < _regionsInternal.Count; i++)
 			{
-				WorksheetRegion region = _regionsinternal[i];
+				WorksheetRegion region = _regionsInternal[i];
 
 				if (region.FirstRow >= rowMax || region.FirstColumn >= colMax)
 				{
 					// remove this region if its first row/column is beyond our maximums.
-					_regionsinternal.RemoveAt(i);
+					_regionsInternal.RemoveAt(i);
 					i--;
 				}
 				else if (region.LastRow >= rowMax || region.LastColumn >= colMax)
@@ -548,7 +547,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 					if (region.LastColumn >= colMax)
 						newAddress = newAddress.WithLastColumnIndex((short)(colMax - 1));
 
-					_regionsinternal[i] = _worksheet.GetCachedRegion(newAddress);
+					_regionsInternal[i] = _worksheet.GetCachedRegion(newAddress);
 				}
 			}
 		}
@@ -559,7 +558,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 			{
 				DirtyCachedValues();
 
-				this.NotifyWorkbookOnConditonalFormatChanged();
+				this.NotifyWorkbookOnConditionalFormatChanged();
 			}
 		}
 
@@ -630,7 +629,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 		internal void ProcessMergedCellAdd(WorksheetCellAddress topLeft, WorksheetReferenceCollection nonTopLeft)
 		{
 			List<WorksheetRegion> newRegions = null;
-			for (int regionIndex = 0; regionIndex < _regionsinternal.Count; regionIndex++)
+			for (int regionIndex = 0; regionIndex < _regionsInternal.Count; regionIndex++)
 			{
 				WorksheetRegion region = _regions[regionIndex];
 				bool intersects = false;
@@ -650,7 +649,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 						{
 							// Add the regions we already processed.
 							for (int j = 0; j < regionIndex; j++)
-								newRegions.Add(_regionsinternal[j]);
+								newRegions.Add(_regionsInternal[j]);
 						}
 					}
 
@@ -691,19 +690,19 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 			_isRemovedFromCollection = true;
 
 			OnRemoved();
-			_regionsinternal.Clear();
+			_regionsInternal.Clear();
 		}
 
 		internal void ReplaceAddresses(Worksheet ws, WorksheetRegionAddress[] newAddresses)
 		{
-			_regionsinternal.Clear();
+			_regionsInternal.Clear();
 
 			for (int i = 0; i < newAddresses.Length; i++)
 			{
 				WorksheetRegionAddress addr = newAddresses[i];
 
 				WorksheetRegion rgn = new WorksheetRegion(ws, addr.FirstRowIndex, addr.FirstColumnIndex, addr.LastRowIndex, addr.LastColumnIndex, false);
-				_regionsinternal.Add(rgn);
+				_regionsInternal.Add(rgn);
 			}
 		}
 
@@ -711,9 +710,9 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 		{
 			WorksheetCellAddress origTopLeft = this.GetUpperLeftCell();
 
-			_regionsinternal.Clear();
+			_regionsInternal.Clear();
 			for (int i = 0; i < newRgns.Count; i++)
-				_regionsinternal.Add(newRgns[i]);
+				_regionsInternal.Add(newRgns[i]);
 
 			WorksheetCellAddress newTopLeft = this.GetUpperLeftCell();
 			if (newTopLeft.IsValid)
@@ -724,7 +723,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 				}
 			}
 
-			this.NotifyWorkbookOnConditonalFormatChanged();
+			this.NotifyWorkbookOnConditionalFormatChanged();
 		}
 
 		internal virtual void OnFormulaTargetReferenceChanged()
@@ -814,11 +813,11 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 		{
 			// We only want to do this in cell insert/delete - not row/col insert/delete
 			bool regionsChanged = false;
-			for (int i = 0; i < _regionsinternal.Count; i++)
+			for (int i = 0; i < _regionsInternal.Count; i++)
 			{
 				WorksheetRegionAddress regionAddr;
 				{
-					WorksheetRegionAddress orig = _regionsinternal[i].Address;
+					WorksheetRegionAddress orig = _regionsInternal[i].Address;
 					regionAddr = orig.Clone();
 				}
 
@@ -829,12 +828,12 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 					regionsChanged = true;
 					if (shiftResult.IsDeleted)
 					{
-						_regionsinternal.RemoveAt(i);
+						_regionsInternal.RemoveAt(i);
 						i--;
 					}
 					else
 					{
-						_regionsinternal[i] = new WorksheetRegion(this.Worksheet, regionAddr.FirstRowIndex, regionAddr.FirstColumnIndex, regionAddr.LastRowIndex, regionAddr.LastColumnIndex, false);
+						_regionsInternal[i] = new WorksheetRegion(this.Worksheet, regionAddr.FirstRowIndex, regionAddr.FirstColumnIndex, regionAddr.LastRowIndex, regionAddr.LastColumnIndex, false);
 					}
 				}
 			}
@@ -842,7 +841,7 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 			if (regionsChanged)
 				this.OnCellInRegionChanged();
 
-			if (0 == _regionsinternal.Count || !isInCellInsertDelete)
+			if (0 == _regionsInternal.Count || !isInCellInsertDelete)
 				return regionsChanged;
 
 			int shiftAmount = shiftOperation.ShiftAmount;
@@ -864,10 +863,10 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 			//
 			List<WorksheetRegion> tempRegionWorkList = shiftOperation.TempRegionWorkList;
 
-			for (int regionsIndex = 0; regionsIndex < _regionsinternal.Count; regionsIndex++)
+			for (int regionsIndex = 0; regionsIndex < _regionsInternal.Count; regionsIndex++)
 			{
-				WorksheetRegion reg = _regionsinternal[regionsIndex];
-				WorksheetRegionAddress originalRegAddress = originalAddresses != null ? originalAddresses[regionsIndex] : _regionsinternal[regionsIndex].Address;
+				WorksheetRegion reg = _regionsInternal[regionsIndex];
+				WorksheetRegionAddress originalRegAddress = originalAddresses != null ? originalAddresses[regionsIndex] : _regionsInternal[regionsIndex].Address;
 
 				WorksheetRegionAddress? newAddressLeft = null, newAddressContent = null, newAddressRight = null;
 
@@ -1137,12 +1136,12 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
 								if (address.FirstRowIndex < 0)
 									newAddressContent = newAddressContent.Value.WithFirstRowIndex(0);
 								else if (address.FirstRowIndex >= maxRows)
-									newAddressContent = newAddressContent.Value.WithFirstRowIndex(unchecked((int)maxRows) - 1);
+									newAddressContent = newAddressContent.Value.WithFirstRowIndex(maxRows - 1);
 
 								// Check if the LastRowIndex of the newAddressContent has exceeded maxRows, then it should
 								// also be clipped . Below code handles that case.
 								if (address.LastRowIndex >= maxRows)
-									newAddressContent = newAddressContent.Value.WithLastRowIndex(unchecked((int)maxRows) - 1);
+									newAddressContent = newAddressContent.Value.WithLastRowIndex(maxRows - 1);
 							}
 							else
 							{

@@ -1161,11 +1161,11 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             CT_SeriesLayoutProperties layoutPr = series.LayoutPr;
 
             // binning
-            CT_Binning binninigtro = layoutPr != null ? layoutPr.Binning : null;
-            if (binninigtro != null)
+            CT_Binning binning = layoutPr != null ? layoutPr.Binning : null;
+            if (binning != null)
             {
                 // Binning is read only from the layout properties.
-                igSeries.AxisBinning = ChartExDeserializer.ToCategoryAxisBinning(binninigtro);
+                igSeries.AxisBinning = ChartExDeserializer.ToCategoryAxisBinning(binning);
             }
 
             // box and whisker
@@ -1586,15 +1586,15 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                         // The file stores gap width as a fraction; it is scaled to a percentage
                         // and clamped to the range 0 to 500. Example: 1.5 becomes 150, 7 becomes
                         // 500, and -1 becomes 0.
-                        double normilizedValue = catScaling.GapWidth.Value.Value * multiplier;
+                        double normalizedValue = catScaling.GapWidth.Value.Value * multiplier;
 
                         const double maximalValue = 500.0;
-                        normilizedValue = Math.Min(normilizedValue, maximalValue);
+                        normalizedValue = Math.Min(normalizedValue, maximalValue);
 
                         const double minimalValue = 0.0;
-                        normilizedValue = Math.Max(normilizedValue, minimalValue);
+                        normalizedValue = Math.Max(normalizedValue, minimalValue);
 
-                        igAxis.GapWidth = normilizedValue;
+                        igAxis.GapWidth = normalizedValue;
                     }
                 }
             }
@@ -1786,13 +1786,13 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
         /// </summary>
         public static ChartType GetChartType(this CT_ChartSpaceEx instance, List<CT_Series> seriesList)
         {
-            int pareteoSeriesCount = 0;
+            int paretoSeriesCount = 0;
             foreach (CT_Series series in seriesList)
             {
                 switch (series.LayoutId)
                 {
                     case ST_SeriesLayout.clusteredColumn:
-                        pareteoSeriesCount++;
+                        paretoSeriesCount++;
                         break;
 
                     case ST_SeriesLayout.paretoLine:
@@ -1818,7 +1818,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                 }
             }
 
-            if (pareteoSeriesCount > 0)
+            if (paretoSeriesCount > 0)
             {
                 return ChartType.Histogram;
             }
@@ -1905,8 +1905,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                 }
             }
 
-            GeographicMapSettings geoMapSettings = new GeographicMapSettings(cultureLan, cultureRegion, attribution, projection, area, geoLabel, mapping);
-            return geoMapSettings;
+            return new GeographicMapSettings(cultureLan, cultureRegion, attribution, projection, area, geoLabel, mapping);
         }
 
         #endregion // ct_chartspaceex
@@ -1920,7 +1919,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             AxisGroup catAxisGroup = AxisGroup.Primary;
 
             Dictionary<uint, Axis> axesById = new Dictionary<uint, Axis>(4);
-            List<Tuple<uint /*crossAxis*/, Axis /*axis*/>> axisCrossRefenceList = new List<Tuple<uint, Axis>>();
+            List<Tuple<uint /*crossAxis*/, Axis /*axis*/>> axisCrossReferenceList = new List<Tuple<uint, Axis>>();
             int valueAxesCount = 0;
 
             for (int i = 0; i < openXmlAxes.Count; i++)
@@ -1981,7 +1980,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                 InitializeAxis(igAxis, openXmlAxis, chartSpace, sheet, loadManager );
 
                 axesById.Add(openXmlAxis.Id, igAxis);
-                axisCrossRefenceList.Add(new Tuple<uint,Axis>(openXmlAxis.CrossAxId, igAxis));
+                axisCrossReferenceList.Add(new Tuple<uint,Axis>(openXmlAxis.CrossAxId, igAxis));
                 axisIDTable.Add(openXmlAxis.Id, new Tuple<Axis,IAxis>(igAxis, openXmlAxis));
             }
 
@@ -2005,7 +2004,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             }
 
             // hook up cross axes
-            foreach (Tuple<uint /*crossAxis*/, Axis /*axis*/> row in axisCrossRefenceList)
+            foreach (Tuple<uint /*crossAxis*/, Axis /*axis*/> row in axisCrossReferenceList)
             {
                 Axis igAxisCross = null;
                 if (axesById.TryGetValue(row.Item1, out igAxisCross))
@@ -2146,7 +2145,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             // dispUnits
             CT_DispUnits dispUnits = axis.DispUnits;
             double? customDisplayUnit = null;
-            igAxis.DisplayUnit = (DisplayUnit)(dispUnits != null ? dispUnits.ToDisplayUnit(out customDisplayUnit) : DisplayUnit.None);
+            igAxis.DisplayUnit = dispUnits != null ? dispUnits.ToDisplayUnit(out customDisplayUnit) : DisplayUnit.None;
 
             if (customDisplayUnit != null)
                 igAxis.DisplayUnitCustom = customDisplayUnit.Value;
@@ -2235,11 +2234,11 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 
             // majorTickMark
             ST_TickMark majorTickMark = sharedProps.MajorTickMark != null ? sharedProps.MajorTickMark.Val : ST_TickMark.cross;
-            igAxis.MajorTickMark = (TickMark)majorTickMark.ToTickMark();
+            igAxis.MajorTickMark = majorTickMark.ToTickMark();
 
             // minorTickMark
             ST_TickMark minorTickMark = sharedProps.MinorTickMark != null ? sharedProps.MinorTickMark.Val : ST_TickMark.cross;
-            igAxis.MinorTickMark = (TickMark)minorTickMark.ToTickMark();
+            igAxis.MinorTickMark = minorTickMark.ToTickMark();
 
             // TickLines
             if (ln != null)
@@ -2257,10 +2256,10 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             CT_TextBody_DML txPr = sharedProps.TxPr;
             igAxis.InitializeFromTxPr(txPr, wb, false);
 
-            ST_LblAlgn? tickLabelAlginment = axis.TickLabelAlignment;
-            if (tickLabelAlginment != null)
+            ST_LblAlgn? tickLabelAlignment = axis.TickLabelAlignment;
+            if (tickLabelAlignment != null)
             {
-                igAxis.TickLabels.Alignment = tickLabelAlginment.Value.ToTickLabelAlignment();
+                igAxis.TickLabels.Alignment = tickLabelAlignment.Value.ToTickLabelAlignment();
             }
 
             // MultiLevel

@@ -460,23 +460,23 @@ namespace Infragistics.Documents.Reports.Report.Grid
                             _state = MeasureState.Flush;
                         continue; // next state
                     case MeasureState.Layout:
-                        bool flag = false;
+                        bool contentLeft = false;
                         int i = _marker;
                         int count = _content.Count;
                         bool freshBreak = _freshBreak;
-                        while (!flag && i < count)
+                        while (!contentLeft && i < count)
                         {
                             Element element = _content[i];
                             MeasureResult er = element.Measure(result, graphics, MeasureMode.Normal);
                             if (er != MeasureResult.Ok)
                             {
-                                // fix infinite loop caused by FreshBreak from content, task #11878
+                                // fix infinite loop caused by FreshBreak from content
                                 if (freshBreak && er == MeasureResult.BreakBefore)
                                 {
                                     element.Measure(result, graphics, MeasureMode.Flush);
                                     i++;
                                     if (i < count)
-                                        flag = true;
+                                        contentLeft = true;
                                 }
                                 else
                                 {
@@ -489,7 +489,7 @@ namespace Infragistics.Documents.Reports.Report.Grid
                                     {
                                         i++;
                                     }
-                                    flag = true;
+                                    contentLeft = true;
                                 }
                             }
                             else
@@ -498,7 +498,7 @@ namespace Infragistics.Documents.Reports.Report.Grid
                                 freshBreak = false;
                             }
                         }
-                        // task 9347, created elements should be saved on overlapping
+                        // created elements should be saved on overlapping
                         composition.Content.Add(result);
     
                         if (result.ResidualHeight > 0)
@@ -507,7 +507,7 @@ namespace Infragistics.Documents.Reports.Report.Grid
                         if (result.Content.Count == 0)
                             result.Empty = true;
                         _marker = i;
-                        if (flag)
+                        if (contentLeft)
                         {
                             _state = MeasureState.FreshBreak;
                             return MeasureResult.ContentBreak;
@@ -522,7 +522,7 @@ namespace Infragistics.Documents.Reports.Report.Grid
                             element.Measure(result, graphics, MeasureMode.MasterFlush);
                         }
 
-                        // task 9347, created elements should be saved on overlapping
+                        // created elements should be saved on overlapping
                         composition.Content.Add(result);
 
                         if (_height.Type == HeightType.Auto && result.ResidualHeight > 0)

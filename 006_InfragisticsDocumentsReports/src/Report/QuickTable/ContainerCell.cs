@@ -125,13 +125,13 @@ namespace Infragistics.Documents.Reports.Report.QuickTable
             
             // A cast rather than an "as", so an IContainer implementation that is not a Container
             // throws InvalidCastException here.
-            Container container1 = (Container)container;
+            Container concreteContainer = (Container)container;
             
-            Condition element = new Condition( this._report , container1,
+            Condition element = new Condition( this._report , concreteContainer,
                                                fit );
             // The condition is registered with the container it checks and also added to this
             // cell's content. Unlike most Add methods, it never has InitializeParent called.
-            container1.Conditions.Add( element );
+            concreteContainer.Conditions.Add( element );
 
             _content.Add( element );
             
@@ -631,8 +631,8 @@ namespace Infragistics.Documents.Reports.Report.QuickTable
                         {
                             Element element = _content[i];
                             
-                            MeasureResult result1 = element.Measure( result , graphics , MeasureMode.Normal );
-                            switch ( result1 )
+                            MeasureResult measureResult = element.Measure( result , graphics , MeasureMode.Normal );
+                            switch ( measureResult )
                             {
                                 case MeasureResult.Ok :
                                 {
@@ -675,7 +675,7 @@ namespace Infragistics.Documents.Reports.Report.QuickTable
                                     // resumes after it. Any other break, such as a ContentBreak,
                                     // resumes at the same element so that element can continue its
                                     // own content.
-                                    if ( result1 == MeasureResult.PageBreak )
+                                    if ( measureResult == MeasureResult.PageBreak )
                                     {
                                         ++i;
                                     }

@@ -13,9 +13,9 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Db
 			_storageBasePath = NativeRequestUtility.Utility().CachePath + "/" + cacheName;
 		}
 
-		public EMFileStorage(string cacheName, string storgaeBasePath) : base(true)
+		public EMFileStorage(string cacheName, string storageBasePath) : base(true)
 		{
-			_storageBasePath = storgaeBasePath + "/" + cacheName;
+			_storageBasePath = storageBasePath + "/" + cacheName;
 		}
 		protected override string DBPath
 		{
@@ -124,16 +124,16 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Db
 				{
 					return db.ExecuteWithConnection((EMSQLiteDatabaseConnection conn) => 
 					{
-						bool success2 = conn.InsertOrUpdate("files",
+						bool rowWritten = conn.InsertOrUpdate("files",
 						new CPList { "FileIdentifier", "Path", "Version" },
 						new CPList { fileIdentifier, relativePath, NativeNullableUtility.WrapNull(version) }) > 0;
 
 						// The cached mapping changes only after the row is written, keeping memory
 						// and fs.db in step.
-						if (success2)
+						if (rowWritten)
 							fileMapping[fileIdentifier] = new EMFileStorageItemInfo(relativePath, version, _storageBasePath + "/" + relativePath);
 
-						return success2;
+						return rowWritten;
 					});
 				}
 				else
