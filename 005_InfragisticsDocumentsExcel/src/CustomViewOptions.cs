@@ -138,8 +138,8 @@ namespace Infragistics.Documents.Excel
 
         public override void Reset()
         {
-            // Restores left 10, top 50 and a height of 400, along with the maximized, formula bar
-            // and status bar defaults.
+            // Restores the default bounds, along with the maximized, formula bar and status bar
+            // defaults.
             this.boundsInPixels = defaultBoundsInPixels;
             this.maximized = true;
             this.showFormulaBar = true;
