@@ -1,8 +1,11 @@
 using System;
+using System.IO;
 using System.Linq;
 using Infragistics.ReportPlus.DashboardModel;
+using Infragistics.ReportPlus.DataLayer.Api;
 using Infragistics.ReportPlus.DataLayer.Providers.Excel.XlsxParser;
 using Xunit;
+using XL = Infragistics.Documents.Excel;
 
 namespace Infragistics.ReportPlus.DataLayer.Providers.Excel.Tests
 {
@@ -65,6 +68,31 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.Excel.Tests
             Rows rows = Spreadsheet.Shared.Load(item);
             Assert.Equal(4, rows.Values.Count);
             Assert.Equal("Region", rows.Values[0][0]);
+        }
+
+        /// <summary>
+        /// Without a title row, the first row's times are data like the others, so the column
+        /// stays a time column.
+        /// </summary>
+        [Fact]
+        public void WithoutTitleRowTheFirstRowOfTimesIsData()
+        {
+            var workbook = new XL.Workbook(XL.WorkbookFormat.Excel2007);
+            var sheet = workbook.Worksheets.Add("Times");
+            for (int r = 0; r < 2; r++)
+            {
+                sheet.Rows[r].SetCellValue(0, 0.5 + r / 4.0);
+                sheet.Rows[r].Cells[0].CellFormat.FormatString = "h:mm";
+            }
+            string dir = Spreadsheet.Shared.Context.Settings.GetProviderSettings(ProviderKeys.LocalFileProviderKey).GetStringProperty("RootDirectory", null);
+            using (var file = File.Create(Path.Combine(dir, "times.xlsx")))
+                workbook.Save(file);
+            DataSourceItem item = Spreadsheet.FileItem("local:times.xlsx");
+            item.Properties.SetObjectValue("Sheet", "Times");
+            item.Parameters.SetObjectValue("TITLES_IN_FIRST_ROW", false);
+            Rows rows = Spreadsheet.Shared.Load(item);
+            Assert.Equal(DashboardDataType.Time, Assert.Single(rows.Columns).Type);
+            Assert.Equal(2, rows.Values.Count);
         }
 
         /// <summary>

@@ -41,7 +41,7 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.Excel.XlsxParser
 
         public bool LoadData(DataLayerErrorBlock errorHandler)
         {
-            _sheetStreamReader = new XlsxSheetStreamReader(_book, _sheetIndex, _range, true, true, this);
+            _sheetStreamReader = new XlsxSheetStreamReader(_book, _sheetIndex, _range, _firstRowContainsLabels, true, this);
             var result = _sheetStreamReader.Start();
             // With labels but no first row delivered, fall back to generated names.
             if (_firstRowContainsLabels && _columnNames.Count == 0)
