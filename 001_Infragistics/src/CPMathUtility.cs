@@ -644,14 +644,15 @@ namespace Infragistics
         /// <returns>the time of the motion.</returns>
         public static double CalculateDecelerationTime(double a, double b, double c, double d)
         {
-            double twiceOfA = -d / 2d;
-            int t = 0;
+            // Cardano's formula for the real root of a*t^3 + b*t^2 + c*t + d = 0.
+            double twiceOfA = -((2d * b * b * b) - (9d * a * b * c) + (27d * a * a * d)) / (54d * a * a * a);
+            double t = ((3d * a * c) - (b * b)) / (9d * a * a);
             double uno = twiceOfA + Math.Sqrt((twiceOfA * twiceOfA) + Math.Pow(t, 3d));
             double due = twiceOfA - Math.Sqrt((twiceOfA * twiceOfA) + Math.Pow(t, 3d));
             int unoS = uno > 0 ? 1 : -1;
             int dueS = due > 0 ? 1 : -1;
-            return ((unoS) * Math.Pow(Math.Abs(uno), 0d)) + ((dueS) * Math.Pow(Math.Abs(due), 0d))
-                                                              - 0d;
+            return ((unoS) * Math.Pow(Math.Abs(uno), 1d / 3d)) + ((dueS) * Math.Pow(Math.Abs(due), 1d / 3d))
+                                                              - (b / (3d * a));
         }
 
         public static double GetLinearSize(double minUnscaledValue, double maxUnscaledValue, double smallSize,

@@ -199,6 +199,13 @@ namespace Infragistics.Tests
                 FormatSettingsPositiveNumberMode.NoSign, FormatSettingsNumberType.Number, 1, false, null, null));
         }
 
+        [Fact]
+        public void DecelerationTimeIsTheRootOfTheCubic()
+        {
+            // 2t^3 - 4t^2 + 2t - 4 = 2(t - 2)(t^2 + 1)
+            Assert.Equal(2d, CPMathUtility.CalculateDecelerationTime(2, -4, 2, -4), 9);
+        }
+
         [Theory]
         [InlineData("2024-03-05", "ISO8601Date")]
         [InlineData("2024-03-05 10:30", "ISO8601DateTime")]
