@@ -56,6 +56,20 @@ namespace Infragistics.Tests
         }
 
         [Fact]
+        public void EditorSettingsSurviveTheFile()
+        {
+            DashboardModel dashboard = CreateDashboard();
+            var spec = (TabularDataSpec)dashboard.Widgets[0].DataSpec;
+            spec.SummarizationSpec.Values[0].ConditionalFormatting = new ConditionalFormattingSpec { FormattingStyle = ConditionalFormattingStyle.Scales };
+            byte[] file = DashboardSerializationHelper.SerializeCompressedJsonDashboardBytes(dashboard);
+
+            var loaded = new DashboardModel(DashboardSerializationHelper.DeserializeDashboard(new MemoryStream(file)));
+
+            var loadedSpec = (TabularDataSpec)loaded.Widgets[0].DataSpec;
+            Assert.Equal(ConditionalFormattingStyle.Scales, loadedSpec.SummarizationSpec.Values[0].ConditionalFormatting.FormattingStyle);
+        }
+
+        [Fact]
         public void Version7FileGetsItsMainDateFilterRenamedOnLoad()
         {
             DashboardModel dashboard = CreateDashboard();

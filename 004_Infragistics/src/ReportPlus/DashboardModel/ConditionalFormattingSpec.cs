@@ -96,7 +96,8 @@ namespace Infragistics.ReportPlus.DashboardModel
 			}
 			else
 			{
-				this.FormattingStyle = ConditionalFormattingStyle.Rules;
+				// A spec saved before the style was written loads as Rules.
+				this.FormattingStyle = DashboardEnumDeserialization.ReadConditionalFormattingStyle(JsonUtility.LoadString(json, "FormattingStyle", "Rules"));
 				this.Definitions = new List<ConditionalFormattingDefinition>();
 				// Without "Definitions" the spec loads with an empty rule list, not null.
 				if (JsonUtility.ContainsKey(json, "Definitions"))
@@ -105,8 +106,7 @@ namespace Infragistics.ReportPlus.DashboardModel
 
 					for (int i = 0, n = defsJSON.Count; i < n; i++)
 					{
-						// FormattingStyle was set to Rules just above, so this test always passes
-						// here.
+						// Only the Rules style reads its rule definitions.
 						if (this.FormattingStyle == ConditionalFormattingStyle.Rules)
 						{
 							// The rule class follows RuleInputType, so that key must be read
