@@ -61,12 +61,19 @@ namespace Infragistics.Tests
             DashboardModel dashboard = CreateDashboard();
             var spec = (TabularDataSpec)dashboard.Widgets[0].DataSpec;
             spec.SummarizationSpec.Values[0].ConditionalFormatting = new ConditionalFormattingSpec { FormattingStyle = ConditionalFormattingStyle.Scales };
+            var cubeFilter = new XmlaRegularFilter { FilterType = DashboardFilterEnumType.SelectedValues, SelectedValuesByMemberCaption = true, SelectedValuesUsesContainsOperator = true };
+            var cube = new XmlaDataSpec { DataSourceItem = new DataSourceItem { Id = "cube1", DataSourceId = "ds1", Title = "cube" } };
+            cube.Filters.Add(new XmlaDimension { UniqueName = "[Region]", XmlaFilter = new XmlaFilter { UniqueName = "[Region]", Filter = cubeFilter } });
+            dashboard.Widgets.Add(new Widget { Id = "w2", Title = "Cube", DataSpec = cube, VisualizationSettings = new GridVisualizationSettings() });
             byte[] file = DashboardSerializationHelper.SerializeCompressedJsonDashboardBytes(dashboard);
 
             var loaded = new DashboardModel(DashboardSerializationHelper.DeserializeDashboard(new MemoryStream(file)));
 
             var loadedSpec = (TabularDataSpec)loaded.Widgets[0].DataSpec;
             Assert.Equal(ConditionalFormattingStyle.Scales, loadedSpec.SummarizationSpec.Values[0].ConditionalFormatting.FormattingStyle);
+            var loadedFilter = (XmlaRegularFilter)((XmlaDataSpec)loaded.Widgets[1].DataSpec).Filters[0].XmlaFilter.Filter;
+            Assert.True(loadedFilter.SelectedValuesByMemberCaption);
+            Assert.True(loadedFilter.SelectedValuesUsesContainsOperator);
         }
 
         [Fact]
