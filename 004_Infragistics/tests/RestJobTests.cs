@@ -5,6 +5,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 using Infragistics.ReportPlus.DashboardModel;
+using Infragistics.ReportPlus.DataLayer;
 using Infragistics.ReportPlus.DataLayer.Api;
 using Xunit;
 
@@ -62,6 +63,17 @@ namespace Infragistics.Tests
             Assert.Equal(12.5, sums["East"]);
             Assert.Equal(5, sums["West"]);
             Assert.Contains("GET /sales", requests);
+        }
+
+        [Fact]
+        public void ClientCredentialsSurviveTheEncryptedSave()
+        {
+            var auth = new AuthenticationTwoLeggedOAuth("client1", "secret1");
+
+            var loaded = (AuthenticationTwoLeggedOAuth)AuthenticationInfo.FromJson(auth.ToJsonWithEncriptedData(o => "x" + o), o => ((string)o).Substring(1));
+
+            Assert.Equal("client1", loaded.ClientId);
+            Assert.Equal("secret1", loaded.ClientSecret);
         }
     }
 }

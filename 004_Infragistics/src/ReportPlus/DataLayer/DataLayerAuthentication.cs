@@ -109,11 +109,12 @@ namespace Infragistics.ReportPlus.DataLayer
         }
 
         /// <summary>
-        /// The base ignores the encryptor. Only AuthenticationCredentials encrypts its fields.
+        /// The base ignores the encryptor and writes the subclass's ToJson. Only
+        /// AuthenticationCredentials encrypts its fields.
         /// </summary>
         public virtual Dictionary<string, object> ToJsonWithEncriptedData(StringForObjectBlock encryptor)
         {
-            return BaseJson();
+            return ToJson();
         }
 
         public virtual Dictionary<string, object> ToJson()
