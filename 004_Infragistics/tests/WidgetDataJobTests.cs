@@ -111,6 +111,25 @@ namespace Infragistics.Tests
         }
 
         [Fact]
+        public void PercentWithParenthesesShowsThePercentSignOnBothSigns()
+        {
+            var context = CreateContext(Root);
+            var file = CreateFile("share.csv", "Region,Amount\nEast,0.25\nWest,-0.5\n");
+            var spec = new TabularDataSpec { DataSourceItem = new DataSourceItem { Id = Guid.NewGuid().ToString(), DataSourceId = ExpressionJobTests.CsvDs.Id, Title = "share", HasTabularData = true, ResourceItem = file } };
+            spec.Fields.Add(new Field("Region", DashboardDataType.String));
+            spec.Fields.Add(new Field("Amount", DashboardDataType.Number));
+            spec.SummarizationSpec = new SummarizationSpec();
+            spec.SummarizationSpec.Rows.Add(new SummarizationRegularField { FieldName = "Region" });
+            spec.SummarizationSpec.Values.Add(new SummarizationValueField { FieldName = "Amount", AggregationType = DashboardAggregationType.Sum,
+                Formatting = new NumberFormattingSpec { FormatType = DashboardNumberFormattingType.Percent, NegativeFormat = DashboardNegativeFormatType.Parenthesis } });
+
+            IDataTable table = GetWidgetTable(context, new Widget { Id = "w1", DataSpec = spec }, ExpressionJobTests.CsvDs);
+
+            Assert.Equal("25.00%", table.GetFormattedValue(0, 1));
+            Assert.Equal("(50.00%)", table.GetFormattedValue(1, 1));
+        }
+
+        [Fact]
         public void JsonWidgetSumsAmountByRegion()
         {
             var context = CreateContext(Root);

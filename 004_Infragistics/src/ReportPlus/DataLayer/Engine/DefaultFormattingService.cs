@@ -122,13 +122,13 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
                 fmt = $"'{currencySymbol}'{fmt}";
             }
             
-            // Parentheses are applied after the prefix and suffix so the negative section repeats
-            // the full pattern.
-            fmt = NegativeFormat(fmt, spec.NegativeFormat == DashboardNegativeFormatType.Parenthesis);
             if (spec.FormatType == DashboardNumberFormattingType.Percent)
             {
                 fmt += "%";
             }
+            // Parentheses are applied after the prefix and suffix so the negative section repeats
+            // the full pattern.
+            fmt = NegativeFormat(fmt, spec.NegativeFormat == DashboardNegativeFormatType.Parenthesis);
 
             // The value is scaled only after the suffix is chosen from the unscaled value.
             value = CPMKFormattingUtils.MkValue(value, mKFormattingTypeOriginal);
