@@ -67,6 +67,31 @@ namespace Infragistics.Tests
         }
 
         [Fact]
+        public void ScoringServiceAddsItsColumn()
+        {
+            string url = RestJobTests.Serve("{\"Results\":{\"output1\":[{\"Score\":1},{\"Score\":2},{\"Score\":4}]}}", new List<string>());
+            var task = new AzureMLDataProcessingTask { Url = url, Key = "key1" };
+            task.InputFields.Add(new DataProcessingInputField { InputColumnName = "Amount", ResultColumnName = "Amount" });
+            task.OutputFields.Add(new DataProcessingOutputField { ResultColumnName = "Score", OutputColumnName = "Score", DataType = DashboardDataType.Number });
+            var spec = new TabularDataSpec { DataSourceItem = ExpressionJobTests.CsvItem("Region,Amount\nEast,10\nWest,5\nEast,2.5\n") };
+            spec.ServiceAdditionalTables.Add(new ServiceAdditionalTable { Alias = "ml", DataProcessingTask = task });
+            spec.Fields.Add(new Field("Region", DashboardDataType.String));
+            spec.Fields.Add(new Field("Amount", DashboardDataType.Number));
+            spec.Fields.Add(new Field("ml.Score", DashboardDataType.Number));
+            spec.SummarizationSpec = new SummarizationSpec();
+            spec.SummarizationSpec.Rows.Add(new SummarizationRegularField { FieldName = "Region" });
+            spec.SummarizationSpec.Values.Add(new SummarizationValueField { FieldName = "ml.Score", AggregationType = DashboardAggregationType.Sum });
+            var context = new WidgetContext { DataSources = new List<BaseDataSource> { ExpressionJobTests.CsvDs, ExpressionJobTests.LocalDs } };
+
+            var data = new NativeDataLayerService(new DataLayerService()).GetWidgetData(ExpressionJobTests.Ctx(), new WidgetDataRequest(new Widget { Id = "w1", DataSpec = spec }, context));
+
+            Assert.True(data.Wait(TimeSpan.FromSeconds(10)), "the scoring reply reached no handler");
+            var table = ((DataTableResult)data.Result).Table;
+            Assert.Equal(5, Convert.ToDouble(table.GetValue(0, 1)));
+            Assert.Equal(2, Convert.ToDouble(table.GetValue(1, 1)));
+        }
+
+        [Fact]
         public void RegressionLeavesOutMissingValues()
         {
             IDataTable table = Transform("Region,Amount\nA,1\nB,\nC,3\nD,4\nE,5\n",

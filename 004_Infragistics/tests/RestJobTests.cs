@@ -16,7 +16,7 @@ namespace Infragistics.Tests
         /// <summary>
         /// Serves body as JSON on a free port of 127.0.0.1 and returns the URL.
         /// </summary>
-        private static string Serve(string body, List<string> requests)
+        internal static string Serve(string body, List<string> requests)
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();

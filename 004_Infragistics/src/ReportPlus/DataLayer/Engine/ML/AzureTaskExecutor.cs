@@ -58,7 +58,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.ML
             httpBuilder.SetBody(serialized);
             httpBuilder.SetHttpMethod(SessionHTTPMethod.POST);
             httpBuilder.SetAccept("application/json");
-            httpBuilder.SetResponseType(SessionResponseType.STRING);
+            httpBuilder.SetResponseType(SessionResponseType.JSON);
             httpBuilder.SetContentType("application/json");
 
             httpBuilder.SetRequestSuccessBlock(delegate(RequestBase request, object data) {
