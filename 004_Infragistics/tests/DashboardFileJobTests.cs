@@ -60,7 +60,7 @@ namespace Infragistics.Tests
         {
             DashboardModel dashboard = CreateDashboard();
             var spec = (TabularDataSpec)dashboard.Widgets[0].DataSpec;
-            spec.SummarizationSpec.Values[0].ConditionalFormatting = new ConditionalFormattingSpec { FormattingStyle = ConditionalFormattingStyle.Scales };
+            spec.SummarizationSpec.Values[0].ConditionalFormatting = new ConditionalFormattingSpec { FormattingStyle = ConditionalFormattingStyle.Scales, Definitions = { new ConditionalFormattingNumberRuleDefinition { Value = 3 } } };
             var cubeFilter = new XmlaRegularFilter { FilterType = DashboardFilterEnumType.SelectedValues, SelectedValuesByMemberCaption = true, SelectedValuesUsesContainsOperator = true };
             var cube = new XmlaDataSpec { DataSourceItem = new DataSourceItem { Id = "cube1", DataSourceId = "ds1", Title = "cube" } };
             cube.Filters.Add(new XmlaDimension { UniqueName = "[Region]", XmlaFilter = new XmlaFilter { UniqueName = "[Region]", Filter = cubeFilter } });
@@ -71,6 +71,7 @@ namespace Infragistics.Tests
 
             var loadedSpec = (TabularDataSpec)loaded.Widgets[0].DataSpec;
             Assert.Equal(ConditionalFormattingStyle.Scales, loadedSpec.SummarizationSpec.Values[0].ConditionalFormatting.FormattingStyle);
+            Assert.Single(loadedSpec.SummarizationSpec.Values[0].ConditionalFormatting.Definitions);
             var loadedFilter = (XmlaRegularFilter)((XmlaDataSpec)loaded.Widgets[1].DataSpec).Filters[0].XmlaFilter.Filter;
             Assert.True(loadedFilter.SelectedValuesByMemberCaption);
             Assert.True(loadedFilter.SelectedValuesUsesContainsOperator);

@@ -96,8 +96,7 @@ namespace Infragistics.ReportPlus.DashboardModel
 			}
 			else
 			{
-				// A spec saved before the style was written loads as Rules.
-				this.FormattingStyle = DashboardEnumDeserialization.ReadConditionalFormattingStyle(JsonUtility.LoadString(json, "FormattingStyle", "Rules"));
+				this.FormattingStyle = ConditionalFormattingStyle.Rules;
 				this.Definitions = new List<ConditionalFormattingDefinition>();
 				// Without "Definitions" the spec loads with an empty rule list, not null.
 				if (JsonUtility.ContainsKey(json, "Definitions"))
@@ -106,7 +105,8 @@ namespace Infragistics.ReportPlus.DashboardModel
 
 					for (int i = 0, n = defsJSON.Count; i < n; i++)
 					{
-						// Only the Rules style reads its rule definitions.
+						// FormattingStyle was set to Rules just above, so this test always passes
+						// here.
 						if (this.FormattingStyle == ConditionalFormattingStyle.Rules)
 						{
 							// The rule class follows RuleInputType, so that key must be read
@@ -120,6 +120,9 @@ namespace Infragistics.ReportPlus.DashboardModel
 						}
 					}
 				}
+				// The saved style is applied once the rules are read; a spec saved without one
+				// stays Rules.
+				this.FormattingStyle = DashboardEnumDeserialization.ReadConditionalFormattingStyle(JsonUtility.LoadString(json, "FormattingStyle", "Rules"));
 			}
 		}
 
