@@ -120,6 +120,9 @@ namespace Infragistics.ReportPlus.DashboardModel
 						}
 					}
 				}
+				// The saved style is applied once the rules are read; a spec saved without one
+				// stays Rules.
+				this.FormattingStyle = DashboardEnumDeserialization.ReadConditionalFormattingStyle(JsonUtility.LoadString(json, "FormattingStyle", "Rules"));
 			}
 		}
 
