@@ -202,9 +202,9 @@ namespace Infragistics.Documents.Excel.Serialization.BIFF8.EscherRecords
                 value |= (ushort)property.PropertyType;
                 if (property.IsComplex)
                 {
-                    // Complex entries carry both top bits. Load ignores 0x4000 when 0x8000 is set,
-                    // so they are not read back as blip ids.
-                    value |= 0xC000;
+                    // Complex entries carry the fComplex bit only; the blip-id bit is set below
+                    // for blip ids alone.
+                    value |= 0x8000;
                     BinaryData binaryData = property.Value as BinaryData;
                     if (binaryData != null)
                     {
