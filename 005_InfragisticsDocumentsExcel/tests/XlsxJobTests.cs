@@ -489,6 +489,21 @@ namespace Infragistics.Documents.Excel.Tests
 		}
 
 		[Fact]
+		public void ChartFillGivenAsHslColorLoads()
+		{
+			Worksheet sheet = CreateSheet(out Workbook workbook);
+			WorksheetChart chart = sheet.Shapes.AddChart(ChartType.ColumnClustered, sheet.GetCell("D2"), new PointF(0, 0), sheet.GetCell("J15"), new PointF(100, 100));
+			chart.SetSourceData("Data!A1:B5", false, CellReferenceMode.A1);
+			chart.SeriesCollection[0].Fill = new ChartSolidFill(new WorkbookColorInfo(Color.FromArgb(255, 0, 128, 0)));
+
+			// Another writer gives the series fill as an HSL colour: black.
+			Workbook loaded = SaveWithPartEdited(workbook, "xl/charts/chart1.xml", xml => xml.Replace("<a:srgbClr val=\"008000\" />", "<a:hslClr hue=\"0\" sat=\"0\" lum=\"0\" />"));
+
+			Series series = Assert.IsType<WorksheetChart>(Assert.Single(loaded.Worksheets[0].Shapes)).SeriesCollection[0];
+			Assert.Equal(Color.Black.ToArgb(), Assert.IsType<ChartSolidFill>(series.Fill).Color.Color.Value.ToArgb());
+		}
+
+		[Fact]
 		public void CommentsKeepTheirAuthorsThroughXlsx()
 		{
 			Worksheet sheet = CreateSheet(out Workbook workbook);

@@ -191,7 +191,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             }
 
             Infragistics.Documents.Excel.Serialization.XLSX.DML.CT_HslColor ct_HslColor = Infragistics.Documents.Excel.Serialization.XLSX.DML.CT_HslColor.Read(objectModelChartPartManager);
-            property.SetProperty(OfficeOpenXml.Core.ElementPropertyIds.CT_SRgbColor_DML, ct_HslColor);
+            property.SetProperty(OfficeOpenXml.Core.ElementPropertyIds.CT_Color_hslClr, ct_HslColor);
             // Pushed so that nested adjustments attach to this colour.
             objectModelChartPartManager.Push(ct_HslColor);
         }
