@@ -329,9 +329,9 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 
 			CT_TextBulletSizeFollowText ct = new CT_TextBulletSizeFollowText();
 
-			// Size that follows the text uses property id 7, the same id as the percent size in
-			// LoadBuSzPct. The point size uses id 6.
-			propList.SetProperty((OfficeOpenXml.Core.ElementPropertyIds.DOCPROP_CT_TextParagraphProperties_7), ct);
+			// Size that follows the text has its own id; the percent size in LoadBuSzPct uses id 7
+			// and the point size id 6.
+			propList.SetProperty((OfficeOpenXml.Core.ElementPropertyIds.BuSzTx), ct);
 			Push(om, ct);
 		}
 
@@ -351,8 +351,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 			CT_TextBulletSizePercent.Read(om, out val);
 			CT_TextBulletSizePercent ct = new CT_TextBulletSizePercent();
 			ct.Val = val;
-			// This uses the same property id as LoadBuSzTx. Nothing is pushed, because the value
-			// is read in full from this element's attribute.
+			// Nothing is pushed, because the value is read in full from this element's attribute.
 			propList.SetProperty((OfficeOpenXml.Core.ElementPropertyIds.DOCPROP_CT_TextParagraphProperties_7), ct);
 		}
 
