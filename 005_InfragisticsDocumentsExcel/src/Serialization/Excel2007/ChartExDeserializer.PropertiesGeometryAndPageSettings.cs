@@ -444,8 +444,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             };
 
             // The object is pushed after it is attached so that the odd, even and first header and
-            // footer elements can find it. Those handlers look for CT_HeaderFooter, so they only
-            // attach when that type is what sits on the stack.
+            // footer elements can find it.
             printSettings.HeaderFooter = headerFooter;
 
             Push(xmlPart, headerFooter);
@@ -487,7 +486,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
         public static void LoadOddHeader(XmlPartManagerBase partManager)
         {
             ObjectModelChartExPartManager xmlPart = partManager as ObjectModelChartExPartManager;
-            CT_HeaderFooter headerFooter = Get<CT_HeaderFooter>(xmlPart, true);
+            CT_HeaderFooter_Chart headerFooter = Get<CT_HeaderFooter_Chart>(xmlPart, true);
             if (headerFooter == null)
                 return;
 
@@ -502,7 +501,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
         public static void LoadOddFooter(XmlPartManagerBase partManager)
         {
             ObjectModelChartExPartManager xmlPart = partManager as ObjectModelChartExPartManager;
-            CT_HeaderFooter headerFooter = Get<CT_HeaderFooter>(xmlPart, true);
+            CT_HeaderFooter_Chart headerFooter = Get<CT_HeaderFooter_Chart>(xmlPart, true);
             if (headerFooter == null)
                 return;
 
@@ -515,7 +514,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
         public static void LoadEvenHeader(XmlPartManagerBase partManager)
         {
             ObjectModelChartExPartManager xmlPart = partManager as ObjectModelChartExPartManager;
-            CT_HeaderFooter headerFooter = Get<CT_HeaderFooter>(xmlPart, true);
+            CT_HeaderFooter_Chart headerFooter = Get<CT_HeaderFooter_Chart>(xmlPart, true);
             if (headerFooter == null)
                 return;
 
@@ -528,7 +527,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
         public static void LoadEvenFooter(XmlPartManagerBase partManager)
         {
             ObjectModelChartExPartManager xmlPart = partManager as ObjectModelChartExPartManager;
-            CT_HeaderFooter headerFooter = Get<CT_HeaderFooter>(xmlPart, true);
+            CT_HeaderFooter_Chart headerFooter = Get<CT_HeaderFooter_Chart>(xmlPart, true);
             if (headerFooter == null)
                 return;
 
@@ -541,7 +540,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
         public static void LoadFirstHeader(XmlPartManagerBase partManager)
         {
             ObjectModelChartExPartManager xmlPart = partManager as ObjectModelChartExPartManager;
-            CT_HeaderFooter headerFooter = Get<CT_HeaderFooter>(xmlPart, true);
+            CT_HeaderFooter_Chart headerFooter = Get<CT_HeaderFooter_Chart>(xmlPart, true);
             if (headerFooter == null)
                 return;
 
@@ -554,7 +553,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
         public static void LoadFirstFooter(XmlPartManagerBase partManager)
         {
             ObjectModelChartExPartManager xmlPart = partManager as ObjectModelChartExPartManager;
-            CT_HeaderFooter headerFooter = Get<CT_HeaderFooter>(xmlPart, true);
+            CT_HeaderFooter_Chart headerFooter = Get<CT_HeaderFooter_Chart>(xmlPart, true);
             if (headerFooter == null)
                 return;
 
