@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.IO.Compression;
 using Infragistics.Documents.Excel;
 using Infragistics.Documents.Excel.Charts;
 using Infragistics.Documents.Excel.ConditionalFormatting;
@@ -174,6 +175,25 @@ namespace Infragistics.Documents.Excel.Tests
 
 			ChartSolidFill fill = Assert.IsType<ChartSolidFill>(loaded.SeriesCollection[0].Fill);
 			Assert.Equal(SystemColors.WindowText.ToArgb(), fill.Color.Color.Value.ToArgb());
+		}
+
+		[Fact]
+		public void StrictThemeOfATransitionalWorkbookIsSavedTransitional()
+		{
+			Workbook workbook = new Workbook(WorkbookFormat.Excel2007);
+			workbook.Worksheets.Add("Sheet1");
+			Workbook loaded = XlsxJobTests.SaveWithPartEdited(workbook, "xl/theme/theme1.xml",
+				xml => xml.Replace("http://schemas.openxmlformats.org/drawingml/2006/main", "http://purl.oclc.org/ooxml/drawingml/main"));
+
+			MemoryStream stream = new MemoryStream();
+			loaded.Save(stream);
+			string theme;
+			using (ZipArchive zip = new ZipArchive(stream))
+			using (StreamReader reader = new StreamReader(zip.GetEntry("xl/theme/theme1.xml").Open()))
+				theme = reader.ReadToEnd();
+
+			Assert.Contains("http://schemas.openxmlformats.org/drawingml/2006/main", theme);
+			Assert.DoesNotContain("http://purl.oclc.org/ooxml/drawingml/main", theme);
 		}
 	}
 }

@@ -124,8 +124,8 @@ internal sealed class ObjectModelThemePartManager : ThemePartManager
         // The raw bytes and their conformance are kept so Save can write back exactly the theme
         // that was loaded, with no extension elements added.
         workbook.ThemeFileCache = buffer;
-        // This records the conformance in effect before parsing; LoadThemeElement may raise it to
-        // Strict later, and in that case the cache keeps the earlier value.
+        // This records the conformance in effect before parsing; LoadThemeElement raises it to
+        // Strict when the theme itself is in the Strict namespace.
         workbook.ThemeFileConformance = (byte)((OfficeDocumentManager)this.ExcelDocumentManager).Conformance;
 
         // This must come after the stream is reset or replaced, because the base reader reads from
@@ -442,7 +442,11 @@ internal sealed class ObjectModelThemePartManager : ThemePartManager
         // if Strict schemas were specified use the Strict namespace for DrawingMLMain
         if (((PartManagerBase)partManager).DocumentManager.Conformance == ST_ConformanceClass.transitional
             && partManager.XmlReadManager.NamespaceUriRaw == DrawingMLMain.Instance.GetNamespaceUri(ST_ConformanceClass.strict))
+        {
             ((PartManagerBase)partManager).DocumentManager.UpdateConformance(ST_ConformanceClass.strict);
+            // The cached bytes are tagged Strict too, so that a Transitional save rewrites them.
+            GetExcelDocumentManager(partManager).Workbook.ThemeFileConformance = (byte)ST_ConformanceClass.strict;
+        }
     }
 
     private static void LoadThemeElementsElement(XmlPartManagerBase partManager)
