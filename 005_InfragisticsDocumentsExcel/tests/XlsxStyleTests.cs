@@ -5,6 +5,7 @@ using System.IO.Compression;
 using Infragistics.Documents.Excel;
 using Infragistics.Documents.Excel.Charts;
 using Infragistics.Documents.Excel.ConditionalFormatting;
+using Infragistics.Documents.Excel.PredefinedShapes;
 using Xunit;
 
 namespace Infragistics.Documents.Excel.Tests
@@ -194,6 +195,26 @@ namespace Infragistics.Documents.Excel.Tests
 
 			Assert.Contains("http://schemas.openxmlformats.org/drawingml/2006/main", theme);
 			Assert.DoesNotContain("http://purl.oclc.org/ooxml/drawingml/main", theme);
+		}
+
+		[Fact]
+		public void ShapeAfterAShapeWithoutAnchorLoads()
+		{
+			Workbook workbook = new Workbook(WorkbookFormat.Excel2007);
+			Worksheet sheet = workbook.Worksheets.Add("Sheet1");
+			WorksheetShape shape = WorksheetShape.CreatePredefinedShape(PredefinedShapeType.Rectangle);
+			shape.TopLeftCornerCell = sheet.GetCell("B2");
+			shape.BottomRightCornerCell = sheet.GetCell("E6");
+			sheet.Shapes.Add(shape);
+			// A copy of the rectangle is put straight into wsDr, before the anchor, with no anchor of its own.
+			Workbook loaded = XlsxJobTests.SaveWithPartEdited(workbook, "xl/drawings/drawing1.xml", xml =>
+			{
+				int start = xml.IndexOf("<xdr:sp");
+				int end = xml.IndexOf("</xdr:sp>") + "</xdr:sp>".Length;
+				return xml.Insert(xml.IndexOf("<xdr:twoCellAnchor"), xml.Substring(start, end - start));
+			});
+
+			Assert.IsType<RectangleShape>(Assert.Single(loaded.Worksheets[0].Shapes));
 		}
 	}
 }

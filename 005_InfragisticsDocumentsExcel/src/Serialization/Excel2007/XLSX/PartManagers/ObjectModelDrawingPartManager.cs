@@ -1030,6 +1030,9 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
         /// </summary>
         private void LoadGraphicalObjectContentEndElement(XmlPartManagerBase partManager)
         {
+            // Lowered before the missing-context check, so that an object that cannot be built
+            // still closes its level.
+            _currentObjectNestingLevel--;
             var content = partManager.ContextStack.Get<IGraphicalObjectContent>();
             var sheet = partManager.ContextStack.Get<Sheet>();
             var anchor = partManager.ContextStack.Get<EG_Anchor>();
@@ -1038,9 +1041,6 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
                 return;
             }
 
-            // The missing-context check above returns before this decrement, so the counter is
-            // lowered only when content, sheet and anchor are all present.
-            _currentObjectNestingLevel--;
             if (_currentObjectNestingLevel > 0)
             {
                 return;
