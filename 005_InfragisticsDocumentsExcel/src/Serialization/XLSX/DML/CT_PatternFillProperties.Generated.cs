@@ -165,15 +165,14 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
 		{
 			Write(partManager, "http://purl.oclc.org/ooxml/drawingml/main/pattFill", Prst);
 
-			// bgClr is written before fgClr; the schema sequence expects this order, so it must
-			// not follow the property order above.
-			var bgClr = this.BgClr;
-			if (bgClr != null)
-				bgClr.Save(partManager, saveManager, writer, "http://purl.oclc.org/ooxml/drawingml/main/bgClr");
-
+			// fgClr is written before bgClr, the order of the schema sequence.
 			var fgClr = this.FgClr;
 			if (fgClr != null)
 				fgClr.Save(partManager, saveManager, writer, "http://purl.oclc.org/ooxml/drawingml/main/fgClr");
+
+			var bgClr = this.BgClr;
+			if (bgClr != null)
+				bgClr.Save(partManager, saveManager, writer, "http://purl.oclc.org/ooxml/drawingml/main/bgClr");
 
 			// Closes the pattFill element left open by Write.
 			writer.WriteEndElement();
