@@ -398,7 +398,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
 
 		/// <summary>
 		/// Children are written in a fixed sequence after the attributes: line, fill, effect,
-		/// highlight, underline fill, underline line, fonts, symbol, hyperlinks. ExtLst is loaded
+		/// highlight, underline line, underline fill, fonts, symbol, hyperlinks. ExtLst is loaded
 		/// but not written here.
 		/// </summary>
 		public void Save(XmlPartManagerBase partManager, WorkbookSaveManagerExcel2007 saveManager, XmlWriteManager writer, string elementName)
@@ -421,11 +421,11 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML
 			if (this.Highlight != null)
 				this.Highlight.Save(partManager, saveManager, writer, "http://purl.oclc.org/ooxml/drawingml/main/highlight");
 
-			if (this.Group_TextFill != null)
-				this.Group_TextFill.Save(partManager, saveManager, writer, null);
-
 			if (this.Group_TextLine != null)
 				this.Group_TextLine.Save(partManager, saveManager, writer, null);
+
+			if (this.Group_TextFill != null)
+				this.Group_TextFill.Save(partManager, saveManager, writer, null);
 
 			if (this.Latin != null)
 				this.Latin.Save(partManager, saveManager, writer, "http://purl.oclc.org/ooxml/drawingml/main/latin");
