@@ -29,7 +29,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.SML2009
 
         private List<CT_TupleSetHeader> headersField;
 
-        private List<CT_TupleSetRowItem> rowsField;
+        private List<CT_TupleSetRow> rowsField;
 
         private uint? rowCountField;
 
@@ -56,7 +56,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.SML2009
             }
         }
 
-        public List<CT_TupleSetRowItem> Rows {
+        public List<CT_TupleSetRow> Rows {
             get {
                 return this.rowsField;
             }

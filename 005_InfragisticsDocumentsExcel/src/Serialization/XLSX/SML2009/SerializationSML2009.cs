@@ -551,10 +551,9 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.SML2009 {
         #region Private Fields.
         
         /// <summary>
-        /// The list holds CT_TupleSetRowItem entries, the same item type that CT_TupleSetRow uses,
-        /// rather than CT_TupleSetRow; it is null until assigned.
+        /// Null until assigned.
         /// </summary>
-        private List<CT_TupleSetRowItem> rowField;
+        private List<CT_TupleSetRow> rowField;
 
         #endregion // Private Fields.
 
@@ -574,7 +573,7 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.SML2009 {
         /// <summary>
         /// Gets or sets the collection of Row objects.
         /// </summary>
-        public List<CT_TupleSetRowItem> Row {
+        public List<CT_TupleSetRow> Row {
             // Returns the live list reference.
             get {
                 return this.rowField;
