@@ -496,11 +496,11 @@ namespace Infragistics.Documents.Excel.Tests
 			chart.SetSourceData("Data!A1:B5", false, CellReferenceMode.A1);
 			chart.SeriesCollection[0].Fill = new ChartSolidFill(new WorkbookColorInfo(Color.FromArgb(255, 0, 128, 0)));
 
-			// Another writer gives the series fill as an HSL colour: black.
-			Workbook loaded = SaveWithPartEdited(workbook, "xl/charts/chart1.xml", xml => xml.Replace("<a:srgbClr val=\"008000\" />", "<a:hslClr hue=\"0\" sat=\"0\" lum=\"0\" />"));
+			// Another writer gives the series fill as an HSL colour: hue 120 degrees, saturation 100%, luminance 50%.
+			Workbook loaded = SaveWithPartEdited(workbook, "xl/charts/chart1.xml", xml => xml.Replace("<a:srgbClr val=\"008000\" />", "<a:hslClr hue=\"7200000\" sat=\"100000\" lum=\"50000\" />"));
 
 			Series series = Assert.IsType<WorksheetChart>(Assert.Single(loaded.Worksheets[0].Shapes)).SeriesCollection[0];
-			Assert.Equal(Color.Black.ToArgb(), Assert.IsType<ChartSolidFill>(series.Fill).Color.Color.Value.ToArgb());
+			Assert.Equal(Color.FromArgb(255, 0, 255, 0).ToArgb(), Assert.IsType<ChartSolidFill>(series.Fill).Color.Color.Value.ToArgb());
 		}
 
 		[Fact]
