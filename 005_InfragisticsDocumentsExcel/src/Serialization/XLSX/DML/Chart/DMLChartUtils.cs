@@ -297,8 +297,8 @@ namespace Infragistics.Documents.Excel.Serialization.XLSX.DML.Chart
         /// </summary>
         public static WorkbookColorInfo ToWorkbookColorInfo(CT_HslColor color)
         {
-            // Hue in 60,000ths of a degree, saturation and luminosity in 1,000ths of a percent.
-            var toRgb = Utilities.ConvertHLSToRGB(color.H / 21600000.0, color.L / 100000.0, color.S / 100000.0);
+            // Saturation and luminosity are in 1,000ths of a percent.
+            var toRgb = Utilities.ConvertHLSToRGB(color.H.ToDegrees() / 360, color.L / 100000.0, color.S / 100000.0);
 
             return ToWorkbookColorInfo(toRgb, null, color.Group, true, false);
         }
