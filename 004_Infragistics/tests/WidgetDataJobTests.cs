@@ -147,6 +147,21 @@ namespace Infragistics.Tests
         }
 
         /// <summary>
+        /// A JSON column of text values with numbers after them stays text.
+        /// </summary>
+        [Fact]
+        public void JsonTextColumnWithNumbersAfterTheTextStaysText()
+        {
+            var jsonDs = new DataSource { Id = "__JSON", Provider = ProviderKeys.JsonProviderKey };
+            var file = CreateFile("codes.json", "[{\"Code\":\"A-1\",\"Amount\":10},{\"Code\":\"20\",\"Amount\":5},{\"Code\":\"30\",\"Amount\":2.5}]");
+            var item = new DataSourceItem { Id = Guid.NewGuid().ToString(), DataSourceId = jsonDs.Id, Title = "codes", HasTabularData = true, ResourceItem = file };
+
+            List<Field> fields = GetSchema(CreateContext(Root), item, jsonDs, LocalDs);
+
+            Assert.Equal(DashboardDataType.String, fields.Find(f => f.FieldName == "Code").FieldType);
+        }
+
+        /// <summary>
         /// The schema gives the ISO date column an ISO8601Date dateFormat; its values are still read as dates.
         /// </summary>
         [Fact]

@@ -152,18 +152,17 @@ namespace Infragistics.ReportPlus.DataLayer.Providers.JSON
 						}
 					}
 
-					// if we don't detected a date if so see if it is a number. A non-number after
-					// numbers keeps the column as a string.
+					// if we don't detected a date if so see if it is a number. A non-number anywhere
+					// keeps the column as a string.
 					if (candidateFormat == null)
 					{
 						if (NativeStringUtility.IsCultureInvariantNumber(sample))
 						{
 							candidateType = JsonType.Float;
 						}
-						else if (candidateType == JsonType.Float)
+						else
 						{
-							// A non-number after a number keeps String; non-numbers before any
-							// number are skipped and do not block a later Float.
+							// A non-number before or after the numbers keeps String.
 							return;
 						}
 					}
