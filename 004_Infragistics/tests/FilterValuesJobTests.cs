@@ -61,6 +61,28 @@ namespace Infragistics.Tests
             Assert.Equal(24.5, Convert.ToDouble(table.GetValue(3, 4)));
         }
 
+        /// <summary>
+        /// Top 25 percent keeps the sums in the top quarter of their range (1 to 12.5), with either engine.
+        /// </summary>
+        [Fact]
+        public void TopPercentKeepsTheTopShareOfTheRange()
+        {
+            foreach (bool secondEngine in new[] { false, true })
+            {
+                TabularDataSpec spec = Spec(ExpressionJobTests.CsvItem(Sales));
+                spec.SummarizationSpec = new SummarizationSpec { HideGrandTotalRow = true };
+                spec.SummarizationSpec.Rows.Add(new SummarizationRegularField { FieldName = "Region" });
+                spec.SummarizationSpec.Values.Add(new SummarizationValueField { FieldName = "Amount", AggregationType = DashboardAggregationType.Sum,
+                    Filter = new NumberFilter { FilterType = DashboardFilterEnumType.FilterByRule, RuleType = DashboardNumberRuleType.TopPercent, Value = 25 } });
+                DataLayerContext context = ExpressionJobTests.Ctx();
+                context.Settings.General.NewLocalProcessingEnabled = secondEngine;
+
+                IDataTable table = ((DataTableResult)Service().GetWidgetData(context, new WidgetDataRequest(new Widget { Id = "w1", DataSpec = spec }, Context())).Result).Table;
+
+                Assert.Equal(new Dictionary<string, double> { ["East"] = 12.5 }, ExpressionJobTests.ToDictionary(table));
+            }
+        }
+
         [Fact]
         public void FieldQuickFilterAndGlobalFilterValuesAreTheDistinctValues()
         {

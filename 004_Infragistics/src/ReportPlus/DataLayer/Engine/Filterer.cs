@@ -271,11 +271,11 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
                 case DashboardNumberRuleType.BottomItems:
                     return CreateCompareFilter(DashboardNumberRuleType.BelowEqualsValue, GetColumnItemsReferenceValue(true, dataColumn.values, numberFilter.Value, hasTotals));
                 case DashboardNumberRuleType.BottomPercent:
-                    return CreateCompareFilter(DashboardNumberRuleType.BelowEqualsValue, GetColumnPercentReferenceValue(dataColumn.values, numberFilter.Value, hasTotals));
+                    return CreateCompareFilter(DashboardNumberRuleType.BelowEqualsValue, GetColumnPercentReferenceValue(true, dataColumn.values, numberFilter.Value, hasTotals));
                 case DashboardNumberRuleType.TopItems:
                     return CreateCompareFilter(DashboardNumberRuleType.AboveEqualsValue, GetColumnItemsReferenceValue(false, dataColumn.values, numberFilter.Value, hasTotals));
                 case DashboardNumberRuleType.TopPercent:
-                    return CreateCompareFilter(DashboardNumberRuleType.AboveEqualsValue, GetColumnPercentReferenceValue(dataColumn.values, numberFilter.Value, hasTotals));
+                    return CreateCompareFilter(DashboardNumberRuleType.AboveEqualsValue, GetColumnPercentReferenceValue(false, dataColumn.values, numberFilter.Value, hasTotals));
                 default:
                     return filter;
             }
@@ -342,11 +342,12 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
         }
 
         /// <summary>
-        /// Returns min + (max - min) * percent / 100 over the non-NaN, non-total values, so this is
-        /// a share of the value range and not a share of the rows. For example, min 10, max 110, 25
-        /// percent gives 35. The same formula is used for both top and bottom percent.
+        /// For bottom percent, returns min + (max - min) * percent / 100 over the non-NaN, non-total
+        /// values, so this is a share of the value range and not a share of the rows; for top
+        /// percent, max - (max - min) * percent / 100. For example, min 10, max 110, 25 percent
+        /// gives 35 for bottom and 85 for top.
         /// </summary>
-        private static double GetColumnPercentReferenceValue(double[] values, double? percentDouble, bool hasTotals)
+        private static double GetColumnPercentReferenceValue(bool bottom, double[] values, double? percentDouble, bool hasTotals)
         {
             if (NativeDataLayerUtility.IsNullDouble(percentDouble))
                 return 0;
@@ -382,7 +383,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine
             if (range <= 0)
                 return start;
             double target = range * (percent / 100);
-            return start + target;
+            return bottom ? start + target : stop - target;
         }
     }
 }
