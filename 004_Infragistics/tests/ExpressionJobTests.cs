@@ -79,6 +79,29 @@ namespace Infragistics.Tests
             Assert.Equal(10 + 3, sums["West"]);
         }
 
+        /// <summary>
+        /// Calculated fields that refer to each other are reported by name, with either engine.
+        /// </summary>
+        [Fact]
+        public void CircularCalculatedFieldsAreReportedByName()
+        {
+            foreach (bool secondEngine in new[] { false, true })
+            {
+                var spec = new TabularDataSpec { DataSourceItem = CsvItem("Region,Amount\nEast,10\nWest,5\n"), SummarizationSpec = new SummarizationSpec() };
+                spec.Fields.AddRange(new[] { new Field("Region", DashboardDataType.String), new Field("Amount", DashboardDataType.Number),
+                    new Field("A", DashboardDataType.Number) { IsCalculated = true, Expression = "[B] + 1" }, new Field("B", DashboardDataType.Number) { IsCalculated = true, Expression = "[A] + 1" } });
+                spec.SummarizationSpec.Rows.Add(new SummarizationRegularField { FieldName = "Region" });
+                spec.SummarizationSpec.Values.Add(new SummarizationValueField { FieldName = "A", AggregationType = DashboardAggregationType.Sum });
+                DataLayerContext context = Ctx();
+                context.Settings.General.NewLocalProcessingEnabled = secondEngine;
+                var request = new WidgetDataRequest(new Widget { Id = "w1", DataSpec = spec }, new WidgetContext { DataSources = new List<BaseDataSource> { CsvDs, LocalDs } });
+
+                var error = Assert.Throws<AggregateException>(() => new NativeDataLayerService(new DataLayerService()).GetWidgetData(context, request).Result);
+
+                Assert.Equal("Invalid references found: A, B", error.InnerException.Message);
+            }
+        }
+
         [Fact]
         public void EditorValidatesFormulasAndTellsTheirType()
         {

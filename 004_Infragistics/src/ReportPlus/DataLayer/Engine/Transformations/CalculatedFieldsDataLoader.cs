@@ -35,8 +35,8 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Transformations
         private int rowNumber;
 
         /// <summary>
-        /// Uses an empty global-variable context, and any sort errors are swallowed; if sorting
-        /// fails, the null list makes the main constructor throw.
+        /// Uses an empty global-variable context; if sorting fails, its error is thrown as a
+        /// ReportPlusException.
         /// </summary>
         public CalculatedFieldsDataLoader(IDataLayerContext context, IDataRow row, IDataLoader loader, List<Field> selectedFields)
             : this(
@@ -48,7 +48,7 @@ namespace Infragistics.ReportPlus.DataLayer.Engine.Transformations
 
         public static List<Field> SortedCalculatedFields(List<Field> fields)
         {
-            return CalculatedFieldsTransformation.SortCalculatedFields(DashboardModelUtils.GetCalculatedFields(fields), e => { });
+            return CalculatedFieldsTransformation.SortCalculatedFields(DashboardModelUtils.GetCalculatedFields(fields), e => throw new ReportPlusException(e));
         }
 
         public CalculatedFieldsDataLoader(IDataLayerContext context, IDataRow row, IDataLoader dbLoader, List<TableSchemaColumn> outputSchema, 
