@@ -43,9 +43,10 @@ namespace Infragistics.Documents.Excel
 
 		private void SetPasswordImpl(object password)
 		{
-			// A newly supplied password always replaces any pending verifier.
-			this.PendingValidationInfo = null;
+			// A newly supplied password always replaces any pending verifier. It is stored first,
+			// so clearing the verifier does not find the info without a password and unprotect it.
 			_password = password;
+			this.PendingValidationInfo = null;
 		}
 
 		/// <summary>
