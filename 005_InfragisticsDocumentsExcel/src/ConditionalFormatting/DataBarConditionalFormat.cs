@@ -91,8 +91,8 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
         }
 
         /// <summary>
-        /// A missing or non-data-bar source gives a null reference here. The min and max points are
-        /// shared by reference with the source, not cloned, while the negative format is cloned.
+        /// A missing or non-data-bar source gives a null reference here. The min and max points and
+        /// the negative format are cloned, so the copy owns its own.
         /// With keepSourceFormatting set, colours are resolved against this workbook so they
         /// survive a move between workbooks.
         /// </summary>
@@ -109,8 +109,8 @@ namespace Infragistics.Documents.Excel.ConditionalFormatting
             this._direction = s._direction;
             this._fillPercentMax = s._fillPercentMax;
             this._fillPercentMin = s._fillPercentMin;
-            this._maxPoint = s._maxPoint;
-            this._minPoint = s._minPoint;
+            this._maxPoint = s._maxPoint != null ? s._maxPoint.Clone(this, OnConditionValuePropertyChanged, ValidateValueType) : null;
+            this._minPoint = s._minPoint != null ? s._minPoint.Clone(this, OnConditionValuePropertyChanged, ValidateValueType) : null;
             this._showBorder = s._showBorder;
             this._showValue = s._showValue;
             if (s._negativeBarFormat != null)
