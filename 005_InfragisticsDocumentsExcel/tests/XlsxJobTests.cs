@@ -3,6 +3,7 @@ using System.Drawing;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Xml.Linq;
 using Infragistics.Documents.Excel;
 using Infragistics.Documents.Excel.Charts;
 using Infragistics.Documents.Excel.ConditionalFormatting;
@@ -486,6 +487,33 @@ namespace Infragistics.Documents.Excel.Tests
 			axis.AxisTitle.SetFormula("=Data!B1");
 			sheet.Rows.Insert(0);
 			Assert.Equal("=Data!B2", axis.AxisTitle.Formula.ToString());
+		}
+
+		[Fact]
+		public void ChartExChartIsSavedInItsOwnAnchor()
+		{
+			Worksheet sheet = CreateSheet(out Workbook workbook);
+			WorksheetChart chart = sheet.Shapes.AddChart(ChartType.Waterfall, sheet.GetCell("D2"), new PointF(0, 0), sheet.GetCell("J15"), new PointF(100, 100));
+			Series series = chart.SeriesCollection.Add();
+			series.ChartType = ChartType.Waterfall;
+			series.Values = new SeriesValues(sheet, "Data!B2:B5");
+			WorksheetShape shape = WorksheetShape.CreatePredefinedShape(PredefinedShapeType.Rectangle);
+			shape.TopLeftCornerCell = sheet.GetCell("B20");
+			shape.BottomRightCornerCell = sheet.GetCell("E24");
+			sheet.Shapes.Add(shape);
+
+			MemoryStream stream = new MemoryStream();
+			workbook.Save(stream);
+			XDocument drawing;
+			using (ZipArchive zip = new ZipArchive(stream))
+			using (Stream part = zip.GetEntry("xl/drawings/drawing1.xml").Open())
+				drawing = XDocument.Load(part);
+
+			// Each anchor ends with its own client data, after the chart's alternate content.
+			XNamespace xdr = "http://schemas.openxmlformats.org/drawingml/2006/spreadsheetDrawing";
+			XElement[] anchors = drawing.Root.Elements(xdr + "twoCellAnchor").ToArray();
+			Assert.Equal(2, anchors.Length);
+			Assert.All(anchors, a => Assert.Equal(xdr + "clientData", a.Elements().Last().Name));
 		}
 
 		[Fact]

@@ -2117,6 +2117,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
                 }
                 writer.WriteEndElement();
             }
+            writer.WriteEndElement();
         }
         #endregion
 
