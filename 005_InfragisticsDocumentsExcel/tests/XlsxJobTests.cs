@@ -164,6 +164,23 @@ namespace Infragistics.Documents.Excel.Tests
 		}
 
 		[Fact]
+		public void LightenedThemeFillOfAShapeKeepsItsColourThroughXlsx()
+		{
+			Worksheet sheet = CreateSheet(out Workbook workbook);
+			WorksheetShape shape = WorksheetShape.CreatePredefinedShape(PredefinedShapeType.Rectangle);
+			shape.TopLeftCornerCell = sheet.GetCell("B2");
+			shape.BottomRightCornerCell = sheet.GetCell("E6");
+			WorkbookColorInfo lighter = new WorkbookColorInfo(WorkbookThemeColorType.Accent1, 0.4);
+			shape.Fill = new ShapeFillSolid(lighter);
+			sheet.Shapes.Add(shape);
+
+			Workbook loaded = SaveAndLoad(workbook);
+
+			WorkbookColorInfo loadedColor = Assert.IsType<ShapeFillSolid>(Assert.Single(loaded.Worksheets[0].Shapes).Fill).ColorInfo;
+			Assert.Equal(lighter.GetResolvedColor(workbook).ToArgb(), loadedColor.GetResolvedColor(loaded).ToArgb());
+		}
+
+		[Fact]
 		public void ConditionalFormatsSurviveXlsx()
 		{
 			Worksheet sheet = CreateSheet(out Workbook workbook);

@@ -687,7 +687,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
                 }
 
                 // A negative tint darkens only: tint -0.25 gives lumMod 75 percent. A positive
-                // tint lightens: tint 0.4 gives lumMod 40 percent and lumOff 60 percent.
+                // tint lightens: tint 0.4 gives lumMod 60 percent and lumOff 40 percent.
                 if (solidFillColor.Tint.HasValue)
                 {
                     var tint = solidFillColor.Tint.Value;
@@ -704,12 +704,12 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007.XLSX.PartManagers
                         color.ColorTransforms.Add(
                             new ColorTransform_LumMod()
                             {
-                                Value = (ST_Percentage)(tint * 100.0)
+                                Value = (ST_Percentage)((1.0 - tint) * 100.0)
                             });
                         color.ColorTransforms.Add(
                             new ColorTransform_LumOff()
                             {
-                                Value = (ST_Percentage)((1.0 - tint) * 100.0)
+                                Value = (ST_Percentage)(tint * 100.0)
                             });
                     }
                 }
