@@ -832,9 +832,8 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 
         private static Chart.CT_View3D To_CT_View3D( int depthPercent, int heightPercent, int rotationX, int rotationY, int perspective, bool rightAngleAxes )
         {
-            // Angles are first normalised to their positive coterminal value, so -20 becomes 340,
-            // before the narrow casts below.
-            rotationX= (int)Utilities.MakeAnglePositiveCoterminal( rotationX );
+            // The Y angle is normalised to its positive coterminal value, so -20 becomes 340,
+            // before the narrow cast below. rotX takes -90 to 90 as it is.
             rotationY = (int)Utilities.MakeAnglePositiveCoterminal( rotationY );
             Chart.CT_View3D view3D = new Chart.CT_View3D
             {
