@@ -266,9 +266,9 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             };
 
             ObjectModelChartExPartManager xmlPart = partManager as ObjectModelChartExPartManager;
-            // The point is created empty and is not pushed. Its coordinates are not filled in
-            // here, and nothing nested under pos can find it as a parent.
-            CT_AdjPoint2D pos = new CT_AdjPoint2D();
+            // The point is read from the x and y attributes and is not pushed, so nothing nested
+            // under pos can find it as a parent.
+            CT_AdjPoint2D pos = DMLUtils.Read_CT_AdjPoint2D(xmlPart);
             // Passing false asks for no assertion, so a pos with none of the listed parents is
             // ignored without complaint.
             ISupportSetProperty prop = SerializationUtils.GetISupportSetPropertyImpl(xmlPart, typesToCheck, false);
