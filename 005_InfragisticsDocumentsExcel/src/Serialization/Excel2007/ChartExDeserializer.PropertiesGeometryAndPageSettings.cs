@@ -225,7 +225,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             if (ahLst == null)
                 return;
 
-            CT_XYAdjustHandle ahXY = new CT_XYAdjustHandle();
+            CT_XYAdjustHandle ahXY = DMLUtils.Read_CT_XYAdjustHandle(xmlPart);
             // Adjust handles, connection sites, path commands, format overrides and extensions are
             // all appended rather than assigned. Repeated elements therefore keep their document
             // order, and duplicates are all kept.
@@ -243,7 +243,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             if (ahLst == null)
                 return;
 
-            CT_PolarAdjustHandle ahPolar = new CT_PolarAdjustHandle();
+            CT_PolarAdjustHandle ahPolar = DMLUtils.Read_CT_PolarAdjustHandle(xmlPart);
             ahLst.Handles.Add(ahPolar);
 
             Push(xmlPart, ahPolar);
@@ -285,7 +285,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             if (cxnLst == null)
                 return;
 
-            CT_ConnectionSite cxn = new CT_ConnectionSite();
+            CT_ConnectionSite cxn = DMLUtils.Read_CT_ConnectionSite(xmlPart);
             cxnLst.Cxn.Add(cxn);
 
             Push(xmlPart, cxn);
@@ -346,7 +346,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             if (path == null)
                 return;
 
-            CT_Path2DArcTo arcTo = new CT_Path2DArcTo();
+            CT_Path2DArcTo arcTo = DMLUtils.Read_CT_Path2DArcTo(xmlPart);
             // The arc command is appended but not pushed. Any elements nested in it will find the
             // enclosing path as their context instead of the arc.
             path.Commands.Add(arcTo);
@@ -400,7 +400,7 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
             };
 
             ObjectModelChartExPartManager xmlPart = partManager as ObjectModelChartExPartManager;
-            CT_AdjPoint2D pt = new CT_AdjPoint2D();
+            CT_AdjPoint2D pt = DMLUtils.Read_CT_AdjPoint2D(xmlPart);
             ISupportSetProperty prop = SerializationUtils.GetISupportSetPropertyImpl(xmlPart, typesToCheck, false);
             if (prop != null)
                 prop.SetProperty(ElementPropertyIds.Pt_DML_1277, pt);
