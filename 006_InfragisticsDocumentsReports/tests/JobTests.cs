@@ -193,6 +193,14 @@ namespace Infragistics.Documents.Reports.Tests
         }
 
         [Fact]
+        public void WmfRecordsAfterARestoreWithNothingSavedAreDrawn()
+        {
+            var report = new Infragistics.Documents.Reports.Report.Report();
+            report.AddSection().AddMetafile(new Metafile(new MemoryStream(WmfWithRectangleAndText("MetaText", true))));
+            Assert.Contains("MetaText", PdfToText(Publish(report, FileFormat.PDF)));
+        }
+
+        [Fact]
         public void PdfEncryptedWithUserPasswordNeedsIt()
         {
             var report = BuildReport();
@@ -284,7 +292,7 @@ namespace Infragistics.Documents.Reports.Tests
         /// <summary>
         /// A placeable WMF (one inch = 1440 units, 2 x 1 inch) with a red rectangle and a text.
         /// </summary>
-        internal static byte[] WmfWithRectangleAndText(string text)
+        internal static byte[] WmfWithRectangleAndText(string text, bool restoreFirst = false)
         {
             var body = new MemoryStream();
             var w = new BinaryWriter(body);
@@ -296,6 +304,7 @@ namespace Infragistics.Documents.Reports.Tests
             }
             Record(0x020C, 1440, 2880);             // SETWINDOWEXT
             Record(0x020B, 0, 0);                   // SETWINDOWORG
+            if (restoreFirst) Record(0x0127, -1);   // RESTOREDC with no saved state
             Record(0x02FC, 0, 0x00FF, 0x0000, 0);   // CREATEBRUSHINDIRECT solid red
             Record(0x012D, 0);                      // SELECTOBJECT
             Record(0x041B, 700, 1400, 100, 100);    // RECTANGLE bottom right top left

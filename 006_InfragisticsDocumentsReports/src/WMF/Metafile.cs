@@ -358,7 +358,7 @@ namespace Infragistics.Documents.Reports.WMF
                             }
                             if (count == 0)
                             {
-                                return;
+                                break;
                             }
                             for (short i = 0; i < count; i++)
                             {
