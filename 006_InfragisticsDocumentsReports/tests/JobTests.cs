@@ -201,6 +201,17 @@ namespace Infragistics.Documents.Reports.Tests
         }
 
         [Fact]
+        public void MonospacedTtfFontIsMarkedFixedPitchInPdf()
+        {
+            var report = new Infragistics.Documents.Reports.Report.Report();
+            IText text = report.AddSection().AddText();
+            text.Style = new Style(new Font("DejaVu Sans Mono", 12, FontStyle.Regular, "/usr/share/fonts/truetype/dejavu/DejaVuSansMono.ttf"), Brushes.Black);
+            text.AddContent("Mono");
+            string raw = Encoding.ASCII.GetString(Publish(report, FileFormat.PDF));
+            Assert.Matches(@"/Flags\s*33\b", raw);
+        }
+
+        [Fact]
         public void PdfEncryptedWithUserPasswordNeedsIt()
         {
             var report = BuildReport();

@@ -23,8 +23,8 @@ namespace Infragistics.Documents.Reports.TTF
 		{
 			reader.ReadInt();
 			_italicAngle = reader.ReadInt();
-			reader.ReadInt();
-			reader.ReadInt();
+			reader.ReadShort();
+			reader.ReadShort();
 			_isFixedPitch = reader.ReadUInt();
 		}
 		
