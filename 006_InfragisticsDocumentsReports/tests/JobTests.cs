@@ -212,6 +212,16 @@ namespace Infragistics.Documents.Reports.Tests
         }
 
         [Fact]
+        public void CloneOfTheSealedGlassBrushTakesNewColourStops()
+        {
+            var glass = LinearGradientBrush.CreateGlassBrush(Colors.Red, Colors.Blue, GlassGradientStyle.GlassTop20);
+            var copy = (LinearGradientBrush)glass.Clone();
+            copy.Blend.Add(Colors.Green, 0.5f);
+            Assert.Equal(5, copy.Blend.Count);
+            Assert.Equal(4, glass.Blend.Count);
+        }
+
+        [Fact]
         public void PdfEncryptedWithUserPasswordNeedsIt()
         {
             var report = BuildReport();

@@ -11,9 +11,9 @@ namespace Infragistics.Documents.Reports.Graphics
     public class LinearGradientBrush : IndirectBrush
     {
         /// <summary>
-        /// The blend is shared by reference, not copied; the blend constructor and Clone hand the
-        /// same ColorBlend to both brushes, so a change made through one shows in the other until
-        /// it is sealed.
+        /// The blend is shared by reference, not copied; the blend constructor keeps the caller's
+        /// ColorBlend, so a change made through one shows in the other until it is sealed. Clone
+        /// gives the copy its own unsealed blend.
         /// </summary>
         private ColorBlend _blend;
         private float _angle;
@@ -141,7 +141,7 @@ namespace Infragistics.Documents.Reports.Graphics
         /// <returns></returns>
         public override Brush Clone()
         {
-            return new LinearGradientBrush( this.Blend, this.Angle );
+            return new LinearGradientBrush( this.Blend.Clone(), this.Angle );
         }
 
         #endregion Clone
