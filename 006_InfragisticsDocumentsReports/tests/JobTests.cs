@@ -298,13 +298,22 @@ namespace Infragistics.Documents.Reports.Tests
             Assert.Equal("café", callback.Text.ToString());
         }
 
+        [Fact]
+        public void RtfHeaderAndFootnoteParagraphsDoNotReachTheCallback()
+        {
+            string rtf = @"{\rtf1\ansi{\header\pard Head\par}Body\par{\footnote\pard Note\par}End}";
+            var callback = new RtfCollector();
+            new Infragistics.Documents.Reports.RTF.Reader(new MemoryStream(Encoding.ASCII.GetBytes(rtf)), callback).Read();
+            Assert.Equal("Body|End", callback.Text.ToString());
+        }
+
         private class RtfCollector : Infragistics.Documents.Reports.RTF.ICallback
         {
             public readonly StringBuilder Text = new StringBuilder();
             public bool Started, Ended;
             public void OnStart() { Started = true; }
             public void OnChar(char ch) { Text.Append(ch); }
-            public void OnKeyword(Infragistics.Documents.Reports.RTF.Keyword keyword) { }
+            public void OnKeyword(Infragistics.Documents.Reports.RTF.Keyword keyword) { if (keyword.Symbol == Infragistics.Documents.Reports.RTF.Defs.Symbols.PAR) Text.Append('|'); }
             public void OnInfo(Infragistics.Documents.Reports.RTF.Info info) { }
             public void OnImage(Image image, int width, int height) { }
             public void OnEnd() { Ended = true; }

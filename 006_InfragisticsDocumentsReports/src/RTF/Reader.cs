@@ -1089,6 +1089,15 @@ namespace Infragistics.Documents.Reports.RTF
                     break;
                 }
 
+                // A destination that is not processed is skipped up to the brace that closes its
+                // group, as an unknown word after \* is.
+                case Target.Skip:
+                {
+                    _mode = Mode.Skip;
+                    _skipCounter = 1;
+                    break;
+                }
+
                 case Target.Format:
                 {
                     ProcessFormat(keyword);
