@@ -307,6 +307,15 @@ namespace Infragistics.Documents.Reports.Tests
             Assert.Equal("Body|End", callback.Text.ToString());
         }
 
+        [Fact]
+        public void RtfCodePageComesBackAfterAGroupInAnotherCharset()
+        {
+            string rtf = @"{\rtf1\ansi\deff0{\fonttbl{\f0\fcharset0 Arial;}{\f1\fcharset204 Cyr;}}\f0 {\f1 \'e9}caf\'e9}";
+            var callback = new RtfCollector();
+            new Infragistics.Documents.Reports.RTF.Reader(new MemoryStream(Encoding.ASCII.GetBytes(rtf)), callback).Read();
+            Assert.Equal("йcafé", callback.Text.ToString());
+        }
+
         private class RtfCollector : Infragistics.Documents.Reports.RTF.ICallback
         {
             public readonly StringBuilder Text = new StringBuilder();

@@ -407,6 +407,7 @@ namespace Infragistics.Documents.Reports.RTF
             {
                 _state = _states.Pop();
                 _state.Changed = true;
+                _charset = _state.Charset;
             }
 
             // The group counter drops even when the stack is empty; Read checks for this to stop.
@@ -1534,6 +1535,7 @@ namespace Infragistics.Documents.Reports.RTF
         private void PushState()
         {
             State state = new State(_state);
+            state.Charset = _charset;
 
             _states.Push(state);
 

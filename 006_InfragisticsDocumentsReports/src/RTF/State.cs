@@ -8,6 +8,7 @@ namespace Infragistics.Documents.Reports.RTF
    {
       private int      _unicodeCounter;
       private int      _destination;
+      private byte     _charset;
 
       private Document   _d;
       private Section _s;
@@ -32,6 +33,7 @@ namespace Infragistics.Documents.Reports.RTF
 				_unicodeCounter	= value.UnicodeCounter;
 
 				_destination	= value.Destination;
+				_charset	= value.Charset;
 				_d			= new Document( value.Document );
 				_s			= new Section( value.Section );
 				_p			= new Paragraph( value.Paragraph );
@@ -54,6 +56,7 @@ namespace Infragistics.Documents.Reports.RTF
 			_unicodeCounter	= 0;
 
 			_destination		= 0;
+			_charset			= 1;
 			_d				= new Document();
 			_s				= new Section();
 			_p				= new Paragraph();
@@ -84,6 +87,16 @@ namespace Infragistics.Documents.Reports.RTF
          get
          {
             return _c;
+         }
+      }
+      public byte Charset {
+         get
+         {
+            return _charset;
+         }
+         set
+         {
+            _charset = value;
          }
       }
       public int Destination {
