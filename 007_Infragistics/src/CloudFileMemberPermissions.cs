@@ -46,7 +46,7 @@ namespace Infragistics
 
         /// <summary>
         /// Applies rights by precedence: owner over editor over viewer, and only the highest flag
-        /// passed takes effect. Owner forces editor and viewer on. Editor turns viewer off and
+        /// passed takes effect. Owner forces editor and viewer on. Editor turns viewer on as well and
         /// leaves owner as it was. Viewer alone only sets viewer. With all three false the flags
         /// are left unchanged, so calling this can never revoke owner. The permission key is always
         /// replaced, even with null.
@@ -62,9 +62,7 @@ namespace Infragistics
             else if (isEditor)
             {
                 _isEditor = true;
-                // Editor and viewer end up mutually exclusive here, unlike the owner case where
-                // both stay true.
-                _isViewer = false;
+                _isViewer = true;
             }
             else if (isViewer)
             {

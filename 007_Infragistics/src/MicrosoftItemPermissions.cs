@@ -210,7 +210,7 @@ namespace Infragistics
         
         /// <summary>
         /// Maps a role to the flags (owner, editor, viewer): owner gets all three, write gets
-        /// editor only, read gets viewer only, and an unknown role adds nothing.
+        /// editor and viewer, read gets viewer only, and an unknown role adds nothing.
         /// </summary>
         private void SetMemberInfo( String email, String name, String id, String role, String permissionId, bool isExternal, String editAccessLink, String viewAccessLink ) 
             {

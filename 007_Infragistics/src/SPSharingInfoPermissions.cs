@@ -230,7 +230,7 @@ namespace Infragistics
 
         /// <summary>
         /// Maps a role number to owner, editor and viewer flags: Viewer to view only, Editor to
-        /// edit only, Owner to all three. Any other role returns null and nothing is stored.
+        /// edit and view, Owner to all three. Any other role returns null and nothing is stored.
         /// </summary>
         SPCloudFileMemberPermissions CreateMemberPermissions(int role, string email, string name, string id, string login, bool isExternal, string editAccessLink, string viewAccessLink, bool update)
         {

@@ -188,6 +188,17 @@ namespace Infragistics.Tests
 			Assert.True(new SPSharingInfoPermissions(sharing, "editor@127.0.0.1", "Editor", "7").Edit);
 		}
 
+		/// <summary>A user who may edit may view: a SharePoint editor member, and an item role of editor (Box, Dropbox, Google's writer).</summary>
+		[Fact]
+		public void EditorMayView()
+		{
+			CPJSONObject sharing = CPJSONObject.CreateFromString("{\"currentRole\":2,\"permissionsInformation\":{\"principals\":[],\"links\":[]},\"UniquelyPermissionedUsers\":[],\"InvitedUsers\":[]}");
+			Assert.True(new SPSharingInfoPermissions(sharing, "editor@127.0.0.1", "Editor", "7").View);
+			Assert.True(new BoxFilePermissions(CPJSONObject.CreateFromString("{\"role\":\"editor\"}"), "7", "editor@127.0.0.1").View);
+			Assert.True(new DropboxFilePermissions(CPJSONObject.CreateFromString("{\"access_type\":{\".tag\":\"editor\"}}"), "editor@127.0.0.1", "7").View);
+			Assert.True(new GoogleFilePermissions(CPJSONObject.CreateFromString("{\"role\":\"writer\"}"), "editor@127.0.0.1", "7").View);
+		}
+
 		/// <summary>SSRS envelopes load as XML the way the service reads a request body: from its bytes.</summary>
 		private static void LoadsAsXml(string envelope)
 		{
