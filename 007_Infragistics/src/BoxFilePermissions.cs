@@ -83,8 +83,8 @@ namespace Infragistics
         }
         public override bool View {
             get {
-                // Share implies View here, as it does Edit.
-                return (_role != null && _role == ViewerKey) || Share || _permissions != null && _permissions.ResolveBoolForKey("can_preview") || HasRole(ViewerKey); }
+                // The editor role implies View, and Share implies View here, as it does Edit.
+                return (_role != null && (_role == ViewerKey || _role == EditorKey)) || Share || _permissions != null && _permissions.ResolveBoolForKey("can_preview") || HasRole(ViewerKey); }
         }
         public override bool Edit {
             get {

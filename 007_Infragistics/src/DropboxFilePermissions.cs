@@ -193,7 +193,7 @@ namespace Infragistics
 		{
             get
             {
-                return ((_role != null && _role == ViewerKey) || HasRole(ViewerKey));
+                return ((_role != null && (_role == ViewerKey || _role == EditorKey)) || HasRole(ViewerKey));
             }
 		}
 

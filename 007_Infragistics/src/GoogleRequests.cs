@@ -1072,7 +1072,7 @@ namespace Infragistics
                 // Any non-empty capabilities object counts as view access, whatever the keys
                 // inside it hold.
                 return HasRole(ViewerKey)
-                    || _role == ViewerKey
+                    || _role == ViewerKey || _role == EditorKey
                     || (_capabilities != null && _capabilities.GetKeys().Count > 0);
             }
         }
