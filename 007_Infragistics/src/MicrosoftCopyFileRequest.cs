@@ -24,7 +24,7 @@ namespace Infragistics
         public override object ProcessJSONResponse(CPJSONObject response)
         {
             // copy returns a status object which contains monitoring info.
-            return new MicrosoftAccountUserInfo(response);
+            return response;
         }
 
         public override string ResolvePostContent()
