@@ -112,7 +112,7 @@ namespace Infragistics
 		
 		/// <summary>
 		/// The user is registered before saving, so storage for this context resolves to that user;
-		/// the in-memory cache is left as it was.
+		/// the in-memory cache then holds the saved token.
 		/// </summary>
 		private void Save(TokenState token)
 		{
@@ -122,6 +122,7 @@ namespace Infragistics
 
 			CPContextManager.RegisterContextForUser(this.ContextId, identifier);
 			CPLongTermMemoryStorageUtility.Utility(this.ContextId).SaveJson(UserTokenKey, token.GetJSON());
+			_mainToken = token;
 		}
 	}
 }

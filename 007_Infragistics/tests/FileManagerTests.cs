@@ -246,6 +246,27 @@ namespace Infragistics.Tests
 			InfragisticsTokenManager.ClearMainToken("web-context");
 		}
 
+		/// <summary>A main token saved again, as after a refresh, is the one loaded next, though the old one was loaded before.</summary>
+		[Fact]
+		public void SavedMainTokenIsLoadedAfterAnEarlierLoad()
+		{
+			InfragisticsAPIRequestBase.CurrentConfiguration = new InfragisticsRequestsConfiguration
+			{
+				BaseServiceFabricURL = _stub.Server.BaseUrl + "/web",
+				BaseAuthenticationURL = _stub.Server.BaseUrl + "/web",
+			};
+			CPContextManager.AddRegistrar(new CoreContextRegistrar());
+			CPContextManager.AddRegistrar(new RequestsContextRegistrar());
+			CPContextManager.RegisterContext("token-context");
+			OAuthProvider provider = new InfragisticsOAuthProvider("token-context", _stub.ResolveKeys(CloudProviderType.Infragistics));
+			InfragisticsTokenManager.SaveMainToken("token-context", _stub.SignIn(provider, CloudProviderType.Infragistics));
+			InfragisticsTokenManager.LoadMainToken("token-context");
+			TokenState refreshed = _stub.SignIn(provider, CloudProviderType.Infragistics);
+			InfragisticsTokenManager.SaveMainToken("token-context", refreshed);
+			Assert.Equal(refreshed.Token.GetAccessToken(), InfragisticsTokenManager.LoadMainToken("token-context").Token.GetAccessToken());
+			InfragisticsTokenManager.ClearMainToken("token-context");
+		}
+
 		/// <summary>A OneDrive file that has no sharing link yet gets one, and its edit link comes back.</summary>
 		[Fact]
 		public void OneDriveSharedLinkIsCreatedWhenMissing()
