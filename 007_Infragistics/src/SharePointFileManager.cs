@@ -1433,7 +1433,7 @@ namespace Infragistics
             return CreateRequestBuilderWithAcceptJson()
                 .SetURL(url)
                 .SetHttpMethod(SessionHTTPMethod.GET)
-                .SetSuccessHandler(o => { GetSiteTitle(((CPJSONObject) o).ResolveStringForKey("value"), successHandler, errorHandler); })
+                .SetSuccessHandler(o => { GetSiteTitle(ResolveODataRoot((CPJSONObject) o).ResolveStringForKey(MustUseJSONVerbose() ? "GetWebUrlFromPageUrl" : "value"), successHandler, errorHandler); })
                 .SetErrorHandler(errorHandler)
                 .Build();
         }
@@ -1457,7 +1457,7 @@ namespace Infragistics
                 {
                     if (successHandler != null)
                     {
-                        successHandler(finalUrl, ((CPJSONObject) o).ResolveStringForKey("value"));
+                        successHandler(finalUrl, ResolveODataRoot((CPJSONObject) o).ResolveStringForKey(MustUseJSONVerbose() ? "Title" : "value"));
                     }
                 })
                 .SetErrorHandler(errorHandler)
