@@ -549,15 +549,17 @@ namespace Infragistics.Documents.Excel.Tests
 		}
 
 		[Fact]
-		public void NegativeXRotationOf3DChartSurvivesXlsx()
+		public void NegativeRotationsOf3DChartSurviveXlsx()
 		{
 			Worksheet sheet = CreateSheet(out Workbook workbook);
 			WorksheetChart chart = sheet.Shapes.AddChart(ChartType.Column3DClustered, sheet.GetCell("D2"), new PointF(0, 0), sheet.GetCell("J15"), new PointF(100, 100));
 			chart.SetSourceData("Data!A1:B5", false, CellReferenceMode.A1);
 			chart.RotationX = -20;
+			chart.RotationY = -30;
 
 			WorksheetChart loaded = Assert.IsType<WorksheetChart>(Assert.Single(SaveAndLoad(workbook).Worksheets[0].Shapes));
 			Assert.Equal(-20, loaded.RotationX);
+			Assert.Equal(-30, loaded.RotationY);
 		}
 
 		[Fact]

@@ -168,9 +168,9 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
                     if (view3D.RotX != null)
                         igChart.RotationX = (int)System.Math.Min( (int)view3D.RotX.Val, 359);
 
-                    // rotY
+                    // rotY: the file's 0 to 359 degrees, above 180 read back as the negative angle
                     if (view3D.RotY != null)
-                        igChart.RotationY = (int)Math.Min( Math.Max(view3D.RotY.Val, -90), 90);
+                        igChart.RotationY = (int)Math.Min( Math.Max(view3D.RotY.Val > 180 ? view3D.RotY.Val - 360 : view3D.RotY.Val, -90), 90);
                 }
 
                 if (chart.BackWall != null)
