@@ -193,6 +193,35 @@ namespace Infragistics.Documents.Reports.Tests
         }
 
         [Fact]
+        public void WmfRecordsAfterARestoreWithNothingSavedAreDrawn()
+        {
+            var report = new Infragistics.Documents.Reports.Report.Report();
+            report.AddSection().AddMetafile(new Metafile(new MemoryStream(WmfWithRectangleAndText("MetaText", true))));
+            Assert.Contains("MetaText", PdfToText(Publish(report, FileFormat.PDF)));
+        }
+
+        [Fact]
+        public void MonospacedTtfFontIsMarkedFixedPitchInPdf()
+        {
+            var report = new Infragistics.Documents.Reports.Report.Report();
+            IText text = report.AddSection().AddText();
+            text.Style = new Style(new Font("DejaVu Sans Mono", 12, FontStyle.Regular, "/usr/share/fonts/truetype/dejavu/DejaVuSansMono.ttf"), Brushes.Black);
+            text.AddContent("Mono");
+            string raw = Encoding.ASCII.GetString(Publish(report, FileFormat.PDF));
+            Assert.Matches(@"/Flags\s*33\b", raw);
+        }
+
+        [Fact]
+        public void CloneOfTheSealedGlassBrushTakesNewColourStops()
+        {
+            var glass = LinearGradientBrush.CreateGlassBrush(Colors.Red, Colors.Blue, GlassGradientStyle.GlassTop20);
+            var copy = (LinearGradientBrush)glass.Clone();
+            copy.Blend.Add(Colors.Green, 0.5f);
+            Assert.Equal(5, copy.Blend.Count);
+            Assert.Equal(4, glass.Blend.Count);
+        }
+
+        [Fact]
         public void PdfEncryptedWithUserPasswordNeedsIt()
         {
             var report = BuildReport();
@@ -269,13 +298,31 @@ namespace Infragistics.Documents.Reports.Tests
             Assert.Equal("café", callback.Text.ToString());
         }
 
+        [Fact]
+        public void RtfHeaderAndFootnoteParagraphsDoNotReachTheCallback()
+        {
+            string rtf = @"{\rtf1\ansi{\header\pard Head\par}Body\par{\footnote\pard Note\par}End}";
+            var callback = new RtfCollector();
+            new Infragistics.Documents.Reports.RTF.Reader(new MemoryStream(Encoding.ASCII.GetBytes(rtf)), callback).Read();
+            Assert.Equal("Body|End", callback.Text.ToString());
+        }
+
+        [Fact]
+        public void RtfCodePageComesBackAfterAGroupInAnotherCharset()
+        {
+            string rtf = @"{\rtf1\ansi\deff0{\fonttbl{\f0\fcharset0 Arial;}{\f1\fcharset204 Cyr;}}\f0 {\f1 \'e9}caf\'e9}";
+            var callback = new RtfCollector();
+            new Infragistics.Documents.Reports.RTF.Reader(new MemoryStream(Encoding.ASCII.GetBytes(rtf)), callback).Read();
+            Assert.Equal("йcafé", callback.Text.ToString());
+        }
+
         private class RtfCollector : Infragistics.Documents.Reports.RTF.ICallback
         {
             public readonly StringBuilder Text = new StringBuilder();
             public bool Started, Ended;
             public void OnStart() { Started = true; }
             public void OnChar(char ch) { Text.Append(ch); }
-            public void OnKeyword(Infragistics.Documents.Reports.RTF.Keyword keyword) { }
+            public void OnKeyword(Infragistics.Documents.Reports.RTF.Keyword keyword) { if (keyword.Symbol == Infragistics.Documents.Reports.RTF.Defs.Symbols.PAR) Text.Append('|'); }
             public void OnInfo(Infragistics.Documents.Reports.RTF.Info info) { }
             public void OnImage(Image image, int width, int height) { }
             public void OnEnd() { Ended = true; }
@@ -284,7 +331,7 @@ namespace Infragistics.Documents.Reports.Tests
         /// <summary>
         /// A placeable WMF (one inch = 1440 units, 2 x 1 inch) with a red rectangle and a text.
         /// </summary>
-        internal static byte[] WmfWithRectangleAndText(string text)
+        internal static byte[] WmfWithRectangleAndText(string text, bool restoreFirst = false)
         {
             var body = new MemoryStream();
             var w = new BinaryWriter(body);
@@ -296,6 +343,7 @@ namespace Infragistics.Documents.Reports.Tests
             }
             Record(0x020C, 1440, 2880);             // SETWINDOWEXT
             Record(0x020B, 0, 0);                   // SETWINDOWORG
+            if (restoreFirst) Record(0x0127, -1);   // RESTOREDC with no saved state
             Record(0x02FC, 0, 0x00FF, 0x0000, 0);   // CREATEBRUSHINDIRECT solid red
             Record(0x012D, 0);                      // SELECTOBJECT
             Record(0x041B, 700, 1400, 100, 100);    // RECTANGLE bottom right top left

@@ -188,6 +188,17 @@ namespace Infragistics.Tests
 			Assert.True(new SPSharingInfoPermissions(sharing, "editor@127.0.0.1", "Editor", "7").Edit);
 		}
 
+		/// <summary>A user who may edit may view: a SharePoint editor member, and an item role of editor (Box, Dropbox, Google's writer).</summary>
+		[Fact]
+		public void EditorMayView()
+		{
+			CPJSONObject sharing = CPJSONObject.CreateFromString("{\"currentRole\":2,\"permissionsInformation\":{\"principals\":[],\"links\":[]},\"UniquelyPermissionedUsers\":[],\"InvitedUsers\":[]}");
+			Assert.True(new SPSharingInfoPermissions(sharing, "editor@127.0.0.1", "Editor", "7").View);
+			Assert.True(new BoxFilePermissions(CPJSONObject.CreateFromString("{\"role\":\"editor\"}"), "7", "editor@127.0.0.1").View);
+			Assert.True(new DropboxFilePermissions(CPJSONObject.CreateFromString("{\"access_type\":{\".tag\":\"editor\"}}"), "editor@127.0.0.1", "7").View);
+			Assert.True(new GoogleFilePermissions(CPJSONObject.CreateFromString("{\"role\":\"writer\"}"), "editor@127.0.0.1", "7").View);
+		}
+
 		/// <summary>SSRS envelopes load as XML the way the service reads a request body: from its bytes.</summary>
 		private static void LoadsAsXml(string envelope)
 		{
@@ -233,6 +244,27 @@ namespace Infragistics.Tests
 			CPList inReports = CloudStub.Run<CPList>((ok, fail) => manager.GetFilesFromCloudFolder(Named(root, "Reports"), l => ok(l), fail));
 			Assert.Equal(30, Named(inReports, "summary.txt").Size);
 			InfragisticsTokenManager.ClearMainToken("web-context");
+		}
+
+		/// <summary>A main token saved again, as after a refresh, is the one loaded next, though the old one was loaded before.</summary>
+		[Fact]
+		public void SavedMainTokenIsLoadedAfterAnEarlierLoad()
+		{
+			InfragisticsAPIRequestBase.CurrentConfiguration = new InfragisticsRequestsConfiguration
+			{
+				BaseServiceFabricURL = _stub.Server.BaseUrl + "/web",
+				BaseAuthenticationURL = _stub.Server.BaseUrl + "/web",
+			};
+			CPContextManager.AddRegistrar(new CoreContextRegistrar());
+			CPContextManager.AddRegistrar(new RequestsContextRegistrar());
+			CPContextManager.RegisterContext("token-context");
+			OAuthProvider provider = new InfragisticsOAuthProvider("token-context", _stub.ResolveKeys(CloudProviderType.Infragistics));
+			InfragisticsTokenManager.SaveMainToken("token-context", _stub.SignIn(provider, CloudProviderType.Infragistics));
+			InfragisticsTokenManager.LoadMainToken("token-context");
+			TokenState refreshed = _stub.SignIn(provider, CloudProviderType.Infragistics);
+			InfragisticsTokenManager.SaveMainToken("token-context", refreshed);
+			Assert.Equal(refreshed.Token.GetAccessToken(), InfragisticsTokenManager.LoadMainToken("token-context").Token.GetAccessToken());
+			InfragisticsTokenManager.ClearMainToken("token-context");
 		}
 
 		/// <summary>A OneDrive file that has no sharing link yet gets one, and its edit link comes back.</summary>

@@ -407,6 +407,7 @@ namespace Infragistics.Documents.Reports.RTF
             {
                 _state = _states.Pop();
                 _state.Changed = true;
+                _charset = _state.Charset;
             }
 
             // The group counter drops even when the stack is empty; Read checks for this to stop.
@@ -1089,6 +1090,15 @@ namespace Infragistics.Documents.Reports.RTF
                     break;
                 }
 
+                // A destination that is not processed is skipped up to the brace that closes its
+                // group, as an unknown word after \* is.
+                case Target.Skip:
+                {
+                    _mode = Mode.Skip;
+                    _skipCounter = 1;
+                    break;
+                }
+
                 case Target.Format:
                 {
                     ProcessFormat(keyword);
@@ -1525,6 +1535,7 @@ namespace Infragistics.Documents.Reports.RTF
         private void PushState()
         {
             State state = new State(_state);
+            state.Charset = _charset;
 
             _states.Push(state);
 
