@@ -100,11 +100,8 @@ namespace Infragistics.Reveal.E2Adapter
 
         private void PrepareDefines(List<Field> selectedFields)
         {
+            // Fields whose dependencies cannot be ordered throw from the sort, naming them.
             sortedCalculatedFields = CalculatedFieldsDataLoader.SortedCalculatedFields(selectedFields);
-            // A null result means the calculated fields' dependencies could not be ordered. This
-            // is treated as fatal rather than producing defines that are out of order.
-            if(sortedCalculatedFields == null) 
-                throw new Exception("Calculated fields dependencies issue");
         }
 
         private void TransformValues(List<Field> selectedFields, List<SummarizationValueField> values, List<TableSchemaColumn> outputSchema)
