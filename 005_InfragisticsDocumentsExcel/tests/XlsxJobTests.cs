@@ -51,6 +51,18 @@ namespace Infragistics.Documents.Excel.Tests
 			return Workbook.Load(stream);
 		}
 
+		/// <summary>
+		/// Saves the workbook and returns the text of one part of the package.
+		/// </summary>
+		internal static string SavedPartText(Workbook workbook, string partName)
+		{
+			MemoryStream stream = new MemoryStream();
+			workbook.Save(stream);
+			using (ZipArchive zip = new ZipArchive(stream))
+			using (StreamReader reader = new StreamReader(zip.GetEntry(partName).Open()))
+				return reader.ReadToEnd();
+		}
+
 		private static Worksheet CreateSheet(out Workbook workbook)
 		{
 			workbook = new Workbook(WorkbookFormat.Excel2007);
@@ -519,12 +531,7 @@ namespace Infragistics.Documents.Excel.Tests
 			shape.BottomRightCornerCell = sheet.GetCell("E24");
 			sheet.Shapes.Add(shape);
 
-			MemoryStream stream = new MemoryStream();
-			workbook.Save(stream);
-			XDocument drawing;
-			using (ZipArchive zip = new ZipArchive(stream))
-			using (Stream part = zip.GetEntry("xl/drawings/drawing1.xml").Open())
-				drawing = XDocument.Load(part);
+			XDocument drawing = XDocument.Parse(SavedPartText(workbook, "xl/drawings/drawing1.xml"));
 
 			// Each anchor ends with its own client data, after the chart's alternate content.
 			XNamespace xdr = "http://schemas.openxmlformats.org/drawingml/2006/spreadsheetDrawing";

@@ -186,12 +186,7 @@ namespace Infragistics.Documents.Excel.Tests
 			Workbook loaded = XlsxJobTests.SaveWithPartEdited(workbook, "xl/theme/theme1.xml",
 				xml => xml.Replace("http://schemas.openxmlformats.org/drawingml/2006/main", "http://purl.oclc.org/ooxml/drawingml/main"));
 
-			MemoryStream stream = new MemoryStream();
-			loaded.Save(stream);
-			string theme;
-			using (ZipArchive zip = new ZipArchive(stream))
-			using (StreamReader reader = new StreamReader(zip.GetEntry("xl/theme/theme1.xml").Open()))
-				theme = reader.ReadToEnd();
+			string theme = XlsxJobTests.SavedPartText(loaded, "xl/theme/theme1.xml");
 
 			Assert.Contains("http://schemas.openxmlformats.org/drawingml/2006/main", theme);
 			Assert.DoesNotContain("http://purl.oclc.org/ooxml/drawingml/main", theme);

@@ -292,28 +292,32 @@ namespace Infragistics.Documents.Reports.Tests
 
             report.Save(new MemoryStream());
 
-            var callback = new RtfCollector();
             string rtf = @"{\rtf1\ansi\ansicpg1252\deff0{\fonttbl{\f0\fswiss\fcharset0 Arial;}}\f0 caf\'e9}";
-            new Infragistics.Documents.Reports.RTF.Reader(new MemoryStream(Encoding.ASCII.GetBytes(rtf)), callback).Read();
-            Assert.Equal("café", callback.Text.ToString());
+            Assert.Equal("café", RtfText(rtf));
         }
 
         [Fact]
         public void RtfHeaderAndFootnoteParagraphsDoNotReachTheCallback()
         {
             string rtf = @"{\rtf1\ansi{\header\pard Head\par}Body\par{\footnote\pard Note\par}End}";
-            var callback = new RtfCollector();
-            new Infragistics.Documents.Reports.RTF.Reader(new MemoryStream(Encoding.ASCII.GetBytes(rtf)), callback).Read();
-            Assert.Equal("Body|End", callback.Text.ToString());
+            Assert.Equal("Body|End", RtfText(rtf));
         }
 
         [Fact]
         public void RtfCodePageComesBackAfterAGroupInAnotherCharset()
         {
             string rtf = @"{\rtf1\ansi\deff0{\fonttbl{\f0\fcharset0 Arial;}{\f1\fcharset204 Cyr;}}\f0 {\f1 \'e9}caf\'e9}";
+            Assert.Equal("йcafé", RtfText(rtf));
+        }
+
+        /// <summary>
+        /// Reads the RTF and returns its text, with | for each paragraph mark.
+        /// </summary>
+        private static string RtfText(string rtf)
+        {
             var callback = new RtfCollector();
             new Infragistics.Documents.Reports.RTF.Reader(new MemoryStream(Encoding.ASCII.GetBytes(rtf)), callback).Read();
-            Assert.Equal("йcafé", callback.Text.ToString());
+            return callback.Text.ToString();
         }
 
         private class RtfCollector : Infragistics.Documents.Reports.RTF.ICallback

@@ -228,14 +228,7 @@ namespace Infragistics.Tests
 		[Fact]
 		public void WebManagerListsFolder()
 		{
-			InfragisticsAPIRequestBase.CurrentConfiguration = new InfragisticsRequestsConfiguration
-			{
-				BaseServiceFabricURL = _stub.Server.BaseUrl + "/web",
-				BaseAuthenticationURL = _stub.Server.BaseUrl + "/web",
-			};
-			CPContextManager.AddRegistrar(new CoreContextRegistrar());
-			CPContextManager.AddRegistrar(new RequestsContextRegistrar());
-			CPContextManager.RegisterContext("web-context");
+			RegisterWebContext("web-context");
 			InfragisticsTokenManager.SaveMainToken("web-context", _stub.SignIn(new InfragisticsOAuthProvider("web-context", _stub.ResolveKeys(CloudProviderType.Infragistics)), CloudProviderType.Infragistics));
 			CloudFileManager manager = CloudProviderTypeUtility.CreateFileManagerForProvider("web-context", new ProviderInfragisticsWebProxy());
 
@@ -246,9 +239,8 @@ namespace Infragistics.Tests
 			InfragisticsTokenManager.ClearMainToken("web-context");
 		}
 
-		/// <summary>A main token saved again, as after a refresh, is the one loaded next, though the old one was loaded before.</summary>
-		[Fact]
-		public void SavedMainTokenIsLoadedAfterAnEarlierLoad()
+		/// <summary>Points the web service at the stand-in and registers the context.</summary>
+		private void RegisterWebContext(string contextId)
 		{
 			InfragisticsAPIRequestBase.CurrentConfiguration = new InfragisticsRequestsConfiguration
 			{
@@ -257,7 +249,14 @@ namespace Infragistics.Tests
 			};
 			CPContextManager.AddRegistrar(new CoreContextRegistrar());
 			CPContextManager.AddRegistrar(new RequestsContextRegistrar());
-			CPContextManager.RegisterContext("token-context");
+			CPContextManager.RegisterContext(contextId);
+		}
+
+		/// <summary>A main token saved again, as after a refresh, is the one loaded next, though the old one was loaded before.</summary>
+		[Fact]
+		public void SavedMainTokenIsLoadedAfterAnEarlierLoad()
+		{
+			RegisterWebContext("token-context");
 			OAuthProvider provider = new InfragisticsOAuthProvider("token-context", _stub.ResolveKeys(CloudProviderType.Infragistics));
 			InfragisticsTokenManager.SaveMainToken("token-context", _stub.SignIn(provider, CloudProviderType.Infragistics));
 			InfragisticsTokenManager.LoadMainToken("token-context");
