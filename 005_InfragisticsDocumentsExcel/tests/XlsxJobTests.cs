@@ -570,6 +570,23 @@ namespace Infragistics.Documents.Excel.Tests
 		}
 
 		[Fact]
+		public void ChartTitleLinkedToACellIsSavedWithoutEqualsSign()
+		{
+			Worksheet sheet = CreateSheet(out Workbook workbook);
+			WorksheetChart chart = sheet.Shapes.AddChart(ChartType.ColumnClustered, sheet.GetCell("D2"), new PointF(0, 0), sheet.GetCell("J15"), new PointF(100, 100));
+			chart.SetSourceData("Data!A1:B5", false, CellReferenceMode.A1);
+			chart.ChartTitle = new ChartTitle();
+			chart.ChartTitle.SetFormula("=Data!B1");
+
+			// The title's c:f is written like the series references, without a leading equals sign.
+			XNamespace c = "http://schemas.openxmlformats.org/drawingml/2006/chart";
+			XDocument xml = XDocument.Parse(SavedPartText(workbook, "xl/charts/chart1.xml"));
+			Assert.Equal("Data!B1", xml.Descendants(c + "title").Single().Descendants(c + "f").Single().Value);
+			WorksheetChart loaded = Assert.IsType<WorksheetChart>(Assert.Single(SaveAndLoad(workbook).Worksheets[0].Shapes));
+			Assert.Equal("=Data!B1", loaded.ChartTitle.Formula.ToString());
+		}
+
+		[Fact]
 		public void CommentsKeepTheirAuthorsThroughXlsx()
 		{
 			Worksheet sheet = CreateSheet(out Workbook workbook);

@@ -2426,10 +2426,10 @@ namespace Infragistics.Documents.Excel.Serialization.Excel2007
 
             Chart.CT_Tx tx = new Chart.CT_Tx();
 
-            // A formula and rich text may both be written. The formula text is written as-is here,
-            // without stripping an equals sign.
+            // A formula and rich text may both be written. The formula text is written without its
+            // leading equals sign, like the series references.
             if ( formula != null )
-                tx.StrRef = new Chart.CT_StrRef { F = formula.ToString( CellReferenceMode.A1 ) };
+                tx.StrRef = new Chart.CT_StrRef { F = global::Infragistics.Documents.Excel.Serialization.XLSX.SerializationUtils.RemoveEqualsSign( formula.ToString( CellReferenceMode.A1 ) ) };
 
             if ( fs != null )
                 tx.Rich = To_CT_TextBody_DML( bodyPr, defaultFont, fs, readingOrder, sheet, null, false );
