@@ -246,6 +246,18 @@ namespace Infragistics.Documents.Reports.Tests
         }
 
         [Fact]
+        public void RtfReaderDoesNotTakeAnotherReadersParameter()
+        {
+            Infragistics.Documents.Reports.RTF.Reader reader = null;
+            foreach (string rtf in new[] { @"{\rtf1{\colortbl;\red255;}}", @"{\rtf1{\colortbl;\red;}}" })
+            {
+                reader = new Infragistics.Documents.Reports.RTF.Reader(new MemoryStream(Encoding.ASCII.GetBytes(rtf)), new RtfCollector());
+                reader.Read();
+            }
+            Assert.Equal(0, reader.Colors[1].R);
+        }
+
+        [Fact]
         public void LinksAreasTocResetSaveAndRtfCodePagesWork()
         {
             var report = new Infragistics.Documents.Reports.Report.Report();

@@ -24,7 +24,7 @@ namespace Infragistics.Documents.Reports.RTF
             Skip
         }
 
-        private static Dictionary<string, Keyword> _keywords;
+        private Dictionary<string, Keyword> _keywords;
 
         private readonly Stream _stream;
         private readonly ICallback _callback;
@@ -66,9 +66,10 @@ namespace Infragistics.Documents.Reports.RTF
         /// <summary>
         /// Maps RTF control words to keyword objects. The Symbol number is what the handlers switch
         /// on, and Target picks the handler. Symbol 0 with Target.Skip marks destinations that are
-        /// not processed.
+        /// not processed. Each reader has its own table, as the handlers read the parameter from
+        /// the keyword's Value and Active.
         /// </summary>
-        static Reader()
+        private Reader()
         {
             _keywords = new Dictionary<string, Keyword>(500);
 
@@ -298,6 +299,7 @@ namespace Infragistics.Documents.Reports.RTF
 
         /// <exclude/>
         public Reader(Stream stream, ICallback callback)
+            : this()
         {
             if (stream == null)
             {
@@ -1004,9 +1006,8 @@ namespace Infragistics.Documents.Reports.RTF
         }
 
         /// <summary>
-        /// Looks up the control word and applies it. ValueKeyword and ToggleKeyword instances are
-        /// shared statics, so their Value and Active fields carry the most recent parameter across
-        /// all readers.
+        /// Looks up the control word and applies it. ValueKeyword and ToggleKeyword instances belong
+        /// to this reader, so their Value and Active fields carry its most recent parameter.
         /// </summary>
         private void ProcessKeyword(string name, int value, bool assigned)
         {
@@ -1259,8 +1260,8 @@ namespace Infragistics.Documents.Reports.RTF
                     break;
                 }
 
-                // \par and \tx go to the receiver as events; \tx's position is in the shared
-                // keyword's Value.
+                // \par and \tx go to the receiver as events; \tx's position is in the keyword's
+                // Value.
                 case Symbols.PAR:
                 case Symbols.TX:
                 {
