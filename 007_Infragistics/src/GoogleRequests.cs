@@ -1348,12 +1348,18 @@ namespace Infragistics
                 {
                     successHandlers = new CPList();
                     // The request's success goes through UpdateTeamMember, which runs every queued
-                    // handler. The errorHandler passed here belongs to the first caller only, so
-                    // on failure later callers are not notified and their queue entry remains.
+                    // handler. On failure the queue entry is removed, so the next load sends a new
+                    // request; the errorHandler belongs to the first caller only, so later callers
+                    // are not notified.
                     request = new GoogleGetPersonDetailsRequest(ContextId, (GoogleTeamMember)teamMember, this.TokenState, (RequestBase r, Object o) =>
                     {
                         GoogleTeamManager.UpdateTeamMember(teamMember,r,o);
-                    }, errorHandler);
+                    }, (RequestBase r, CloudError e) =>
+                    {
+                        GoogleTeamManager.requestsHandlers.Remove(teamMember.Identifier);
+                        if (errorHandler != null)
+                            errorHandler(r, e);
+                    });
                 }
 
                 successHandlers.Add(successHandler);

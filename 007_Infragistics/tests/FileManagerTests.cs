@@ -266,6 +266,16 @@ namespace Infragistics.Tests
 			InfragisticsTokenManager.ClearMainToken("token-context");
 		}
 
+		/// <summary>A member whose details lookup failed is looked up again on the next load.</summary>
+		[Fact]
+		public void GoogleMemberLoadsAgainAfterFailedLookup()
+		{
+			GoogleTeamManager teams = new GoogleTeamManager(_stub.SignIn(new GoogleOAuthProvider(null, _stub.ResolveKeys(CloudProviderType.Google)), CloudProviderType.Google));
+			GoogleTeamMember member = new GoogleTeamMember(CPJSONObject.CreateFromString("{\"resourceName\":\"people/missing\"}"));
+			Assert.Throws<AggregateException>(() => CloudStub.Run<object>((ok, fail) => teams.LoadTeamMember(member, (r, o) => ok(o), (r, e) => fail(e))));
+			Assert.NotNull(teams.LoadTeamMember(member, (r, o) => { }, (r, e) => { }));
+		}
+
 		/// <summary>A OneDrive file that has no sharing link yet gets one, and its edit link comes back.</summary>
 		[Fact]
 		public void OneDriveSharedLinkIsCreatedWhenMissing()
